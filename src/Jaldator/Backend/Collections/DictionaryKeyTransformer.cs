@@ -1,0 +1,4 @@
+namespace Selrolor.Jaldator.Backend.Collections
+{
+    public delegate bool DictionaryKeyTransformer<TKey>(TKey originalKey, out TKey transformedKey);
+}

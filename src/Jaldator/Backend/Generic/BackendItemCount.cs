@@ -1,0 +1,8 @@
+namespace Selrolor.Jaldator.Backend.Generic
+{
+    public struct BackendItemCount<T> where T : class
+    {
+        public T Item;
+        public int Count;
+    }
+}

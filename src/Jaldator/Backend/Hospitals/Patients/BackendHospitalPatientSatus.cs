@@ -1,0 +1,9 @@
+namespace Selrolor.Jaldator.Backend.Hospitals.Patients
+{
+    public enum BackendHospitalPatientSatus
+    {
+        Healthy = 0,
+        Healing = 1,
+        Waiting = 2,
+    }
+}

@@ -1,0 +1,9 @@
+namespace Selrolor.Jaldator.Backend.Hospitals.Patients
+{
+    public struct BackendHospitalPatientState
+    {
+        public int Damage;
+        public int HealingDuration;
+        public BackendHospitalPatientSatus Status;
+    }
+}

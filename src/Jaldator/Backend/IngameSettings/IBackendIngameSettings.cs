@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Selrolor.Jaldator.Backend.IngameSettings
+{
+    public interface IBackendIngameSettings
+    {
+        Dictionary<string, int[]> AbilityUnlocks { get; }
+    }
+}

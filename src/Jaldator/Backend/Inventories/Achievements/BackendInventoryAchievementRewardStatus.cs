@@ -1,0 +1,13 @@
+using System;
+
+namespace Selrolor.Jaldator.Backend.Inventories.Achievements
+{
+    [Flags]
+    public enum BackendInventoryAchievementRewardStatus
+    {
+        Undefined = 0,
+        NotEnvisaged = 1 << 0,
+        Envisaged = 1 << 1,
+        Received = 1 << 3
+    }
+}

@@ -1,0 +1,11 @@
+namespace Selrolor.Jaldator.Backend.Inventories
+{
+    public struct BackendInventoryMetadataChange
+    {
+        public BackendInventoryMetadataChangeContainers Container;
+        public string Key;
+        public BackendInventoryItem InventoryItem;
+        public BackendInventoryMetadataChangeOperations Operation;
+        public object Value;
+    }
+}

@@ -1,0 +1,8 @@
+namespace Selrolor.Jaldator.Backend.Inventories
+{
+    public enum BackendInventoryOperationMode
+    {
+        Pessimistic,
+        Optimistic,
+    }
+}

@@ -1,0 +1,9 @@
+namespace Selrolor.Jaldator.Backend.Inventories.Controllers.Transactions
+{
+    public struct BackendInventoryTransactionState
+    {
+        public bool IsApplied;
+        public bool IsPending;
+        public BackendInventoryTransactionStage Stage;
+    }
+}

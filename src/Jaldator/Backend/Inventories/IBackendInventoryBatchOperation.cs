@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace Selrolor.Jaldator.Backend.Inventories
+{
+    public interface IBackendInventoryBatchOperation : IBackendInventoryBaseResource
+    {
+        IDictionary<string, int> InventoryCountControl { get; }
+        IMetadataUpdate MetadataBackup { get; }
+    }
+}

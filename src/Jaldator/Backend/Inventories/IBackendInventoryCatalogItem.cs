@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using Selrolor.Jaldator.Backend.Catalogs;
+using Selrolor.Playlive;
+using Selrolor.Playlive.Entities;
+
+namespace Selrolor.Jaldator.Backend.Inventories
+{
+    public interface IBackendInventoryCatalogItem : IBackendCatalogItem<IBackendInventoryCatalog>
+    {
+        IList<AddedValue> AddedItems { get; }
+        string StoreId { get; }
+        BaseResource ServerResource { get; }
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+using System.Collections.Generic;
+
+namespace Selrolor.Jaldator.Backend.Inventories
+{
+    public interface IBackendInventoryChanges : IList<BackendInventoryChange>
+    {
+        IList<BackendInventoryChange> CountChanges { get; }
+        IList<BackendInventoryMetadataChange> ContentChanges { get; }
+        Exception Error { get; }
+        IBackendInventory Inventory { get; }
+        bool IsSuccess { get; }
+        BackendInventoryOperationMode TransactionMode { get; }
+        int GetInventoryItemCountChange(BackendInventoryItem inventoryItem, BackendInventoryItemCountType deltaType);
+    }
+}

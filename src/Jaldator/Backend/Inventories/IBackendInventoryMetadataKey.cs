@@ -1,0 +1,7 @@
+namespace Selrolor.Jaldator.Backend.Inventories
+{
+    public interface IBackendInventoryMetadataKey
+    {
+        string MetadataKey { get; }
+    }
+}

@@ -1,0 +1,10 @@
+using RSG;
+
+namespace Selrolor.Jaldator.Backend.Inventories
+{
+    public interface IBackendInventoryService
+    {
+        bool IsInitialized { get; }
+        IPromise Initialize(BackendInventoryInitializationState initializationState);
+    }
+}

@@ -1,0 +1,30 @@
+using System;
+using Selrolor.ProjectQuad.Scripts.Characters.BuildingPlaces;
+using Selrolor.Jaldator.UI;
+using UnityEngine;
+using Zenject;
+
+namespace Selrolor.Jaldator
+{
+    public class BuildingsLoader : MonoBehaviour
+    {
+        [Serializable]
+        public class BuildingToBuild
+        {
+            public Transform _buildingPrefab;
+            public Transform _buildingPostion;
+        }
+        
+        [SerializeField] private BuildingToBuild[] _buildingsToBuild;
+        
+        private void Awake()
+        {
+
+        }
+
+        private void OnSelected(IUICallback source)
+        {
+            
+        }
+    }
+}

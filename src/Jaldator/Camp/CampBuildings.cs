@@ -1,0 +1,33 @@
+using System;
+using Selrolor.Jaldator.Constants;
+using Selrolor.Jaldator.UI;
+using UnityEngine;
+
+namespace Selrolor.Jaldator.Camp
+{
+    public class CampBuildings : MonoBehaviour
+    {
+        [SerializeField] private CampBuilding[] _buildings;
+        
+        [Serializable]
+        public class CampBuilding
+        {
+            public ConstantsBuildings.Building Id;
+            public Transform BuildingTransform;
+        }
+
+        public Transform GetCampBuildingByID(ConstantsBuildings.Building id)
+        {
+            for (var i = 0; i < _buildings.Length; ++i)
+            {
+	            if (_buildings[i].Id == id)
+	            {
+		            return _buildings[i].BuildingTransform;
+	            }
+            }
+
+            Debug.LogWarning(UIAssertsMessages.GetMissingReferenceMsg($"Camp building: {id}"), this);
+            return null;
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using Selrolor.Jaldator.UI;
+
+namespace Selrolor.Jaldator.Ingame.UI
+{
+    public class UIIngameWeaponReloadNeeded : UIAvailability<BoardWeaponReload>
+    {
+        protected override bool GetAvailability()
+        {
+            if (Data == null)
+                return false;
+            return !Data.IsReadyToShoot;
+        }
+    }
+}

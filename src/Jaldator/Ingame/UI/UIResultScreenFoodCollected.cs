@@ -1,0 +1,18 @@
+using Selrolor.Jaldator.UI;
+using TMPro;
+using UnityEngine;
+
+namespace Selrolor.Jaldator.Ingame.UI
+{
+    public class UIResultScreenFoodCollected : UITextView<BoardGameProgressManager>
+    {
+        public override void Refresh()
+        {
+            if (null != UIText)
+            {
+                if(Data == null) { return; }
+                UIText.Format(UINumbersConverter.Convert(Data.FoodCollectedIngame + Data.ZombieDropIngame));
+            }
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using Selrolor.Jaldator.UI;
+using UnityEngine;
+using Zenject;
+
+namespace Selrolor.Jaldator.Ingame.UI
+{
+    public class UIShowLoadingScreenAction : UIAction
+    {
+        [Inject(Id = "ui_loading_screen")] private RectTransform _loadingScreen;
+
+        protected override void Execution()
+        {
+            if (_loadingScreen != null)
+            {
+                _loadingScreen.gameObject.SetActive(true);
+            }
+        }
+    }
+}

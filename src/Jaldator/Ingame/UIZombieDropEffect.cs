@@ -1,0 +1,16 @@
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Selrolor.Jaldator.Ingame
+{
+	public class UIZombieDropEffect : MonoBehaviour
+	{
+		[SerializeField] private TextMesh _text;
+
+		public void SetValue(int value)
+		{
+			_text.text = string.Empty + value;
+		}
+	}
+}

@@ -1,0 +1,32 @@
+using Selrolor.Jaldator.Backend.Chapters;
+
+namespace Selrolor.Jaldator.UI.Chapters
+{
+    public class UIChapterCompleteAvailability : UIAvailability<IBackendChapter>
+    {
+        protected override bool GetAvailability()
+        {
+            if (Data == null)
+            {
+                return false;
+            }
+            
+            var missions = Data.Missions;
+
+            if (missions.Count == 0)
+            {
+                return false;
+            }
+
+            foreach (var mission in missions)
+            {
+                if (!mission.IsMissionPassed)
+                {
+                    return false;
+                }            
+            }
+            
+            return true;
+        }
+    }
+}

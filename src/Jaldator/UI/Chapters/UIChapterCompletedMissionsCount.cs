@@ -1,0 +1,35 @@
+using Selrolor.Jaldator.Backend.Chapters;
+using Selrolor.Jaldator.UI;
+using Selrolor.Jaldator.UI.Chapters;
+
+namespace Selrolor.Jaldator.UI.Chapters
+{
+    public class UIChapterCompletedMissionsCount : UITextView<IBackendChapter>
+    {
+        public override void Refresh()
+        {  
+            if (Data == null)
+            {
+                return;
+            }
+            
+            if (UIText != null)
+            {
+                var max = Data.Missions.Count;
+                int count = 0;
+
+                var missions = Data.Missions;
+
+                foreach (var mission in missions)
+                {
+                    if (mission.IsMissionPassed)
+                    {
+                        count++;
+                    }
+                }
+
+                UIText.Format(count, max);
+            }
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using Selrolor.Jaldator.Backend.Chapters;
+using Selrolor.Jaldator.Backend.Missions;
+
+namespace Selrolor.Jaldator.UI.Chapters
+{
+    public class UIChapterMissionFirstNotPassedInstaller : UIView<IBackendChapter>
+    {
+        public override void Refresh()
+        {
+            if (Data == null)
+            {
+                return;
+            }
+
+            var missions = Data.Missions;
+            IBackendMission first = null;
+            
+            foreach (var mission in missions)
+            {
+                if (!mission.IsMissionPassed)
+                {
+                    first = mission;
+                    break;
+                }
+            }
+            
+            InstallInChildren(first);
+        }
+    }
+}

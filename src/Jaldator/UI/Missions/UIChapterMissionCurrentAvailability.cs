@@ -1,0 +1,18 @@
+using Selrolor.Jaldator.Backend.Missions;
+using Selrolor.Jaldator.UI.Chapters;
+
+namespace Selrolor.Jaldator.UI.Missions
+{
+    public class UIChapterMissionCurrentAvailability : UIAvailability<UIChapterMissionData>
+    {
+        protected override bool GetAvailability()
+        {
+            if (Parameters.DisabledMissionsProgressRestrictions)
+            { 
+                return true;   
+            }
+            
+            return Data.IsAvailable;
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using UnityEngine;
+
+using Selrolor.Jaldator.UI.WarningPopup;
+using Selrolor.Jaldator.Localization;
+
+namespace Selrolor.Jaldator.UI
+{
+    public static class UIWindowsHelper
+    {
+        public static void ShowLocalizedInfo(string localizationKey)
+        {
+            string info = LocalizationManager.Localize(localizationKey, null);
+            ShowInfo(info);
+        }
+
+        public static void ShowInfo(string info)
+        {
+            UIWindowComponent window = UIWindowsManager.Instance != null ? UIWindowsManager.Instance.GetWindow(UIWindowID.info) : null;
+            if (null == window)
+            {
+                return;
+            }
+            window.Open();
+            UIContainer<UIInfoData>.InstallInChildren(window, new UIInfoData(info));
+        }
+    }
+}

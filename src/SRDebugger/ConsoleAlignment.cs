@@ -1,0 +1,8 @@
+namespace SRDebugger
+{
+	public enum ConsoleAlignment
+	{
+        Top,
+        Bottom
+	}
+}

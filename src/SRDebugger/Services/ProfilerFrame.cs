@@ -1,0 +1,10 @@
+namespace SRDebugger.Services
+{
+    public struct ProfilerFrame
+    {
+        public double FrameTime;
+        public double OtherTime;
+        public double RenderTime;
+        public double UpdateTime;
+    }
+}

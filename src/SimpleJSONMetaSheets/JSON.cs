@@ -1,0 +1,9 @@
+namespace SimpleJSONMetaSheets {
+    public static class JSON
+    {
+        public static JSONNode Parse(string aJSON)
+        {
+            return JSONNode.Parse(aJSON);
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class UIWeaponHolder : MonoBehaviour
+{
+	void Start()
+	{
+		
+	}
+
+	void Update()
+	{
+		
+	}
+}

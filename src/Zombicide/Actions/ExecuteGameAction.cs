@@ -1,0 +1,17 @@
+using UnityEngine;
+using UnityEngine.Events;
+using Selrolor.Zombicide.Backend.UI.Timeline;
+using Selrolor.Zombicide.Types;
+
+namespace Selrolor.Zombicide.Actions
+{
+	public class ExecuteGameAction : BasicAction
+    {
+		public UnityEvent onExecuted = null;
+
+		protected override void Execution()
+		{
+			onExecuted.Invoke();
+		}
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using Selrolor.Zombicide.Types;
+
+namespace Selrolor.Zombicide.Actions
+{
+	public class QuitApplicatonAction : BasicAction
+	{
+		protected override void Execution() => Application.Quit();
+	}
+}

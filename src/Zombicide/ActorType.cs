@@ -1,0 +1,8 @@
+using Selrolor.Zombicide.Constants;
+
+namespace Selrolor.Zombicide {
+    public enum ActorType {
+        SURVIVOR,
+        ZOMBIE
+    };
+}

@@ -1,0 +1,11 @@
+using Selrolor.Zombicide.Backend.Types;
+
+namespace Selrolor.Zombicide.Backend
+{
+    public interface IBackendPlayerPrefsStorage : 
+        IInitializable, IBackendKeyValueStorageGeneric
+    {
+        bool AutoSavePlayerPrefs { get; }
+        string PlayerPrefsKey { get; }
+    }
+}

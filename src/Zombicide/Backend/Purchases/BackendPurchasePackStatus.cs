@@ -1,0 +1,10 @@
+using Selrolor.Zombicide.Constants;
+
+namespace Selrolor.Zombicide.Backend.Purchases
+{
+    public struct BackendPurchasePackStatus
+    {
+        public int AvailabilityDuration;
+        public bool IsAvaliable;
+    }
+}

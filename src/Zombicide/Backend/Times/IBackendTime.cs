@@ -1,0 +1,12 @@
+using Selrolor.Zombicide.Backend.Types;
+using RSG;
+using System;
+
+namespace Selrolor.Zombicide.Backend.Times
+{
+    public interface IBackendTime :
+        IInitializable
+    {
+        DateTime Now { get; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Selrolor.Zombicide.Backend.Types
+{
+    public interface IAbility :
+        IEntity,
+        IId,
+        IProperties
+    {
+        IAbilityLevel[] Levels { get; }
+    }
+}

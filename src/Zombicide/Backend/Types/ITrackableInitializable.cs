@@ -1,0 +1,7 @@
+namespace Selrolor.Zombicide.Backend.Types
+{
+	public interface ITrackableInitializable : IInitializable
+	{
+		float InitializationProgress { get; }
+	}
+}

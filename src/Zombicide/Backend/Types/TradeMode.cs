@@ -1,0 +1,10 @@
+namespace Selrolor.Zombicide.Backend.Types
+{
+	public enum TradeMode
+	{
+		Regular,
+		Instant,
+		Speedup,
+		Special
+	}
+}

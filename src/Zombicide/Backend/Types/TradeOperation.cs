@@ -1,0 +1,9 @@
+namespace Selrolor.Zombicide.Backend.Types
+{
+	public enum TradeOperation
+	{
+		Buy,
+		Update,
+		Sell
+	}
+}

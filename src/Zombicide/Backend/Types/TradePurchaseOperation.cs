@@ -1,0 +1,8 @@
+namespace Selrolor.Zombicide.Backend.Types
+{
+	public enum TradePurchaseOperation
+	{
+		Buy,
+		Update
+	}
+}

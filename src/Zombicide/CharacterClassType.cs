@@ -1,0 +1,13 @@
+using UnityEngine;
+
+namespace Selrolor.Zombicide
+{
+    public enum CharacterClassType
+    {
+        BUTCHER,
+        SCOUT,
+        HUNTER,
+        ASSASSIN
+    }
+
+}

@@ -1,0 +1,49 @@
+using Selrolor.Zombicide.Backend.Dialogues;
+using Selrolor.Zombicide.UI;
+using UnityEngine;
+
+namespace Selrolor.Zombicide.Dialogues
+{
+  public sealed class DialoguesOnDialogMessageHideEvent : UIEvent<IBackendDialogMessage>
+  {
+    [Zenject.Inject]
+    [SerializeField]
+    private DialoguesManager dialoguesManager;
+
+    private void OnMessageHide()
+    {
+      if(this.dialoguesManager == null)
+      {
+        return;
+      }
+
+      if(this.dialoguesManager.Message != this.Data)
+      {
+        return;
+      }
+
+      this.Execute();
+    }
+
+    private void Awake()
+    {
+      if(this.dialoguesManager == null)
+      {
+        this.dialoguesManager = this.GetComponentInParent<DialoguesManager>();
+      }
+
+      if(this.dialoguesManager != null)
+      {
+        this.dialoguesManager.OnMessageHide.AddListener(this.OnMessageHide);
+      }
+    }
+
+    private void OnDestroy()
+    {
+      if(this.dialoguesManager != null)
+      {
+        this.dialoguesManager.OnMessageHide.RemoveListener(this.OnMessageHide);
+      }
+    }
+  }
+}

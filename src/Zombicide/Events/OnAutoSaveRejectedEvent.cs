@@ -1,0 +1,40 @@
+using System;
+using UnityEngine;
+
+namespace Selrolor.Zombicide.Events
+{
+  public class OnAutoSaveRejectedEvent : Selrolor.Zombicide.Types.BasicEvent
+  {
+    private AutoSaveManager autoSaveManager;
+
+    private void OnDestroy()
+    {
+      if(this.autoSaveManager == null)
+      {
+        return;
+      }
+
+      this.autoSaveManager.OnSaveRejected -= this.OnRejected;
+    }
+
+    private void OnRejected(Exception e)
+    {
+      this.Execute();
+    }
+
+    private void Start()
+    {
+      if(this.autoSaveManager == null)
+      {
+        this.autoSaveManager = (Selrolor.Zombicide.Ingame.BoardGameController.Instance != null ? Selrolor.Zombicide.Ingame.BoardGameController.Instance.AutoSaveManager : null);
+      }
+
+      if(this.autoSaveManager == null)
+      {
+        return;
+      }
+
+      this.autoSaveManager.OnSaveRejected += this.OnRejected;
+    }
+  }
+}

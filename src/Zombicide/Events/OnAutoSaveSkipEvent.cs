@@ -1,0 +1,34 @@
+using UnityEngine;
+
+namespace Selrolor.Zombicide.Events
+{
+  public class OnAutoSaveSkipEvent : Selrolor.Zombicide.Types.BasicEvent
+  {
+    private AutoSaveManager autoSaveManager;
+
+    private void OnDestroy()
+    {
+      if(this.autoSaveManager == null)
+      {
+        return;
+      }
+
+      this.autoSaveManager.OnSaveSkip -= this.Execute;
+    }
+
+    private void Start()
+    {
+      if(this.autoSaveManager == null)
+      {
+        this.autoSaveManager = (Selrolor.Zombicide.Ingame.BoardGameController.Instance != null ? Selrolor.Zombicide.Ingame.BoardGameController.Instance.AutoSaveManager : null);
+      }
+
+      if(this.autoSaveManager == null)
+      {
+        return;
+      }
+
+      this.autoSaveManager.OnSaveSkip += this.Execute;
+    }
+  }
+}

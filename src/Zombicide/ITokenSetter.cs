@@ -1,0 +1,7 @@
+using UnityEngine;
+
+namespace Selrolor.Zombicide {
+    public interface ITokenSetter {
+        GameObject AssignedGameObject { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Selrolor.Zombicide.Ingame
+{
+	public interface IBoardActor
+	{
+		ActorType ActorType { get; }
+	}
+}

@@ -1,0 +1,7 @@
+namespace Selrolor.Zombicide.Ingame
+{
+	public interface IClickable
+	{
+		void OnClicked();
+	}
+}

@@ -1,0 +1,7 @@
+namespace Selrolor.Zombicide.Ingame
+{
+	public interface IRollResultProvider
+	{
+		bool[] GetRollResult(int dice, float accuracy);
+	}
+}

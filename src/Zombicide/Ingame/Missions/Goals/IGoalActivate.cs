@@ -1,0 +1,7 @@
+namespace Selrolor.Zombicide.Ingame.Missions.Goals
+{
+	public interface IGoalActivate
+	{
+		void Activate();
+	}
+}

@@ -1,0 +1,10 @@
+namespace Selrolor.Zombicide.Ingame.Missions
+{
+    public enum MissionStatus
+    {
+        OnGoing,
+        Succseed,
+        Failed,
+        Flee
+    }
+}

@@ -1,0 +1,11 @@
+namespace Selrolor.Zombicide.Ingame
+{
+	public enum PlayerTurnState
+	{
+		MoveMode,
+		CombatMode,
+		EmptyMode,
+		PerformingAction,
+		None
+	}
+}

@@ -1,0 +1,10 @@
+namespace Selrolor.Zombicide.Ingame
+{
+	public enum SwipeDirection
+	{
+		Up,
+		Down,
+		Left,
+		Right
+	}
+}

@@ -1,0 +1,9 @@
+namespace Selrolor.Zombicide.Ingame.UI
+{
+	public enum HealthState
+	{
+		Perfect,
+		Injured,
+		Dead
+	}
+}

@@ -1,0 +1,27 @@
+using Selrolor.Zombicide.UI;
+using UnityEngine;
+
+namespace Selrolor.Zombicide.Ingame.UI
+{
+    public class UIBoardCharacterIcon : UIImageView<IBoardCharacter>
+    {
+        public override void Refresh()
+        {
+            if (null != UIImage)
+            {
+                if (null == Data)
+                {
+                    return;
+                }
+
+                BoardCharacterStaticInfo staticInfo = Data.StaticInfo as BoardCharacterStaticInfo;
+                if (null == staticInfo)
+                {
+                    return;
+                }
+                
+                UIImage.sprite = staticInfo.FaceIcon;
+            }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using Selrolor.Zombicide.UI;
+
+namespace Selrolor.Zombicide.Ingame.UI
+{
+    public class UIBoardCharacterWeaponStatsWhenDualAvailability : UICharacterWeaponStatsWhenDualAvialability
+    {
+    }
+}

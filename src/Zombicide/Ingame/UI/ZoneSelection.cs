@@ -1,0 +1,10 @@
+namespace Selrolor.Zombicide.Ingame.UI
+{
+	public enum ZoneSelection
+	{
+		toSelect,
+		selected,
+		withCharacter,
+		none
+	}
+}

@@ -1,0 +1,9 @@
+namespace Selrolor.Zombicide.Loading
+{
+	public enum InternetAvailability
+	{
+		NotReachable,
+		NotAvailabile,
+		Availabile
+	}
+}

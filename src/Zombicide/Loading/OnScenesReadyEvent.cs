@@ -1,0 +1,24 @@
+using System.Collections;
+using Zenject;
+
+namespace Selrolor.Zombicide.Loading {
+    public class OnScenesReadyEvent : Selrolor.Zombicide.Types.BasicEvent {
+        [Zenject.InjectAttribute]
+        private Selrolor.Zombicide.Loading.ProjectLoader projectLoader;
+        [Zenject.InjectOptionalAttribute]
+        private Selrolor.Zombicide.Loading.SceneLoader sceneLoader;
+
+        private IEnumerator Start() {
+            if (projectLoader == null) {
+                yield break;
+            }
+            while (!projectLoader.IsDone) {
+                yield return null;
+            }
+            while (sceneLoader != null && !projectLoader.IsDone) {
+                yield return null;
+            }
+            Execute();
+        }
+    }
+}

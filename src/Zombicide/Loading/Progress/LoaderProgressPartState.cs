@@ -1,0 +1,9 @@
+namespace Selrolor.Zombicide.Loading.Progress
+{
+	public enum LoaderProgressPartState
+	{
+		Undefined,
+		Started,
+		Done = 3
+	}
+}

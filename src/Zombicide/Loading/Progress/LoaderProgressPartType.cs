@@ -1,0 +1,8 @@
+namespace Selrolor.Zombicide.Loading.Progress
+{
+	public enum LoaderProgressPartType
+	{
+		Count,
+		Time
+	}
+}

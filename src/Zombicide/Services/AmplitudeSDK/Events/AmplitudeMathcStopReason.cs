@@ -1,0 +1,10 @@
+namespace Selrolor.Zombicide.Services.AmplitudeSDK.Events
+{
+	public enum AmplitudeMathcStopReason
+	{
+		ObjectiveCompleted,
+		ObjectiveFailed,
+		AllSurvivorsDown,
+		Resign
+	}
+}

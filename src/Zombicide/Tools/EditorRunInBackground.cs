@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Selrolor.Zombicide.Tools
+{
+    public class EditorRunInBackground : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace Selrolor.Zombicide.UI.Building
+{
+    public enum BuildingUnlockState
+    {
+        locked,
+        toUnlcok,
+        unlocking,
+        unlocked
+    }
+}

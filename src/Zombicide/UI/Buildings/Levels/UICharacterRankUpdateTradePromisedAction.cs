@@ -1,0 +1,10 @@
+using Selrolor.Zombicide.Backend.Types;
+using Selrolor.Zombicide.UI.DB.Trading;
+
+namespace Selrolor.Zombicide.UI.Buildings.Levels
+{
+	public class UICharacterRankUpdateTradePromisedAction : UIDbTradePromisedAction<ICharacterRank>
+	{
+        
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Selrolor.Zombicide.UI.Buildings
+{
+    public class UIBuildingContextHolder : MonoBehaviour
+    {
+        public UIBuildingContextHolder() : base() { }
+    }
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+using Selrolor.Zombicide.Backend.Types;
+using Selrolor.Zombicide.Backend.Inventories.Rewards;
+using Selrolor.Zombicide.Backend.Inventories.Trading;
+
+namespace Selrolor.Zombicide.UI.Buildings
+{
+    public sealed class UIBuildingInstaller : UIInstaller<IBackendBuilding>
+    {
+        public override void Refresh()
+        {
+            base.Refresh();
+
+            UIContainer<IBackendBuildingLevel>.InstallInChildren(this, Data != null ? Data.Level : null);
+            UIContainer<IBackendBuildingStaticInfo>.InstallInChildren(this, Data != null ? Data.StaticInfo : null);
+        }
+    }
+}

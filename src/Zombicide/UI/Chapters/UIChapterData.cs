@@ -1,0 +1,7 @@
+namespace Selrolor.Zombicide.UI.Chapters
+{
+    public struct UIChapterData
+    {
+        public bool IsLocked;
+    }
+}

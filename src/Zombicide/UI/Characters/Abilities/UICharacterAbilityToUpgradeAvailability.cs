@@ -1,0 +1,10 @@
+namespace Selrolor.Zombicide.UI.Characters.Abilities
+{
+	public class UICharacterAbilityToUpgradeAvailability : UIAvailability<UICharacterAbilityData>
+	{
+		protected override bool GetAvailability()
+		{
+			return Data.isToUpgrade;
+		}
+	}
+}

@@ -1,0 +1,10 @@
+using Selrolor.Zombicide.Backend.Mechs;
+using Selrolor.Zombicide.Backend.Types;
+using Selrolor.Zombicide.UI.DB.Trading;
+
+namespace Selrolor.Zombicide.UI.Characters.Ranks
+{
+	public class UICharacterRankFoundsAvailability : UIDbTradeFundsAvailability<ICharacterRank>
+	{
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+using Selrolor.Zombicide.Backend.Types;
+using Selrolor.Zombicide.UI.DB.Trading;
+
+namespace Selrolor.Zombicide.UI.Characters.Ranks
+{
+	public class UICharacterRankTrainProgress : UIDbTradeCostProgress<ICharacterRank>
+	{
+	}
+}

@@ -1,0 +1,20 @@
+using Selrolor.Zombicide.Backend.Types;
+using UnityEngine;
+
+namespace Selrolor.Zombicide.UI.Characters.Ranks
+{
+	public class UICharacterRankUpdateAvialability : UIAvailability<ICharacterRank>
+	{
+		protected override bool GetAvailability()
+		{
+		    if (Data == null)
+		        return false;
+
+		    ICharacterRank next = null;
+		    if (Data is ICharacterRankUpdatable)
+		        next = (Data as ICharacterRankUpdatable)?.NextUpdate;
+
+            return next != null;
+        }
+	}
+}

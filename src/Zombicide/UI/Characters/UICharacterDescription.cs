@@ -1,0 +1,22 @@
+using Selrolor.Zombicide.Backend.Types;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Selrolor.Zombicide.UI.Characters
+{
+    public class UICharacterDescription : UITextView<ICharacterStaticInfo>
+	{
+        public override void Refresh()
+        {
+            base.Refresh();
+
+		    if (UIText != null)
+		    {
+		        if (Data == null)
+		            return;
+
+		        UIText.Format(Data.Description.Localize());
+		    }
+		}
+	}
+}

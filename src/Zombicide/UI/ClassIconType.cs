@@ -1,0 +1,8 @@
+namespace Selrolor.Zombicide.UI
+{
+    public enum ClassIconType
+	{
+        regular,
+        simple
+    }
+}

@@ -1,0 +1,41 @@
+using Selrolor.Zombicide.Backend;
+using Selrolor.Zombicide.Backend.Types;
+using Selrolor.Zombicide.Localization;
+using Selrolor.Zombicide.Tools;
+
+namespace Selrolor.Zombicide.UI.DB.Trading
+{
+    public class UIDbCharacterPurchaseCost<T> : UITextView<T>
+    {
+        public UIDbCharacterPurchaseCost()
+        {
+
+        }
+
+        public override void Refresh()
+        {
+            if (UIText != null)
+            {
+                UIText.Format(GetPriceString());
+            }
+        }
+
+        string GetPriceString()
+        {
+            IBackendCharacter character = Data as IBackendCharacter;
+            if(character == null || character.StaticInfo == null || Singleton<BackendManager>.Instance == null || Singleton<BackendManager>.Instance.Data == null || Singleton<BackendManager>.Instance.Data.IAP == null)
+            {
+                return string.Empty;
+            }
+
+            UnityEngine.Purchasing.Product product = Singleton<BackendManager>.Instance.Data.IAP.GetProductById(character.StaticInfo.IapId);
+
+            if(product == null)
+            {
+                return string.Empty;
+            }
+
+            return product.metadata.localizedPriceString;
+        }
+    }
+}

@@ -1,0 +1,80 @@
+using System.ComponentModel;
+using Selrolor.Zombicide.Backend.Types;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Selrolor.Zombicide.UI.DB.Trading
+{
+    public class UIDbTradeCostProgress<T> : UISliderView<T>
+    {
+        [SerializeField] private TradeMode tradeMode;
+        [SerializeField] private TradeOperation tradeOperation;
+
+        private bool lastIsRefillablePresent;
+        private TradeStatus lastStatus;
+        private float nextUpdateTime;
+
+        private ICurrency trackedCurrency;
+
+        public UIDbTradeCostProgress()
+        {
+
+        }
+
+        protected override void OnInstall(T value)
+        {
+            base.OnInstall(value);
+
+            IPrice buyPrice = UIDbTradeHelpers.GetPrice(Data, tradeOperation, tradeMode, this);
+
+            this.trackedCurrency = buyPrice?.Currency;
+            AddSender(this.trackedCurrency as INotifyPropertyChanged); // We need to check a state of this currency
+        }
+
+        protected override void OnUninstall(T value)
+        {
+            base.OnUninstall(value);
+
+            RemoveSender(this.trackedCurrency as INotifyPropertyChanged); // We need to check a state of this currency
+            this.trackedCurrency = null;
+        }
+
+        public override void Refresh()
+        {
+            if (UISlider != null)
+            {
+                IPrice buyPrice = UIDbTradeHelpers.GetPrice(Data, tradeOperation, tradeMode, this);
+                this.nextUpdateTime = Time.unscaledTime + 1;
+                this.lastStatus = UIDbTradeHelpers.GetTradeState(Data, tradeOperation).Status;
+                this.lastIsRefillablePresent = buyPrice != null && buyPrice.IsRefillablePresent;
+
+                ICurrency currency = buyPrice?.Currency;
+                int currencyTotalCount = buyPrice != null ? buyPrice.Count : 0;
+                if (buyPrice != null && tradeMode == TradeMode.Speedup && buyPrice.Currency != null && buyPrice.UpdateDuration == 0 && currencyTotalCount == 0) // Hack / Cheat for client use: It's always required at least 1 element of currency for Speedup action, in the case of 0 until this fail for non refillable tickets and all UI can't help for this actions.
+                {
+                    currencyTotalCount = 1;
+                }
+
+                int currencyPersonalCount = currency != null ? currency.Count : 0;
+
+                UISlider.maxValue = currencyTotalCount;
+                UISlider.value = currencyPersonalCount;
+            }
+        }
+
+        private void Update()
+        {
+            if(Time.unscaledTime < this.nextUpdateTime)
+            {
+                return;
+            }
+
+            if(this.lastIsRefillablePresent == false && this.lastStatus != TradeStatus.Pending)
+            {
+                return;
+            }
+
+            Refresh();
+        }
+    }
+}

@@ -1,0 +1,6 @@
+using Selrolor.Zombicide.Types;
+
+namespace Selrolor.Zombicide.UI.Gachas.Groups.Characters
+{
+    public sealed class UICharactersGachaOpenRewardsStackEffectOnNextStepBegin : BasicEvent { }
+}

@@ -1,0 +1,10 @@
+namespace Selrolor.Zombicide.UI.Gachas.Groups.Characters
+{
+	public enum UICharactersGachaRewardState
+	{
+		UnlockCharacter,
+		UnlockStar,
+		UnlockSkill,
+		MaxRankReached
+	}
+}

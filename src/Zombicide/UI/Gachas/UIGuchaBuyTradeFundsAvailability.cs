@@ -1,0 +1,9 @@
+using Selrolor.Zombicide.Backend.Gachas;
+using Selrolor.Zombicide.UI.DB.Trading;
+
+namespace Selrolor.Zombicide.UI.Gachas
+{
+    public class UIGuchaBuyTradeFundsAvailability : UIDbTradeFundsAvailability<IBackendGachasCatalogItem>
+    {
+    }
+}

@@ -1,0 +1,25 @@
+using Selrolor.Zombicide.Backend.Hospitals;
+using Selrolor.Zombicide.Backend.Hospitals.Patients;
+
+namespace Selrolor.Zombicide.UI.Hospitals
+{
+	public class UIHospitalPatientsCountView : UINotificationBubbleView<IBackendHospital>
+	{
+		protected override int GetNotificationNumber()
+		{
+			int notificationNumber = 0;
+			if (Data == null)
+			{
+				return notificationNumber;
+			}
+			for (int i = 0; i < Data.Patients.Count; i++)
+			{
+				if (Data.Patients[i].Status == BackendHospitalPatientSatus.Healing || Data.Patients[i].Status == BackendHospitalPatientSatus.Waiting)
+				{
+					notificationNumber++;
+				}
+			}
+			return notificationNumber;
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace Selrolor.Zombicide.UI.PeriodicReward
+{
+    public class UIPeriodicRewardDayDataCurrentAvailability : UIAvailability<UIPeriodicRewardDayData>
+    {
+        protected override bool GetAvailability()
+        {
+            return Data.IsCurrent;
+        }
+    }
+}

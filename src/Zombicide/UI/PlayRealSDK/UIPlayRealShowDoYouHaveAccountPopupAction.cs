@@ -1,0 +1,25 @@
+using UnityEngine;
+using Zenject;
+
+namespace Selrolor.Zombicide.UI.PlayRealSDK
+{
+    public class UIPlayRealShowDoYouHaveAccountPopupAction : UIAction
+    {
+        [SerializeField]
+        [Inject]
+        private UIPlayRealAccountManagementView uiAccountManagementView;
+
+        protected override void Execution() {
+            if (uiAccountManagementView == null) {
+                Debug.LogWarning(Warning.GetMissingReferenceMsg(nameof(uiAccountManagementView)), this);
+            }
+
+            if (uiAccountManagementView == null) {
+                return;
+            }
+
+            uiAccountManagementView.ui.ConnectRewardsPopup.Hide();
+            uiAccountManagementView.ui.DoYouHaveAnAccountPopup.Show();
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using Selrolor.Zombicide.Backend.UI;
+using Selrolor.Zombicide.UI;
+
+namespace Selrolor.Zombicide.UI.Promopacks
+{
+    public class UIPromopackBoxLabelText : UITextView<IBackendUILayoutPromopack>
+    {
+        public override void Refresh()
+        {
+            if (null == UIText)
+            {
+                return;
+            }
+
+            UIText.Format(Data?.BoxText2 ?? string.Empty);
+        }
+    }
+}

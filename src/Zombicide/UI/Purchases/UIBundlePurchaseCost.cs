@@ -1,0 +1,9 @@
+using Selrolor.Zombicide.Backend.Types;
+using Selrolor.Zombicide.UI.DB.Trading;
+
+namespace Selrolor.Zombicide.UI.Purchases
+{
+    public class UIBundlePurchaseCost : UIDbBundlePurchaseCost<ICharactersBundle>
+    {
+    }
+}

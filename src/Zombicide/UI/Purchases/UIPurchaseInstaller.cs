@@ -1,0 +1,8 @@
+using Selrolor.Zombicide.Backend.Purchases;
+
+namespace Selrolor.Zombicide.UI.Purchases
+{
+    public sealed class UIPurchaseInstaller : UIInstaller<IBackendPurchase>
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using Selrolor.Zombicide.Backend.Purchases;
+using Selrolor.Zombicide.UI.DB.Trading;
+
+namespace Selrolor.Zombicide.UI.Purchases
+{
+    public class UIPurchasePromisedAction : UIDbPurchasePromisedAction<IBackendPurchase>
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Selrolor.Zombicide.UI.Tales
+{
+    public enum UITalesCharacterListItemLockState
+    {
+        Unavailable,
+        Locked,
+        Unlocked
+    }
+}

@@ -1,0 +1,7 @@
+namespace Selrolor.Zombicide.UI.Team
+{
+    public struct UITeamSelectionData
+    {
+        public bool IsSelected;
+    }
+}

@@ -1,0 +1,40 @@
+using UnityEngine;
+using UGUI.Playlive;
+
+namespace Selrolor.Zombicide.UI.Tutorial
+{
+    public sealed class UITutorialActivateAllTargetUIButtonsAction : UIAction
+    {
+        #region Variables
+
+        [Header("Target UI")]
+        public string uiTargetID;
+
+        public bool activate = true;
+        public bool includingInactive = true;
+
+        #endregion
+
+        #region Public methods
+
+        protected sealed override void Execution()
+        {
+			if (string.IsNullOrEmpty(uiTargetID)) {
+				Debug.LogWarning("[Tutorial] Target UI ID is not defined", this);
+				return;
+			}
+
+			var targetUIs = UITutorialTarget.FindAllTargetUIs(uiTargetID, includingInactive);
+			foreach(var targetUI in targetUIs)
+			{
+				var button = targetUI.GetComponent<UnityEngine.UI.Button>();
+				if(button != null)
+				{
+					button.interactable = activate;
+				}
+			}
+        }
+
+        #endregion
+    }
+}

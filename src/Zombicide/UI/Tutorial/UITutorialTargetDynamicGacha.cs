@@ -1,0 +1,8 @@
+using Selrolor.Zombicide.Backend.Gachas;
+
+namespace Selrolor.Zombicide.UI.Tutorial
+{
+    public class UITutorialTargetDynamicGacha : UITutorialTarget<IBackendGachasCatalogItem>
+    {
+    }
+}

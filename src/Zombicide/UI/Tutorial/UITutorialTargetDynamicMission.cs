@@ -1,0 +1,8 @@
+using Selrolor.Zombicide.Backend.Missions;
+
+namespace Selrolor.Zombicide.UI.Tutorial
+{
+    public class UITutorialTargetDynamicMission : UITutorialTarget<IBackendMission>
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using Selrolor.Zombicide.Backend.Types;
+
+namespace Selrolor.Zombicide.UI.Tutorial
+{
+    public class UITutorialTargetDynamicWeapon : UITutorialTarget<IWeaponLevel>
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Selrolor.Zombicide.UI.Tutorial
+{
+    public enum UITutorialStepRepeating
+    {
+        Always,
+        IfNotFinished,
+        IfNotStarted
+    }
+}

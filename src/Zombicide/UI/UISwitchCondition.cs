@@ -1,0 +1,8 @@
+namespace Selrolor.Zombicide.UI
+{
+    public enum UISwitchCondition
+    {
+        Equal,
+        NotEqual
+    }
+}

@@ -1,0 +1,9 @@
+namespace Selrolor.Zombicide.UI
+{
+    public enum UIWindowAnimation
+    {
+        none,
+        scaleUp,
+        scaleDown
+    }
+}

@@ -1,0 +1,19 @@
+using Selrolor.Zombicide.Backend.Types;
+
+namespace Selrolor.Zombicide.UI.Weapons.Levels
+{
+	public class UIWeaponLevelAccuracyAvailability : UIAvailability<IWeaponLevel>
+	{
+		protected override bool GetAvailability()
+		{
+			if (Data == null)
+			{
+				return false;
+			}
+
+			var level = Data as IWeaponLevelUpdatable;
+			var updatable = level != null ? level.NextUpdate : null;
+			return updatable != null ? updatable.Stats.Accuracy > Data.Stats.Accuracy : false;
+		}
+	}
+}
