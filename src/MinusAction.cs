@@ -1,8 +1,8 @@
 using DG.Tweening;
-using Selrolor.Jaldator.Backend.Engine;
-using Selrolor.Jaldator.Ingame.Characters.ActionPoints;
-using Selrolor.Jaldator.Ingame.UI;
-using Selrolor.Jaldator.UI;
+using Selrolor.Zombicide.Backend.Engine;
+using Selrolor.Zombicide.Ingame.Characters.ActionPoints;
+using Selrolor.Zombicide.Ingame.UI;
+using Selrolor.Zombicide.UI;
 using UnityEngine;
 using UnityEngine.UI;
 

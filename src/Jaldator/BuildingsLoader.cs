@@ -1,10 +1,10 @@
 using System;
 using Selrolor.ProjectQuad.Scripts.Characters.BuildingPlaces;
-using Selrolor.Jaldator.UI;
+using Selrolor.Zombicide.UI;
 using UnityEngine;
 using Zenject;
 
-namespace Selrolor.Jaldator
+namespace Selrolor.Zombicide
 {
     public class BuildingsLoader : MonoBehaviour
     {

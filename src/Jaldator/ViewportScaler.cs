@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace Selrolor.Jaldator
+namespace Selrolor.Zombicide
 {
     [RequireComponent(typeof(RectTransform))]
     public class ViewportScaler : MonoBehaviour

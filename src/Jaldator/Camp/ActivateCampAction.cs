@@ -1,8 +1,8 @@
-using Selrolor.Jaldator.Types;
+using Selrolor.Zombicide.Types;
 using UnityEngine;
 using Zenject;
 
-namespace Selrolor.Jaldator.Camp
+namespace Selrolor.Zombicide.Camp
 {
     public class ActivateCampAction : BasicAction
     {

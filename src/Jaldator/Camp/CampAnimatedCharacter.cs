@@ -1,12 +1,12 @@
 using System.Collections;
-using Selrolor.Jaldator.AssetBundles;
-using Selrolor.Jaldator.Backend.Types;
-using Selrolor.Jaldator.Ingame.Characters;
-using Selrolor.Jaldator.Loading;
+using Selrolor.Zombicide.AssetBundles;
+using Selrolor.Zombicide.Backend.Types;
+using Selrolor.Zombicide.Ingame.Characters;
+using Selrolor.Zombicide.Loading;
 using UnityEngine;
 using Zenject;
 
-namespace Selrolor.Jaldator.Camp
+namespace Selrolor.Zombicide.Camp
 {
     public abstract class CampAnimatedCharacter : MonoBehaviour
     {

@@ -2,14 +2,14 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Selrolor.Jaldator.Backend;
-using Selrolor.Jaldator.Backend.Characters;
-using Selrolor.Jaldator.Backend.Types;
-using Selrolor.Jaldator.Ingame.Characters;
-using Selrolor.Jaldator.Tools;
+using Selrolor.Zombicide.Backend;
+using Selrolor.Zombicide.Backend.Characters;
+using Selrolor.Zombicide.Backend.Types;
+using Selrolor.Zombicide.Ingame.Characters;
+using Selrolor.Zombicide.Tools;
 using UnityEngine;
 
-namespace Selrolor.Jaldator.Camp
+namespace Selrolor.Zombicide.Camp
 {
     public class CampAnimatedCharacters : MonoBehaviour
     {

@@ -1,9 +1,9 @@
 using System;
-using Selrolor.Jaldator.Constants;
-using Selrolor.Jaldator.UI;
+using Selrolor.Zombicide.Constants;
+using Selrolor.Zombicide.UI;
 using UnityEngine;
 
-namespace Selrolor.Jaldator.Camp
+namespace Selrolor.Zombicide.Camp
 {
     public class CampBuildings : MonoBehaviour
     {

@@ -1,12 +1,12 @@
 using System.Collections;
-using Selrolor.Jaldator.Backend;
-using Selrolor.Jaldator.Backend.Buildings;
-using Selrolor.Jaldator.Constants;
-using Selrolor.Jaldator.Ingame.Characters;
-using Selrolor.Jaldator.Tools;
+using Selrolor.Zombicide.Backend;
+using Selrolor.Zombicide.Backend.Buildings;
+using Selrolor.Zombicide.Constants;
+using Selrolor.Zombicide.Ingame.Characters;
+using Selrolor.Zombicide.Tools;
 using UnityEngine;
 
-namespace Selrolor.Jaldator.Camp
+namespace Selrolor.Zombicide.Camp
 {
     public class CampTrainingCenterAnimatedCharacter : CampAnimatedCharacter
     {

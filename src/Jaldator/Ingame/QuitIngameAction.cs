@@ -1,9 +1,9 @@
-using Selrolor.Jaldator.Backend.Missions;
-using Selrolor.Jaldator.UI;
+using Selrolor.Zombicide.Backend.Missions;
+using Selrolor.Zombicide.UI;
 using UnityEngine;
 using Zenject;
 
-namespace Selrolor.Jaldator.Ingame
+namespace Selrolor.Zombicide.Ingame
 {
     public class QuitIngameAction : UIAction<IBackendMission>
     {

@@ -2,7 +2,7 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace Selrolor.Jaldator.Ingame
+namespace Selrolor.Zombicide.Ingame
 {
     public class UIZombieHitEffect : MonoBehaviour
     {

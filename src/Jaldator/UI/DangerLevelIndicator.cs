@@ -1,9 +1,9 @@
 using DG.Tweening;
-using Selrolor.Jaldator.Ingame.Board;
+using Selrolor.Zombicide.Ingame.Board;
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace Selrolor.Jaldator.UI
+namespace Selrolor.Zombicide.UI
 {
 	public class DangerLevelIndicator : MonoBehaviour
 	{

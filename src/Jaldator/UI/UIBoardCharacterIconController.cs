@@ -1,9 +1,9 @@
-using Selrolor.Jaldator.Backend.Engine;
-using Selrolor.Jaldator.Backend.Types;
+using Selrolor.Zombicide.Backend.Engine;
+using Selrolor.Zombicide.Backend.Types;
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace Selrolor.Jaldator.UI
+namespace Selrolor.Zombicide.UI
 {
     public class UIBoardCharacterIconController : MonoBehaviour
     {

@@ -1,8 +1,8 @@
-using Selrolor.Jaldator.Backend.Services.Gameplay.Board;
-using Selrolor.Jaldator.Backend.Types;
+using Selrolor.Zombicide.Backend.Services.Gameplay.Board;
+using Selrolor.Zombicide.Backend.Types;
 using UnityEngine;
 
-namespace Selrolor.Jaldator.UI
+namespace Selrolor.Zombicide.UI
 {
     public class UIBoardCharactersDisplayerController : MonoBehaviour
     {

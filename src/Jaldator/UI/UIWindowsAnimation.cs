@@ -1,9 +1,9 @@
 using UnityEngine;
 using DG.Tweening;
 using System;
-using Selrolor.Jaldator.Tools;
+using Selrolor.Zombicide.Tools;
 
-namespace Selrolor.Jaldator.UI
+namespace Selrolor.Zombicide.UI
 {
 	public class UIWindowsAnimation
 	{

@@ -1,8 +1,8 @@
 using UnityEngine;
-using Selrolor.Jaldator.Types;
+using Selrolor.Zombicide.Types;
 using Zenject;
 
-namespace Selrolor.Jaldator.UI
+namespace Selrolor.Zombicide.UI
 {
     public class UIWindowsBackButtonHandler : MonoBehaviour
     {

@@ -1,9 +1,9 @@
 using UnityEngine;
 
-using Selrolor.Jaldator.UI.WarningPopup;
-using Selrolor.Jaldator.Localization;
+using Selrolor.Zombicide.UI.WarningPopup;
+using Selrolor.Zombicide.Localization;
 
-namespace Selrolor.Jaldator.UI
+namespace Selrolor.Zombicide.UI
 {
     public static class UIWindowsHelper
     {

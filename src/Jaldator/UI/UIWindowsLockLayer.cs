@@ -2,9 +2,9 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
 using DG.Tweening;
-using Selrolor.Jaldator.Tools;
+using Selrolor.Zombicide.Tools;
 
-namespace Selrolor.Jaldator.UI
+namespace Selrolor.Zombicide.UI
 {
     [RequireComponent(typeof(Image))]
     [RequireComponent(typeof(Button))]

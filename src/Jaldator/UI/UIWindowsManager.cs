@@ -5,13 +5,13 @@ using System.Linq;
 using RSG;
 using UnityEngine;
 
-using Selrolor.Jaldator.UI.UnlockingLevels;
+using Selrolor.Zombicide.UI.UnlockingLevels;
 using Zenject;
 
-using Selrolor.Jaldator.Loading;
-using Selrolor.Jaldator.Types;
+using Selrolor.Zombicide.Loading;
+using Selrolor.Zombicide.Types;
 
-namespace Selrolor.Jaldator.UI
+namespace Selrolor.Zombicide.UI
 {
     public class UIWindowsManager : MonoBehaviour
     {

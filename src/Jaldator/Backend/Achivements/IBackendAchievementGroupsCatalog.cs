@@ -1,9 +1,9 @@
 using System.ComponentModel;
-using Selrolor.Jaldator.Backend.Catalogs;
-using Selrolor.Jaldator.Backend.Inventories.Achievements;
+using Selrolor.Zombicide.Backend.Catalogs;
+using Selrolor.Zombicide.Backend.Inventories.Achievements;
 using RSG;
 
-namespace Selrolor.Jaldator.Backend.Achivements
+namespace Selrolor.Zombicide.Backend.Achivements
 {
     public interface IBackendAchievementGroupsCatalog : IBackendCatalog<IBackendAchievementGroup>, INotifyPropertyChanged
     {

@@ -1,8 +1,8 @@
 using System;
-using Selrolor.Jaldator.Backend.Types;
+using Selrolor.Zombicide.Backend.Types;
 using RSG;
 
-namespace Selrolor.Jaldator.Backend.AutoSaves
+namespace Selrolor.Zombicide.Backend.AutoSaves
 {
     public interface IBackendAutoSave : IInitializable, IId
     {

@@ -1,4 +1,4 @@
-namespace Selrolor.Jaldator.Backend.Catalogs
+namespace Selrolor.Zombicide.Backend.Catalogs
 {
     public interface IBackendCatalogGeneric<TItem> : IBackendCatalog, System.Collections.Generic.IDictionary<string, TItem>, System.Collections.IDictionary
     {

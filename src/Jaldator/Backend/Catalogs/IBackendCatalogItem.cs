@@ -1,6 +1,6 @@
-using Selrolor.Jaldator.Backend.Types;
+using Selrolor.Zombicide.Backend.Types;
 
-namespace Selrolor.Jaldator.Backend.Catalogs
+namespace Selrolor.Zombicide.Backend.Catalogs
 {
     public interface IBackendCatalogItem<TCatalog> : IBackendCatalogItem
         where TCatalog : IBackendCatalog

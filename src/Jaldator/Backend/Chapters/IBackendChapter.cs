@@ -1,10 +1,10 @@
 using System.Collections.Generic;
-using Selrolor.Jaldator.Backend.Catalogs;
-using Selrolor.Jaldator.Backend.Missions;
-using Selrolor.Jaldator.Backend.Types;
-using Selrolor.Jaldator.Constants;
+using Selrolor.Zombicide.Backend.Catalogs;
+using Selrolor.Zombicide.Backend.Missions;
+using Selrolor.Zombicide.Backend.Types;
+using Selrolor.Zombicide.Constants;
 
-namespace Selrolor.Jaldator.Backend.Chapters
+namespace Selrolor.Zombicide.Backend.Chapters
 {
     public interface IBackendChapter : IBackendCatalogItem<IBackendChaptersCatalog>, IEntity
     {

@@ -1,7 +1,7 @@
 using System.ComponentModel;
-using Selrolor.Jaldator.Backend.Types;
+using Selrolor.Zombicide.Backend.Types;
 
-namespace Selrolor.Jaldator.Backend.Characters
+namespace Selrolor.Zombicide.Backend.Characters
 {
     public interface IBackendCharacterHands : ICharacterHands, IId, INotifyPropertyChanged
     {

@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 using System.ComponentModel;
-using Selrolor.Jaldator.Backend.Catalogs;
-using Selrolor.Jaldator.Backend.Types;
+using Selrolor.Zombicide.Backend.Catalogs;
+using Selrolor.Zombicide.Backend.Types;
 
-namespace Selrolor.Jaldator.Backend.Characters
+namespace Selrolor.Zombicide.Backend.Characters
 {
     public interface IBackendCharactersCatalog : IBackendCatalogGeneric<ICharacter>, IInitializable, ICollection<ICharacter>, INotifyPropertyChanged
     {

@@ -1,4 +1,4 @@
-namespace Selrolor.Jaldator.Backend.Collections
+namespace Selrolor.Zombicide.Backend.Collections
 {
     public delegate bool DictionaryKeyTransformer<TKey>(TKey originalKey, out TKey transformedKey);
 }

@@ -1,4 +1,4 @@
-namespace Selrolor.Jaldator.Backend.Constants
+namespace Selrolor.Zombicide.Backend.Constants
 {
     public static class BackendBuildingsConstants
     {

@@ -1,4 +1,4 @@
-namespace Selrolor.Jaldator.Backend.Dialogues
+namespace Selrolor.Zombicide.Backend.Dialogues
 {
     public enum BackendDialogMessageElementPositionType
     {

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
-using Selrolor.Jaldator.Backend.Catalogs;
-using Selrolor.Jaldator.Backend.Types;
+using Selrolor.Zombicide.Backend.Catalogs;
+using Selrolor.Zombicide.Backend.Types;
 
-namespace Selrolor.Jaldator.Backend.Dialogues
+namespace Selrolor.Zombicide.Backend.Dialogues
 {
     public interface IBackendDialog : IBackendCatalogItem<IBackendDialoguesCatalog>, IId
     {

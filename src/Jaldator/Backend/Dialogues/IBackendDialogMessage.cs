@@ -1,6 +1,6 @@
-using Selrolor.Jaldator.Backend.Types;
+using Selrolor.Zombicide.Backend.Types;
 
-namespace Selrolor.Jaldator.Backend.Dialogues
+namespace Selrolor.Zombicide.Backend.Dialogues
 {
     public interface IBackendDialogMessage : IId
     {

@@ -1,4 +1,4 @@
-namespace Selrolor.Jaldator.Backend.Gachas
+namespace Selrolor.Zombicide.Backend.Gachas
 {
     public struct BackendGachasCatalogItemRewardsStatistic
     {

@@ -1,6 +1,6 @@
-using Selrolor.Jaldator.Backend.Catalogs;
+using Selrolor.Zombicide.Backend.Catalogs;
 
-namespace Selrolor.Jaldator.Backend.Gachas
+namespace Selrolor.Zombicide.Backend.Gachas
 {
     public interface IBackendGachasCatalog : IBackendReactiveCatalog<IBackendGachasCatalogItem>
     {

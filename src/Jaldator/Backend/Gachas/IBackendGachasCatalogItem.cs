@@ -1,8 +1,8 @@
 using System.ComponentModel;
-using Selrolor.Jaldator.Backend.Catalogs;
-using Selrolor.Jaldator.Backend.Types;
+using Selrolor.Zombicide.Backend.Catalogs;
+using Selrolor.Zombicide.Backend.Types;
 
-namespace Selrolor.Jaldator.Backend.Gachas
+namespace Selrolor.Zombicide.Backend.Gachas
 {
     public interface IBackendGachasCatalogItem : IBuyable, ITradable, IEntity, INotifyPropertyChanged, IBackendCatalogItem<IBackendGachasCatalog>
     {

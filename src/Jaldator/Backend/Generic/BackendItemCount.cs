@@ -1,4 +1,4 @@
-namespace Selrolor.Jaldator.Backend.Generic
+namespace Selrolor.Zombicide.Backend.Generic
 {
     public struct BackendItemCount<T> where T : class
     {

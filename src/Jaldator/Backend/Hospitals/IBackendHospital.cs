@@ -1,11 +1,11 @@
 using System.Collections.Generic;
 using System.ComponentModel;
-using Selrolor.Jaldator.Backend.Hospitals.Levels;
-using Selrolor.Jaldator.Backend.Hospitals.Patients;
-using Selrolor.Jaldator.Backend.Types;
+using Selrolor.Zombicide.Backend.Hospitals.Levels;
+using Selrolor.Zombicide.Backend.Hospitals.Patients;
+using Selrolor.Zombicide.Backend.Types;
 using RSG;
 
-namespace Selrolor.Jaldator.Backend.Hospitals
+namespace Selrolor.Zombicide.Backend.Hospitals
 {
     public interface IBackendHospital : IInitializable, IId, INotifyPropertyChanged
     {

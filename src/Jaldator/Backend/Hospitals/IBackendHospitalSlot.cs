@@ -1,8 +1,8 @@
 using System.ComponentModel;
-using Selrolor.Jaldator.Backend.Hospitals.Patients;
-using Selrolor.Jaldator.Backend.Types;
+using Selrolor.Zombicide.Backend.Hospitals.Patients;
+using Selrolor.Zombicide.Backend.Types;
 
-namespace Selrolor.Jaldator.Backend.Hospitals
+namespace Selrolor.Zombicide.Backend.Hospitals
 {
     public interface IBackendHospitalSlot : IId, INotifyPropertyChanged
     {

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Selrolor.Jaldator.Backend.IngameSettings
+namespace Selrolor.Zombicide.Backend.IngameSettings
 {
     public interface IBackendIngameSettings
     {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
-using Selrolor.Jaldator.Constants;
+using Selrolor.Zombicide.Constants;
 
-namespace Selrolor.Jaldator.Backend.IngameSpeeches
+namespace Selrolor.Zombicide.Backend.IngameSpeeches
 {
     public interface IBackendIngameSpeeches
     {

@@ -1,6 +1,6 @@
 using System;
 
-namespace Selrolor.Jaldator.Backend.Inventories
+namespace Selrolor.Zombicide.Backend.Inventories
 {
     [Flags]
     public enum BackendInventoryItemCountState

@@ -1,23 +1,23 @@
 using System;
 using System.ComponentModel;
-using Selrolor.Jaldator.Backend.Catalogs;
-using Selrolor.Jaldator.Backend.Inventories.Achievements;
-using Selrolor.Jaldator.Backend.Inventories.Blocking;
-using Selrolor.Jaldator.Backend.Inventories.DirectModifications;
-using Selrolor.Jaldator.Backend.Inventories.Gachas;
-using Selrolor.Jaldator.Backend.Inventories.MutableItems;
-using Selrolor.Jaldator.Backend.Inventories.PeriodicRewards;
-using Selrolor.Jaldator.Backend.Inventories.Purchases;
-using Selrolor.Jaldator.Backend.Inventories.Refilling;
-using Selrolor.Jaldator.Backend.Inventories.Slots;
-using Selrolor.Jaldator.Backend.Profiles;
-using Selrolor.Jaldator.Backend.Resources;
-using Selrolor.Jaldator.Backend.Times;
-using Selrolor.Jaldator.Backend.Types;
+using Selrolor.Zombicide.Backend.Catalogs;
+using Selrolor.Zombicide.Backend.Inventories.Achievements;
+using Selrolor.Zombicide.Backend.Inventories.Blocking;
+using Selrolor.Zombicide.Backend.Inventories.DirectModifications;
+using Selrolor.Zombicide.Backend.Inventories.Gachas;
+using Selrolor.Zombicide.Backend.Inventories.MutableItems;
+using Selrolor.Zombicide.Backend.Inventories.PeriodicRewards;
+using Selrolor.Zombicide.Backend.Inventories.Purchases;
+using Selrolor.Zombicide.Backend.Inventories.Refilling;
+using Selrolor.Zombicide.Backend.Inventories.Slots;
+using Selrolor.Zombicide.Backend.Profiles;
+using Selrolor.Zombicide.Backend.Resources;
+using Selrolor.Zombicide.Backend.Times;
+using Selrolor.Zombicide.Backend.Types;
 using Selrolor.Playlive;
 using Selrolor.Playlive.Entities;
 
-namespace Selrolor.Jaldator.Backend.Inventories
+namespace Selrolor.Zombicide.Backend.Inventories
 {
     public interface IBackendInventory : IBackendCatalogGeneric<BackendInventoryItem>, IInitializable, INotifyPropertyChanged
     {

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using Selrolor.Playlive;
-using Selrolor.Jaldator.Backend.Types;
+using Selrolor.Zombicide.Backend.Types;
 
-namespace Selrolor.Jaldator.Backend.Inventories
+namespace Selrolor.Zombicide.Backend.Inventories
 {
     public interface IBackendInventoryBaseResource : IId, IBackendInventoryMetadataKey, IDictConvertable
     {

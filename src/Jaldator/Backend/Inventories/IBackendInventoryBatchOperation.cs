@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Selrolor.Jaldator.Backend.Inventories
+namespace Selrolor.Zombicide.Backend.Inventories
 {
     public interface IBackendInventoryBatchOperation : IBackendInventoryBaseResource
     {

@@ -1,9 +1,9 @@
 using System.Collections.Generic;
-using Selrolor.Jaldator.Backend.Catalogs;
+using Selrolor.Zombicide.Backend.Catalogs;
 using Selrolor.Playlive;
 using Selrolor.Playlive.Entities;
 
-namespace Selrolor.Jaldator.Backend.Inventories
+namespace Selrolor.Zombicide.Backend.Inventories
 {
     public interface IBackendInventoryCatalogItem : IBackendCatalogItem<IBackendInventoryCatalog>
     {

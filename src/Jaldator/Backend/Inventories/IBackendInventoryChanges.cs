@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace Selrolor.Jaldator.Backend.Inventories
+namespace Selrolor.Zombicide.Backend.Inventories
 {
     public interface IBackendInventoryChanges : IList<BackendInventoryChange>
     {

@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using Selrolor.Playlive.Entities;
 
-namespace Selrolor.Jaldator.Backend.Inventories
+namespace Selrolor.Zombicide.Backend.Inventories
 {
     public interface IBackendInventoryItem : IBackendInventoryBaseResource, INotifyPropertyChanged
     {

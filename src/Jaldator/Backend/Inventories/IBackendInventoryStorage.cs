@@ -1,14 +1,14 @@
 using System;
 using Selrolor.Playlive.Entities;
-using Selrolor.Jaldator.Backend.Catalogs;
-using Selrolor.Jaldator.Backend.Inventories.Slots;
-using Selrolor.Jaldator.Backend.Profiles;
-using Selrolor.Jaldator.Backend.Resources;
-using Selrolor.Jaldator.Backend.Times;
+using Selrolor.Zombicide.Backend.Catalogs;
+using Selrolor.Zombicide.Backend.Inventories.Slots;
+using Selrolor.Zombicide.Backend.Profiles;
+using Selrolor.Zombicide.Backend.Resources;
+using Selrolor.Zombicide.Backend.Times;
 using RSG;
 using Selrolor.Playlive;
 
-namespace Selrolor.Jaldator.Backend.Inventories
+namespace Selrolor.Zombicide.Backend.Inventories
 {
     public interface IBackendInventoryStorage : IBackendCatalogGeneric<BackendInventoryItem>
     {

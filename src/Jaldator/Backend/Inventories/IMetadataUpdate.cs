@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Selrolor.Playlive;
 
-namespace Selrolor.Jaldator.Backend.Inventories
+namespace Selrolor.Zombicide.Backend.Inventories
 {
     public interface IMetadataUpdate : IDictConvertable
     {

@@ -8,15 +8,15 @@ using Selrolor.Playlive.EntityFactories;
 using Selrolor.Playlive.Entities;
 using Selrolor.Playlive.Services;
 using Selrolor.Resources;
-using Selrolor.Jaldator.Backend.Catalogs;
-using Selrolor.Jaldator.Services.PlayliveSDK;
+using Selrolor.Zombicide.Backend.Catalogs;
+using Selrolor.Zombicide.Services.PlayliveSDK;
 
 using RSG;
 
 using UnityEngine;
 using Debug = UnityEngine.Debug;
 
-namespace Selrolor.Jaldator.Backend.Resources
+namespace Selrolor.Zombicide.Backend.Resources
 {
     public class BackendResourcesCatalog : BackendCatalogGeneric<BaseResource>, IBackendResourcesCatalog
     {

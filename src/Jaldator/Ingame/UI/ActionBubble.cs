@@ -1,16 +1,16 @@
 using DG.Tweening;
-using Selrolor.Jaldator.Backend.Engine;
-using Selrolor.Jaldator.Backend.Types;
-using Selrolor.Jaldator.Ingame.Characters;
-using Selrolor.Jaldator.Ingame.Characters.ActionPoints;
-using Selrolor.Jaldator.Ingame.Characters.Skills;
-using Selrolor.Jaldator.UI;
+using Selrolor.Zombicide.Backend.Engine;
+using Selrolor.Zombicide.Backend.Types;
+using Selrolor.Zombicide.Ingame.Characters;
+using Selrolor.Zombicide.Ingame.Characters.ActionPoints;
+using Selrolor.Zombicide.Ingame.Characters.Skills;
+using Selrolor.Zombicide.UI;
 using UnityEngine;
 using UnityEngine.UI;
-using Selrolor.Jaldator.Tools;
-using Selrolor.Jaldator.Backend.Types.Skills;
+using Selrolor.Zombicide.Tools;
+using Selrolor.Zombicide.Backend.Types.Skills;
 
-namespace Selrolor.Jaldator.Ingame.UI
+namespace Selrolor.Zombicide.Ingame.UI
 {
     public class ActionBubble : MonoBehaviour
     {

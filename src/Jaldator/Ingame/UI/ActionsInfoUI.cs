@@ -1,12 +1,12 @@
 using System.Collections.Generic;
 using System.Linq;
-using Selrolor.Jaldator.Backend.Engine;
-using Selrolor.Jaldator.Backend.Services.GameData;
-using Selrolor.Jaldator.Backend.Types;
-using Selrolor.Jaldator.Ingame.Characters.ActionPoints;
+using Selrolor.Zombicide.Backend.Engine;
+using Selrolor.Zombicide.Backend.Services.GameData;
+using Selrolor.Zombicide.Backend.Types;
+using Selrolor.Zombicide.Ingame.Characters.ActionPoints;
 using UnityEngine;
 
-namespace Selrolor.Jaldator.Ingame.UI
+namespace Selrolor.Zombicide.Ingame.UI
 {
     public class ActionsInfoUI : MonoBehaviour
     {

@@ -1,8 +1,8 @@
-using Selrolor.Jaldator.Ingame.Characters.Skills;
+using Selrolor.Zombicide.Ingame.Characters.Skills;
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace Selrolor.Jaldator.Ingame.UI
+namespace Selrolor.Zombicide.Ingame.UI
 {
 	public class SkillDisplay : MonoBehaviour
 	{

@@ -1,11 +1,11 @@
-using Selrolor.Jaldator.Backend.Engine;
-using Selrolor.Jaldator.Backend.Types;
-using Selrolor.Jaldator.Ingame.Characters.ActionPoints;
-using Selrolor.Jaldator.UI;
+using Selrolor.Zombicide.Backend.Engine;
+using Selrolor.Zombicide.Backend.Types;
+using Selrolor.Zombicide.Ingame.Characters.ActionPoints;
+using Selrolor.Zombicide.UI;
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace Selrolor.Jaldator.Ingame.UI
+namespace Selrolor.Zombicide.Ingame.UI
 {
     public class UIActionPoint : MonoBehaviour
     {

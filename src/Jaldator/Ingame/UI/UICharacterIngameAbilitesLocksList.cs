@@ -1,7 +1,7 @@
-using Selrolor.Jaldator.Ingame.Characters.Skills;
-using Selrolor.Jaldator.UI;
+using Selrolor.Zombicide.Ingame.Characters.Skills;
+using Selrolor.Zombicide.UI;
 
-namespace Selrolor.Jaldator.Ingame.UI
+namespace Selrolor.Zombicide.Ingame.UI
 {
     public class UICharacterIngameAbilitesLocksList : UIView<IBoardCharacter>
     {

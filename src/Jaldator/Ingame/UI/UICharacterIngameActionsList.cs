@@ -1,8 +1,8 @@
-using Selrolor.Jaldator.Ingame.Characters.ActionPoints;
-using Selrolor.Jaldator.UI;
+using Selrolor.Zombicide.Ingame.Characters.ActionPoints;
+using Selrolor.Zombicide.UI;
 using UnityEngine;
 
-namespace Selrolor.Jaldator.Ingame.UI
+namespace Selrolor.Zombicide.Ingame.UI
 {
 	public class UICharacterIngameActionsList : UIView<IBoardCharacter>
 	{		

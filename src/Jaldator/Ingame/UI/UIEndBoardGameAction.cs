@@ -1,10 +1,10 @@
 using System;
-using Selrolor.Jaldator.UI.DB;
+using Selrolor.Zombicide.UI.DB;
 using RSG;
 using UnityEngine;
 using Zenject;
 
-namespace Selrolor.Jaldator.Ingame.UI
+namespace Selrolor.Zombicide.Ingame.UI
 {
     public class UIEndBoardGameAction : UIDbPromisedAction<BoardGameProgressManager>
     {

@@ -1,8 +1,8 @@
-using Selrolor.Jaldator.Backend.Types;
-using Selrolor.Jaldator.UI;
+using Selrolor.Zombicide.Backend.Types;
+using Selrolor.Zombicide.UI;
 using UnityEngine;
 
-namespace Selrolor.Jaldator.Ingame.UI
+namespace Selrolor.Zombicide.Ingame.UI
 {
     public class UIIngameWeaponAttackActionAvailability : UIAvailability<ICharacterWeapon>
     {

@@ -1,8 +1,8 @@
-using Selrolor.Jaldator.Backend.Types;
-using Selrolor.Jaldator.Ingame.Characters;
-using Selrolor.Jaldator.UI;
+using Selrolor.Zombicide.Backend.Types;
+using Selrolor.Zombicide.Ingame.Characters;
+using Selrolor.Zombicide.UI;
 
-namespace Selrolor.Jaldator.Ingame.UI
+namespace Selrolor.Zombicide.Ingame.UI
 {
     public class UIIngameWeaponAttackActionWithReloadAvailability : UIAvailability<ICharacterWeapon>
     {

@@ -1,11 +1,11 @@
 using System;
 using DG.Tweening;
-using Selrolor.Jaldator.UI;
+using Selrolor.Zombicide.UI;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 
-namespace Selrolor.Jaldator.Ingame.UI
+namespace Selrolor.Zombicide.Ingame.UI
 {
     public class UIIngameWeaponCard : MonoBehaviour, IUIContainer<IBoardWeapon>
     {

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace Selrolor.Jaldator.Ingame.UI
+namespace Selrolor.Zombicide.Ingame.UI
 {
     public class UIResultScreen : MonoBehaviour
     {

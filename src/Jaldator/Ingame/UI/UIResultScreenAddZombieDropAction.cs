@@ -1,13 +1,13 @@
 using System;
-using Selrolor.Jaldator.Backend;
-using Selrolor.Jaldator.Backend.Inventories;
-using Selrolor.Jaldator.Backend.Types;
-using Selrolor.Jaldator.Tools;
-using Selrolor.Jaldator.UI.DB;
+using Selrolor.Zombicide.Backend;
+using Selrolor.Zombicide.Backend.Inventories;
+using Selrolor.Zombicide.Backend.Types;
+using Selrolor.Zombicide.Tools;
+using Selrolor.Zombicide.UI.DB;
 using RSG;
 using UnityEngine;
 
-namespace Selrolor.Jaldator.Ingame.UI
+namespace Selrolor.Zombicide.Ingame.UI
 {
     public class UIResultScreenAddZombieDropAction : UIDbPromisedAction<BoardGameProgressManager>
     {

@@ -1,8 +1,8 @@
-using Selrolor.Jaldator.UI;
+using Selrolor.Zombicide.UI;
 using TMPro;
 using UnityEngine;
 
-namespace Selrolor.Jaldator.Ingame.UI
+namespace Selrolor.Zombicide.Ingame.UI
 {
     public class UIResultScreenFoodCollected : UITextView<BoardGameProgressManager>
     {

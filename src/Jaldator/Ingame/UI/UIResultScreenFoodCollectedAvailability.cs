@@ -1,6 +1,6 @@
-using Selrolor.Jaldator.UI;
+using Selrolor.Zombicide.UI;
 
-namespace Selrolor.Jaldator.Ingame.UI
+namespace Selrolor.Zombicide.Ingame.UI
 {
     public class UIResultScreenFoodCollectedAvailability : UIAvailability<BoardGameProgressManager>
     {

@@ -1,9 +1,9 @@
 using System;
-using Selrolor.Jaldator.Ingame.Missions;
-using Selrolor.Jaldator.UI;
+using Selrolor.Zombicide.Ingame.Missions;
+using Selrolor.Zombicide.UI;
 using UnityEngine;
 
-namespace Selrolor.Jaldator.Ingame.UI
+namespace Selrolor.Zombicide.Ingame.UI
 {
     public class UIResultScreenMissionResultSwitch : UISwitch<BoardGameProgressManager, MissionStatus>
     {

@@ -1,7 +1,7 @@
-using Selrolor.Jaldator.UI;
+using Selrolor.Zombicide.UI;
 using UnityEngine;
 
-namespace Selrolor.Jaldator.Ingame.UI
+namespace Selrolor.Zombicide.Ingame.UI
 {
     public class UIResultScreenSearchResultsAvailability : UIAvailability<BoardGameProgressManager>
     {

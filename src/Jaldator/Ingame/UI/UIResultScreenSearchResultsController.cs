@@ -1,10 +1,10 @@
-using Selrolor.Jaldator.Backend.Types;
-using Selrolor.Jaldator.UI;
-using Selrolor.Jaldator.UI.DataSets;
+using Selrolor.Zombicide.Backend.Types;
+using Selrolor.Zombicide.UI;
+using Selrolor.Zombicide.UI.DataSets;
 using UnityEngine;
 
 
-namespace Selrolor.Jaldator.Ingame.UI
+namespace Selrolor.Zombicide.Ingame.UI
 {
     public class UIResultScreenSearchResultsController : UIDataSetController<IWeapon> 
     {

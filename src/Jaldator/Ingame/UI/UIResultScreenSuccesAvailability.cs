@@ -1,7 +1,7 @@
-using Selrolor.Jaldator.Backend.Missions;
-using Selrolor.Jaldator.UI;
+using Selrolor.Zombicide.Backend.Missions;
+using Selrolor.Zombicide.UI;
 
-namespace Selrolor.Jaldator.Ingame.UI
+namespace Selrolor.Zombicide.Ingame.UI
 {
     public class UIResultScreenSuccesAvailability : UIAvailability<BoardGameProgressManager>
     {

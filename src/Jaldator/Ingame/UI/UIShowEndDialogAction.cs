@@ -1,12 +1,12 @@
 using System;
-using Selrolor.Jaldator.Dialogues;
-using Selrolor.Jaldator.UI.DB;
+using Selrolor.Zombicide.Dialogues;
+using Selrolor.Zombicide.UI.DB;
 using RSG;
 using UnityEngine;
 using UnityEngine.Events;
 using Zenject;
 
-namespace Selrolor.Jaldator.Ingame.UI
+namespace Selrolor.Zombicide.Ingame.UI
 {
     public class UIShowEndDialogAction : UIDbPromisedAction<BoardGameProgressManager>
     {

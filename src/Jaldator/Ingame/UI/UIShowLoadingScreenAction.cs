@@ -1,8 +1,8 @@
-using Selrolor.Jaldator.UI;
+using Selrolor.Zombicide.UI;
 using UnityEngine;
 using Zenject;
 
-namespace Selrolor.Jaldator.Ingame.UI
+namespace Selrolor.Zombicide.Ingame.UI
 {
     public class UIShowLoadingScreenAction : UIAction
     {

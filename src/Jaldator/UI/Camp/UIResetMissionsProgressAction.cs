@@ -1,8 +1,8 @@
 using System.Linq;
-using Selrolor.Jaldator.UI.Chapters.Helpers;
+using Selrolor.Zombicide.UI.Chapters.Helpers;
 using RSG;
 
-namespace Selrolor.Jaldator.UI.Camp
+namespace Selrolor.Zombicide.UI.Camp
 {
     public class UIResetMissionsProgressAction : UIAction
     {

@@ -1,12 +1,12 @@
 using System.Collections.Generic;
 using System.Linq;
-using Selrolor.Jaldator.Backend;
-using Selrolor.Jaldator.Backend.Chapters;
-using Selrolor.Jaldator.Localization;
-using Selrolor.Jaldator.Tools;
+using Selrolor.Zombicide.Backend;
+using Selrolor.Zombicide.Backend.Chapters;
+using Selrolor.Zombicide.Localization;
+using Selrolor.Zombicide.Tools;
 using UnityEngine;
 
-namespace Selrolor.Jaldator.UI.Chapters
+namespace Selrolor.Zombicide.UI.Chapters
 {
     public class UIChapterDifficultiesView : UIView<IBackendChapter>
     {

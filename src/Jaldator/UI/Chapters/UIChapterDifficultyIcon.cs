@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace Selrolor.Jaldator.UI.Chapters
+namespace Selrolor.Zombicide.UI.Chapters
 {
     public class UIChapterDifficultyIcon : MonoBehaviour
     {

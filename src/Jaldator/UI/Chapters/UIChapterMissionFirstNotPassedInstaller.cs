@@ -1,7 +1,7 @@
-using Selrolor.Jaldator.Backend.Chapters;
-using Selrolor.Jaldator.Backend.Missions;
+using Selrolor.Zombicide.Backend.Chapters;
+using Selrolor.Zombicide.Backend.Missions;
 
-namespace Selrolor.Jaldator.UI.Chapters
+namespace Selrolor.Zombicide.UI.Chapters
 {
     public class UIChapterMissionFirstNotPassedInstaller : UIView<IBackendChapter>
     {

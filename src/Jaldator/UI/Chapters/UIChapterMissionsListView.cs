@@ -1,7 +1,7 @@
-using Selrolor.Jaldator.Backend.Chapters;
+using Selrolor.Zombicide.Backend.Chapters;
 using UnityEngine;
 
-namespace Selrolor.Jaldator.UI.Chapters
+namespace Selrolor.Zombicide.UI.Chapters
 {
     public class UIChapterMissionsListView : UIView<IBackendChapter>
     {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-namespace Selrolor.Jaldator.UI.Chapters
+namespace Selrolor.Zombicide.UI.Chapters
 {
     public class UIChapterMissionsPositions : MonoBehaviour
     {

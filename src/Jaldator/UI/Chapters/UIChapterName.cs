@@ -1,11 +1,11 @@
-using Selrolor.Jaldator.Backend;
-using Selrolor.Jaldator.Backend.Chapters;
-using Selrolor.Jaldator.Localization;
-using Selrolor.Jaldator.Localization.Unity;
-using Selrolor.Jaldator.UI;
-using Selrolor.Jaldator.UI.Chapters;
+using Selrolor.Zombicide.Backend;
+using Selrolor.Zombicide.Backend.Chapters;
+using Selrolor.Zombicide.Localization;
+using Selrolor.Zombicide.Localization.Unity;
+using Selrolor.Zombicide.UI;
+using Selrolor.Zombicide.UI.Chapters;
 
-namespace Selrolor.Jaldator.UI.Chapters
+namespace Selrolor.Zombicide.UI.Chapters
 {
     public class UIChapterName : UITextView<IBackendChapter>
     {

@@ -1,10 +1,10 @@
-using Selrolor.Jaldator.Backend;
-using Selrolor.Jaldator.Backend.Chapters;
-using Selrolor.Jaldator.Constants;
-using Selrolor.Jaldator.Tools;
+using Selrolor.Zombicide.Backend;
+using Selrolor.Zombicide.Backend.Chapters;
+using Selrolor.Zombicide.Constants;
+using Selrolor.Zombicide.Tools;
 using UnityEngine;
 
-namespace Selrolor.Jaldator.UI.Chapters
+namespace Selrolor.Zombicide.UI.Chapters
 {
     public class UIChapterNextChapterInstaller : MonoBehaviour
     {

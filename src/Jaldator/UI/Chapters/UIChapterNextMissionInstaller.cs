@@ -1,6 +1,6 @@
-using Selrolor.Jaldator.Backend.Chapters;
+using Selrolor.Zombicide.Backend.Chapters;
 
-namespace Selrolor.Jaldator.UI.Chapters
+namespace Selrolor.Zombicide.UI.Chapters
 {
     public class UIChapterNextMissionInstaller : UIContainer<IBackendChapter>
     {

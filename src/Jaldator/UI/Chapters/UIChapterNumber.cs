@@ -1,8 +1,8 @@
-using Selrolor.Jaldator.Backend.Chapters;
-using Selrolor.Jaldator.UI;
-using Selrolor.Jaldator.UI.Chapters;
+using Selrolor.Zombicide.Backend.Chapters;
+using Selrolor.Zombicide.UI;
+using Selrolor.Zombicide.UI.Chapters;
 
-namespace Selrolor.Jaldator.UI.Chapters
+namespace Selrolor.Zombicide.UI.Chapters
 {
     public class UIChapterNumber : UITextView<IBackendChapterStaticInfo>
     {

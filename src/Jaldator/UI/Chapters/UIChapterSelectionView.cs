@@ -1,8 +1,8 @@
-using Selrolor.Jaldator.Backend.Chapters;
+using Selrolor.Zombicide.Backend.Chapters;
 using UnityEngine;
 using UnityEngine.Events;
 
-namespace Selrolor.Jaldator.UI.Chapters
+namespace Selrolor.Zombicide.UI.Chapters
 {
     public class UIChapterSelectionView : UIView<IBackendChapter>
     {

@@ -1,10 +1,10 @@
-using Selrolor.Jaldator.Backend;
-using Selrolor.Jaldator.Backend.Chapters;
-using Selrolor.Jaldator.Localization;
-using Selrolor.Jaldator.UI;
-using Selrolor.Jaldator.UI.Chapters;
+using Selrolor.Zombicide.Backend;
+using Selrolor.Zombicide.Backend.Chapters;
+using Selrolor.Zombicide.Localization;
+using Selrolor.Zombicide.UI;
+using Selrolor.Zombicide.UI.Chapters;
 
-namespace Selrolor.Jaldator.UI.Chapters
+namespace Selrolor.Zombicide.UI.Chapters
 {
     public class UIChapterTitle : UITextView<IBackendChapter>
     {

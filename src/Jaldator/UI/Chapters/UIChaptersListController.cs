@@ -1,11 +1,11 @@
 using System.Collections.Generic;
 using System.Linq;
-using Selrolor.Jaldator.Backend.Chapters;
-using Selrolor.Jaldator.UI.DataSets;
-using Selrolor.Jaldator.UI.Lists;
+using Selrolor.Zombicide.Backend.Chapters;
+using Selrolor.Zombicide.UI.DataSets;
+using Selrolor.Zombicide.UI.Lists;
 using UnityEngine;
 
-namespace Selrolor.Jaldator.UI.Chapters
+namespace Selrolor.Zombicide.UI.Chapters
 {
     public sealed class UIChaptersListController : UIDataSetController<IBackendChapter>
     {

@@ -1,13 +1,13 @@
 using System.Collections.Generic;
 using System.Linq;
-using Selrolor.Jaldator.Backend;
-using Selrolor.Jaldator.Backend.Chapters;
-using Selrolor.Jaldator.Backend.Missions;
-using Selrolor.Jaldator.Constants;
-using Selrolor.Jaldator.Tools;
+using Selrolor.Zombicide.Backend;
+using Selrolor.Zombicide.Backend.Chapters;
+using Selrolor.Zombicide.Backend.Missions;
+using Selrolor.Zombicide.Constants;
+using Selrolor.Zombicide.Tools;
 using UnityEngine;
 
-namespace Selrolor.Jaldator.UI.Chapters
+namespace Selrolor.Zombicide.UI.Chapters
 {
     public class UIChaptersListInstaller : UIInstallerByBackend
     {

@@ -1,7 +1,7 @@
-using Selrolor.Jaldator.Backend.Missions;
-using Selrolor.Jaldator.UI.Chapters;
+using Selrolor.Zombicide.Backend.Missions;
+using Selrolor.Zombicide.UI.Chapters;
 
-namespace Selrolor.Jaldator.UI.Missions
+namespace Selrolor.Zombicide.UI.Missions
 {
     public class UIChapterUnlockedAvailability : UIAvailability<UIChapterData>
     {

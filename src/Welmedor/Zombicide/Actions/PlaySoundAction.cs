@@ -2,7 +2,7 @@ using DarkTonic.MasterAudio;
 using Selrolor.Zombicide.Types;
 using UnityEngine;
 
-namespace Welmedor.Zombicide.Actions
+namespace Selrolor.Zombicide.Actions
 {
 	public class PlaySoundAction : BasicAction
 	{

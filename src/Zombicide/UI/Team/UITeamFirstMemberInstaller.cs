@@ -3,7 +3,7 @@ using Selrolor.Zombicide.UI;
 using System.Linq;
 using Selrolor.Zombicide.Backend.Types;
 
-namespace SelroLor.Zombicide.UI.Team
+namespace Selrolor.Zombicide.UI.Team
 {
     /// <summary>
     /// This Installer responsible for fill Character sensative UI elements with data of the first team member {<see cref="ICharacter"/>}

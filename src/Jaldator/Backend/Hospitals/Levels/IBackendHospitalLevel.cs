@@ -1,6 +1,6 @@
-using Selrolor.Jaldator.Backend.Types;
+using Selrolor.Zombicide.Backend.Types;
 
-namespace Selrolor.Jaldator.Backend.Hospitals.Levels
+namespace Selrolor.Zombicide.Backend.Hospitals.Levels
 {
     public interface IBackendHospitalLevel : ILevel
     {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 
-namespace Selrolor.Jaldator.Backend.Hospitals.Levels
+namespace Selrolor.Zombicide.Backend.Hospitals.Levels
 {
     public interface IBackendHospitalLevelUpdatable : IBackendHospitalLevel, INotifyPropertyChanged
     {

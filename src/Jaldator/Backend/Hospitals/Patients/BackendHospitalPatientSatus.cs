@@ -1,4 +1,4 @@
-namespace Selrolor.Jaldator.Backend.Hospitals.Patients
+namespace Selrolor.Zombicide.Backend.Hospitals.Patients
 {
     public enum BackendHospitalPatientSatus
     {

@@ -1,7 +1,7 @@
 using System.ComponentModel;
-using Selrolor.Jaldator.Backend.Types;
+using Selrolor.Zombicide.Backend.Types;
 
-namespace Selrolor.Jaldator.Backend.Hospitals.Patients
+namespace Selrolor.Zombicide.Backend.Hospitals.Patients
 {
     public interface IBackendHospitalPatient : IId, INotifyPropertyChanged
     {

@@ -1,4 +1,4 @@
-namespace Selrolor.Jaldator.Backend.Inventories.Achievements
+namespace Selrolor.Zombicide.Backend.Inventories.Achievements
 {
     public enum BackendInventoryAchievementProgressStatus
     {

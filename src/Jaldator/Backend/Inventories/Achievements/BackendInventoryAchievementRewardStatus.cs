@@ -1,6 +1,6 @@
 using System;
 
-namespace Selrolor.Jaldator.Backend.Inventories.Achievements
+namespace Selrolor.Zombicide.Backend.Inventories.Achievements
 {
     [Flags]
     public enum BackendInventoryAchievementRewardStatus

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using RSG;
 using Selrolor.Playlive.Entities;
 
-namespace Selrolor.Jaldator.Backend.Inventories.Achievements
+namespace Selrolor.Zombicide.Backend.Inventories.Achievements
 {
     public interface IBackendInventoryAchievementsService : IBackendInventoryService
     {

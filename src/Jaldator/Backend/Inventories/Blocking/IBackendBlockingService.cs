@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using RSG;
 
-namespace Selrolor.Jaldator.Backend.Inventories.Blocking
+namespace Selrolor.Zombicide.Backend.Inventories.Blocking
 {
     public interface IBackendBlockingService : IBackendInventoryService
     {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using RSG;
 
-namespace Selrolor.Jaldator.Backend.Inventories.DirectModifications
+namespace Selrolor.Zombicide.Backend.Inventories.DirectModifications
 {
     public interface IBackendDirectModificationService : IBackendInventoryService
     {

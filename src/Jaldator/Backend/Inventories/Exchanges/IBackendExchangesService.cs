@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using RSG;
 using Selrolor.Playlive.Entities;
 
-namespace Selrolor.Jaldator.Backend.Inventories.Exchanges
+namespace Selrolor.Zombicide.Backend.Inventories.Exchanges
 {
     public interface IBackendExchangesService : IBackendInventoryService
     {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using RSG;
 using Selrolor.Playlive.Entities;
 
-namespace Selrolor.Jaldator.Backend.Inventories.Gachas
+namespace Selrolor.Zombicide.Backend.Inventories.Gachas
 {
     public interface IBackendGachasService : IBackendInventoryService
     {

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Selrolor.Jaldator.Backend.Inventories.MutableItems
+namespace Selrolor.Zombicide.Backend.Inventories.MutableItems
 {
     public interface IBackendMutableItem : IBackendInventoryBaseResource
     {

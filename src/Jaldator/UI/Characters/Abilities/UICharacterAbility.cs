@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace Selrolor.Jaldator.UI.Characters.Abilities
+namespace Selrolor.Zombicide.UI.Characters.Abilities
 {
     public class UICharacterAbility : MonoBehaviour
     {

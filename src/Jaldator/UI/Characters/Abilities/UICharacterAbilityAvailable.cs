@@ -1,6 +1,6 @@
-using Selrolor.Jaldator.Backend.Types;
+using Selrolor.Zombicide.Backend.Types;
 
-namespace Selrolor.Jaldator.UI.Characters.Abilities
+namespace Selrolor.Zombicide.UI.Characters.Abilities
 {
     public class UICharacterAbilityAvailable : UIAvailability<IAbilityLevel>
     {

@@ -1,9 +1,9 @@
 using UnityEngine;
-using Selrolor.Jaldator.Ingame;
-using Selrolor.Jaldator.UI.Characters.Abilities;
+using Selrolor.Zombicide.Ingame;
+using Selrolor.Zombicide.UI.Characters.Abilities;
 using UnityEngine.SocialPlatforms;
 
-namespace Selrolor.Jaldator.UI.Characters.Abilities
+namespace Selrolor.Zombicide.UI.Characters.Abilities
 {
     public class UICharacterAbilityColor : UIImageView<UICharacterAbilityData>
     {

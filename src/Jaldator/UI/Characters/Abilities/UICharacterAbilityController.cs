@@ -1,7 +1,7 @@
 using DG.Tweening;
 using UnityEngine;
 
-namespace Selrolor.Jaldator.UI.Characters.Abilities
+namespace Selrolor.Zombicide.UI.Characters.Abilities
 {
     public class UICharacterAbilityController : MonoBehaviour
     {

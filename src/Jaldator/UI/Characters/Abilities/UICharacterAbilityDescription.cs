@@ -1,8 +1,8 @@
-using Selrolor.Jaldator.Backend;
-using Selrolor.Jaldator.Backend.Types;
-using Selrolor.Jaldator.Localization;
+using Selrolor.Zombicide.Backend;
+using Selrolor.Zombicide.Backend.Types;
+using Selrolor.Zombicide.Localization;
 
-namespace Selrolor.Jaldator.UI.Characters.Abilities
+namespace Selrolor.Zombicide.UI.Characters.Abilities
 {
     public class UICharacterAbilityDescription : UITextView<IAbilityLevel>
     {

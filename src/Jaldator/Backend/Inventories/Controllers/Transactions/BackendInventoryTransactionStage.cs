@@ -1,4 +1,4 @@
-namespace Selrolor.Jaldator.Backend.Inventories.Controllers.Transactions
+namespace Selrolor.Zombicide.Backend.Inventories.Controllers.Transactions
 {
     public enum BackendInventoryTransactionStage
     {
