@@ -1,0 +1,15 @@
+// Stand-in for BestHTTP (Best HTTP, the HTTP client asset), written for this project: the request methods.
+namespace BestHTTP
+{
+    public enum HTTPMethods
+    {
+        Get,
+        Head,
+        Post,
+        Put,
+        Delete,
+        Patch,
+        Merge,
+        Options
+    }
+}

@@ -1,0 +1,128 @@
+// Stand-in for BestHTTP (Best HTTP, the HTTP client asset), written for this project: a request handed on to
+// System.Net.Http.HttpClient. Its callback comes back on the player's main thread, during a frame (HTTPCallbackPump).
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace BestHTTP
+{
+    /// <summary>Called once when the request ends; response is null when no reply came (failure, timeout, abort).</summary>
+    public delegate void OnRequestFinishedDelegate(HTTPRequest originalRequest, HTTPResponse response);
+
+    public delegate void OnDownloadProgressDelegate(HTTPRequest originalRequest, int downloaded, int downloadLength);
+
+    public class HTTPRequest
+    {
+        readonly Dictionary<string, List<string>> headers = new Dictionary<string, List<string>>(StringComparer.OrdinalIgnoreCase);
+        CancellationTokenSource cancellation;
+        bool aborted;
+
+        public HTTPRequest(Uri uri, HTTPMethods methodType)
+            : this(uri, methodType, null) { }
+
+        public HTTPRequest(Uri uri, HTTPMethods methodType, OnRequestFinishedDelegate callback)
+        {
+            Uri = uri;
+            MethodType = methodType;
+            Callback = callback;
+            Timeout = HTTPManager.RequestTimeout;
+            State = HTTPRequestStates.Initial;
+        }
+
+        /// <summary>A GET request; keep-alive and caching are the client's business here.</summary>
+        public HTTPRequest(Uri uri, bool isKeepAlive, bool disableCache, OnRequestFinishedDelegate callback)
+            : this(uri, HTTPMethods.Get, callback) { }
+
+        public Uri Uri { get; private set; }
+        public HTTPMethods MethodType { get; set; }
+        public byte[] RawData { get; set; }
+        public TimeSpan Timeout { get; set; }
+        /// <summary>When set, the reply's data is also handed out as streamed fragments (HTTPResponse.GetStreamedFragments).</summary>
+        public bool UseStreaming { get; set; }
+        public OnRequestFinishedDelegate Callback { get; set; }
+        /// <summary>Called on the main thread with the downloaded byte count when the reply has been read.</summary>
+        public OnDownloadProgressDelegate OnProgress { get; set; }
+        public HTTPRequestStates State { get; private set; }
+
+        public void SetHeader(string name, string value)
+        {
+            headers[name] = new List<string> { value };
+        }
+
+        /// <summary>Sends the request on a worker; the end (state, progress, callback) is delivered during a later frame.</summary>
+        public HTTPRequest Send()
+        {
+            HTTPCallbackPump.EnsureExists();
+            aborted = false;
+            State = HTTPRequestStates.Queued;
+            // a timeout beyond what a timer can hold (SetTimeout(int.MaxValue) for uploads) means none
+            cancellation = Timeout.TotalMilliseconds < int.MaxValue ? new CancellationTokenSource(Timeout) : new CancellationTokenSource();
+            var token = cancellation.Token;
+            HttpRequestMessage message = BuildMessage();
+            Task.Run(async () =>
+            {
+                HTTPResponse response = null;
+                var end = HTTPRequestStates.Finished;
+                try
+                {
+                    using (message)
+                    using (HttpResponseMessage reply = await HTTPManager.Client.SendAsync(message, token))
+                    {
+                        byte[] data = await reply.Content.ReadAsByteArrayAsync(token);
+                        var replyHeaders = new Dictionary<string, List<string>>();
+                        foreach (var h in reply.Headers) replyHeaders[h.Key.ToLowerInvariant()] = new List<string>(h.Value);
+                        foreach (var h in reply.Content.Headers) replyHeaders[h.Key.ToLowerInvariant()] = new List<string>(h.Value);
+                        response = new HTTPResponse((int)reply.StatusCode, replyHeaders, data, UseStreaming);
+                    }
+                }
+                catch (OperationCanceledException) { end = HTTPRequestStates.TimedOut; }
+                catch (Exception) { end = HTTPRequestStates.Error; }
+                HTTPCallbackPump.Enqueue(() => Finish(aborted ? HTTPRequestStates.Aborted : end, aborted ? null : response));
+            });
+            State = HTTPRequestStates.Processing;
+            return this;
+        }
+
+        /// <summary>Releases the request once its callback has run.</summary>
+        public void Dispose()
+        {
+            if (cancellation != null) cancellation.Dispose();
+            cancellation = null;
+        }
+
+        /// <summary>Stops a request on its way: its callback gets no response and State is Aborted.</summary>
+        public void Abort()
+        {
+            if (State != HTTPRequestStates.Queued && State != HTTPRequestStates.Processing) return;
+            aborted = true;
+            State = HTTPRequestStates.Aborted;
+            cancellation.Cancel();
+        }
+
+        void Finish(HTTPRequestStates end, HTTPResponse response)
+        {
+            State = end;
+            if (response != null && OnProgress != null) OnProgress(this, response.Data.Length, response.Data.Length);
+            if (Callback != null) Callback(this, response);
+        }
+
+        HttpRequestMessage BuildMessage()
+        {
+            var method = MethodType == HTTPMethods.Merge ? new HttpMethod("MERGE") : new HttpMethod(MethodType.ToString().ToUpperInvariant());
+            var message = new HttpRequestMessage(method, Uri);
+            if (RawData != null) message.Content = new ByteArrayContent(RawData);
+            foreach (var h in headers)
+            {
+                if (h.Key.Equals("Host", StringComparison.OrdinalIgnoreCase)) message.Headers.Host = h.Value[0];
+                else if (h.Key.StartsWith("Content-", StringComparison.OrdinalIgnoreCase))
+                {
+                    if (message.Content != null) message.Content.Headers.TryAddWithoutValidation(h.Key, h.Value);
+                }
+                else message.Headers.TryAddWithoutValidation(h.Key, h.Value);
+            }
+            return message;
+        }
+    }
+}

@@ -1,0 +1,59 @@
+// Stand-in for MiniJSON (the small JSON reader/writer shipped inside SDKs: MiniJSON.Json and OneSignal's copy
+// OneSignalPush.MiniJSON.Json), written for this project: it hands on to Newtonsoft.Json and gives MiniJSON's plain shapes
+// (objects as Dictionary<string, object>, arrays as List<object>, whole numbers as long, others as double).
+using System.Collections.Generic;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace MiniJSON
+{
+    public static class Json
+    {
+        /// <summary>The value of the JSON text as plain objects; null when the text is not JSON.</summary>
+        public static object Deserialize(string json) { return PlainJson.Parse(json); }
+
+        public static string Serialize(object obj) { return JsonConvert.SerializeObject(obj); }
+    }
+
+    /// <summary>JSON text to and from plain objects, shared by the MiniJSON variants.</summary>
+    internal static class PlainJson
+    {
+        internal static object Parse(string json)
+        {
+            if (json == null) return null;
+            try { return ToPlain(JToken.Parse(json)); }
+            catch (JsonException) { return null; }
+        }
+
+        internal static object ToPlain(JToken token)
+        {
+            switch (token.Type)
+            {
+                case JTokenType.Object:
+                    var dict = new Dictionary<string, object>();
+                    foreach (var p in (JObject)token) dict[p.Key] = ToPlain(p.Value);
+                    return dict;
+                case JTokenType.Array:
+                    var list = new List<object>();
+                    foreach (var item in (JArray)token) list.Add(ToPlain(item));
+                    return list;
+                case JTokenType.Integer: return token.Value<long>();
+                case JTokenType.Float: return token.Value<double>();
+                case JTokenType.Boolean: return token.Value<bool>();
+                case JTokenType.Null:
+                case JTokenType.Undefined: return null;
+                default: return token.ToString();
+            }
+        }
+    }
+}
+
+namespace OneSignalPush.MiniJSON
+{
+    public static class Json
+    {
+        public static object Deserialize(string json) { return global::MiniJSON.Json.Deserialize(json); }
+
+        public static string Serialize(object obj) { return global::MiniJSON.Json.Serialize(obj); }
+    }
+}

@@ -1,0 +1,613 @@
+// Stand-in for the Unity player, written for this project: what "BoardGameScene" and the board's prefabs would hold
+// (there are no scene or prefab files in this repository), built in code with blank art and their serialized values.
+// The scene: SceneContext (BoardGameInstaller, ZombiesCatalog), board camera, BoardGameController, BoardGameSetuper,
+// the end flow, the in-game UI (UIManager and its HUD), the windows of the results, the tutorial layer and a SceneLoader.
+// The prefabs: the levels named by the shipped missions' settings (a small board made of one tile), the tiles and the
+// tokens that the *Setter classes load from Resources, survivors, zombies, action buttons and attack targets.
+// Only the game's own classes do the work; this file places them as the scene and prefab files would.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using Selrolor.Zombicide;
+using Selrolor.Zombicide.Ingame;
+using Selrolor.Zombicide.Ingame.BoardParts;
+using Selrolor.Zombicide.Ingame.Characters;
+using Selrolor.Zombicide.Ingame.Map;
+using Selrolor.Zombicide.Ingame.Missions;
+using Selrolor.Zombicide.Ingame.Missions.Goals;
+using Selrolor.Zombicide.Ingame.Survivor;
+using Selrolor.Zombicide.Ingame.UI;
+using Selrolor.Zombicide.Ingame.Zombies;
+using Selrolor.Zombicide.LevelEditor;
+using Selrolor.Zombicide.Loading;
+using Selrolor.Zombicide.UI;
+using Selrolor.Zombicide.UI.Tutorial;
+using UnityEngine;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+using Zenject;
+
+namespace Player
+{
+    public static class BoardGameScene
+    {
+        public const string BOARD_GAME_SCENE = "BoardGameScene";
+
+        /// <summary>The level built when the mission data names none</summary>
+        public const string DEFAULT_LEVEL = "level_01";
+
+        private const int ZONES_LAYER = 8;
+        private const int TILES_LAYER = 13;
+
+        /// <summary>Side of a zone; zones stand ZONE_STEP apart so that street zones do not merge</summary>
+        private const float ZONE_SIZE = 5f;
+        private const float ZONE_STEP = 6f;
+
+        private static readonly BindingFlags FIELDS = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+
+        /// <summary>Component types that the blank filler never creates: board pieces and singletons of the scene</summary>
+        private static readonly Type[] NOT_FILLED =
+        {
+            typeof(BoardPart), typeof(BoardGameController), typeof(UIManager), typeof(OnBoardUIManager), typeof(CameraMover),
+            typeof(Camera), typeof(Context), typeof(MonoInstaller), typeof(UIWindowsManager), typeof(SceneLoader), typeof(LoaderHandler),
+        };
+
+        public static void Register()
+        {
+            Runtime.RegisterScene(BOARD_GAME_SCENE, BuildScene);
+
+            Runtime.RegisterResource("Prefabs/Tile/TILE_1B", BuildTile("TILE_1B"));
+            Runtime.RegisterResource("Prefabs/Door/StandardDoor", BuildConnector<BoardDoorToken>("StandardDoor"));
+            Runtime.RegisterResource("Prefabs/CharacterSpawner/CharactersSpawn", Token<BoardCharacterSpawnerToken>("CharactersSpawn").gameObject);
+            Runtime.RegisterResource("Prefabs/ZombieSpawner/ZombieSpawner", Token<BoardZombieSpawnerToken>("ZombieSpawner").gameObject);
+            Runtime.RegisterResource("Prefabs/ZombieAtStart/ZombieAtStart", Token<BoardZombieAtStartToken>("ZombieAtStart").gameObject);
+            Runtime.RegisterResource("Prefabs/Search/SearchToken", Token<BoardSearchToken>("SearchToken").gameObject);
+            Runtime.RegisterResource("Prefabs/Exit/ExitToken", Token<BoardExitToken>("ExitToken").gameObject);
+            Runtime.RegisterResource("Prefabs/Noise/NoiseToken", Token<BoardNoiseToken>("NoiseToken").gameObject);
+            Runtime.RegisterResource("Prefabs/Objective/ObjectiveToken", Token<BoardObjectiveToken>("ObjectiveToken").gameObject);
+            Runtime.RegisterResource("Prefabs/Objective/SurvivorToken", Token<BoardSurvivorToken>("SurvivorToken").gameObject);
+
+            foreach (var level in LevelNames())
+            {
+                Runtime.RegisterResource(BoardGameSetuper.LEVELS_RESOURCES_PATH + level, BuildLevel(level));
+            }
+        }
+
+        #region The scene
+
+        private static void BuildScene()
+        {
+            var contextObject = new GameObject("SceneContext");
+            var context = contextObject.AddComponent<SceneContext>();
+            var installer = contextObject.AddComponent<BoardGameInstaller>();
+            Set(installer, "actionButtonPrefab", BuildActionButton());
+            Set(installer, "attackTargetPrefab", BuildAttackTarget());
+            context.monoInstallers.Add(installer);
+            context.scriptableObjectInstallers.Add(BuildZombiesCatalog());
+            var goalIcons = ScriptableObject.CreateInstance<MissionGoalIconsCatalog>();
+            Set(goalIcons, "_icons", new MissionGoalIconsCatalog.GoalIcon[0]);
+            Set(goalIcons, "_killZombiesIcons", new MissionGoalIconsCatalog.KillNZombiesGoalIcons[0]);
+            context.scriptableObjectInstallers.Add(goalIcons);
+
+            var camera = new GameObject("Main Camera");
+            camera.tag = "MainCamera";
+            camera.transform.position = new Vector3(0f, 0f, -10f);
+            camera.AddComponent<Camera>();
+            camera.AddComponent<CameraMover>();
+            camera.AddComponent<TouchCameraBoardGame>();
+            camera.AddComponent<InputManager>();
+
+            var controller = Bound<BoardGameController>(null, "BoardGameController");
+            Set(controller, "_statisticsManager", Child(controller.gameObject, "Statistics").AddComponent<BoardGameStatisticsManager>());
+            var actionSettings = new PlayerTurnActions.Settings
+            {
+                medicEffect = Asset<OnBoardMedicEffect>("MedicEffect"),
+                noiseToken = Token<BoardNoiseToken>("NoiseTokenEffect"),
+                molotovObject = Asset<Molotov>("Molotov"),
+                attackSettings = new AttackAction.Settings(),
+            };
+            Fill(actionSettings.molotovObject, 2);
+            Set(controller, "actionSettings", actionSettings);
+            Bound<BoardGameEndFlowHandler>(null, "BoardGameEndFlowHandler");
+
+            var setuper = new GameObject("BoardGameSetuper").AddComponent<BoardGameSetuper>();
+            Set(setuper, "_characterPrefab", BuildCharacter());
+
+            BuildUI();
+            BuildWindows();
+            Bound<UITutorialLayerManager>(null, "UITutorialLayer");
+
+            var sceneLoader = Bound<SceneLoader>(null, "SceneLoader");
+            Set(sceneLoader, "handlers", new LoaderHandler[]
+            {
+                Handler<WaitForSecondsRealtimeLoaderHandler>(sceneLoader, ("delay", 0.5f)),
+                Handler<StartSceneResetLoaderHandler>(sceneLoader),
+            });
+        }
+
+        private static void BuildUI()
+        {
+            var root = new GameObject("UIManager", typeof(RectTransform));
+            var manager = root.AddComponent<UIManager>();
+            Set(manager, "_uiCamera", Child(root, "UICamera").AddComponent<Camera>());
+            foreach (var field in new[] { "_uiHideManager", "_generalBackUI", "_characterUI", "_zombieSpawnUi", "_actionHelpersUI", "_generalFrontUI" })
+            {
+                var info = Field(manager.GetType(), field);
+                var part = (Component)Child(root, info.FieldType.Name, true).AddComponent(info.FieldType);
+                info.SetValue(manager, part);
+                Fill(part, 4);
+            }
+            var onBoardUI = Child(root, "OnBoardUIManager").AddComponent<OnBoardUIManager>();
+            Set(onBoardUI, "_zoneButtonPrefab", BuildZoneButton());
+            Child(root, "ActionsIconsHolder").AddComponent<ActionsIconsHolder>();
+        }
+
+        private static void BuildWindows()
+        {
+            var root = new GameObject("UIWindowsManager", typeof(RectTransform));
+            root.AddComponent<UIWindowsManager>();
+            var group = Child(root, "Ingame", true);
+            group.AddComponent<UIWindowsGroup>();
+            foreach (var id in new[] { UIWindowID.mission_result, UIWindowID.mission_no_result, UIWindowID.mission_flee, UIWindowID.mission_search_results, UIWindowID.warning_bar })
+            {
+                var window = Child(group, id.ToString(), true);
+                window.SetActive(false);
+                var component = window.AddComponent<UIWindowComponent>();
+                Set(component, "_id", id);
+                if (id == UIWindowID.mission_result)
+                {
+                    Fill(window.AddComponent<UIResultScreen>(), 2);
+                }
+            }
+        }
+
+        private static ZombiesCatalog BuildZombiesCatalog()
+        {
+            var catalog = ScriptableObject.CreateInstance<ZombiesCatalog>();
+            var zombies = new List<ZombiesCatalog.Zombie>();
+            foreach (ZombieType type in Enum.GetValues(typeof(ZombieType)))
+            {
+                if (type == ZombieType.OTHER) continue;
+                foreach (ZombieSpecies species in Enum.GetValues(typeof(ZombieSpecies)))
+                {
+                    zombies.Add(new ZombiesCatalog.Zombie { ZombieType = type, ZombieSpecies = species, ZombiePrefab = BuildZombie(type, species) });
+                }
+            }
+            Set(catalog, "zombies", zombies.ToArray());
+            return catalog;
+        }
+
+        #endregion
+
+        #region Prefabs: board pieces
+
+        /// <summary>
+        /// A tile of 2 x 3 zones: streets S0 - S1 - S2 along y = 0 and S3 above S2, rooms B0 - B1 above S0 and S1
+        /// (the door between S0 and B0 is the level's); open connections between neighbouring streets and rooms
+        /// </summary>
+        private static GameObject BuildTile(string name)
+        {
+            var tile = Runtime.CreateAsset(name);
+            tile.AddComponent<BoardTile>();
+            tile.layer = TILES_LAYER;
+            var tileCollider = tile.AddComponent<BoxCollider2D>();
+            tileCollider.size = new Vector2(3f * ZONE_STEP, 2f * ZONE_STEP);
+            tileCollider.offset = new Vector2(ZONE_STEP, ZONE_STEP * 0.5f);
+
+            var s0 = Zone(tile, "S0", 0, 0, BoardZone.zone.street);
+            var s1 = Zone(tile, "S1", 1, 0, BoardZone.zone.street);
+            var s2 = Zone(tile, "S2", 2, 0, BoardZone.zone.street);
+            var s3 = Zone(tile, "S3", 2, 1, BoardZone.zone.street);
+            var b0 = Zone(tile, "B0", 0, 1, BoardZone.zone.building);
+            var b1 = Zone(tile, "B1", 1, 1, BoardZone.zone.building);
+
+            Connect(tile, s0, s1);
+            Connect(tile, s1, s2);
+            Connect(tile, s2, s3);
+            Connect(tile, b0, b1);
+            return tile;
+        }
+
+        private static BoardZone Zone(GameObject tile, string name, int column, int row, BoardZone.zone type)
+        {
+            var zoneObject = Child(tile, name);
+            zoneObject.layer = ZONES_LAYER;
+            zoneObject.transform.localPosition = new Vector3(column * ZONE_STEP, row * ZONE_STEP, 0f);
+            var zoneCollider = zoneObject.AddComponent<BoxCollider2D>();
+            zoneCollider.size = new Vector2(ZONE_SIZE, ZONE_SIZE);
+            var spots = new List<Transform>();
+            var positions = Child(zoneObject, "zonePositions");
+            for (int x = -1; x <= 1; x++)
+            {
+                for (int y = -1; y <= 1; y += 2)
+                {
+                    var spot = Child(positions, "spot");
+                    spot.transform.localPosition = new Vector3(x * 1.5f, y * 1.2f, 0f);
+                    spots.Add(spot.transform);
+                }
+            }
+            var positionManager = zoneObject.AddComponent<ZonePositionManager>();
+            Set(positionManager, "positionsHolder", positions.transform);
+            Set(positionManager, "positionsInZone", spots.ToArray());
+            zoneObject.AddComponent<ZoneActionManager>();
+            var zone = zoneObject.AddComponent<BoardZone>();
+            zone.zoneType = type;
+            Set(zone, "spriteRenderer", Child(zoneObject, "Render").AddComponent<SpriteRenderer>());
+            Set(zone, "myCollider", zoneCollider);
+            Set(zone, "noiseDisplayer", Child(zoneObject, "Noise"));
+            Set(zone, "fogPrefab", Runtime.CreateAsset("Fog").transform);
+            return zone;
+        }
+
+        /// <summary>An open connection between two zones: its points stand 1 unit inside each zone from the gap</summary>
+        private static void Connect(GameObject tile, BoardZone a, BoardZone b)
+        {
+            var connector = BuildConnectorOn<BoardConnectionToken>(Child(tile, "Connection_" + a.name + "_" + b.name));
+            Place(connector, a.transform.localPosition, b.transform.localPosition);
+        }
+
+        private static GameObject BuildConnector<T>(string name) where T : BoardConnectionToken
+        {
+            var root = Runtime.CreateAsset(name);
+            var connector = BuildConnectorOn<T>(root);
+            connector.zoneA.localPosition = new Vector3(0f, -1f, 0f);
+            connector.zoneB.localPosition = new Vector3(0f, 1f, 0f);
+            return root;
+        }
+
+        private static T BuildConnectorOn<T>(GameObject owner) where T : BoardConnectionToken
+        {
+            var connector = owner.AddComponent<T>();
+            connector.zoneA = Child(owner, "zoneA").transform;
+            connector.zoneB = Child(owner, "zoneB").transform;
+            if (connector is BoardDoorToken door)
+            {
+                Set(door, "spritesOfDoors", new[] { new BoardDoorToken.doorSprites() });
+                Set(door, "spriteRenderer", owner.AddComponent<SpriteRenderer>());
+                var icon = Child(owner, "LockedIcon");
+                icon.AddComponent<SpriteRenderer>();
+                Set(door, "lockedDoorIcon", icon.AddComponent<LockedConnectorIcon>());
+            }
+            else if (connector is BoardBarricadeToken)
+            {
+                Fill(connector, 3);
+            }
+            return connector;
+        }
+
+        /// <summary>Puts a connection between the gap of two neighbouring zones given by their centers</summary>
+        private static void Place(BoardConnectionToken connector, Vector3 centerA, Vector3 centerB)
+        {
+            var middle = (centerA + centerB) * 0.5f;
+            var direction = (centerB - centerA).normalized;
+            float gapToPoint = (ZONE_STEP - ZONE_SIZE) * 0.5f + 1f;
+            connector.transform.localPosition = middle;
+            connector.zoneA.localPosition = -direction * gapToPoint;
+            connector.zoneB.localPosition = direction * gapToPoint;
+        }
+
+        private static T Token<T>(string name) where T : MonoBehaviour
+        {
+            var root = Runtime.CreateAsset(name);
+            var token = root.AddComponent<T>();
+            Fill(token, 3);
+            return token;
+        }
+
+        /// <summary>
+        /// A level as the level editor makes it: the tile, the door of the building, the survivors' spawn in S0, a zombie
+        /// spawn in S2, a walker in S1, a search in B1, the exit in S3 and the goal "reach the exit"
+        /// </summary>
+        private static GameObject BuildLevel(string name)
+        {
+            var level = Runtime.CreateAsset(name);
+            level.tag = "Level";
+            var setter = level.AddComponent<LevelSetter>();
+            var map = Child(level, "Map");
+            var goals = Child(level, "Goals");
+            setter._mapRoot = map.transform;
+            setter._goalsRoot = goals.transform;
+            setter._tutorialRoot = Child(level, "Tutorial").transform;
+
+            Setter<TileSetter>(map, "Tile", 0f, 0f);
+            var door = Setter<DoorSetter>(map, "Door_S0_B0", 0f, ZONE_STEP * 0.5f);
+            door.transform.localScale = new Vector3(1f, (ZONE_STEP - ZONE_SIZE) * 0.5f + 1f, 1f);
+            Setter<CharactersSpawnSetter>(map, "CharactersSpawn", 0f, 0f);
+            Setter<ZombieSpawnerSetter>(map, "ZombieSpawner", 2f * ZONE_STEP, -1.5f);
+            var walker = Setter<ZombieAtStartSetter>(map, "Walker", ZONE_STEP, 0f);
+            walker.zombieType = ZombieType.WALKER;
+            walker.zombieSpecies = ZombieSpecies.STANDARD;
+            walker.health = 1;
+            Set(Setter<SearchTokenSetter>(map, "Search", ZONE_STEP, ZONE_STEP), "_searchId", "search_01");
+            var exit = Setter<ExitSetter>(map, "Exit", 2f * ZONE_STEP, ZONE_STEP);
+
+            var goal = Child(goals, "ReachExit").AddComponent<ReachExitZoneGoal>();
+            Set(goal, "exitToken", exit);
+            Set(goal, "_descriptionLocalizeID", "lo_ig_mission_goal_reach_exit");
+            return level;
+        }
+
+        private static T Setter<T>(GameObject map, string name, float x, float y) where T : Component
+        {
+            var owner = Child(map, name);
+            owner.transform.localPosition = new Vector3(x, y, 0f);
+            return owner.AddComponent<T>();
+        }
+
+        /// <summary>The levels that the shipped missions name in their in-game settings</summary>
+        private static IEnumerable<string> LevelNames()
+        {
+            var names = new HashSet<string>();
+            var repository = GamePlayer.FindRepositoryRoot(AppContext.BaseDirectory) ?? GamePlayer.FindRepositoryRoot(Directory.GetCurrentDirectory());
+            var resources = repository != null ? Path.Combine(repository, "src", "Resources") : null;
+            if (resources != null && Directory.Exists(resources))
+            {
+                foreach (var file in Directory.GetFiles(resources, "*.json", SearchOption.AllDirectories))
+                {
+                    foreach (Match match in Regex.Matches(File.ReadAllText(file), "\"level\"\\s*:\\s*\"([^\"]+)\""))
+                    {
+                        names.Add(match.Groups[1].Value);
+                    }
+                }
+            }
+            if (names.Count == 0)
+            {
+                names.Add(DEFAULT_LEVEL);
+            }
+            return names;
+        }
+
+        #endregion
+
+        #region Prefabs: actors and on-board UI
+
+        private static BoardCharacter BuildCharacter()
+        {
+            var root = Runtime.CreateAsset("BoardCharacter");
+            var character = root.AddComponent<BoardCharacter>();
+            var factory = Child(root, "Body").AddComponent<BoardCharacterFactory>();
+            Set(character, "_boardCharacterFactory", factory);
+            Set(factory, "_maleSkeleton", BuildSkeleton("MaleSkeleton"));
+            Set(factory, "_femaleSkeleton", BuildSkeleton("FemaleSkeleton"));
+            var clickArea = Child(root, "ClickArea");
+            var survivorUI = clickArea.AddComponent<InGameUISurvivor>();
+            Set(survivorUI, "myCharacter", character);
+            Set(survivorUI, "myCollider", clickArea.AddComponent<CircleCollider2D>());
+            Fill(character, 4);
+            return character;
+        }
+
+        private static SurvivorSkeleton BuildSkeleton(string name)
+        {
+            var root = Runtime.CreateAsset(name);
+            var skeleton = root.AddComponent<SurvivorSkeleton>();
+            var anims = Child(root, "Anims");
+            anims.AddComponent<Animator>();
+            Set(anims.AddComponent<BoardCharacterAnimsController>(), "myTransform", root.transform);
+            Fill(skeleton, 3);
+            Fill(anims.GetComponent<BoardCharacterAnimsController>(), 3);
+            Set(skeleton, "animsController", anims.GetComponent<BoardCharacterAnimsController>());
+            return skeleton;
+        }
+
+        private static BoardZombie BuildZombie(ZombieType type, ZombieSpecies species)
+        {
+            var root = Runtime.CreateAsset(string.Format("Zombie_{0}_{1}", species, type));
+            var zombie = root.AddComponent<BoardZombie>();
+            Set(zombie, "_zombieType", type);
+            Set(zombie, "_zombieSpecies", species);
+            Set(zombie, "_baseActions", type == ZombieType.RUNNER ? 2 : 1);
+            Set(zombie, "_experience", type == ZombieType.ABOMINATION || type == ZombieType.ABOMB ? 5 : type == ZombieType.FATTY ? 2 : 1);
+            var body = Child(root, "Body");
+            Set(zombie, "animator", body.AddComponent<Animator>());
+            Set(zombie, "renderTransform", body.transform);
+            Set(zombie, "zombieInfo", Asset<ZombieInfoDisplay>("ZombieInfo"));
+            Set(zombie, "zombieHitEffector", Asset<ZombieHitEffector>("ZombieHitEffector"));
+            Fill(zombie, 3);
+            return zombie;
+        }
+
+        private static OnBoardAction BuildActionButton()
+        {
+            var root = Runtime.CreateAsset("OnBoardAction");
+            var action = root.AddComponent<OnBoardAction>();
+            Set(action, "buttonSprite", Child(root, "Button").AddComponent<SpriteRenderer>());
+            Set(action, "buttonArea", root.AddComponent<BoxCollider2D>());
+            var icons = Child(root, "ActionIcons");
+            Set(action, "_actionIconsHolder", icons.transform);
+            Set(action, "actionIcons", Enumerable.Range(0, 4).Select(i => Child(icons, "Icon" + i).AddComponent<SpriteRenderer>()).ToArray());
+            return action;
+        }
+
+        private static OnBoardAttackTarget BuildAttackTarget()
+        {
+            var root = Runtime.CreateAsset("OnBoardAttackTarget");
+            root.AddComponent<Button>();
+            var target = root.AddComponent<OnBoardAttackTarget>();
+            Set(target, "targetView", Child(root, "View").AddComponent<SpriteRenderer>());
+            return target;
+        }
+
+        private static OnBoardZone BuildZoneButton()
+        {
+            var root = Runtime.CreateAsset("OnBoardZone");
+            return root.AddComponent<OnBoardZone>();
+        }
+
+        private static T Asset<T>(string name) where T : Component
+        {
+            var component = Runtime.CreateAsset(name).AddComponent<T>();
+            Fill(component, 3);
+            return component;
+        }
+
+        #endregion
+
+        #region Helpers
+
+        private static GameObject Child(GameObject parent, string name, bool rectTransform = false)
+        {
+            var child = rectTransform ? new GameObject(name, typeof(RectTransform)) : new GameObject(name);
+            if (parent != null)
+            {
+                child.transform.SetParent(parent.transform, false);
+            }
+            child.layer = 0;
+            return child;
+        }
+
+        /// <summary>A component on its own object with a ZenjectBinding that binds it, as the scenes bind their services</summary>
+        private static T Bound<T>(GameObject parent, string name) where T : Component
+        {
+            var owner = Child(parent, name);
+            var component = owner.AddComponent<T>();
+            owner.AddComponent<ZenjectBinding>().components = new Component[] { component };
+            return component;
+        }
+
+        private static LoaderHandler Handler<T>(Component loader, params (string field, object value)[] values) where T : LoaderHandler
+        {
+            var handler = Child(loader.gameObject, typeof(T).Name).AddComponent<T>();
+            foreach (var (field, value) in values)
+            {
+                Set(handler, field, value);
+            }
+            return handler;
+        }
+
+        private static FieldInfo Field(Type type, string name)
+        {
+            for (; type != null; type = type.BaseType)
+            {
+                var info = type.GetField(name, FIELDS);
+                if (info != null)
+                {
+                    return info;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>Sets a serialized field, as the scene or prefab file would</summary>
+        private static void Set(object target, string field, object value)
+        {
+            var info = Field(target.GetType(), field);
+            if (info == null)
+            {
+                throw new MissingFieldException(target.GetType().Name, field);
+            }
+            info.SetValue(target, value == null || info.FieldType.IsInstanceOfType(value) ? value : Convert.ChangeType(value, info.FieldType));
+        }
+
+        private static bool IsSerialized(FieldInfo info)
+        {
+            return !info.IsStatic && !info.IsInitOnly && (info.IsPublic || info.GetCustomAttribute<SerializeField>() != null)
+                && info.GetCustomAttribute<NonSerializedAttribute>() == null;
+        }
+
+        private static bool IsFillable(Type type)
+        {
+            return typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsGenericTypeDefinition
+                && type != typeof(Transform) && !NOT_FILLED.Any(x => x.IsAssignableFrom(type));
+        }
+
+        /// <summary>
+        /// Gives the empty serialized references of a component blank parts, as a prefab made with blank art would hold:
+        /// a child with the referenced component (filled in turn), a child object or transform, four parts for an empty
+        /// array of components, default entries for an empty array of values; "prefab" references become assets
+        /// </summary>
+        private static void Fill(object target, int depth)
+        {
+            if (target == null || depth <= 0)
+            {
+                return;
+            }
+            var owner = target as Component;
+            for (var type = target.GetType(); type != null && type != typeof(MonoBehaviour) && type != typeof(object); type = type.BaseType)
+            {
+                foreach (var info in type.GetFields(FIELDS).Where(IsSerialized))
+                {
+                    var value = info.GetValue(target);
+                    var fieldType = info.FieldType;
+                    bool missing = value == null || (value is UnityEngine.Object unityObject && unityObject == null);
+                    bool prefab = info.Name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0;
+
+                    if (fieldType == typeof(GameObject) && missing && owner != null)
+                    {
+                        info.SetValue(target, prefab ? Runtime.CreateAsset(info.Name) : Child(owner.gameObject, info.Name, owner.transform is RectTransform));
+                    }
+                    else if ((fieldType == typeof(Transform) || fieldType == typeof(RectTransform)) && missing && owner != null)
+                    {
+                        info.SetValue(target, (prefab ? Runtime.CreateAsset(info.Name) : Child(owner.gameObject, info.Name, fieldType == typeof(RectTransform))).transform);
+                    }
+                    else if (IsFillable(fieldType) && missing && owner != null)
+                    {
+                        var partOwner = prefab ? Runtime.CreateAsset(info.Name) : Child(owner.gameObject, info.Name, owner.transform is RectTransform);
+                        var part = partOwner.GetComponent(fieldType) ?? partOwner.AddComponent(fieldType);
+                        info.SetValue(target, part);
+                        Fill(part, depth - 1);
+                    }
+                    else if (fieldType.IsArray && owner != null && value is Array array)
+                    {
+                        var element = fieldType.GetElementType();
+                        if (IsFillable(element) && (array.Length == 0 || array.Cast<object>().All(x => x == null || (x is UnityEngine.Object o && o == null))))
+                        {
+                            var parts = Array.CreateInstance(element, array.Length == 0 ? 4 : array.Length);
+                            for (int i = 0; i < parts.Length; i++)
+                            {
+                                var part = Child(owner.gameObject, info.Name + i, owner.transform is RectTransform).AddComponent(element);
+                                Fill(part, depth - 1);
+                                parts.SetValue(part, i);
+                            }
+                            info.SetValue(target, parts);
+                        }
+                        else if (array.Length == 0 && (element.IsValueType || (element.IsClass && element.GetCustomAttribute<SerializableAttribute>() != null && !typeof(UnityEngine.Object).IsAssignableFrom(element))))
+                        {
+                            var values = Array.CreateInstance(element, element.IsValueType ? 5 : 1);
+                            if (!element.IsValueType) values.SetValue(Activator.CreateInstance(element), 0);
+                            info.SetValue(target, values);
+                        }
+                    }
+                    else if (value is IList list && list.Count == 0 && fieldType.IsGenericType && owner != null && IsFillable(fieldType.GetGenericArguments()[0]))
+                    {
+                        var part = Child(owner.gameObject, info.Name + "0", owner.transform is RectTransform).AddComponent(fieldType.GetGenericArguments()[0]);
+                        Fill(part, depth - 1);
+                        list.Add(part);
+                    }
+                    else if (value != null && !fieldType.IsValueType && fieldType.GetCustomAttribute<SerializableAttribute>() != null
+                        && !typeof(UnityEngine.Object).IsAssignableFrom(fieldType) && !(value is IEnumerable) && owner != null)
+                    {
+                        FillSettings(value, owner, depth - 1);
+                    }
+                }
+            }
+        }
+
+        /// <summary>The references of a serialized settings object, parts made on its owner</summary>
+        private static void FillSettings(object settings, Component owner, int depth)
+        {
+            foreach (var info in settings.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Where(IsSerialized))
+            {
+                var value = info.GetValue(settings);
+                bool missing = value == null || (value is UnityEngine.Object unityObject && unityObject == null);
+                if (!missing) continue;
+                if (info.FieldType == typeof(GameObject))
+                {
+                    info.SetValue(settings, Child(owner.gameObject, info.Name));
+                }
+                else if (IsFillable(info.FieldType))
+                {
+                    var part = Child(owner.gameObject, info.Name).AddComponent(info.FieldType);
+                    Fill(part, depth);
+                    info.SetValue(settings, part);
+                }
+            }
+        }
+
+        #endregion
+    }
+}

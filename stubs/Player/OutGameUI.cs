@@ -1,0 +1,153 @@
+// Stand-in for the Unity player, written for this project: the user interface that the OutGameScene file and the
+// window prefabs would hold (there are none in this repository), built in code without art: the canvas, the
+// UIWindowsManager with its group of windows (those the loading chain and its popups open), the services the
+// actions inject (trading check popup, async operation blocker), the windows' installers and
+// their buttons wired to the project's actions as the prefabs wire them (Button.onClick -> action.Execute).
+using System.Reflection;
+using Selrolor.Zombicide.UI;
+using Selrolor.Zombicide.UI.AsyncOperations;
+using Selrolor.Zombicide.UI.Camp;
+using Selrolor.Zombicide.UI.Chapters;
+using Selrolor.Zombicide.UI.PeriodicReward;
+using Selrolor.Zombicide.UI.Purchases;
+using Selrolor.Zombicide.UI.WarningPopup;
+using Selrolor.Zombicide.Types;
+using UnityEngine;
+using UnityEngine.UI;
+using Zenject;
+
+namespace Player
+{
+    public static class OutGameUI
+    {
+        public const string CANVAS_ID = "ui_canvas";
+
+        /// <summary>Builds the out-game user interface in the scene being built</summary>
+        public static void Build()
+        {
+            var canvas = new GameObject("UICanvas", typeof(RectTransform));
+            canvas.AddComponent<Canvas>().renderMode = RenderMode.ScreenSpaceOverlay;
+            canvas.AddComponent<GraphicRaycaster>();
+            var canvasBinding = canvas.AddComponent<ZenjectBinding>();
+            canvasBinding.components = new Component[] { canvas.GetComponent<RectTransform>() };
+            canvasBinding.identifier = CANVAS_ID;
+
+            Child(canvas, "UIWindowsManager").AddComponent<UIWindowsManager>();
+            Bound<UITradingCheckPopup>(canvas, "UITradingCheckPopup");
+            var blocker = Bound<UIAsyncOperationBlocker>(canvas, "UIAsyncOperationBlocker");
+            var blockerLayer = Child(blocker.gameObject, "Blocker", typeof(RectTransform));
+            blockerLayer.SetActive(false);
+            Set(blocker, "uiBloker", blockerLayer.transform);
+            Child(canvas, "UIPurchaseShowPopupAction").AddComponent<UIPurchaseShowPopupAction>();
+
+            var group = Child(canvas, "Windows");
+            Set(group.AddComponent<UIWindowsGroup>(), "_windows", new UIWindowsGroup.WindowsReference[0]);
+
+            // the camp's screen stays open under the popups without counting as an opened window (a dumb window)
+            var camp = Window(group, UIWindowID.camp, startsAsOpen: true, isDumbWindow: true);
+            Child(camp, "Chapters").AddComponent<UIChaptersListInstaller>();
+
+            var newGame = Window(group, UIWindowID.new_game);
+            var reset = Button(newGame, "ResetButton");
+            reset.gameObject.AddComponent<UIResetMissionsProgressAction>();
+            Wire(reset);
+            CloseButton(newGame, UIWindowID.new_game);
+
+            foreach (var id in new[] { UIWindowID.daily_rewards, UIWindowID.daily_rewards_trial })
+            {
+                var dailyRewards = Window(group, id);
+                dailyRewards.AddComponent<UIPeriodicRewardInstaller>();
+                CloseButton(dailyRewards, id);
+            }
+
+            var promopack = Window(group, UIWindowID.promopack);
+            var buy = Button(promopack, "BuyButton");
+            buy.gameObject.AddComponent<UIPurchasePromisedAction>();
+            Wire(buy);
+            CloseButton(promopack, UIWindowID.promopack);
+
+            var tradingCheck = Window(group, UIWindowID.traiding_check);
+            CloseButton(tradingCheck, UIWindowID.traiding_check);
+
+            var warning = Window(group, UIWindowID.warning_bar, isFullScreen: false, isOverlay: true);
+            Child(warning, "Text", typeof(RectTransform)).AddComponent<TMPro.TextMeshProUGUI>();
+            Child(warning, "Text").AddComponent<UIWarningText>();
+            CloseButton(warning, UIWindowID.warning_bar);
+        }
+
+        /// <summary>A window (inactive unless it starts open) with its id and settings</summary>
+        private static GameObject Window(GameObject group, UIWindowID id, bool startsAsOpen = false, bool isFullScreen = true, bool isOverlay = false, bool isDumbWindow = false)
+        {
+            var window = Child(group, id.ToString(), typeof(RectTransform));
+            window.SetActive(startsAsOpen);
+            var component = window.AddComponent<UIWindowComponent>();
+            Set(component, "_id", id);
+            Set(component, "_settings", new UIWindowController.Settings
+            {
+                StartsAsOpen = startsAsOpen,
+                IsFullScreen = isFullScreen,
+                IsOverlay = isOverlay,
+                IsDumbWindow = isDumbWindow,
+            });
+            return window;
+        }
+
+        /// <summary>A component on its own object with a ZenjectBinding that binds it, as the scene binds its services</summary>
+        private static T Bound<T>(GameObject parent, string name) where T : Component
+        {
+            var owner = Child(parent, name);
+            var component = owner.AddComponent<T>();
+            owner.AddComponent<ZenjectBinding>().components = new Component[] { component };
+            return component;
+        }
+
+        private static Button Button(GameObject parent, string name)
+        {
+            return Child(parent, name, typeof(RectTransform)).AddComponent<Button>();
+        }
+
+        private static void CloseButton(GameObject window, UIWindowID id)
+        {
+            var close = Button(window, "CloseButton");
+            Set(close.gameObject.AddComponent<UICloseWindowAction>(), "_windowId", id);
+            Wire(close);
+        }
+
+        /// <summary>The button's click executes the actions of its object, as the prefabs' persistent listeners do</summary>
+        private static void Wire(Button button)
+        {
+            foreach (var action in button.GetComponents<BasicAction>())
+            {
+                button.onClick.AddListener(action.Execute);
+            }
+        }
+
+        private static GameObject Child(GameObject parent, string name, params System.Type[] components)
+        {
+            Transform existing = parent.transform.Find(name);
+            if (existing != null)
+            {
+                return existing.gameObject;
+            }
+
+            var child = new GameObject(name, components);
+            child.transform.SetParent(parent.transform, false);
+            return child;
+        }
+
+        /// <summary>Sets a serialized field, as the scene file would</summary>
+        private static void Set(object target, string field, object value)
+        {
+            for (var type = target.GetType(); type != null; type = type.BaseType)
+            {
+                var info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+                if (info != null)
+                {
+                    info.SetValue(target, value);
+                    return;
+                }
+            }
+            throw new System.MissingFieldException(target.GetType().Name, field);
+        }
+    }
+}

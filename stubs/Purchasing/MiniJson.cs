@@ -1,0 +1,22 @@
+// Stand-in for the MiniJSON helpers of Unity IAP (UnityEngine.Purchasing.MiniJson and the toJson extension of
+// UnityEngine.Purchasing.MiniJSON), written for this project: they hand on to the MiniJSON stand-in over Newtonsoft.Json.
+using System.Collections.Generic;
+
+namespace UnityEngine.Purchasing
+{
+    public static class MiniJson
+    {
+        public static string JsonEncode(object json) { return global::MiniJSON.Json.Serialize(json); }
+
+        /// <summary>Dictionary&lt;string, object&gt;, List&lt;object&gt;, long, double, bool, string; null when not JSON.</summary>
+        public static object JsonDecode(string json) { return global::MiniJSON.Json.Deserialize(json); }
+    }
+}
+
+namespace UnityEngine.Purchasing.MiniJSON
+{
+    public static class MiniJsonExtensions
+    {
+        public static string toJson(this Dictionary<string, string> obj) { return global::MiniJSON.Json.Serialize(obj); }
+    }
+}

@@ -1,0 +1,650 @@
+// Replacement for the RSG promise library (namespace RSG), written for this project so that
+// its sources build and run on plain .NET. Synchronous, like the original: handlers attached
+// to a settled promise run at once, and settling runs the handlers in the order they were attached.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace RSG
+{
+    /// <summary>A promise of an operation without a value.</summary>
+    public class Promise : IPromise, IPendingPromise, IPromiseInfo, IPromiseSink
+    {
+        #region Fields
+
+        private List<Action> resolveHandlers;
+        private List<Action<Exception>> rejectHandlers;
+        private List<Action<float>> progressHandlers;
+        private Exception rejectionException;
+
+        #endregion
+
+        #region Construction
+
+        /// <summary>A pending promise, settled later through Resolve or Reject.</summary>
+        public Promise()
+        {
+            this.Id = PromiseHelpers.NextId();
+            this.CurState = PromiseState.Pending;
+        }
+
+        /// <summary>A promise settled by <paramref name="resolver"/>; a throw from it rejects the promise.</summary>
+        public Promise(Action<Action, Action<Exception>> resolver) : this()
+        {
+            try
+            {
+                resolver(this.Resolve, this.Reject);
+            }
+            catch (Exception ex)
+            {
+                if (this.CurState != PromiseState.Pending)
+                {
+                    throw;
+                }
+
+                this.Reject(ex);
+            }
+        }
+
+        #endregion
+
+        #region Properties
+
+        public int Id { get; private set; }
+
+        public string Name { get; private set; }
+
+        public PromiseState CurState { get; private set; }
+
+        bool IPromiseSink.IsPending
+        {
+            get { return this.CurState == PromiseState.Pending; }
+        }
+
+        #endregion
+
+        #region Unhandled exceptions
+
+        /// <summary>Raised for a rejection that reaches the end of a Done chain (also a throw inside a Done handler).</summary>
+        public static event EventHandler<ExceptionEventArgs> UnhandledException;
+
+        internal static void PropagateUnhandledException(object sender, Exception ex)
+        {
+            EventHandler<ExceptionEventArgs> handler = UnhandledException;
+            if (handler != null)
+            {
+                handler(sender, new ExceptionEventArgs(ex));
+            }
+        }
+
+        #endregion
+
+        #region Settling
+
+        public void Resolve()
+        {
+            if (this.CurState != PromiseState.Pending)
+            {
+                throw PromiseHelpers.StateError("resolve", this.CurState);
+            }
+
+            this.CurState = PromiseState.Resolved;
+            List<Action> handlers = this.resolveHandlers;
+            this.ClearHandlers();
+            if (handlers != null)
+            {
+                foreach (Action handler in handlers)
+                {
+                    handler();
+                }
+            }
+        }
+
+        public void Reject(Exception ex)
+        {
+            if (this.CurState != PromiseState.Pending)
+            {
+                throw PromiseHelpers.StateError("reject", this.CurState);
+            }
+
+            this.rejectionException = ex ?? new ArgumentNullException("ex", "A promise was rejected without an exception");
+            this.CurState = PromiseState.Rejected;
+            List<Action<Exception>> handlers = this.rejectHandlers;
+            this.ClearHandlers();
+            if (handlers != null)
+            {
+                foreach (Action<Exception> handler in handlers)
+                {
+                    handler(this.rejectionException);
+                }
+            }
+        }
+
+        public void ReportProgress(float progress)
+        {
+            if (this.CurState != PromiseState.Pending)
+            {
+                throw PromiseHelpers.StateError("report progress of", this.CurState);
+            }
+
+            this.InvokeProgress(progress);
+        }
+
+        void IPromiseSink.ReportProgressIfPending(float progress)
+        {
+            this.ReportProgressIfPending(progress);
+        }
+
+        internal void ReportProgressIfPending(float progress)
+        {
+            if (this.CurState == PromiseState.Pending)
+            {
+                this.InvokeProgress(progress);
+            }
+        }
+
+        private void InvokeProgress(float progress)
+        {
+            if (this.progressHandlers == null)
+            {
+                return;
+            }
+
+            foreach (Action<float> handler in this.progressHandlers.ToArray())
+            {
+                handler(progress);
+            }
+        }
+
+        private void ClearHandlers()
+        {
+            this.resolveHandlers = null;
+            this.rejectHandlers = null;
+            this.progressHandlers = null;
+        }
+
+        /// <summary>Raw subscription: runs at once when settled, else when it settles. No exception guard.</summary>
+        internal void Subscribe(Action onResolved, Action<Exception> onRejected, Action<float> onProgress)
+        {
+            switch (this.CurState)
+            {
+                case PromiseState.Resolved:
+                    onResolved?.Invoke();
+                    break;
+                case PromiseState.Rejected:
+                    onRejected?.Invoke(this.rejectionException);
+                    break;
+                default:
+                    if (onResolved != null)
+                    {
+                        (this.resolveHandlers ?? (this.resolveHandlers = new List<Action>())).Add(onResolved);
+                    }
+
+                    if (onRejected != null)
+                    {
+                        (this.rejectHandlers ?? (this.rejectHandlers = new List<Action<Exception>>())).Add(onRejected);
+                    }
+
+                    if (onProgress != null)
+                    {
+                        (this.progressHandlers ?? (this.progressHandlers = new List<Action<float>>())).Add(onProgress);
+                    }
+
+                    break;
+            }
+        }
+
+        /// <summary>Subscription on behalf of <paramref name="result"/>: a throw from a handler rejects it; progress is passed on to it.</summary>
+        private void Subscribe(IPromiseSink result, Action onResolved, Action<Exception> onRejected, Action<float> onProgress)
+        {
+            this.Subscribe(
+                () => PromiseHelpers.Guard(result, onResolved),
+                ex => PromiseHelpers.Guard(result, () => onRejected(ex)),
+                p =>
+                {
+                    onProgress?.Invoke(p);
+                    result.ReportProgressIfPending(p);
+                });
+        }
+
+        #endregion
+
+        #region Chaining
+
+        public IPromise WithName(string name)
+        {
+            this.Name = name;
+            return this;
+        }
+
+        public void Done(Action onResolved, Action<Exception> onRejected)
+        {
+            this.Then(onResolved, onRejected).Catch(ex => PropagateUnhandledException(this, ex));
+        }
+
+        public void Done(Action onResolved)
+        {
+            this.Then(onResolved).Catch(ex => PropagateUnhandledException(this, ex));
+        }
+
+        public void Done()
+        {
+            this.Catch(ex => PropagateUnhandledException(this, ex));
+        }
+
+        /// <summary>Handles a rejection: the promise returned resolves once the handler has run.</summary>
+        public IPromise Catch(Action<Exception> onRejected)
+        {
+            Promise result = new Promise();
+            this.Subscribe(
+                result,
+                result.Resolve,
+                ex =>
+                {
+                    onRejected?.Invoke(ex);
+                    result.Resolve();
+                },
+                null);
+            return result;
+        }
+
+        public IPromise<ConvertedT> Then<ConvertedT>(Func<IPromise<ConvertedT>> onResolved)
+        {
+            return this.Then(onResolved, null, null);
+        }
+
+        public IPromise Then(Func<IPromise> onResolved)
+        {
+            return this.Then(onResolved, (Action<Exception>)null, null);
+        }
+
+        public IPromise Then(Action onResolved)
+        {
+            return this.Then(onResolved, (Action<Exception>)null, null);
+        }
+
+        public IPromise<ConvertedT> Then<ConvertedT>(Func<IPromise<ConvertedT>> onResolved, Func<Exception, IPromise<ConvertedT>> onRejected)
+        {
+            return this.Then(onResolved, onRejected, null);
+        }
+
+        public IPromise Then(Func<IPromise> onResolved, Action<Exception> onRejected)
+        {
+            return this.Then(onResolved, onRejected, null);
+        }
+
+        public IPromise Then(Action onResolved, Action<Exception> onRejected)
+        {
+            return this.Then(onResolved, onRejected, null);
+        }
+
+        /// <summary>The promise returned follows the one returned by the handler that runs (a rejection passes on when there is no onRejected).</summary>
+        public IPromise<ConvertedT> Then<ConvertedT>(Func<IPromise<ConvertedT>> onResolved, Func<Exception, IPromise<ConvertedT>> onRejected, Action<float> onProgress)
+        {
+            Promise<ConvertedT> result = new Promise<ConvertedT>();
+            this.Subscribe(
+                result,
+                () =>
+                {
+                    if (onResolved == null)
+                    {
+                        result.Reject(new ArgumentNullException("onResolved"));
+                        return;
+                    }
+
+                    PromiseHelpers.Forward(onResolved(), result);
+                },
+                ex =>
+                {
+                    if (onRejected == null)
+                    {
+                        result.Reject(ex);
+                        return;
+                    }
+
+                    PromiseHelpers.Forward(onRejected(ex), result);
+                },
+                onProgress);
+            return result;
+        }
+
+        /// <summary>The promise returned follows the one returned by onResolved; on rejection onRejected runs and the rejection passes on.</summary>
+        public IPromise Then(Func<IPromise> onResolved, Action<Exception> onRejected, Action<float> onProgress)
+        {
+            Promise result = new Promise();
+            this.Subscribe(
+                result,
+                () =>
+                {
+                    if (onResolved == null)
+                    {
+                        result.Resolve();
+                        return;
+                    }
+
+                    PromiseHelpers.Forward(onResolved(), result);
+                },
+                ex =>
+                {
+                    onRejected?.Invoke(ex);
+                    result.Reject(ex);
+                },
+                onProgress);
+            return result;
+        }
+
+        /// <summary>The promise returned resolves after onResolved; a rejection handled by onRejected resolves it too.</summary>
+        public IPromise Then(Action onResolved, Action<Exception> onRejected, Action<float> onProgress)
+        {
+            Promise result = new Promise();
+            this.Subscribe(
+                result,
+                () =>
+                {
+                    onResolved?.Invoke();
+                    result.Resolve();
+                },
+                ex =>
+                {
+                    if (onRejected == null)
+                    {
+                        result.Reject(ex);
+                        return;
+                    }
+
+                    onRejected(ex);
+                    result.Resolve();
+                },
+                onProgress);
+            return result;
+        }
+
+        public IPromise ThenAll(Func<IEnumerable<IPromise>> chain)
+        {
+            return this.Then(() => All(chain()));
+        }
+
+        public IPromise<IEnumerable<ConvertedT>> ThenAll<ConvertedT>(Func<IEnumerable<IPromise<ConvertedT>>> chain)
+        {
+            return this.Then(() => Promise<ConvertedT>.All(chain()));
+        }
+
+        public IPromise ThenSequence(Func<IEnumerable<Func<IPromise>>> chain)
+        {
+            return this.Then(() => Sequence(chain()));
+        }
+
+        public IPromise ThenRace(Func<IEnumerable<IPromise>> chain)
+        {
+            return this.Then(() => Race(chain()));
+        }
+
+        public IPromise<ConvertedT> ThenRace<ConvertedT>(Func<IEnumerable<IPromise<ConvertedT>>> chain)
+        {
+            return this.Then(() => Promise<ConvertedT>.Race(chain()));
+        }
+
+        /// <summary>Runs <paramref name="onComplete"/> whatever the outcome, then passes the outcome on (a throw from it rejects).</summary>
+        public IPromise Finally(Action onComplete)
+        {
+            Promise result = new Promise();
+            this.Subscribe(
+                result,
+                () =>
+                {
+                    onComplete?.Invoke();
+                    result.Resolve();
+                },
+                ex =>
+                {
+                    onComplete?.Invoke();
+                    result.Reject(ex);
+                },
+                null);
+            return result;
+        }
+
+        /// <summary>Whatever the outcome, goes on with the promise returned by <paramref name="onComplete"/>.</summary>
+        public IPromise ContinueWith(Func<IPromise> onComplete)
+        {
+            Promise result = new Promise();
+            this.Subscribe(
+                result,
+                () => PromiseHelpers.Forward(onComplete(), result),
+                ex => PromiseHelpers.Forward(onComplete(), result),
+                null);
+            return result;
+        }
+
+        /// <summary>Whatever the outcome, goes on with the promise returned by <paramref name="onComplete"/>.</summary>
+        public IPromise<ConvertedT> ContinueWith<ConvertedT>(Func<IPromise<ConvertedT>> onComplete)
+        {
+            Promise<ConvertedT> result = new Promise<ConvertedT>();
+            this.Subscribe(
+                result,
+                () => PromiseHelpers.Forward(onComplete(), result),
+                ex => PromiseHelpers.Forward(onComplete(), result),
+                null);
+            return result;
+        }
+
+        public IPromise Progress(Action<float> onProgress)
+        {
+            if (onProgress != null)
+            {
+                this.Subscribe(null, null, onProgress);
+            }
+
+            return this;
+        }
+
+        #endregion
+
+        #region Static helpers
+
+        public static IPromise Resolved()
+        {
+            Promise promise = new Promise();
+            promise.Resolve();
+            return promise;
+        }
+
+        public static IPromise Rejected(Exception ex)
+        {
+            Promise promise = new Promise();
+            promise.Reject(ex);
+            return promise;
+        }
+
+        public static IPromise All(params IPromise[] promises)
+        {
+            return All((IEnumerable<IPromise>)promises);
+        }
+
+        /// <summary>Resolves when all resolve, rejects with the first rejection; its progress is the average of theirs.</summary>
+        public static IPromise All(IEnumerable<IPromise> promises)
+        {
+            IPromise[] parts = promises.ToArray();
+            if (parts.Length == 0)
+            {
+                return Resolved();
+            }
+
+            Promise result = new Promise();
+            float[] progress = new float[parts.Length];
+            int remaining = parts.Length;
+            if (parts.Any(p => p == null))
+            {
+                throw new ArgumentException("A promise of the list is null", "promises");
+            }
+
+            for (int i = 0; i < parts.Length; i++)
+            {
+                int index = i;
+                Promise own = parts[index] as Promise;
+                Action<float> onProgress = p =>
+                {
+                    progress[index] = p;
+                    result.ReportProgressIfPending(progress.Average());
+                };
+                Action onResolved = () =>
+                {
+                    progress[index] = 1f;
+                    remaining--;
+                    if (result.CurState != PromiseState.Pending)
+                    {
+                        return;
+                    }
+
+                    if (remaining <= 0)
+                    {
+                        result.Resolve();
+                    }
+                    else
+                    {
+                        result.ReportProgressIfPending(progress.Average());
+                    }
+                };
+                Action<Exception> onRejected = ex =>
+                {
+                    if (result.CurState == PromiseState.Pending)
+                    {
+                        result.Reject(ex);
+                    }
+                };
+
+                if (own != null)
+                {
+                    own.Subscribe(onResolved, onRejected, onProgress);
+                }
+                else
+                {
+                    parts[index].Progress(onProgress);
+                    parts[index].Then(onResolved, onRejected);
+                }
+            }
+
+            return result;
+        }
+
+        public static IPromise Race(params IPromise[] promises)
+        {
+            return Race((IEnumerable<IPromise>)promises);
+        }
+
+        /// <summary>Settles as the first of <paramref name="promises"/> to settle; its progress is the highest of theirs.</summary>
+        public static IPromise Race(IEnumerable<IPromise> promises)
+        {
+            IPromise[] parts = promises.ToArray();
+            if (parts.Length == 0)
+            {
+                throw new InvalidOperationException("At least 1 input promise must be provided for Race");
+            }
+
+            if (parts.Any(p => p == null))
+            {
+                throw new ArgumentException("A promise of the list is null", "promises");
+            }
+
+            Promise result = new Promise();
+            float[] progress = new float[parts.Length];
+            for (int i = 0; i < parts.Length; i++)
+            {
+                int index = i;
+                Action<float> onProgress = p =>
+                {
+                    progress[index] = p;
+                    result.ReportProgressIfPending(progress.Max());
+                };
+                Action onResolved = () =>
+                {
+                    if (result.CurState == PromiseState.Pending)
+                    {
+                        result.Resolve();
+                    }
+                };
+                Action<Exception> onRejected = ex =>
+                {
+                    if (result.CurState == PromiseState.Pending)
+                    {
+                        result.Reject(ex);
+                    }
+                };
+
+                Promise own = parts[index] as Promise;
+                if (own != null)
+                {
+                    own.Subscribe(onResolved, onRejected, onProgress);
+                }
+                else
+                {
+                    parts[index].Progress(onProgress);
+                    parts[index].Then(onResolved, onRejected);
+                }
+            }
+
+            return result;
+        }
+
+        public static IPromise Sequence(params Func<IPromise>[] fns)
+        {
+            return Sequence((IEnumerable<Func<IPromise>>)fns);
+        }
+
+        /// <summary>Calls each factory after the promise of the one before has resolved; stops at the first rejection.</summary>
+        public static IPromise Sequence(IEnumerable<Func<IPromise>> fns)
+        {
+            Func<IPromise>[] steps = fns.ToArray();
+            Promise result = new Promise();
+            RunStep(steps, 0, result);
+            return result;
+        }
+
+        private static void RunStep(Func<IPromise>[] steps, int index, Promise result)
+        {
+            if (index >= steps.Length)
+            {
+                result.Resolve();
+                return;
+            }
+
+            if (index > 0)
+            {
+                result.ReportProgressIfPending((float)index / steps.Length);
+            }
+
+            IPromise step;
+            try
+            {
+                step = steps[index]();
+            }
+            catch (Exception ex)
+            {
+                result.Reject(ex);
+                return;
+            }
+
+            if (step == null)
+            {
+                result.Reject(PromiseHelpers.NullPromise());
+                return;
+            }
+
+            Action<float> onProgress = p => result.ReportProgressIfPending((index + p) / steps.Length);
+            Action onResolved = () => RunStep(steps, index + 1, result);
+            Action<Exception> onRejected = result.Reject;
+            Promise own = step as Promise;
+            if (own != null)
+            {
+                own.Subscribe(onResolved, onRejected, onProgress);
+            }
+            else
+            {
+                step.Progress(onProgress);
+                step.Then(onResolved, onRejected);
+            }
+        }
+
+        #endregion
+    }
+}

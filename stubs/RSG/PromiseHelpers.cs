@@ -1,0 +1,97 @@
+// Replacement for the RSG promise library (namespace RSG), written for this project so that
+// its sources build and run on plain .NET. Internal plumbing shared by Promise and Promise<T>.
+using System;
+using System.Threading;
+
+namespace RSG
+{
+    /// <summary>What the helpers need of a promise that they settle.</summary>
+    internal interface IPromiseSink : IRejectable
+    {
+        bool IsPending { get; }
+
+        void ReportProgressIfPending(float progress);
+    }
+
+    internal static class PromiseHelpers
+    {
+        private static int lastId;
+
+        internal static int NextId()
+        {
+            return Interlocked.Increment(ref lastId);
+        }
+
+        /// <summary>Runs a handler on behalf of <paramref name="result"/>: a throw rejects it (when it is still pending).</summary>
+        internal static void Guard(IPromiseSink result, Action action)
+        {
+            try
+            {
+                action();
+            }
+            catch (Exception ex)
+            {
+                if (result.IsPending)
+                {
+                    result.Reject(ex);
+                }
+                else
+                {
+                    throw;
+                }
+            }
+        }
+
+        internal static PromiseStateException StateError(string attempt, PromiseState state)
+        {
+            return new PromiseStateException(
+                "Attempt to " + attempt + " a promise that is already in state: " + state
+                + ", a promise can only be " + attempt + "d when it is still in state: " + PromiseState.Pending);
+        }
+
+        internal static Exception NullPromise()
+        {
+            return new InvalidOperationException("A promise handler returned null instead of a promise");
+        }
+
+        /// <summary>Settles <paramref name="result"/> as <paramref name="inner"/> settles, passing its progress on.</summary>
+        internal static void Forward(IPromise inner, Promise result)
+        {
+            if (inner == null)
+            {
+                result.Reject(NullPromise());
+                return;
+            }
+
+            Promise own = inner as Promise;
+            if (own != null)
+            {
+                own.Subscribe(result.Resolve, result.Reject, result.ReportProgressIfPending);
+                return;
+            }
+
+            inner.Progress(result.ReportProgressIfPending);
+            inner.Then(result.Resolve, result.Reject);
+        }
+
+        /// <summary>Settles <paramref name="result"/> as <paramref name="inner"/> settles, passing its progress on.</summary>
+        internal static void Forward<T>(IPromise<T> inner, Promise<T> result)
+        {
+            if (inner == null)
+            {
+                result.Reject(NullPromise());
+                return;
+            }
+
+            Promise<T> own = inner as Promise<T>;
+            if (own != null)
+            {
+                own.Subscribe(result.Resolve, result.Reject, result.ReportProgressIfPending);
+                return;
+            }
+
+            inner.Progress(result.ReportProgressIfPending);
+            inner.Then(result.Resolve, result.Reject);
+        }
+    }
+}

@@ -1,0 +1,25 @@
+// Stand-in for the ReusablePrefabs library, written for this project: a component that places one copy of its prefab
+// under itself the first time the copy is asked for.
+using UnityEngine;
+
+namespace ReusablePrefabs
+{
+    public class ReusablePrefab : MonoBehaviour
+    {
+        [SerializeField] GameObject prefab;
+        [SerializeField] GameObject instance;
+
+        /// <summary>The copy of the prefab under this object, made on first use.</summary>
+        public GameObject Instance
+        {
+            get
+            {
+                if (instance == null && prefab != null)
+                {
+                    instance = Instantiate(prefab, transform, false);
+                }
+                return instance;
+            }
+        }
+    }
+}

@@ -1,0 +1,82 @@
+// Stand-in for UnityEngine (Unity engine): asset types. TextAsset holds a file's contents; the art types are blank placeholders.
+using System;
+using System.Text;
+
+namespace UnityEngine
+{
+    public class TextAsset : Object
+    {
+        [SerializeField] byte[] m_Bytes = new byte[0];
+
+        public TextAsset() { }
+
+        public TextAsset(string text) { m_Bytes = Encoding.UTF8.GetBytes(text ?? ""); }
+
+        internal TextAsset(string name, byte[] bytes)
+        {
+            this.name = name;
+            m_Bytes = bytes;
+        }
+
+        public byte[] bytes { get { return (byte[])m_Bytes.Clone(); } }
+
+        /// <summary>The contents as UTF-8 text (a byte order mark is dropped).</summary>
+        public string text
+        {
+            get
+            {
+                var b = m_Bytes;
+                int skip = b.Length >= 3 && b[0] == 0xEF && b[1] == 0xBB && b[2] == 0xBF ? 3 : 0;
+                return Encoding.UTF8.GetString(b, skip, b.Length - skip);
+            }
+        }
+
+        public override string ToString() { return text; }
+    }
+
+    public class Texture : Object
+    {
+        [SerializeField] int m_Width = 1;
+        [SerializeField] int m_Height = 1;
+
+        public virtual int width { get { return m_Width; } set { m_Width = value; } }
+        public virtual int height { get { return m_Height; } set { m_Height = value; } }
+    }
+
+    public class Texture2D : Texture
+    {
+        public Texture2D(int width, int height)
+        {
+            this.width = width;
+            this.height = height;
+        }
+
+        internal Texture2D() { }
+    }
+
+    public sealed class Sprite : Object
+    {
+        [SerializeField] Rect m_Rect = new Rect(0f, 0f, 1f, 1f);
+
+        public Rect rect { get { return m_Rect; } }
+    }
+
+    public sealed class AudioClip : Object { }
+
+    public class Shader : Object
+    {
+        /// <summary>Any name gives a blank shader of that name.</summary>
+        public static Shader Find(string name) { return new Shader { name = name }; }
+    }
+
+    public class Material : Object
+    {
+        [SerializeField] Shader m_Shader;
+        [SerializeField] Color m_Color = Color.white;
+
+        internal Material() { }
+
+        public Shader shader { get { return m_Shader; } set { m_Shader = value; } }
+        public Color color { get { return m_Color; } set { m_Color = value; } }
+    }
+}

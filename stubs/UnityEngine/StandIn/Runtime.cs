@@ -1,0 +1,133 @@
+// Stand-in for UnityEngine (Unity engine): Runtime, the driver that plays the Unity player's part for the console player and the tests.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using UnityEngine.SceneManagement;
+
+namespace UnityEngine.StandIn
+{
+    public static class Runtime
+    {
+        /// <summary>Set by Application.Quit.</summary>
+        public static bool QuitRequested { get; set; }
+
+        /// <summary>The URLs passed to Application.OpenURL, in order.</summary>
+        public static List<string> OpenedUrls { get; } = new List<string>();
+
+        /// <summary>Frames run since Reset (Time.frameCount).</summary>
+        public static int FrameCount { get { return Time.frameCount; } }
+
+        /// <summary>Application.version (default "1.0.0").</summary>
+        public static string Version
+        {
+            get { return Application.versionValue; }
+            set { Application.versionValue = value; }
+        }
+
+        /// <summary>Application.internetReachability (default ReachableViaLocalAreaNetwork).</summary>
+        public static NetworkReachability InternetReachability
+        {
+            get { return Application.reachability; }
+            set { Application.reachability = value; }
+        }
+
+        /// <summary>
+        /// Drops every object, scene, registered scene builder and resource, coroutine, timer, the PlayerPrefs cache and the static
+        /// events of SceneManager and Application; time to 0, timeScale 1, Random reseeded. Creates <paramref name="persistentDataPath"/>.
+        /// </summary>
+        public static void Reset(string resourcesRoot, string persistentDataPath)
+        {
+            Engine.Reset();
+            SceneRegistry.Reset();
+            ResourceStore.Reset(resourcesRoot);
+            Time.Reset();
+            Random.InitState(Random.DefaultSeed);
+            Application.Reset(resourcesRoot, persistentDataPath);
+            Application.versionValue = "1.0.0";
+            Application.reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+            PlayerPrefs.Reset();
+            SceneManager.ResetEvents();
+            QuitRequested = false;
+            OpenedUrls.Clear();
+            Directory.CreateDirectory(persistentDataPath);
+        }
+
+        /// <summary>The builder creates in code what the scene holds; it runs when the scene loads (build index = registration order).</summary>
+        public static void RegisterScene(string name, Action builder) { SceneRegistry.Register(name, builder); }
+
+        /// <summary>Makes <paramref name="asset"/> loadable by Resources.Load(path) (before any file of that path).</summary>
+        public static void RegisterResource(string path, Object asset) { ResourceStore.Register(path, asset); }
+
+        /// <summary>A root GameObject that belongs to no scene (a prefab): no messages run for it and its children; Instantiate makes live copies.</summary>
+        public static GameObject CreateAsset(string name) { return new GameObject(name, null, false); }
+
+        /// <summary>Loads that scene at once (its builder, deferred awakening), then raises sceneLoaded.</summary>
+        public static void LoadFirstScene(string name) { SceneRegistry.LoadNow(name); }
+
+        /// <summary>
+        /// Calls the static methods marked [RuntimeInitializeOnLoadMethod] in these assemblies. With BeforeSceneLoad: those of
+        /// SubsystemRegistration, AfterAssembliesLoaded, BeforeSplashScreen and BeforeSceneLoad (call before LoadFirstScene);
+        /// with AfterSceneLoad: those of AfterSceneLoad, the default (call after LoadFirstScene).
+        /// </summary>
+        public static void InvokeRuntimeInitializeOnLoadMethods(RuntimeInitializeLoadType when, params Assembly[] assemblies)
+        {
+            var order = when == RuntimeInitializeLoadType.AfterSceneLoad
+                ? new[] { RuntimeInitializeLoadType.AfterSceneLoad }
+                : new[] { RuntimeInitializeLoadType.SubsystemRegistration, RuntimeInitializeLoadType.AfterAssembliesLoaded,
+                          RuntimeInitializeLoadType.BeforeSplashScreen, RuntimeInitializeLoadType.BeforeSceneLoad };
+            var methods = new List<(RuntimeInitializeLoadType, MethodInfo)>();
+            foreach (var asm in assemblies)
+            {
+                Type[] types;
+                try { types = asm.GetTypes(); }
+                catch (ReflectionTypeLoadException e) { types = Array.FindAll(e.Types, t => t != null); }
+                foreach (var t in types)
+                    foreach (var m in t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    {
+                        var attr = m.GetCustomAttribute<RuntimeInitializeOnLoadMethodAttribute>();
+                        if (attr != null && m.GetParameters().Length == 0 && !m.ContainsGenericParameters) methods.Add((attr.loadType, m));
+                    }
+            }
+            foreach (var phase in order)
+                foreach (var (type, m) in methods)
+                {
+                    if (type != phase) continue;
+                    try { m.Invoke(null, BindingFlags.DoNotWrapExceptions, null, null, null); }
+                    catch (Exception e) { Debug.LogException(e); }
+                }
+        }
+
+        /// <summary>
+        /// One frame: queued scene loads and unloads, Start for new components, Update, coroutine continuations, Invoke timers,
+        /// LateUpdate, end of frame (WaitForEndOfFrame), deferred Destroy, then time advances by 1/30 s (times timeScale).
+        /// </summary>
+        public static void RunFrame() { Engine.RunFrame(); }
+
+        /// <summary>Runs frames until the condition holds (checked before each frame); false if it still fails after maxFrames.</summary>
+        public static bool RunUntil(Func<bool> condition, int maxFrames)
+        {
+            for (int i = 0; i < maxFrames; i++)
+            {
+                if (condition()) return true;
+                RunFrame();
+            }
+            return condition();
+        }
+
+        /// <summary>Until the matching EndDeferAwake (nestable), added and activated components wait for their Awake/OnEnable,
+        /// which then run in execution order, as when a scene loads or a prefab is instantiated.</summary>
+        public static void BeginDeferAwake() { Engine.BeginDeferAwake(); }
+
+        public static void EndDeferAwake() { Engine.EndDeferAwake(); }
+
+        /// <summary>OnApplicationPause(paused) to every active behaviour.</summary>
+        public static void SendApplicationPause(bool paused) { Engine.Broadcast("OnApplicationPause", paused); }
+
+        /// <summary>OnApplicationFocus(focused) to every active behaviour.</summary>
+        public static void SendApplicationFocus(bool focused) { Engine.Broadcast("OnApplicationFocus", focused); }
+
+        /// <summary>OnApplicationQuit() to every active behaviour, as the player does when it stops.</summary>
+        public static void SendApplicationQuit() { Engine.Broadcast("OnApplicationQuit"); }
+    }
+}

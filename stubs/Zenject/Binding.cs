@@ -1,0 +1,555 @@
+// Replacement for the Zenject dependency-injection library, written for this project (not Zenject's source).
+// What a binding holds (BindInfo, CreationInfo) and the fluent binders returned by DiContainer.Bind...:
+// To/ToSelf, FromInstance/FromNew/FromMethod/FromResolve/FromComponentInHierarchy/FromComponentInNewPrefab(Resource)/
+// FromNewComponentOnNewGameObject/FromNewComponentOn/FromComponentOn, WithGameObjectName/UnderTransform(Group),
+// AsSingle/AsTransient/AsCached, WithId, WithArguments, When/WhenInjectedInto, NonLazy, IfNotBound.
+// A binding is registered as soon as Bind is called; the chain then fills it in.
+
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UObject = UnityEngine.Object;
+
+namespace Zenject
+{
+    internal enum FromKind
+    {
+        New,
+        Instance,
+        Method,
+        Resolve,
+        ComponentInHierarchy,
+        ComponentInNewPrefab,
+        ComponentInNewPrefabResource,
+        NewComponentOnNewGameObject,
+        NewComponentOn,
+        ComponentOn,
+        Custom,
+    }
+
+    internal enum ScopeKind
+    {
+        Unset,
+        Transient,
+        Single,
+        Cached,
+    }
+
+    /// <summary>How the instances of a binding (or the items of a pool) are made.</summary>
+    internal sealed class CreationInfo
+    {
+        public FromKind Kind = FromKind.New;
+        public object Instance;
+        public Func<InjectContext, object> Method;
+        public object ResolveId;
+        public UObject Prefab;
+        public string ResourcePath;
+        public GameObject Target;
+        public bool IncludeInactive = true;
+        public string GameObjectName;
+        public string TransformGroup;
+        public Transform Parent;
+        public Func<InjectContext, Transform> ParentGetter;
+        public readonly List<object> Arguments = new List<object>();
+        public Func<DiContainer, InjectContext, Type, object> Custom;
+
+        /// <summary>What tells two AsSingle bindings of one concrete type apart (none for FromNew: they share the instance).</summary>
+        public object Source(BindInfo info)
+        {
+            switch (Kind)
+            {
+                case FromKind.ComponentInNewPrefab:
+                    return Prefab;
+                case FromKind.ComponentInNewPrefabResource:
+                    return ResourcePath;
+                case FromKind.NewComponentOn:
+                case FromKind.ComponentOn:
+                    return Target;
+                case FromKind.Method:
+                    return Method;
+                case FromKind.Resolve:
+                    return ResolveId;
+                case FromKind.Custom:
+                    return info;
+                default:
+                    return null;
+            }
+        }
+    }
+
+    /// <summary>One binding: contracts, concrete types, identifier, scope, creation, conditions.</summary>
+    internal sealed class BindInfo
+    {
+        public BindInfo(DiContainer container, IEnumerable<Type> contractTypes)
+        {
+            Container = container;
+            ContractTypes = contractTypes.Distinct().ToList();
+        }
+
+        public readonly DiContainer Container;
+        public readonly List<Type> ContractTypes;
+        public readonly List<Type> ToTypes = new List<Type>();
+        public object Identifier;
+        public ScopeKind Scope;
+        public readonly CreationInfo Creation = new CreationInfo();
+        public readonly List<Func<InjectContext, bool>> Conditions = new List<Func<InjectContext, bool>>();
+        public bool NonLazy;
+        public readonly Dictionary<Type, object> Cache = new Dictionary<Type, object>();
+
+        /// <summary>Unset scope: transient, but cached for lookups in the hierarchy and for memory pools.</summary>
+        public ScopeKind EffectiveScope
+        {
+            get
+            {
+                if (Scope != ScopeKind.Unset)
+                {
+                    return Scope;
+                }
+
+                return Creation.Kind == FromKind.ComponentInHierarchy || Creation.Kind == FromKind.Custom ? ScopeKind.Cached : ScopeKind.Transient;
+            }
+        }
+
+        /// <summary>The types that instances are made of (the contracts themselves when To was not called).</summary>
+        public IEnumerable<Type> ConcreteTypesOrContracts
+        {
+            get { return ToTypes.Count > 0 ? ToTypes : ContractTypes; }
+        }
+
+        public void SetToTypes(IEnumerable<Type> types)
+        {
+            ToTypes.Clear();
+            foreach (Type type in types)
+            {
+                foreach (Type contract in ContractTypes)
+                {
+                    if (!contract.IsAssignableFrom(type))
+                    {
+                        throw new ZenjectException(string.Format("Cannot bind '{0}' to '{1}': it does not derive from it.", ZenUtil.TypeName(contract), ZenUtil.TypeName(type)));
+                    }
+                }
+
+                ToTypes.Add(type);
+            }
+        }
+
+        public void SetInstance(object instance)
+        {
+            if (instance != null)
+            {
+                foreach (Type contract in ContractTypes)
+                {
+                    if (!contract.IsInstanceOfType(instance))
+                    {
+                        throw new ZenjectException(string.Format("Cannot bind an instance of '{0}' to '{1}'.", ZenUtil.TypeName(instance.GetType()), ZenUtil.TypeName(contract)));
+                    }
+                }
+            }
+
+            Creation.Kind = FromKind.Instance;
+            Creation.Instance = instance;
+        }
+    }
+
+    #region Binders (the fluent chain)
+
+    /// <summary>IfNotBound: the binding is dropped when the container already binds one of its contracts with the same identifier.</summary>
+    public class IfNotBoundBinder
+    {
+        internal IfNotBoundBinder(BindInfo bindInfo)
+        {
+            BindInfo = bindInfo;
+        }
+
+        internal BindInfo BindInfo { get; private set; }
+
+        public void IfNotBound()
+        {
+            if (BindInfo.Container.HasOtherLocalBinding(BindInfo))
+            {
+                BindInfo.Container.RemoveBinding(BindInfo);
+            }
+        }
+    }
+
+    /// <summary>NonLazy: the binding is resolved when its context starts, even if nothing asks for it.</summary>
+    public class NonLazyBinder : IfNotBoundBinder
+    {
+        internal NonLazyBinder(BindInfo bindInfo) : base(bindInfo)
+        {
+        }
+
+        public IfNotBoundBinder NonLazy()
+        {
+            BindInfo.NonLazy = true;
+            BindInfo.Container.OnNonLazy(BindInfo);
+            return this;
+        }
+
+        public IfNotBoundBinder Lazy()
+        {
+            BindInfo.NonLazy = false;
+            return this;
+        }
+    }
+
+    /// <summary>Conditions on whom the binding is injected into.</summary>
+    public class ConditionCopyNonLazyBinder : NonLazyBinder
+    {
+        internal ConditionCopyNonLazyBinder(BindInfo bindInfo) : base(bindInfo)
+        {
+        }
+
+        public NonLazyBinder When(Func<InjectContext, bool> condition)
+        {
+            BindInfo.Conditions.Add(condition);
+            return this;
+        }
+
+        /// <summary>Only for injection into T or a class derived from it.</summary>
+        public NonLazyBinder WhenInjectedInto<T>()
+        {
+            return WhenInjectedInto(typeof(T));
+        }
+
+        public NonLazyBinder WhenInjectedInto(params Type[] targets)
+        {
+            return When(context => context.ObjectType != null && targets.Any(t => t.IsAssignableFrom(context.ObjectType)));
+        }
+
+        public NonLazyBinder WhenNotInjectedInto<T>()
+        {
+            return When(context => context.ObjectType == null || !typeof(T).IsAssignableFrom(context.ObjectType));
+        }
+
+        public NonLazyBinder WhenInjectedIntoInstance(object instance)
+        {
+            return When(context => ReferenceEquals(context.ObjectInstance, instance));
+        }
+    }
+
+    /// <summary>Arguments handed to the constructor / [Inject] members of new instances.</summary>
+    public class ArgConditionCopyNonLazyBinder : ConditionCopyNonLazyBinder
+    {
+        internal ArgConditionCopyNonLazyBinder(BindInfo bindInfo) : base(bindInfo)
+        {
+        }
+
+        public ConditionCopyNonLazyBinder WithArguments(params object[] args)
+        {
+            BindInfo.Creation.Arguments.Clear();
+            BindInfo.Creation.Arguments.AddRange(args);
+            return this;
+        }
+    }
+
+    /// <summary>Scope: AsSingle (one instance per concrete type and container, shared across bindings),
+    /// AsCached (one per binding), AsTransient (a new one each time).</summary>
+    public class ScopeArgConditionCopyNonLazyBinder : ArgConditionCopyNonLazyBinder
+    {
+        internal ScopeArgConditionCopyNonLazyBinder(BindInfo bindInfo) : base(bindInfo)
+        {
+        }
+
+        public ArgConditionCopyNonLazyBinder AsSingle()
+        {
+            BindInfo.Scope = ScopeKind.Single;
+            return this;
+        }
+
+        public ArgConditionCopyNonLazyBinder AsCached()
+        {
+            BindInfo.Scope = ScopeKind.Cached;
+            return this;
+        }
+
+        public ArgConditionCopyNonLazyBinder AsTransient()
+        {
+            BindInfo.Scope = ScopeKind.Transient;
+            return this;
+        }
+    }
+
+    /// <summary>What BindInstance returns.</summary>
+    public class IdScopeArgConditionCopyNonLazyBinder : ScopeArgConditionCopyNonLazyBinder
+    {
+        internal IdScopeArgConditionCopyNonLazyBinder(BindInfo bindInfo) : base(bindInfo)
+        {
+        }
+
+        public ScopeArgConditionCopyNonLazyBinder WithId(object identifier)
+        {
+            BindInfo.Identifier = identifier;
+            return this;
+        }
+    }
+
+    /// <summary>Where a new game object goes.</summary>
+    public class TransformScopeArgConditionCopyNonLazyBinder : ScopeArgConditionCopyNonLazyBinder
+    {
+        internal TransformScopeArgConditionCopyNonLazyBinder(BindInfo bindInfo) : base(bindInfo)
+        {
+        }
+
+        public ScopeArgConditionCopyNonLazyBinder UnderTransform(Transform parent)
+        {
+            BindInfo.Creation.Parent = parent;
+            return this;
+        }
+
+        public ScopeArgConditionCopyNonLazyBinder UnderTransform(Func<InjectContext, Transform> parentGetter)
+        {
+            BindInfo.Creation.ParentGetter = parentGetter;
+            return this;
+        }
+
+        /// <summary>Under a game object of this name (made when missing) under the container's DefaultParent.</summary>
+        public ScopeArgConditionCopyNonLazyBinder UnderTransformGroup(string groupName)
+        {
+            BindInfo.Creation.TransformGroup = groupName;
+            return this;
+        }
+    }
+
+    /// <summary>The name and place of a new game object.</summary>
+    public class NameTransformScopeArgConditionCopyNonLazyBinder : TransformScopeArgConditionCopyNonLazyBinder
+    {
+        internal NameTransformScopeArgConditionCopyNonLazyBinder(BindInfo bindInfo) : base(bindInfo)
+        {
+        }
+
+        public TransformScopeArgConditionCopyNonLazyBinder WithGameObjectName(string gameObjectName)
+        {
+            BindInfo.Creation.GameObjectName = gameObjectName;
+            return this;
+        }
+    }
+
+    /// <summary>Where instances come from (default: FromNew).</summary>
+    public class FromBinder : ScopeArgConditionCopyNonLazyBinder
+    {
+        internal FromBinder(BindInfo bindInfo) : base(bindInfo)
+        {
+        }
+
+        /// <summary>A new instance made by the container (constructor injection); the default.</summary>
+        public ScopeArgConditionCopyNonLazyBinder FromNew()
+        {
+            BindInfo.Creation.Kind = FromKind.New;
+            return this;
+        }
+
+        /// <summary>Resolves the concrete type from the container (with this identifier).</summary>
+        public ScopeArgConditionCopyNonLazyBinder FromResolve()
+        {
+            return FromResolve(null);
+        }
+
+        public ScopeArgConditionCopyNonLazyBinder FromResolve(object subIdentifier)
+        {
+            BindInfo.Creation.Kind = FromKind.Resolve;
+            BindInfo.Creation.ResolveId = subIdentifier;
+            return this;
+        }
+
+        /// <summary>The first such component in the context's hierarchy (a SceneContext's scene, the ProjectContext's children).</summary>
+        public ScopeArgConditionCopyNonLazyBinder FromComponentInHierarchy(bool includeInactive = true)
+        {
+            BindInfo.Creation.Kind = FromKind.ComponentInHierarchy;
+            BindInfo.Creation.IncludeInactive = includeInactive;
+            return this;
+        }
+
+        /// <summary>The component in a new, injected copy of the prefab.</summary>
+        public NameTransformScopeArgConditionCopyNonLazyBinder FromComponentInNewPrefab(UObject prefab)
+        {
+            if (prefab == null)
+            {
+                throw new ZenjectException(string.Format("FromComponentInNewPrefab was given a null prefab for '{0}'.", ZenUtil.TypeName(BindInfo.ContractTypes.FirstOrDefault())));
+            }
+
+            BindInfo.Creation.Kind = FromKind.ComponentInNewPrefab;
+            BindInfo.Creation.Prefab = prefab;
+            return new NameTransformScopeArgConditionCopyNonLazyBinder(BindInfo);
+        }
+
+        /// <summary>The component in a new, injected copy of the prefab at this Resources path.</summary>
+        public NameTransformScopeArgConditionCopyNonLazyBinder FromComponentInNewPrefabResource(string resourcePath)
+        {
+            BindInfo.Creation.Kind = FromKind.ComponentInNewPrefabResource;
+            BindInfo.Creation.ResourcePath = resourcePath;
+            return new NameTransformScopeArgConditionCopyNonLazyBinder(BindInfo);
+        }
+
+        /// <summary>A new component on a new game object.</summary>
+        public NameTransformScopeArgConditionCopyNonLazyBinder FromNewComponentOnNewGameObject()
+        {
+            BindInfo.Creation.Kind = FromKind.NewComponentOnNewGameObject;
+            return new NameTransformScopeArgConditionCopyNonLazyBinder(BindInfo);
+        }
+
+        /// <summary>A new component added to this game object.</summary>
+        public ScopeArgConditionCopyNonLazyBinder FromNewComponentOn(GameObject gameObject)
+        {
+            BindInfo.Creation.Kind = FromKind.NewComponentOn;
+            BindInfo.Creation.Target = gameObject;
+            return this;
+        }
+
+        /// <summary>The component already on this game object.</summary>
+        public ScopeArgConditionCopyNonLazyBinder FromComponentOn(GameObject gameObject)
+        {
+            BindInfo.Creation.Kind = FromKind.ComponentOn;
+            BindInfo.Creation.Target = gameObject;
+            return this;
+        }
+    }
+
+    /// <summary>From... with the contract's static type.</summary>
+    public class FromBinderGeneric<TContract> : FromBinder
+    {
+        internal FromBinderGeneric(BindInfo bindInfo) : base(bindInfo)
+        {
+        }
+
+        /// <summary>This instance (not injected by the binding).</summary>
+        public ScopeArgConditionCopyNonLazyBinder FromInstance(TContract instance)
+        {
+            BindInfo.SetInstance(instance);
+            return this;
+        }
+
+        public ScopeArgConditionCopyNonLazyBinder FromMethod(Func<InjectContext, TContract> method)
+        {
+            BindInfo.Creation.Kind = FromKind.Method;
+            BindInfo.Creation.Method = context => method(context);
+            return this;
+        }
+
+        public ScopeArgConditionCopyNonLazyBinder FromMethod(Func<TContract> method)
+        {
+            BindInfo.Creation.Kind = FromKind.Method;
+            BindInfo.Creation.Method = context => method();
+            return this;
+        }
+    }
+
+    /// <summary>From... for bindings of several or runtime types.</summary>
+    public class FromBinderNonGeneric : FromBinder
+    {
+        internal FromBinderNonGeneric(BindInfo bindInfo) : base(bindInfo)
+        {
+        }
+
+        public ScopeArgConditionCopyNonLazyBinder FromInstance(object instance)
+        {
+            BindInfo.SetInstance(instance);
+            return this;
+        }
+
+        public ScopeArgConditionCopyNonLazyBinder FromMethodUntyped(Func<InjectContext, object> method)
+        {
+            BindInfo.Creation.Kind = FromKind.Method;
+            BindInfo.Creation.Method = method;
+            return this;
+        }
+
+        public ScopeArgConditionCopyNonLazyBinder FromMethod<TConcrete>(Func<InjectContext, TConcrete> method)
+        {
+            BindInfo.Creation.Kind = FromKind.Method;
+            BindInfo.Creation.Method = context => method(context);
+            return this;
+        }
+    }
+
+    /// <summary>To: the concrete type(s) behind the contract.</summary>
+    public class ConcreteBinderGeneric<TContract> : FromBinderGeneric<TContract>
+    {
+        internal ConcreteBinderGeneric(BindInfo bindInfo) : base(bindInfo)
+        {
+        }
+
+        public FromBinderGeneric<TConcrete> To<TConcrete>() where TConcrete : TContract
+        {
+            BindInfo.SetToTypes(new[] { typeof(TConcrete) });
+            return new FromBinderGeneric<TConcrete>(BindInfo);
+        }
+
+        public FromBinderNonGeneric To(params Type[] concreteTypes)
+        {
+            return To((IEnumerable<Type>)concreteTypes);
+        }
+
+        public FromBinderNonGeneric To(IEnumerable<Type> concreteTypes)
+        {
+            BindInfo.SetToTypes(concreteTypes);
+            return new FromBinderNonGeneric(BindInfo);
+        }
+
+        public FromBinderGeneric<TContract> ToSelf()
+        {
+            BindInfo.ToTypes.Clear();
+            return this;
+        }
+    }
+
+    /// <summary>What Bind&lt;TContract&gt;() returns.</summary>
+    public class ConcreteIdBinderGeneric<TContract> : ConcreteBinderGeneric<TContract>
+    {
+        internal ConcreteIdBinderGeneric(BindInfo bindInfo) : base(bindInfo)
+        {
+        }
+
+        public ConcreteBinderGeneric<TContract> WithId(object identifier)
+        {
+            BindInfo.Identifier = identifier;
+            return this;
+        }
+    }
+
+    public class ConcreteBinderNonGeneric : FromBinderNonGeneric
+    {
+        internal ConcreteBinderNonGeneric(BindInfo bindInfo) : base(bindInfo)
+        {
+        }
+
+        public FromBinderNonGeneric To<TConcrete>()
+        {
+            return To(typeof(TConcrete));
+        }
+
+        public FromBinderNonGeneric To(params Type[] concreteTypes)
+        {
+            return To((IEnumerable<Type>)concreteTypes);
+        }
+
+        public FromBinderNonGeneric To(IEnumerable<Type> concreteTypes)
+        {
+            BindInfo.SetToTypes(concreteTypes);
+            return this;
+        }
+
+        public FromBinderNonGeneric ToSelf()
+        {
+            BindInfo.ToTypes.Clear();
+            return this;
+        }
+    }
+
+    /// <summary>What Bind(types) returns.</summary>
+    public class ConcreteIdBinderNonGeneric : ConcreteBinderNonGeneric
+    {
+        internal ConcreteIdBinderNonGeneric(BindInfo bindInfo) : base(bindInfo)
+        {
+        }
+
+        public ConcreteBinderNonGeneric WithId(object identifier)
+        {
+            BindInfo.Identifier = identifier;
+            return this;
+        }
+    }
+
+    #endregion
+}

@@ -1,0 +1,767 @@
+// Replacement for the Zenject dependency-injection library, written for this project (not Zenject's source).
+// Contexts: Context (installers, ZenjectBindings, and the lifecycle of its container: IInitializable in Start,
+// ITickable/ILateTickable/IFixedTickable each frame, IDisposable/ILateDisposable on destroy), ProjectContext
+// (one per program, from the Resources prefab "ProjectContext"), SceneContext (one per scene, child of the
+// ProjectContext's container) and SceneContextRegistry (finds the context/container of a scene).
+
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UObject = UnityEngine.Object;
+
+namespace Zenject
+{
+    /// <summary>Common base of ProjectContext and SceneContext.</summary>
+    public abstract class Context : MonoBehaviour
+    {
+        #region Serialized fields (filled by the scene / prefab)
+
+        /// <summary>Installer components (on this object or in the scene), run in this order after the ScriptableObject installers.</summary>
+        public List<MonoInstaller> monoInstallers = new List<MonoInstaller>();
+
+        /// <summary>Installer assets, run first.</summary>
+        public List<ScriptableObjectInstaller> scriptableObjectInstallers = new List<ScriptableObjectInstaller>();
+
+        /// <summary>Installer prefabs: each is copied under this context, injected and run last.</summary>
+        public List<MonoInstaller> installerPrefabs = new List<MonoInstaller>();
+
+        #endregion
+
+        #region Fields
+
+        private readonly List<InstallerBase> normalInstallers = new List<InstallerBase>();
+        private readonly List<Type> normalInstallerTypes = new List<Type>();
+        private List<IInitializable> initializables = new List<IInitializable>();
+        private List<ITickable> tickables = new List<ITickable>();
+        private List<ILateTickable> lateTickables = new List<ILateTickable>();
+        private List<IFixedTickable> fixedTickables = new List<IFixedTickable>();
+        private List<IDisposable> disposables = new List<IDisposable>();
+        private List<ILateDisposable> lateDisposables = new List<ILateDisposable>();
+        private bool kernelReady;
+        private bool kernelInitialized;
+        private bool kernelDisposed;
+
+        #endregion
+
+        #region Properties
+
+        /// <summary>This context's container (null before it installs).</summary>
+        public abstract DiContainer Container { get; }
+
+        public IEnumerable<MonoInstaller> Installers
+        {
+            get { return monoInstallers; }
+            set { monoInstallers = value.ToList(); }
+        }
+
+        public IEnumerable<MonoInstaller> InstallerPrefabs
+        {
+            get { return installerPrefabs; }
+            set { installerPrefabs = value.ToList(); }
+        }
+
+        public IEnumerable<ScriptableObjectInstaller> ScriptableObjectInstallers
+        {
+            get { return scriptableObjectInstallers; }
+            set { scriptableObjectInstallers = value.ToList(); }
+        }
+
+        /// <summary>Plain installers, run before all the others.</summary>
+        public IEnumerable<InstallerBase> NormalInstallers
+        {
+            get { return normalInstallers; }
+        }
+
+        /// <summary>True once IInitializable.Initialize has run for this context.</summary>
+        public bool IsInitialized
+        {
+            get { return kernelInitialized; }
+        }
+
+        #endregion
+
+        #region Public methods
+
+        public void AddNormalInstaller(InstallerBase installer)
+        {
+            normalInstallers.Add(installer);
+        }
+
+        /// <summary>An Installer type created (and injected) by the container when this context installs.</summary>
+        public void AddNormalInstallerType(Type installerType)
+        {
+            if (!typeof(InstallerBase).IsAssignableFrom(installerType))
+            {
+                throw new ZenjectException(string.Format("'{0}' is not an installer.", ZenUtil.TypeName(installerType)));
+            }
+
+            normalInstallerTypes.Add(installerType);
+        }
+
+        /// <summary>The root game objects searched and injected by this context.</summary>
+        public abstract IEnumerable<GameObject> GetRootGameObjects();
+
+        #endregion
+
+        #region Installing
+
+        /// <summary>The MonoBehaviours this context injects when it starts.</summary>
+        protected abstract void GetInjectableMonoBehaviours(List<MonoBehaviour> monoBehaviours);
+
+        /// <summary>Runs the installers: plain ones, ScriptableObject ones, MonoInstallers, then installer prefabs
+        /// (each injected before its InstallBindings).</summary>
+        protected void InstallInstallers()
+        {
+            var all = new List<IInstaller>();
+            all.AddRange(normalInstallers);
+            all.AddRange(normalInstallerTypes.Select(t => (IInstaller)Container.Instantiate(t)));
+            all.AddRange(scriptableObjectInstallers.Where(i => i != null));
+            all.AddRange(monoInstallers.Where(i => i != null));
+
+            // The copies of installer prefabs awake after they installed.
+            UnityEngine.StandIn.Runtime.BeginDeferAwake();
+            try
+            {
+                foreach (MonoInstaller prefab in installerPrefabs.Where(p => p != null))
+                {
+                    GameObject copy = UObject.Instantiate(prefab.gameObject, transform);
+                    MonoInstaller installer = copy.GetComponent<MonoInstaller>();
+                    if (installer == null)
+                    {
+                        throw new ZenjectException(string.Format("The installer prefab '{0}' has no MonoInstaller.", prefab.name));
+                    }
+
+                    all.Add(installer);
+                }
+
+                foreach (IInstaller installer in all)
+                {
+                    if (!installer.IsEnabled)
+                    {
+                        continue;
+                    }
+
+                    Container.Inject(installer);
+                    installer.InstallBindings();
+                }
+            }
+            finally
+            {
+                UnityEngine.StandIn.Runtime.EndDeferAwake();
+            }
+        }
+
+        /// <summary>Binds the ZenjectBindings: those given (whose context is unset) and those anywhere whose context is this one.</summary>
+        protected void InstallZenjectBindings(IEnumerable<ZenjectBinding> ownBindings)
+        {
+            var done = new HashSet<ZenjectBinding>();
+            foreach (ZenjectBinding binding in ownBindings)
+            {
+                if (binding != null && binding.Context == null && done.Add(binding))
+                {
+                    InstallZenjectBinding(binding);
+                }
+            }
+
+            foreach (ZenjectBinding binding in Resources.FindObjectsOfTypeAll<ZenjectBinding>())
+            {
+                if (binding != null && binding.Context == this && done.Add(binding))
+                {
+                    InstallZenjectBinding(binding);
+                }
+            }
+        }
+
+        /// <summary>Binds each component of a ZenjectBinding FromInstance, by its bind type and identifier.</summary>
+        protected void InstallZenjectBinding(ZenjectBinding binding)
+        {
+            if (!binding.enabled)
+            {
+                return;
+            }
+
+            if (binding.Components == null || binding.Components.Length == 0)
+            {
+                Debug.LogWarning(string.Format("ZenjectBinding on '{0}' lists no component.", binding.name), binding);
+                return;
+            }
+
+            object identifier = string.IsNullOrEmpty(binding.Identifier) ? null : binding.Identifier;
+            foreach (Component component in binding.Components)
+            {
+                if (component == null)
+                {
+                    Debug.LogWarning(string.Format("ZenjectBinding on '{0}' lists a missing component.", binding.name), binding);
+                    continue;
+                }
+
+                Type type = component.GetType();
+                IEnumerable<Type> contracts;
+                switch (binding.BindType)
+                {
+                    case ZenjectBinding.BindTypes.Self:
+                        contracts = new[] { type };
+                        break;
+                    case ZenjectBinding.BindTypes.BaseType:
+                        contracts = new[] { type.BaseType };
+                        break;
+                    case ZenjectBinding.BindTypes.AllInterfaces:
+                        contracts = type.GetInterfaces();
+                        break;
+                    default:
+                        contracts = type.GetInterfaces().Concat(new[] { type });
+                        break;
+                }
+
+                List<Type> list = contracts.ToList();
+                if (list.Count == 0)
+                {
+                    continue;
+                }
+
+                ScopeArgConditionCopyNonLazyBinder binder = Container.Bind(list).WithId(identifier).FromInstance(component);
+                if (binding.IfNotBound)
+                {
+                    binder.IfNotBound();
+                }
+            }
+        }
+
+        #endregion
+
+        #region Lifecycle (what Zenject's kernel does)
+
+        /// <summary>After installing and injecting: collects what the lifecycle runs (bound locally, once per instance, in binding order).</summary>
+        protected void PrepareKernel()
+        {
+            DiContainer container = Container;
+            initializables = container.ResolveLocalUnique<IInitializable>();
+            tickables = container.ResolveLocalUnique<ITickable>();
+            lateTickables = container.ResolveLocalUnique<ILateTickable>();
+            fixedTickables = container.ResolveLocalUnique<IFixedTickable>();
+            disposables = container.ResolveLocalUnique<IDisposable>();
+            lateDisposables = container.ResolveLocalUnique<ILateDisposable>();
+            kernelReady = true;
+        }
+
+        /// <summary>Calls IInitializable.Initialize once per instance (done in Start).</summary>
+        public void InitializeKernel()
+        {
+            if (!kernelReady || kernelInitialized || kernelDisposed)
+            {
+                return;
+            }
+
+            kernelInitialized = true;
+            foreach (IInitializable initializable in initializables)
+            {
+                try
+                {
+                    initializable.Initialize();
+                }
+                catch (Exception e)
+                {
+                    throw new ZenjectException(string.Format("Error while initializing the IInitializable '{0}': {1}", ZenUtil.TypeName(initializable.GetType()), e.Message), e);
+                }
+            }
+        }
+
+        protected virtual void Start()
+        {
+            InitializeKernel();
+        }
+
+        protected virtual void Update()
+        {
+            if (!kernelInitialized || kernelDisposed)
+            {
+                return;
+            }
+
+            foreach (ITickable tickable in tickables.ToList())
+            {
+                tickable.Tick();
+            }
+        }
+
+        protected virtual void LateUpdate()
+        {
+            if (!kernelInitialized || kernelDisposed)
+            {
+                return;
+            }
+
+            foreach (ILateTickable tickable in lateTickables.ToList())
+            {
+                tickable.LateTick();
+            }
+        }
+
+        protected virtual void FixedUpdate()
+        {
+            if (!kernelInitialized || kernelDisposed)
+            {
+                return;
+            }
+
+            foreach (IFixedTickable tickable in fixedTickables.ToList())
+            {
+                tickable.FixedTick();
+            }
+        }
+
+        protected virtual void OnDestroy()
+        {
+            DisposeKernel();
+        }
+
+        /// <summary>Disposes every bound IDisposable, then every ILateDisposable (errors are logged).</summary>
+        protected void DisposeKernel()
+        {
+            if (!kernelReady || kernelDisposed)
+            {
+                return;
+            }
+
+            kernelDisposed = true;
+            foreach (IDisposable disposable in disposables)
+            {
+                try
+                {
+                    disposable.Dispose();
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                }
+            }
+
+            foreach (ILateDisposable disposable in lateDisposables)
+            {
+                try
+                {
+                    disposable.LateDispose();
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                }
+            }
+        }
+
+        #endregion
+    }
+
+    /// <summary>
+    /// The program-wide context. ProjectContext.Instance makes it on first use: a copy of the prefab registered at
+    /// the Resources path "ProjectContext" (else an empty one), kept with DontDestroyOnLoad, installed and injected
+    /// before any of its objects' Awake. Its container is the parent of every SceneContext's.
+    /// </summary>
+    [DefaultExecutionOrder(-9999)]
+    public class ProjectContext : Context
+    {
+        public const string ProjectContextResourcePath = "ProjectContext";
+
+        private static ProjectContext instance;
+
+        private DiContainer container;
+        private bool initialized;
+
+        public static event Action PreInstall;
+        public static event Action PostInstall;
+        public static event Action PreResolve;
+        public static event Action PostResolve;
+
+        /// <summary>True when a live ProjectContext exists (does not make one).</summary>
+        public static bool HasInstance
+        {
+            get { return instance != null; }
+        }
+
+        /// <summary>The ProjectContext, made and initialized when missing.</summary>
+        public static ProjectContext Instance
+        {
+            get
+            {
+                if (instance == null)
+                {
+                    InstantiateAndInitialize();
+                }
+                else
+                {
+                    instance.EnsureIsInitialized();
+                }
+
+                return instance;
+            }
+        }
+
+        public override DiContainer Container
+        {
+            get { return container; }
+        }
+
+        /// <summary>The prefab registered at Resources "ProjectContext", or null.</summary>
+        public static GameObject TryGetPrefab()
+        {
+            return Resources.Load<GameObject>(ProjectContextResourcePath);
+        }
+
+        /// <summary>Installs and injects now if not done yet.</summary>
+        public void EnsureIsInitialized()
+        {
+            Initialize();
+        }
+
+        public override IEnumerable<GameObject> GetRootGameObjects()
+        {
+            return new[] { gameObject };
+        }
+
+        /// <summary>Default: every MonoBehaviour under this game object, inactive included, but contexts and installers.</summary>
+        protected override void GetInjectableMonoBehaviours(List<MonoBehaviour> monoBehaviours)
+        {
+            ZenUtil.AddInjectableMonoBehaviours(gameObject, monoBehaviours);
+        }
+
+        private static void InstantiateAndInitialize()
+        {
+            GameObject prefab = TryGetPrefab();
+            UnityEngine.StandIn.Runtime.BeginDeferAwake();
+            try
+            {
+                if (prefab == null)
+                {
+                    instance = new GameObject("ProjectContext").AddComponent<ProjectContext>();
+                }
+                else
+                {
+                    GameObject copy = UObject.Instantiate(prefab);
+                    ProjectContext context = copy.GetComponent<ProjectContext>();
+                    if (context == null)
+                    {
+                        throw new ZenjectException("The prefab at Resources \"ProjectContext\" has no ProjectContext component on its root.");
+                    }
+
+                    instance = context;
+                }
+
+                DontDestroyOnLoad(instance.gameObject);
+                instance.Initialize();
+            }
+            finally
+            {
+                UnityEngine.StandIn.Runtime.EndDeferAwake();
+            }
+        }
+
+        protected virtual void Awake()
+        {
+            if (instance == null)
+            {
+                // Placed in a scene rather than made from the prefab.
+                instance = this;
+                DontDestroyOnLoad(gameObject);
+                Initialize();
+            }
+            else if (instance != this)
+            {
+                Debug.LogError("A second ProjectContext was found and is ignored: '" + name + "'.", this);
+            }
+        }
+
+        private void Initialize()
+        {
+            if (initialized)
+            {
+                return;
+            }
+
+            initialized = true;
+            container = new DiContainer { Context = this };
+            container.DefaultParent = transform;
+
+            var injectables = new List<MonoBehaviour>();
+            GetInjectableMonoBehaviours(injectables);
+            foreach (MonoBehaviour behaviour in injectables)
+            {
+                container.QueueForInject(behaviour);
+            }
+
+            PreInstall?.Invoke();
+            container.IsInstalling = true;
+            try
+            {
+                container.Bind(typeof(Context), typeof(ProjectContext)).FromInstance(this);
+                container.Bind<SceneContextRegistry>().AsSingle();
+                container.Bind<ZenjectSceneLoader>().AsSingle();
+                InstallZenjectBindings(injectables.OfType<ZenjectBinding>());
+                InstallInstallers();
+            }
+            finally
+            {
+                container.IsInstalling = false;
+            }
+
+            PostInstall?.Invoke();
+
+            PreResolve?.Invoke();
+            container.ResolveRoots();
+            PrepareKernel();
+            PostResolve?.Invoke();
+        }
+
+        protected override void OnDestroy()
+        {
+            base.OnDestroy();
+            if (ReferenceEquals(instance, this))
+            {
+                instance = null;
+            }
+        }
+    }
+
+    /// <summary>
+    /// The context of one scene. In its Awake (order -9999, before the scene's other Awakes): makes sure the
+    /// ProjectContext exists, makes a container whose parent is the ProjectContext's (or SceneContext.ParentContainers),
+    /// binds itself and ZenjectSceneLoader, runs the extra bindings handed on by ZenjectSceneLoader, binds its scene's
+    /// ZenjectBindings, runs its installers, injects every MonoBehaviour of its scene and resolves NonLazy bindings.
+    /// IInitializable.Initialize runs in its Start.
+    /// Finding it: SceneContext.Find(scene), SceneContext.All, or SceneContextRegistry (bound in the ProjectContext).
+    /// </summary>
+    [DefaultExecutionOrder(-9999)]
+    public class SceneContext : Context
+    {
+        private static readonly List<SceneContext> all = new List<SceneContext>();
+
+        /// <summary>Bindings for the next SceneContext to install (set by ZenjectSceneLoader; used once).</summary>
+        public static Action<DiContainer> ExtraBindingsEarlyInstallMethod;
+
+        /// <summary>Bindings for the next SceneContext, after its ZenjectBindings and before its installers (used once).</summary>
+        public static Action<DiContainer> ExtraBindingsInstallMethod;
+
+        /// <summary>Bindings for the next SceneContext, after its installers (used once).</summary>
+        public static Action<DiContainer> ExtraBindingsLateInstallMethod;
+
+        /// <summary>Parent containers for the next SceneContext (null: the ProjectContext's; used once).</summary>
+        public static IEnumerable<DiContainer> ParentContainers;
+
+        /// <summary>When false, Run() must be called by hand instead of in Awake.</summary>
+        public bool autoRun = true;
+
+        private DiContainer container;
+        private bool hasInstalled;
+        private bool hasResolved;
+
+        public event Action PreInstall;
+        public event Action PostInstall;
+        public event Action PreResolve;
+        public event Action PostResolve;
+
+        /// <summary>The live SceneContexts, in the order they awoke.</summary>
+        public static IEnumerable<SceneContext> All
+        {
+            get { return all.Where(c => c != null).ToList(); }
+        }
+
+        public override DiContainer Container
+        {
+            get { return container; }
+        }
+
+        public bool HasInstalled
+        {
+            get { return hasInstalled; }
+        }
+
+        public bool HasResolved
+        {
+            get { return hasResolved; }
+        }
+
+        /// <summary>The SceneContext of a scene, or null.</summary>
+        public static SceneContext Find(Scene scene)
+        {
+            return all.FirstOrDefault(c => c != null && c.gameObject.scene == scene);
+        }
+
+        public override IEnumerable<GameObject> GetRootGameObjects()
+        {
+            return gameObject.scene.GetRootGameObjects();
+        }
+
+        /// <summary>Every MonoBehaviour of the scene's root objects and their children, inactive included, but contexts and installers.</summary>
+        protected override void GetInjectableMonoBehaviours(List<MonoBehaviour> monoBehaviours)
+        {
+            foreach (GameObject root in GetRootGameObjects())
+            {
+                ZenUtil.AddInjectableMonoBehaviours(root, monoBehaviours);
+            }
+        }
+
+        protected virtual void Awake()
+        {
+            if (!all.Contains(this))
+            {
+                all.Add(this);
+            }
+
+            if (autoRun)
+            {
+                Run();
+            }
+        }
+
+        /// <summary>Installs and injects (once).</summary>
+        public void Run()
+        {
+            Install();
+            Resolve();
+        }
+
+        private void Install()
+        {
+            if (hasInstalled)
+            {
+                return;
+            }
+
+            hasInstalled = true;
+            ProjectContext project = ProjectContext.Instance;
+
+            IEnumerable<DiContainer> parents = ParentContainers ?? new[] { project.Container };
+            ParentContainers = null;
+            container = new DiContainer(parents) { Context = this };
+            container.DefaultParent = null;
+
+            var injectables = new List<MonoBehaviour>();
+            GetInjectableMonoBehaviours(injectables);
+            foreach (MonoBehaviour behaviour in injectables)
+            {
+                container.QueueForInject(behaviour);
+            }
+
+            Action<DiContainer> early = ExtraBindingsEarlyInstallMethod;
+            Action<DiContainer> extra = ExtraBindingsInstallMethod;
+            Action<DiContainer> late = ExtraBindingsLateInstallMethod;
+            ExtraBindingsEarlyInstallMethod = null;
+            ExtraBindingsInstallMethod = null;
+            ExtraBindingsLateInstallMethod = null;
+
+            PreInstall?.Invoke();
+            container.IsInstalling = true;
+            try
+            {
+                early?.Invoke(container);
+                container.Bind(typeof(Context), typeof(SceneContext)).FromInstance(this);
+                container.Bind<ZenjectSceneLoader>().AsSingle();
+                InstallZenjectBindings(injectables.OfType<ZenjectBinding>());
+                extra?.Invoke(container);
+                InstallInstallers();
+                late?.Invoke(container);
+            }
+            finally
+            {
+                container.IsInstalling = false;
+            }
+
+            PostInstall?.Invoke();
+        }
+
+        private void Resolve()
+        {
+            if (hasResolved)
+            {
+                return;
+            }
+
+            hasResolved = true;
+            PreResolve?.Invoke();
+            container.ResolveRoots();
+            PrepareKernel();
+            PostResolve?.Invoke();
+        }
+
+        protected override void Start()
+        {
+            if (ProjectContext.HasInstance)
+            {
+                ProjectContext.Instance.InitializeKernel();
+            }
+
+            base.Start();
+        }
+
+        protected override void OnDestroy()
+        {
+            all.Remove(this);
+            base.OnDestroy();
+        }
+    }
+
+    /// <summary>Finds the SceneContext or container of a scene (bound in the ProjectContext's container, as in Zenject).</summary>
+    public class SceneContextRegistry
+    {
+        public IEnumerable<SceneContext> SceneContexts
+        {
+            get { return SceneContext.All; }
+        }
+
+        public SceneContext TryGetSceneContextForScene(Scene scene)
+        {
+            return SceneContext.Find(scene);
+        }
+
+        public SceneContext TryGetSceneContextForScene(string name)
+        {
+            return SceneContext.All.FirstOrDefault(c => c.gameObject.scene.name == name);
+        }
+
+        public SceneContext GetSceneContextForScene(Scene scene)
+        {
+            SceneContext context = SceneContext.Find(scene);
+            if (context == null)
+            {
+                throw new ZenjectException(string.Format("No SceneContext in the scene '{0}'.", scene.name));
+            }
+
+            return context;
+        }
+
+        public SceneContext GetSceneContextForScene(string name)
+        {
+            SceneContext context = TryGetSceneContextForScene(name);
+            if (context == null)
+            {
+                throw new ZenjectException(string.Format("No SceneContext in the scene '{0}'.", name));
+            }
+
+            return context;
+        }
+
+        /// <summary>The scene's container; the ProjectContext's for the DontDestroyOnLoad scene; else null.</summary>
+        public DiContainer TryGetContainerForScene(Scene scene)
+        {
+            if (ProjectContext.HasInstance && ProjectContext.Instance.gameObject.scene == scene)
+            {
+                return ProjectContext.Instance.Container;
+            }
+
+            SceneContext context = SceneContext.Find(scene);
+            return context != null ? context.Container : null;
+        }
+
+        public DiContainer GetContainerForScene(Scene scene)
+        {
+            DiContainer container = TryGetContainerForScene(scene);
+            if (container == null)
+            {
+                throw new ZenjectException(string.Format("No SceneContext in the scene '{0}'.", scene.name));
+            }
+
+            return container;
+        }
+    }
+}

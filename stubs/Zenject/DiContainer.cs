@@ -1,0 +1,1523 @@
+// Replacement for the Zenject dependency-injection library, written for this project (not Zenject's source).
+// DiContainer: bindings, resolution (local bindings first, then the parent containers), instantiation with
+// constructor injection, injection into fields, properties and methods, prefabs and components, and the
+// queue of objects waiting for injection (an object that is handed out before its turn is injected first).
+
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UObject = UnityEngine.Object;
+
+namespace Zenject
+{
+    /// <summary>What is being resolved, and for whom (ObjectType/ObjectInstance are null for a plain Resolve).</summary>
+    public class InjectContext
+    {
+        public InjectContext()
+        {
+        }
+
+        public InjectContext(DiContainer container, Type memberType) : this(container, memberType, null)
+        {
+        }
+
+        public InjectContext(DiContainer container, Type memberType, object identifier) : this(container, memberType, identifier, false)
+        {
+        }
+
+        public InjectContext(DiContainer container, Type memberType, object identifier, bool optional)
+        {
+            Container = container;
+            MemberType = memberType;
+            Identifier = identifier;
+            Optional = optional;
+        }
+
+        /// <summary>The container resolving.</summary>
+        public DiContainer Container { get; set; }
+
+        /// <summary>The contract type asked for.</summary>
+        public Type MemberType { get; set; }
+
+        /// <summary>The binding identifier asked for (null: unnamed).</summary>
+        public object Identifier { get; set; }
+
+        public bool Optional { get; set; }
+
+        public InjectSources SourceType { get; set; }
+
+        /// <summary>The type of the object being injected (null when resolved directly).</summary>
+        public Type ObjectType { get; set; }
+
+        /// <summary>The object being injected, when it exists already (null for constructor parameters).</summary>
+        public object ObjectInstance { get; set; }
+
+        /// <summary>The field, property or parameter being injected.</summary>
+        public string MemberName { get; set; }
+
+        internal InjectContext With(Type memberType)
+        {
+            var copy = (InjectContext)MemberwiseClone();
+            copy.MemberType = memberType;
+            return copy;
+        }
+    }
+
+    /// <summary>The dependency-injection container.</summary>
+    public class DiContainer
+    {
+        #region Fields
+
+        /// <summary>Objects queued for injection (QueueForInject) and not injected yet, with the container that injects them.</summary>
+        private static readonly Dictionary<object, DiContainer> pendingInjections = new Dictionary<object, DiContainer>(ReferenceEqualityComparer.Instance);
+
+        private readonly List<DiContainer> parents;
+        private readonly List<BindInfo> bindings = new List<BindInfo>();
+        private readonly Dictionary<SingletonKey, object> singletons = new Dictionary<SingletonKey, object>();
+        private readonly HashSet<object> underConstruction = new HashSet<object>();
+        private readonly List<object> injectQueue = new List<object>();
+        private readonly Dictionary<string, Transform> transformGroups = new Dictionary<string, Transform>();
+        private Transform defaultParent;
+        private bool hasDefaultParent;
+        private bool rootsResolved;
+        private int depth;
+
+        #endregion
+
+        #region Construction
+
+        public DiContainer() : this(Enumerable.Empty<DiContainer>())
+        {
+        }
+
+        public DiContainer(DiContainer parentContainer) : this(parentContainer == null ? Enumerable.Empty<DiContainer>() : new[] { parentContainer })
+        {
+        }
+
+        public DiContainer(IEnumerable<DiContainer> parentContainers)
+        {
+            parents = (parentContainers ?? Enumerable.Empty<DiContainer>()).Where(p => p != null).Distinct().ToList();
+            Bind(typeof(DiContainer)).FromInstance(this);
+        }
+
+        /// <summary>A new container whose parent is this one.</summary>
+        public DiContainer CreateSubContainer()
+        {
+            return new DiContainer(this);
+        }
+
+        #endregion
+
+        #region Properties
+
+        /// <summary>The direct parents: what this container does not bind is looked for there.</summary>
+        public IEnumerable<DiContainer> ParentContainers
+        {
+            get { return parents; }
+        }
+
+        /// <summary>Every ancestor, nearest first.</summary>
+        public IEnumerable<DiContainer> AncestorContainers
+        {
+            get { return Levels().Skip(1).SelectMany(l => l); }
+        }
+
+        /// <summary>Where new game objects of this container go when no parent is given (inherited from the
+        /// parents when never set; the ProjectContext sets its own transform, a SceneContext null: the scene's root).</summary>
+        public Transform DefaultParent
+        {
+            get { return InheritedDefaultParent; }
+            set
+            {
+                defaultParent = value;
+                hasDefaultParent = true;
+            }
+        }
+
+        /// <summary>The context that owns this container (null for a container made by hand).</summary>
+        public Context Context { get; internal set; }
+
+        public bool IsValidating
+        {
+            get { return false; }
+        }
+
+        public bool IsInstalling { get; set; }
+
+        private Transform InheritedDefaultParent
+        {
+            get
+            {
+                if (hasDefaultParent)
+                {
+                    return defaultParent;
+                }
+
+                foreach (DiContainer parent in parents)
+                {
+                    Transform p = parent.InheritedDefaultParent;
+                    if (p != null)
+                    {
+                        return p;
+                    }
+                }
+
+                return null;
+            }
+        }
+
+        /// <summary>The nearest context up the container chain.</summary>
+        private Context EffectiveContext
+        {
+            get
+            {
+                foreach (List<DiContainer> level in Levels())
+                {
+                    foreach (DiContainer c in level)
+                    {
+                        if (!ReferenceEquals(c.Context, null) && c.Context != null)
+                        {
+                            return c.Context;
+                        }
+                    }
+                }
+
+                return null;
+            }
+        }
+
+        #endregion
+
+        #region Binding
+
+        public ConcreteIdBinderGeneric<TContract> Bind<TContract>()
+        {
+            return new ConcreteIdBinderGeneric<TContract>(StartBinding(new[] { typeof(TContract) }));
+        }
+
+        public ConcreteIdBinderNonGeneric Bind<TContract1, TContract2>()
+        {
+            return Bind(typeof(TContract1), typeof(TContract2));
+        }
+
+        public ConcreteIdBinderNonGeneric Bind<TContract1, TContract2, TContract3>()
+        {
+            return Bind(typeof(TContract1), typeof(TContract2), typeof(TContract3));
+        }
+
+        public ConcreteIdBinderNonGeneric Bind<TContract1, TContract2, TContract3, TContract4>()
+        {
+            return Bind(typeof(TContract1), typeof(TContract2), typeof(TContract3), typeof(TContract4));
+        }
+
+        public ConcreteIdBinderNonGeneric Bind(params Type[] contractTypes)
+        {
+            return Bind((IEnumerable<Type>)contractTypes);
+        }
+
+        public ConcreteIdBinderNonGeneric Bind(IEnumerable<Type> contractTypes)
+        {
+            List<Type> contracts = contractTypes.ToList();
+            if (contracts.Count == 0)
+            {
+                throw new ZenjectException("Bind was given no contract type.");
+            }
+
+            return new ConcreteIdBinderNonGeneric(StartBinding(contracts));
+        }
+
+        /// <summary>Binds every interface of T to T.</summary>
+        public FromBinderNonGeneric BindInterfacesTo<T>()
+        {
+            return BindInterfacesTo(typeof(T));
+        }
+
+        public FromBinderNonGeneric BindInterfacesTo(Type type)
+        {
+            BindInfo info = StartBinding(type.GetInterfaces());
+            info.ToTypes.Add(type);
+            return new FromBinderNonGeneric(info);
+        }
+
+        /// <summary>Binds every interface of T and T itself to T.</summary>
+        public FromBinderNonGeneric BindInterfacesAndSelfTo<T>()
+        {
+            return BindInterfacesAndSelfTo(typeof(T));
+        }
+
+        public FromBinderNonGeneric BindInterfacesAndSelfTo(Type type)
+        {
+            BindInfo info = StartBinding(type.GetInterfaces().Concat(new[] { type }));
+            info.ToTypes.Add(type);
+            return new FromBinderNonGeneric(info);
+        }
+
+        /// <summary>Binds an instance to its (static) type.</summary>
+        public IdScopeArgConditionCopyNonLazyBinder BindInstance<TContract>(TContract instance)
+        {
+            BindInfo info = StartBinding(new[] { typeof(TContract) });
+            info.Creation.Kind = FromKind.Instance;
+            info.Creation.Instance = instance;
+            return new IdScopeArgConditionCopyNonLazyBinder(info);
+        }
+
+        /// <summary>Binds each instance to its own type.</summary>
+        public void BindInstances(params object[] instances)
+        {
+            foreach (object instance in instances)
+            {
+                if (instance == null)
+                {
+                    throw new ZenjectException("BindInstances was given null.");
+                }
+
+                Bind(instance.GetType()).FromInstance(instance);
+            }
+        }
+
+        /// <summary>Removes the unnamed bindings of TContract, then starts a new one.</summary>
+        public ConcreteIdBinderGeneric<TContract> Rebind<TContract>()
+        {
+            Unbind<TContract>();
+            return Bind<TContract>();
+        }
+
+        /// <summary>Binds a memory pool TPool of TItemContract (the pool is created once per binding).</summary>
+        public MemoryPoolIdInitialSizeMaxSizeBinder<TItemContract> BindMemoryPool<TItemContract, TPool>()
+            where TPool : IMemoryPool
+        {
+            return BindMemoryPoolCustomInterface<TItemContract, TPool, TPool>();
+        }
+
+        public MemoryPoolIdInitialSizeMaxSizeBinder<TItemContract> BindMemoryPool<TItemContract>()
+        {
+            return BindMemoryPool<TItemContract, MemoryPool<TItemContract>>();
+        }
+
+        public MemoryPoolIdInitialSizeMaxSizeBinder<TItemContract> BindMemoryPoolCustomInterface<TItemContract, TPoolConcrete, TPoolContract>(bool includeConcreteType = false)
+            where TPoolConcrete : TPoolContract, IMemoryPool
+            where TPoolContract : IMemoryPool
+        {
+            var contracts = new List<Type> { typeof(TPoolContract) };
+            if (includeConcreteType && typeof(TPoolConcrete) != typeof(TPoolContract))
+            {
+                contracts.Add(typeof(TPoolConcrete));
+            }
+
+            BindInfo info = StartBinding(contracts);
+            info.ToTypes.Add(typeof(TPoolConcrete));
+            var poolInfo = new MemoryPoolBindInfo();
+            info.Creation.Kind = FromKind.Custom;
+            info.Creation.Custom = (container, context, concreteType) => container.CreateMemoryPool<TItemContract>(concreteType, poolInfo);
+            info.Scope = ScopeKind.Cached;
+            return new MemoryPoolIdInitialSizeMaxSizeBinder<TItemContract>(info, poolInfo);
+        }
+
+        /// <summary>Runs an Installer&lt;T&gt; (created and injected by this container).</summary>
+        public void Install<TInstaller>() where TInstaller : InstallerBase
+        {
+            Install<TInstaller>(new object[0]);
+        }
+
+        public void Install<TInstaller>(object[] extraArgs) where TInstaller : InstallerBase
+        {
+            Instantiate<TInstaller>(extraArgs).InstallBindings();
+        }
+
+        internal BindInfo StartBinding(IEnumerable<Type> contractTypes)
+        {
+            var info = new BindInfo(this, contractTypes);
+            bindings.Add(info);
+            return info;
+        }
+
+        internal void RemoveBinding(BindInfo info)
+        {
+            bindings.Remove(info);
+        }
+
+        internal bool HasOtherLocalBinding(BindInfo info)
+        {
+            return bindings.Any(b => b != info && Equals(b.Identifier, info.Identifier) && b.ContractTypes.Intersect(info.ContractTypes).Any());
+        }
+
+        /// <summary>Called when a binding is marked NonLazy: after the roots were resolved it is resolved at once.</summary>
+        internal void OnNonLazy(BindInfo info)
+        {
+            if (rootsResolved)
+            {
+                ResolveBindingRoots(info);
+            }
+        }
+
+        #endregion
+
+        #region Unbinding
+
+        /// <summary>Removes the unnamed local bindings of TContract.</summary>
+        public bool Unbind<TContract>()
+        {
+            return UnbindId(typeof(TContract), null);
+        }
+
+        public bool Unbind(Type contractType)
+        {
+            return UnbindId(contractType, null);
+        }
+
+        /// <summary>Removes the local bindings of TContract with this identifier.</summary>
+        public bool UnbindId<TContract>(object identifier)
+        {
+            return UnbindId(typeof(TContract), identifier);
+        }
+
+        public bool UnbindId(Type contractType, object identifier)
+        {
+            bool removed = false;
+            foreach (BindInfo info in bindings.ToList())
+            {
+                if (!Equals(info.Identifier, identifier) || !info.ContractTypes.Contains(contractType))
+                {
+                    continue;
+                }
+
+                info.ContractTypes.Remove(contractType);
+                if (info.ContractTypes.Count == 0)
+                {
+                    bindings.Remove(info);
+                }
+
+                removed = true;
+            }
+
+            return removed;
+        }
+
+        /// <summary>Removes every local binding (but the container's own DiContainer binding).</summary>
+        public void UnbindAll()
+        {
+            bindings.RemoveAll(b => !(b.Creation.Kind == FromKind.Instance && ReferenceEquals(b.Creation.Instance, this)));
+        }
+
+        #endregion
+
+        #region Has binding
+
+        public bool HasBinding<TContract>()
+        {
+            return HasBinding(new InjectContext(this, typeof(TContract)));
+        }
+
+        public bool HasBindingId<TContract>(object identifier)
+        {
+            return HasBinding(new InjectContext(this, typeof(TContract), identifier));
+        }
+
+        public bool HasBinding(Type contractType)
+        {
+            return HasBinding(new InjectContext(this, contractType));
+        }
+
+        public bool HasBindingId(Type contractType, object identifier)
+        {
+            return HasBinding(new InjectContext(this, contractType, identifier));
+        }
+
+        public bool HasBinding(InjectContext context)
+        {
+            return FindMatches(context, false).Count > 0;
+        }
+
+        #endregion
+
+        #region Resolving
+
+        public TContract Resolve<TContract>()
+        {
+            return (TContract)Resolve(typeof(TContract));
+        }
+
+        public object Resolve(Type contractType)
+        {
+            return Resolve(new InjectContext(this, contractType));
+        }
+
+        public TContract ResolveId<TContract>(object identifier)
+        {
+            return (TContract)ResolveId(typeof(TContract), identifier);
+        }
+
+        public object ResolveId(Type contractType, object identifier)
+        {
+            return Resolve(new InjectContext(this, contractType, identifier));
+        }
+
+        /// <summary>Resolves one instance; throws when there is none (unless optional: null) or more than one.</summary>
+        public object Resolve(InjectContext context)
+        {
+            object value;
+            TryResolveInternal(context, out value);
+            return value;
+        }
+
+        /// <summary>Null when nothing is bound; still throws when more than one binding matches.</summary>
+        public TContract TryResolve<TContract>() where TContract : class
+        {
+            return (TContract)TryResolve(typeof(TContract));
+        }
+
+        public object TryResolve(Type contractType)
+        {
+            return Resolve(new InjectContext(this, contractType, null, true));
+        }
+
+        public TContract TryResolveId<TContract>(object identifier) where TContract : class
+        {
+            return (TContract)TryResolveId(typeof(TContract), identifier);
+        }
+
+        public object TryResolveId(Type contractType, object identifier)
+        {
+            return Resolve(new InjectContext(this, contractType, identifier, true));
+        }
+
+        /// <summary>Every instance bound to TContract here and in the ancestors (this container's first).</summary>
+        public List<TContract> ResolveAll<TContract>()
+        {
+            return ResolveAll(new InjectContext(this, typeof(TContract))).Cast<TContract>().ToList();
+        }
+
+        public List<TContract> ResolveIdAll<TContract>(object identifier)
+        {
+            return ResolveAll(new InjectContext(this, typeof(TContract), identifier)).Cast<TContract>().ToList();
+        }
+
+        public IList ResolveAll(Type contractType)
+        {
+            return ResolveAll(new InjectContext(this, contractType)).ToList();
+        }
+
+        public IList ResolveIdAll(Type contractType, object identifier)
+        {
+            return ResolveAll(new InjectContext(this, contractType, identifier)).ToList();
+        }
+
+        public IEnumerable<object> ResolveAll(InjectContext context)
+        {
+            context.Container = context.Container ?? this;
+            return FindMatches(context, true).Select(m => m.Info.Container.GetInstance(m, context)).ToList();
+        }
+
+        /// <summary>Every instance bound locally to T, once each, in binding order (what a context's lifecycle runs).</summary>
+        internal List<T> ResolveLocalUnique<T>()
+        {
+            var context = new InjectContext(this, typeof(T)) { SourceType = InjectSources.Local };
+            var result = new List<T>();
+            var seen = new HashSet<object>(ReferenceEqualityComparer.Instance);
+            foreach (object instance in ResolveAll(context))
+            {
+                if (instance != null && seen.Add(instance))
+                {
+                    result.Add((T)instance);
+                }
+            }
+
+            return result;
+        }
+
+        private bool TryResolveInternal(InjectContext context, out object value)
+        {
+            context.Container = context.Container ?? this;
+            List<Match> matches = FindMatches(context, false);
+
+            if (matches.Count == 0)
+            {
+                Type elementType = CollectionElementType(context.MemberType);
+                if (elementType != null)
+                {
+                    value = MakeCollection(context.MemberType, elementType, ResolveAll(context.With(elementType)));
+                    return true;
+                }
+
+                if (context.Optional)
+                {
+                    value = null;
+                    return false;
+                }
+
+                throw new ZenjectException(string.Format("Unable to resolve {0}{1}.", Describe(context), DescribeTarget(context)));
+            }
+
+            if (matches.Count > 1)
+            {
+                throw new ZenjectException(string.Format("Found {0} bindings for {1}{2} where one was expected.", matches.Count, Describe(context), DescribeTarget(context)));
+            }
+
+            value = matches[0].Info.Container.GetInstance(matches[0], context);
+            return true;
+        }
+
+        /// <summary>The containers level by level: this one, its parents, their parents...</summary>
+        private List<List<DiContainer>> Levels()
+        {
+            var levels = new List<List<DiContainer>>();
+            var seen = new HashSet<DiContainer>();
+            var level = new List<DiContainer> { this };
+            seen.Add(this);
+            while (level.Count > 0)
+            {
+                levels.Add(level);
+                var next = new List<DiContainer>();
+                foreach (DiContainer c in level)
+                {
+                    foreach (DiContainer p in c.parents)
+                    {
+                        if (seen.Add(p))
+                        {
+                            next.Add(p);
+                        }
+                    }
+                }
+
+                level = next;
+            }
+
+            return levels;
+        }
+
+        private List<Match> FindMatches(InjectContext context, bool all)
+        {
+            List<List<DiContainer>> levels = Levels();
+            int first = context.SourceType == InjectSources.Parent || context.SourceType == InjectSources.AnyParent ? 1 : 0;
+            int last = context.SourceType == InjectSources.Local ? 0 : context.SourceType == InjectSources.Parent ? 1 : levels.Count - 1;
+
+            var result = new List<Match>();
+            for (int i = first; i <= last && i < levels.Count; i++)
+            {
+                foreach (DiContainer c in levels[i])
+                {
+                    c.AddLocalMatches(context, result);
+                }
+
+                if (!all && result.Count > 0)
+                {
+                    break;
+                }
+            }
+
+            return result;
+        }
+
+        private void AddLocalMatches(InjectContext context, List<Match> result)
+        {
+            foreach (BindInfo info in bindings)
+            {
+                if (!info.ContractTypes.Contains(context.MemberType) || !Equals(info.Identifier, context.Identifier))
+                {
+                    continue;
+                }
+
+                bool conditionsMet = true;
+                foreach (Func<InjectContext, bool> condition in info.Conditions)
+                {
+                    if (!condition(context))
+                    {
+                        conditionsMet = false;
+                        break;
+                    }
+                }
+
+                if (!conditionsMet)
+                {
+                    continue;
+                }
+
+                foreach (Type concrete in ConcreteTypes(info, context.MemberType))
+                {
+                    result.Add(new Match(info, concrete));
+                }
+            }
+        }
+
+        private static IEnumerable<Type> ConcreteTypes(BindInfo info, Type contractType)
+        {
+            if (info.Creation.Kind == FromKind.Instance)
+            {
+                return new[] { info.Creation.Instance != null ? info.Creation.Instance.GetType() : contractType };
+            }
+
+            if (info.ToTypes.Count == 0)
+            {
+                return new[] { contractType };
+            }
+
+            return info.ToTypes.Where(contractType.IsAssignableFrom);
+        }
+
+        /// <summary>The instance for a match, by the binding's scope. Runs on the container that owns the binding.</summary>
+        private object GetInstance(Match match, InjectContext context)
+        {
+            BindInfo info = match.Info;
+            object instance;
+
+            if (info.Creation.Kind == FromKind.Instance)
+            {
+                instance = info.Creation.Instance;
+            }
+            else
+            {
+                switch (info.EffectiveScope)
+                {
+                    case ScopeKind.Single:
+                    {
+                        var key = new SingletonKey(match.Concrete, info.Creation.Kind, info.Creation.Source(info));
+                        if (!singletons.TryGetValue(key, out instance))
+                        {
+                            instance = CreateGuarded(key, info, match.Concrete, context, o => singletons[key] = o);
+                            singletons[key] = instance;
+                        }
+
+                        break;
+                    }
+
+                    case ScopeKind.Cached:
+                    {
+                        if (!info.Cache.TryGetValue(match.Concrete, out instance))
+                        {
+                            var key = Tuple.Create(info, match.Concrete);
+                            instance = CreateGuarded(key, info, match.Concrete, context, o => info.Cache[match.Concrete] = o);
+                            info.Cache[match.Concrete] = instance;
+                        }
+
+                        break;
+                    }
+
+                    default:
+                        if (depth > 200)
+                        {
+                            throw new ZenjectException(string.Format("Circular dependency while creating '{0}' (transient).", TypeName(match.Concrete)));
+                        }
+
+                        depth++;
+                        try
+                        {
+                            instance = Create(info.Creation, match.Concrete, context, null);
+                        }
+                        finally
+                        {
+                            depth--;
+                        }
+
+                        break;
+                }
+            }
+
+            InjectIfPending(instance);
+            return instance;
+        }
+
+        private object CreateGuarded(object key, BindInfo info, Type concrete, InjectContext context, Action<object> onConstructed)
+        {
+            if (!underConstruction.Add(key))
+            {
+                throw new ZenjectException(string.Format("Circular dependency: '{0}' needs itself while it is being constructed{1}.", TypeName(concrete), DescribeTarget(context)));
+            }
+
+            try
+            {
+                return Create(info.Creation, concrete, context, onConstructed);
+            }
+            finally
+            {
+                underConstruction.Remove(key);
+            }
+        }
+
+        /// <summary>Makes one instance of a concrete type as the creation info says.</summary>
+        internal object Create(CreationInfo creation, Type concrete, InjectContext context, Action<object> onConstructed)
+        {
+            switch (creation.Kind)
+            {
+                case FromKind.Instance:
+                    return creation.Instance;
+
+                case FromKind.New:
+                    return InstantiateInternal(concrete, creation.Arguments, onConstructed);
+
+                case FromKind.Method:
+                {
+                    var methodContext = context.With(context.MemberType);
+                    methodContext.Container = this;
+                    return creation.Method(methodContext);
+                }
+
+                case FromKind.Resolve:
+                {
+                    var resolveContext = context.With(concrete);
+                    resolveContext.Identifier = creation.ResolveId;
+                    resolveContext.Container = this;
+                    return Resolve(resolveContext);
+                }
+
+                case FromKind.ComponentInHierarchy:
+                {
+                    foreach (GameObject root in ContextRootObjects())
+                    {
+                        Component component = root.GetComponentInChildren(concrete, creation.IncludeInactive);
+                        if (component != null)
+                        {
+                            return component;
+                        }
+                    }
+
+                    throw new ZenjectException(string.Format("No component '{0}' in the hierarchy of {1}{2}.", TypeName(concrete), DescribeContext(), DescribeTarget(context)));
+                }
+
+                case FromKind.ComponentInNewPrefab:
+                case FromKind.ComponentInNewPrefabResource:
+                {
+                    UObject prefab = creation.Kind == FromKind.ComponentInNewPrefab ? creation.Prefab : Resources.Load(creation.ResourcePath);
+                    if (prefab == null)
+                    {
+                        throw new ZenjectException(creation.Kind == FromKind.ComponentInNewPrefab
+                            ? string.Format("The prefab for '{0}' is null{1}.", TypeName(concrete), DescribeTarget(context))
+                            : string.Format("No prefab at the Resources path '{0}' for '{1}'.", creation.ResourcePath, TypeName(concrete)));
+                    }
+
+                    Component component;
+                    InstantiatePrefabInternal(prefab, ParentFor(creation, context), creation.GameObjectName, concrete, creation.Arguments, out component);
+                    return component;
+                }
+
+                case FromKind.NewComponentOnNewGameObject:
+                {
+                    GameObject gameObject = CreateEmptyGameObjectInternal(creation.GameObjectName ?? concrete.Name, ParentFor(creation, context));
+                    return InstantiateComponent(concrete, gameObject, creation.Arguments);
+                }
+
+                case FromKind.NewComponentOn:
+                    return InstantiateComponent(concrete, creation.Target, creation.Arguments);
+
+                case FromKind.ComponentOn:
+                {
+                    Component component = creation.Target != null ? creation.Target.GetComponent(concrete) : null;
+                    if (component == null)
+                    {
+                        throw new ZenjectException(string.Format("No component '{0}' on the game object '{1}'{2}.", TypeName(concrete), creation.Target != null ? creation.Target.name : "null", DescribeTarget(context)));
+                    }
+
+                    return component;
+                }
+
+                case FromKind.Custom:
+                    return creation.Custom(this, context, concrete);
+
+                default:
+                    throw new ZenjectException("Unknown binding kind " + creation.Kind);
+            }
+        }
+
+        /// <summary>Resolves the bindings marked NonLazy, then injects what was queued for injection.</summary>
+        public void ResolveRoots()
+        {
+            foreach (BindInfo info in bindings.Where(b => b.NonLazy).ToList())
+            {
+                ResolveBindingRoots(info);
+            }
+
+            FlushInjectQueue();
+            rootsResolved = true;
+        }
+
+        private void ResolveBindingRoots(BindInfo info)
+        {
+            if (info.ContractTypes.Count == 0)
+            {
+                return;
+            }
+
+            if (info.Creation.Kind == FromKind.Instance)
+            {
+                InjectIfPending(info.Creation.Instance);
+                return;
+            }
+
+            IEnumerable<Type> concretes = info.ToTypes.Count > 0 ? (IEnumerable<Type>)info.ToTypes : new[] { info.ContractTypes[0] };
+            foreach (Type concrete in concretes.ToList())
+            {
+                Type contract = info.ContractTypes.FirstOrDefault(c => c.IsAssignableFrom(concrete)) ?? info.ContractTypes[0];
+                GetInstance(new Match(info, concrete), new InjectContext(this, contract, info.Identifier));
+            }
+        }
+
+        #endregion
+
+        #region Injection
+
+        /// <summary>Injects the [Inject] fields, properties and methods of an existing object.</summary>
+        public void Inject(object injectable)
+        {
+            Inject(injectable, null);
+        }
+
+        public void Inject(object injectable, IEnumerable<object> extraArgs)
+        {
+            if (injectable == null)
+            {
+                throw new ZenjectException("Inject was given null.");
+            }
+
+            pendingInjections.Remove(injectable);
+            InjectMembers(injectable, injectable.GetType(), new ArgList(extraArgs));
+        }
+
+        /// <summary>Injects every MonoBehaviour of a game object and its children (inactive included), children first.</summary>
+        public void InjectGameObject(GameObject gameObject)
+        {
+            foreach (MonoBehaviour behaviour in ZenUtil.GetInjectableMonoBehaviours(gameObject))
+            {
+                Inject(behaviour);
+            }
+        }
+
+        /// <summary>Injects the game object and returns its component T (which gets the extra arguments).</summary>
+        public T InjectGameObjectForComponent<T>(GameObject gameObject, IEnumerable<object> extraArgs = null) where T : Component
+        {
+            T component = gameObject.GetComponentInChildren<T>(true);
+            if (component == null)
+            {
+                throw new ZenjectException(string.Format("No component '{0}' under the game object '{1}'.", TypeName(typeof(T)), gameObject.name));
+            }
+
+            foreach (MonoBehaviour behaviour in ZenUtil.GetInjectableMonoBehaviours(gameObject))
+            {
+                if (ReferenceEquals(behaviour, component))
+                {
+                    Inject(behaviour, extraArgs);
+                }
+                else
+                {
+                    Inject(behaviour);
+                }
+            }
+
+            if (!(component is MonoBehaviour))
+            {
+                Inject(component, extraArgs);
+            }
+
+            return component;
+        }
+
+        /// <summary>Queues an object to be injected when this container resolves its roots (or earlier, when it is handed out).</summary>
+        public void QueueForInject(object instance)
+        {
+            if (instance == null || pendingInjections.ContainsKey(instance))
+            {
+                return;
+            }
+
+            pendingInjections.Add(instance, this);
+            injectQueue.Add(instance);
+            if (rootsResolved)
+            {
+                FlushInjectQueue();
+            }
+        }
+
+        /// <summary>Injects every queued object that was not injected yet, in queue order.</summary>
+        public void FlushInjectQueue()
+        {
+            for (int i = 0; i < injectQueue.Count; i++)
+            {
+                InjectIfPending(injectQueue[i]);
+            }
+
+            injectQueue.Clear();
+        }
+
+        private static void InjectIfPending(object instance)
+        {
+            DiContainer container;
+            if (instance != null && pendingInjections.TryGetValue(instance, out container))
+            {
+                pendingInjections.Remove(instance);
+                container.InjectMembers(instance, instance.GetType(), new ArgList(null));
+            }
+        }
+
+        private void InjectMembers(object target, Type type, ArgList args)
+        {
+            InjectTypeInfo info = InjectTypeInfo.Get(type);
+
+            foreach (InjectableInfo member in info.Members)
+            {
+                object value;
+                if (ResolveInjectable(member, type, target, args, out value))
+                {
+                    member.Setter(target, value);
+                }
+            }
+
+            foreach (InjectMethodInfo method in info.Methods)
+            {
+                object[] values = method.Parameters.Select(p =>
+                {
+                    object value;
+                    ResolveInjectable(p, type, target, args, out value);
+                    return value;
+                }).ToArray();
+
+                Invoke(() => method.Method.Invoke(target, values));
+            }
+        }
+
+        /// <summary>The value for a field, property or parameter: a matching extra argument, else a resolved
+        /// binding (a List/array with no binding of its own collects all bindings of its element type). False when
+        /// optional and not found (the value is then the parameter's default).</summary>
+        private bool ResolveInjectable(InjectableInfo injectable, Type objectType, object objectInstance, ArgList args, out object value)
+        {
+            if (args.TryPop(injectable.MemberType, out value))
+            {
+                return true;
+            }
+
+            var context = new InjectContext(this, injectable.MemberType, injectable.Id, injectable.Optional || injectable.HasDefaultValue)
+            {
+                SourceType = injectable.Source,
+                ObjectType = objectType,
+                ObjectInstance = objectInstance,
+                MemberName = injectable.Name,
+            };
+
+            if (TryResolveInternal(context, out value))
+            {
+                return true;
+            }
+
+            if (injectable.HasDefaultValue)
+            {
+                value = injectable.DefaultValue;
+            }
+            else
+            {
+                value = injectable.MemberType.IsValueType ? Activator.CreateInstance(injectable.MemberType) : null;
+            }
+
+            return false;
+        }
+
+        #endregion
+
+        #region Instantiating
+
+        public T Instantiate<T>()
+        {
+            return (T)Instantiate(typeof(T), null);
+        }
+
+        public T Instantiate<T>(IEnumerable<object> extraArgs)
+        {
+            return (T)Instantiate(typeof(T), extraArgs);
+        }
+
+        public object Instantiate(Type concreteType)
+        {
+            return Instantiate(concreteType, null);
+        }
+
+        /// <summary>Creates an object of a plain class (constructor injection, then members) or a ScriptableObject.</summary>
+        public object Instantiate(Type concreteType, IEnumerable<object> extraArgs)
+        {
+            return InstantiateInternal(concreteType, extraArgs, null);
+        }
+
+        private object InstantiateInternal(Type concrete, IEnumerable<object> extraArgs, Action<object> onConstructed)
+        {
+            if (concrete.IsAbstract || concrete.IsInterface || concrete.ContainsGenericParameters)
+            {
+                throw new ZenjectException(string.Format("Cannot instantiate '{0}': it is abstract, an interface or an open generic.", TypeName(concrete)));
+            }
+
+            if (typeof(Component).IsAssignableFrom(concrete))
+            {
+                throw new ZenjectException(string.Format("'{0}' is a component: use InstantiateComponent, FromNewComponentOnNewGameObject or FromComponentInNewPrefab.", TypeName(concrete)));
+            }
+
+            var args = new ArgList(extraArgs);
+            object instance;
+
+            if (typeof(ScriptableObject).IsAssignableFrom(concrete))
+            {
+                instance = ScriptableObject.CreateInstance(concrete);
+            }
+            else if (typeof(UObject).IsAssignableFrom(concrete))
+            {
+                throw new ZenjectException(string.Format("Cannot instantiate the engine object type '{0}'.", TypeName(concrete)));
+            }
+            else
+            {
+                InjectTypeInfo info = InjectTypeInfo.Get(concrete);
+                if (info.Constructor == null)
+                {
+                    instance = Activator.CreateInstance(concrete);
+                }
+                else
+                {
+                    object[] values = info.ConstructorParameters.Select(p =>
+                    {
+                        object value;
+                        ResolveInjectable(p, concrete, null, args, out value);
+                        return value;
+                    }).ToArray();
+
+                    instance = Invoke(() => info.Constructor.Invoke(values));
+                }
+            }
+
+            if (onConstructed != null)
+            {
+                onConstructed(instance);
+            }
+
+            InjectMembers(instance, concrete, args);
+            return instance;
+        }
+
+        /// <summary>Adds a component to a game object and injects it (its Awake is deferred until then).</summary>
+        public T InstantiateComponent<T>(GameObject gameObject) where T : Component
+        {
+            return (T)InstantiateComponent(typeof(T), gameObject, null);
+        }
+
+        public T InstantiateComponent<T>(GameObject gameObject, IEnumerable<object> extraArgs) where T : Component
+        {
+            return (T)InstantiateComponent(typeof(T), gameObject, extraArgs);
+        }
+
+        public Component InstantiateComponent(Type componentType, GameObject gameObject)
+        {
+            return InstantiateComponent(componentType, gameObject, null);
+        }
+
+        public Component InstantiateComponent(Type componentType, GameObject gameObject, IEnumerable<object> extraArgs)
+        {
+            if (!typeof(Component).IsAssignableFrom(componentType))
+            {
+                throw new ZenjectException(string.Format("'{0}' is not a component.", TypeName(componentType)));
+            }
+
+            if (gameObject == null)
+            {
+                throw new ZenjectException(string.Format("InstantiateComponent<{0}> was given no game object.", TypeName(componentType)));
+            }
+
+            UnityEngine.StandIn.Runtime.BeginDeferAwake();
+            try
+            {
+                Component component = gameObject.AddComponent(componentType);
+                pendingInjections.Remove(component);
+                InjectMembers(component, component.GetType(), new ArgList(extraArgs));
+                return component;
+            }
+            finally
+            {
+                UnityEngine.StandIn.Runtime.EndDeferAwake();
+            }
+        }
+
+        public T InstantiateComponentOnNewGameObject<T>(string gameObjectName = null, IEnumerable<object> extraArgs = null) where T : Component
+        {
+            return (T)InstantiateComponent(typeof(T), CreateEmptyGameObject(gameObjectName ?? typeof(T).Name), extraArgs);
+        }
+
+        /// <summary>Copies a prefab (a GameObject or a component of one) under the parent (default: DefaultParent, else
+        /// the context's scene), injects the copy's MonoBehaviours before their Awake, and returns it.</summary>
+        public GameObject InstantiatePrefab(UObject prefab)
+        {
+            return InstantiatePrefab(prefab, null);
+        }
+
+        public GameObject InstantiatePrefab(UObject prefab, Transform parentTransform)
+        {
+            Component unused;
+            return InstantiatePrefabInternal(prefab, parentTransform, null, null, null, out unused);
+        }
+
+        public GameObject InstantiatePrefabResource(string resourcePath, Transform parentTransform = null)
+        {
+            return InstantiatePrefab(LoadPrefab(resourcePath), parentTransform);
+        }
+
+        public T InstantiatePrefabForComponent<T>(UObject prefab)
+        {
+            return (T)InstantiatePrefabForComponent(typeof(T), prefab, null, null);
+        }
+
+        public T InstantiatePrefabForComponent<T>(UObject prefab, IEnumerable<object> extraArgs)
+        {
+            return (T)InstantiatePrefabForComponent(typeof(T), prefab, null, extraArgs);
+        }
+
+        public T InstantiatePrefabForComponent<T>(UObject prefab, Transform parentTransform)
+        {
+            return (T)InstantiatePrefabForComponent(typeof(T), prefab, parentTransform, null);
+        }
+
+        public T InstantiatePrefabForComponent<T>(UObject prefab, Transform parentTransform, IEnumerable<object> extraArgs)
+        {
+            return (T)InstantiatePrefabForComponent(typeof(T), prefab, parentTransform, extraArgs);
+        }
+
+        /// <summary>Copies and injects a prefab; the component of that type in the copy gets the extra arguments and is returned.</summary>
+        public object InstantiatePrefabForComponent(Type concreteType, UObject prefab, Transform parentTransform, IEnumerable<object> extraArgs)
+        {
+            Component component;
+            InstantiatePrefabInternal(prefab, parentTransform, null, concreteType, extraArgs, out component);
+            return component;
+        }
+
+        public T InstantiatePrefabResourceForComponent<T>(string resourcePath, Transform parentTransform = null, IEnumerable<object> extraArgs = null)
+        {
+            return (T)InstantiatePrefabForComponent(typeof(T), LoadPrefab(resourcePath), parentTransform, extraArgs);
+        }
+
+        /// <summary>A new empty game object under DefaultParent (else at the root of the context's scene).</summary>
+        public GameObject CreateEmptyGameObject(string name)
+        {
+            return CreateEmptyGameObjectInternal(name, null);
+        }
+
+        private GameObject CreateEmptyGameObjectInternal(string name, Transform parent)
+        {
+            var gameObject = new GameObject(name);
+            parent = parent ?? InheritedDefaultParent;
+            if (parent != null)
+            {
+                gameObject.transform.SetParent(parent, false);
+            }
+            else
+            {
+                MoveToContextScene(gameObject);
+            }
+
+            return gameObject;
+        }
+
+        private GameObject InstantiatePrefabInternal(UObject prefab, Transform parent, string name, Type componentType, IEnumerable<object> extraArgs, out Component component)
+        {
+            GameObject prefabObject = prefab as GameObject;
+            if (prefabObject == null && prefab is Component)
+            {
+                prefabObject = ((Component)prefab).gameObject;
+            }
+
+            if (prefabObject == null)
+            {
+                throw new ZenjectException(prefab == null ? "InstantiatePrefab was given a null prefab." : string.Format("'{0}' is not a prefab (a GameObject or a component).", prefab.name));
+            }
+
+            component = null;
+            UnityEngine.StandIn.Runtime.BeginDeferAwake();
+            try
+            {
+                parent = parent ?? InheritedDefaultParent;
+                GameObject copy = parent != null ? UObject.Instantiate(prefabObject, parent) : UObject.Instantiate(prefabObject);
+                if (name != null)
+                {
+                    copy.name = name;
+                }
+
+                if (parent == null)
+                {
+                    MoveToContextScene(copy);
+                }
+
+                if (componentType != null)
+                {
+                    component = copy.GetComponentInChildren(componentType, true);
+                    if (component == null)
+                    {
+                        throw new ZenjectException(string.Format("The prefab '{0}' has no component '{1}'.", prefabObject.name, TypeName(componentType)));
+                    }
+                }
+
+                foreach (MonoBehaviour behaviour in ZenUtil.GetInjectableMonoBehaviours(copy))
+                {
+                    Inject(behaviour, ReferenceEquals(behaviour, component) ? extraArgs : null);
+                }
+
+                if (component != null && !(component is MonoBehaviour))
+                {
+                    Inject(component, extraArgs);
+                }
+
+                return copy;
+            }
+            finally
+            {
+                UnityEngine.StandIn.Runtime.EndDeferAwake();
+            }
+        }
+
+        private static UObject LoadPrefab(string resourcePath)
+        {
+            UObject prefab = Resources.Load(resourcePath);
+            if (prefab == null)
+            {
+                throw new ZenjectException(string.Format("No prefab at the Resources path '{0}'.", resourcePath));
+            }
+
+            return prefab;
+        }
+
+        /// <summary>Objects made by a scene container without a parent go to that scene.</summary>
+        private void MoveToContextScene(GameObject gameObject)
+        {
+            SceneContext sceneContext = EffectiveContext as SceneContext;
+            if (sceneContext != null && gameObject.scene != sceneContext.gameObject.scene && sceneContext.gameObject.scene.isLoaded)
+            {
+                SceneManager.MoveGameObjectToScene(gameObject, sceneContext.gameObject.scene);
+            }
+        }
+
+        private Transform ParentFor(CreationInfo creation, InjectContext context)
+        {
+            if (creation.Parent != null)
+            {
+                return creation.Parent;
+            }
+
+            if (creation.ParentGetter != null)
+            {
+                return creation.ParentGetter(context);
+            }
+
+            if (creation.TransformGroup != null)
+            {
+                return GetTransformGroup(creation.TransformGroup);
+            }
+
+            return null;
+        }
+
+        /// <summary>The game object named so under DefaultParent (or at the scene's root), made when missing.</summary>
+        internal Transform GetTransformGroup(string groupName)
+        {
+            Transform group;
+            if (transformGroups.TryGetValue(groupName, out group) && group != null)
+            {
+                return group;
+            }
+
+            Transform parent = InheritedDefaultParent;
+            group = null;
+            if (parent != null)
+            {
+                for (int i = 0; i < parent.childCount && group == null; i++)
+                {
+                    if (parent.GetChild(i).name == groupName)
+                    {
+                        group = parent.GetChild(i);
+                    }
+                }
+            }
+            else
+            {
+                GameObject root = ContextRootObjects().FirstOrDefault(r => r != null && r.name == groupName);
+                group = root != null ? root.transform : null;
+            }
+
+            if (group == null)
+            {
+                group = CreateEmptyGameObjectInternal(groupName, parent).transform;
+            }
+
+            transformGroups[groupName] = group;
+            return group;
+        }
+
+        /// <summary>The root objects searched by FromComponentInHierarchy: the context's own.</summary>
+        private IEnumerable<GameObject> ContextRootObjects()
+        {
+            Context context = EffectiveContext;
+            return context != null ? context.GetRootGameObjects() : Enumerable.Empty<GameObject>();
+        }
+
+        /// <summary>Makes a memory pool of a binding: created, injected, then filled to its initial size.</summary>
+        internal object CreateMemoryPool<TItemContract>(Type poolType, MemoryPoolBindInfo poolInfo)
+        {
+            object pool = Instantiate(poolType);
+            var setup = pool as IMemoryPoolSetup<TItemContract>;
+            if (setup == null)
+            {
+                throw new ZenjectException(string.Format("'{0}' is not a memory pool of '{1}'.", TypeName(poolType), TypeName(typeof(TItemContract))));
+            }
+
+            Type itemType = poolInfo.ItemType ?? typeof(TItemContract);
+            var itemContext = new InjectContext(this, typeof(TItemContract)) { ObjectType = poolType, ObjectInstance = pool };
+            setup.Setup(this, poolInfo.Settings, () => (TItemContract)Create(poolInfo.Item, itemType, itemContext, null));
+            return pool;
+        }
+
+        #endregion
+
+        #region Helpers
+
+        private static object Invoke(Func<object> call)
+        {
+            try
+            {
+                return call();
+            }
+            catch (TargetInvocationException e) when (e.InnerException != null)
+            {
+                ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                throw;
+            }
+        }
+
+        private static Type CollectionElementType(Type type)
+        {
+            if (type.IsArray && type.GetArrayRank() == 1)
+            {
+                return type.GetElementType();
+            }
+
+            if (type.IsGenericType)
+            {
+                Type definition = type.GetGenericTypeDefinition();
+                if (definition == typeof(List<>) || definition == typeof(IList<>) || definition == typeof(IEnumerable<>)
+                    || definition == typeof(ICollection<>) || definition == typeof(IReadOnlyList<>) || definition == typeof(IReadOnlyCollection<>))
+                {
+                    return type.GetGenericArguments()[0];
+                }
+            }
+
+            return null;
+        }
+
+        private static object MakeCollection(Type collectionType, Type elementType, IEnumerable<object> items)
+        {
+            var list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(elementType));
+            foreach (object item in items)
+            {
+                list.Add(item);
+            }
+
+            if (collectionType.IsArray)
+            {
+                Array array = Array.CreateInstance(elementType, list.Count);
+                list.CopyTo(array, 0);
+                return array;
+            }
+
+            return list;
+        }
+
+        private string DescribeContext()
+        {
+            Context context = EffectiveContext;
+            return context != null ? string.Format("the {0} '{1}'", context.GetType().Name, context.name) : "a container without context";
+        }
+
+        private static string Describe(InjectContext context)
+        {
+            return string.Format("'{0}'{1}", TypeName(context.MemberType), context.Identifier != null ? string.Format(" with ID '{0}'", context.Identifier) : string.Empty);
+        }
+
+        private static string DescribeTarget(InjectContext context)
+        {
+            if (context == null || context.ObjectType == null)
+            {
+                return string.Empty;
+            }
+
+            return string.Format(" while injecting '{0}' of {1}", context.MemberName, ZenUtil.DescribeObject(context.ObjectInstance, context.ObjectType));
+        }
+
+        internal static string TypeName(Type type)
+        {
+            return ZenUtil.TypeName(type);
+        }
+
+        #endregion
+
+        #region Nested types
+
+        private struct Match
+        {
+            public readonly BindInfo Info;
+            public readonly Type Concrete;
+
+            public Match(BindInfo info, Type concrete)
+            {
+                Info = info;
+                Concrete = concrete;
+            }
+        }
+
+        private struct SingletonKey : IEquatable<SingletonKey>
+        {
+            private readonly Type concrete;
+            private readonly FromKind kind;
+            private readonly object source;
+
+            public SingletonKey(Type concrete, FromKind kind, object source)
+            {
+                this.concrete = concrete;
+                this.kind = kind;
+                this.source = source;
+            }
+
+            public bool Equals(SingletonKey other)
+            {
+                return concrete == other.concrete && kind == other.kind && Equals(source, other.source);
+            }
+
+            public override bool Equals(object obj)
+            {
+                return obj is SingletonKey && Equals((SingletonKey)obj);
+            }
+
+            public override int GetHashCode()
+            {
+                return concrete.GetHashCode() * 31 + (int)kind;
+            }
+        }
+
+        /// <summary>Extra arguments given to Instantiate: each is used once, for the first member or parameter of a matching type.</summary>
+        private sealed class ArgList
+        {
+            private readonly List<object> args;
+
+            public ArgList(IEnumerable<object> extraArgs)
+            {
+                args = extraArgs != null ? extraArgs.ToList() : new List<object>();
+            }
+
+            public bool TryPop(Type type, out object value)
+            {
+                for (int i = 0; i < args.Count; i++)
+                {
+                    if (args[i] != null && type.IsInstanceOfType(args[i]))
+                    {
+                        value = args[i];
+                        args.RemoveAt(i);
+                        return true;
+                    }
+                }
+
+                value = null;
+                return false;
+            }
+        }
+
+        #endregion
+    }
+}

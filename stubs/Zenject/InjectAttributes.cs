@@ -1,0 +1,58 @@
+// Replacement for the Zenject dependency-injection library, written for this project (not Zenject's source).
+// The injection attributes: [Inject] (Id, Optional, Source) and [InjectOptional], on fields, properties,
+// methods, constructors and parameters.
+
+using System;
+
+namespace Zenject
+{
+    /// <summary>Where a dependency is looked for: this container and then its parents (Any), only this
+    /// container (Local), only the direct parents (Parent), or any ancestor (AnyParent).</summary>
+    public enum InjectSources
+    {
+        Any,
+        Local,
+        Parent,
+        AnyParent,
+    }
+
+    /// <summary>Common base of the injection attributes.</summary>
+    [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property | AttributeTargets.Method | AttributeTargets.Constructor | AttributeTargets.Parameter, AllowMultiple = false, Inherited = true)]
+    public abstract class InjectAttributeBase : Attribute
+    {
+        /// <summary>Identifier of the binding to use (null: an unnamed binding).</summary>
+        public object Id { get; set; }
+
+        /// <summary>When true, an unresolvable dependency is left unset instead of throwing.</summary>
+        public bool Optional { get; set; }
+
+        /// <summary>Which containers are searched.</summary>
+        public InjectSources Source { get; set; }
+    }
+
+    /// <summary>Marks a member, a constructor or a parameter to be injected.</summary>
+    [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property | AttributeTargets.Method | AttributeTargets.Constructor | AttributeTargets.Parameter, AllowMultiple = false, Inherited = true)]
+    public class InjectAttribute : InjectAttributeBase
+    {
+    }
+
+    /// <summary>Same as [Inject(Optional = true)].</summary>
+    [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property | AttributeTargets.Method | AttributeTargets.Parameter, AllowMultiple = false, Inherited = true)]
+    public class InjectOptionalAttribute : InjectAttributeBase
+    {
+        public InjectOptionalAttribute()
+        {
+            Optional = true;
+        }
+    }
+
+    /// <summary>Same as [Inject(Source = InjectSources.Local)].</summary>
+    [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property | AttributeTargets.Method | AttributeTargets.Parameter, AllowMultiple = false, Inherited = true)]
+    public class InjectLocalAttribute : InjectAttributeBase
+    {
+        public InjectLocalAttribute()
+        {
+            Source = InjectSources.Local;
+        }
+    }
+}

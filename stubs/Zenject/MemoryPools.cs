@@ -1,0 +1,615 @@
+// Replacement for the Zenject dependency-injection library, written for this project (not Zenject's source).
+// Memory pools: MemoryPool<..., TValue> and MonoMemoryPool<..., TValue> (items are game objects, inactive
+// while in the pool), their settings, and the binder chain of DiContainer.BindMemoryPool:
+// WithId / WithInitialSize / WithFixedSize / WithMaxSize / ExpandByOneAtATime / ExpandByDoubling /
+// FromNew / FromComponentInNewPrefab(Resource) / FromNewComponentOnNewGameObject / FromMethod /
+// WithGameObjectName / UnderTransform / UnderTransformGroup / When... / NonLazy.
+
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UObject = UnityEngine.Object;
+
+namespace Zenject
+{
+    #region Settings and interfaces
+
+    public enum PoolExpandMethods
+    {
+        OneAtATime,
+        Double,
+        Disabled,
+    }
+
+    public class MemoryPoolSettings
+    {
+        public static readonly MemoryPoolSettings Default = new MemoryPoolSettings();
+
+        public int InitialSize;
+        public int MaxSize = int.MaxValue;
+        public PoolExpandMethods ExpandMethod = PoolExpandMethods.OneAtATime;
+
+        public MemoryPoolSettings()
+        {
+        }
+
+        public MemoryPoolSettings(int initialSize, int maxSize, PoolExpandMethods expandMethod)
+        {
+            InitialSize = initialSize;
+            MaxSize = maxSize;
+            ExpandMethod = expandMethod;
+        }
+    }
+
+    /// <summary>Thrown when a fixed-size pool is empty and asked for an item.</summary>
+    public class PoolExceededFixedSizeException : ZenjectException
+    {
+        public PoolExceededFixedSizeException(string message) : base(message)
+        {
+        }
+    }
+
+    public interface IMemoryPool
+    {
+        int NumTotal { get; }
+
+        int NumActive { get; }
+
+        int NumInactive { get; }
+
+        Type ItemType { get; }
+
+        void Resize(int desiredPoolSize);
+
+        void Clear();
+
+        void ExpandBy(int numToAdd);
+
+        void ShrinkBy(int numToRemove);
+
+        void Despawn(object item);
+    }
+
+    public interface IDespawnableMemoryPool<TValue> : IMemoryPool
+    {
+        void Despawn(TValue item);
+    }
+
+    public interface IMemoryPool<TValue> : IDespawnableMemoryPool<TValue>
+    {
+        TValue Spawn();
+    }
+
+    public interface IMemoryPool<in TParam1, TValue> : IDespawnableMemoryPool<TValue>
+    {
+        TValue Spawn(TParam1 param1);
+    }
+
+    public interface IMemoryPool<in TParam1, in TParam2, TValue> : IDespawnableMemoryPool<TValue>
+    {
+        TValue Spawn(TParam1 param1, TParam2 param2);
+    }
+
+    public interface IMemoryPool<in TParam1, in TParam2, in TParam3, TValue> : IDespawnableMemoryPool<TValue>
+    {
+        TValue Spawn(TParam1 param1, TParam2 param2, TParam3 param3);
+    }
+
+    /// <summary>How DiContainer hands a new pool its container, settings and item factory.</summary>
+    internal interface IMemoryPoolSetup<TContract>
+    {
+        void Setup(DiContainer container, MemoryPoolSettings settings, Func<TContract> factory);
+    }
+
+    #endregion
+
+    #region Pools
+
+    /// <summary>
+    /// Keeps inactive items to hand out again. Spawn: takes an inactive item (making one when none is left, by
+    /// the expand method), OnSpawned, then Reinitialize with the arguments. Despawn: OnDespawned, back to the pool.
+    /// </summary>
+    public abstract class MemoryPoolBase<TContract> : IDespawnableMemoryPool<TContract>, IMemoryPoolSetup<TContract>, IDisposable
+    {
+        private readonly Stack<TContract> inactiveItems = new Stack<TContract>();
+        private Func<TContract> factory;
+        private MemoryPoolSettings settings = MemoryPoolSettings.Default;
+        private DiContainer container;
+        private int activeCount;
+
+        protected DiContainer Container
+        {
+            get { return container; }
+        }
+
+        public IEnumerable<TContract> InactiveItems
+        {
+            get { return inactiveItems; }
+        }
+
+        public int NumTotal
+        {
+            get { return NumInactive + NumActive; }
+        }
+
+        public int NumActive
+        {
+            get { return activeCount; }
+        }
+
+        public int NumInactive
+        {
+            get { return inactiveItems.Count; }
+        }
+
+        public Type ItemType
+        {
+            get { return typeof(TContract); }
+        }
+
+        void IMemoryPoolSetup<TContract>.Setup(DiContainer container, MemoryPoolSettings settings, Func<TContract> factory)
+        {
+            this.container = container;
+            this.settings = settings ?? MemoryPoolSettings.Default;
+            this.factory = factory;
+            Resize(this.settings.InitialSize);
+        }
+
+        public void Dispose()
+        {
+        }
+
+        void IMemoryPool.Despawn(object item)
+        {
+            Despawn((TContract)item);
+        }
+
+        public void Despawn(TContract item)
+        {
+            if (inactiveItems.Contains(item))
+            {
+                throw new ZenjectException(string.Format("An item was returned twice to the pool '{0}'.", ZenUtil.TypeName(GetType())));
+            }
+
+            activeCount--;
+            inactiveItems.Push(item);
+            OnDespawned(item);
+
+            if (inactiveItems.Count > settings.MaxSize)
+            {
+                Resize(settings.MaxSize);
+            }
+        }
+
+        public void Clear()
+        {
+            Resize(0);
+        }
+
+        public void ShrinkBy(int numToRemove)
+        {
+            Resize(inactiveItems.Count - numToRemove);
+        }
+
+        public void ExpandBy(int numToAdd)
+        {
+            Resize(inactiveItems.Count + numToAdd);
+        }
+
+        /// <summary>Makes or destroys inactive items until there are this many.</summary>
+        public void Resize(int desiredPoolSize)
+        {
+            if (desiredPoolSize < 0)
+            {
+                throw new ZenjectException("A pool cannot be resized to a negative size.");
+            }
+
+            while (inactiveItems.Count > desiredPoolSize)
+            {
+                OnDestroyed(inactiveItems.Pop());
+            }
+
+            while (desiredPoolSize > inactiveItems.Count)
+            {
+                inactiveItems.Push(AllocNew());
+            }
+        }
+
+        protected TContract GetInternal()
+        {
+            if (inactiveItems.Count == 0)
+            {
+                ExpandPool();
+            }
+
+            TContract item = inactiveItems.Pop();
+            activeCount++;
+            OnSpawned(item);
+            return item;
+        }
+
+        private void ExpandPool()
+        {
+            switch (settings.ExpandMethod)
+            {
+                case PoolExpandMethods.Disabled:
+                    throw new PoolExceededFixedSizeException(string.Format("The pool '{0}' is at its fixed size {1}.", ZenUtil.TypeName(GetType()), NumTotal));
+                case PoolExpandMethods.Double:
+                    ExpandBy(NumTotal == 0 ? 1 : NumTotal);
+                    break;
+                default:
+                    ExpandBy(1);
+                    break;
+            }
+        }
+
+        private TContract AllocNew()
+        {
+            if (factory == null)
+            {
+                throw new ZenjectException(string.Format("The pool '{0}' was not made by a container (bind it with BindMemoryPool).", ZenUtil.TypeName(GetType())));
+            }
+
+            TContract item = factory();
+            if (item == null)
+            {
+                throw new ZenjectException(string.Format("The pool '{0}' made a null item.", ZenUtil.TypeName(GetType())));
+            }
+
+            OnCreated(item);
+            return item;
+        }
+
+        /// <summary>A new item was made (it goes into the pool).</summary>
+        protected virtual void OnCreated(TContract item)
+        {
+        }
+
+        /// <summary>An item is removed from the pool for good.</summary>
+        protected virtual void OnDestroyed(TContract item)
+        {
+        }
+
+        /// <summary>An item leaves the pool (before Reinitialize).</summary>
+        protected virtual void OnSpawned(TContract item)
+        {
+        }
+
+        /// <summary>An item comes back to the pool.</summary>
+        protected virtual void OnDespawned(TContract item)
+        {
+        }
+    }
+
+    public class MemoryPool<TValue> : MemoryPoolBase<TValue>, IMemoryPool<TValue>
+    {
+        public TValue Spawn()
+        {
+            TValue item = GetInternal();
+            Reinitialize(item);
+            return item;
+        }
+
+        protected virtual void Reinitialize(TValue item)
+        {
+        }
+    }
+
+    public class MemoryPool<TParam1, TValue> : MemoryPoolBase<TValue>, IMemoryPool<TParam1, TValue>
+    {
+        public TValue Spawn(TParam1 param1)
+        {
+            TValue item = GetInternal();
+            Reinitialize(param1, item);
+            return item;
+        }
+
+        protected virtual void Reinitialize(TParam1 param1, TValue item)
+        {
+        }
+    }
+
+    public class MemoryPool<TParam1, TParam2, TValue> : MemoryPoolBase<TValue>, IMemoryPool<TParam1, TParam2, TValue>
+    {
+        public TValue Spawn(TParam1 param1, TParam2 param2)
+        {
+            TValue item = GetInternal();
+            Reinitialize(param1, param2, item);
+            return item;
+        }
+
+        protected virtual void Reinitialize(TParam1 param1, TParam2 param2, TValue item)
+        {
+        }
+    }
+
+    public class MemoryPool<TParam1, TParam2, TParam3, TValue> : MemoryPoolBase<TValue>, IMemoryPool<TParam1, TParam2, TParam3, TValue>
+    {
+        public TValue Spawn(TParam1 param1, TParam2 param2, TParam3 param3)
+        {
+            TValue item = GetInternal();
+            Reinitialize(param1, param2, param3, item);
+            return item;
+        }
+
+        protected virtual void Reinitialize(TParam1 param1, TParam2 param2, TParam3 param3, TValue item)
+        {
+        }
+    }
+
+    /// <summary>What the MonoMemoryPools do with their game objects: inactive in the pool, active when spawned,
+    /// put back under their first parent when despawned, destroyed when the pool shrinks.</summary>
+    internal sealed class MonoPoolItems
+    {
+        private Transform originalParent;
+        private bool hasOriginalParent;
+
+        public void OnCreated(Component item)
+        {
+            item.gameObject.SetActive(false);
+            if (!hasOriginalParent)
+            {
+                originalParent = item.transform.parent;
+                hasOriginalParent = true;
+            }
+        }
+
+        public void OnDestroyed(Component item)
+        {
+            if (item != null)
+            {
+                UObject.Destroy(item.gameObject);
+            }
+        }
+
+        public void OnSpawned(Component item)
+        {
+            item.gameObject.SetActive(true);
+        }
+
+        public void OnDespawned(Component item)
+        {
+            item.gameObject.SetActive(false);
+            if (item.transform.parent != originalParent)
+            {
+                item.transform.SetParent(originalParent, false);
+            }
+        }
+    }
+
+    public class MonoMemoryPool<TValue> : MemoryPool<TValue> where TValue : Component
+    {
+        private readonly MonoPoolItems items = new MonoPoolItems();
+
+        protected override void OnCreated(TValue item) { items.OnCreated(item); }
+
+        protected override void OnDestroyed(TValue item) { items.OnDestroyed(item); }
+
+        protected override void OnSpawned(TValue item) { items.OnSpawned(item); }
+
+        protected override void OnDespawned(TValue item) { items.OnDespawned(item); }
+    }
+
+    public class MonoMemoryPool<TParam1, TValue> : MemoryPool<TParam1, TValue> where TValue : Component
+    {
+        private readonly MonoPoolItems items = new MonoPoolItems();
+
+        protected override void OnCreated(TValue item) { items.OnCreated(item); }
+
+        protected override void OnDestroyed(TValue item) { items.OnDestroyed(item); }
+
+        protected override void OnSpawned(TValue item) { items.OnSpawned(item); }
+
+        protected override void OnDespawned(TValue item) { items.OnDespawned(item); }
+    }
+
+    public class MonoMemoryPool<TParam1, TParam2, TValue> : MemoryPool<TParam1, TParam2, TValue> where TValue : Component
+    {
+        private readonly MonoPoolItems items = new MonoPoolItems();
+
+        protected override void OnCreated(TValue item) { items.OnCreated(item); }
+
+        protected override void OnDestroyed(TValue item) { items.OnDestroyed(item); }
+
+        protected override void OnSpawned(TValue item) { items.OnSpawned(item); }
+
+        protected override void OnDespawned(TValue item) { items.OnDespawned(item); }
+    }
+
+    public class MonoMemoryPool<TParam1, TParam2, TParam3, TValue> : MemoryPool<TParam1, TParam2, TParam3, TValue> where TValue : Component
+    {
+        private readonly MonoPoolItems items = new MonoPoolItems();
+
+        protected override void OnCreated(TValue item) { items.OnCreated(item); }
+
+        protected override void OnDestroyed(TValue item) { items.OnDestroyed(item); }
+
+        protected override void OnSpawned(TValue item) { items.OnSpawned(item); }
+
+        protected override void OnDespawned(TValue item) { items.OnDespawned(item); }
+    }
+
+    #endregion
+
+    #region Binders
+
+    /// <summary>The pool part of a BindMemoryPool binding: settings and how items are made.</summary>
+    internal sealed class MemoryPoolBindInfo
+    {
+        public readonly MemoryPoolSettings Settings = new MemoryPoolSettings();
+        public readonly CreationInfo Item = new CreationInfo();
+        public Type ItemType;
+    }
+
+    /// <summary>Where the pool's item game objects go.</summary>
+    public class TransformConditionCopyNonLazyBinder : ConditionCopyNonLazyBinder
+    {
+        internal TransformConditionCopyNonLazyBinder(BindInfo bindInfo, CreationInfo item) : base(bindInfo)
+        {
+            Item = item;
+        }
+
+        internal CreationInfo Item { get; private set; }
+
+        public ConditionCopyNonLazyBinder UnderTransform(Transform parent)
+        {
+            Item.Parent = parent;
+            return this;
+        }
+
+        public ConditionCopyNonLazyBinder UnderTransform(Func<InjectContext, Transform> parentGetter)
+        {
+            Item.ParentGetter = parentGetter;
+            return this;
+        }
+
+        /// <summary>Under a game object of this name (made when missing) under the container's DefaultParent or at its scene's root.</summary>
+        public ConditionCopyNonLazyBinder UnderTransformGroup(string groupName)
+        {
+            Item.TransformGroup = groupName;
+            return this;
+        }
+    }
+
+    public class NameTransformConditionCopyNonLazyBinder : TransformConditionCopyNonLazyBinder
+    {
+        internal NameTransformConditionCopyNonLazyBinder(BindInfo bindInfo, CreationInfo item) : base(bindInfo, item)
+        {
+        }
+
+        public TransformConditionCopyNonLazyBinder WithGameObjectName(string gameObjectName)
+        {
+            Item.GameObjectName = gameObjectName;
+            return this;
+        }
+    }
+
+    /// <summary>How the pool's items are made (default: FromNew).</summary>
+    public class FactoryFromBinder<TContract> : ConditionCopyNonLazyBinder
+    {
+        internal FactoryFromBinder(BindInfo bindInfo, MemoryPoolBindInfo poolInfo) : base(bindInfo)
+        {
+            PoolInfo = poolInfo;
+        }
+
+        internal MemoryPoolBindInfo PoolInfo { get; private set; }
+
+        /// <summary>Items of a type derived from TContract.</summary>
+        public FactoryFromBinder<TContract> To<TConcrete>() where TConcrete : TContract
+        {
+            PoolInfo.ItemType = typeof(TConcrete);
+            return this;
+        }
+
+        public ConditionCopyNonLazyBinder FromNew()
+        {
+            PoolInfo.Item.Kind = FromKind.New;
+            return this;
+        }
+
+        public ConditionCopyNonLazyBinder FromMethod(Func<DiContainer, TContract> method)
+        {
+            PoolInfo.Item.Kind = FromKind.Method;
+            PoolInfo.Item.Method = context => method(context.Container);
+            return this;
+        }
+
+        /// <summary>Each item is the component in a new, injected copy of the prefab.</summary>
+        public NameTransformConditionCopyNonLazyBinder FromComponentInNewPrefab(UObject prefab)
+        {
+            if (prefab == null)
+            {
+                throw new ZenjectException(string.Format("FromComponentInNewPrefab was given a null prefab for the pool of '{0}'.", ZenUtil.TypeName(typeof(TContract))));
+            }
+
+            PoolInfo.Item.Kind = FromKind.ComponentInNewPrefab;
+            PoolInfo.Item.Prefab = prefab;
+            return new NameTransformConditionCopyNonLazyBinder(BindInfo, PoolInfo.Item);
+        }
+
+        public NameTransformConditionCopyNonLazyBinder FromComponentInNewPrefabResource(string resourcePath)
+        {
+            PoolInfo.Item.Kind = FromKind.ComponentInNewPrefabResource;
+            PoolInfo.Item.ResourcePath = resourcePath;
+            return new NameTransformConditionCopyNonLazyBinder(BindInfo, PoolInfo.Item);
+        }
+
+        public NameTransformConditionCopyNonLazyBinder FromNewComponentOnNewGameObject()
+        {
+            PoolInfo.Item.Kind = FromKind.NewComponentOnNewGameObject;
+            return new NameTransformConditionCopyNonLazyBinder(BindInfo, PoolInfo.Item);
+        }
+    }
+
+    public class MemoryPoolExpandBinder<TContract> : FactoryFromBinder<TContract>
+    {
+        internal MemoryPoolExpandBinder(BindInfo bindInfo, MemoryPoolBindInfo poolInfo) : base(bindInfo, poolInfo)
+        {
+        }
+
+        public FactoryFromBinder<TContract> ExpandByOneAtATime()
+        {
+            PoolInfo.Settings.ExpandMethod = PoolExpandMethods.OneAtATime;
+            return this;
+        }
+
+        public FactoryFromBinder<TContract> ExpandByDoubling()
+        {
+            PoolInfo.Settings.ExpandMethod = PoolExpandMethods.Double;
+            return this;
+        }
+    }
+
+    public class MemoryPoolMaxSizeBinder<TContract> : MemoryPoolExpandBinder<TContract>
+    {
+        internal MemoryPoolMaxSizeBinder(BindInfo bindInfo, MemoryPoolBindInfo poolInfo) : base(bindInfo, poolInfo)
+        {
+        }
+
+        /// <summary>Inactive items beyond this count are destroyed when despawned.</summary>
+        public MemoryPoolExpandBinder<TContract> WithMaxSize(int size)
+        {
+            PoolInfo.Settings.MaxSize = size;
+            return this;
+        }
+    }
+
+    public class MemoryPoolInitialSizeMaxSizeBinder<TContract> : MemoryPoolMaxSizeBinder<TContract>
+    {
+        internal MemoryPoolInitialSizeMaxSizeBinder(BindInfo bindInfo, MemoryPoolBindInfo poolInfo) : base(bindInfo, poolInfo)
+        {
+        }
+
+        /// <summary>Items made when the pool is made.</summary>
+        public MemoryPoolMaxSizeBinder<TContract> WithInitialSize(int size)
+        {
+            PoolInfo.Settings.InitialSize = size;
+            return this;
+        }
+
+        /// <summary>Exactly this many items; spawning more throws.</summary>
+        public FactoryFromBinder<TContract> WithFixedSize(int size)
+        {
+            PoolInfo.Settings.InitialSize = size;
+            PoolInfo.Settings.MaxSize = size;
+            PoolInfo.Settings.ExpandMethod = PoolExpandMethods.Disabled;
+            return this;
+        }
+    }
+
+    /// <summary>What DiContainer.BindMemoryPool returns.</summary>
+    public class MemoryPoolIdInitialSizeMaxSizeBinder<TContract> : MemoryPoolInitialSizeMaxSizeBinder<TContract>
+    {
+        internal MemoryPoolIdInitialSizeMaxSizeBinder(BindInfo bindInfo, MemoryPoolBindInfo poolInfo) : base(bindInfo, poolInfo)
+        {
+        }
+
+        public MemoryPoolInitialSizeMaxSizeBinder<TContract> WithId(object identifier)
+        {
+            BindInfo.Identifier = identifier;
+            return this;
+        }
+    }
+
+    #endregion
+}

@@ -1,0 +1,19 @@
+// Replacement for Zenject's ModestTree utilities, written for this project: the type helper the game calls.
+using System;
+
+namespace ModestTree
+{
+    public static class TypeExtensions
+    {
+        /// <summary>The type's name as written in code (generic arguments included)</summary>
+        public static string Name(this Type type)
+        {
+            if (!type.IsGenericType)
+            {
+                return type.Name;
+            }
+            var name = type.Name.Substring(0, type.Name.IndexOf('`'));
+            return name + "<" + string.Join(", ", Array.ConvertAll(type.GetGenericArguments(), argument => argument.Name())) + ">";
+        }
+    }
+}
