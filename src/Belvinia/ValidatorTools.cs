@@ -52,7 +52,7 @@ namespace Belvinia
             return !isNotNOrEmpty;
         }
 
-        public static bool StringIsValidUUID(string fieldValue, string fieldName, System.Action<System.Exception> errorCallback, bool logError = true)
+        public static bool StringIsValidUUID(string fieldValue, string fieldName = null, System.Action<System.Exception> errorCallback = null, bool logError = true)
         {
             if (string.IsNullOrEmpty(fieldValue))
             {

@@ -17,7 +17,7 @@ namespace Belvinia.Entities
 
 		public FileHandler()
         {
-			this.RequestFactory = new BelviniaHttpRequestFactory();
+			this.RequestFactory = new PlayliveHttpRequestFactory();
         }
 
         /// <summary>

@@ -12,7 +12,7 @@ namespace Belvinia.Entities
         /// <value>
         /// [readonly] Filter type requested by runtime Playlive Friends relation service endpoints.
         /// </value>
-        [JsonIgnore]
+        [Newtonsoft.Json.JsonIgnore]
         public override string TypeInFilter
         {
             get { return "ProfileFriend"; }

@@ -114,7 +114,7 @@ namespace Belvinia.Entities
 		{
 			get
 			{
-				return Settings.APIVersion.ServerSupportVersion("2.5.7") ?
+				return VersionUtils.ServerSupportVersion(Settings.APIVersion, "2.5.7") ?
 				this.version :
 				(properties != null && properties.ContainsKey("version")) ?
 				Convert.ToInt32(properties["version"]) :

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 using Belvinia.Entities;
 using Belvinia.Services;
-using Belvinia.Entities.Inventory;
+using ItemsCollection = Belvinia.Entities.Inventory.ItemsCollection;
 
 namespace Belvinia.Managers
 {
@@ -79,7 +79,7 @@ namespace Belvinia.Managers
         /// </value>
         public TProfile MyProfile
         {
-            get { return ProfilesService.GetCurrentProfileOrNullAndNotifyError<TProfile>(); }
+            get { return ProfilesService.GetCurrentProfileOrNullAndNotifyError<TProfile>(null); }
         }
 
         /// <summary>

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Belvinia.Request;
-using GeneratedScripts;
-using Criteria;
 using Belvinia.Entities;
 using BestHTTP;
 
@@ -201,7 +199,7 @@ namespace Belvinia.Services
 			return headers;
 		}
 
-		protected string addUrlParameterIfExistFromFiltersOrCurrentSession(FilterCollection filters, List<string> ignoredFields, string fieldName, string uri)
+		protected string addUrlParameterIfExistFromFiltersOrCurrentSession(Criteria.FilterCollection filters, List<string> ignoredFields, string fieldName, string uri)
 		{
 			if (filters.ContainsKey(fieldName))
 			{
@@ -223,7 +221,7 @@ namespace Belvinia.Services
 			return uri;
 		}
 
-		protected string attachQueryString(Criteria.Criteria criteria, List<string> ignoredFields, string uri, IEnumerable<string> customParamters = null)
+		protected string attachQueryString(Criteria criteria, List<string> ignoredFields, string uri, IEnumerable<string> customParamters = null)
 		{
 			var queryString = _queryStringFactory.Generate(criteria, ignoredFields, customParamters);
 			return attachQueryString(queryString, uri);

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Belvinia.Entities;
 using ItemsCollection = Belvinia.Entities.Inventory.ItemsCollection;
-using Belvinia.Protocol;
 using Belvinia.Request;
 
 using BestHTTP;
@@ -13,7 +12,7 @@ namespace Belvinia.Services
 	/// <summary>
 	/// Service, that allows to manage Inventory of the user
 	/// </summary>
-	public class InventoryService : BelviniaService, IInventoryService
+	public class InventoryService : PlayliveService, IInventoryService
 	{
 		static IInventoryService _instance;
 

@@ -8,7 +8,7 @@ namespace Belvinia.Services
 	/// Service, that allows to manage information about mini game's leaderboards, as well as get list of players,
 	/// that are placed on leaderboard and their scores
 	/// </summary>
-	public class LeaderboardsService : BelviniaService, ILeaderboardsService
+	public class LeaderboardsService : PlayliveService, ILeaderboardsService
 	{
 		static ILeaderboardsService _instance;
 

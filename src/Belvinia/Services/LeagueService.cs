@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Belvinia.Entities;
-using Belvinia.Protocol;
 using Belvinia.Request;
 using System.Linq;
 
@@ -10,7 +9,7 @@ namespace Belvinia.Services
 	/// <summary>
 	/// Service that allows to manage leagues and scores inside them
 	/// </summary>
-	public class LeagueService : BelviniaService, ILeagueService
+	public class LeagueService : PlayliveService, ILeagueService
 	{
 		static ILeagueService _instance;
 

@@ -10,7 +10,7 @@ using UnityEngine;
 
 namespace Belvinia.Services
 {
-    public class RelationsService : BelviniaService, IRelationsService
+    public class RelationsService : PlayliveService, IRelationsService
     {
         private static IRelationsService _instance;
 

@@ -9,7 +9,7 @@ using UnityEngine;
 
 namespace Belvinia.Services
 {
-    public class ResourcesService : BelviniaService, IResourcesService
+    public class ResourcesService : PlayliveService, IResourcesService
     {
         private static IResourcesService _instance;
 

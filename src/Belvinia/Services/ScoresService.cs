@@ -9,7 +9,7 @@ using RSG;
 // ReSharper disable once CheckNamespace
 namespace Belvinia.Services
 {
-    public class ScoresService : BelviniaService, IScoresService
+    public class ScoresService : PlayliveService, IScoresService
     {
         private static IScoresService _instance;
 

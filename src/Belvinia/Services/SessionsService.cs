@@ -1,7 +1,6 @@
 using System;
 using BestHTTP;
 using Belvinia.Entities;
-using Playlive.Criteria;
 using Belvinia.Request;
 
 
@@ -103,7 +102,7 @@ namespace Belvinia.Services
 
         #region ISessionsService implementation
 
-        public void Get(Belvinia.Criteria.Criteria criteria, Action<Belvinia.Entities.Session[]> callback)
+        public void Get(Criteria criteria, Action<Belvinia.Entities.Session[]> callback)
         {
             Get(criteria, (responseText) =>
             {
@@ -111,7 +110,7 @@ namespace Belvinia.Services
             });
         }
 
-        public void GetSingle(Belvinia.Criteria.Criteria criteria, Action<Belvinia.Entities.Session> callback)
+        public void GetSingle(Criteria criteria, Action<Belvinia.Entities.Session> callback)
         {
             this.Get(criteria, (responseText) =>
             {
@@ -121,7 +120,7 @@ namespace Belvinia.Services
 
         public void GetSingleByID(string id, Action<Belvinia.Entities.Session> callback)
         {
-            Criteria.Criteria criteria = new Criteria.Criteria();
+            Criteria criteria = new Criteria();
             criteria.Filters["id"] = new Criteria.Filter { Value = id };
             criteria.Filters["application_id"] = new Criteria.Filter { Value = Settings.ApplicationID };
             this.GetSingle(criteria, callback);

@@ -1,7 +1,6 @@
 using RSG;
 using BestHTTP;
 using Belvinia.Entities;
-using Playlive.Criteria;
 using Belvinia.Request;
 
 namespace Belvinia.Services

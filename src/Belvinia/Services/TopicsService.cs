@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using BestHTTP;
-using Playlive.Criteria;
 using Belvinia.Entities;
 using Belvinia.Request;
 
@@ -51,7 +50,7 @@ namespace Belvinia.Services
         protected override string BaseServiceUri { get { return "topics"; } }
 
         public void Get(
-            Criteria.Criteria criteria,
+            Criteria criteria,
             Action<Entities.Topic[]> callback = null,
             Action<Exception> errorCallback = null)
         {
@@ -104,8 +103,8 @@ namespace Belvinia.Services
                 {
                     _processEditResponse(req, resp, callback, errorCallback);
                 },
-                errorInvoker: errorCallback,
-                jsonPostString: jsonString);
+                errorCallback: errorCallback,
+                body: jsonString);
         }
 
         public void Unsubscribe(
@@ -138,8 +137,8 @@ namespace Belvinia.Services
                 {
                     _processEditResponse(req, resp, callback, errorCallback);
                 },
-                errorInvoker: errorCallback,
-                jsonPostString: jsonString);
+                errorCallback: errorCallback,
+                body: jsonString);
         }
 
         public void ModifySubscription(
@@ -188,8 +187,8 @@ namespace Belvinia.Services
                 {
                     _processEditResponse(req, resp, callback, errorCallback);
                 },
-                errorInvoker: errorCallback,
-                jsonPostString: jsonString);
+                errorCallback: errorCallback,
+                body: jsonString);
         }
 
         public void GetMySubscribedTopics(
@@ -236,7 +235,7 @@ namespace Belvinia.Services
 
                     callback(resultTopics);
                 },
-                errorInvoker: errorCallback);
+                errorCallback: errorCallback);
         }
 
         #endregion

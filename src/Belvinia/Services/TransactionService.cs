@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using BestHTTP;
-using Playlive.Criteria;
 using Belvinia.Entities;
 using Belvinia.Request;
 
@@ -55,7 +54,7 @@ namespace Belvinia.Services
             }
         }
 
-        public void GetMyTransactions(Action<Transaction[]> callback, Action<System.Exception> errorCallback = null, Criteria.Criteria additionalCriteria = null)
+        public void GetMyTransactions(Action<Transaction[]> callback, Action<System.Exception> errorCallback = null, Criteria additionalCriteria = null)
         {
             if (this.profilesService.CurrentProfile == null)
             {
@@ -70,7 +69,7 @@ namespace Belvinia.Services
             }
             if (additionalCriteria == null)
             {
-                additionalCriteria = new Criteria.Criteria();
+                additionalCriteria = new Criteria();
             }
 
             additionalCriteria.Filters.AddSimpleValueFilter("application_id", Settings.ApplicationID);

@@ -1,6 +1,5 @@
 using System;
 using BestHTTP;
-using Playlive.Criteria;
 using Belvinia.Entities;
 using Belvinia.Request;
 

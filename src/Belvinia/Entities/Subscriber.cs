@@ -1,0 +1,29 @@
+using System;
+using System.Collections.Generic;
+
+namespace Belvinia.Entities
+{
+    /// <summary>
+    /// A profile's subscription to a topic, with the push settings of its devices.
+    /// </summary>
+    [Serializable]
+    public class Subscriber : DictionaryBasedEntity
+    {
+        public Subscriber() { }
+
+        public string profile_id
+        {
+            get { return this.getValueOrDefault<string>("profile_id"); }
+            set { this.setValue("profile_id", value); }
+        }
+
+        /// <summary>
+        /// Push settings (see <see cref="PushHelpers"/>), or lists of them to subscribe and unsubscribe.
+        /// </summary>
+        public Dictionary<string, string> push_properties
+        {
+            get { return this.getValueOrDefault<Dictionary<string, string>>("push_properties"); }
+            set { this.setValue("push_properties", value); }
+        }
+    }
+}

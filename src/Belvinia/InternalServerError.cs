@@ -1,0 +1,13 @@
+namespace Belvinia
+{
+    /// <summary>
+    /// The server failed (HTTP 500 and above).
+    /// </summary>
+    public class InternalServerError : BaseException
+    {
+        public InternalServerError(string title, string detail = null, uint statusCode = 500)
+            : base("/internal-server-error", statusCode, title, detail)
+        {
+        }
+    }
+}

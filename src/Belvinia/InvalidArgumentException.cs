@@ -1,0 +1,13 @@
+namespace Belvinia
+{
+    /// <summary>
+    /// An argument was refused (by the client's checks or by the server: HTTP 400).
+    /// </summary>
+    public class InvalidArgumentException : BaseException
+    {
+        public InvalidArgumentException(string title, string detail = null, uint statusCode = 400)
+            : base("/invalid-argument", statusCode, title, detail)
+        {
+        }
+    }
+}

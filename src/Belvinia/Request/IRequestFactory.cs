@@ -1,0 +1,18 @@
+namespace Belvinia.Request
+{
+    using System;
+    using System.Collections.Generic;
+    using BestHTTP;
+
+    /// <summary>
+    /// Makes the request objects of the SDK (settable on the services, e.g. to send through another HTTP client).
+    /// </summary>
+    public interface IRequestFactory
+    {
+        IRequest CreateRequestObject(Uri url, HTTPMethods method, HeaderCollection headers = null, string body = null,
+            bool useStreaming = false);
+
+        IRequest CreateRequestObjectWithBinaryContent(Uri url, HTTPMethods method, HeaderCollection headers = null,
+            IDictionary<string, string> fields = null, string binaryContentFieldName = "content", byte[] content = null);
+    }
+}

@@ -1,0 +1,19 @@
+using Belvinia.Entities;
+using System;
+
+namespace Belvinia.Services
+{
+    /// <summary>
+    /// Application states (see <see cref="ApplicationStatesService"/>).
+    /// </summary>
+    public interface IApplicationStatesService : IService, ICommunicationModule
+    {
+        void Get(Criteria criteria, Action<State[]> callback, Action<Exception> errorCallback = null);
+
+        void GetSingle(Criteria criteria, Action<State> callback, Action<Exception> errorCallback = null);
+
+        void GetSingleByID(string id, Action<State> callback, Action<Exception> errorCallback = null);
+
+        void Create(string action, AppliedState state, Action<State> callback = null, Action<Exception> errorCallback = null);
+    }
+}

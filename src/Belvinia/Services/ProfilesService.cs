@@ -1,0 +1,178 @@
+using System;
+using Belvinia.Entities;
+
+namespace Belvinia.Services
+{
+    /// <summary>
+    /// Service managing the profiles of the logged-in account (profiles/{application_id}/{id}) and the current profile the
+    /// other services work on.
+    /// </summary>
+    public class ProfilesService : PlayliveService, IProfilesService
+    {
+        #region fields
+
+        private static IProfilesService _instance;
+
+        #endregion
+
+        #region constructors
+
+        public ProfilesService()
+        {
+            this.SessionsService = Belvinia.Services.SessionsService.Instance;
+            this.RelationsService = Belvinia.Services.RelationsService.Instance;
+        }
+
+        #endregion
+
+        #region properties
+
+        public static IProfilesService Instance
+        {
+            get
+            {
+                if (_instance == null)
+                {
+                    _instance = new ProfilesService();
+                }
+                return _instance;
+            }
+        }
+
+        public static void ResetInstance()
+        {
+            _instance = null;
+        }
+
+        protected override string BaseServiceUri { get { return "profiles"; } }
+
+        /// <summary>
+        /// The profile the services work on (inventory, achievements, rewards, scores...).
+        /// </summary>
+        public AbstractProfile CurrentProfile { get; set; }
+
+        public IRelationsService RelationsService { get; set; }
+
+        #endregion
+
+        #region IProfilesService implementation
+
+        /// <summary>
+        /// Creates a profile for the logged-in account in its application.
+        /// </summary>
+        public void Create<TProfile>(TProfile profile, Action<TProfile> callback = null, Action<Exception> errorCallback = null,
+            bool setAsMyProfile = false) where TProfile : AbstractProfile, new()
+        {
+            this.Create<TProfile, TProfile>(profile, callback, errorCallback, setAsMyProfile);
+        }
+
+        /// <summary>
+        /// Creates a profile and reads the created one as another profile type.
+        /// </summary>
+        /// <param name="setAsMyProfile">If true, the created profile becomes <see cref="CurrentProfile"/>.</param>
+        public void Create<TProfile, TProfileReturned>(TProfile profile, Action<TProfileReturned> callback = null,
+            Action<Exception> errorCallback = null, bool setAsMyProfile = false)
+            where TProfile : AbstractProfile, new()
+            where TProfileReturned : AbstractProfile, new()
+        {
+            if (!ValidatorTools.ArgumentIsNotNull(profile, "profile", errorCallback)) return;
+            if (!this.checkSession(errorCallback)) return;
+
+            if (string.IsNullOrEmpty(profile.application_id))
+            {
+                profile.application_id = this.SessionsService.CurrentSession.application_id;
+            }
+
+            Action<string> innerCallback = (text) =>
+            {
+                TProfileReturned created = EntityFactory<TProfileReturned>.Create(text);
+                if (setAsMyProfile)
+                {
+                    this.CurrentProfile = created;
+                }
+                if (callback != null)
+                {
+                    callback(created);
+                }
+            };
+            base.Create(profile, innerCallback, errorCallback);
+        }
+
+        /// <summary>
+        /// Gets the profiles of the logged-in account.
+        /// </summary>
+        public void Get<TProfile>(Action<TProfile[]> callback, Action<Exception> errorCallback = null) where TProfile : AbstractProfile, new()
+        {
+            if (!this.checkSession(errorCallback)) return;
+
+            var criteria = new Criteria();
+            criteria.Filters.AddSimpleValueFilter("account_id", this.SessionsService.CurrentSession.account_id);
+            this.Get<TProfile>(criteria, callback, errorCallback);
+        }
+
+        /// <summary>
+        /// Gets the profiles the criteria select.
+        /// </summary>
+        public void Get<TProfile>(Criteria criteria, Action<TProfile[]> callback, Action<Exception> errorCallback = null) where TProfile : AbstractProfile, new()
+        {
+            if (!ValidatorTools.ArgumentIsNotNull(callback, "callback", errorCallback)) return;
+
+            Action<string> innerCallback = (text) => callback(EntityFactory<TProfile>.CreateArray(text));
+            this.Get(criteria, innerCallback, errorCallback);
+        }
+
+        /// <summary>
+        /// Updates the current profile with the fields set in <paramref name="updateCriteria"/>.
+        /// </summary>
+        public void Update<TProfile>(TProfile updateCriteria, Action<Exception> errorCallback = null, Action callback = null)
+            where TProfile : AbstractProfile, new()
+        {
+            var current = this.GetCurrentProfileOrNullAndNotifyError<AbstractProfile>(errorCallback);
+            if (current == null) return;
+
+            this.Update<TProfile>(current.id, updateCriteria, errorCallback, callback);
+        }
+
+        /// <summary>
+        /// Updates a profile with the fields set in <paramref name="updateCriteria"/>; when it is the current profile, the
+        /// fields are copied into it too.
+        /// </summary>
+        public void Update<TProfile>(string id, TProfile updateCriteria, Action<Exception> errorCallback = null, Action callback = null)
+            where TProfile : AbstractProfile, new()
+        {
+            if (!ValidatorTools.ArgumentIsNotNull(updateCriteria, "updateCriteria", errorCallback)) return;
+
+            Action innerCallback = () =>
+            {
+                var current = this.CurrentProfile;
+                if (current != null && current.id == id && !ReferenceEquals(current, updateCriteria))
+                {
+                    foreach (var field in updateCriteria.ToDictionary(true))
+                    {
+                        current.Data[field.Key] = field.Value;
+                    }
+                }
+                CallbackTools.Call(callback);
+            };
+            this.Update(id, (DictionaryBasedEntity)updateCriteria, errorCallback, null, innerCallback);
+        }
+
+        /// <summary>
+        /// The current profile as TProfile, or null (and the error notified) when it is not set or of another type.
+        /// </summary>
+        public TProfile GetCurrentProfileOrNullAndNotifyError<TProfile>(Action<Exception> errorCallback) where TProfile : AbstractProfile
+        {
+            var profile = this.CurrentProfile as TProfile;
+            if (profile == null)
+            {
+                string message = this.CurrentProfile == null
+                    ? "Current profile not set in ProfilesService."
+                    : string.Format("Current profile is not a {0}.", typeof(TProfile).Name);
+                CallbackTools.NotifyError(new InvalidSDKUsageException(message), errorCallback);
+            }
+            return profile;
+        }
+
+        #endregion
+    }
+}
