@@ -1,0 +1,55 @@
+using System.Collections.Generic;
+
+namespace Selrolor.Playlive.Entities
+{
+    /// <summary>
+    /// A player's inventory: the count of each item it holds, by item label.
+    /// </summary>
+    public class Inventory : Entity
+    {
+        #region Constants
+
+        public const string FIELD_NAME_FOR_ITEMS = "items";
+
+        #endregion
+
+        #region Constructors
+
+        public Inventory()
+        {
+            this.Items = new Dictionary<string, uint>();
+        }
+
+        #endregion
+
+        #region Properties
+
+        /// <summary>
+        /// Count of each held item, by item label.
+        /// </summary>
+        public IDictionary<string, uint> Items { get; set; }
+
+        #endregion
+
+        #region IDictConvertable
+
+        public override IDictionary<string, object> ToDictionary()
+        {
+            var items = new Dictionary<string, object>();
+            if (this.Items != null)
+            {
+                foreach (KeyValuePair<string, uint> kv in this.Items)
+                {
+                    items[kv.Key] = (long)kv.Value;
+                }
+            }
+            return new Dictionary<string, object>
+            {
+                { "id", this.Id },
+                { FIELD_NAME_FOR_ITEMS, items }
+            };
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,59 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+
+namespace Selrolor.Playlive.Entities
+{
+    /// <summary>
+    /// How the price of speeding up a running upgrade grows with its remaining time t (seconds):
+    /// base speedup price × floor(A × t^B + C). Read from {"factor_a": A, "factor_b": B, "factor_c": C}.
+    /// </summary>
+    public class SpeedupFactors
+    {
+        #region Constants
+
+        public const string FIELD_NAME_FOR_FACTOR_A = "factor_a";
+        public const string FIELD_NAME_FOR_FACTOR_B = "factor_b";
+        public const string FIELD_NAME_FOR_FACTOR_C = "factor_c";
+
+        #endregion
+
+        #region Properties
+
+        public double FactorA { get; set; }
+
+        public double FactorB { get; set; }
+
+        public double FactorC { get; set; }
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Reads speedup factors (a missing factor is 0); null for null.
+        /// </summary>
+        public static SpeedupFactors FromDictionary(IDictionary<string, object> dictionary)
+        {
+            if (dictionary == null)
+            {
+                return null;
+            }
+
+            return new SpeedupFactors
+            {
+                FactorA = GetFactor(dictionary, FIELD_NAME_FOR_FACTOR_A),
+                FactorB = GetFactor(dictionary, FIELD_NAME_FOR_FACTOR_B),
+                FactorC = GetFactor(dictionary, FIELD_NAME_FOR_FACTOR_C)
+            };
+        }
+
+        private static double GetFactor(IDictionary<string, object> dictionary, string key)
+        {
+            object value;
+            return dictionary.TryGetValue(key, out value) && value != null ? Convert.ToDouble(value, CultureInfo.InvariantCulture) : 0d;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using Selrolor.Playlive.Entities;
+
+namespace Selrolor.Playlive.EntityFactories
+{
+    /// <summary>
+    /// Base of the factories of typed resources: reads the "content" object (absent: empty).
+    /// </summary>
+    public abstract class ContentResourceFactory<T> : BaseResourceFactory<T> where T : BaseContentResource, new()
+    {
+        protected override T Create(IDictionary<string, object> dictionary)
+        {
+            return new T();
+        }
+
+        protected override void Read(T resource, IDictionary<string, object> dictionary)
+        {
+            resource.Content = new ResourceContent(GetDictionary(dictionary, ResourceFields.Content));
+        }
+    }
+}
