@@ -1,4 +1,3 @@
-using Selrolor.Zombicide.Assets.Scripts.Zombicide.Specific;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

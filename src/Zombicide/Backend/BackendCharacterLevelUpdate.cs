@@ -4,7 +4,6 @@ using System.ComponentModel;
 using Selrolor.Zombicide.Backend.Inventories;
 using Selrolor.Zombicide.Backend.Types;
 using Selrolor.Zombicide.Constants;
-using Selrolor.Zombicide.Constants.Names;
 
 namespace Selrolor.Zombicide.Backend {
 	public class BackendCharacterLevelUpdate : BackendCharacterLevel, ICharacterLevelUpdate {

@@ -3,7 +3,6 @@ using System.Linq;
 using Selrolor.Zombicide.Backend.Generic;
 using Selrolor.Zombicide.Backend.Types;
 using Selrolor.Zombicide.Constants;
-using Selrolor.Zombicide.Constants.Names;
 using UnityEngine;
 
 namespace Selrolor.Zombicide.Backend {

@@ -6,7 +6,6 @@ using Selrolor.Zombicide.Backend.Generic;
 using Selrolor.Zombicide.Backend.Inventories;
 using Selrolor.Zombicide.Backend.Types;
 using Selrolor.Zombicide.Constants;
-using Selrolor.Zombicide.Constants.Names;
 using Selrolor.Zombicide.Services;
 using Selrolor.Zombicide.Tools;
 using UnityEngine;

@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 using System.ComponentModel;
-using Selrolor.Playlive.Common;
 using Selrolor.Zombicide.Backend.Characters;
 using Selrolor.Zombicide.Backend.Generic;
 using Selrolor.Zombicide.Backend.Inventories;
 using Selrolor.Zombicide.Backend.Types;
-using Selrolor.Zombicide.Constants.Names;
 using Selrolor.Zombicide.Services;
 using Selrolor.Zombicide.Tools;
 using UnityEngine;

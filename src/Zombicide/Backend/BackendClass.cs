@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Selrolor.Zombicide.Constants;
+using Selrolor.Zombicide.Backend.Types;
 
 namespace Selrolor.Zombicide.Backend {
 	public class BackendClass : BackendEntity, IClass {

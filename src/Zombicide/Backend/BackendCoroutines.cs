@@ -1,4 +1,3 @@
-using Selrolor.Zombicide.Logging;
 using System.Collections;
 using Selrolor.Zombicide.Tools;
 using UnityEngine;

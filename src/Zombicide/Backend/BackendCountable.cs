@@ -11,7 +11,7 @@ namespace Selrolor.Zombicide.Backend
 
 		protected readonly BackendInventory serverInventory;
 
-	    public BackendCountable(Belvinia.BaseResource serverItem, BackendData backendData)
+	    public BackendCountable(Selrolor.Playlive.BaseResource serverItem, BackendData backendData)
             : base(serverItem)
 	    {
 			serverInventory = backendData.Inventory;

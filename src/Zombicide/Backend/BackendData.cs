@@ -1,6 +1,4 @@
-using Selrolor.Loaders;
 using Selrolor.Playlive;
-using Selrolor.Playlive.Common;
 using Selrolor.Playlive.IO;
 using Selrolor.Zombicide.Backend.Abilities;
 using Selrolor.Zombicide.Backend.Achivements;
@@ -33,7 +31,6 @@ using Selrolor.Zombicide.Backend.Tutorials;
 using Selrolor.Zombicide.Backend.UI;
 using Selrolor.Zombicide.Backend.UnlockingLevels;
 using Selrolor.Zombicide.Backend.Weapons;
-using Selrolor.Zombicide.Local;
 using Selrolor.Zombicide.Purchases;
 using Selrolor.Zombicide.Backend.Types;
 using Selrolor.Zombicide.Backend.Purchases;

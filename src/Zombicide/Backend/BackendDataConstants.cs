@@ -1,4 +1,3 @@
-using Selrolor.Loaders;
 using Selrolor.Zombicide.Types;
 
 namespace Selrolor.Zombicide.Backend

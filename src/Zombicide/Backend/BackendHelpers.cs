@@ -6,16 +6,9 @@ using System.Linq;
 using System.Text;
 using Selrolor.Playlive;
 using Selrolor.Playlive.Entities;
-using Selrolor.Playlive.Exceptions;
 using Selrolor.Playlive.Logging;
-using Selrolor.Playlive.Purchasing;
 using Selrolor.Playlive.Utils;
-using Selrolor.Zombicide.Backend.Flags;
 using Selrolor.Zombicide.Backend.Inventories;
-using Selrolor.Zombicide.Backend.Requests;
-using Selrolor.Zombicide.Backend.Systems.Identity.Context;
-using Selrolor.Zombicide.Backend.Systems.Stats;
-using Selrolor.Zombicide.Backend.Systems.Stats.Dictionaries;
 using Selrolor.Zombicide.Backend.Types;
 using RSG;
 using UnityEngine;
@@ -69,7 +62,7 @@ namespace Selrolor.Zombicide.Backend
       return GetLastPartOfString(value, 1, separator);
     }
     
-    public static string GetLastPartOfString(string value, string separator = "_")
+    public static string GetLastPartOfString(this string value, string separator = "_")
     {
       return GetLastPartOfString(value, 0, separator);
     }
@@ -286,7 +279,7 @@ namespace Selrolor.Zombicide.Backend
       return GetValueSafely<Dictionary<string, object>>(dictionary, "properties");
     }
 
-    public static bool? GetBoolSafely(IDictionary<string, object> dictionary, string key)
+    public static bool? GetBoolSafely(this IDictionary<string, object> dictionary, string key)
     {
       object value;
       if (dictionary != null && dictionary.TryGetValue(key, out value))
@@ -296,7 +289,7 @@ namespace Selrolor.Zombicide.Backend
       return null;
     }
 
-    public static decimal? GetDecimalSafely(IDictionary<string, object> dictionary, string key)
+    public static decimal? GetDecimalSafely(this IDictionary<string, object> dictionary, string key)
     {
       object value;
       if (dictionary != null && dictionary.TryGetValue(key, out value))
@@ -306,7 +299,7 @@ namespace Selrolor.Zombicide.Backend
       return null;
     }
 
-    public static int? GetIntSafely(IDictionary<string, object> dictionary, string key)
+    public static int? GetIntSafely(this IDictionary<string, object> dictionary, string key)
     {
       object value;
       if (dictionary != null && dictionary.TryGetValue(key, out value))
@@ -336,7 +329,7 @@ namespace Selrolor.Zombicide.Backend
       return null;
     }
 
-    public static DateTime? GetDateTimeSafely(IDictionary<string, object> dictionary, string key)
+    public static DateTime? GetDateTimeSafely(this IDictionary<string, object> dictionary, string key)
     {
       var val = GetStringSafely(dictionary, key);
       return !string.IsNullOrEmpty(val) ? new DateTime?(ConvertToDateTime(val)) : null;
@@ -352,7 +345,7 @@ namespace Selrolor.Zombicide.Backend
       return null;
     }
     
-    public static Dictionary<string, string> GetStringsDictionarySafely(IDictionary<string, object> dictionary, string key)
+    public static Dictionary<string, string> GetStringsDictionarySafely(this IDictionary<string, object> dictionary, string key)
     {
       object value;
       if (dictionary != null && dictionary.TryGetValue(key, out value))
@@ -422,7 +415,7 @@ namespace Selrolor.Zombicide.Backend
       return null;
     }
     
-    public static IList<IDictionary<string, object>> GetDictionariesListSafely(IDictionary<string, object> dictionary, string key)
+    public static IList<IDictionary<string, object>> GetDictionariesListSafely(this IDictionary<string, object> dictionary, string key)
     {
       object value;
       if (dictionary != null && dictionary.TryGetValue(key, out value))
@@ -432,7 +425,7 @@ namespace Selrolor.Zombicide.Backend
       return null;
     }
     
-    public static List<object> GetListSafely(IDictionary<string, object> dictionary, string key)
+    public static List<object> GetListSafely(this IDictionary<string, object> dictionary, string key)
     {
       object value;
       if (dictionary != null && dictionary.TryGetValue(key, out value))
@@ -442,7 +435,7 @@ namespace Selrolor.Zombicide.Backend
       return null;
     }
 
-    public static T GetListItemSafely<T>(IList<object> list, int index)
+    public static T GetListItemSafely<T>(this IList<object> list, int index)
     {
       return list != null && index >= 0 && index < list.Count ? (T) list[index] : default(T);
     }
@@ -452,7 +445,7 @@ namespace Selrolor.Zombicide.Backend
       return  list != null && index >= 0 && index < list.Count ? list[index] : default(T);
     }
 
-    public static Dictionary<string, object> GetDictionarySafely(IDictionary<string, object> dictionary, string key)
+    public static Dictionary<string, object> GetDictionarySafely(this IDictionary<string, object> dictionary, string key)
     {
       object value;
       if (dictionary != null && dictionary.TryGetValue(key, out value))
@@ -462,7 +455,7 @@ namespace Selrolor.Zombicide.Backend
       return null;
     }
 
-    public static string GetStringSafely(IDictionary<string, object> dictionary, string key)
+    public static string GetStringSafely(this IDictionary<string, object> dictionary, string key)
     {
       object value;
       if (dictionary != null && dictionary.TryGetValue(key, out value))
@@ -472,7 +465,7 @@ namespace Selrolor.Zombicide.Backend
       return null;
     }
 
-    public static T GetValueSafely<T>(IDictionary<string, object> dictionary, string key, T defaultValue = default(T))
+    public static T GetValueSafely<T>(this IDictionary<string, object> dictionary, string key, T defaultValue = default(T))
     {
       object value;
       if (dictionary != null && dictionary.TryGetValue(key, out value))
@@ -482,7 +475,7 @@ namespace Selrolor.Zombicide.Backend
       return defaultValue;
     }
 
-    public static TValue GetValueSafely<TKey, TValue>(IDictionary<TKey, TValue> dictionary, TKey key, TValue @default = default(TValue))
+    public static TValue GetValueSafely<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key, TValue @default = default(TValue))
     {
       TValue value;
       if (dictionary != null && dictionary.TryGetValue(key, out value))
@@ -569,7 +562,7 @@ namespace Selrolor.Zombicide.Backend
         dictionary.Add(keyValuePair.Key, keyValuePair.Value);
     }
 
-    public static bool ContainsKeySafely<TKey, TValue>(IDictionary<TKey, TValue> dictionary, TKey key)
+    public static bool ContainsKeySafely<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key)
     {
       if (dictionary == null)
       {
@@ -618,7 +611,7 @@ namespace Selrolor.Zombicide.Backend
       }
     }
 
-    public static string ConvertToString(DateTime value)
+    public static string ConvertToString(this DateTime value)
     {
       return value.ToString(DATETIME_FORMAT);
     }
@@ -750,7 +743,7 @@ namespace Selrolor.Zombicide.Backend
       return index != -1 ? value.Substring(0, index) : value;
     }
 
-    public static string GetObjectLabel(object value)
+    public static string GetObjectLabel(this object value)
     {
       var id = value as IId;
       if (id != null)

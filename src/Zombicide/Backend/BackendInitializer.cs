@@ -3,13 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using Selrolor.Playlive.Logging;
-using Selrolor.Playlive.Purchases;
 using Selrolor.Playlive.Utils;
 using RSG;
 using Selrolor.Zombicide.Backend.Storages;
 using Selrolor.Zombicide.Backend.Types;
 using UnityEngine;
-using Input = Selrolor.Zombicide.Enums.Input;
 using Logger = Selrolor.Playlive.Logging.Logger;
 
 namespace Selrolor.Zombicide.Backend

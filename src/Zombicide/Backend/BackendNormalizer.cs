@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.CompilerServices;
-using Selrolor.Playlive.Purchases;
 using Selrolor.Playlive.Utils;
 using RSG;
 using Selrolor.Zombicide.Backend.Normalizers;

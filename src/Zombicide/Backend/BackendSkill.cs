@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Selrolor.Playlive;
 using Selrolor.Zombicide.Backend.Catalogs;
 using Selrolor.Zombicide.Backend.Types;
-using Selrolor.Zombicide.Common;
 using UnityEngine;
 
 namespace Selrolor.Zombicide.Backend

@@ -5,7 +5,6 @@ using UnityEngine;
 using RSG;
 using Selrolor.Zombicide.Backend.Types;
 using Selrolor.Zombicide.Backend.Inventories.MutableItems;
-using Selrolor.Zombicide.Sessions.Wallet;
 
 namespace Selrolor.Zombicide.Backend
 {

@@ -4,25 +4,16 @@ using System.ComponentModel;
 using Selrolor.Zombicide.Backend.Types;
 using Selrolor.Zombicide.Backend.Generic;
 using RSG;
-using Selrolor.Zombicide.Backend.Trades;
 using Selrolor.Zombicide.Backend.Weapons;
-using Selrolor.Zombicide.Backend.Balancing.Sheets;
-using Selrolor.Zombicide.Backend.DatatypeExtensions;
 using Selrolor.Zombicide.Backend.Inventories;
 using Selrolor.Zombicide.Constants;
 using Selrolor.Zombicide.Loading.Spreadsheets;
 using UnityEngine;
 using Selrolor.Zombicide.Backend.Inventories.MutableItems;
-using Selrolor.Zombicide.Playlive.Service.Trade;
-using Selrolor.Zombicide.Backend.Workshop;
-using Selrolor.Zombicide.Utils;
 using Selrolor.Resources;
 using Selrolor.Playlive;
-using Selrolor.Playlive.BatchedActions;
-using Selrolor.Playlive.Common.Internal.BatchedActions;
 using Selrolor.Playlive.Entities;
 using Selrolor.Playlive.Services;
-using Prices = Selrolor.Zombicide.Backend.Balancing.Sheets.Prices;
 
 namespace Selrolor.Zombicide.Backend
 {

@@ -23,4 +23,12 @@ namespace Selrolor.Zombicide.Backend
     {
         IPromise UpdateProperties(IDictionary<string, object> properties, IEnumerable<string> removed = null);
     }
+
+    /// <summary>
+    /// A key-value storage that is an item of a catalog of storages.
+    /// </summary>
+    public interface IBackendKeyValueStorage :
+        IBackendKeyValueStorageGeneric, IBackendCatalogItem
+    {
+    }
 }

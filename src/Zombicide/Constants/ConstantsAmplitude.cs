@@ -1,4 +1,3 @@
-using Selrolor.Zombicide.Backend.Constants.Store;
 
 namespace Selrolor.Zombicide.Constants
 {

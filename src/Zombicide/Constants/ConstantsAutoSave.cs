@@ -1,4 +1,3 @@
-using Selrolor.Common.EntityFramework.Collections;
 using System;
 using UnityEngine;
 

@@ -1,7 +1,5 @@
 using System;
-using Selrolor.Playlive.Common;
 using Selrolor.Playlive.Entities;
-using Selrolor.Zombicide.Backend.Inventories.Tours;
 using Selrolor.Zombicide.Backend.Types;
 using Selrolor.Zombicide.Constants;
 using Selrolor.Zombicide.Loading.Spreadsheets;

@@ -1,5 +1,4 @@
 using System;
-using Selrolor.Playlive.Common;
 using Selrolor.Playlive.Entities;
 using Selrolor.Zombicide.Backend.Catalogs;
 using Selrolor.Zombicide.Backend.Generic;

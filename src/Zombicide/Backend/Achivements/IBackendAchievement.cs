@@ -7,7 +7,7 @@ using UnityEngine;
 
 namespace Selrolor.Zombicide.Backend.Achivements
 {
-    public interface IBackendAchievement : IRewardable
+    public interface IBackendAchievement : IRewardable, IEntity
     {
         string FirstRelationID { get; }
         string Group { get; }

@@ -10,6 +10,6 @@ namespace Selrolor.Zombicide.Backend.Achivements
         IBackendCatalogItem<IBackendAchievementGroupsCatalog>
     {
         IList<IBackendAchievement> Achievements { get; }
-        Constants.ConstantsAchievements.Type Type { get; }        
+        Selrolor.Zombicide.Constants.ConstantsAchievements.Type Type { get; }        
     }
 }

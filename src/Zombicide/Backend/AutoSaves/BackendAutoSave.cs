@@ -2,7 +2,6 @@ using BestHTTP.Extensions;
 using Selrolor.Playlive.Entities;
 using Selrolor.Zombicide.Authentication;
 using Selrolor.Zombicide.Backend.Constants;
-using Selrolor.Zombicide.Backend.Inventories.Tours;
 using Selrolor.Zombicide.Services.PlayRealSDK;
 using RSG;
 using System;

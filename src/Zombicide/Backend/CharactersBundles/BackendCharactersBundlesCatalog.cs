@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Selrolor.Playlive.Common;
 using Selrolor.Zombicide.Backend.Catalogs;
 using Selrolor.Zombicide.Backend.Types;
 using Selrolor.Zombicide.Loading;

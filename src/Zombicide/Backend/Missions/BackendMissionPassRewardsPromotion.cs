@@ -4,7 +4,6 @@ using Selrolor.Playlive.Entities;
 using Selrolor.Zombicide.Backend.Generic;
 using Selrolor.Zombicide.Backend.Inventories;
 using Selrolor.Zombicide.Backend.Types;
-using Selrolor.Zombicide.Entities;
 
 namespace Selrolor.Zombicide.Backend.Missions
 {

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Selrolor.Playlive;
-using Selrolor.Playlive.Common;
 using Selrolor.Zombicide.Backend.Catalogs;
 using Selrolor.Zombicide.Backend.Resources;
 using Selrolor.Zombicide.Backend.Types;

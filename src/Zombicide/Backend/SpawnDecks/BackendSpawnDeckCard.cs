@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Selrolor.Zombicide.Backend.Types;
-using Selrolor.Zombicide.Common;
 using UnityEngine;
 using Selrolor.Playlive;
 using Selrolor.Zombicide.Constants;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Selrolor.Zombicide.Common;
 using Selrolor.Zombicide.Backend.Types;
 using RSG;
 using UnityEngine;

@@ -2,7 +2,6 @@ using System.Linq;
 using Selrolor.Playlive;
 using Selrolor.Zombicide.Backend.Profiles;
 using Selrolor.Zombicide.Backend.Resources;
-using Selrolor.Zombicide.Common;
 using Selrolor.Playlive.Entities;
 using Selrolor.Zombicide.Backend.Types;
 using RSG;

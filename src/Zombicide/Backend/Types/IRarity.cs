@@ -6,7 +6,7 @@ namespace Selrolor.Zombicide.Backend.Types
 	{
 		string Name { get; }
 		int Order { get; }
-		Rarities Rarity { get; }
+		Selrolor.Zombicide.Constants.ConstantsRarities.Rarities Rarity { get; }
 		Metals Metal { get; }
 	}
 }

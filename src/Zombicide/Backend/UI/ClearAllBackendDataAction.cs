@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Selrolor.Zombicide.Loading;
 using Selrolor.Zombicide.UI;
 using Selrolor.Zombicide.UI.Chapters.Helpers;
-using Selrolor.Zombicide.UI.SelectCharacter;
 using Selrolor.Zombicide.Types;
 using Selrolor.Zombicide.Tools;
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.ComponentModel;
 using Selrolor.Zombicide.Backend.Catalogs;
 using Selrolor.Zombicide.Backend.Inventories;
 using Selrolor.Zombicide.Backend.Types;
@@ -6,7 +7,7 @@ using RSG;
 
 namespace Selrolor.Zombicide.Backend.Weapons
 {
-	public interface IBackendWeaponsCatalog : IBackendCatalogGeneric<IWeapon>, ICollection<IWeapon>
+	public interface IBackendWeaponsCatalog : IBackendCatalogGeneric<IWeapon>, ICollection<IWeapon>, INotifyPropertyChanged
 	{
 		int Count { get; }
 		IBackendWeaponsSettings Settings { get; }

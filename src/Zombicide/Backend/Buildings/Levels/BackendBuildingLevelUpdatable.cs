@@ -179,7 +179,7 @@ public class BackendBuildingLevelUpdatable: IBackendBuildingLevelUpdatable
 						}
 					else
 						{
-						return Promise<IBackendInventoryChanges>.Resolved(new BackendInventoryChanges( promise : null, mode : BackendInventoryOperationMode.Pessimistic));
+						return Promise<IBackendInventoryChanges>.Resolved(new BackendInventoryChanges(null, BackendInventoryOperationMode.Pessimistic));
 						}
 					})
 				.Then( r => validUpdate.Buy(mode) );

@@ -1,0 +1,56 @@
+using System;
+using RSG;
+
+namespace Selrolor.Zombicide.Backend
+{
+    /// <summary>
+    /// Runs asynchronous operations one after another: an operation enqueued starts when the ones before it are done.
+    /// </summary>
+    public class BackendPromisesQueue
+    {
+        private IPromise last = Promise.Resolved();
+
+        /// <summary>
+        /// Enqueues the operation; with <paramref name="afterFailures"/> it runs even when an operation before it failed,
+        /// otherwise such a failure rejects it too.
+        /// </summary>
+        public IPromise Enqueue(Func<IPromise> operation, bool afterFailures)
+        {
+            if (operation == null)
+            {
+                throw new ArgumentNullException("operation");
+            }
+
+            IPromise previous = last;
+            var result = new Promise();
+            Action run = () =>
+            {
+                IPromise promise;
+                try
+                {
+                    promise = operation() ?? Promise.Resolved();
+                }
+                catch (Exception e)
+                {
+                    promise = Promise.Rejected(e);
+                }
+                promise.Then(result.Resolve, result.Reject);
+            };
+            previous.Then(run, e =>
+            {
+                if (afterFailures)
+                {
+                    run();
+                }
+                else
+                {
+                    result.Reject(e);
+                }
+            });
+
+            // The queue goes on after a failure
+            last = result.Then(() => { }, e => { });
+            return result;
+        }
+    }
+}

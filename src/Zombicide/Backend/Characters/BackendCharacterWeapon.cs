@@ -1,0 +1,43 @@
+using Selrolor.Zombicide.Backend.Types;
+
+namespace Selrolor.Zombicide.Backend.Characters
+{
+    /// <summary>
+    /// A weapon in a survivor's hand: the weapon, seen with the survivor and the hand holding it.
+    /// </summary>
+    public class BackendCharacterWeapon : ICharacterWeapon
+    {
+        public BackendCharacterWeapon(IWeapon weapon, ICharacter character, Hand hand)
+        {
+            Weapon = weapon;
+            Character = character;
+            Hand = hand;
+        }
+
+        public ICharacter Character { get; private set; }
+
+        public Hand Hand { get; private set; }
+
+        public IWeapon Weapon { get; private set; }
+
+        public string Id
+        {
+            get { return Weapon.Id; }
+        }
+
+        public IWeaponLevel Level
+        {
+            get { return Weapon.Level; }
+        }
+
+        public IWeaponStaticInfo StaticInfo
+        {
+            get { return Weapon.StaticInfo; }
+        }
+
+        public override string ToString()
+        {
+            return string.Format("{{{0}|{1}}}", Id, Hand);
+        }
+    }
+}

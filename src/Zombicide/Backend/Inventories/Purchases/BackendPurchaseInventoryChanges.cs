@@ -1,0 +1,25 @@
+using System;
+using Selrolor.Playlive.Entities;
+using UnityEngine.Purchasing;
+
+namespace Selrolor.Zombicide.Backend.Inventories.Purchases
+{
+    /// <summary>
+    /// Purchase of a pack: the price paid and the content received.
+    /// </summary>
+    public class BackendPurchaseInventoryChanges : BackendInventoryChanges, IBackendPurchaseInventoryChanges
+    {
+        public BackendPurchaseInventoryChanges(IBackendInventoryStorage inventoryStorage, BackendInventoryOperationMode transactionMode = BackendInventoryOperationMode.Pessimistic)
+            : base(inventoryStorage, transactionMode)
+        {
+        }
+
+        public IIAPFulfillable IAPValidation { get; set; }
+
+        public bool IsPurchaseProcessed { get; set; }
+
+        public Exception PurchaseError { get; set; }
+
+        public Product PurchaseProduct { get; set; }
+    }
+}

@@ -1,0 +1,131 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using RSG;
+using Selrolor.Playlive;
+using Selrolor.Playlive.Entities;
+using Selrolor.Zombicide.Purchases;
+
+namespace Selrolor.Zombicide.Backend.Inventories.Purchases
+{
+    /// <summary>
+    /// Sells the packs of the catalog for in-game currency: the pack's price (first of its content's "price"/"prices")
+    /// is paid and its content added. A pack sold only for real money (a store id and no price) is bought through the
+    /// store (<see cref="IAPManager.PurchaseProduct"/>), not here: its purchase is refused as in the offline build.
+    /// A pack whose property "disposable" is true is sold once.
+    /// </summary>
+    public class BackendPurchaseService : BackendInventoryService, IBackendPurchaseService
+    {
+        #region Constants
+
+        private const string PROPERTY_KEY_FOR_DISPOSABLE = "disposable";
+        private const string CONTENT_KEY_FOR_STORE_ID = "store_id";
+
+        #endregion
+
+        #region Fields
+
+        private readonly Dictionary<string, int> purchasesCounts = new Dictionary<string, int>();
+
+        #endregion
+
+        #region Constructors
+
+        public BackendPurchaseService(IBackendInventoryStorage inventoryStorage)
+            : base(inventoryStorage)
+        {
+        }
+
+        #endregion
+
+        #region BackendInventoryService
+
+        public override string MetadataKey
+        {
+            get { return "purchases"; }
+        }
+
+        public override IDictionary<string, object> GetMetadata()
+        {
+            return this.purchasesCounts.ToDictionary(kv => kv.Key, kv => (object)(long)kv.Value);
+        }
+
+        protected override void ReadMetadata(IDictionary<string, object> metadata)
+        {
+            this.purchasesCounts.Clear();
+            if (metadata != null)
+            {
+                foreach (KeyValuePair<string, object> kv in metadata)
+                {
+                    this.purchasesCounts[kv.Key] = BackendHelpers.ConvertToIntSafely(kv.Value);
+                }
+            }
+        }
+
+        #endregion
+
+        #region IBackendPurchaseService
+
+        public BackendPurchaseStatus GetItemPurchaseStatus(string label)
+        {
+            var result = new BackendPurchaseStatus();
+            BaseResource resource = this.InventoryStorage.GetCatalogResource<BaseResource>(label);
+            if (resource == null)
+            {
+                return result;
+            }
+
+            int purchasesCount;
+            this.purchasesCounts.TryGetValue(label, out purchasesCount);
+            IDictionary<string, object> content = BackendHelpers.GetContentSafely(resource);
+            bool isDisposable = BackendHelpers.GetBoolSafely(resource.Properties, PROPERTY_KEY_FOR_DISPOSABLE) ?? false;
+
+            result.PurchasesCount = purchasesCount;
+            result.IsStorePurchase = GetPrice(content) == null && !string.IsNullOrEmpty(BackendHelpers.GetStringSafely(content, CONTENT_KEY_FOR_STORE_ID));
+            result.IsAvailable = !result.IsStorePurchase && GetPrice(content) != null && !(isDisposable && purchasesCount > 0);
+            return result;
+        }
+
+        /// <summary>
+        /// Buys the pack for its price. Refused when the pack is not sold for currency, is already bought (disposable)
+        /// or cannot be paid; nothing changes then.
+        /// </summary>
+        public IPromise<IBackendPurchaseInventoryChanges> Purchase(string label)
+        {
+            BackendPurchaseStatus status = this.GetItemPurchaseStatus(label);
+            if (status.IsStorePurchase)
+            {
+                string storeId = BackendHelpers.GetStringSafely(BackendHelpers.GetContentSafely(this.InventoryStorage.GetCatalogResource<BaseResource>(label)), CONTENT_KEY_FOR_STORE_ID);
+                var error = new IAPProductunavailableException(storeId);
+                return Promise<IBackendPurchaseInventoryChanges>.Rejected(error);
+            }
+            if (!status.IsAvailable)
+            {
+                return Promise<IBackendPurchaseInventoryChanges>.Rejected(new InvalidOperationException(string.Format("Pack {{{0}}} is not available", label)));
+            }
+
+            var transaction = new BackendPurchaseInventoryChanges(this.InventoryStorage);
+            IPromise<IBackendPurchaseInventoryChanges> promise = this.Perform<IBackendPurchaseInventoryChanges>(transaction, () =>
+            {
+                this.AddPrice(transaction, GetPrice(BackendHelpers.GetContentSafely(this.InventoryStorage.GetCatalogResource<BaseResource>(label))), 1, true);
+                this.AddItemCount(transaction, label, 1);
+                this.DoOnCommit(transaction, () =>
+                {
+                    int purchasesCount;
+                    this.purchasesCounts.TryGetValue(label, out purchasesCount);
+                    this.purchasesCounts[label] = purchasesCount + 1;
+                    transaction.IsPurchaseProcessed = true;
+                });
+            });
+            promise.Catch(e => transaction.PurchaseError = e);
+            return promise;
+        }
+
+        #endregion
+
+        private static Price GetPrice(IDictionary<string, object> content)
+        {
+            return Price.FromDictionary(BackendHelpers.GetPrice(BackendHelpers.GetPricesSafely(content), 0));
+        }
+    }
+}

@@ -1,0 +1,23 @@
+namespace Selrolor.Zombicide.Backend.Inventories.Purchases
+{
+    /// <summary>
+    /// Status of an item of the catalog for the purchase service.
+    /// </summary>
+    public struct BackendPurchaseStatus
+    {
+        /// <summary>
+        /// The item can be purchased now.
+        /// </summary>
+        public bool IsAvailable;
+
+        /// <summary>
+        /// The item is paid with real money through the store.
+        /// </summary>
+        public bool IsStorePurchase;
+
+        /// <summary>
+        /// Times the item was purchased.
+        /// </summary>
+        public int PurchasesCount;
+    }
+}

@@ -1,0 +1,92 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using RSG;
+using Selrolor.Zombicide.Backend.Catalogs;
+using Selrolor.Zombicide.Backend.Inventories;
+using Selrolor.Zombicide.Backend.Types;
+using UnityEngine;
+
+namespace Selrolor.Zombicide.Backend.Normalizers
+{
+    /// <summary>
+    /// Makes the survivors' items consistent after the catalogs are read: an unlocked survivor (one that holds its
+    /// unlock item, a level or a rank) holds at least its first level and its first rank.
+    /// </summary>
+    public class BackendCharactersNormalizer : IInitializable
+    {
+        private const BackendInventoryItemCountType HELD_COUNT_TYPES = BackendInventoryItemCountType.Free | BackendInventoryItemCountType.Blocked | BackendInventoryItemCountType.Upgraded;
+
+        private readonly BackendData backendData;
+
+        public BackendCharactersNormalizer(BackendData backendData)
+        {
+            this.backendData = backendData;
+        }
+
+        public bool IsInitialized { get; private set; }
+
+        public IPromise Initialize()
+        {
+            this.IsInitialized = false;
+            IPromise promise;
+
+            if (this.backendData == null || this.backendData.Characters == null || this.backendData.Inventory == null)
+            {
+                promise = Promise.Rejected(new InvalidOperationException("DB is not defined"));
+            }
+            else
+            {
+                var missingItems = new List<KeyValuePair<string, uint>>();
+                foreach (ICharacter character in ((IBackendCatalogGeneric<ICharacter>)this.backendData.Characters).Values)
+                {
+                    missingItems.AddRange(this.GetMissingItems(character));
+                }
+
+                promise = missingItems.Count == 0
+                    ? Promise.Resolved()
+                    : this.backendData.Inventory.DirectModification.AddToInventory(missingItems).Then(r => Promise.Resolved());
+            }
+
+            promise.Then(() =>
+            {
+                this.IsInitialized = true;
+            }, e =>
+            {
+                Debug.LogError(string.Format("[DB][Normalizers][Characters] Normalizing failed with Error = {0}", e));
+            });
+            return promise;
+        }
+
+        private IEnumerable<KeyValuePair<string, uint>> GetMissingItems(ICharacter character)
+        {
+            var levels = character.Level as ICharacterLevelUpdatable;
+            var ranks = character.Rank as ICharacterRankUpdatable;
+            IList<string> levelsIds = levels != null && levels.AllUpdates != null ? levels.AllUpdates.Where(update => update != null).Select(update => update.Id).ToList() : new List<string>();
+            IList<string> ranksIds = ranks != null && ranks.AllUpdates != null ? ranks.AllUpdates.Where(update => update != null).Select(update => update.Id).ToList() : new List<string>();
+            var backendCharacter = character as BackendCharacter;
+            string unlockId = backendCharacter != null && backendCharacter.UnlockItem != null ? backendCharacter.UnlockItem.Id : null;
+
+            bool isLevelHeld = levelsIds.Any(this.IsHeld);
+            bool isRankHeld = ranksIds.Any(this.IsHeld);
+            if (!isLevelHeld && !isRankHeld && !this.IsHeld(unlockId))
+            {
+                yield break;
+            }
+
+            if (!isLevelHeld && levelsIds.Count != 0)
+            {
+                yield return new KeyValuePair<string, uint>(levelsIds[0], 1);
+            }
+            if (!isRankHeld && ranksIds.Count != 0)
+            {
+                yield return new KeyValuePair<string, uint>(ranksIds[0], 1);
+            }
+        }
+
+        private bool IsHeld(string label)
+        {
+            return !string.IsNullOrEmpty(label) && this.backendData.Inventory.GetCatalogItemCount(label, HELD_COUNT_TYPES, BackendInventoryItemCountState.User) > 0;
+        }
+    }
+}
