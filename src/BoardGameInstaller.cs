@@ -1,6 +1,6 @@
 using UnityEngine;
 using Zenject;
-using Selrolor.Zombicide.Ingame.UI;
+using Selrolor.Zombicide.Ingame;
 
 public class BoardGameInstaller : MonoInstaller
 {

@@ -1,6 +1,5 @@
 using DG.Tweening;
-using Selrolor.Zombicide.Backend.Engine;
-using Selrolor.Zombicide.Ingame.Characters.ActionPoints;
+using Selrolor.Zombicide;
 using Selrolor.Zombicide.Ingame.UI;
 using Selrolor.Zombicide.UI;
 using UnityEngine;

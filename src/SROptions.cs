@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using GameAssets.Scripts.Backend.Characters;
-using GameAssets.Scripts.Backend.Inventories;
 using Selrolor.Zombicide;
 using Selrolor.Zombicide.Backend;
 using Selrolor.Zombicide.Backend.Inventories.Achievements;
@@ -165,7 +164,7 @@ public class SROptions
     {
         var gameController = BoardGameController.Instance;
         if (gameController == null) return;
-        if (gameController.MissionManager.MissionStatus != MissionStatus.WaitingForResults) return;
+        if (gameController.MissionManager.MissionStatus != MissionStatus.OnGoing) return;
 
         gameController.MissionManager.MissionStatus = MissionStatus.Succseed;
         gameController.GameOver();

@@ -1,5 +1,4 @@
 using System;
-using Selrolor.ProjectQuad.Scripts.Characters.BuildingPlaces;
 using Selrolor.Zombicide.UI;
 using UnityEngine;
 using Zenject;

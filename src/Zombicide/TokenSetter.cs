@@ -17,7 +17,7 @@ namespace Selrolor.Zombicide
 
         private void CreatePrefab()
         {
-            _instance = Instantiate(Resources.Load(_folderPath + _prefabName, typeof(GameObject))) as GameObject;
+            _instance = Instantiate(UnityEngine.Resources.Load(_folderPath + _prefabName, typeof(GameObject))) as GameObject;
 
             _instance.transform.position = transform.position;
             _instance.transform.rotation = transform.rotation;

@@ -1,6 +1,4 @@
 using DG.Tweening;
-using Selrolor.Utility;
-using Selrolor.Zombicide.UI.Containers;
 using Selrolor.Zombicide.UI.Missions;
 using UnityEngine;
 using UnityEngine.EventSystems;

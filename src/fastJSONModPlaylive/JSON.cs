@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using fastJSONModPlaylive.parser;
-using fastJSONModPlaylive.serializer;
 
 namespace fastJSONModPlaylive
 {

@@ -56,7 +56,7 @@ namespace Selrolor.Zombicide.Camp
 
             var bodyPartsPlay = AssetBundleHelpers.LoadAsset<CharacterInGameSprites>(
                 string.Format(RESOURCES_URI_FORMAT_FOR_SMALL_BODY, character.Id));
-            _animatedCharacter.SetUpBodyParts(bodyPartsPlay);
+            _animatedCharacter.SetUpBodyParts(bodyPartsPlay, 0);
             _animationController = _animatedCharacter.GetAnimsController();
         }
         

@@ -1,5 +1,5 @@
 using DG.Tweening;
-using Selrolor.Zombicide.Ingame.Board;
+using Selrolor.Zombicide.Ingame;
 using UnityEngine;
 using UnityEngine.UI;
 

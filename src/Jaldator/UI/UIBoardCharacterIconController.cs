@@ -1,5 +1,5 @@
-using Selrolor.Zombicide.Backend.Engine;
 using Selrolor.Zombicide.Backend.Types;
+using Selrolor.Zombicide.Ingame;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,5 +1,5 @@
-using Selrolor.Zombicide.Backend.Services.Gameplay.Board;
 using Selrolor.Zombicide.Backend.Types;
+using Selrolor.Zombicide.Ingame;
 using UnityEngine;
 
 namespace Selrolor.Zombicide.UI

@@ -477,7 +477,7 @@ namespace Selrolor.Zombicide.UI
 
         private void RefreshWindowsGroups()
         {
-            UIWindowsGroup[] groups = Resources.FindObjectsOfTypeAll<UIWindowsGroup>();
+            UIWindowsGroup[] groups = UnityEngine.Resources.FindObjectsOfTypeAll<UIWindowsGroup>();
             foreach (UIWindowsGroup group in groups)
             {
                 if (!_windowsGroups.Contains(group))

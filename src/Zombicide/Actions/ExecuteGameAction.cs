@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.Events;
-using Selrolor.Zombicide.Backend.UI.Timeline;
 using Selrolor.Zombicide.Types;
 
 namespace Selrolor.Zombicide.Actions

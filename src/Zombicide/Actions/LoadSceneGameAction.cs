@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using Selrolor.Zombicide.Backend.UI.Timeline;
 using Selrolor.Zombicide.Constants;
 using Selrolor.Zombicide.Loading;
 using Selrolor.Zombicide.Types;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Selrolor.Zombicide.Backend.UI.Timeline;
 using Selrolor.Zombicide.Types;
 using Selrolor.Zombicide.UI;
 

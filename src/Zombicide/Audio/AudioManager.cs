@@ -1,7 +1,6 @@
 using DarkTonic.MasterAudio;
 using System;
 using UnityEngine;
-using UnityEngine.Audio;
 using Zenject;
 
 namespace Selrolor.Zombicide.Audio

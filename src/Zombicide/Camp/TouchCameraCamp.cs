@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Selrolor;
 using Selrolor.Zombicide.Backend.Types;
-using Selrolor.Zombicide.GameRequest;
 using UnityEngine;
 using Zenject;
 

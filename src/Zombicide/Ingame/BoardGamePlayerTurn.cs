@@ -105,7 +105,7 @@ namespace Selrolor.Zombicide.Ingame {
 		}
 
 		public void NewCharacterSelected(BoardCharacter newSelected) {
-			if (gameController.GameTurn != GameTurn.CharactersTurn) {
+			if (gameController.GameTurn != GameTurn.PlayerTurn) {
 				return;
 			}
 			if (CurrentCharacter != null && CurrentCharacter.PerformingAction) {

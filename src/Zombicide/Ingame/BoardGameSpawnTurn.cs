@@ -8,7 +8,6 @@ using DarkTonic.MasterAudio;
 
 using Selrolor.Zombicide.Ingame.Map;
 using Selrolor.Zombicide.Ingame.UI;
-using Selrolor.Zombicide.Ingame.Events;
 
 
 namespace Selrolor.Zombicide.Ingame {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using DarkTonic.MasterAudio;
 using Selrolor.Zombicide.Backend.Types;
-using Selrolor.Zombicide.Backend.Types.Json;
 using Selrolor.Zombicide.Ingame.Map;
 using Selrolor.Zombicide.Ingame.Zombies;
 using UnityEngine;

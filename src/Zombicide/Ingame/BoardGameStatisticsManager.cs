@@ -4,7 +4,6 @@ using Selrolor.Zombicide.Backend.Generic;
 using Selrolor.Zombicide.Backend.Missions;
 using Selrolor.Zombicide.Backend.Types;
 using Selrolor.Zombicide.Ingame.Characters;
-using Selrolor.Zombicide.Ingame.Constants;
 using Selrolor.Zombicide.Services.AmplitudeSDK.Events;
 using UnityEngine;
 using UnityEngine.Purchasing.MiniJSON;

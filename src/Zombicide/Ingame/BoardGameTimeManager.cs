@@ -1,9 +1,7 @@
 using UnityEngine;
 using DG.Tweening;
 using Selrolor.Zombicide.Types;
-using Selrolor.Zombicide.Types.Delegates;
 using Selrolor.Zombicide.Ingame;
-using Selrolor.Zombicide.Utils;
 using Selrolor.Zombicide.Tools;
 
 namespace Selrolor.Zombicide.Ingame

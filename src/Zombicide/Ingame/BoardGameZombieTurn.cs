@@ -7,7 +7,6 @@ using UnityEngine;
 using Selrolor.Zombicide.Ingame.UI;
 using Selrolor.Zombicide.Ingame.Zombies;
 using Selrolor.Zombicide.Ingame.Map;
-using Selrolor.Zombicide.Ingame.Sounds;
 using Selrolor.Zombicide.Constants;
 
 using DG.Tweening;
@@ -187,7 +186,7 @@ namespace Selrolor.Zombicide.Ingame {
         }
 
         private IEnumerator FinishActivation() {
-            if (boardController.MissionManager.MissionStatus != MissionStatus.NONE) {
+            if (boardController.MissionManager.MissionStatus != Missions.MissionStatus.OnGoing) {
                 yield break;
             }
 

@@ -1,4 +1,3 @@
-using Selrolor.Zombicide.Ingame.Character;
 using Selrolor.Zombicide.Ingame.Map;
 using UnityEngine;
 

@@ -63,7 +63,7 @@ namespace Selrolor.Zombicide.Loading
 			for (int i = 0; i < assetPacksPaths.Length; i++)
 			{
 				string assetPackPath = assetPacksPaths[i];
-				ResourceRequest assetPackRequest = Resources.LoadAsync<AssetPack>(assetPackPath);
+				ResourceRequest assetPackRequest = UnityEngine.Resources.LoadAsync<AssetPack>(assetPackPath);
 				yield return assetPackRequest;
 				AssetPack loadedAssetPack = assetPackRequest.asset as AssetPack;
 				if (loadedAssetPack != null)

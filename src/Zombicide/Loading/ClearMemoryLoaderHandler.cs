@@ -51,7 +51,7 @@ namespace Selrolor.Zombicide.Loading
 			ClearMemory();
 			if (isRestarted)
 			{
-				yield return Resources.UnloadUnusedAssets();
+				yield return UnityEngine.Resources.UnloadUnusedAssets();
 			}
 			Done();
 		}

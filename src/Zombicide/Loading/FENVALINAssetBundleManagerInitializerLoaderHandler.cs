@@ -2,7 +2,6 @@ using System;
 using FenvaLin;
 using FenvaLin.ResourcesManagement;
 using Selrolor.Resources;
-using Selrolor.Zombicide.AssetBundles.Core;
 using Zenject;
 
 namespace Selrolor.Zombicide.Loading {

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using FenvaLin;
 using FenvaLin.ResourcesManagement;
-using Selrolor.Zombicide.AssetBundles.Core;
 using Selrolor.Zombicide.Constants;
 using Selrolor.Playlive.Entities;
 using Selrolor.Playlive.Services;

@@ -4,7 +4,6 @@ using Selrolor.Zombicide.Loading.Progress;
 using Selrolor.Zombicide.Constants;
 using Selrolor.Playlive.Services;
 using Selrolor.Playlive;
-using Selrolor.Playlive.Request;
 using Selrolor.Playlive.Entities;
 
 namespace Selrolor.Zombicide.Loading {
@@ -22,7 +21,7 @@ namespace Selrolor.Zombicide.Loading {
 		#region Inspector
 
 		[Zenject.Inject]
-		private Selrolor.Zombicide.Maintenance maintenance;
+		private Maintenance maintenance;
 
 		[UnityEngine.SerializeField]
 		private Mode mode;

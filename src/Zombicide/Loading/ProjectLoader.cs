@@ -203,7 +203,7 @@ namespace Selrolor.Zombicide.Loading
                 // Активация сборщика мусора и ассетов
                 GC.Collect();
                 GC.WaitForPendingFinalizers();
-                var unloadUnusedAssetsAsyncOperation = Resources.UnloadUnusedAssets();
+                var unloadUnusedAssetsAsyncOperation = UnityEngine.Resources.UnloadUnusedAssets();
                 if (@async)
                 {
                     yield return unloadUnusedAssetsAsyncOperation;

@@ -1,7 +1,5 @@
 using System;
 using System.Collections;
-using Selrolor.Playlive.Client;
-using Selrolor.Playlive.Common.Port;
 using RSG;
 using UnityEngine;
 using UnityEngine.Events;

@@ -1,7 +1,6 @@
 using RSG;
 using Selrolor.Playlive.Services;
 using Selrolor.Resources;
-using Selrolor.Zombicide.Backend.Busy;
 using Selrolor.Zombicide.Backend.Resources;
 using Selrolor.Zombicide.Constants;
 using Selrolor.Zombicide.Loading.Progress;

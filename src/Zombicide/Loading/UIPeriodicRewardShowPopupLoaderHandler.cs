@@ -43,7 +43,7 @@ namespace Selrolor.Zombicide.Loading {
 					.Then((r) => {
 						var windowsManager = UIWindowsManager.Instance;
 						if (windowsManager != null) {
-							windowsManager.Enqueue(currentPeriodicReward.Days.Count > PERIODIC_REWARDS_TRIAL_DAYS_COUNT ? UIWindowID.periodic_rewards_trial_popup : UIWindowID.periodic_rewards_popup);
+							windowsManager.Enqueue(currentPeriodicReward.Days.Count > PERIODIC_REWARDS_TRIAL_DAYS_COUNT ? UIWindowID.daily_rewards_trial : UIWindowID.daily_rewards);
 						}
 					})
 					.Done((r) => {

@@ -143,7 +143,7 @@ namespace Selrolor.Zombicide.Localization
         /// <summary>
         /// Получить локализацию по ключу
         /// </summary>
-        public static string Localize(string key, string alt = null)
+        public static string Localize(this string key, string alt = null)
         {
             if (OnLocalizationRequest != null)
             {

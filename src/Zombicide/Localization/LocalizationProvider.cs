@@ -144,7 +144,7 @@ namespace Selrolor.Zombicide.Localization
 
         public LocalizationProvider()
         {
-            var asset = Resources.Load<TextAsset>("Localization");
+            var asset = UnityEngine.Resources.Load<TextAsset>("Localization");
             if (asset != null)
             {
                 try

@@ -2,7 +2,6 @@ using UnityEngine;
 using Selrolor.Authentication;
 using Selrolor.Zombicide.Types;
 using Zenject;
-using Facebook.Unity;
 using Selrolor.Zombicide.Services.PlayliveSDK;
 using Selrolor.Zombicide.Services;
 using Selrolor.Playlive;

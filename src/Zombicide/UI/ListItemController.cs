@@ -6,7 +6,6 @@ using Selrolor.Zombicide.Backend;
 using Selrolor.Zombicide.Backend.Characters;
 using Selrolor.Zombicide.Backend.Inventories;
 using Selrolor.Zombicide.Backend.Types;
-using Selrolor.Zombicide.Backend.Stats;
 using Selrolor.Zombicide.Constants;
 using Selrolor.Zombicide.Tools;
 using UnityEngine;

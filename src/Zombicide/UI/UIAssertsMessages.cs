@@ -1,8 +1,6 @@
 using UnityEngine;
 
-using Selrolor.Zombicide.Helpers;
 using Selrolor.Zombicide.Settings;
-using Selrolor.Zombicide.UI.Data;
 
 namespace Selrolor.Zombicide.UI
 {

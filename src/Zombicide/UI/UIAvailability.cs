@@ -1,4 +1,3 @@
-using Selrolor.Zombicide.Helpers;
 using UnityEngine;
 using UnityEngine.Events;
 
@@ -35,7 +34,7 @@ namespace Selrolor.Zombicide.UI
             bool refreshProcess = this.IsRefreshableInInactiveState() || this.IsStateChanged(this.GetAvailability());
             if (refreshProcess)
             {
-                this.RefreshOnlyWhenEnabledAndStarted();
+                base.RefreshOnlyWhenEnabledAndStarted();
             }
         }
 

@@ -1,11 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Selrolor.Zombicide.Backend.Types;
-using Selrolor.Zombicide.Backend.Visitor.Skills;
 using Selrolor.Zombicide.Ingame;
-using Selrolor.Zombicide.Ingame.Items;
 using Selrolor.Zombicide.Tools;
-using Selrolor.Zombicide.UI.Assets;
 
 namespace Selrolor.Zombicide.UI
 {

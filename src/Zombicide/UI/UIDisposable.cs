@@ -97,6 +97,21 @@ namespace Selrolor.Zombicide.UI
             UIDisposable.DisposeChildren(target.gameObject);
         }
 
+        protected void InstallInChildren<T>(T value)
+        {
+            UIContainer<T>.InstallInChildren(this, value);
+        }
+
+        protected static void InstallInChildren<T>(GameObject target, T value)
+        {
+            UIContainer<T>.InstallInChildren(target, value);
+        }
+
+        protected static void InstallInChildren<T>(Component target, T value)
+        {
+            UIContainer<T>.InstallInChildren(target, value);
+        }
+
         [ContextMenu ("Dispose")]
         public virtual void Dispose()
         {

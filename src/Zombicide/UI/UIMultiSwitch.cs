@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using System.Collections.Generic;
-using Selrolor.Zombicide.Serialization;
 
 namespace Selrolor.Zombicide.UI
 {
@@ -51,7 +50,7 @@ namespace Selrolor.Zombicide.UI
             bool refreshProcess = this.IsRefreshableInInactiveState() || this.IsStateChanged(this.GetValue());
             if (refreshProcess)
             {
-                this.RefreshOnlyWhenEnabledAndStarted();
+                base.RefreshOnlyWhenEnabledAndStarted();
             }
         }
 

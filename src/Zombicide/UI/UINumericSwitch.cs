@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.Events;
-using Selrolor.Zombicide.Helpers;
-using Selrolor.Zombicide.Serialization;
 
 namespace Selrolor.Zombicide.UI
 {

@@ -7,7 +7,6 @@ using Selrolor.Zombicide.Ingame;
 using Selrolor.Zombicide.Tools;
 using Selrolor.Zombicide.UI;
 using UnityEngine;
-using UnityEngine.UGUI.Playlive;
 
 namespace Selrolor.Zombicide.UI {
 	/// <summary>

@@ -5,7 +5,6 @@ using Selrolor.Zombicide.UI;
 using Selrolor.Zombicide.UI.DB;
 using RSG;
 using UnityEngine;
-using UnityEngine.UGUI.Playlive;
 
 namespace Selrolor.Zombicide.UI {
 	public class UITeamUpdateMembersPromiseAction : UIDbPromisedAction {

@@ -2,7 +2,6 @@ using Selrolor.Zombicide.Backend;
 using Selrolor.Zombicide.UI;
 using Selrolor.Zombicide.Tools;
 using UnityEngine;
-using UnityEngine.UGUI.Playlive;
 
 namespace Selrolor.Zombicide.UI {
 	/// <summary>

@@ -1,6 +1,5 @@
 using Selrolor.Zombicide.Backend;
 using Selrolor.Zombicide.Backend.Catalogs;
-using Selrolor.Zombicide.Backend.Events;
 using Selrolor.Zombicide.Backend.Types;
 using Selrolor.Zombicide.Constants;
 using Selrolor.Zombicide.Tools;

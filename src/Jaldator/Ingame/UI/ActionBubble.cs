@@ -1,14 +1,11 @@
 using DG.Tweening;
-using Selrolor.Zombicide.Backend.Engine;
 using Selrolor.Zombicide.Backend.Types;
 using Selrolor.Zombicide.Ingame.Characters;
-using Selrolor.Zombicide.Ingame.Characters.ActionPoints;
 using Selrolor.Zombicide.Ingame.Characters.Skills;
 using Selrolor.Zombicide.UI;
 using UnityEngine;
 using UnityEngine.UI;
 using Selrolor.Zombicide.Tools;
-using Selrolor.Zombicide.Backend.Types.Skills;
 
 namespace Selrolor.Zombicide.Ingame.UI
 {

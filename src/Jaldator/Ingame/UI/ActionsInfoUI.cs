@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using Selrolor.Zombicide.Backend.Engine;
-using Selrolor.Zombicide.Backend.Services.GameData;
 using Selrolor.Zombicide.Backend.Types;
-using Selrolor.Zombicide.Ingame.Characters.ActionPoints;
 using UnityEngine;
 
 namespace Selrolor.Zombicide.Ingame.UI

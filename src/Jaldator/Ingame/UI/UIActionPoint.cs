@@ -1,6 +1,4 @@
-using Selrolor.Zombicide.Backend.Engine;
 using Selrolor.Zombicide.Backend.Types;
-using Selrolor.Zombicide.Ingame.Characters.ActionPoints;
 using Selrolor.Zombicide.UI;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,3 @@
-using Selrolor.Zombicide.Ingame.Characters.ActionPoints;
 using Selrolor.Zombicide.UI;
 using UnityEngine;
 

@@ -7,7 +7,7 @@ namespace Selrolor.Zombicide.Ingame.UI
     {
         protected override bool GetAvailability()
         {
-            return Data != null && Data.MissionStatus == Missions.MissionStatus.Succseed;
+            return Data != null && Data.MissionStatus == Ingame.Missions.MissionStatus.Succseed;
         }
     }
 }

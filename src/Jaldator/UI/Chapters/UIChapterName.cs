@@ -1,7 +1,6 @@
 using Selrolor.Zombicide.Backend;
 using Selrolor.Zombicide.Backend.Chapters;
 using Selrolor.Zombicide.Localization;
-using Selrolor.Zombicide.Localization.Unity;
 using Selrolor.Zombicide.UI;
 using Selrolor.Zombicide.UI.Chapters;
 

@@ -1,6 +1,5 @@
 using TMPro;
 using UnityEngine;
-using UnityEngine.Rendering;
 using Zenject;
 
 namespace Selrolor.Zombicide.Ingame.CharacterSpeeches

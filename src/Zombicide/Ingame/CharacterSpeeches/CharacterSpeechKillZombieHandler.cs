@@ -24,7 +24,7 @@ namespace Selrolor.Zombicide.Ingame.CharacterSpeeches
 
         private void Check(BoardZombie zombie)
         {
-            if (boardController.GameTurn != BoardGameController.BoardGameTurn.Player)
+            if (boardController.GameTurn != GameTurn.PlayerTurn)
             {
                 return;
             }

@@ -1,6 +1,5 @@
 using Selrolor.Zombicide.Constants;
 using Selrolor.Zombicide.Ingame.Missions;
-using Selrolor.Zombicide.RTDB.DTO.Zombicide;
 
 namespace Selrolor.Zombicide.Ingame.CharacterSpeeches
 {

@@ -26,7 +26,7 @@ namespace Selrolor.Zombicide.Ingame.CharacterSpeeches
                 return;
             }
             
-            if (boardController.GameTurn != BoardGameController.BoardGameTurn.Player)
+            if (boardController.GameTurn != GameTurn.PlayerTurn)
             {
                 return;
             }

@@ -3,7 +3,6 @@ using Selrolor.Zombicide.Ingame.Map;
 using Selrolor.Zombicide.Ingame.UI;
 using System.Collections.Generic;
 using UnityEngine;
-using SurvivorUnity;
 using Selrolor.Zombicide.Ingame;
 using Selrolor.Zombicide.Backend.Types;
 using Selrolor.Zombicide.Ingame.Characters.Skills;

@@ -22,7 +22,7 @@ namespace Selrolor.Zombicide.Ingame.Characters
 
             for (int i = 0; i < characterSkills.Length; i++)
             {
-                if (characterSkills[i].SkillMode == SkillMode.active)
+                if (characterSkills[i].SkillMode == ConstantsSkills.SkillMode.extra_action)
                 {
                     var actionType = GetActionTypeBySkill(characterSkills[i].SkillType);
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Assertions;
 
 using Selrolor.Zombicide.Backend.Types;
 using Selrolor.Zombicide.Constants;

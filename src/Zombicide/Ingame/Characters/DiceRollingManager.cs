@@ -8,7 +8,6 @@ using Selrolor.Zombicide.Ingame.Characters.Skills;
 using Selrolor.Zombicide.Ingame.UI;
 using Selrolor.Zombicide.UI;
 using Selrolor.Zombicide.UI.Characters.Abilities;
-using SurvivorUnity;
 using UnityEngine;
 
 namespace Selrolor.Zombicide.Ingame.Characters

@@ -1,4 +1,5 @@
 using Selrolor.Zombicide.Backend;
+using Selrolor.Zombicide.Constants;
 using Selrolor.Zombicide.Ingame.Characters.Skills;
 using Selrolor.Zombicide.Ingame.Map;
 using Selrolor.Zombicide.Ingame.UI;

@@ -1,5 +1,4 @@
 using Selrolor.Zombicide.Ingame.Map;
-using Selrolor.Zombicide.Ingame.ProgressManagement;
 using Selrolor.Zombicide.Ingame.UI;
 using UnityEngine;
 using Selrolor.Zombicide.Constants;

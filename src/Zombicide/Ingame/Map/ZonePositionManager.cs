@@ -70,7 +70,7 @@ namespace Selrolor.Zombicide.Ingame.Map
 			var type = whoTakes.ActorType;
 			placeAvaliable = true;
 			Spot spot = null;
-			if (type == ActorType.Survivor)
+			if (type == ActorType.SURVIVOR)
 			{
 				spot = allSpots.Where(x => x.IsEmpty && x.IsSurvivorPriority).FirstOrDefault();
 			}
@@ -166,7 +166,7 @@ namespace Selrolor.Zombicide.Ingame.Map
 
 		public bool IsFreeSpotInZone(IBoardActor whoAsks)
 		{
-			if (whoAsks.ActorType == ActorType.Survivor)
+			if (whoAsks.ActorType == ActorType.SURVIVOR)
 				return allSpots.Where(x => x.IsEmpty).Count() > 0;
 			return false;
 		}

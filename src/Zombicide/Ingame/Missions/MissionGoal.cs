@@ -1,5 +1,4 @@
 using System;
-using Selrolor.Resources.UI.Localization;
 using UnityEngine;
 
 namespace Selrolor.Zombicide.Ingame.Missions

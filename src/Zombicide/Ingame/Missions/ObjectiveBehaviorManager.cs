@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Selrolor.Resources.UI.Localization;
 using Selrolor.Zombicide.Ingame.Map;
 using Selrolor.Zombicide.Ingame.Missions.Goals;
 using Selrolor.Zombicide.Ingame.UI;

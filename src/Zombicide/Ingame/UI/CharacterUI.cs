@@ -1,3 +1,4 @@
+using Selrolor.Zombicide.UI;
 using UnityEngine;
 
 namespace Selrolor.Zombicide.Ingame.UI

@@ -1,6 +1,6 @@
 namespace Selrolor.Zombicide.Ingame.UI
 {
-    using Missions.Goals;
+    using Ingame.Missions.Goals;
     using Ingame.Map;
     using UnityEngine;
     

@@ -1,7 +1,6 @@
 using DG.Tweening;
 using Selrolor.Zombicide.Ingame.Missions;
 using Selrolor.Zombicide.Localization;
-using Selrolor.Zombicide.Serialization;
 using Selrolor.Zombicide.UI;
 using UnityEngine;
 using UnityEngine.Events;

@@ -22,7 +22,7 @@ namespace Selrolor.Zombicide.Ingame.UI
 		[System.Serializable]
 		public struct GoalIcon
 		{
-			public Backend.MissionGoalType GoalType;
+			public MissionGoalType GoalType;
 			public Sprite Icon;
 		}
 

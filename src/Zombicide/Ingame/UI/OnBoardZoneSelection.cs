@@ -196,7 +196,7 @@ namespace Selrolor.Zombicide.Ingame.UI
                     }
                 }
 
-                if (BoardGameController.Instance.BoardPlayerTurn.TurnState == PlayerTurnState.NormalMode)
+                if (BoardGameController.Instance.BoardPlayerTurn.TurnState == PlayerTurnState.MoveMode)
                 {
                     if (neighbors[i].zone.zoneActionManager.actionsInfo.GetALlActionInfos().Count == 1)
                     {

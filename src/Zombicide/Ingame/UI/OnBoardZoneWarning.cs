@@ -110,7 +110,7 @@ namespace Selrolor.Zombicide.Ingame.UI
 
         private string CheckForMove()
         {
-            if (BoardGameController.Instance.BoardPlayerTurn.TurnState != PlayerTurnState.NormalMode)
+            if (BoardGameController.Instance.BoardPlayerTurn.TurnState != PlayerTurnState.MoveMode)
             {
                 return string.Empty;
             }

@@ -62,11 +62,11 @@ namespace Selrolor.Zombicide.Ingame.UI
 		}
 		
 		private void WeaponCardClicked(IBoardWeapon weapon) {
-			if (BoardGameController.State.Play != boardCobtroller.GameTurn) {
+			if (GameTurn.PlayerTurn != boardCobtroller.GameTurn) {
 				return;
 			}
 			if (PlayerTurnState.CombatMode != boardCobtroller.BoardPlayerTurn.TurnState 
-				&& PlayerTurnState.Idle != boardCobtroller.BoardPlayerTurn.TurnState) {
+				&& PlayerTurnState.MoveMode != boardCobtroller.BoardPlayerTurn.TurnState) {
 				return;
 			}
 			if (boardCobtroller.BoardPlayerTurn.CurrentWeapon == weapon) {
@@ -113,7 +113,7 @@ namespace Selrolor.Zombicide.Ingame.UI
 		}
 		
 		private void InstallHandWepaon(IBoardWeapon wapon, Hand hand, BoardCharacter character, Transform traget) {
-			BackendCharacterWeapon backendCharacterWeapon = null!=wapon ? new BackendCharacterWeapon(character, hand, wapon) : null;
+			BackendCharacterWeapon backendCharacterWeapon = null!=wapon ? new BackendCharacterWeapon(wapon, character, hand) : null;
 			UIContainer<IWeapon>.InstallInChildren(traget, backendCharacterWeapon);
 			UIContainer<IBoardWeapon>.InstallInChildren(traget, wapon);
 			UIContainer<IWeaponLevel>.InstallInChildren(traget, backendCharacterWeapon != null ? backendCharacterWeapon.Level : null);

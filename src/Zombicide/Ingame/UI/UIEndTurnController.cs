@@ -33,7 +33,7 @@ public class UIEndTurnController : MonoBehaviour {
 
     public void ShowConfirmation()
     {
-		if (boardController.GameTurn != BoardGameController.State.Play) {
+		if (boardController.GameTurn != GameTurn.PlayerTurn) {
 			return;
 		}
 		if (boardController.BoardPlayerTurn.TurnState == PlayerTurnState.PerformingAction) {

@@ -2,6 +2,7 @@ using Selrolor.Zombicide.Ingame.Missions;
 using Selrolor.Zombicide.Ingame.Missions.Goals;
 using UnityEngine;
 using UnityEngine.UI;
+using DG.Tweening;
 using Zenject;
 
 namespace Selrolor.Zombicide.Ingame.UI
@@ -27,7 +28,7 @@ namespace Selrolor.Zombicide.Ingame.UI
 
             if (null == _iconsHolder)
             {
-                DiContainer container = this.GetContainer();
+                DiContainer container = ZenjectLocator.GetContainer(this);
                 _iconsHolder = container == null ? null : container.TryResolve<MissionGoalIconsCatalog>();
             }
 
@@ -60,7 +61,7 @@ namespace Selrolor.Zombicide.Ingame.UI
                 SetKillZombiesIcon(currentGoal);
             }
 
-            if (goalType == MissionGoalType.collect_n_objectives)
+            if (goalType == MissionGoalType.collect_objective)
             {
                 var killZombiesGoal = currentGoal as CollectObjectivesGoal;
 

@@ -25,7 +25,7 @@ namespace Selrolor.Zombicide.Ingame.UI
             pointArea = transform.parent.GetComponent<RectTransform>();
         }
 
-        public void Show(Missions.IMissionGoal missionGoal, Vector2 goalPositon)
+        public void Show(Ingame.Missions.IMissionGoal missionGoal, Vector2 goalPositon)
         {
             gameObject.SetActive(true);
 

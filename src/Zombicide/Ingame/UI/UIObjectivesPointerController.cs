@@ -10,7 +10,7 @@ namespace Selrolor.Zombicide.Ingame.UI
         [SerializeField]
         private UIObjectivePointer pointerPrefab;
 
-        private Missions.MissionManager missionManager;
+        private Ingame.Missions.MissionManager missionManager;
         private List<UIObjectivePointer> pointers = new List<UIObjectivePointer>();
 
         private void Start()
@@ -57,14 +57,14 @@ namespace Selrolor.Zombicide.Ingame.UI
             }
         }
 
-        private bool IsGoalToPoint(Missions.IMissionGoal missionGoal)
+        private bool IsGoalToPoint(Ingame.Missions.IMissionGoal missionGoal)
         {
-            return missionGoal.GoalType == default(Missions.MissionGoalType)
-                || missionGoal.GoalType == Missions.MissionGoalType.collect_food
-                || missionGoal.GoalType == Missions.MissionGoalType.find_clues
-                || missionGoal.GoalType == Missions.MissionGoalType.rescue_survivor
-                || missionGoal.GoalType == Missions.MissionGoalType.clear_area
-                || missionGoal.GoalType == Missions.MissionGoalType.reach_exit;
+            return missionGoal.GoalType == default(MissionGoalType)
+                || missionGoal.GoalType == MissionGoalType.collect_food
+                || missionGoal.GoalType == MissionGoalType.find_clues
+                || missionGoal.GoalType == MissionGoalType.rescue_survivor
+                || missionGoal.GoalType == MissionGoalType.clear_area
+                || missionGoal.GoalType == MissionGoalType.reach_exit;
         }
 
         private void CreateNewPointers(int count = 1)

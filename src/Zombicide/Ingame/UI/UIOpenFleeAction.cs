@@ -20,7 +20,7 @@ namespace Selrolor.Zombicide.Ingame.UI
                 return;
             }
 
-            if (manager.MissionStatus != Missions.MissionStatus.InProgress)
+            if (manager.MissionStatus != Ingame.Missions.MissionStatus.OnGoing)
             {
                 return;
             }

@@ -6,6 +6,7 @@ using Selrolor.Authentication;
 using Selrolor.Playlive;
 using Selrolor.Zombicide.Backend;
 using Selrolor.Zombicide.Backend.Generic;
+using Selrolor.Zombicide.Backend.Inventories;
 using Selrolor.Zombicide.Backend.Inventories.Achievements;
 using Selrolor.Zombicide.Backend.Types;
 using Selrolor.Zombicide.Backend.UI;

@@ -1,4 +1,3 @@
-using Selrolor.Zombicide.Advertisments.Placements;
 using Selrolor.Zombicide.Types;
 using UnityEngine;
 using UnityEngine.Serialization;

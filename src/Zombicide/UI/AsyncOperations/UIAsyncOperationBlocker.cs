@@ -138,7 +138,7 @@ namespace Selrolor.Zombicide.UI.AsyncOperations
             }
 
             var top = reasonsList[0];
-            if (top.BlockingMode == UIAsyncOperationBlockingMode.None)
+            if (top.BlockingMode == UIAsyncOperationBlockingMode.NoBlocking)
             {
                 if (null != uiBloker)
                 {
@@ -162,8 +162,8 @@ namespace Selrolor.Zombicide.UI.AsyncOperations
                         Transform target = null;
                         if (null != (top.Context as GameObject))
                             target = (top.Context as GameObject).transform;
-                        else if (null != (top.Context as Component))
-                            target = (top.Context as Component).transform;
+                        else if (null != (top.Context as UnityEngine.Component))
+                            target = (top.Context as UnityEngine.Component).transform;
                         else
                             target = transform;
 

@@ -1,7 +1,5 @@
 using UnityEngine;
 using Selrolor.Zombicide.Backend.Types;
-using Selrolor.Zombicide.Backend.Inventories.Rewards;
-using Selrolor.Zombicide.Backend.Inventories.Trading;
 
 namespace Selrolor.Zombicide.UI.Buildings
 {

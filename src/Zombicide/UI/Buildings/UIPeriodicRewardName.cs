@@ -2,7 +2,7 @@ using Selrolor.Zombicide.Backend;
 using Selrolor.Zombicide.Backend.PeriodicRewards;
 using Selrolor.Zombicide.Backend.Types;
 using Selrolor.Zombicide.Localization;
-using Warning = Selrolor.Zombicide.Localization.Warning;
+using Warning = Selrolor.Warning;
 
 namespace Selrolor.Zombicide.UI.Buildings
 {

@@ -2,9 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Selrolor.Zombicide.Backend.Types;
 using Selrolor.Zombicide.Backend;
-using UnityEngine.Assertions;
 using Selrolor.Zombicide.Backend.Catalogs;
-using Selrolor.Zombicide.Backend.Events;
 
 namespace Selrolor.Zombicide.UI.Buildings
 {

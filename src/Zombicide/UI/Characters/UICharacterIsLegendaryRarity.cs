@@ -12,7 +12,7 @@ namespace Selrolor.Zombicide.UI.Characters
 				return false;
 			}
 			
-			return Data.Rarity != null && Data.Rarity.Rarity == Constants.ConstantsRarities.Rarities.legendary;
+			return Data.Rarity != null && Data.Rarity.Rarity == Zombicide.Constants.ConstantsRarities.Rarities.legendary;
 		}
 	}
 }

@@ -1,4 +1,3 @@
-using Selrolor.Zombicide.Backend.Types.Character;
 using Selrolor.Zombicide.Backend.Types;
 using Selrolor.Zombicide.UI.DB.Trading;
 

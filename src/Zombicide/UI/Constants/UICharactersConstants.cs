@@ -1,5 +1,4 @@
 using Selrolor.Zombicide.Constants;
-using Selrolor.Zombicide.Constants.Common;
 using static Selrolor.Zombicide.Constants.ConstantsClasses;
 using static Selrolor.Zombicide.Constants.ConstantsCharacters;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Selrolor.Zombicide.Constants;
-using Selrolor.Zombicide.Constants.Common;
 
 namespace Selrolor.Zombicide.UI.Constants
 {

@@ -52,8 +52,8 @@ namespace Selrolor.Zombicide.UI.DB
 				if (uiBlocker != null)
 					{
 					var blockingMode = isInvisibleBlocker
-						? UIAsyncOperationBlockingMode.InvisibleTouchBlock
-						: UIAsyncOperationBlockingMode.NotSkippableTouchBlockOnly;
+						? UIAsyncOperationBlockingMode.InvisibleBlocking
+						: UIAsyncOperationBlockingMode.VisibleBlocking;
 					uiBlocker.WaintFor(promise, GetContext(), blockingMode);
 					}
 				else

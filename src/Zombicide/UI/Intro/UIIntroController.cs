@@ -1,7 +1,6 @@
 using Selrolor.Zombicide.Types;
 using System;
 using UnityEngine;
-using UnityEngine.Playables;
 
 namespace Selrolor.Zombicide.UI.Intro
 {

@@ -1,3 +1,4 @@
+using Selrolor.Zombicide.Backend;
 using Selrolor.Zombicide.Backend.Inventories;
 using Selrolor.Zombicide.Backend.Types;
 using Selrolor.Zombicide.Tools;

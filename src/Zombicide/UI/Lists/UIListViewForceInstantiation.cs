@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-using Selrolor.Zombicide.Serialization;
 
 using Selrolor.Zombicide.UI.DataSets;
 using UnityEngine.Serialization;

@@ -1,4 +1,5 @@
 using System.Collections;
+using Selrolor.Zombicide.Loading;
 using Selrolor.Zombicide.Loading.Progress;
 using Selrolor.Zombicide.UI.Effects;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using Selrolor.Utility;
 using Selrolor.Zombicide.Localization;
 using UnityEngine;
 using UnityEngine.UI;

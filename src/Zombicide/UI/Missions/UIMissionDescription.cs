@@ -13,7 +13,7 @@ namespace Selrolor.Zombicide.UI.Missions
 				{
 					return;
 				}
-				this.FormatText(Data != null ? Localization.LocalizationManager.Localize(BackendHelpers.GetStringSafely(Data.Properties, "loc_description")) : string.Empty);
+				this.FormatText(Data != null ? Zombicide.Localization.LocalizationManager.Localize(BackendHelpers.GetStringSafely(Data.Properties, "loc_description")) : string.Empty);
 			}
 		}
 	}

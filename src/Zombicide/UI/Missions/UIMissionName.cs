@@ -13,7 +13,7 @@ namespace Selrolor.Zombicide.UI.Missions
 				{
 					return;
 				}
-				UIText.Format(Data != null ? Localization.LocalizationManager.Localize(BackendHelpers.GetStringSafely(Data.Properties, "loc_name")) : string.Empty);
+				UIText.Format(Data != null ? Zombicide.Localization.LocalizationManager.Localize(BackendHelpers.GetStringSafely(Data.Properties, "loc_name")) : string.Empty);
 			}
 		}
 	}

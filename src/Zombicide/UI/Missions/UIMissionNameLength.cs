@@ -14,7 +14,7 @@ namespace Selrolor.Zombicide.UI.Missions
 				{
 					return;
 				}
-				var name = Localization.LocalizationManager.Localize(BackendHelpers.GetStringSafely(Data.Properties, "loc_name"));
+				var name = Zombicide.Localization.LocalizationManager.Localize(BackendHelpers.GetStringSafely(Data.Properties, "loc_name"));
 
 				var length = UIMissionsConstants.LengthText(Data.Length);
 				UIText.Format(name, length);

@@ -13,7 +13,7 @@ namespace Selrolor.Zombicide.UI.Missions
         protected override IPromise GetPromise()
         {
             IPromise result = null;
-            result = Data != null ? Data.BeginMissionPassTransaction() : null;
+            result = Data != null ? Data.BeginMissionPassTransaction(new BackendMissionPassSettings()) : null;
             return result;
         }
     }

@@ -5,7 +5,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Selrolor.Zombicide.Backend;
 using Selrolor.Zombicide.Backend.Generic;
-using Selrolor.Zombicide.Backend.Requests;
 using Selrolor.Zombicide.Backend.Types;
 using Selrolor.Zombicide.Constants;
 using Selrolor.Zombicide.Tools;
@@ -13,30 +12,14 @@ using Selrolor.Zombicide.UI.Currencies;
 using Selrolor.Zombicide.UI.DB;
 using Selrolor.Zombicide.UI.DB.Trading;
 using Selrolor.Zombicide.Types;
-using Selrolor.Zombicide.UI.Characters.Extras;
 using RSG;
 using DG.Tweening;
 using UnityEngine.UI;
 using Selrolor.Playlive.Logging;
-using Selrolor.Zombicide.Backend.Items;
-using Selrolor.Zombicide.Backend.Purchasing;
 using Selrolor.Zombicide.Ingame.Missions;
-using Selrolor.Zombicide.Ingame.Views;
-using Selrolor.Zombicide.Requests;
-using Selrolor.Zombicide.UI.ChapterMap.ChapterInfo;
-using Selrolor.Zombicide.UI.ChapterMap.OperationsScreen;
 using Selrolor.Zombicide.UI.Characters;
 using Selrolor.Zombicide.UI.Characters.Levels;
-using Selrolor.Zombicide.UI.Inventory;
-using Selrolor.Zombicide.UI.Trading;
-using Selrolor.Zombicide.UI.UIMenu.HeadQuarter;
-using Selrolor.Zombicide.UI.Shared;
-using Selrolor.Zombicide.UI.UIMenu.TeamBar;
-using RSG.Promises;
-using Selrolor.Zombicide.UI.UIMenu.TeamBar.Currencies;
-using Selrolor.Zombicide.Constants.Logging;
 using UnityEngine.Events;
-using UnityEngine.UI.Extensions;
 
 namespace Selrolor.Zombicide.UI.Missions
 {

@@ -12,30 +12,12 @@ using RSG;
 using UnityEngine;
 using UnityEngine.UI;
 using Selrolor.Playlive.Logging;
-using Selrolor.Zombicide.Backend.Items;
-using Selrolor.Zombicide.Backend.Purchasing;
-using Selrolor.Zombicide.Backend.Requests.Members;
 using Selrolor.Zombicide.Ingame.Missions;
-using Selrolor.Zombicide.Ingame.Views;
-using Selrolor.Zombicide.Requests;
-using Selrolor.Zombicide.UI.ChapterMap.ChapterInfo;
-using Selrolor.Zombicide.UI.ChapterMap.OperationsScreen;
 using Selrolor.Zombicide.UI.Characters;
-using Selrolor.Zombicide.UI.Characters.Extras;
 using Selrolor.Zombicide.UI.Characters.Levels;
-using Selrolor.Zombicide.UI.Inventory;
-using Selrolor.Zombicide.UI.Trading;
-using Selrolor.Zombicide.UI.UIMenu.HeadQuarter;
-using Selrolor.Zombicide.UI.Shared;
-using Selrolor.Zombicide.UI.UIMenu.TeamBar;
-using RSG.Promises;
-using Selrolor.Zombicide.UI.UIMenu.TeamBar.Currencies;
 using Selrolor.Zombicide.Ingame;
-using Selrolor.Zombicide.Backend.Learning;
-using Selrolor.Zombicide.UI.Learning;
 using UnityEngine.Events;
 using UnityEngine.Serialization;
-using UnityEngine.UI.Extensions;
 
 namespace Selrolor.Zombicide.UI.Missions
 {

@@ -5,12 +5,10 @@ using Selrolor.Zombicide.Tools;
 using RSG;
 using UnityEngine;
 using Selrolor.Playlive.Logging;
-using Selrolor.Zombicide.Backend.Requests.Members;
 using Selrolor.Zombicide.Backend.Types;
 using Selrolor.Zombicide.Ingame;
 using System.Linq;
 using Selrolor.Zombicide.UI.Missions;
-using Selrolor.Zombicide.UI.Shared;
 using Zenject;
 
 namespace Selrolor.Zombicide.UI.Missions

@@ -5,7 +5,6 @@ using DG.Tweening;
 using Selrolor.Zombicide.Backend.Types;
 using Selrolor.Zombicide.Ingame;
 using Selrolor.Zombicide.UI.Missions;
-using Selrolor.Zombicide.UI.Shared;
 using Zenject;
 
 namespace Selrolor.Zombicide.UI.Missions

@@ -12,7 +12,7 @@ namespace Selrolor.Zombicide.UI.Missions
 
         public override void Dispose()
         {
-            UIContainer<IList<IBackendMission>>.InstallInChildren(this);
+            UIContainer<IList<IBackendMission>>.InstallInChildren(this, null);
         }
 
         public override void Refresh()

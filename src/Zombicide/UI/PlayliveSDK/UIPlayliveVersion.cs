@@ -18,7 +18,7 @@ namespace Selrolor.Zombicide.UI.PlayliveSDK
 
 			if (uiText == null)
 			{
-				Debug.LogWarning(Localization.Warning.GetMissingReferenceMsg("text"), this);
+				Debug.LogWarning(Warning.GetMissingReferenceMsg("text"), this);
 			}
 
 			if (uiText != null)

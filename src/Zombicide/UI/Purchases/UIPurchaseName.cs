@@ -9,7 +9,7 @@ namespace Selrolor.Zombicide.UI.Purchases
                 return;
             }
 
-            var name = Data == null ? null : Localization.LocalizationManager.Localize(Backend.BackendHelpers.GetStringSafely(Data.Properties, "loc_name"));
+            var name = Data == null ? null : Zombicide.Localization.LocalizationManager.Localize(Backend.BackendHelpers.GetStringSafely(Data.Properties, "loc_name"));
 
             UIText.Format(name ?? string.Empty);
         }

@@ -1,7 +1,6 @@
 using Selrolor.Zombicide.UI;
 using Selrolor.Zombicide.UI.Team;
 using UnityEngine;
-using UnityEngine.UGUI.Playlive.Event;
 
 namespace Selrolor.Zombicide.UI.Team {
 	/// <summary>

@@ -1,6 +1,5 @@
 using Selrolor.Zombicide.UI;
 using Selrolor.Zombicide.Backend.Types;
-using UGUI.Playlive;
 using Selrolor.Zombicide.Backend.Missions;
 using UnityEngine;
 using Selrolor.Zombicide.Tools;

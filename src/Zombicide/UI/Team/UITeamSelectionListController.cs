@@ -11,8 +11,6 @@ using Selrolor.Zombicide.UI.Lists;
 using Selrolor.Zombicide.UI.Team;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.UGUI.Playlive;
-using UnityEngine.UGUI.Playlive.Event;
 
 namespace Selrolor.Zombicide.UI.Team {
 	public sealed class UITeamSelectionListController : UIDataSetController<ICharacter> {

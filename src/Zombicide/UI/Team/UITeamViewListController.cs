@@ -10,7 +10,6 @@ using Selrolor.Zombicide.UI.Effects;
 using Selrolor.Zombicide.UI.Lists;
 using UnityEngine;
 using UnityEngine.Events;
-using UnityEngine.UGUI.Playlive.Event;
 
 namespace Selrolor.Zombicide.UI.Team {
 	public sealed class UITeamViewListController : UIDataSetController<ICharacter> {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UGUI.Playlive;
 
 namespace Selrolor.Zombicide.UI.Tutorial
 {

@@ -1,4 +1,3 @@
-using UGUI.Playlive;
 using UnityEngine;
 
 namespace Selrolor.Zombicide.UI.Tutorial

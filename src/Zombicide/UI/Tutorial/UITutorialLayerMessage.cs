@@ -36,7 +36,7 @@ namespace Selrolor.Zombicide.UI.Tutorial
                 NpcIcon = Instantiate(step.npcPrefab);
             }
 
-            if (step.messagePosition == TutorialMessagePosition.Ingame)
+            if (step.messagePosition == TutorialMessagePosition.ingame_overlap)
             {
                 _ingameMessage.SetUpMessage(step, holders);
             }

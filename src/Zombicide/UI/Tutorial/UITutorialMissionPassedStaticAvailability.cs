@@ -1,5 +1,4 @@
 using UnityEngine;
-using SelrolorResources;
 using Selrolor.Playlive.Logging;
 using Selrolor.Zombicide.Backend;
 using Selrolor.Zombicide.Backend.Missions;

@@ -1,7 +1,7 @@
 namespace Selrolor.Zombicide.UI.Weapons
 {
 	using Backend.Types;
-	using Constants;
+	using Zombicide.Constants;
 	using DB.Trading;
 
 	public sealed class UICharacterLevelUpdateBuildingLevelRequirement : UIDbTradeBuildingLevelRequirement<ICharacterLevel>

@@ -20,7 +20,7 @@ namespace Selrolor.Zombicide.UI.Weapons
 							.Where(weapon => weapon != null)
 							.Where(weapon => string.IsNullOrEmpty(filterClassId) || (weapon.StaticInfo != null && weapon.StaticInfo.Class != null && string.Equals(weapon.StaticInfo.Class.Id, filterClassId)))
 							.OrderByDescending(weapon => (weapon.Level != null ? weapon.Level.Number : default(int)))
-							.OrderByDescending(weapon => (weapon.StaticInfo != null && weapon.StaticInfo.Rarity != null ? weapon.StaticInfo.Rarity.Rarity : default(Constants.ConstantsRarities.Rarities)))
+							.OrderByDescending(weapon => (weapon.StaticInfo != null && weapon.StaticInfo.Rarity != null ? weapon.StaticInfo.Rarity.Rarity : default(Zombicide.Constants.ConstantsRarities.Rarities)))
 							.OrderBy(weapon => (weapon.StaticInfo != null ? weapon.StaticInfo.Name : default(string)))
 							.OrderByDescending(Ingame.FirePowerHelper.WeaponFirePower)
 							.GetEnumerator();

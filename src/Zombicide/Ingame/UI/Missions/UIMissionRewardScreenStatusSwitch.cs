@@ -7,8 +7,6 @@ using UnityEngine.UI;
 using Selrolor.Playlive.Logging;
 using System;
 using Selrolor.Zombicide.Backend.Types;
-using Selrolor.Zombicide.Ingame.Events;
-using Selrolor.Zombicide.UI.Inventory;
 using Selrolor.Zombicide.UI.Missions;
 
 namespace Selrolor.Zombicide.Ingame.UI.Missions

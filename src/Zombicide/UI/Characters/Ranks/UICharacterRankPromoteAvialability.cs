@@ -1,6 +1,4 @@
 using Selrolor.Zombicide.Backend.Types;
-using Selrolor.Zombicide.Backend.Types.Validation;
-using Selrolor.Zombicide.Backend.Utils;
 using UnityEngine;
 
 namespace Selrolor.Zombicide.UI.Characters.Ranks

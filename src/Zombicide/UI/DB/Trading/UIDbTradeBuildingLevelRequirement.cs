@@ -10,7 +10,7 @@ namespace Selrolor.Zombicide.UI.DB.Trading
 {
     public abstract class UIDbTradeBuildingLevelRequirement<T> : UITextView<T>
     {
-        protected abstract Building GetRelatedBuilding();
+        protected abstract Zombicide.Constants.ConstantsBuildings.Building GetRelatedBuilding();
         protected abstract ILevel GetNextLevel();
 
         protected UIDbTradeBuildingLevelRequirement()

@@ -29,7 +29,7 @@ namespace Selrolor.Zombicide.UI.DB.Trading
             return null;
         }
 
-        public static TradeState GetTradeState(object target, TradeOperation tradeOperation, Object context = null)
+        public static TradeState GetTradeState(this object target, TradeOperation tradeOperation, Object context = null)
         {
             switch(tradeOperation)
             {

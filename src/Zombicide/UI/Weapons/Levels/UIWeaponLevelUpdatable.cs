@@ -2,7 +2,6 @@ namespace Selrolor.Zombicide.UI.Weapons.Levels
 {
     using Selrolor.Zombicide.Backend;
     using Selrolor.Zombicide.Backend.Catalogs;
-    using Selrolor.Zombicide.Backend.Events;
     using Selrolor.Zombicide.Backend.Types;
 
     public class UIWeaponLevelUpdatable : UIPropertyChangedNotifiable, IUIWeaponLevel

@@ -1,7 +1,6 @@
 using System.Collections;
 using UnityEngine;
 using System.Linq;
-using Selrolor.Zombicide.UI.Tutorials;
 using Selrolor.Zombicide.Backend.Inventories;
 using Selrolor.Zombicide.Types;
 

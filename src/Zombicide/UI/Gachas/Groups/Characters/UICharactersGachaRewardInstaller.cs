@@ -1,7 +1,6 @@
 using Selrolor.Zombicide.Localization;
 using Selrolor.Zombicide.Backend;
 using Selrolor.Zombicide.Constants;
-using Selrolor.Zombicide.Backend.Decorators;
 using Selrolor.Zombicide.Backend.Inventories;
 using Selrolor.Zombicide.Backend.Types;
 using Selrolor.Zombicide.Tools;
@@ -85,8 +84,8 @@ namespace Selrolor.Zombicide.UI.Gachas.Groups.Characters
             {
                 rewardState = upgradeState == TradeStatus.Available
                     ? currentRankCount == nextRankCount
-                        ? UICharactersGachaRewardState.UnlockNewLevel
-                        : UICharactersGachaRewardState.UnlockNewAbility
+                        ? UICharactersGachaRewardState.UnlockStar
+                        : UICharactersGachaRewardState.UnlockSkill
                     : UICharactersGachaRewardState.MaxRankReached;
             }
 

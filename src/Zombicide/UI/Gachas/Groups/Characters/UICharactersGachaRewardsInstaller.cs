@@ -6,7 +6,6 @@ using Selrolor.Zombicide.Backend.Gachas;
 using Selrolor.Zombicide.Backend.Inventories;
 using Selrolor.Zombicide.Backend.Types;
 using Selrolor.Zombicide.Tools;
-using Selrolor.Zombicide.UI.Tutorials;
 using UnityEngine;
 using Rarities = Selrolor.Zombicide.Constants.ConstantsRarities.Rarities;
 

@@ -1,0 +1,122 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Selrolor.Zombicide.Backend;
+using Selrolor.Zombicide.Backend.Achivements;
+using Selrolor.Zombicide.Backend.Inventories.Achievements;
+using Selrolor.Zombicide.Localization;
+using Selrolor.Zombicide.Tools;
+using RSG;
+using UnityEngine;
+
+namespace Selrolor.Zombicide.Achivements
+{
+    /// <summary>
+    /// Keeps the achievement views and tells how each achievement is shown
+    /// </summary>
+    public class AchivementsManager : MonoBehaviour, IDisposable
+    {
+        private readonly List<AchivementView> views = new List<AchivementView>();
+
+        /// <summary>
+        /// Gets whether the manager is initialized
+        /// </summary>
+        public bool IsInitialized { get; private set; }
+
+        /// <summary>
+        /// Gets whether the manager is online (offline: the achievements are only followed on the device)
+        /// </summary>
+        public bool IsOnline { get; private set; }
+
+        /// <summary>
+        /// Initializes the manager once the backend holds the achievements
+        /// </summary>
+        public IPromise Initialize()
+        {
+            BackendManager backendManager = Singleton<BackendManager>.Instance;
+            if (backendManager == null || !backendManager.IsInitialized || backendManager.Data.Achievements == null)
+            {
+                return Promise.Rejected(new InvalidOperationException("Achievements cannot be initialized: backend is not initialized"));
+            }
+
+            this.IsInitialized = true;
+            return Promise.Resolved();
+        }
+
+        public void SwitchToOffline()
+        {
+            this.IsOnline = false;
+        }
+
+        public IPromise SwitchToOnline()
+        {
+            this.IsOnline = true;
+            return Promise.Resolved();
+        }
+
+        public void RegisterAchivementsView(AchivementView view)
+        {
+            if (view != null && !this.views.Contains(view))
+            {
+                this.views.Add(view);
+            }
+        }
+
+        public void UnrregisterAchivementsView(AchivementView view)
+        {
+            this.views.Remove(view);
+        }
+
+        /// <summary>
+        /// Gets how the achievement is shown: by the view of its type, or from its own texts and state
+        /// </summary>
+        public AchivementViewState GetAchivementViewState(IBackendAchievement achievement)
+        {
+            if (achievement == null)
+            {
+                return new AchivementViewState();
+            }
+
+            AchivementView view = this.views.FirstOrDefault(item => item != null && item.IsFittableType(achievement.Type));
+            if (view != null)
+            {
+                return view.GetAchivementViewState(achievement);
+            }
+
+            BackendInventoryAchievementState state = achievement.GetAchievementState();
+            string name = achievement.Properties.GetStringSafely("loc_name").Localize(string.Empty);
+            string description = achievement.Properties.GetStringSafely("loc_description").Localize(string.Empty);
+            return new AchivementViewState
+            {
+                Name = Format(name, state, achievement.MainValue),
+                Description = Format(description, state, achievement.MainValue),
+                Progress = state.Progress,
+                Requirement = state.Requirement
+            };
+        }
+
+        private static string Format(string text, BackendInventoryAchievementState state, int mainValue)
+        {
+            if (string.IsNullOrEmpty(text))
+            {
+                return string.Empty;
+            }
+
+            try
+            {
+                return string.Format(text, state.Requirement, state.Progress, string.Empty, string.Empty, mainValue);
+            }
+            catch (FormatException)
+            {
+                return text;
+            }
+        }
+
+        public void Dispose()
+        {
+            this.views.Clear();
+            this.IsInitialized = false;
+            this.IsOnline = false;
+        }
+    }
+}

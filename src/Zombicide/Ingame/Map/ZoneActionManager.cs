@@ -1,0 +1,26 @@
+using Selrolor.Zombicide.Ingame.UI;
+using UnityEngine;
+
+namespace Selrolor.Zombicide.Ingame.Map
+{
+	/// <summary>
+	/// What the selected survivor can do in this zone (filled by ActionsInfoSetuper) and the zone's on-board button
+	/// </summary>
+	public class ZoneActionManager : MonoBehaviour
+	{
+		[SerializeField] private OnBoardZone _zoneButton;
+
+		private readonly ActionsInfo _actionsInfo = new ActionsInfo();
+
+		public ActionsInfo actionsInfo
+		{
+			get { return _actionsInfo; }
+		}
+
+		public OnBoardZone zoneButton
+		{
+			get { return _zoneButton; }
+			set { _zoneButton = value; }
+		}
+	}
+}

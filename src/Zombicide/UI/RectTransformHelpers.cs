@@ -1,0 +1,49 @@
+using UnityEngine;
+
+namespace Selrolor.Zombicide.UI
+{
+    /// <summary>
+    /// Moves points between the spaces of rect transforms, which may lie in different canvases
+    /// </summary>
+    public static class RectTransformHelpers
+    {
+        /// <summary>
+        /// World position, on the plane of <paramref name="to"/>, of the point seen on screen where the local
+        /// <paramref name="point"/> of <paramref name="from"/> is
+        /// </summary>
+        public static Vector3 TransformPoint(this Vector3 point, RectTransform from, RectTransform to)
+        {
+            if (from == null)
+            {
+                return point;
+            }
+
+            Vector3 worldPoint = from.TransformPoint(point);
+            if (to == null)
+            {
+                return worldPoint;
+            }
+
+            Vector2 screenPoint = RectTransformUtility.WorldToScreenPoint(RectTransformHelpers.GetCanvasCamera(from), worldPoint);
+            Vector2 localPoint;
+            return RectTransformUtility.ScreenPointToLocalPointInRectangle(to, screenPoint, RectTransformHelpers.GetCanvasCamera(to), out localPoint)
+                ? to.TransformPoint(localPoint)
+                : worldPoint;
+        }
+
+        /// <summary>
+        /// A world point in the local space of the canvas that holds <paramref name="rectTransform"/>
+        /// </summary>
+        public static Vector3 TransformWorldPointToCanvas(Vector3 worldPoint, RectTransform rectTransform)
+        {
+            var canvas = rectTransform != null ? rectTransform.GetComponentInParent<Canvas>() : null;
+            return canvas != null ? canvas.transform.InverseTransformPoint(worldPoint) : worldPoint;
+        }
+
+        private static Camera GetCanvasCamera(RectTransform rectTransform)
+        {
+            var canvas = rectTransform.GetComponentInParent<Canvas>();
+            return canvas == null || canvas.renderMode == RenderMode.ScreenSpaceOverlay ? null : Camera.main;
+        }
+    }
+}

@@ -1,0 +1,39 @@
+using UnityEngine;
+using UnityEngine.Events;
+
+namespace Selrolor.Zombicide.UI
+{
+    /// <summary>
+    /// Blocker laid under a popup: a click on one of its <see cref="PopupBlockerControl"/> areas (outside the popup)
+    /// executes onClicked (typically closing the popup)
+    /// </summary>
+    public class UIPopupBlocker : MonoBehaviour
+    {
+        [SerializeField]
+        private PopupBlockerControl[] controls;
+
+        [SerializeField]
+        private UnityEvent onClicked;
+
+        public void OnClicked()
+        {
+            this.onClicked.Invoke();
+        }
+
+        private void Awake()
+        {
+            if (this.controls == null || this.controls.Length == 0)
+            {
+                this.controls = this.GetComponentsInChildren<PopupBlockerControl>(true);
+            }
+
+            foreach (PopupBlockerControl control in this.controls)
+            {
+                if (control != null)
+                {
+                    control.setParentCtrl(this);
+                }
+            }
+        }
+    }
+}
