@@ -4,7 +4,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using Selrolor.Zombicide.Backend;
 using Selrolor.Zombicide.Loading;
+using Selrolor.Zombicide.Tools;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.StandIn;
@@ -19,6 +21,7 @@ namespace Player
         private readonly TextWriter output;
         private readonly HashSet<LoaderHandler> reportedHandlers = new HashSet<LoaderHandler>();
         private string reportedScene;
+        private bool reportedBackend;
         private bool reportedSceneDone;
 
         public GamePlayer(string resourcesRoot, string persistentDataPath, TextWriter output)
@@ -114,6 +117,7 @@ namespace Player
             {
                 ReportHandlers(projectLoader);
             }
+            ReportBackend();
 
             var scene = SceneManager.GetActiveScene();
             if (!scene.IsValid() || !scene.isLoaded || scene.name == Scenes.LOADING_SCENE || scene.name.StartsWith("TransitScene-", StringComparison.Ordinal))
@@ -138,6 +142,21 @@ namespace Player
                 reportedSceneDone = true;
                 Print($"[scene] {scene.name} ready");
                 LoadedScene = scene.name;
+            }
+        }
+
+        private void ReportBackend()
+        {
+            var backend = Singleton<BackendManager>.Instance;
+            if (reportedBackend == (backend != null && backend.IsInitialized))
+            {
+                return;
+            }
+            reportedBackend = !reportedBackend;
+            if (reportedBackend)
+            {
+                var data = backend.Data;
+                Print($"[backend] initialized: currencies {data.Currencies.Count}, survivors {data.Characters.Count}, weapons {data.Weapons.Count}, buildings {data.Buildings.Count}, missions {data.Missions.Count}");
             }
         }
 

@@ -12,6 +12,7 @@ using Selrolor.Zombicide.UI.PeriodicReward;
 using Selrolor.Zombicide.UI.Purchases;
 using Selrolor.Zombicide.UI.WarningPopup;
 using Selrolor.Zombicide.Types;
+using Selrolor.Zombicide.UI.Tutorial;
 using UnityEngine;
 using UnityEngine.UI;
 using Zenject;
@@ -34,6 +35,7 @@ namespace Player
 
             Child(canvas, "UIWindowsManager").AddComponent<UIWindowsManager>();
             Bound<UITradingCheckPopup>(canvas, "UITradingCheckPopup");
+            Bound<UITutorialLayerManager>(canvas, "UITutorialLayer");
             var blocker = Bound<UIAsyncOperationBlocker>(canvas, "UIAsyncOperationBlocker");
             var blockerLayer = Child(blocker.gameObject, "Blocker", typeof(RectTransform));
             blockerLayer.SetActive(false);
