@@ -4,8 +4,12 @@
 // actions inject (trading check popup, async operation blocker), the windows' installers and
 // their buttons wired to the project's actions as the prefabs wire them (Button.onClick -> action.Execute).
 using System.Reflection;
+using Selrolor.Zombicide.Backend.Types;
 using Selrolor.Zombicide.UI;
+using Selrolor.Zombicide.UI.Achievements;
 using Selrolor.Zombicide.UI.AsyncOperations;
+using Selrolor.Zombicide.UI.Audio;
+using Selrolor.Zombicide.UI.Weapons.Levels;
 using Selrolor.Zombicide.UI.Camp;
 using Selrolor.Zombicide.UI.Chapters;
 using Selrolor.Zombicide.UI.PeriodicReward;
@@ -71,6 +75,42 @@ namespace Player
             var tradingCheck = Window(group, UIWindowID.traiding_check);
             CloseButton(tradingCheck, UIWindowID.traiding_check);
 
+            // a survivor's profile: its unlock (bought with the survivor's cards)
+            var characterProfile = Window(group, UIWindowID.character_profile);
+            Trade<UICharacterUnlockTradePromisedAction>(characterProfile, "UnlockButton", TradeOperation.Buy);
+            CloseButton(characterProfile, UIWindowID.character_profile);
+
+            // a weapon's level up popup: installed with the weapon, its level handed to the trade
+            var weaponLevelUp = Window(group, UIWindowID.weapon_level_up);
+            weaponLevelUp.AddComponent<UIWeaponInstaller>();
+            Trade<UIWeaponLevelTradePromisedAction>(weaponLevelUp, "LevelUpButton", TradeOperation.Update);
+            CloseButton(weaponLevelUp, UIWindowID.weapon_level_up);
+
+            // the achievements: an achievement's item with its claim button
+            var achievements = Window(group, UIWindowID.achievements);
+            var claim = Button(Child(achievements, "Achievement", typeof(RectTransform)), "ClaimButton");
+            claim.gameObject.AddComponent<UIAchievementClaimRewardPromisedAction>();
+            Wire(claim);
+            CloseButton(achievements, UIWindowID.achievements);
+
+            // the settings: the audio toggles, installed with the audio manager
+            var settings = Window(group, UIWindowID.settings);
+            settings.AddComponent<UIAudioInstaller>();
+            var music = Button(settings, "MusicToggle");
+            music.gameObject.AddComponent<UIAudioToggleMusicAction>();
+            Child(music.gameObject, "On").AddComponent<UIAudioMusicAvailability>();
+            Wire(music);
+            var sounds = Button(settings, "SoundsToggle");
+            sounds.gameObject.AddComponent<UIAudioToggleSoundsAction>();
+            Wire(sounds);
+            CloseButton(settings, UIWindowID.settings);
+
+            // the notification of an achieved achievement group, above the windows
+            var notification = Child(canvas, "UIAchievementNotification", typeof(RectTransform), typeof(CanvasGroup));
+            var notificationController = notification.AddComponent<UIAchievementNotificationController>();
+            Set(notificationController, "_hiddenPositionY", 200f);
+            Set(notificationController, "_shownPositionY", 0f);
+
             var warning = Window(group, UIWindowID.warning_bar, isFullScreen: false, isOverlay: true);
             Child(warning, "Text", typeof(RectTransform)).AddComponent<TMPro.TextMeshProUGUI>();
             Child(warning, "Text").AddComponent<UIWarningText>();
@@ -106,6 +146,16 @@ namespace Player
         private static Button Button(GameObject parent, string name)
         {
             return Child(parent, name, typeof(RectTransform)).AddComponent<Button>();
+        }
+
+        /// <summary>A button executing a trade action set to its operation (regular mode)</summary>
+        private static T Trade<T>(GameObject window, string name, TradeOperation operation) where T : Selrolor.Zombicide.UI.DB.Trading.UIDbTradePromisedAction
+        {
+            var button = Button(window, name);
+            var action = button.gameObject.AddComponent<T>();
+            Set(action, "tradeOperation", operation);
+            Wire(button);
+            return action;
         }
 
         private static void CloseButton(GameObject window, UIWindowID id)

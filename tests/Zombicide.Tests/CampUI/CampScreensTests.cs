@@ -1,0 +1,162 @@
+using System.Linq;
+using Selrolor.Zombicide.Achivements;
+using Selrolor.Zombicide.Audio;
+using Selrolor.Zombicide.Backend;
+using Selrolor.Zombicide.Backend.Achivements;
+using Selrolor.Zombicide.Backend.Inventories;
+using Selrolor.Zombicide.Backend.Types;
+using Selrolor.Zombicide.Tools;
+using Selrolor.Zombicide.UI;
+using Selrolor.Zombicide.UI.Achievements;
+using Selrolor.Zombicide.UI.DB.Trading;
+using Selrolor.Zombicide.UI.Weapons;
+using UnityEngine;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+using Xunit;
+using Zenject;
+
+namespace Zombicide.Tests.CampUI
+{
+    [Collection("Engine")]
+    public class CampScreensTests
+    {
+        /// <summary>Boots through the player into OutGameScene and runs until the window manager has taken its windows</summary>
+        internal static BackendData Boot()
+        {
+            var player = TestPlayer.Create();
+            player.Start();
+            Assert.Equal(0, player.Run(3000));
+            Runtime.RunUntil(() => UIWindowsManager.Instance.IsInitialized, 100);
+            return Singleton<BackendManager>.Instance.Data;
+        }
+
+        internal static void Click(UIWindowComponent window, string button)
+        {
+            window.GetComponentsInChildren<Button>(true).Single(b => b.name == button).onClick.Invoke();
+        }
+
+        [Fact]
+        public void WeaponLevelUpPopupTradesTheWeaponsLevel()
+        {
+            var data = Boot();
+            var weapon = data.Weapons.Values.First();
+            var money = data.Currencies["mn_money"].Count;
+            IBackendInventoryChanges changes = null;
+            data.Inventory.InventoryChanged += c => changes = c;
+            var open = new GameObject("WeaponProfile").AddComponent<UIWeaponOpenLevelUpPopupAction>();
+            open.Data = weapon;
+
+            open.Execute();
+            var window = UIWindowsManager.Instance.GetWindow(UIWindowID.weapon_level_up);
+            var trade = window.GetComponentInChildren<UIDbTradePromisedAction<IWeaponLevel>>(true);
+            IBackendInventoryChanges result = null;
+            trade.OnResolvedEvent.AddListener(() => result = UIDbTradePromisedAction.CurrentResult.Result);
+            Click(window, "LevelUpButton");
+            Runtime.RunUntil(() => result != null, 100);
+
+            Assert.True(UIWindowsManager.Instance.IsOpened(UIWindowID.weapon_level_up));
+            Assert.Same(weapon.Level, trade.Data);
+            Assert.NotNull(result);
+            Assert.Same(result, changes);
+            Assert.Equal(money - 150, data.Currencies["mn_money"].Count);
+        }
+
+        [Fact]
+        public void SurvivorUnlockWithoutFundsOpensTheTradingCheckInstead()
+        {
+            var data = Boot();
+            var amy = data.Characters["ch_amy"];
+            var changed = false;
+            data.Inventory.InventoryChanged += c => changed = true;
+            var window = UIWindowsManager.Instance.Open(UIWindowID.character_profile);
+            UIContainer<ICharacter>.InstallInChildren(window, amy);
+            var trade = window.GetComponentInChildren<UICharacterUnlockTradePromisedAction>();
+            var refused = false;
+            trade.OnExecutionNotAllowedEvent.AddListener(() => refused = true);
+
+            Click(window, "UnlockButton");
+            Runtime.RunFrame();
+
+            Assert.True(refused);
+            Assert.False(trade.IsExecuted);
+            Assert.True(UIWindowsManager.Instance.IsOpened(UIWindowID.traiding_check));
+            Assert.False(changed);
+            Assert.Equal(0, data.Currencies["cc_amy"].Count);
+        }
+
+        [Fact]
+        public void AchievedGroupIsNotifiedAndItsRewardClaimed()
+        {
+            var data = Boot();
+            var group = data.Achievements["ac_kill_zombies_group"];
+            var achievement = group.Achievements[0];
+            var notification = Object.FindObjectOfType<UIAchievementNotificationController>();
+            var gold = data.Currencies["mn_gold"].Count;
+
+            achievement.UpdateAchievementProgress(10).Done();
+            var position = notification.GetComponent<RectTransform>();
+            Assert.Equal(200f, position.anchoredPosition.y);
+
+            Runtime.RunUntil(() => position.anchoredPosition.y == 0f, 100);
+
+            Assert.Equal(0f, position.anchoredPosition.y);
+            var window = UIWindowsManager.Instance.Open(UIWindowID.achievements);
+            UIContainer<IBackendAchievement>.InstallInChildren(window, achievement);
+            Click(window, "ClaimButton");
+            Runtime.RunUntil(() => achievement.GetAchievementState().IsReceived, 100);
+            Assert.True(achievement.GetAchievementState().IsReceived);
+            Assert.Equal(gold + 5, data.Currencies["mn_gold"].Count);
+        }
+
+        [Fact]
+        public void GroupAchievedWithoutNotificationIsQueuedUntilOneConnects()
+        {
+            var data = Boot();
+            var group = data.Achievements["ac_kill_zombies_group"];
+            var notification = Object.FindObjectOfType<UIAchievementNotificationController>();
+            notification.gameObject.SetActive(false);
+
+            group.Achievements[0].UpdateAchievementProgress(10).Done();
+            group.Achievements[0].UpdateAchievementProgress(1).Done();
+
+            Assert.True(ReferenceEquals(group, AchievementNotificationManager.Instance.GetQueuedAchievement()));
+            Assert.Null(AchievementNotificationManager.Instance.GetQueuedAchievement());
+        }
+
+        [Fact]
+        public void QueuedWindowsOpenOneAtATimeWhenNoneIsOpen()
+        {
+            Boot();
+            var manager = UIWindowsManager.Instance;
+            UIWindowComponent opened = null;
+
+            manager.Enqueue(UIWindowID.new_game).Done(window => opened = window);
+            manager.Enqueue(UIWindowID.settings);
+            Runtime.RunFrame();
+
+            Assert.Equal(UIWindowID.new_game, opened.Id);
+            Assert.True(manager.IsQueued(UIWindowID.settings));
+            Click(opened, "CloseButton");
+            Runtime.RunFrame();
+
+            Assert.False(manager.IsOpened(UIWindowID.new_game));
+            Assert.True(manager.IsOpened(UIWindowID.settings));
+        }
+
+        [Fact]
+        public void SettingsMusicToggleSwitchesTheAudioManager()
+        {
+            Boot();
+            var audio = ZenjectLocator.Container.Resolve<AudioManager>();
+            var enabled = audio.MusicEnabled;
+            var window = UIWindowsManager.Instance.Open(UIWindowID.settings);
+            Runtime.RunFrame();
+
+            Click(window, "MusicToggle");
+
+            Assert.Equal(!enabled, audio.MusicEnabled);
+            Assert.Equal(enabled ? 0 : 1, PlayerPrefs.GetInt("music"));
+        }
+    }
+}
