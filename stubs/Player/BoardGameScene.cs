@@ -13,6 +13,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using Selrolor.Zombicide;
+using Selrolor.Zombicide.AssetBundles;
 using Selrolor.Zombicide.Ingame;
 using Selrolor.Zombicide.Ingame.BoardParts;
 using Selrolor.Zombicide.Ingame.Characters;
@@ -56,9 +57,14 @@ namespace Player
             typeof(Camera), typeof(Context), typeof(MonoInstaller), typeof(UIWindowsManager), typeof(SceneLoader), typeof(LoaderHandler),
         };
 
+        /// <summary>The asset packs that the project loader preloads: the survivors' board figures (bundle "ig-characters-gfx")</summary>
+        public static readonly string[] ASSET_PACKS = { "Packs/ig-characters-gfx", "Packs/ig-zombies-gfx" };
+
         public static void Register()
         {
             Runtime.RegisterScene(BOARD_GAME_SCENE, BuildScene);
+            Runtime.RegisterResource(ASSET_PACKS[0], BuildSurvivorsSpritesPack("ig-characters-gfx"));
+            Runtime.RegisterResource(ASSET_PACKS[1], BuildZombiesBodiesPack("ig-zombies-gfx"));
 
             Runtime.RegisterResource("Prefabs/Tile/TILE_1B", BuildTile("TILE_1B"));
             Runtime.RegisterResource("Prefabs/Door/StandardDoor", BuildConnector<BoardDoorToken>("StandardDoor"));
@@ -141,28 +147,40 @@ namespace Player
                 info.SetValue(manager, part);
                 Fill(part, 4);
             }
+            foreach (var abilities in root.GetComponentsInChildren<UIOnBoardAbilitiesList>(true))
+            {
+                Child(abilities.gameObject, "Panel", true).AddComponent<UIElementMoveShowHideEffect>();
+            }
             var onBoardUI = Child(root, "OnBoardUIManager").AddComponent<OnBoardUIManager>();
             Set(onBoardUI, "_zoneButtonPrefab", BuildZoneButton());
             Child(root, "ActionsIconsHolder").AddComponent<ActionsIconsHolder>();
         }
 
+        /// <summary>The in-game windows: prefabs that the group loads when the game first asks for them</summary>
         private static void BuildWindows()
         {
             var root = new GameObject("UIWindowsManager", typeof(RectTransform));
             root.AddComponent<UIWindowsManager>();
-            var group = Child(root, "Ingame", true);
-            group.AddComponent<UIWindowsGroup>();
+            var group = Child(root, "Ingame", true).AddComponent<UIWindowsGroup>();
+            var windows = new List<UIWindowsGroup.WindowsReference>();
             foreach (var id in new[] { UIWindowID.mission_result, UIWindowID.mission_no_result, UIWindowID.mission_flee, UIWindowID.mission_search_results, UIWindowID.warning_bar })
             {
-                var window = Child(group, id.ToString(), true);
-                window.SetActive(false);
+                var window = PrefabAsset(id.ToString(), true);
                 var component = window.AddComponent<UIWindowComponent>();
                 Set(component, "_id", id);
                 if (id == UIWindowID.mission_result)
                 {
                     Fill(window.AddComponent<UIResultScreen>(), 2);
                 }
+                else if (id == UIWindowID.mission_flee)
+                {
+                    Fill(window.AddComponent<UIFleePopup>(), 2);
+                }
+                var reference = new UIWindowsGroup.WindowsReference();
+                Set(reference, "_windowPrefab", component);
+                windows.Add(reference);
             }
+            Set(group, "_windows", windows.ToArray());
         }
 
         private static ZombiesCatalog BuildZombiesCatalog()
@@ -300,7 +318,7 @@ namespace Player
 
         /// <summary>
         /// A level as the level editor makes it: the tile, the door of the building, the survivors' spawn in S0, a zombie
-        /// spawn in S2, a walker in S1, a search in B1, the exit in S3 and the goal "reach the exit"
+        /// spawn in S2 (under the holder of the spawners, whose order is their id), a walker in S1, a search in B1, the exit in S3 and the goal "reach the exit"
         /// </summary>
         private static GameObject BuildLevel(string name)
         {
@@ -317,7 +335,7 @@ namespace Player
             var door = Setter<DoorSetter>(map, "Door_S0_B0", 0f, ZONE_STEP * 0.5f);
             door.transform.localScale = new Vector3(1f, (ZONE_STEP - ZONE_SIZE) * 0.5f + 1f, 1f);
             Setter<CharactersSpawnSetter>(map, "CharactersSpawn", 0f, 0f);
-            Setter<ZombieSpawnerSetter>(map, "ZombieSpawner", 2f * ZONE_STEP, -1.5f);
+            Setter<ZombieSpawnerSetter>(Child(map, "ZombieSpawners"), "ZombieSpawner", 2f * ZONE_STEP, -1.5f);
             var walker = Setter<ZombieAtStartSetter>(map, "Walker", ZONE_STEP, 0f);
             walker.zombieType = ZombieType.WALKER;
             walker.zombieSpecies = ZombieSpecies.STANDARD;
@@ -341,24 +359,61 @@ namespace Player
         /// <summary>The levels that the shipped missions name in their in-game settings</summary>
         private static IEnumerable<string> LevelNames()
         {
-            var names = new HashSet<string>();
+            var names = new HashSet<string>(ShippedValues("\"level\"\\s*:\\s*\"([^\"]+)\""));
+            if (names.Count == 0)
+            {
+                names.Add(DEFAULT_LEVEL);
+            }
+            return names;
+        }
+
+        /// <summary>The blank body parts of each shipped survivor ("{id}_body"), as the bundle holds them</summary>
+        private static AssetPack BuildSurvivorsSpritesPack(string path)
+        {
+            var pack = ScriptableObject.CreateInstance<AssetPack>();
+            var sprites = new HashSet<string>(ShippedValues("\"label\"\\s*:\\s*\"(ch_[^\"]+)\"")).Select(id =>
+            {
+                var asset = ScriptableObject.CreateInstance<CharacterInGameSprites>();
+                asset.name = id + "_body";
+                return (UnityEngine.Object)asset;
+            });
+            Set(pack, "path", path);
+            Set(pack, "assets", sprites.ToArray());
+            return pack;
+        }
+
+        /// <summary>The blank figure (no sprites drawn) of each zombie ("Zombie_{species}_{type}_body"), as the bundle holds them</summary>
+        private static AssetPack BuildZombiesBodiesPack(string path)
+        {
+            var bodies = new List<UnityEngine.Object>();
+            foreach (ZombieType type in Enum.GetValues(typeof(ZombieType)))
+            {
+                foreach (ZombieSpecies species in Enum.GetValues(typeof(ZombieSpecies)))
+                {
+                    bodies.Add(Runtime.CreateAsset(string.Format("Zombie_{0}_{1}_body", species, type)));
+                }
+            }
+            var pack = ScriptableObject.CreateInstance<AssetPack>();
+            Set(pack, "path", path);
+            Set(pack, "assets", bodies.ToArray());
+            return pack;
+        }
+
+        /// <summary>The values of a pattern's first group in the shipped data files</summary>
+        private static IEnumerable<string> ShippedValues(string pattern)
+        {
             var repository = GamePlayer.FindRepositoryRoot(AppContext.BaseDirectory) ?? GamePlayer.FindRepositoryRoot(Directory.GetCurrentDirectory());
             var resources = repository != null ? Path.Combine(repository, "src", "Resources") : null;
             if (resources != null && Directory.Exists(resources))
             {
                 foreach (var file in Directory.GetFiles(resources, "*.json", SearchOption.AllDirectories))
                 {
-                    foreach (Match match in Regex.Matches(File.ReadAllText(file), "\"level\"\\s*:\\s*\"([^\"]+)\""))
+                    foreach (Match match in Regex.Matches(File.ReadAllText(file), pattern))
                     {
-                        names.Add(match.Groups[1].Value);
+                        yield return match.Groups[1].Value;
                     }
                 }
             }
-            if (names.Count == 0)
-            {
-                names.Add(DEFAULT_LEVEL);
-            }
-            return names;
         }
 
         #endregion
@@ -403,10 +458,13 @@ namespace Player
             Set(zombie, "_baseActions", type == ZombieType.RUNNER ? 2 : 1);
             Set(zombie, "_experience", type == ZombieType.ABOMINATION || type == ZombieType.ABOMB ? 5 : type == ZombieType.FATTY ? 2 : 1);
             var body = Child(root, "Body");
+            Set(zombie, "_bodyBundle", "bundle://ig-zombies-gfx/" + root.name + "_body");
             Set(zombie, "animator", body.AddComponent<Animator>());
             Set(zombie, "renderTransform", body.transform);
             Set(zombie, "zombieInfo", Asset<ZombieInfoDisplay>("ZombieInfo"));
-            Set(zombie, "zombieHitEffector", Asset<ZombieHitEffector>("ZombieHitEffector"));
+            var hitEffector = Asset<ZombieHitEffector>("ZombieHitEffector");
+            ((Component)Field(typeof(ZombieHitEffector), "_dropEffect").GetValue(hitEffector)).gameObject.AddComponent<DG.Tweening.DOTweenAnimation>();
+            Set(zombie, "zombieHitEffector", hitEffector);
             Fill(zombie, 3);
             return zombie;
         }
@@ -458,6 +516,12 @@ namespace Player
             }
             child.layer = 0;
             return child;
+        }
+
+        /// <summary>A prefab's root; a UI prefab's root has a RectTransform (held under an asset, which has none)</summary>
+        private static GameObject PrefabAsset(string name, bool rectTransform)
+        {
+            return rectTransform ? Child(Runtime.CreateAsset(name), name, true) : Runtime.CreateAsset(name);
         }
 
         /// <summary>A component on its own object with a ZenjectBinding that binds it, as the scenes bind their services</summary>
@@ -546,7 +610,7 @@ namespace Player
                     }
                     else if (IsFillable(fieldType) && missing && owner != null)
                     {
-                        var partOwner = prefab ? Runtime.CreateAsset(info.Name) : Child(owner.gameObject, info.Name, owner.transform is RectTransform);
+                        var partOwner = prefab ? PrefabAsset(info.Name, owner.transform is RectTransform) : Child(owner.gameObject, info.Name, owner.transform is RectTransform);
                         var part = partOwner.GetComponent(fieldType) ?? partOwner.AddComponent(fieldType);
                         info.SetValue(target, part);
                         Fill(part, depth - 1);

@@ -1,0 +1,60 @@
+using System.Collections.Generic;
+using System.Linq;
+using Player;
+using Selrolor.Zombicide.Backend;
+using Selrolor.Zombicide.Backend.Characters;
+using Selrolor.Zombicide.Backend.Types;
+using Selrolor.Zombicide.Constants;
+using Selrolor.Zombicide.Ingame;
+using Selrolor.Zombicide.Tools;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.StandIn;
+using Xunit;
+using Zenject;
+
+namespace Zombicide.Tests.Board
+{
+    /// <summary>A mission loaded as the game loads it: boot to the camp, arm the team as the camp does, load BoardGameScene</summary>
+    public static class BoardGame
+    {
+        /// <summary>Errors logged since the mission was asked for</summary>
+        public static readonly List<string> Errors = new List<string>();
+
+        /// <summary>Loads the first story mission as the camp does (ProjectLoader.LoadSceneAsync, its id bound into the setuper)</summary>
+        public static BoardGameSetuper Load(GamePlayer player = null, int frames = 200)
+        {
+            player = player ?? TestPlayer.Create();
+            player.Start();
+            Assert.Equal(0, player.Run(3000));
+            Errors.Clear();
+            Application.logMessageReceived += Collect;
+            var data = Singleton<BackendManager>.Instance.Data;
+            var mission = data.Chapters.GetChaptersOfType(ConstantsChapters.Group.story).First().Missions.First();
+            foreach (var member in data.Team.Members.Where(x => x.Hands.LeftHandWeapon == null))
+            {
+                var weapon = data.Weapons.Values.First();
+                ((IBackendCharacterHands)member.Hands).LeftHand.SetItem(weapon).Done();
+            }
+            GamePlayer.ProjectLoader.LoadSceneAsync("BoardGameScene", LoadSceneMode.Single, container =>
+            {
+                container.BindInstance(((IId)mission).Id).WhenInjectedInto<BoardGameSetuper>();
+            });
+            Runtime.RunUntil(() => Object.FindObjectOfType<BoardGameSetuper>() != null && Object.FindObjectOfType<BoardGameSetuper>().IsSetUp, frames);
+            return Object.FindObjectOfType<BoardGameSetuper>();
+        }
+
+        public static void AssertNoErrors()
+        {
+            Assert.True(Errors.Count == 0, string.Join("\n", Errors));
+        }
+
+        private static void Collect(string message, string stack, LogType type)
+        {
+            if (type == LogType.Error || type == LogType.Exception || type == LogType.Assert)
+            {
+                Errors.Add(message + "\n" + stack);
+            }
+        }
+    }
+}
