@@ -221,7 +221,7 @@ namespace Selrolor.Zombicide.Loading
                 }
                 else
                 {
-                    zenjectSceneLoader.LoadScene(sceneName, mode);
+                    zenjectSceneLoader.LoadScene(sceneName, mode, extraBindings);
                 }
             }
             else
