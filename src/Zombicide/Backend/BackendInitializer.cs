@@ -207,6 +207,10 @@ namespace Selrolor.Zombicide.Backend
             this.backendData.Team = new Selrolor.Zombicide.Backend.Teams.BackendTeam(backendData.Storages.LocalStorage, this.backendData.Characters);
             this.backendData.AutoSave = new Selrolor.Zombicide.Backend.AutoSaves.BackendAutoSave(backendData.PlayerProfile, backendData.Time, authenticationLogin, userInfo);
             this.backendData.Tutorial = new Selrolor.Zombicide.Backend.Tutorials.BackendTutorial(backendData.PlayerProfile, backendData.Time);
+            this.backendData.Gachas = new Selrolor.Zombicide.Backend.Gachas.BackendGachasCatalog(backendData);
+            this.backendData.PeriodicReward = new Selrolor.Zombicide.Backend.PeriodicRewards.BackendPeriodicRewardsCatalog(backendData);
+            this.backendData.Purchases = new Selrolor.Zombicide.Backend.Purchases.BackendPurchasesCatalog(backendData);
+            this.backendData.Relations = new Selrolor.Zombicide.Backend.Relations.BackendRelationsCatalog();
             return Promise.Resolved();
         }
 
@@ -216,7 +220,8 @@ namespace Selrolor.Zombicide.Backend
                 backendData.Skills.Initialize, backendData.Abilities.Initialize,
                 backendData.Buildings.Initialize, backendData.Dialogues.Initialize, backendData.SpawnDecks.Initialize, backendData.Missions.Initialize,
                 backendData.Chapters.Initialize, backendData.Weapons.Initialize,
-                backendData.Characters.Initialize, backendData.CharactersBundles.Initialize, backendData.UILayoutPromopacks.Initialize, backendData.UnlockingLevels.Initialize, backendData.SearchResults.Initialize);
+                backendData.Characters.Initialize, backendData.CharactersBundles.Initialize, backendData.UILayoutPromopacks.Initialize, backendData.UnlockingLevels.Initialize, backendData.SearchResults.Initialize,
+                backendData.Gachas.Initialize, backendData.PeriodicReward.Initialize, backendData.Purchases.Initialize, backendData.Relations.Initialize);
         }
 
         private IPromise InitializeIAPValues()

@@ -186,7 +186,7 @@ namespace Selrolor.Zombicide.Backend
             }
 
             return (this.mutableItem != null
-                    ? this.inventory.Exchanges.Sell(this.mutableItem.Label, price, 1, this.mutableItem.InventoryItemIds.ToArray())
+                    ? this.inventory.Exchanges.Sell(this.inventory.GetInventoryItemById(this.mutableItem.InventoryItemIds.First()).Label, price, 1, this.mutableItem.InventoryItemIds.ToArray())
                     : this.inventory.Exchanges.Sell(this.Id, price))
                 .Then(Promise<IBackendInventoryChanges>.Resolved);
         }

@@ -229,7 +229,7 @@ namespace Selrolor.Zombicide.Backend.Inventories
     public static class BackendInventoryHelpers
     {
         private static Dictionary<string, int> packedInventoryChangesIndexses = new Dictionary<string, int>();
-        public static IList<BackendInventoryChange> PackInventoryChange(IList<BackendInventoryChange> inventoryChanges)
+        public static IList<BackendInventoryChange> PackInventoryChange(this IList<BackendInventoryChange> inventoryChanges)
         {
             if (inventoryChanges == null)
             {
@@ -263,7 +263,7 @@ namespace Selrolor.Zombicide.Backend.Inventories
             return result;
         }
 
-        public static IList<BackendInventoryChange> RemoveDecInventoryChange(IList<BackendInventoryChange> inventoryChanges)
+        public static IList<BackendInventoryChange> RemoveDecInventoryChange(this IList<BackendInventoryChange> inventoryChanges)
         {
             if (inventoryChanges == null)
             {

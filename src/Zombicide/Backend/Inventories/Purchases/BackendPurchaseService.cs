@@ -82,6 +82,7 @@ namespace Selrolor.Zombicide.Backend.Inventories.Purchases
 
             result.PurchasesCount = purchasesCount;
             result.IsStorePurchase = GetPrice(content) == null && !string.IsNullOrEmpty(BackendHelpers.GetStringSafely(content, CONTENT_KEY_FOR_STORE_ID));
+            result.Product = result.IsStorePurchase && this.InventoryStorage is BackendInventory ? ((BackendInventory)this.InventoryStorage).IAP.GetProductById(BackendHelpers.GetStringSafely(content, CONTENT_KEY_FOR_STORE_ID)) : null;
             result.IsAvailable = !result.IsStorePurchase && GetPrice(content) != null && !(isDisposable && purchasesCount > 0);
             return result;
         }

@@ -19,5 +19,10 @@ namespace Selrolor.Zombicide.Backend.Inventories.Purchases
         /// Times the item was purchased.
         /// </summary>
         public int PurchasesCount;
+
+        /// <summary>
+        /// The store's product of an item paid with real money (null when the store does not offer it).
+        /// </summary>
+        public UnityEngine.Purchasing.Product Product;
     }
 }
