@@ -14,7 +14,12 @@ namespace UnityEngine
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
         public int sortingOrder { get { return m_SortingOrder; } set { m_SortingOrder = value; } }
         public string sortingLayerName { get { return m_SortingLayerName; } set { m_SortingLayerName = value; } }
-        public Material material { get { return m_Material; } set { m_Material = value; } }
+        /// <summary>The renderer's material; one with the default sprite shader is made on first use when none is set, as Unity does.</summary>
+        public Material material
+        {
+            get { return m_Material != null ? m_Material : (m_Material = new Material { name = "Sprites-Default", shader = Shader.Find("Sprites/Default") }); }
+            set { m_Material = value; }
+        }
 
         /// <summary>World-space bounds: a point at the object's position (nothing is drawn).</summary>
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }

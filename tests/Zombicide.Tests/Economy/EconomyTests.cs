@@ -73,7 +73,6 @@ namespace Zombicide.Tests.Economy
             Assert.NotNull(amy.Hands.LeftHandWeapon);
 
             int gold = data.Currencies["mn_gold"].Count;
-            new UnityEngine.GameObject("shop").AddComponent<Selrolor.Zombicide.Services.AmplitudeSDK.Handlers.AmplitudeShopItemFocusEventHandler>();
             data.IAP.PurchaseProduct("com.selrolor.zombicide.bundle_doug_amy", false);
             Assert.Empty(StoreStandIn.PaidTransactions);
             Assert.Equal(gold, data.Currencies["mn_gold"].Count);
