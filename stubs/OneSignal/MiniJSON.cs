@@ -21,7 +21,8 @@ namespace MiniJSON
         internal static object Parse(string json)
         {
             if (json == null) return null;
-            try { return ToPlain(JToken.Parse(json)); }
+            // MiniJSON keeps dates as the strings they are written as
+            try { var token = JsonConvert.DeserializeObject<JToken>(json, new JsonSerializerSettings { DateParseHandling = DateParseHandling.None }); return token != null ? ToPlain(token) : null; }
             catch (JsonException) { return null; }
         }
 

@@ -72,7 +72,7 @@ namespace Selrolor.Zombicide.Localization
 
             if (text == null)
             {
-                text = GetComponent<TextMeshPro>();
+                text = GetComponent<TMP_Text>();
             }
             base.Start();
         }
