@@ -9,8 +9,13 @@ using Selrolor.Zombicide.UI;
 using Selrolor.Zombicide.UI.Achievements;
 using Selrolor.Zombicide.UI.AsyncOperations;
 using Selrolor.Zombicide.UI.Audio;
+using Selrolor.Zombicide.UI.Weapons;
 using Selrolor.Zombicide.UI.Weapons.Levels;
+using Selrolor.Zombicide.UI.Buildings.Levels;
+using Selrolor.Zombicide.Loading;
 using Selrolor.Zombicide.UI.Camp;
+using Selrolor.Zombicide.UI.Loading;
+using Selrolor.Zombicide.UI.Characters.Levels;
 using Selrolor.Zombicide.UI.Chapters;
 using Selrolor.Zombicide.UI.PeriodicReward;
 using Selrolor.Zombicide.UI.Purchases;
@@ -52,6 +57,13 @@ namespace Player
             // the camp's screen stays open under the popups without counting as an opened window (a dumb window)
             var camp = Window(group, UIWindowID.camp, startsAsOpen: true, isDumbWindow: true);
             Child(camp, "Chapters").AddComponent<UIChaptersListInstaller>();
+            // the camp's upgrade buildings: the training ground levels up and ranks up the survivor installed in it
+            var campManager = camp.AddComponent<UICampManager>();
+            var trainingGround = Child(camp, "TrainingGround", typeof(RectTransform));
+            Trade<UICharacterLevelTradePromisedAction>(trainingGround, "LevelUpButton", TradeOperation.Update);
+            Trade<UICharacterRankUpdateTradePromisedAction>(trainingGround, "RankUpButton", TradeOperation.Update);
+            Set(campManager, "_trainingGround", trainingGround.transform);
+            Set(campManager, "_workshop", Child(camp, "Workshop", typeof(RectTransform)).transform);
 
             var newGame = Window(group, UIWindowID.new_game);
             var reset = Button(newGame, "ResetButton");
@@ -72,12 +84,23 @@ namespace Player
             Wire(buy);
             CloseButton(promopack, UIWindowID.promopack);
 
+            // the trading check: its part for a missing soft currency offers the exchange of gold for it
             var tradingCheck = Window(group, UIWindowID.traiding_check);
+            var softCurrencyPart = Child(tradingCheck, "NotEnoughSoftCurrency", typeof(RectTransform));
+            softCurrencyPart.SetActive(false);
+            softCurrencyPart.AddComponent<UITradingCheckNotEnoughSoftCurrencyPart>();
+            var exchange = Button(softCurrencyPart, "ExchangeButton");
+            exchange.gameObject.AddComponent<UICurrencyExchangePromisedAction>();
+            Wire(exchange);
             CloseButton(tradingCheck, UIWindowID.traiding_check);
 
             // a survivor's profile: its unlock (bought with the survivor's cards)
+            // and its training button, which installs the survivor in the training ground
             var characterProfile = Window(group, UIWindowID.character_profile);
             Trade<UICharacterUnlockTradePromisedAction>(characterProfile, "UnlockButton", TradeOperation.Buy);
+            var training = Button(characterProfile, "TrainingButton");
+            training.gameObject.AddComponent<UICharacterLevelInstallInBuildingAction>();
+            Wire(training);
             CloseButton(characterProfile, UIWindowID.character_profile);
 
             // a weapon's level up popup: installed with the weapon, its level handed to the trade
@@ -85,6 +108,12 @@ namespace Player
             weaponLevelUp.AddComponent<UIWeaponInstaller>();
             Trade<UIWeaponLevelTradePromisedAction>(weaponLevelUp, "LevelUpButton", TradeOperation.Update);
             CloseButton(weaponLevelUp, UIWindowID.weapon_level_up);
+
+            // a weapon's scrap confirmation: installed with the weapon, its level sold
+            var scrap = Window(group, UIWindowID.trading_scrap_weapon_confirm);
+            scrap.AddComponent<UIWeaponInstaller>();
+            Trade<UIWeaponLevelTradePromisedAction>(scrap, "ScrapButton", TradeOperation.Sell);
+            CloseButton(scrap, UIWindowID.trading_scrap_weapon_confirm);
 
             // the achievements: an achievement's item with its claim button
             var achievements = Window(group, UIWindowID.achievements);
@@ -111,6 +140,28 @@ namespace Player
             Set(notificationController, "_hiddenPositionY", 200f);
             Set(notificationController, "_shownPositionY", 0f);
 
+            // the loading screen: its slider follows the loading progress and the screen hides when the loading is done
+            var loadingScreen = Child(canvas, "UILoadingScreen", typeof(RectTransform));
+            var slider = Child(loadingScreen, "ProgressSlider", typeof(RectTransform)).AddComponent<Slider>();
+            var counter = slider.gameObject.AddComponent<Selrolor.Zombicide.UI.Effects.UISliderCounterEffect>();
+            Set(counter, "variant", Selrolor.Zombicide.UI.Effects.UICounterEffect.EffectVariant.FixedDuration);
+            Set(counter, "duration", 0.5f);
+            var progress = loadingScreen.AddComponent<UILoaderProgressController>();
+            progress.OnComplete.AddListener(() => loadingScreen.SetActive(false));
+
+            // the error screen: shown when the project restarter holds an error, its button restarts the project
+            var errorScreen = Child(canvas, "UIProjectRestarterError", typeof(RectTransform));
+            var errorPanel = Child(errorScreen, "Error", typeof(RectTransform));
+            errorPanel.SetActive(false);
+            var restart = Button(errorPanel, "RestartButton");
+            restart.gameObject.AddComponent<RestartProjectPromisedAction>();
+            Wire(restart);
+            Set(errorScreen.AddComponent<UIProjectRestarterErrorTypeSwitch>(), "_variants", new[]
+            {
+                ErrorVariant(UIProjectRestarterErrorType.NoError, errorPanel, false),
+                ErrorVariant(UIProjectRestarterErrorType.NoError, errorPanel, true, UISwitchCondition.NotEqual),
+            });
+
             var warning = Window(group, UIWindowID.warning_bar, isFullScreen: false, isOverlay: true);
             Child(warning, "Text", typeof(RectTransform)).AddComponent<TMPro.TextMeshProUGUI>();
             Child(warning, "Text").AddComponent<UIWarningText>();
@@ -132,6 +183,14 @@ namespace Player
                 IsDumbWindow = isDumbWindow,
             });
             return window;
+        }
+
+        /// <summary>A variant of the error switch setting the error panel active, as the prefab's persistent call does</summary>
+        private static UIProjectRestarterErrorTypeSwitch.UIProjectRestarterErrorTypeSwitchVarian ErrorVariant(UIProjectRestarterErrorType value, GameObject panel, bool active, UISwitchCondition condition = UISwitchCondition.Equal)
+        {
+            var variant = new UIProjectRestarterErrorTypeSwitch.UIProjectRestarterErrorTypeSwitchVarian { value = value, condition = condition, onExecuted = new UnityEngine.Events.UnityEvent() };
+            variant.onExecuted.AddListener(() => panel.SetActive(active));
+            return variant;
         }
 
         /// <summary>A component on its own object with a ZenjectBinding that binds it, as the scene binds its services</summary>
