@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using Player;
+using Selrolor.Zombicide;
 
 namespace Zombicide.Tests
 {
@@ -16,8 +17,11 @@ namespace Zombicide.Tests
             return folder;
         }
 
-        public static GamePlayer Create(string dataFolder = null, string resourcesRoot = null)
+        /// <summary>A returning player's start (the camp) unless <paramref name="firstStart"/>: the debug parameter that
+        /// disables the tutorial (as SROptions sets it) keeps a new player out of the first mission</summary>
+        public static GamePlayer Create(string dataFolder = null, string resourcesRoot = null, bool firstStart = false)
         {
+            Parameters.DisabledTutorial = !firstStart;
             return new GamePlayer(resourcesRoot ?? Path.Combine(Repository, "src", "Resources"), dataFolder ?? NewDataFolder(), TextWriter.Null);
         }
     }

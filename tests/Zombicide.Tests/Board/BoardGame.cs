@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Player;
 using Selrolor.Zombicide.Backend;
-using Selrolor.Zombicide.Backend.Characters;
 using Selrolor.Zombicide.Backend.Types;
 using Selrolor.Zombicide.Constants;
 using Selrolor.Zombicide.Ingame;
@@ -15,7 +14,7 @@ using Zenject;
 
 namespace Zombicide.Tests.Board
 {
-    /// <summary>A mission loaded as the game loads it: boot to the camp, arm the team as the camp does, load BoardGameScene</summary>
+    /// <summary>A mission loaded as the game loads it: boot to the camp, load BoardGameScene</summary>
     public static class BoardGame
     {
         /// <summary>Errors logged since the mission was asked for</summary>
@@ -31,11 +30,6 @@ namespace Zombicide.Tests.Board
             Application.logMessageReceived += Collect;
             var data = Singleton<BackendManager>.Instance.Data;
             var mission = data.Chapters.GetChaptersOfType(ConstantsChapters.Group.story).First().Missions.First();
-            foreach (var member in data.Team.Members.Where(x => x.Hands.LeftHandWeapon == null))
-            {
-                var weapon = data.Weapons.Values.First();
-                ((IBackendCharacterHands)member.Hands).LeftHand.SetItem(weapon).Done();
-            }
             GamePlayer.ProjectLoader.LoadSceneAsync("BoardGameScene", LoadSceneMode.Single, container =>
             {
                 container.BindInstance(((IId)mission).Id).WhenInjectedInto<BoardGameSetuper>();

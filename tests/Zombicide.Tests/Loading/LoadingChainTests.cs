@@ -1,6 +1,9 @@
 using System.Linq;
 using Player;
 using Selrolor.Zombicide.Backend;
+using Selrolor.Zombicide.Backend.Types;
+using Selrolor.Zombicide.Constants;
+using Selrolor.Zombicide.Ingame;
 using Selrolor.Zombicide.Loading;
 using Selrolor.Zombicide.Tools;
 using UnityEngine;
@@ -27,6 +30,20 @@ namespace Zombicide.Tests.Loading
             Assert.Equal(order.OrderBy(index => index), order);
             Assert.True(GamePlayer.ProjectLoader.IsDone);
             Assert.True(Singleton<BackendManager>.Instance.IsInitialized);
+        }
+
+        [Fact]
+        public void FirstStartLoadsTheFirstStoryMissionOnTheBoard()
+        {
+            var player = TestPlayer.Create(firstStart: true);
+            player.Start();
+
+            Assert.Equal(0, player.Run(3000));
+            Assert.Equal("BoardGameScene", player.LoadedScene);
+            var first = Singleton<BackendManager>.Instance.Data.Chapters.GetChaptersOfType(ConstantsChapters.Group.story).First().Missions.First();
+            var setuper = Object.FindObjectOfType<BoardGameSetuper>();
+            Assert.Equal(((IId)first).Id, setuper.MissionId);
+            Assert.True(setuper.IsSetUp);
         }
 
         [Fact]

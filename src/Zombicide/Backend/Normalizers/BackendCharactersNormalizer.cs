@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using RSG;
 using Selrolor.Zombicide.Backend.Catalogs;
+using Selrolor.Zombicide.Backend.Characters;
 using Selrolor.Zombicide.Backend.Inventories;
 using Selrolor.Zombicide.Backend.Types;
 using UnityEngine;
@@ -11,7 +12,8 @@ namespace Selrolor.Zombicide.Backend.Normalizers
 {
     /// <summary>
     /// Makes the survivors' items consistent after the catalogs are read: an unlocked survivor (one that holds its
-    /// unlock item, a level or a rank) holds at least its first level and its first rank.
+    /// unlock item, a level or a rank) holds at least its first level and its first rank; a survivor held with both hands
+    /// empty (given by the profile template) gets in its hands the weapons its unlock item brought, as unlocking does.
     /// </summary>
     public class BackendCharactersNormalizer : IInitializable
     {
@@ -43,9 +45,10 @@ namespace Selrolor.Zombicide.Backend.Normalizers
                     missingItems.AddRange(this.GetMissingItems(character));
                 }
 
-                promise = missingItems.Count == 0
+                promise = (missingItems.Count == 0
                     ? Promise.Resolved()
-                    : this.backendData.Inventory.DirectModification.AddToInventory(missingItems).Then(r => Promise.Resolved());
+                    : this.backendData.Inventory.DirectModification.AddToInventory(missingItems).Then(r => Promise.Resolved()))
+                    .Then(() => this.EquipBroughtWeapons());
             }
 
             promise.Then(() =>
@@ -82,6 +85,35 @@ namespace Selrolor.Zombicide.Backend.Normalizers
             {
                 yield return new KeyValuePair<string, uint>(ranksIds[0], 1);
             }
+        }
+
+        private IPromise EquipBroughtWeapons()
+        {
+            IBackendInventory inventory = this.backendData.Inventory;
+            var slotsUpdates = new Dictionary<string, IDictionary<string, int>>();
+            foreach (BackendCharacter character in ((IBackendCatalogGeneric<ICharacter>)this.backendData.Characters).Values.OfType<BackendCharacter>())
+            {
+                var hands = (IBackendCharacterHands)character.Hands;
+                IBackendInventoryCatalogItem unlockItem;
+                if (character.UnlockItem == null || !this.IsHeld(character.UnlockItem.Id) || hands.LeftHand.UnhidedItem != null || hands.RightHand.UnhidedItem != null
+                    || !((IDictionary<string, IBackendInventoryCatalogItem>)inventory.Catalog).TryGetValue(character.UnlockItem.Id, out unlockItem))
+                {
+                    continue;
+                }
+
+                // The weapons the unlock item brought that no hand holds yet
+                var slotIds = new[] { hands.LeftHand.Id, hands.RightHand.Id };
+                string[] weaponItemIds = inventory.Values
+                    .Where(item => unlockItem.AddedItems.Any(added => added.ItemLabel == item.Label) && inventory.MutableItems.GetMutableItemByInventoryItemId(item.Id) != null)
+                    .Where(item => inventory.Slots.GetCountInSlots(item.Id) == 0 && !slotsUpdates.Values.Any(slot => slot.ContainsKey(item.Id)))
+                    .Select(item => item.Id)
+                    .ToArray();
+                for (int i = 0; i < weaponItemIds.Length && i < slotIds.Length; i++)
+                {
+                    slotsUpdates[slotIds[i]] = new Dictionary<string, int> { { weaponItemIds[i], 1 } };
+                }
+            }
+            return slotsUpdates.Count == 0 ? Promise.Resolved() : inventory.Slots.UpdateSlots(slotsUpdates).Then(r => Promise.Resolved());
         }
 
         private bool IsHeld(string label)
