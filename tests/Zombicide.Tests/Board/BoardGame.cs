@@ -20,12 +20,13 @@ namespace Zombicide.Tests.Board
         /// <summary>Errors logged since the mission was asked for</summary>
         public static readonly List<string> Errors = new List<string>();
 
-        /// <summary>Loads the first story mission as the camp does (ProjectLoader.LoadSceneAsync, its id bound into the setuper)</summary>
-        public static BoardGameSetuper Load(GamePlayer player = null, int frames = 200)
+        /// <summary>Loads the first story mission as the camp does (ProjectLoader.LoadSceneAsync, its id bound into the setuper), after <paramref name="inCamp"/> has run in the camp</summary>
+        public static BoardGameSetuper Load(GamePlayer player = null, int frames = 200, System.Action<BackendData> inCamp = null)
         {
             player = player ?? TestPlayer.Create();
             player.Start();
             Assert.Equal(0, player.Run(3000));
+            inCamp?.Invoke(Singleton<BackendManager>.Instance.Data);
             Errors.Clear();
             Application.logMessageReceived += Collect;
             var data = Singleton<BackendManager>.Instance.Data;
