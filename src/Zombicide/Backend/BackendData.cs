@@ -11,6 +11,7 @@ using Selrolor.Zombicide.Backend.Classes;
 using Selrolor.Zombicide.Backend.Currencies;
 using Selrolor.Zombicide.Backend.Dialogues;
 using Selrolor.Zombicide.Backend.Gachas;
+using Selrolor.Zombicide.Backend.Hospitals;
 using Selrolor.Zombicide.Backend.IngameSettings;
 using Selrolor.Zombicide.Backend.IngameSpeeches;
 using Selrolor.Zombicide.Backend.MainBuildingRelations;
@@ -81,6 +82,8 @@ namespace Selrolor.Zombicide.Backend
         public IBackendDialoguesCatalog Dialogues { get; set; }
 
         public IBackendGachasCatalog Gachas { get; set; }
+
+        public IBackendHospital Hospital { get; set; }
 
         public IBackendIngameSettings IngameSettings { get; set; }
 

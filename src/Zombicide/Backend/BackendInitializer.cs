@@ -246,7 +246,8 @@ namespace Selrolor.Zombicide.Backend
 
         private IPromise InitializeHightLevelServices()
         {
-            return Promise.Sequence(backendData.Team.Initialize, this.backendData.AutoSave.Initialize, backendData.Tutorial.Initialize);
+            return Promise.Sequence(backendData.Team.Initialize, this.backendData.AutoSave.Initialize, backendData.Tutorial.Initialize,
+                () => (backendData.Hospital = new Selrolor.Zombicide.Backend.Hospitals.BackendHospital(backendData)).Initialize());
         }
 
         private IPromise InitializePlayer()

@@ -26,7 +26,7 @@ namespace Zombicide.Tests.Backend
 
             Assert.True(data.Currencies.ContainsKey("mn_gold"));
             Assert.True(data.Characters.ContainsKey("ch_doug"));
-            Assert.Equal(2, data.Missions.Count);
+            Assert.Equal(4, data.Missions.Count);
             Assert.True(data.Buildings.ContainsKey("bu_hospital"));
         }
 
