@@ -4,6 +4,7 @@
 // actions inject (trading check popup, async operation blocker), the windows' installers and
 // their buttons wired to the project's actions as the prefabs wire them (Button.onClick -> action.Execute).
 using System.Reflection;
+using Selrolor.Zombicide;
 using Selrolor.Zombicide.Backend.Types;
 using Selrolor.Zombicide.UI;
 using Selrolor.Zombicide.UI.Achievements;
@@ -17,12 +18,19 @@ using Selrolor.Zombicide.UI.Camp;
 using Selrolor.Zombicide.UI.Loading;
 using Selrolor.Zombicide.UI.Characters.Levels;
 using Selrolor.Zombicide.UI.Chapters;
+using Selrolor.Zombicide.UI.Scavenge;
+using Selrolor.Zombicide.Constants;
+using Selrolor.Zombicide.UI.Missions;
+using Selrolor.Zombicide.UI.Team;
+using Selrolor.Zombicide.UI.Gachas;
+using Selrolor.Zombicide.UI.Gachas.Groups.Characters;
 using Selrolor.Zombicide.UI.PeriodicReward;
 using Selrolor.Zombicide.UI.Purchases;
 using Selrolor.Zombicide.UI.WarningPopup;
 using Selrolor.Zombicide.Types;
 using Selrolor.Zombicide.UI.Tutorial;
 using UnityEngine;
+using UnityEngine.StandIn;
 using UnityEngine.UI;
 using Zenject;
 
@@ -31,6 +39,8 @@ namespace Player
     public static class OutGameUI
     {
         public const string CANVAS_ID = "ui_canvas";
+        public const string TUTORIAL_STEPS_OUT_GAME = "Tutorial/TutorialStepsOutGame";
+        public const string CAMP_SETTINGS_TARGET = "camp_settings";
 
         /// <summary>Builds the out-game user interface in the scene being built</summary>
         public static void Build()
@@ -44,7 +54,14 @@ namespace Player
 
             Child(canvas, "UIWindowsManager").AddComponent<UIWindowsManager>();
             Bound<UITradingCheckPopup>(canvas, "UITradingCheckPopup");
-            Bound<UITutorialLayerManager>(canvas, "UITutorialLayer");
+            // the tutorial layer: its overlay (an image shown while a step locks the screen)
+            var tutorialLayer = Bound<UITutorialLayerManager>(canvas, "UITutorialLayer");
+            var overlayImage = Child(tutorialLayer.gameObject, "Overlay", typeof(RectTransform)).AddComponent<Image>();
+            overlayImage.enabled = false;
+            var overlay = overlayImage.gameObject.AddComponent<UITutorialLayerOverlay>();
+            Set(overlay, "_image", overlayImage);
+            Set(tutorialLayer, "_overlay", overlay);
+            Runtime.RegisterResource(TUTORIAL_STEPS_OUT_GAME, BuildTutorialStepsOutGame());
             var blocker = Bound<UIAsyncOperationBlocker>(canvas, "UIAsyncOperationBlocker");
             var blockerLayer = Child(blocker.gameObject, "Blocker", typeof(RectTransform));
             blockerLayer.SetActive(false);
@@ -64,8 +81,14 @@ namespace Player
             Trade<UICharacterRankUpdateTradePromisedAction>(trainingGround, "RankUpButton", TradeOperation.Update);
             Set(campManager, "_trainingGround", trainingGround.transform);
             Set(campManager, "_workshop", Child(camp, "Workshop", typeof(RectTransform)).transform);
+            // the camp's settings button, a target of the tutorial
+            var campSettings = Button(camp, "SettingsButton");
+            Set(campSettings.gameObject.AddComponent<UIOpenWindowAction>(), "_windowId", UIWindowID.settings);
+            Set(campSettings.gameObject.AddComponent<UITutorialTargetStatic>(), "id", CAMP_SETTINGS_TARGET);
+            Wire(campSettings);
 
-            var newGame = Window(group, UIWindowID.new_game);
+            // the New Game+ popup over the camp, whose chapters its reset refreshes
+            var newGame = Window(group, UIWindowID.new_game, isFullScreen: false);
             var reset = Button(newGame, "ResetButton");
             reset.gameObject.AddComponent<UIResetMissionsProgressAction>();
             Wire(reset);
@@ -75,6 +98,13 @@ namespace Player
             {
                 var dailyRewards = Window(group, id);
                 dailyRewards.AddComponent<UIPeriodicRewardInstaller>();
+                // the day just claimed: its collect button frees its reward, which the loading chain kept blocked
+                var currentDay = Child(dailyRewards, "CurrentDay", typeof(RectTransform));
+                currentDay.AddComponent<UIPeriodicRewardCurrentDayInstaller>();
+                var collect = Button(currentDay, "CollectButton");
+                collect.gameObject.AddComponent<UIRewardBlockInInventoryAction>();
+                Set(collect.gameObject.AddComponent<UICloseWindowAction>(), "_windowId", id);
+                Wire(collect);
                 CloseButton(dailyRewards, id);
             }
 
@@ -114,6 +144,49 @@ namespace Player
             scrap.AddComponent<UIWeaponInstaller>();
             Trade<UIWeaponLevelTradePromisedAction>(scrap, "ScrapButton", TradeOperation.Sell);
             CloseButton(scrap, UIWindowID.trading_scrap_weapon_confirm);
+
+            // a gacha's rewards: installed with the gacha and opened by the gacha list's item, which sets the trade;
+            // opening it buys the gacha and its resolved trade installs the rewards
+            var gachaReward = Window(group, UIWindowID.character_gacha_reward);
+            var gachaTrade = gachaReward.AddComponent<UIGachaBuyTradePromisedAction>();
+            var gachaRewards = gachaReward.AddComponent<UICharactersGachaRewardsInstaller>();
+            Events(gachaReward).OnOpen.AddListener(gachaTrade.Execute);
+            gachaTrade.OnResolvedEvent.AddListener(gachaRewards.Refresh);
+            Child(gachaReward, "SumUp", typeof(RectTransform)).AddComponent<UICharactersGachaOpenRewardsSumUpEffect>();
+            CloseButton(gachaReward, UIWindowID.character_gacha_reward);
+
+            // a chapter's missions: its next mission not passed, whose button shows the mission's profile
+            var missionList = Window(group, UIWindowID.mission_list);
+            var nextMission = Child(missionList, "NextMission", typeof(RectTransform));
+            nextMission.AddComponent<UIChapterNextMissionInstaller>();
+            var missionButton = Button(nextMission, "MissionButton");
+            missionButton.gameObject.AddComponent<UIMissionsShowPopupAction>();
+            Wire(missionButton);
+            CloseButton(missionList, UIWindowID.mission_list);
+
+            // a mission's profile: its team button defines the mission's team and shows the team selection
+            var missionProfile = Window(group, UIWindowID.mission_profile);
+            var team = Button(missionProfile, "TeamButton");
+            team.gameObject.AddComponent<UIMissionDefineTeamAction>();
+            team.gameObject.AddComponent<UIMissionShowTeamSelectionAction>();
+            Wire(team);
+            CloseButton(missionProfile, UIWindowID.mission_profile);
+
+            // the team selection: its start is available when the team is ready for the mission
+            var teamSelection = Window(group, UIWindowID.mission_team_selection);
+            Child(teamSelection, "Start", typeof(RectTransform)).AddComponent<UITeamReadyToStartAvailability>();
+            CloseButton(teamSelection, UIWindowID.mission_team_selection);
+
+            // the scavenge missions: installed with the scavenge, a button a difficulty
+            var scavenge = Window(group, UIWindowID.scavenge_list);
+            scavenge.AddComponent<UIScavengeInstaller>();
+            foreach (var difficulty in new[] { ConstantsDifficulties.Difficulty.normal, ConstantsDifficulties.Difficulty.hard, ConstantsDifficulties.Difficulty.nightmare })
+            {
+                var difficultyButton = Button(scavenge, difficulty + "Button");
+                Set(difficultyButton.gameObject.AddComponent<UIScavengeSetDifficultyAction>(), "_difficulty", difficulty);
+                Wire(difficultyButton);
+            }
+            CloseButton(scavenge, UIWindowID.scavenge_list);
 
             // the achievements: an achievement's item with its claim button
             var achievements = Window(group, UIWindowID.achievements);
@@ -183,6 +256,32 @@ namespace Player
                 IsDumbWindow = isDumbWindow,
             });
             return window;
+        }
+
+        /// <summary>
+        /// The camp tutorial's steps (a TutorialStepsSetter prefab): one step, enabled once the chapter's last mission is passed,
+        /// locking the screen until the camp's settings button is clicked
+        /// </summary>
+        private static GameObject BuildTutorialStepsOutGame()
+        {
+            var asset = Runtime.CreateAsset("TutorialStepsOutGame");
+            var stepObject = Child(asset, "CampSettingsStep");
+            var step = stepObject.AddComponent<UITutorialStep>();
+            Set(step, "id", "tu_camp_settings");
+            step.enableTrigger = TutorialTrigger.custom_trigger;
+            var chapterFinished = stepObject.AddComponent<UITutorialCustomTriggerMissionFinished>();
+            Set(chapterFinished, "missionId", "ms_story_1_1_2");
+            step.enableCustomTrigger = chapterFinished;
+            step.disableTrigger = TutorialTrigger.target_ui_clicked;
+            step.uiTargetID = CAMP_SETTINGS_TARGET;
+            Set(asset.AddComponent<TutorialStepsSetter>(), "_tutorialSteps", new[] { step });
+            return asset;
+        }
+
+        /// <summary>The window's serialized events, where the prefab's persistent calls are</summary>
+        private static UIWindowController.Events Events(GameObject window)
+        {
+            return (UIWindowController.Events)typeof(UIWindowComponent).GetField("_events", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(window.GetComponent<UIWindowComponent>());
         }
 
         /// <summary>A variant of the error switch setting the error panel active, as the prefab's persistent call does</summary>

@@ -45,7 +45,7 @@ namespace Selrolor.Zombicide.UI
             return false;
         }
 
-        protected virtual void RefreshOnlyWhenEnabledAndStarted()
+        protected override void RefreshOnlyWhenEnabledAndStarted()
         {
             bool refreshProcess = this.IsRefreshableInInactiveState() || this.IsStateChanged(this.GetValue());
             if (refreshProcess)

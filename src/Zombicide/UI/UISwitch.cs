@@ -29,7 +29,7 @@ namespace Selrolor.Zombicide.UI
             return false;
         }
 
-        protected virtual void RefreshOnlyWhenEnabledAndStarted()
+        protected override void RefreshOnlyWhenEnabledAndStarted()
         {
             if (this.IsRefreshableInInactiveState() || this.IsStateChanged(this.GetValue()))
             {

@@ -78,7 +78,8 @@ namespace Selrolor.Zombicide.UI.Tutorial
         {
             if (!includingInactive)
             {
-                return UITutorialTarget.enabledTargets.ToArray();
+                // a target destroyed without OnDisable (objects dropped by an engine reset, as between two starts in one process) is not found
+                return UITutorialTarget.enabledTargets.FindAll(target => target != null);
             }
 
             var targets = new List<UITutorialTarget>();

@@ -1,0 +1,41 @@
+using Selrolor.Zombicide.Backend.Inventories;
+using Selrolor.Zombicide.Backend.Types;
+using Selrolor.Zombicide.UI;
+using Selrolor.Zombicide.UI.DB.Trading;
+using Selrolor.Zombicide.UI.Gachas;
+using Selrolor.Zombicide.UI.Gachas.Groups.Characters;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Zombicide.Tests.CampUI
+{
+    [Collection("Engine")]
+    public class GachaTests
+    {
+        [Fact]
+        public void OpeningAGachasRewardsBuysItAndInstallsItsRewards()
+        {
+            var data = CampScreensTests.Boot();
+            var gacha = data.Gachas["gc_bronze"];
+            var gachas = data.Currencies["mn_gachas"].Count;
+            var open = new GameObject("GachaItem").AddComponent<UICharactersGachaRewardsOpenAction>();
+            open.Data = gacha;
+            var window = UIWindowsManager.Instance.GetWindow(UIWindowID.character_gacha_reward);
+            var trade = window.GetComponent<UIGachaBuyTradePromisedAction>();
+            IBackendInventoryChanges result = null;
+            trade.OnResolvedEvent.AddListener(() => result = UIDbTradePromisedAction.CurrentResult.Result);
+
+            open.Execute();
+            Runtime.RunUntil(() => result != null, 100);
+
+            Assert.True(UIWindowsManager.Instance.IsOpened(UIWindowID.character_gacha_reward));
+            Assert.Same(gacha, trade.Data);
+            Assert.NotNull(result);
+            Assert.Equal(gachas - 1, data.Currencies["mn_gachas"].Count);
+            var rewards = window.GetComponentInChildren<UICharactersGachaOpenRewardsSumUpEffect>().Data;
+            Assert.Same(gacha, rewards.Gacha);
+            Assert.NotEmpty(rewards.Rewards);
+        }
+    }
+}

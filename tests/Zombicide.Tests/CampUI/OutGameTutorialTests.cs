@@ -1,0 +1,37 @@
+using Selrolor.Zombicide.Backend.Tutorials;
+using Selrolor.Zombicide.UI;
+using Selrolor.Zombicide.UI.Tutorial;
+using UnityEngine;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Zombicide.Tests.CampUI
+{
+    [Collection("Engine")]
+    public class OutGameTutorialTests
+    {
+        [Fact]
+        public void CampStepLocksTheScreenOnceItsMissionIsPassedUntilItsTargetIsClicked()
+        {
+            var data = CampScreensTests.Boot();
+            var overlay = Object.FindObjectOfType<UITutorialLayerOverlay>().GetComponent<Image>();
+            var camp = UIWindowsManager.Instance.GetWindow(UIWindowID.camp);
+            Runtime.RunFrame();
+            var shownBeforeTheMission = overlay.enabled;
+
+            data.Missions["ms_story_1_1_2"].CompleteMission().Done();
+            var shown = Runtime.RunUntil(() => overlay.enabled, 100);
+            var started = data.Tutorial.GetStepState("tu_camp_settings");
+            CampScreensTests.Click(camp, "SettingsButton");
+            Runtime.RunFrame();
+
+            Assert.False(shownBeforeTheMission);
+            Assert.True(shown);
+            Assert.Equal(BackendTutorialStepStates.Started, started);
+            Assert.False(overlay.enabled);
+            Assert.True(UIWindowsManager.Instance.IsOpened(UIWindowID.settings));
+            Assert.Equal(BackendTutorialStepStates.Finished, data.Tutorial.GetStepState("tu_camp_settings"));
+        }
+    }
+}
