@@ -1,5 +1,6 @@
 using System.Linq;
 using Selrolor.Zombicide.Backend.Missions;
+using Selrolor.Zombicide.Constants;
 using Selrolor.Zombicide.UI;
 using Selrolor.Zombicide.UI.Buildings;
 using Selrolor.Zombicide.UI.Missions;
@@ -17,7 +18,7 @@ namespace Zombicide.Tests.CampUI
         public void ChapterShowsItsNextMissionWhoseTeamButtonDefinesTheTeamOfHeldSurvivors()
         {
             var data = CampScreensTests.Boot();
-            var chapter = data.Chapters.Values.First();
+            var chapter = data.Chapters.GetChaptersOfType(ConstantsChapters.Group.story).First();
             chapter.Missions[0].CompleteMission().Done();
             Runtime.RunUntil(() => chapter.Missions[0].IsMissionPassed, 100);
             var open = new GameObject("ChapterItem").AddComponent<UIChapterOpenScreenAction>();

@@ -1,4 +1,6 @@
+using Selrolor.Zombicide.Backend;
 using Selrolor.Zombicide.Backend.Tutorials;
+using Selrolor.Zombicide.Tools;
 using Selrolor.Zombicide.UI;
 using Selrolor.Zombicide.UI.Tutorial;
 using UnityEngine;
@@ -14,7 +16,19 @@ namespace Zombicide.Tests.CampUI
         [Fact]
         public void CampStepLocksTheScreenOnceItsMissionIsPassedUntilItsTargetIsClicked()
         {
-            var data = CampScreensTests.Boot();
+            // a returning player with the tutorial on: the first mission was played and passed
+            var folder = TestPlayer.NewDataFolder();
+            var player = TestPlayer.Create(folder, firstStart: true);
+            player.Start();
+            Assert.Equal(0, player.Run(3000));
+            var board = Singleton<BackendManager>.Instance.Data;
+            board.Missions["ms_story_1_1_1"].CompleteMission().Done();
+            board.AutoSave.RemoveData().Done();
+            player = TestPlayer.Create(folder, firstStart: true);
+            player.Start();
+            Assert.Equal(0, player.Run(3000));
+            Runtime.RunUntil(() => UIWindowsManager.Instance.IsInitialized, 100);
+            var data = Singleton<BackendManager>.Instance.Data;
             var overlay = Object.FindObjectOfType<UITutorialLayerOverlay>().GetComponent<Image>();
             var camp = UIWindowsManager.Instance.GetWindow(UIWindowID.camp);
             Runtime.RunFrame();
