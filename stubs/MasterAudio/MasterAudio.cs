@@ -42,8 +42,6 @@ namespace DarkTonic.MasterAudio
     public class PlaySoundResult
     {
         public PlaySoundResult(SoundGroupVariation variation) { ActingVariation = variation; }
-
-        public bool SoundPlayed { get { return ActingVariation != null; } }
         public SoundGroupVariation ActingVariation { get; private set; }
     }
 

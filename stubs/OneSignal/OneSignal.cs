@@ -113,9 +113,6 @@ namespace OneSignalPush.StandIn
         public static OneSignal.LOG_LEVEL LogLevel { get; set; }
         internal static OneSignal.UnityBuilder Builder { get; set; }
 
-        public static bool Initialized { get { return Builder != null; } }
-        public static string AppId { get { return Builder?.appId; } }
-
         /// <summary>
         /// Answers OneSignal's REST API in-process (BestHTTP's stand-in hands requests to onesignal.com here):
         /// DELETE api/v1/notifications/{id} cancels a kept notification; nothing is sent off this machine.

@@ -6,8 +6,6 @@ namespace UnityEngine.Purchasing
 {
     public static class MiniJson
     {
-        public static string JsonEncode(object json) { return global::MiniJSON.Json.Serialize(json); }
-
         /// <summary>Dictionary&lt;string, object&gt;, List&lt;object&gt;, long, double, bool, string; null when not JSON.</summary>
         public static object JsonDecode(string json) { return global::MiniJSON.Json.Deserialize(json); }
     }

@@ -25,9 +25,5 @@ namespace RSG
         public PromiseStateException(string message) : base(message)
         {
         }
-
-        public PromiseStateException(string message, Exception inner) : base(message, inner)
-        {
-        }
     }
 }

@@ -12,10 +12,7 @@ namespace RSG
     {
         #region Fields
 
-        private List<Action> resolveHandlers;
-        private List<Action<Exception>> rejectHandlers;
-        private List<Action<float>> progressHandlers;
-        private Exception rejectionException;
+        private readonly PromiseCore<object> core = new PromiseCore<object>();
 
         #endregion
 
@@ -25,25 +22,12 @@ namespace RSG
         public Promise()
         {
             this.Id = PromiseHelpers.NextId();
-            this.CurState = PromiseState.Pending;
         }
 
         /// <summary>A promise settled by <paramref name="resolver"/>; a throw from it rejects the promise.</summary>
         public Promise(Action<Action, Action<Exception>> resolver) : this()
         {
-            try
-            {
-                resolver(this.Resolve, this.Reject);
-            }
-            catch (Exception ex)
-            {
-                if (this.CurState != PromiseState.Pending)
-                {
-                    throw;
-                }
-
-                this.Reject(ex);
-            }
+            PromiseHelpers.Guard(this, () => resolver(this.Resolve, this.Reject));
         }
 
         #endregion
@@ -52,9 +36,10 @@ namespace RSG
 
         public int Id { get; private set; }
 
-        public string Name { get; private set; }
-
-        public PromiseState CurState { get; private set; }
+        public PromiseState CurState
+        {
+            get { return this.core.State; }
+        }
 
         bool IPromiseSink.IsPending
         {
@@ -83,148 +68,43 @@ namespace RSG
 
         public void Resolve()
         {
-            if (this.CurState != PromiseState.Pending)
-            {
-                throw PromiseHelpers.StateError("resolve", this.CurState);
-            }
-
-            this.CurState = PromiseState.Resolved;
-            List<Action> handlers = this.resolveHandlers;
-            this.ClearHandlers();
-            if (handlers != null)
-            {
-                foreach (Action handler in handlers)
-                {
-                    handler();
-                }
-            }
+            this.core.Resolve(null);
         }
 
         public void Reject(Exception ex)
         {
-            if (this.CurState != PromiseState.Pending)
-            {
-                throw PromiseHelpers.StateError("reject", this.CurState);
-            }
-
-            this.rejectionException = ex ?? new ArgumentNullException("ex", "A promise was rejected without an exception");
-            this.CurState = PromiseState.Rejected;
-            List<Action<Exception>> handlers = this.rejectHandlers;
-            this.ClearHandlers();
-            if (handlers != null)
-            {
-                foreach (Action<Exception> handler in handlers)
-                {
-                    handler(this.rejectionException);
-                }
-            }
-        }
-
-        public void ReportProgress(float progress)
-        {
-            if (this.CurState != PromiseState.Pending)
-            {
-                throw PromiseHelpers.StateError("report progress of", this.CurState);
-            }
-
-            this.InvokeProgress(progress);
+            this.core.Reject(ex);
         }
 
         void IPromiseSink.ReportProgressIfPending(float progress)
         {
-            this.ReportProgressIfPending(progress);
+            this.core.ReportProgressIfPending(progress);
         }
 
         internal void ReportProgressIfPending(float progress)
         {
-            if (this.CurState == PromiseState.Pending)
-            {
-                this.InvokeProgress(progress);
-            }
-        }
-
-        private void InvokeProgress(float progress)
-        {
-            if (this.progressHandlers == null)
-            {
-                return;
-            }
-
-            foreach (Action<float> handler in this.progressHandlers.ToArray())
-            {
-                handler(progress);
-            }
-        }
-
-        private void ClearHandlers()
-        {
-            this.resolveHandlers = null;
-            this.rejectHandlers = null;
-            this.progressHandlers = null;
+            this.core.ReportProgressIfPending(progress);
         }
 
         /// <summary>Raw subscription: runs at once when settled, else when it settles. No exception guard.</summary>
         internal void Subscribe(Action onResolved, Action<Exception> onRejected, Action<float> onProgress)
         {
-            switch (this.CurState)
-            {
-                case PromiseState.Resolved:
-                    onResolved?.Invoke();
-                    break;
-                case PromiseState.Rejected:
-                    onRejected?.Invoke(this.rejectionException);
-                    break;
-                default:
-                    if (onResolved != null)
-                    {
-                        (this.resolveHandlers ?? (this.resolveHandlers = new List<Action>())).Add(onResolved);
-                    }
-
-                    if (onRejected != null)
-                    {
-                        (this.rejectHandlers ?? (this.rejectHandlers = new List<Action<Exception>>())).Add(onRejected);
-                    }
-
-                    if (onProgress != null)
-                    {
-                        (this.progressHandlers ?? (this.progressHandlers = new List<Action<float>>())).Add(onProgress);
-                    }
-
-                    break;
-            }
+            this.core.Subscribe(onResolved == null ? null : v => onResolved(), onRejected, onProgress);
         }
 
         /// <summary>Subscription on behalf of <paramref name="result"/>: a throw from a handler rejects it; progress is passed on to it.</summary>
         private void Subscribe(IPromiseSink result, Action onResolved, Action<Exception> onRejected, Action<float> onProgress)
         {
-            this.Subscribe(
-                () => PromiseHelpers.Guard(result, onResolved),
-                ex => PromiseHelpers.Guard(result, () => onRejected(ex)),
-                p =>
-                {
-                    onProgress?.Invoke(p);
-                    result.ReportProgressIfPending(p);
-                });
+            this.core.Subscribe(result, v => onResolved(), onRejected, onProgress);
         }
 
         #endregion
 
         #region Chaining
 
-        public IPromise WithName(string name)
-        {
-            this.Name = name;
-            return this;
-        }
-
         public void Done(Action onResolved, Action<Exception> onRejected)
         {
             this.Then(onResolved, onRejected).Catch(ex => PropagateUnhandledException(this, ex));
-        }
-
-        public void Done(Action onResolved)
-        {
-            this.Then(onResolved).Catch(ex => PropagateUnhandledException(this, ex));
         }
 
         public void Done()
@@ -261,11 +141,6 @@ namespace RSG
         public IPromise Then(Action onResolved)
         {
             return this.Then(onResolved, (Action<Exception>)null, null);
-        }
-
-        public IPromise<ConvertedT> Then<ConvertedT>(Func<IPromise<ConvertedT>> onResolved, Func<Exception, IPromise<ConvertedT>> onRejected)
-        {
-            return this.Then(onResolved, onRejected, null);
         }
 
         public IPromise Then(Func<IPromise> onResolved, Action<Exception> onRejected)
@@ -359,73 +234,9 @@ namespace RSG
             return result;
         }
 
-        public IPromise ThenAll(Func<IEnumerable<IPromise>> chain)
-        {
-            return this.Then(() => All(chain()));
-        }
-
         public IPromise<IEnumerable<ConvertedT>> ThenAll<ConvertedT>(Func<IEnumerable<IPromise<ConvertedT>>> chain)
         {
             return this.Then(() => Promise<ConvertedT>.All(chain()));
-        }
-
-        public IPromise ThenSequence(Func<IEnumerable<Func<IPromise>>> chain)
-        {
-            return this.Then(() => Sequence(chain()));
-        }
-
-        public IPromise ThenRace(Func<IEnumerable<IPromise>> chain)
-        {
-            return this.Then(() => Race(chain()));
-        }
-
-        public IPromise<ConvertedT> ThenRace<ConvertedT>(Func<IEnumerable<IPromise<ConvertedT>>> chain)
-        {
-            return this.Then(() => Promise<ConvertedT>.Race(chain()));
-        }
-
-        /// <summary>Runs <paramref name="onComplete"/> whatever the outcome, then passes the outcome on (a throw from it rejects).</summary>
-        public IPromise Finally(Action onComplete)
-        {
-            Promise result = new Promise();
-            this.Subscribe(
-                result,
-                () =>
-                {
-                    onComplete?.Invoke();
-                    result.Resolve();
-                },
-                ex =>
-                {
-                    onComplete?.Invoke();
-                    result.Reject(ex);
-                },
-                null);
-            return result;
-        }
-
-        /// <summary>Whatever the outcome, goes on with the promise returned by <paramref name="onComplete"/>.</summary>
-        public IPromise ContinueWith(Func<IPromise> onComplete)
-        {
-            Promise result = new Promise();
-            this.Subscribe(
-                result,
-                () => PromiseHelpers.Forward(onComplete(), result),
-                ex => PromiseHelpers.Forward(onComplete(), result),
-                null);
-            return result;
-        }
-
-        /// <summary>Whatever the outcome, goes on with the promise returned by <paramref name="onComplete"/>.</summary>
-        public IPromise<ConvertedT> ContinueWith<ConvertedT>(Func<IPromise<ConvertedT>> onComplete)
-        {
-            Promise<ConvertedT> result = new Promise<ConvertedT>();
-            this.Subscribe(
-                result,
-                () => PromiseHelpers.Forward(onComplete(), result),
-                ex => PromiseHelpers.Forward(onComplete(), result),
-                null);
-            return result;
         }
 
         public IPromise Progress(Action<float> onProgress)
@@ -454,11 +265,6 @@ namespace RSG
             Promise promise = new Promise();
             promise.Reject(ex);
             return promise;
-        }
-
-        public static IPromise All(params IPromise[] promises)
-        {
-            return All((IEnumerable<IPromise>)promises);
         }
 
         /// <summary>Resolves when all resolve, rejects with the first rejection; its progress is the average of theirs.</summary>
@@ -513,65 +319,6 @@ namespace RSG
                     }
                 };
 
-                if (own != null)
-                {
-                    own.Subscribe(onResolved, onRejected, onProgress);
-                }
-                else
-                {
-                    parts[index].Progress(onProgress);
-                    parts[index].Then(onResolved, onRejected);
-                }
-            }
-
-            return result;
-        }
-
-        public static IPromise Race(params IPromise[] promises)
-        {
-            return Race((IEnumerable<IPromise>)promises);
-        }
-
-        /// <summary>Settles as the first of <paramref name="promises"/> to settle; its progress is the highest of theirs.</summary>
-        public static IPromise Race(IEnumerable<IPromise> promises)
-        {
-            IPromise[] parts = promises.ToArray();
-            if (parts.Length == 0)
-            {
-                throw new InvalidOperationException("At least 1 input promise must be provided for Race");
-            }
-
-            if (parts.Any(p => p == null))
-            {
-                throw new ArgumentException("A promise of the list is null", "promises");
-            }
-
-            Promise result = new Promise();
-            float[] progress = new float[parts.Length];
-            for (int i = 0; i < parts.Length; i++)
-            {
-                int index = i;
-                Action<float> onProgress = p =>
-                {
-                    progress[index] = p;
-                    result.ReportProgressIfPending(progress.Max());
-                };
-                Action onResolved = () =>
-                {
-                    if (result.CurState == PromiseState.Pending)
-                    {
-                        result.Resolve();
-                    }
-                };
-                Action<Exception> onRejected = ex =>
-                {
-                    if (result.CurState == PromiseState.Pending)
-                    {
-                        result.Reject(ex);
-                    }
-                };
-
-                Promise own = parts[index] as Promise;
                 if (own != null)
                 {
                     own.Subscribe(onResolved, onRejected, onProgress);

@@ -12,11 +12,7 @@ namespace RSG
     {
         #region Fields
 
-        private List<Action<PromisedT>> resolveHandlers;
-        private List<Action<Exception>> rejectHandlers;
-        private List<Action<float>> progressHandlers;
-        private PromisedT resolveValue;
-        private Exception rejectionException;
+        private readonly PromiseCore<PromisedT> core = new PromiseCore<PromisedT>();
 
         #endregion
 
@@ -26,25 +22,6 @@ namespace RSG
         public Promise()
         {
             this.Id = PromiseHelpers.NextId();
-            this.CurState = PromiseState.Pending;
-        }
-
-        /// <summary>A promise settled by <paramref name="resolver"/>; a throw from it rejects the promise.</summary>
-        public Promise(Action<Action<PromisedT>, Action<Exception>> resolver) : this()
-        {
-            try
-            {
-                resolver(this.Resolve, this.Reject);
-            }
-            catch (Exception ex)
-            {
-                if (this.CurState != PromiseState.Pending)
-                {
-                    throw;
-                }
-
-                this.Reject(ex);
-            }
         }
 
         #endregion
@@ -53,9 +30,10 @@ namespace RSG
 
         public int Id { get; private set; }
 
-        public string Name { get; private set; }
-
-        public PromiseState CurState { get; private set; }
+        public PromiseState CurState
+        {
+            get { return this.core.State; }
+        }
 
         bool IPromiseSink.IsPending
         {
@@ -68,140 +46,39 @@ namespace RSG
 
         public void Resolve(PromisedT value)
         {
-            if (this.CurState != PromiseState.Pending)
-            {
-                throw PromiseHelpers.StateError("resolve", this.CurState);
-            }
-
-            this.resolveValue = value;
-            this.CurState = PromiseState.Resolved;
-            List<Action<PromisedT>> handlers = this.resolveHandlers;
-            this.ClearHandlers();
-            if (handlers != null)
-            {
-                foreach (Action<PromisedT> handler in handlers)
-                {
-                    handler(value);
-                }
-            }
+            this.core.Resolve(value);
         }
 
         public void Reject(Exception ex)
         {
-            if (this.CurState != PromiseState.Pending)
-            {
-                throw PromiseHelpers.StateError("reject", this.CurState);
-            }
-
-            this.rejectionException = ex ?? new ArgumentNullException("ex", "A promise was rejected without an exception");
-            this.CurState = PromiseState.Rejected;
-            List<Action<Exception>> handlers = this.rejectHandlers;
-            this.ClearHandlers();
-            if (handlers != null)
-            {
-                foreach (Action<Exception> handler in handlers)
-                {
-                    handler(this.rejectionException);
-                }
-            }
-        }
-
-        public void ReportProgress(float progress)
-        {
-            if (this.CurState != PromiseState.Pending)
-            {
-                throw PromiseHelpers.StateError("report progress of", this.CurState);
-            }
-
-            this.InvokeProgress(progress);
+            this.core.Reject(ex);
         }
 
         void IPromiseSink.ReportProgressIfPending(float progress)
         {
-            this.ReportProgressIfPending(progress);
+            this.core.ReportProgressIfPending(progress);
         }
 
         internal void ReportProgressIfPending(float progress)
         {
-            if (this.CurState == PromiseState.Pending)
-            {
-                this.InvokeProgress(progress);
-            }
-        }
-
-        private void InvokeProgress(float progress)
-        {
-            if (this.progressHandlers == null)
-            {
-                return;
-            }
-
-            foreach (Action<float> handler in this.progressHandlers.ToArray())
-            {
-                handler(progress);
-            }
-        }
-
-        private void ClearHandlers()
-        {
-            this.resolveHandlers = null;
-            this.rejectHandlers = null;
-            this.progressHandlers = null;
+            this.core.ReportProgressIfPending(progress);
         }
 
         /// <summary>Raw subscription: runs at once when settled, else when it settles. No exception guard.</summary>
         internal void Subscribe(Action<PromisedT> onResolved, Action<Exception> onRejected, Action<float> onProgress)
         {
-            switch (this.CurState)
-            {
-                case PromiseState.Resolved:
-                    onResolved?.Invoke(this.resolveValue);
-                    break;
-                case PromiseState.Rejected:
-                    onRejected?.Invoke(this.rejectionException);
-                    break;
-                default:
-                    if (onResolved != null)
-                    {
-                        (this.resolveHandlers ?? (this.resolveHandlers = new List<Action<PromisedT>>())).Add(onResolved);
-                    }
-
-                    if (onRejected != null)
-                    {
-                        (this.rejectHandlers ?? (this.rejectHandlers = new List<Action<Exception>>())).Add(onRejected);
-                    }
-
-                    if (onProgress != null)
-                    {
-                        (this.progressHandlers ?? (this.progressHandlers = new List<Action<float>>())).Add(onProgress);
-                    }
-
-                    break;
-            }
+            this.core.Subscribe(onResolved, onRejected, onProgress);
         }
 
         /// <summary>Subscription on behalf of <paramref name="result"/>: a throw from a handler rejects it; progress is passed on to it.</summary>
         private void Subscribe(IPromiseSink result, Action<PromisedT> onResolved, Action<Exception> onRejected, Action<float> onProgress)
         {
-            this.Subscribe(
-                v => PromiseHelpers.Guard(result, () => onResolved(v)),
-                ex => PromiseHelpers.Guard(result, () => onRejected(ex)),
-                p =>
-                {
-                    onProgress?.Invoke(p);
-                    result.ReportProgressIfPending(p);
-                });
+            this.core.Subscribe(result, onResolved, onRejected, onProgress);
         }
 
         #endregion
 
         #region Chaining
-
-        public IPromise<PromisedT> WithName(string name)
-        {
-            this.Name = name;
-            return this;
-        }
 
         public void Done(Action<PromisedT> onResolved, Action<Exception> onRejected)
         {
@@ -234,27 +111,6 @@ namespace RSG
             return result;
         }
 
-        /// <summary>Handles a rejection: the promise returned resolves with the value the handler returns (else with the value).</summary>
-        public IPromise<PromisedT> Catch(Func<Exception, PromisedT> onRejected)
-        {
-            Promise<PromisedT> result = new Promise<PromisedT>();
-            this.Subscribe(
-                result,
-                result.Resolve,
-                ex =>
-                {
-                    if (onRejected == null)
-                    {
-                        result.Reject(ex);
-                        return;
-                    }
-
-                    result.Resolve(onRejected(ex));
-                },
-                null);
-            return result;
-        }
-
         public IPromise<ConvertedT> Then<ConvertedT>(Func<PromisedT, IPromise<ConvertedT>> onResolved)
         {
             return this.Then(onResolved, null, null);
@@ -268,16 +124,6 @@ namespace RSG
         public IPromise<PromisedT> Then(Action<PromisedT> onResolved)
         {
             return this.Then(onResolved, (Action<Exception>)null, null);
-        }
-
-        public IPromise<ConvertedT> Then<ConvertedT>(Func<PromisedT, IPromise<ConvertedT>> onResolved, Func<Exception, IPromise<ConvertedT>> onRejected)
-        {
-            return this.Then(onResolved, onRejected, null);
-        }
-
-        public IPromise Then(Func<PromisedT, IPromise> onResolved, Action<Exception> onRejected)
-        {
-            return this.Then(onResolved, onRejected, null);
         }
 
         public IPromise<PromisedT> Then(Action<PromisedT> onResolved, Action<Exception> onRejected)
@@ -381,70 +227,6 @@ namespace RSG
             return result;
         }
 
-        public IPromise<IEnumerable<ConvertedT>> ThenAll<ConvertedT>(Func<PromisedT, IEnumerable<IPromise<ConvertedT>>> chain)
-        {
-            return this.Then(v => Promise<ConvertedT>.All(chain(v)));
-        }
-
-        public IPromise ThenAll(Func<PromisedT, IEnumerable<IPromise>> chain)
-        {
-            return this.Then(v => Promise.All(chain(v)));
-        }
-
-        public IPromise<ConvertedT> ThenRace<ConvertedT>(Func<PromisedT, IEnumerable<IPromise<ConvertedT>>> chain)
-        {
-            return this.Then(v => Promise<ConvertedT>.Race(chain(v)));
-        }
-
-        public IPromise ThenRace(Func<PromisedT, IEnumerable<IPromise>> chain)
-        {
-            return this.Then(v => Promise.Race(chain(v)));
-        }
-
-        /// <summary>Runs <paramref name="onComplete"/> whatever the outcome, then passes the outcome on (a throw from it rejects).</summary>
-        public IPromise<PromisedT> Finally(Action onComplete)
-        {
-            Promise<PromisedT> result = new Promise<PromisedT>();
-            this.Subscribe(
-                result,
-                v =>
-                {
-                    onComplete?.Invoke();
-                    result.Resolve(v);
-                },
-                ex =>
-                {
-                    onComplete?.Invoke();
-                    result.Reject(ex);
-                },
-                null);
-            return result;
-        }
-
-        /// <summary>Whatever the outcome, goes on with the promise returned by <paramref name="onComplete"/>.</summary>
-        public IPromise ContinueWith(Func<IPromise> onComplete)
-        {
-            Promise result = new Promise();
-            this.Subscribe(
-                result,
-                v => PromiseHelpers.Forward(onComplete(), result),
-                ex => PromiseHelpers.Forward(onComplete(), result),
-                null);
-            return result;
-        }
-
-        /// <summary>Whatever the outcome, goes on with the promise returned by <paramref name="onComplete"/>.</summary>
-        public IPromise<ConvertedT> ContinueWith<ConvertedT>(Func<IPromise<ConvertedT>> onComplete)
-        {
-            Promise<ConvertedT> result = new Promise<ConvertedT>();
-            this.Subscribe(
-                result,
-                v => PromiseHelpers.Forward(onComplete(), result),
-                ex => PromiseHelpers.Forward(onComplete(), result),
-                null);
-            return result;
-        }
-
         public IPromise<PromisedT> Progress(Action<float> onProgress)
         {
             if (onProgress != null)
@@ -471,11 +253,6 @@ namespace RSG
             Promise<PromisedT> promise = new Promise<PromisedT>();
             promise.Reject(ex);
             return promise;
-        }
-
-        public static IPromise<IEnumerable<PromisedT>> All(params IPromise<PromisedT>[] promises)
-        {
-            return All((IEnumerable<IPromise<PromisedT>>)promises);
         }
 
         /// <summary>Resolves with all the values (in order) when all resolve, rejects with the first rejection; its progress is the average of theirs.</summary>
@@ -521,65 +298,6 @@ namespace RSG
                     else
                     {
                         result.ReportProgressIfPending(progress.Average());
-                    }
-                };
-                Action<Exception> onRejected = ex =>
-                {
-                    if (result.CurState == PromiseState.Pending)
-                    {
-                        result.Reject(ex);
-                    }
-                };
-
-                Promise<PromisedT> own = parts[index] as Promise<PromisedT>;
-                if (own != null)
-                {
-                    own.Subscribe(onResolved, onRejected, onProgress);
-                }
-                else
-                {
-                    parts[index].Progress(onProgress);
-                    parts[index].Then(onResolved, onRejected);
-                }
-            }
-
-            return result;
-        }
-
-        public static IPromise<PromisedT> Race(params IPromise<PromisedT>[] promises)
-        {
-            return Race((IEnumerable<IPromise<PromisedT>>)promises);
-        }
-
-        /// <summary>Settles as the first of <paramref name="promises"/> to settle; its progress is the highest of theirs.</summary>
-        public static IPromise<PromisedT> Race(IEnumerable<IPromise<PromisedT>> promises)
-        {
-            IPromise<PromisedT>[] parts = promises.ToArray();
-            if (parts.Length == 0)
-            {
-                throw new InvalidOperationException("At least 1 input promise must be provided for Race");
-            }
-
-            if (parts.Any(p => p == null))
-            {
-                throw new ArgumentException("A promise of the list is null", "promises");
-            }
-
-            Promise<PromisedT> result = new Promise<PromisedT>();
-            float[] progress = new float[parts.Length];
-            for (int i = 0; i < parts.Length; i++)
-            {
-                int index = i;
-                Action<float> onProgress = p =>
-                {
-                    progress[index] = p;
-                    result.ReportProgressIfPending(progress.Max());
-                };
-                Action<PromisedT> onResolved = v =>
-                {
-                    if (result.CurState == PromiseState.Pending)
-                    {
-                        result.Resolve(v);
                     }
                 };
                 Action<Exception> onRejected = ex =>

@@ -68,8 +68,6 @@ namespace RentaBex.Common.Plugin.UI
     public class Popup : MonoBehaviour
     {
         public virtual void Show() { gameObject.SetActive(true); }
-
-        public virtual void Hide() { gameObject.SetActive(false); }
     }
 }
 

@@ -13,7 +13,6 @@ namespace UnityEngine
         sealed class LocalUser : ILocalUser
         {
             public string id { get { return ""; } }
-            public string userName { get { return ""; } }
             public bool authenticated { get { return false; } }
         }
     }
@@ -24,7 +23,6 @@ namespace UnityEngine.SocialPlatforms
     public interface IUserProfile
     {
         string id { get; }
-        string userName { get; }
     }
 
     public interface ILocalUser : IUserProfile

@@ -15,14 +15,6 @@ namespace UnityEngine.UI
         [SerializeField] float m_Value;
         [SerializeField] SliderEvent m_OnValueChanged = new SliderEvent();
 
-        public SliderEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
-
-        public float minValue
-        {
-            get { return m_MinValue; }
-            set { if (m_MinValue != value) { m_MinValue = value; Set(m_Value); } }
-        }
-
         public float maxValue
         {
             get { return m_MaxValue; }

@@ -11,18 +11,5 @@ namespace UnityEngine.UI
 
         [SerializeField] bool m_IsOn;
         [SerializeField] ToggleEvent m_OnValueChanged = new ToggleEvent();
-
-        public ToggleEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
-
-        public bool isOn
-        {
-            get { return m_IsOn; }
-            set
-            {
-                if (m_IsOn == value) return;
-                m_IsOn = value;
-                m_OnValueChanged.Invoke(value);
-            }
-        }
     }
 }

@@ -17,9 +17,6 @@ namespace UnityEngine
     {
         public string name { get; set; }
         public AnimatorControllerParameterType type { get; set; }
-        public float defaultFloat { get; set; }
-        public int defaultInt { get; set; }
-        public bool defaultBool { get; set; }
     }
 
     public struct AnimatorStateInfo
@@ -71,20 +68,11 @@ namespace UnityEngine
             }
         }
 
-        T Get<T>(string name) { return values.TryGetValue(name, out var v) && v.value is T t ? t : default(T); }
-
         public void SetTrigger(string name) { values[name] = (AnimatorControllerParameterType.Trigger, true); }
         public void SetTrigger(int id) { SetTrigger(NameOf(id)); }
         public void ResetTrigger(string name) { values[name] = (AnimatorControllerParameterType.Trigger, false); }
-        public void ResetTrigger(int id) { ResetTrigger(NameOf(id)); }
-        /// <summary>Stand-in only: whether a trigger is set (there is no state machine to consume it).</summary>
-        public bool IsTriggerSet(string name) { return values.TryGetValue(name, out var v) && v.type == AnimatorControllerParameterType.Trigger && (bool)v.value; }
         public void SetBool(string name, bool value) { values[name] = (AnimatorControllerParameterType.Bool, value); }
         public void SetBool(int id, bool value) { SetBool(NameOf(id), value); }
-        public bool GetBool(string name) { return Get<bool>(name); }
-        public bool GetBool(int id) { return GetBool(NameOf(id)); }
-
-        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { stateHash = StringToHash(stateName); }
         public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity) { stateHash = stateNameHash; }
         public void Rebind() { values.Clear(); }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { fullPathHash = stateHash, shortNameHash = stateHash, normalizedTime = 1f }; }
@@ -93,9 +81,6 @@ namespace UnityEngine
 
     public abstract class StateMachineBehaviour : ScriptableObject
     {
-        public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-        public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-        public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
     }
 
     [Serializable]
@@ -105,8 +90,6 @@ namespace UnityEngine
         public float value;
         public float inTangent;
         public float outTangent;
-
-        public Keyframe(float time, float value) : this(time, value, 0f, 0f) { }
 
         public Keyframe(float time, float value, float inTangent, float outTangent)
         {

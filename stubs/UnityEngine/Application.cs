@@ -4,12 +4,6 @@ using UnityEngine.StandIn;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform
-    {
-        OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11,
-        LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17
-    }
-
     public enum NetworkReachability
     {
         NotReachable = 0,
@@ -47,12 +41,9 @@ namespace UnityEngine
         }
 
         public static string persistentDataPath { get { return persistentPath; } }
-        public static string dataPath { get { return dataFolder; } }
         public static string version { get { return versionValue; } }
-        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static NetworkReachability internetReachability { get { return reachability; } }
         public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
-        public static bool isEditor { get { return false; } }
         public static bool isPlaying { get { return true; } }
         public static int targetFrameRate { get; set; } = -1;
 

@@ -30,8 +30,6 @@ namespace UnityEngine
     {
         internal AssetBundleRequest() { }
 
-        public Object asset { get { return null; } }
-
         public Object[] allAssets { get { return new Object[0]; } }
     }
 }

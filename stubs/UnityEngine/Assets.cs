@@ -1,5 +1,3 @@
-// Stand-in for UnityEngine (Unity engine): asset types. TextAsset holds a file's contents; the art types are blank placeholders.
-using System;
 using System.Text;
 
 namespace UnityEngine
@@ -10,15 +8,11 @@ namespace UnityEngine
 
         public TextAsset() { }
 
-        public TextAsset(string text) { m_Bytes = Encoding.UTF8.GetBytes(text ?? ""); }
-
         internal TextAsset(string name, byte[] bytes)
         {
             this.name = name;
             m_Bytes = bytes;
         }
-
-        public byte[] bytes { get { return (byte[])m_Bytes.Clone(); } }
 
         /// <summary>The contents as UTF-8 text (a byte order mark is dropped).</summary>
         public string text
@@ -77,6 +71,5 @@ namespace UnityEngine
         internal Material() { }
 
         public Shader shader { get { return m_Shader; } set { m_Shader = value; } }
-        public Color color { get { return m_Color; } set { m_Color = value; } }
     }
 }

@@ -1,5 +1,3 @@
-// Stand-in for UnityEngine (Unity engine): Component and Behaviour, the parts attached to a GameObject.
-using System;
 using System.Collections.Generic;
 using UnityEngine.StandIn;
 
@@ -13,12 +11,6 @@ namespace UnityEngine
 
         public Transform transform { get { return go != null ? go.transform : null; } }
 
-        public string tag
-        {
-            get { return go.tag; }
-            set { go.tag = value; }
-        }
-
         internal override string GetName() { return go != null ? go.name : base.GetName(); }
 
         internal override void SetName(string value)
@@ -27,27 +19,17 @@ namespace UnityEngine
             else base.SetName(value);
         }
 
-        public bool CompareTag(string tag) { return go.CompareTag(tag); }
-
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return go.GetComponent(type); }
-        public bool TryGetComponent<T>(out T component) { return go.TryGetComponent(out component); }
         public T[] GetComponents<T>() { return go.GetComponents<T>(); }
         public void GetComponents<T>(List<T> results) { go.GetComponents(results); }
-        public Component[] GetComponents(Type type) { return go.GetComponents(type); }
         public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive) { return go.GetComponentInChildren<T>(includeInactive); }
-        public Component GetComponentInChildren(Type type) { return go.GetComponentInChildren(type); }
-        public Component GetComponentInChildren(Type type, bool includeInactive) { return go.GetComponentInChildren(type, includeInactive); }
         public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
         public void GetComponentsInChildren<T>(List<T> results) { go.GetComponentsInChildren(results); }
         public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) { go.GetComponentsInChildren(includeInactive, results); }
         public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
         public T GetComponentInParent<T>(bool includeInactive) { return go.GetComponentInParent<T>(includeInactive); }
-        public Component GetComponentInParent(Type type) { return go.GetComponentInParent(type); }
-        public T[] GetComponentsInParent<T>() { return go.GetComponentsInParent<T>(); }
-        public T[] GetComponentsInParent<T>(bool includeInactive) { return go.GetComponentsInParent<T>(includeInactive); }
     }
 
     public class Behaviour : Component

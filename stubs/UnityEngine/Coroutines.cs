@@ -58,20 +58,6 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return !predicate(); } }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return predicate(); } }
-    }
-
     public class AsyncOperation : YieldInstruction
     {
         Action<AsyncOperation> completedHandlers;
@@ -79,18 +65,6 @@ namespace UnityEngine
         public bool isDone { get; private set; }
         public float progress { get; internal set; }
         public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
-
-        /// <summary>Raised when the operation completes; a handler added after that is called at once.</summary>
-        public event Action<AsyncOperation> completed
-        {
-            add
-            {
-                if (isDone) value?.Invoke(this);
-                else completedHandlers += value;
-            }
-            remove { completedHandlers -= value; }
-        }
 
         internal void Complete()
         {

@@ -38,14 +38,11 @@ namespace UnityEngine
 
         public static void Log(object message) { Write(LogType.Log, Text(message), "", Text(message)); }
         public static void Log(object message, Object context) { Log(message); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
         public static void LogWarning(object message) { Write(LogType.Warning, Text(message), "", Text(message)); }
         public static void LogWarning(object message, Object context) { LogWarning(message); }
-        public static void LogWarningFormat(string format, params object[] args) { LogWarning(string.Format(format, args)); }
         public static void LogWarningFormat(Object context, string format, params object[] args) { LogWarning(string.Format(format, args), context); }
         public static void LogError(object message) { Write(LogType.Error, Text(message), "", Text(message)); }
         public static void LogError(object message, Object context) { LogError(message); }
-        public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
 
         public static void LogException(Exception exception)
         {
@@ -53,15 +50,5 @@ namespace UnityEngine
         }
 
         public static void LogException(Exception exception, Object context) { LogException(exception); }
-
-        public static void Assert(bool condition)
-        {
-            if (!condition) Write(LogType.Assert, "Assertion failed", "", "Assertion failed");
-        }
-
-        public static void Assert(bool condition, object message)
-        {
-            if (!condition) Write(LogType.Assert, Text(message), "", Text(message));
-        }
     }
 }

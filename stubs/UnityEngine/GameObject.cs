@@ -100,12 +100,6 @@ namespace UnityEngine
             return null;
         }
 
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null;
-        }
-
         public T[] GetComponents<T>()
         {
             var list = new List<T>();
@@ -120,19 +114,9 @@ namespace UnityEngine
                 if (c is T t) results.Add(t);
         }
 
-        public Component[] GetComponents(Type type)
-        {
-            var list = new List<Component>();
-            foreach (var c in components)
-                if (type.IsInstanceOfType(c)) list.Add(c);
-            return list.ToArray();
-        }
-
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 
         public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
-
-        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
 
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
@@ -176,8 +160,6 @@ namespace UnityEngine
 
         public T GetComponentInParent<T>(bool includeInactive) { return (T)(object)GetComponentInParent(typeof(T), includeInactive); }
 
-        public Component GetComponentInParent(Type type) { return GetComponentInParent(type, false); }
-
         public Component GetComponentInParent(Type type, bool includeInactive)
         {
             for (var t = transform; t != null; t = t.parentTransform)
@@ -189,45 +171,7 @@ namespace UnityEngine
             return null;
         }
 
-        public T[] GetComponentsInParent<T>() { return GetComponentsInParent<T>(false); }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive)
-        {
-            var list = new List<T>();
-            for (var t = transform; t != null; t = t.parentTransform)
-            {
-                if (!includeInactive && !t.go.activeInHierarchy) continue;
-                foreach (var c in t.go.components)
-                    if (c is T x) list.Add(x);
-            }
-            return list.ToArray();
-        }
-
         // ---- finding ----
-
-        /// <summary>The active object of that name (or "a/b/c" path) in the loaded scenes.</summary>
-        public static GameObject Find(string name)
-        {
-            if (string.IsNullOrEmpty(name)) return null;
-            bool path = name.IndexOf('/') >= 0;
-            string first = path ? name.TrimStart('/').Split('/')[0] : name;
-            foreach (var go in Engine.LiveGameObjects())
-            {
-                if (!go.activeInHierarchy) continue;
-                if (!path)
-                {
-                    if (go.name == name) return go;
-                }
-                else if (go.transform.parentTransform == null && go.name == first)
-                {
-                    var rest = name.TrimStart('/').Substring(first.Length).TrimStart('/');
-                    if (rest.Length == 0) return go;
-                    var t = go.transform.Find(rest);
-                    if (t != null && t.go.activeInHierarchy) return t.go;
-                }
-            }
-            return null;
-        }
 
         public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 
@@ -236,14 +180,6 @@ namespace UnityEngine
             foreach (var go in Engine.LiveGameObjects())
                 if (go.activeInHierarchy && go.CompareTag(tag)) return go;
             return null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            var list = new List<GameObject>();
-            foreach (var go in Engine.LiveGameObjects())
-                if (go.activeInHierarchy && go.CompareTag(tag)) list.Add(go);
-            return list.ToArray();
         }
     }
 }

@@ -16,11 +16,7 @@ namespace UnityEngine
 
         public void StopCoroutine(Coroutine routine) { CoroutineRunner.Stop(routine); }
 
-        public void StopAllCoroutines() { CoroutineRunner.StopAll(this); }
-
         /// <summary>Calls the method of that name (any access) after <paramref name="time"/> seconds of scaled time.</summary>
         public void Invoke(string methodName, float time) { Engine.ScheduleInvoke(this, methodName, time); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 }

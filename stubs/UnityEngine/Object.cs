@@ -76,8 +76,6 @@ namespace UnityEngine
 
         public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
 
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { Engine.DestroyNow(obj); }
-
         public static void DontDestroyOnLoad(Object target) { SceneRegistry.DontDestroyOnLoad(target); }
 
         // ---- Find ----
@@ -95,11 +93,6 @@ namespace UnityEngine
             var list = new List<T>();
             foreach (var o in Engine.FindObjects(typeof(T), false, false)) list.Add((T)o);
             return list.ToArray();
-        }
-
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            return new List<Object>(Engine.FindObjects(type, false, false)).ToArray();
         }
 
         // ---- Instantiate ----

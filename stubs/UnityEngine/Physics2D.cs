@@ -57,8 +57,6 @@ namespace UnityEngine
     {
         [SerializeField] float m_Radius = 0.5f;
 
-        public float radius { get { return m_Radius; } set { m_Radius = value; } }
-
         float WorldRadius { get { var s = transform.lossyScale; return m_Radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.y)); } }
 
         public override Bounds bounds

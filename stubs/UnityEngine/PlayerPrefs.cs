@@ -46,24 +46,15 @@ namespace UnityEngine
         }
 
         public static void SetInt(string key, int value) { Remove(key); Data.Ints[key] = value; Save(); }
-        public static void SetFloat(string key, float value) { Remove(key); Data.Floats[key] = value; Save(); }
         public static void SetString(string key, string value) { Remove(key); Data.Strings[key] = value ?? ""; Save(); }
 
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { return Data.Ints.TryGetValue(key, out var v) ? v : defaultValue; }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-        public static float GetFloat(string key, float defaultValue) { return Data.Floats.TryGetValue(key, out var v) ? v : defaultValue; }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { return Data.Strings.TryGetValue(key, out var v) ? v : defaultValue; }
 
         public static bool HasKey(string key) { return Data.Ints.ContainsKey(key) || Data.Floats.ContainsKey(key) || Data.Strings.ContainsKey(key); }
 
         public static void DeleteKey(string key) { Remove(key); Save(); }
-
-        public static void DeleteAll()
-        {
-            store = new Store();
-            Save();
-        }
     }
 }

@@ -13,7 +13,6 @@ namespace UnityEngine
 
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
         public int sortingOrder { get { return m_SortingOrder; } set { m_SortingOrder = value; } }
-        public string sortingLayerName { get { return m_SortingLayerName; } set { m_SortingLayerName = value; } }
         /// <summary>The renderer's material; one with the default sprite shader is made on first use when none is set, as Unity does.</summary>
         public Material material
         {
@@ -54,8 +53,6 @@ namespace UnityEngine
             get { return m_Positions.Length; }
             set { Array.Resize(ref m_Positions, value); }
         }
-
-        public void SetPosition(int index, Vector3 position) { m_Positions[index] = position; }
         public void SetVertexCount(int count) { positionCount = count; }
         public void SetPositions(Vector3[] positions) { m_Positions = (Vector3[])positions.Clone(); }
     }
@@ -66,17 +63,11 @@ namespace UnityEngine
         [SerializeField] Color m_Color = Color.white;
 
         public string text { get { return m_Text; } set { m_Text = value; } }
-        public Color color { get { return m_Color; } set { m_Color = value; } }
     }
 
     public class ParticleSystem : Component
     {
-        bool playing;
-
-        public bool isPlaying { get { return playing; } }
         public bool enableEmission { get; set; } = true;
-        public void Play() { playing = true; }
-        public void Stop() { playing = false; }
     }
 
     /// <summary>An orthographic camera looking down +z: screen points map linearly to world x/y.</summary>

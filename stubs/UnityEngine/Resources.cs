@@ -15,13 +15,7 @@ namespace UnityEngine
 
         public static T Load<T>(string path) where T : Object { return (T)ResourceStore.Load(path, typeof(T)); }
 
-        public static Object[] LoadAll(string path) { return ResourceStore.LoadAll(path, typeof(Object)).ToArray(); }
-
-        public static Object[] LoadAll(string path, Type systemTypeInstance) { return ResourceStore.LoadAll(path, systemTypeInstance).ToArray(); }
-
         public static T[] LoadAll<T>(string path) where T : Object { return ResourceStore.LoadAll(path, typeof(T)).ConvertAll(o => (T)o).ToArray(); }
-
-        public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
 
         public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
 
@@ -49,8 +43,6 @@ namespace UnityEngine
             foreach (var o in Engine.FindObjects(typeof(T), true, true)) list.Add((T)o);
             return list.ToArray();
         }
-
-        public static Object[] FindObjectsOfTypeAll(Type type) { return new List<Object>(Engine.FindObjects(type, true, true)).ToArray(); }
     }
 }
 

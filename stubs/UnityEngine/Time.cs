@@ -32,7 +32,6 @@ namespace UnityEngine
         public static float time { get { return (float)scaled; } }
         public static float unscaledTime { get { return (float)real; } }
         public static float realtimeSinceStartup { get { return (float)real; } }
-        public static float timeSinceLevelLoad { get { return (float)(scaled - levelLoad); } }
         public static float deltaTime { get { return Step * scale; } }
         public static float unscaledDeltaTime { get { return Step; } }
         public static int frameCount { get { return frames; } }

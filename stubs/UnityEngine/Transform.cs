@@ -164,15 +164,6 @@ namespace UnityEngine
         {
             return InverseTransformPoint(vector) - InverseTransformPoint(Vector3.zero);
         }
-
-        public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
-        public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
-
-        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
-        {
-            var dir = worldPosition - position;
-            if (dir.sqrMagnitude > 0f) rotation = Quaternion.LookRotation(dir, worldUp);
-        }
     }
 
     /// <summary>Plain values: anchoredPosition is the local x/y position; rect is sizeDelta around the pivot.</summary>

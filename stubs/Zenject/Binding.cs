@@ -1,8 +1,6 @@
 // Replacement for the Zenject dependency-injection library, written for this project (not Zenject's source).
 // What a binding holds (BindInfo, CreationInfo) and the fluent binders returned by DiContainer.Bind...:
-// To/ToSelf, FromInstance/FromNew/FromMethod/FromResolve/FromComponentInHierarchy/FromComponentInNewPrefab(Resource)/
-// FromNewComponentOnNewGameObject/FromNewComponentOn/FromComponentOn, WithGameObjectName/UnderTransform(Group),
-// AsSingle/AsTransient/AsCached, WithId, WithArguments, When/WhenInjectedInto, NonLazy, IfNotBound.
+// To, FromInstance, AsSingle, WithId, When/WhenInjectedInto, NonLazy, IfNotBound.
 // A binding is registered as soon as Bind is called; the chain then fills it in.
 
 using System;
@@ -111,12 +109,6 @@ namespace Zenject
             }
         }
 
-        /// <summary>The types that instances are made of (the contracts themselves when To was not called).</summary>
-        public IEnumerable<Type> ConcreteTypesOrContracts
-        {
-            get { return ToTypes.Count > 0 ? ToTypes : ContractTypes; }
-        }
-
         public void SetToTypes(IEnumerable<Type> types)
         {
             ToTypes.Clear();
@@ -186,12 +178,6 @@ namespace Zenject
             BindInfo.Container.OnNonLazy(BindInfo);
             return this;
         }
-
-        public IfNotBoundBinder Lazy()
-        {
-            BindInfo.NonLazy = false;
-            return this;
-        }
     }
 
     /// <summary>Conditions on whom the binding is injected into.</summary>
@@ -217,16 +203,6 @@ namespace Zenject
         {
             return When(context => context.ObjectType != null && targets.Any(t => t.IsAssignableFrom(context.ObjectType)));
         }
-
-        public NonLazyBinder WhenNotInjectedInto<T>()
-        {
-            return When(context => context.ObjectType == null || !typeof(T).IsAssignableFrom(context.ObjectType));
-        }
-
-        public NonLazyBinder WhenInjectedIntoInstance(object instance)
-        {
-            return When(context => ReferenceEquals(context.ObjectInstance, instance));
-        }
     }
 
     /// <summary>Arguments handed to the constructor / [Inject] members of new instances.</summary>
@@ -234,13 +210,6 @@ namespace Zenject
     {
         internal ArgConditionCopyNonLazyBinder(BindInfo bindInfo) : base(bindInfo)
         {
-        }
-
-        public ConditionCopyNonLazyBinder WithArguments(params object[] args)
-        {
-            BindInfo.Creation.Arguments.Clear();
-            BindInfo.Creation.Arguments.AddRange(args);
-            return this;
         }
     }
 
@@ -257,18 +226,6 @@ namespace Zenject
             BindInfo.Scope = ScopeKind.Single;
             return this;
         }
-
-        public ArgConditionCopyNonLazyBinder AsCached()
-        {
-            BindInfo.Scope = ScopeKind.Cached;
-            return this;
-        }
-
-        public ArgConditionCopyNonLazyBinder AsTransient()
-        {
-            BindInfo.Scope = ScopeKind.Transient;
-            return this;
-        }
     }
 
     /// <summary>What BindInstance returns.</summary>
@@ -277,53 +234,6 @@ namespace Zenject
         internal IdScopeArgConditionCopyNonLazyBinder(BindInfo bindInfo) : base(bindInfo)
         {
         }
-
-        public ScopeArgConditionCopyNonLazyBinder WithId(object identifier)
-        {
-            BindInfo.Identifier = identifier;
-            return this;
-        }
-    }
-
-    /// <summary>Where a new game object goes.</summary>
-    public class TransformScopeArgConditionCopyNonLazyBinder : ScopeArgConditionCopyNonLazyBinder
-    {
-        internal TransformScopeArgConditionCopyNonLazyBinder(BindInfo bindInfo) : base(bindInfo)
-        {
-        }
-
-        public ScopeArgConditionCopyNonLazyBinder UnderTransform(Transform parent)
-        {
-            BindInfo.Creation.Parent = parent;
-            return this;
-        }
-
-        public ScopeArgConditionCopyNonLazyBinder UnderTransform(Func<InjectContext, Transform> parentGetter)
-        {
-            BindInfo.Creation.ParentGetter = parentGetter;
-            return this;
-        }
-
-        /// <summary>Under a game object of this name (made when missing) under the container's DefaultParent.</summary>
-        public ScopeArgConditionCopyNonLazyBinder UnderTransformGroup(string groupName)
-        {
-            BindInfo.Creation.TransformGroup = groupName;
-            return this;
-        }
-    }
-
-    /// <summary>The name and place of a new game object.</summary>
-    public class NameTransformScopeArgConditionCopyNonLazyBinder : TransformScopeArgConditionCopyNonLazyBinder
-    {
-        internal NameTransformScopeArgConditionCopyNonLazyBinder(BindInfo bindInfo) : base(bindInfo)
-        {
-        }
-
-        public TransformScopeArgConditionCopyNonLazyBinder WithGameObjectName(string gameObjectName)
-        {
-            BindInfo.Creation.GameObjectName = gameObjectName;
-            return this;
-        }
     }
 
     /// <summary>Where instances come from (default: FromNew).</summary>
@@ -331,78 +241,6 @@ namespace Zenject
     {
         internal FromBinder(BindInfo bindInfo) : base(bindInfo)
         {
-        }
-
-        /// <summary>A new instance made by the container (constructor injection); the default.</summary>
-        public ScopeArgConditionCopyNonLazyBinder FromNew()
-        {
-            BindInfo.Creation.Kind = FromKind.New;
-            return this;
-        }
-
-        /// <summary>Resolves the concrete type from the container (with this identifier).</summary>
-        public ScopeArgConditionCopyNonLazyBinder FromResolve()
-        {
-            return FromResolve(null);
-        }
-
-        public ScopeArgConditionCopyNonLazyBinder FromResolve(object subIdentifier)
-        {
-            BindInfo.Creation.Kind = FromKind.Resolve;
-            BindInfo.Creation.ResolveId = subIdentifier;
-            return this;
-        }
-
-        /// <summary>The first such component in the context's hierarchy (a SceneContext's scene, the ProjectContext's children).</summary>
-        public ScopeArgConditionCopyNonLazyBinder FromComponentInHierarchy(bool includeInactive = true)
-        {
-            BindInfo.Creation.Kind = FromKind.ComponentInHierarchy;
-            BindInfo.Creation.IncludeInactive = includeInactive;
-            return this;
-        }
-
-        /// <summary>The component in a new, injected copy of the prefab.</summary>
-        public NameTransformScopeArgConditionCopyNonLazyBinder FromComponentInNewPrefab(UObject prefab)
-        {
-            if (prefab == null)
-            {
-                throw new ZenjectException(string.Format("FromComponentInNewPrefab was given a null prefab for '{0}'.", ZenUtil.TypeName(BindInfo.ContractTypes.FirstOrDefault())));
-            }
-
-            BindInfo.Creation.Kind = FromKind.ComponentInNewPrefab;
-            BindInfo.Creation.Prefab = prefab;
-            return new NameTransformScopeArgConditionCopyNonLazyBinder(BindInfo);
-        }
-
-        /// <summary>The component in a new, injected copy of the prefab at this Resources path.</summary>
-        public NameTransformScopeArgConditionCopyNonLazyBinder FromComponentInNewPrefabResource(string resourcePath)
-        {
-            BindInfo.Creation.Kind = FromKind.ComponentInNewPrefabResource;
-            BindInfo.Creation.ResourcePath = resourcePath;
-            return new NameTransformScopeArgConditionCopyNonLazyBinder(BindInfo);
-        }
-
-        /// <summary>A new component on a new game object.</summary>
-        public NameTransformScopeArgConditionCopyNonLazyBinder FromNewComponentOnNewGameObject()
-        {
-            BindInfo.Creation.Kind = FromKind.NewComponentOnNewGameObject;
-            return new NameTransformScopeArgConditionCopyNonLazyBinder(BindInfo);
-        }
-
-        /// <summary>A new component added to this game object.</summary>
-        public ScopeArgConditionCopyNonLazyBinder FromNewComponentOn(GameObject gameObject)
-        {
-            BindInfo.Creation.Kind = FromKind.NewComponentOn;
-            BindInfo.Creation.Target = gameObject;
-            return this;
-        }
-
-        /// <summary>The component already on this game object.</summary>
-        public ScopeArgConditionCopyNonLazyBinder FromComponentOn(GameObject gameObject)
-        {
-            BindInfo.Creation.Kind = FromKind.ComponentOn;
-            BindInfo.Creation.Target = gameObject;
-            return this;
         }
     }
 
@@ -419,20 +257,6 @@ namespace Zenject
             BindInfo.SetInstance(instance);
             return this;
         }
-
-        public ScopeArgConditionCopyNonLazyBinder FromMethod(Func<InjectContext, TContract> method)
-        {
-            BindInfo.Creation.Kind = FromKind.Method;
-            BindInfo.Creation.Method = context => method(context);
-            return this;
-        }
-
-        public ScopeArgConditionCopyNonLazyBinder FromMethod(Func<TContract> method)
-        {
-            BindInfo.Creation.Kind = FromKind.Method;
-            BindInfo.Creation.Method = context => method();
-            return this;
-        }
     }
 
     /// <summary>From... for bindings of several or runtime types.</summary>
@@ -445,20 +269,6 @@ namespace Zenject
         public ScopeArgConditionCopyNonLazyBinder FromInstance(object instance)
         {
             BindInfo.SetInstance(instance);
-            return this;
-        }
-
-        public ScopeArgConditionCopyNonLazyBinder FromMethodUntyped(Func<InjectContext, object> method)
-        {
-            BindInfo.Creation.Kind = FromKind.Method;
-            BindInfo.Creation.Method = method;
-            return this;
-        }
-
-        public ScopeArgConditionCopyNonLazyBinder FromMethod<TConcrete>(Func<InjectContext, TConcrete> method)
-        {
-            BindInfo.Creation.Kind = FromKind.Method;
-            BindInfo.Creation.Method = context => method(context);
             return this;
         }
     }
@@ -474,23 +284,6 @@ namespace Zenject
         {
             BindInfo.SetToTypes(new[] { typeof(TConcrete) });
             return new FromBinderGeneric<TConcrete>(BindInfo);
-        }
-
-        public FromBinderNonGeneric To(params Type[] concreteTypes)
-        {
-            return To((IEnumerable<Type>)concreteTypes);
-        }
-
-        public FromBinderNonGeneric To(IEnumerable<Type> concreteTypes)
-        {
-            BindInfo.SetToTypes(concreteTypes);
-            return new FromBinderNonGeneric(BindInfo);
-        }
-
-        public FromBinderGeneric<TContract> ToSelf()
-        {
-            BindInfo.ToTypes.Clear();
-            return this;
         }
     }
 
@@ -512,28 +305,6 @@ namespace Zenject
     {
         internal ConcreteBinderNonGeneric(BindInfo bindInfo) : base(bindInfo)
         {
-        }
-
-        public FromBinderNonGeneric To<TConcrete>()
-        {
-            return To(typeof(TConcrete));
-        }
-
-        public FromBinderNonGeneric To(params Type[] concreteTypes)
-        {
-            return To((IEnumerable<Type>)concreteTypes);
-        }
-
-        public FromBinderNonGeneric To(IEnumerable<Type> concreteTypes)
-        {
-            BindInfo.SetToTypes(concreteTypes);
-            return this;
-        }
-
-        public FromBinderNonGeneric ToSelf()
-        {
-            BindInfo.ToTypes.Clear();
-            return this;
         }
     }
 

@@ -2,13 +2,12 @@
 // Contexts: Context (installers, ZenjectBindings, and the lifecycle of its container: IInitializable in Start,
 // ITickable/ILateTickable/IFixedTickable each frame, IDisposable/ILateDisposable on destroy), ProjectContext
 // (one per program, from the Resources prefab "ProjectContext"), SceneContext (one per scene, child of the
-// ProjectContext's container) and SceneContextRegistry (finds the context/container of a scene).
+// ProjectContext's container).
 
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UObject = UnityEngine.Object;
 
 namespace Zenject
@@ -31,8 +30,6 @@ namespace Zenject
 
         #region Fields
 
-        private readonly List<InstallerBase> normalInstallers = new List<InstallerBase>();
-        private readonly List<Type> normalInstallerTypes = new List<Type>();
         private List<IInitializable> initializables = new List<IInitializable>();
         private List<ITickable> tickables = new List<ITickable>();
         private List<ILateTickable> lateTickables = new List<ILateTickable>();
@@ -50,55 +47,9 @@ namespace Zenject
         /// <summary>This context's container (null before it installs).</summary>
         public abstract DiContainer Container { get; }
 
-        public IEnumerable<MonoInstaller> Installers
-        {
-            get { return monoInstallers; }
-            set { monoInstallers = value.ToList(); }
-        }
-
-        public IEnumerable<MonoInstaller> InstallerPrefabs
-        {
-            get { return installerPrefabs; }
-            set { installerPrefabs = value.ToList(); }
-        }
-
-        public IEnumerable<ScriptableObjectInstaller> ScriptableObjectInstallers
-        {
-            get { return scriptableObjectInstallers; }
-            set { scriptableObjectInstallers = value.ToList(); }
-        }
-
-        /// <summary>Plain installers, run before all the others.</summary>
-        public IEnumerable<InstallerBase> NormalInstallers
-        {
-            get { return normalInstallers; }
-        }
-
-        /// <summary>True once IInitializable.Initialize has run for this context.</summary>
-        public bool IsInitialized
-        {
-            get { return kernelInitialized; }
-        }
-
         #endregion
 
         #region Public methods
-
-        public void AddNormalInstaller(InstallerBase installer)
-        {
-            normalInstallers.Add(installer);
-        }
-
-        /// <summary>An Installer type created (and injected) by the container when this context installs.</summary>
-        public void AddNormalInstallerType(Type installerType)
-        {
-            if (!typeof(InstallerBase).IsAssignableFrom(installerType))
-            {
-                throw new ZenjectException(string.Format("'{0}' is not an installer.", ZenUtil.TypeName(installerType)));
-            }
-
-            normalInstallerTypes.Add(installerType);
-        }
 
         /// <summary>The root game objects searched and injected by this context.</summary>
         public abstract IEnumerable<GameObject> GetRootGameObjects();
@@ -110,13 +61,11 @@ namespace Zenject
         /// <summary>The MonoBehaviours this context injects when it starts.</summary>
         protected abstract void GetInjectableMonoBehaviours(List<MonoBehaviour> monoBehaviours);
 
-        /// <summary>Runs the installers: plain ones, ScriptableObject ones, MonoInstallers, then installer prefabs
+        /// <summary>Runs the installers: ScriptableObject ones, MonoInstallers, then installer prefabs
         /// (each injected before its InstallBindings).</summary>
         protected void InstallInstallers()
         {
             var all = new List<IInstaller>();
-            all.AddRange(normalInstallers);
-            all.AddRange(normalInstallerTypes.Select(t => (IInstaller)Container.Instantiate(t)));
             all.AddRange(scriptableObjectInstallers.Where(i => i != null));
             all.AddRange(monoInstallers.Where(i => i != null));
 
@@ -275,40 +224,30 @@ namespace Zenject
 
         protected virtual void Update()
         {
-            if (!kernelInitialized || kernelDisposed)
-            {
-                return;
-            }
-
-            foreach (ITickable tickable in tickables.ToList())
-            {
-                tickable.Tick();
-            }
+            TickAll(tickables, tickable => tickable.Tick());
         }
 
         protected virtual void LateUpdate()
         {
-            if (!kernelInitialized || kernelDisposed)
-            {
-                return;
-            }
-
-            foreach (ILateTickable tickable in lateTickables.ToList())
-            {
-                tickable.LateTick();
-            }
+            TickAll(lateTickables, tickable => tickable.LateTick());
         }
 
         protected virtual void FixedUpdate()
+        {
+            TickAll(fixedTickables, tickable => tickable.FixedTick());
+        }
+
+        /// <summary>Ticks a copy of the list while the kernel runs (initialized and not disposed).</summary>
+        private void TickAll<T>(List<T> list, Action<T> tick)
         {
             if (!kernelInitialized || kernelDisposed)
             {
                 return;
             }
 
-            foreach (IFixedTickable tickable in fixedTickables.ToList())
+            foreach (T item in list.ToList())
             {
-                tickable.FixedTick();
+                tick(item);
             }
         }
 
@@ -495,7 +434,6 @@ namespace Zenject
             try
             {
                 container.Bind(typeof(Context), typeof(ProjectContext)).FromInstance(this);
-                container.Bind<SceneContextRegistry>().AsSingle();
                 container.Bind<ZenjectSceneLoader>().AsSingle();
                 InstallZenjectBindings(injectables.OfType<ZenjectBinding>());
                 InstallInstallers();
@@ -529,7 +467,7 @@ namespace Zenject
     /// binds itself and ZenjectSceneLoader, runs the extra bindings handed on by ZenjectSceneLoader, binds its scene's
     /// ZenjectBindings, runs its installers, injects every MonoBehaviour of its scene and resolves NonLazy bindings.
     /// IInitializable.Initialize runs in its Start.
-    /// Finding it: SceneContext.Find(scene), SceneContext.All, or SceneContextRegistry (bound in the ProjectContext).
+    /// Finding it: SceneContext.All.
     /// </summary>
     [DefaultExecutionOrder(-9999)]
     public class SceneContext : Context
@@ -569,22 +507,6 @@ namespace Zenject
         public override DiContainer Container
         {
             get { return container; }
-        }
-
-        public bool HasInstalled
-        {
-            get { return hasInstalled; }
-        }
-
-        public bool HasResolved
-        {
-            get { return hasResolved; }
-        }
-
-        /// <summary>The SceneContext of a scene, or null.</summary>
-        public static SceneContext Find(Scene scene)
-        {
-            return all.FirstOrDefault(c => c != null && c.gameObject.scene == scene);
         }
 
         public override IEnumerable<GameObject> GetRootGameObjects()
@@ -698,70 +620,6 @@ namespace Zenject
         {
             all.Remove(this);
             base.OnDestroy();
-        }
-    }
-
-    /// <summary>Finds the SceneContext or container of a scene (bound in the ProjectContext's container, as in Zenject).</summary>
-    public class SceneContextRegistry
-    {
-        public IEnumerable<SceneContext> SceneContexts
-        {
-            get { return SceneContext.All; }
-        }
-
-        public SceneContext TryGetSceneContextForScene(Scene scene)
-        {
-            return SceneContext.Find(scene);
-        }
-
-        public SceneContext TryGetSceneContextForScene(string name)
-        {
-            return SceneContext.All.FirstOrDefault(c => c.gameObject.scene.name == name);
-        }
-
-        public SceneContext GetSceneContextForScene(Scene scene)
-        {
-            SceneContext context = SceneContext.Find(scene);
-            if (context == null)
-            {
-                throw new ZenjectException(string.Format("No SceneContext in the scene '{0}'.", scene.name));
-            }
-
-            return context;
-        }
-
-        public SceneContext GetSceneContextForScene(string name)
-        {
-            SceneContext context = TryGetSceneContextForScene(name);
-            if (context == null)
-            {
-                throw new ZenjectException(string.Format("No SceneContext in the scene '{0}'.", name));
-            }
-
-            return context;
-        }
-
-        /// <summary>The scene's container; the ProjectContext's for the DontDestroyOnLoad scene; else null.</summary>
-        public DiContainer TryGetContainerForScene(Scene scene)
-        {
-            if (ProjectContext.HasInstance && ProjectContext.Instance.gameObject.scene == scene)
-            {
-                return ProjectContext.Instance.Container;
-            }
-
-            SceneContext context = SceneContext.Find(scene);
-            return context != null ? context.Container : null;
-        }
-
-        public DiContainer GetContainerForScene(Scene scene)
-        {
-            DiContainer container = TryGetContainerForScene(scene);
-            if (container == null)
-            {
-                throw new ZenjectException(string.Format("No SceneContext in the scene '{0}'.", scene.name));
-            }
-
-            return container;
         }
     }
 }

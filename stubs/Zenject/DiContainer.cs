@@ -95,20 +95,10 @@ namespace Zenject
         {
         }
 
-        public DiContainer(DiContainer parentContainer) : this(parentContainer == null ? Enumerable.Empty<DiContainer>() : new[] { parentContainer })
-        {
-        }
-
         public DiContainer(IEnumerable<DiContainer> parentContainers)
         {
             parents = (parentContainers ?? Enumerable.Empty<DiContainer>()).Where(p => p != null).Distinct().ToList();
             Bind(typeof(DiContainer)).FromInstance(this);
-        }
-
-        /// <summary>A new container whose parent is this one.</summary>
-        public DiContainer CreateSubContainer()
-        {
-            return new DiContainer(this);
         }
 
         #endregion
@@ -119,12 +109,6 @@ namespace Zenject
         public IEnumerable<DiContainer> ParentContainers
         {
             get { return parents; }
-        }
-
-        /// <summary>Every ancestor, nearest first.</summary>
-        public IEnumerable<DiContainer> AncestorContainers
-        {
-            get { return Levels().Skip(1).SelectMany(l => l); }
         }
 
         /// <summary>Where new game objects of this container go when no parent is given (inherited from the
@@ -141,11 +125,6 @@ namespace Zenject
 
         /// <summary>The context that owns this container (null for a container made by hand).</summary>
         public Context Context { get; internal set; }
-
-        public bool IsValidating
-        {
-            get { return false; }
-        }
 
         public bool IsInstalling { get; set; }
 
@@ -200,21 +179,6 @@ namespace Zenject
             return new ConcreteIdBinderGeneric<TContract>(StartBinding(new[] { typeof(TContract) }));
         }
 
-        public ConcreteIdBinderNonGeneric Bind<TContract1, TContract2>()
-        {
-            return Bind(typeof(TContract1), typeof(TContract2));
-        }
-
-        public ConcreteIdBinderNonGeneric Bind<TContract1, TContract2, TContract3>()
-        {
-            return Bind(typeof(TContract1), typeof(TContract2), typeof(TContract3));
-        }
-
-        public ConcreteIdBinderNonGeneric Bind<TContract1, TContract2, TContract3, TContract4>()
-        {
-            return Bind(typeof(TContract1), typeof(TContract2), typeof(TContract3), typeof(TContract4));
-        }
-
         public ConcreteIdBinderNonGeneric Bind(params Type[] contractTypes)
         {
             return Bind((IEnumerable<Type>)contractTypes);
@@ -229,19 +193,6 @@ namespace Zenject
             }
 
             return new ConcreteIdBinderNonGeneric(StartBinding(contracts));
-        }
-
-        /// <summary>Binds every interface of T to T.</summary>
-        public FromBinderNonGeneric BindInterfacesTo<T>()
-        {
-            return BindInterfacesTo(typeof(T));
-        }
-
-        public FromBinderNonGeneric BindInterfacesTo(Type type)
-        {
-            BindInfo info = StartBinding(type.GetInterfaces());
-            info.ToTypes.Add(type);
-            return new FromBinderNonGeneric(info);
         }
 
         /// <summary>Binds every interface of T and T itself to T.</summary>
@@ -266,37 +217,11 @@ namespace Zenject
             return new IdScopeArgConditionCopyNonLazyBinder(info);
         }
 
-        /// <summary>Binds each instance to its own type.</summary>
-        public void BindInstances(params object[] instances)
-        {
-            foreach (object instance in instances)
-            {
-                if (instance == null)
-                {
-                    throw new ZenjectException("BindInstances was given null.");
-                }
-
-                Bind(instance.GetType()).FromInstance(instance);
-            }
-        }
-
-        /// <summary>Removes the unnamed bindings of TContract, then starts a new one.</summary>
-        public ConcreteIdBinderGeneric<TContract> Rebind<TContract>()
-        {
-            Unbind<TContract>();
-            return Bind<TContract>();
-        }
-
         /// <summary>Binds a memory pool TPool of TItemContract (the pool is created once per binding).</summary>
         public MemoryPoolIdInitialSizeMaxSizeBinder<TItemContract> BindMemoryPool<TItemContract, TPool>()
             where TPool : IMemoryPool
         {
             return BindMemoryPoolCustomInterface<TItemContract, TPool, TPool>();
-        }
-
-        public MemoryPoolIdInitialSizeMaxSizeBinder<TItemContract> BindMemoryPool<TItemContract>()
-        {
-            return BindMemoryPool<TItemContract, MemoryPool<TItemContract>>();
         }
 
         public MemoryPoolIdInitialSizeMaxSizeBinder<TItemContract> BindMemoryPoolCustomInterface<TItemContract, TPoolConcrete, TPoolContract>(bool includeConcreteType = false)
@@ -316,17 +241,6 @@ namespace Zenject
             info.Creation.Custom = (container, context, concreteType) => container.CreateMemoryPool<TItemContract>(concreteType, poolInfo);
             info.Scope = ScopeKind.Cached;
             return new MemoryPoolIdInitialSizeMaxSizeBinder<TItemContract>(info, poolInfo);
-        }
-
-        /// <summary>Runs an Installer&lt;T&gt; (created and injected by this container).</summary>
-        public void Install<TInstaller>() where TInstaller : InstallerBase
-        {
-            Install<TInstaller>(new object[0]);
-        }
-
-        public void Install<TInstaller>(object[] extraArgs) where TInstaller : InstallerBase
-        {
-            Instantiate<TInstaller>(extraArgs).InstallBindings();
         }
 
         internal BindInfo StartBinding(IEnumerable<Type> contractTypes)
@@ -365,11 +279,6 @@ namespace Zenject
             return UnbindId(typeof(TContract), null);
         }
 
-        public bool Unbind(Type contractType)
-        {
-            return UnbindId(contractType, null);
-        }
-
         /// <summary>Removes the local bindings of TContract with this identifier.</summary>
         public bool UnbindId<TContract>(object identifier)
         {
@@ -398,41 +307,6 @@ namespace Zenject
             return removed;
         }
 
-        /// <summary>Removes every local binding (but the container's own DiContainer binding).</summary>
-        public void UnbindAll()
-        {
-            bindings.RemoveAll(b => !(b.Creation.Kind == FromKind.Instance && ReferenceEquals(b.Creation.Instance, this)));
-        }
-
-        #endregion
-
-        #region Has binding
-
-        public bool HasBinding<TContract>()
-        {
-            return HasBinding(new InjectContext(this, typeof(TContract)));
-        }
-
-        public bool HasBindingId<TContract>(object identifier)
-        {
-            return HasBinding(new InjectContext(this, typeof(TContract), identifier));
-        }
-
-        public bool HasBinding(Type contractType)
-        {
-            return HasBinding(new InjectContext(this, contractType));
-        }
-
-        public bool HasBindingId(Type contractType, object identifier)
-        {
-            return HasBinding(new InjectContext(this, contractType, identifier));
-        }
-
-        public bool HasBinding(InjectContext context)
-        {
-            return FindMatches(context, false).Count > 0;
-        }
-
         #endregion
 
         #region Resolving
@@ -445,16 +319,6 @@ namespace Zenject
         public object Resolve(Type contractType)
         {
             return Resolve(new InjectContext(this, contractType));
-        }
-
-        public TContract ResolveId<TContract>(object identifier)
-        {
-            return (TContract)ResolveId(typeof(TContract), identifier);
-        }
-
-        public object ResolveId(Type contractType, object identifier)
-        {
-            return Resolve(new InjectContext(this, contractType, identifier));
         }
 
         /// <summary>Resolves one instance; throws when there is none (unless optional: null) or more than one.</summary>
@@ -484,27 +348,6 @@ namespace Zenject
         public object TryResolveId(Type contractType, object identifier)
         {
             return Resolve(new InjectContext(this, contractType, identifier, true));
-        }
-
-        /// <summary>Every instance bound to TContract here and in the ancestors (this container's first).</summary>
-        public List<TContract> ResolveAll<TContract>()
-        {
-            return ResolveAll(new InjectContext(this, typeof(TContract))).Cast<TContract>().ToList();
-        }
-
-        public List<TContract> ResolveIdAll<TContract>(object identifier)
-        {
-            return ResolveAll(new InjectContext(this, typeof(TContract), identifier)).Cast<TContract>().ToList();
-        }
-
-        public IList ResolveAll(Type contractType)
-        {
-            return ResolveAll(new InjectContext(this, contractType)).ToList();
-        }
-
-        public IList ResolveIdAll(Type contractType, object identifier)
-        {
-            return ResolveAll(new InjectContext(this, contractType, identifier)).ToList();
         }
 
         public IEnumerable<object> ResolveAll(InjectContext context)
@@ -885,35 +728,6 @@ namespace Zenject
             }
         }
 
-        /// <summary>Injects the game object and returns its component T (which gets the extra arguments).</summary>
-        public T InjectGameObjectForComponent<T>(GameObject gameObject, IEnumerable<object> extraArgs = null) where T : Component
-        {
-            T component = gameObject.GetComponentInChildren<T>(true);
-            if (component == null)
-            {
-                throw new ZenjectException(string.Format("No component '{0}' under the game object '{1}'.", TypeName(typeof(T)), gameObject.name));
-            }
-
-            foreach (MonoBehaviour behaviour in ZenUtil.GetInjectableMonoBehaviours(gameObject))
-            {
-                if (ReferenceEquals(behaviour, component))
-                {
-                    Inject(behaviour, extraArgs);
-                }
-                else
-                {
-                    Inject(behaviour);
-                }
-            }
-
-            if (!(component is MonoBehaviour))
-            {
-                Inject(component, extraArgs);
-            }
-
-            return component;
-        }
-
         /// <summary>Queues an object to be injected when this container resolves its roots (or earlier, when it is handed out).</summary>
         public void QueueForInject(object instance)
         {
@@ -1016,16 +830,6 @@ namespace Zenject
 
         #region Instantiating
 
-        public T Instantiate<T>()
-        {
-            return (T)Instantiate(typeof(T), null);
-        }
-
-        public T Instantiate<T>(IEnumerable<object> extraArgs)
-        {
-            return (T)Instantiate(typeof(T), extraArgs);
-        }
-
         public object Instantiate(Type concreteType)
         {
             return Instantiate(concreteType, null);
@@ -1089,22 +893,6 @@ namespace Zenject
             return instance;
         }
 
-        /// <summary>Adds a component to a game object and injects it (its Awake is deferred until then).</summary>
-        public T InstantiateComponent<T>(GameObject gameObject) where T : Component
-        {
-            return (T)InstantiateComponent(typeof(T), gameObject, null);
-        }
-
-        public T InstantiateComponent<T>(GameObject gameObject, IEnumerable<object> extraArgs) where T : Component
-        {
-            return (T)InstantiateComponent(typeof(T), gameObject, extraArgs);
-        }
-
-        public Component InstantiateComponent(Type componentType, GameObject gameObject)
-        {
-            return InstantiateComponent(componentType, gameObject, null);
-        }
-
         public Component InstantiateComponent(Type componentType, GameObject gameObject, IEnumerable<object> extraArgs)
         {
             if (!typeof(Component).IsAssignableFrom(componentType))
@@ -1129,68 +917,6 @@ namespace Zenject
             {
                 UnityEngine.StandIn.Runtime.EndDeferAwake();
             }
-        }
-
-        public T InstantiateComponentOnNewGameObject<T>(string gameObjectName = null, IEnumerable<object> extraArgs = null) where T : Component
-        {
-            return (T)InstantiateComponent(typeof(T), CreateEmptyGameObject(gameObjectName ?? typeof(T).Name), extraArgs);
-        }
-
-        /// <summary>Copies a prefab (a GameObject or a component of one) under the parent (default: DefaultParent, else
-        /// the context's scene), injects the copy's MonoBehaviours before their Awake, and returns it.</summary>
-        public GameObject InstantiatePrefab(UObject prefab)
-        {
-            return InstantiatePrefab(prefab, null);
-        }
-
-        public GameObject InstantiatePrefab(UObject prefab, Transform parentTransform)
-        {
-            Component unused;
-            return InstantiatePrefabInternal(prefab, parentTransform, null, null, null, out unused);
-        }
-
-        public GameObject InstantiatePrefabResource(string resourcePath, Transform parentTransform = null)
-        {
-            return InstantiatePrefab(LoadPrefab(resourcePath), parentTransform);
-        }
-
-        public T InstantiatePrefabForComponent<T>(UObject prefab)
-        {
-            return (T)InstantiatePrefabForComponent(typeof(T), prefab, null, null);
-        }
-
-        public T InstantiatePrefabForComponent<T>(UObject prefab, IEnumerable<object> extraArgs)
-        {
-            return (T)InstantiatePrefabForComponent(typeof(T), prefab, null, extraArgs);
-        }
-
-        public T InstantiatePrefabForComponent<T>(UObject prefab, Transform parentTransform)
-        {
-            return (T)InstantiatePrefabForComponent(typeof(T), prefab, parentTransform, null);
-        }
-
-        public T InstantiatePrefabForComponent<T>(UObject prefab, Transform parentTransform, IEnumerable<object> extraArgs)
-        {
-            return (T)InstantiatePrefabForComponent(typeof(T), prefab, parentTransform, extraArgs);
-        }
-
-        /// <summary>Copies and injects a prefab; the component of that type in the copy gets the extra arguments and is returned.</summary>
-        public object InstantiatePrefabForComponent(Type concreteType, UObject prefab, Transform parentTransform, IEnumerable<object> extraArgs)
-        {
-            Component component;
-            InstantiatePrefabInternal(prefab, parentTransform, null, concreteType, extraArgs, out component);
-            return component;
-        }
-
-        public T InstantiatePrefabResourceForComponent<T>(string resourcePath, Transform parentTransform = null, IEnumerable<object> extraArgs = null)
-        {
-            return (T)InstantiatePrefabForComponent(typeof(T), LoadPrefab(resourcePath), parentTransform, extraArgs);
-        }
-
-        /// <summary>A new empty game object under DefaultParent (else at the root of the context's scene).</summary>
-        public GameObject CreateEmptyGameObject(string name)
-        {
-            return CreateEmptyGameObjectInternal(name, null);
         }
 
         private GameObject CreateEmptyGameObjectInternal(string name, Transform parent)
@@ -1263,17 +989,6 @@ namespace Zenject
             {
                 UnityEngine.StandIn.Runtime.EndDeferAwake();
             }
-        }
-
-        private static UObject LoadPrefab(string resourcePath)
-        {
-            UObject prefab = Resources.Load(resourcePath);
-            if (prefab == null)
-            {
-                throw new ZenjectException(string.Format("No prefab at the Resources path '{0}'.", resourcePath));
-            }
-
-            return prefab;
         }
 
         /// <summary>Objects made by a scene container without a parent go to that scene.</summary>

@@ -45,14 +45,4 @@ namespace Zenject
             Optional = true;
         }
     }
-
-    /// <summary>Same as [Inject(Source = InjectSources.Local)].</summary>
-    [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property | AttributeTargets.Method | AttributeTargets.Parameter, AllowMultiple = false, Inherited = true)]
-    public class InjectLocalAttribute : InjectAttributeBase
-    {
-        public InjectLocalAttribute()
-        {
-            Source = InjectSources.Local;
-        }
-    }
 }

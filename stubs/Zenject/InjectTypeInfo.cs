@@ -23,6 +23,11 @@ namespace Zenject
         public object DefaultValue;
         public Action<object, object> Setter;
 
+        public static InjectableInfo ForMember(Type memberType, string name, InjectAttributeBase attribute, Action<object, object> setter)
+        {
+            return new InjectableInfo { MemberType = memberType, Name = name, Id = attribute.Id, Optional = attribute.Optional, Source = attribute.Source, Setter = setter };
+        }
+
         public static InjectableInfo ForParameter(ParameterInfo parameter)
         {
             InjectAttributeBase attribute = parameter.GetCustomAttributes(typeof(InjectAttributeBase), true).Cast<InjectAttributeBase>().FirstOrDefault();
@@ -58,11 +63,6 @@ namespace Zenject
         public InjectableInfo[] ConstructorParameters = new InjectableInfo[0];
         public readonly List<InjectableInfo> Members = new List<InjectableInfo>();
         public readonly List<InjectMethodInfo> Methods = new List<InjectMethodInfo>();
-
-        public bool IsEmpty
-        {
-            get { return Members.Count == 0 && Methods.Count == 0; }
-        }
 
         public static InjectTypeInfo Get(Type type)
         {
@@ -107,15 +107,7 @@ namespace Zenject
                     }
 
                     FieldInfo f = field;
-                    info.Members.Add(new InjectableInfo
-                    {
-                        MemberType = field.FieldType,
-                        Name = field.Name,
-                        Id = attribute.Id,
-                        Optional = attribute.Optional,
-                        Source = attribute.Source,
-                        Setter = (target, value) => f.SetValue(target, value),
-                    });
+                    info.Members.Add(InjectableInfo.ForMember(field.FieldType, field.Name, attribute, (target, value) => f.SetValue(target, value)));
                 }
 
                 foreach (PropertyInfo property in t.GetProperties(DeclaredInstance))
@@ -143,15 +135,7 @@ namespace Zenject
                         setter = (target, value) => backing.SetValue(target, value);
                     }
 
-                    info.Members.Add(new InjectableInfo
-                    {
-                        MemberType = property.PropertyType,
-                        Name = property.Name,
-                        Id = attribute.Id,
-                        Optional = attribute.Optional,
-                        Source = attribute.Source,
-                        Setter = setter,
-                    });
+                    info.Members.Add(InjectableInfo.ForMember(property.PropertyType, property.Name, attribute, setter));
                 }
 
                 foreach (MethodInfo method in t.GetMethods(DeclaredInstance))

@@ -1,6 +1,6 @@
 // Replacement for the Zenject dependency-injection library, written for this project (not Zenject's source).
-// Installers: plain Installer<TDerived>, MonoInstaller (a MonoBehaviour listed by a context) and
-// ScriptableObjectInstaller (an asset listed by a context). Each gets its Container injected before
+// Installers: MonoInstaller (a MonoBehaviour listed by a context) and ScriptableObjectInstaller
+// (an asset listed by a context). Each gets its Container injected before
 // InstallBindings is called.
 
 using System;
@@ -8,34 +8,6 @@ using UnityEngine;
 
 namespace Zenject
 {
-    /// <summary>A plain-class installer.</summary>
-    public abstract class InstallerBase : IInstaller
-    {
-        [Inject]
-        private DiContainer container = null;
-
-        protected DiContainer Container
-        {
-            get { return container; }
-        }
-
-        public virtual bool IsEnabled
-        {
-            get { return true; }
-        }
-
-        public abstract void InstallBindings();
-    }
-
-    /// <summary>An installer run with Installer&lt;T&gt;.Install(container) or container.Install&lt;T&gt;().</summary>
-    public abstract class Installer<TDerived> : InstallerBase where TDerived : Installer<TDerived>
-    {
-        public static void Install(DiContainer container)
-        {
-            container.Instantiate<TDerived>().InstallBindings();
-        }
-    }
-
     /// <summary>Base of the MonoBehaviour installers.</summary>
     public abstract class MonoInstallerBase : MonoBehaviour, IInstaller
     {

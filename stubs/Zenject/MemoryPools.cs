@@ -1,9 +1,7 @@
 // Replacement for the Zenject dependency-injection library, written for this project (not Zenject's source).
 // Memory pools: MemoryPool<..., TValue> and MonoMemoryPool<..., TValue> (items are game objects, inactive
 // while in the pool), their settings, and the binder chain of DiContainer.BindMemoryPool:
-// WithId / WithInitialSize / WithFixedSize / WithMaxSize / ExpandByOneAtATime / ExpandByDoubling /
-// FromNew / FromComponentInNewPrefab(Resource) / FromNewComponentOnNewGameObject / FromMethod /
-// WithGameObjectName / UnderTransform / UnderTransformGroup / When... / NonLazy.
+// WithInitialSize / FromComponentInNewPrefab / UnderTransformGroup.
 
 using System;
 using System.Collections.Generic;
@@ -31,13 +29,6 @@ namespace Zenject
 
         public MemoryPoolSettings()
         {
-        }
-
-        public MemoryPoolSettings(int initialSize, int maxSize, PoolExpandMethods expandMethod)
-        {
-            InitialSize = initialSize;
-            MaxSize = maxSize;
-            ExpandMethod = expandMethod;
         }
     }
 
@@ -75,24 +66,9 @@ namespace Zenject
         void Despawn(TValue item);
     }
 
-    public interface IMemoryPool<TValue> : IDespawnableMemoryPool<TValue>
-    {
-        TValue Spawn();
-    }
-
     public interface IMemoryPool<in TParam1, TValue> : IDespawnableMemoryPool<TValue>
     {
         TValue Spawn(TParam1 param1);
-    }
-
-    public interface IMemoryPool<in TParam1, in TParam2, TValue> : IDespawnableMemoryPool<TValue>
-    {
-        TValue Spawn(TParam1 param1, TParam2 param2);
-    }
-
-    public interface IMemoryPool<in TParam1, in TParam2, in TParam3, TValue> : IDespawnableMemoryPool<TValue>
-    {
-        TValue Spawn(TParam1 param1, TParam2 param2, TParam3 param3);
     }
 
     /// <summary>How DiContainer hands a new pool its container, settings and item factory.</summary>
@@ -116,16 +92,6 @@ namespace Zenject
         private MemoryPoolSettings settings = MemoryPoolSettings.Default;
         private DiContainer container;
         private int activeCount;
-
-        protected DiContainer Container
-        {
-            get { return container; }
-        }
-
-        public IEnumerable<TContract> InactiveItems
-        {
-            get { return inactiveItems; }
-        }
 
         public int NumTotal
         {
@@ -281,20 +247,6 @@ namespace Zenject
         }
     }
 
-    public class MemoryPool<TValue> : MemoryPoolBase<TValue>, IMemoryPool<TValue>
-    {
-        public TValue Spawn()
-        {
-            TValue item = GetInternal();
-            Reinitialize(item);
-            return item;
-        }
-
-        protected virtual void Reinitialize(TValue item)
-        {
-        }
-    }
-
     public class MemoryPool<TParam1, TValue> : MemoryPoolBase<TValue>, IMemoryPool<TParam1, TValue>
     {
         public TValue Spawn(TParam1 param1)
@@ -305,34 +257,6 @@ namespace Zenject
         }
 
         protected virtual void Reinitialize(TParam1 param1, TValue item)
-        {
-        }
-    }
-
-    public class MemoryPool<TParam1, TParam2, TValue> : MemoryPoolBase<TValue>, IMemoryPool<TParam1, TParam2, TValue>
-    {
-        public TValue Spawn(TParam1 param1, TParam2 param2)
-        {
-            TValue item = GetInternal();
-            Reinitialize(param1, param2, item);
-            return item;
-        }
-
-        protected virtual void Reinitialize(TParam1 param1, TParam2 param2, TValue item)
-        {
-        }
-    }
-
-    public class MemoryPool<TParam1, TParam2, TParam3, TValue> : MemoryPoolBase<TValue>, IMemoryPool<TParam1, TParam2, TParam3, TValue>
-    {
-        public TValue Spawn(TParam1 param1, TParam2 param2, TParam3 param3)
-        {
-            TValue item = GetInternal();
-            Reinitialize(param1, param2, param3, item);
-            return item;
-        }
-
-        protected virtual void Reinitialize(TParam1 param1, TParam2 param2, TParam3 param3, TValue item)
         {
         }
     }
@@ -377,46 +301,7 @@ namespace Zenject
         }
     }
 
-    public class MonoMemoryPool<TValue> : MemoryPool<TValue> where TValue : Component
-    {
-        private readonly MonoPoolItems items = new MonoPoolItems();
-
-        protected override void OnCreated(TValue item) { items.OnCreated(item); }
-
-        protected override void OnDestroyed(TValue item) { items.OnDestroyed(item); }
-
-        protected override void OnSpawned(TValue item) { items.OnSpawned(item); }
-
-        protected override void OnDespawned(TValue item) { items.OnDespawned(item); }
-    }
-
     public class MonoMemoryPool<TParam1, TValue> : MemoryPool<TParam1, TValue> where TValue : Component
-    {
-        private readonly MonoPoolItems items = new MonoPoolItems();
-
-        protected override void OnCreated(TValue item) { items.OnCreated(item); }
-
-        protected override void OnDestroyed(TValue item) { items.OnDestroyed(item); }
-
-        protected override void OnSpawned(TValue item) { items.OnSpawned(item); }
-
-        protected override void OnDespawned(TValue item) { items.OnDespawned(item); }
-    }
-
-    public class MonoMemoryPool<TParam1, TParam2, TValue> : MemoryPool<TParam1, TParam2, TValue> where TValue : Component
-    {
-        private readonly MonoPoolItems items = new MonoPoolItems();
-
-        protected override void OnCreated(TValue item) { items.OnCreated(item); }
-
-        protected override void OnDestroyed(TValue item) { items.OnDestroyed(item); }
-
-        protected override void OnSpawned(TValue item) { items.OnSpawned(item); }
-
-        protected override void OnDespawned(TValue item) { items.OnDespawned(item); }
-    }
-
-    public class MonoMemoryPool<TParam1, TParam2, TParam3, TValue> : MemoryPool<TParam1, TParam2, TParam3, TValue> where TValue : Component
     {
         private readonly MonoPoolItems items = new MonoPoolItems();
 
@@ -451,18 +336,6 @@ namespace Zenject
 
         internal CreationInfo Item { get; private set; }
 
-        public ConditionCopyNonLazyBinder UnderTransform(Transform parent)
-        {
-            Item.Parent = parent;
-            return this;
-        }
-
-        public ConditionCopyNonLazyBinder UnderTransform(Func<InjectContext, Transform> parentGetter)
-        {
-            Item.ParentGetter = parentGetter;
-            return this;
-        }
-
         /// <summary>Under a game object of this name (made when missing) under the container's DefaultParent or at its scene's root.</summary>
         public ConditionCopyNonLazyBinder UnderTransformGroup(string groupName)
         {
@@ -476,12 +349,6 @@ namespace Zenject
         internal NameTransformConditionCopyNonLazyBinder(BindInfo bindInfo, CreationInfo item) : base(bindInfo, item)
         {
         }
-
-        public TransformConditionCopyNonLazyBinder WithGameObjectName(string gameObjectName)
-        {
-            Item.GameObjectName = gameObjectName;
-            return this;
-        }
     }
 
     /// <summary>How the pool's items are made (default: FromNew).</summary>
@@ -493,26 +360,6 @@ namespace Zenject
         }
 
         internal MemoryPoolBindInfo PoolInfo { get; private set; }
-
-        /// <summary>Items of a type derived from TContract.</summary>
-        public FactoryFromBinder<TContract> To<TConcrete>() where TConcrete : TContract
-        {
-            PoolInfo.ItemType = typeof(TConcrete);
-            return this;
-        }
-
-        public ConditionCopyNonLazyBinder FromNew()
-        {
-            PoolInfo.Item.Kind = FromKind.New;
-            return this;
-        }
-
-        public ConditionCopyNonLazyBinder FromMethod(Func<DiContainer, TContract> method)
-        {
-            PoolInfo.Item.Kind = FromKind.Method;
-            PoolInfo.Item.Method = context => method(context.Container);
-            return this;
-        }
 
         /// <summary>Each item is the component in a new, injected copy of the prefab.</summary>
         public NameTransformConditionCopyNonLazyBinder FromComponentInNewPrefab(UObject prefab)
@@ -526,19 +373,6 @@ namespace Zenject
             PoolInfo.Item.Prefab = prefab;
             return new NameTransformConditionCopyNonLazyBinder(BindInfo, PoolInfo.Item);
         }
-
-        public NameTransformConditionCopyNonLazyBinder FromComponentInNewPrefabResource(string resourcePath)
-        {
-            PoolInfo.Item.Kind = FromKind.ComponentInNewPrefabResource;
-            PoolInfo.Item.ResourcePath = resourcePath;
-            return new NameTransformConditionCopyNonLazyBinder(BindInfo, PoolInfo.Item);
-        }
-
-        public NameTransformConditionCopyNonLazyBinder FromNewComponentOnNewGameObject()
-        {
-            PoolInfo.Item.Kind = FromKind.NewComponentOnNewGameObject;
-            return new NameTransformConditionCopyNonLazyBinder(BindInfo, PoolInfo.Item);
-        }
     }
 
     public class MemoryPoolExpandBinder<TContract> : FactoryFromBinder<TContract>
@@ -546,31 +380,12 @@ namespace Zenject
         internal MemoryPoolExpandBinder(BindInfo bindInfo, MemoryPoolBindInfo poolInfo) : base(bindInfo, poolInfo)
         {
         }
-
-        public FactoryFromBinder<TContract> ExpandByOneAtATime()
-        {
-            PoolInfo.Settings.ExpandMethod = PoolExpandMethods.OneAtATime;
-            return this;
-        }
-
-        public FactoryFromBinder<TContract> ExpandByDoubling()
-        {
-            PoolInfo.Settings.ExpandMethod = PoolExpandMethods.Double;
-            return this;
-        }
     }
 
     public class MemoryPoolMaxSizeBinder<TContract> : MemoryPoolExpandBinder<TContract>
     {
         internal MemoryPoolMaxSizeBinder(BindInfo bindInfo, MemoryPoolBindInfo poolInfo) : base(bindInfo, poolInfo)
         {
-        }
-
-        /// <summary>Inactive items beyond this count are destroyed when despawned.</summary>
-        public MemoryPoolExpandBinder<TContract> WithMaxSize(int size)
-        {
-            PoolInfo.Settings.MaxSize = size;
-            return this;
         }
     }
 
@@ -586,15 +401,6 @@ namespace Zenject
             PoolInfo.Settings.InitialSize = size;
             return this;
         }
-
-        /// <summary>Exactly this many items; spawning more throws.</summary>
-        public FactoryFromBinder<TContract> WithFixedSize(int size)
-        {
-            PoolInfo.Settings.InitialSize = size;
-            PoolInfo.Settings.MaxSize = size;
-            PoolInfo.Settings.ExpandMethod = PoolExpandMethods.Disabled;
-            return this;
-        }
     }
 
     /// <summary>What DiContainer.BindMemoryPool returns.</summary>
@@ -602,12 +408,6 @@ namespace Zenject
     {
         internal MemoryPoolIdInitialSizeMaxSizeBinder(BindInfo bindInfo, MemoryPoolBindInfo poolInfo) : base(bindInfo, poolInfo)
         {
-        }
-
-        public MemoryPoolInitialSizeMaxSizeBinder<TContract> WithId(object identifier)
-        {
-            BindInfo.Identifier = identifier;
-            return this;
         }
     }
 

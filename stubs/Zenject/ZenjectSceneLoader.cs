@@ -44,18 +44,6 @@ namespace Zenject
             return SceneManager.LoadSceneAsync(sceneName, loadMode);
         }
 
-        public void LoadScene(int sceneIndex, LoadSceneMode loadMode = LoadSceneMode.Single, Action<DiContainer> extraBindings = null, LoadSceneRelationship containerMode = LoadSceneRelationship.None, Action<DiContainer> extraBindingsLate = null)
-        {
-            PrepareForLoadScene(loadMode, extraBindings, extraBindingsLate, containerMode);
-            SceneManager.LoadScene(sceneIndex, loadMode);
-        }
-
-        public AsyncOperation LoadSceneAsync(int sceneIndex, LoadSceneMode loadMode = LoadSceneMode.Single, Action<DiContainer> extraBindings = null, LoadSceneRelationship containerMode = LoadSceneRelationship.None, Action<DiContainer> extraBindingsLate = null)
-        {
-            PrepareForLoadScene(loadMode, extraBindings, extraBindingsLate, containerMode);
-            return SceneManager.LoadSceneAsync(sceneIndex, loadMode);
-        }
-
         private void PrepareForLoadScene(LoadSceneMode loadMode, Action<DiContainer> extraBindings, Action<DiContainer> extraBindingsLate, LoadSceneRelationship containerMode)
         {
             if (loadMode == LoadSceneMode.Single && containerMode != LoadSceneRelationship.None)

@@ -60,45 +60,6 @@ namespace UnityEngine
 
         public static Quaternion Euler(Vector3 euler) { return Euler(euler.x, euler.y, euler.z); }
 
-        public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
-        {
-            forward = forward.normalized;
-            if (forward.sqrMagnitude == 0f) return identity;
-            var right = Vector3.Cross(upwards, forward).normalized;
-            if (right.sqrMagnitude == 0f) right = Vector3.Cross(Vector3.up, forward).normalized;
-            if (right.sqrMagnitude == 0f) right = Vector3.right;
-            var up = Vector3.Cross(forward, right);
-            // rotation matrix columns: right, up, forward
-            float m00 = right.x, m01 = up.x, m02 = forward.x;
-            float m10 = right.y, m11 = up.y, m12 = forward.y;
-            float m20 = right.z, m21 = up.z, m22 = forward.z;
-            float trace = m00 + m11 + m22;
-            Quaternion q;
-            if (trace > 0f)
-            {
-                float s = (float)Math.Sqrt(trace + 1f) * 2f;
-                q = new Quaternion((m21 - m12) / s, (m02 - m20) / s, (m10 - m01) / s, 0.25f * s);
-            }
-            else if (m00 > m11 && m00 > m22)
-            {
-                float s = (float)Math.Sqrt(1f + m00 - m11 - m22) * 2f;
-                q = new Quaternion(0.25f * s, (m01 + m10) / s, (m02 + m20) / s, (m21 - m12) / s);
-            }
-            else if (m11 > m22)
-            {
-                float s = (float)Math.Sqrt(1f + m11 - m00 - m22) * 2f;
-                q = new Quaternion((m01 + m10) / s, 0.25f * s, (m12 + m21) / s, (m02 - m20) / s);
-            }
-            else
-            {
-                float s = (float)Math.Sqrt(1f + m22 - m00 - m11) * 2f;
-                q = new Quaternion((m02 + m20) / s, (m12 + m21) / s, 0.25f * s, (m10 - m01) / s);
-            }
-            return q;
-        }
-
-        public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
-
         /// <summary>Euler angles in degrees, each in [0, 360).</summary>
         public Vector3 eulerAngles
         {

@@ -17,13 +17,9 @@ namespace UnityEngine.SceneManagement
         internal Scene(int handle) { handleValue = handle; }
 
         internal SceneData Data { get { return SceneRegistry.Get(handleValue); } }
-
-        public int handle { get { return handleValue; } }
         public string name { get { return Data?.Name; } }
         public string path { get { return Data?.Path ?? ""; } }
-        public int buildIndex { get { return Data?.BuildIndex ?? -1; } }
         public bool isLoaded { get { var d = Data; return d != null && d.State == SceneState.Loaded; } }
-        public int rootCount { get { return Data?.Roots.Count ?? 0; } }
 
         public bool IsValid() { var d = Data; return d != null && d.State != SceneState.Unloaded; }
 

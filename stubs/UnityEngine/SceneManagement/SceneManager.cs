@@ -56,22 +56,11 @@ namespace UnityEngine.SceneManagement
 
         public static void LoadScene(string sceneName, LoadSceneMode mode) { SceneRegistry.QueueLoad(sceneName, mode, null); }
 
-        public static void LoadScene(int sceneBuildIndex) { LoadScene(sceneBuildIndex, LoadSceneMode.Single); }
-
-        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) { SceneRegistry.QueueLoad(SceneRegistry.NameOf(sceneBuildIndex), mode, null); }
-
-        public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
-
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
         {
             var op = new AsyncOperation();
             SceneRegistry.QueueLoad(sceneName, mode, op);
             return op;
-        }
-
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode)
-        {
-            return LoadSceneAsync(SceneRegistry.NameOf(sceneBuildIndex), mode);
         }
 
         /// <summary>Moves a root GameObject (with its children) to another loaded scene.</summary>
@@ -84,7 +73,5 @@ namespace UnityEngine.SceneManagement
         }
 
         public static AsyncOperation UnloadSceneAsync(Scene scene) { return SceneRegistry.QueueUnload(scene.Data); }
-
-        public static AsyncOperation UnloadSceneAsync(string sceneName) { return UnloadSceneAsync(GetSceneByName(sceneName)); }
     }
 }

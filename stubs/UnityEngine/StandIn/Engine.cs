@@ -450,14 +450,6 @@ namespace UnityEngine.StandIn
             ProcessDestroyQueue();
             Time.Advance();
         }
-
-        /// <summary>Sends a message (OnApplicationPause...) to every live, active and enabled behaviour.</summary>
-        internal static void Broadcast(string message, params object[] args)
-        {
-            SortBehaviours();
-            foreach (var mb in behaviours.ToArray())
-                if (Runs(mb)) Messages.Send(mb, message, args);
-        }
     }
 
     /// <summary>Finds message methods (Awake, Update...) by reflection up the class chain, whatever their access; cached per type.</summary>

@@ -15,23 +15,6 @@ namespace UnityEngine.StandIn
         /// <summary>The URLs passed to Application.OpenURL, in order.</summary>
         public static List<string> OpenedUrls { get; } = new List<string>();
 
-        /// <summary>Frames run since Reset (Time.frameCount).</summary>
-        public static int FrameCount { get { return Time.frameCount; } }
-
-        /// <summary>Application.version (default "1.0.0").</summary>
-        public static string Version
-        {
-            get { return Application.versionValue; }
-            set { Application.versionValue = value; }
-        }
-
-        /// <summary>Application.internetReachability (default ReachableViaLocalAreaNetwork).</summary>
-        public static NetworkReachability InternetReachability
-        {
-            get { return Application.reachability; }
-            set { Application.reachability = value; }
-        }
-
         /// <summary>
         /// Drops every object, scene, registered scene builder and resource, coroutine, timer, the PlayerPrefs cache and the static
         /// events of SceneManager and Application; time to 0, timeScale 1, Random reseeded. Creates <paramref name="persistentDataPath"/>.
@@ -120,14 +103,5 @@ namespace UnityEngine.StandIn
         public static void BeginDeferAwake() { Engine.BeginDeferAwake(); }
 
         public static void EndDeferAwake() { Engine.EndDeferAwake(); }
-
-        /// <summary>OnApplicationPause(paused) to every active behaviour.</summary>
-        public static void SendApplicationPause(bool paused) { Engine.Broadcast("OnApplicationPause", paused); }
-
-        /// <summary>OnApplicationFocus(focused) to every active behaviour.</summary>
-        public static void SendApplicationFocus(bool focused) { Engine.Broadcast("OnApplicationFocus", focused); }
-
-        /// <summary>OnApplicationQuit() to every active behaviour, as the player does when it stops.</summary>
-        public static void SendApplicationQuit() { Engine.Broadcast("OnApplicationQuit"); }
     }
 }

@@ -57,13 +57,6 @@ namespace UnityEngine.StandIn
             builders[name] = builder;
         }
 
-        /// <summary>The registered scene at that build index (registration order).</summary>
-        internal static string NameOf(int buildIndex)
-        {
-            if (buildIndex < 0 || buildIndex >= names.Count) throw new ArgumentException("Scene with build index " + buildIndex + " is not registered.");
-            return names[buildIndex];
-        }
-
         internal static SceneData Get(int handle) { return handle != 0 && all.TryGetValue(handle, out var d) ? d : null; }
 
         /// <summary>Loaded and loading scenes, in load order, without the DontDestroyOnLoad scene.</summary>
