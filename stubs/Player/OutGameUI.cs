@@ -26,6 +26,9 @@ using Selrolor.Zombicide.UI.Gachas;
 using Selrolor.Zombicide.UI.Gachas.Groups.Characters;
 using Selrolor.Zombicide.UI.PeriodicReward;
 using Selrolor.Zombicide.UI.Purchases;
+using Selrolor.Zombicide.UI.Purchases.Lists;
+using Selrolor.Zombicide.UI.Hospitals;
+using Selrolor.Zombicide.Services.AmplitudeSDK.Handlers;
 using Selrolor.Zombicide.UI.WarningPopup;
 using Selrolor.Zombicide.Types;
 using Selrolor.Zombicide.UI.Tutorial;
@@ -194,6 +197,29 @@ namespace Player
             claim.gameObject.AddComponent<UIAchievementClaimRewardPromisedAction>();
             Wire(claim);
             CloseButton(achievements, UIWindowID.achievements);
+
+            // the hospital: installed with the hospital, its instant heal bought by its button for all the patients
+            var hospital = Window(group, UIWindowID.hospital);
+            hospital.AddComponent<UIHospitalInstantHealInstaller>();
+            Trade<UIHospitalInstantHealTradePromisedAction>(hospital, "InstantHealButton", TradeOperation.Buy);
+            CloseButton(hospital, UIWindowID.hospital);
+
+            // the shop: opened by the camp's shop button, its shop events handler bound for it; its list, installed with
+            // the purchases, instantiates an item a pack shown, whose buy button purchases it
+            var shopButton = Button(camp, "ShopButton");
+            shopButton.gameObject.AddComponent<UIPurchasesListOpenAction>();
+            Wire(shopButton);
+            var shop = Window(group, UIWindowID.shop);
+            shop.AddComponent<ZenjectBinding>().components = new Component[] { shop.AddComponent<AmplitudeShopEventsHandler>() };
+            shop.AddComponent<UIPurchasesListInstaller>();
+            var purchasesList = Child(shop, "List", typeof(RectTransform));
+            var purchaseItem = Runtime.CreateAsset("PurchaseItem");
+            purchaseItem.AddComponent<UIPurchaseInstaller>();
+            var purchaseBuy = Button(purchaseItem, "BuyButton");
+            // (a prefab's click reaches its action through a persistent call; listeners added here would not be copied)
+            purchaseBuy.gameObject.AddComponent<UIPurchasePromisedAction>();
+            Set(purchasesList.AddComponent<UIPurchasesList>(), "uiListItemSlot", new InstantiationSlot { prefab = purchaseItem.transform, parent = purchasesList.transform });
+            CloseButton(shop, UIWindowID.shop);
 
             // the settings: the audio toggles, installed with the audio manager
             var settings = Window(group, UIWindowID.settings);
