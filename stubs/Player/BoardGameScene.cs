@@ -318,7 +318,7 @@ namespace Player
 
         /// <summary>
         /// A level as the level editor makes it: the tile, the door of the building, the survivors' spawn in S0, a zombie
-        /// spawn in S2 (under the holder of the spawners, whose order is their id), a walker in S1, a search in B1, the exit in S3 and the goal "reach the exit"
+        /// spawn in S2 (under the holder of the spawners, whose order is their id), a walker in S1, a search in B1, the exit in S2 (the survivors' path: S0 - S1 - S2 is one turn's move past the walker) and the goal "reach the exit"
         /// </summary>
         private static GameObject BuildLevel(string name)
         {
@@ -341,7 +341,7 @@ namespace Player
             walker.zombieSpecies = ZombieSpecies.STANDARD;
             walker.health = 1;
             Set(Setter<SearchTokenSetter>(map, "Search", ZONE_STEP, ZONE_STEP), "_searchId", "search_01");
-            var exit = Setter<ExitSetter>(map, "Exit", 2f * ZONE_STEP, ZONE_STEP);
+            var exit = Setter<ExitSetter>(map, "Exit", 2f * ZONE_STEP, 1.5f);
 
             var goal = Child(goals, "ReachExit").AddComponent<ReachExitZoneGoal>();
             Set(goal, "exitToken", exit);

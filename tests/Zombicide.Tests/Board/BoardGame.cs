@@ -4,7 +4,9 @@ using Player;
 using Selrolor.Zombicide.Backend;
 using Selrolor.Zombicide.Backend.Types;
 using Selrolor.Zombicide.Constants;
+using Selrolor.Zombicide;
 using Selrolor.Zombicide.Ingame;
+using Selrolor.Zombicide.Ingame.UI;
 using Selrolor.Zombicide.Tools;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -37,6 +39,26 @@ namespace Zombicide.Tests.Board
             });
             Runtime.RunUntil(() => Object.FindObjectOfType<BoardGameSetuper>() != null && Object.FindObjectOfType<BoardGameSetuper>().IsSetUp, frames);
             return Object.FindObjectOfType<BoardGameSetuper>();
+        }
+
+        /// <summary>Attacks with the left hand's weapon through its action button, swipes the dice and keeps the roll</summary>
+        public static void Attack(BoardGamePlayerTurn turn)
+        {
+            turn.EnterCombatMode((IBoardWeapon)turn.CurrentCharacter.Hands.LeftHandWeapon);
+            OnBoardUIManager.Instance.ShownActions.First(x => x.ActionType == ActionType.Combat).OnClicked();
+            RollDice();
+            Runtime.RunUntil(() => !turn.IsWorking, 600);
+        }
+
+        /// <summary>Swipes the dice roller shown by an action and keeps its roll</summary>
+        public static DiceRollerUI RollDice()
+        {
+            var roller = Resources.FindObjectsOfTypeAll<DiceRollerUI>().First();
+            Runtime.RunUntil(() => roller.IsDisplayed, 300);
+            InputManager.Swipe(SwipeDirection.Right);
+            Runtime.RunUntil(() => roller.LastResults != null && !roller.IsRolling, 300);
+            if (roller.RerollButtonsDisplayed) roller.ConfirmClicked();
+            return roller;
         }
 
         public static void AssertNoErrors()

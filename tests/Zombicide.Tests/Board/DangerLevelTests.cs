@@ -1,0 +1,44 @@
+using System.Collections.Generic;
+using System.Linq;
+using Selrolor.Zombicide;
+using Selrolor.Zombicide.Ingame;
+using Selrolor.Zombicide.Ingame.UI;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Zombicide.Tests.Board
+{
+    [Collection("Engine")]
+    public class DangerLevelTests
+    {
+        /// <summary>The mission's yellow threshold set to 1 through the game's own override of the mission settings: the walker's kill makes the danger yellow</summary>
+        [Fact]
+        public void ExperienceFromAKillRaisesTheDangerLevel()
+        {
+            Parameters.UpdatedParameters(new Dictionary<string, object> { { "override_mission_settings", true }, { "mission_settings", new Dictionary<string, object> { { "lvl_yellow", 1 } } } });
+            try
+            {
+                BoardGame.Load();
+            }
+            finally
+            {
+                Parameters.UpdatedParameters("override_mission_settings", false);
+            }
+            var game = BoardGameController.Instance;
+            var turn = game.BoardPlayerTurn;
+            Runtime.RunUntil(() => OnBoardUIManager.Instance.ShownActions.Count > 0, 300);
+            Assert.Equal(DangerLevel.Blue, game.BoardDangerLevel.DangerLevel);
+
+            while (game.BoardInfoHolder.AllMapZombies.Count > 0 && turn.CurrentCharacter.ActionPoints.LeftActions > 0)
+            {
+                BoardGame.Attack(turn);
+            }
+            Runtime.RunUntil(() => !game.BoardDangerLevel.IsWorking, 600);
+
+            BoardGame.AssertNoErrors();
+            Assert.Empty(game.BoardInfoHolder.AllMapZombies);
+            Assert.Equal(1, game.BoardDangerLevel.ExperiencePoints);
+            Assert.Equal(DangerLevel.Yellow, game.BoardDangerLevel.DangerLevel);
+        }
+    }
+}

@@ -1,0 +1,41 @@
+using System.Linq;
+using Selrolor.Zombicide;
+using Selrolor.Zombicide.Ingame;
+using Selrolor.Zombicide.Ingame.Map;
+using Selrolor.Zombicide.Ingame.Missions;
+using Selrolor.Zombicide.Ingame.UI;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Zombicide.Tests.Board
+{
+    [Collection("Engine")]
+    public class GoalTests
+    {
+        /// <summary>Doug moves past the walker to the exit in one move (three actions); the goal ends the game won and the end flow begins the mission pass</summary>
+        [Fact]
+        public void ReachingTheExitEndsTheGameWonAndTheEndFlowBeginsTheMissionPass()
+        {
+            BoardGame.Load();
+            var game = BoardGameController.Instance;
+            Runtime.RunUntil(() => OnBoardUIManager.Instance.ShownActions.Count > 0, 300);
+            var survivor = game.BoardPlayerTurn.CurrentCharacter;
+            var exit = Object.FindObjectOfType<ExitSetter>().GetAssignedToken().GetZone();
+
+            OnBoardUIManager.Instance.ShownActions.First(x => x.ActionType == ActionType.Move && x.AssignedElement == exit).OnClicked();
+            Runtime.RunUntil(() => Object.FindObjectOfType<UIResultScreen>() != null, 600);
+
+            Assert.Same(exit, survivor.GetZone());
+            Assert.Equal(GameTurn.GameOver, game.GameTurn);
+            Assert.Equal(MissionStatus.Succseed, game.ProgressManager.MissionStatus);
+            bool ended = false;
+            Object.FindObjectOfType<BoardGameEndFlowHandler>().EndBoardGame().Then(() => ended = true);
+            Runtime.RunUntil(() => ended, 300);
+
+            BoardGame.AssertNoErrors();
+            Assert.True(ended);
+            Assert.True(game.Mission.IsMissionPassTransactionActive);
+        }
+    }
+}

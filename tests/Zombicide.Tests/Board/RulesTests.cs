@@ -1,0 +1,64 @@
+using System.Linq;
+using Selrolor.Zombicide;
+using Selrolor.Zombicide.Ingame;
+using Selrolor.Zombicide.Ingame.Characters;
+using Selrolor.Zombicide.Ingame.UI;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Zombicide.Tests.Board
+{
+    /// <summary>The rules on the first mission's board: streets S0 (Doug) - S1 (walker) - S2 (zombie spawn), the closed door S0 - B0</summary>
+    [Collection("Engine")]
+    public class RulesTests
+    {
+        [Fact]
+        public void MovingOutOfAZoneWithZombiesCostsMoreAndAClosedDoorBlocks()
+        {
+            BoardGame.Load();
+            var board = BoardGameController.Instance.BoardInfoHolder;
+            var nodes = new SurvivorPathFinder().GetAllMoveNodes(board.AllMapCharacters.Single());
+            int Cost(string zone) => nodes.Single(x => x.zone.name == zone).cost;
+
+            Assert.Equal(1, Cost("S1"));
+            Assert.Equal(3, Cost("S2"));
+            Assert.Equal(4, Cost("S3"));
+            Assert.False(nodes.Single(x => x.zone.name == "B0").canBeVisited);
+        }
+
+        [Fact]
+        public void ZombiesMoveTowardTheSurvivorTheySee()
+        {
+            BoardGame.Load();
+            var game = BoardGameController.Instance;
+            Runtime.RunUntil(() => OnBoardUIManager.Instance.ShownActions.Count > 0, 300);
+            var doug = game.BoardPlayerTurn.CurrentCharacter;
+            var walker = game.BoardInfoHolder.AllMapZombies.Single();
+            Assert.NotSame(doug.GetZone(), walker.GetZone());
+
+            game.BoardPlayerTurn.EndTurn();
+            Runtime.RunUntil(() => game.GameTurn == GameTurn.PlayerTurn, 3000);
+
+            BoardGame.AssertNoErrors();
+            Assert.Same(doug.GetZone(), walker.GetZone());
+            Assert.Contains(walker, doug.GetZone().GetZoneZombies());
+        }
+
+        /// <summary>The deck's weights for the level: the first spawn draws only walkers, blue never draws the toxic walkers (weight 0), red does</summary>
+        [Fact]
+        public void SpawnCardsAreDrawnByTheWeightsOfTheDangerLevel()
+        {
+            BoardGame.Load();
+            var spawner = BoardGameController.Instance.BoardGameSpawnerManager;
+
+            var first = Enumerable.Range(0, 100).Select(_ => spawner.GetRandomSpawnCard(DangerLevel.Blue, true)).ToList();
+            var blue = Enumerable.Range(0, 100).Select(_ => spawner.GetRandomSpawnCard(DangerLevel.Blue)).ToList();
+            var red = Enumerable.Range(0, 100).Select(_ => spawner.GetRandomSpawnCard(DangerLevel.Red)).ToList();
+
+            Assert.All(first, x => Assert.Equal(ZombieType.WALKER, x.ZombieType));
+            Assert.All(blue, x => Assert.True(x.WeightBlue > 0));
+            Assert.True(blue.Select(x => x.ZombieType).Distinct().Count() > 1);
+            Assert.Contains(red, x => x.WeightBlue == 0);
+        }
+    }
+}
