@@ -318,7 +318,8 @@ namespace Player
 
         /// <summary>
         /// A level as the level editor makes it: the tile, the door of the building, the survivors' spawn in S0, a zombie
-        /// spawn in S2 (under the holder of the spawners, whose order is their id), a walker in S1, a search in B1, the exit in S2 (the survivors' path: S0 - S1 - S2 is one turn's move past the walker) and the goal "reach the exit"
+        /// spawn in S2 (under the holder of the spawners, whose order is their id), a walker in S1, a search and an objective in S0, a search in B1, the exit in S1 and the goals (as the mission's
+        /// "collect_objectives" with one objective) "collect the objective", then "reach the exit"
         /// </summary>
         private static GameObject BuildLevel(string name)
         {
@@ -340,8 +341,14 @@ namespace Player
             walker.zombieType = ZombieType.WALKER;
             walker.zombieSpecies = ZombieSpecies.STANDARD;
             walker.health = 1;
-            Set(Setter<SearchTokenSetter>(map, "Search", ZONE_STEP, ZONE_STEP), "_searchId", "search_01");
-            var exit = Setter<ExitSetter>(map, "Exit", 2f * ZONE_STEP, 1.5f);
+            Set(Setter<SearchTokenSetter>(map, "Search", ZONE_STEP, ZONE_STEP), "_searchId", "se_1");
+            Set(Setter<SearchTokenSetter>(map, "SearchStart", -1.5f, -1.5f), "_searchId", "se_1");
+            var objective = Setter<ObjectiveTokenSetter>(map, "Objective", 1.5f, -1.5f);
+            var exit = Setter<ExitSetter>(map, "Exit", ZONE_STEP, 1.5f);
+
+            var collect = Child(goals, "CollectObjective").AddComponent<CollectObjectivesGoal>();
+            collect.objectives = new[] { new CollectObjectivesGoal.ObjectiveInfo { objectiveToCollect = objective, expiernce = 1, tokensToChange = new GameObject[0] } };
+            Set(collect, "_descriptionLocalizeID", "lo_ig_mission_goal_collect_objectives");
 
             var goal = Child(goals, "ReachExit").AddComponent<ReachExitZoneGoal>();
             Set(goal, "exitToken", exit);

@@ -97,6 +97,13 @@ namespace UnityEngine.StandIn
             if (v == null) return null;
             if (v is Object o) return map.TryGetValue(o, out var mapped) ? mapped : o;
             var t = v.GetType();
+            if (t.IsValueType && !t.IsPrimitive && !t.IsEnum && t.IsDefined(typeof(SerializableAttribute), false) && depth <= MaxDepth)
+            {
+                // a serialized struct (e.g. a goal's objective entry): its references are remapped too, as Unity does
+                var copy = Activator.CreateInstance(t);
+                Copy(v, copy, map, depth + 1);
+                return copy;
+            }
             if (t.IsValueType || v is string || depth > MaxDepth) return v;
             if (v is Array arr && t.GetArrayRank() == 1)
             {

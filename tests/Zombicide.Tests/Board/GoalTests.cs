@@ -13,7 +13,7 @@ namespace Zombicide.Tests.Board
     [Collection("Engine")]
     public class GoalTests
     {
-        /// <summary>Doug moves past the walker to the exit in one move (three actions); the goal ends the game won and the end flow begins the mission pass</summary>
+        /// <summary>Doug collects the objective, then moves to the exit: the last goal ends the game won and the end flow begins the mission pass</summary>
         [Fact]
         public void ReachingTheExitEndsTheGameWonAndTheEndFlowBeginsTheMissionPass()
         {
@@ -23,6 +23,8 @@ namespace Zombicide.Tests.Board
             var survivor = game.BoardPlayerTurn.CurrentCharacter;
             var exit = Object.FindObjectOfType<ExitSetter>().GetAssignedToken().GetZone();
 
+            OnBoardUIManager.Instance.ShownActions.First(x => x.ActionType == ActionType.Collect).OnClicked();
+            Runtime.RunUntil(() => !game.BoardPlayerTurn.IsWorking && OnBoardUIManager.Instance.ShownActions.Any(x => x.AssignedElement == exit), 600);
             OnBoardUIManager.Instance.ShownActions.First(x => x.ActionType == ActionType.Move && x.AssignedElement == exit).OnClicked();
             Runtime.RunUntil(() => Object.FindObjectOfType<UIResultScreen>() != null, 600);
 

@@ -1,0 +1,38 @@
+using System.Linq;
+using Selrolor.Zombicide;
+using Selrolor.Zombicide.Ingame;
+using Selrolor.Zombicide.Ingame.Missions;
+using Selrolor.Zombicide.Ingame.UI;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Zombicide.Tests.Board
+{
+    [Collection("Engine")]
+    public class SearchTests
+    {
+        /// <summary>Doug searches his zone (a weapon of the search's table is found) and collects the objective lying there, which completes the first goal</summary>
+        [Fact]
+        public void SearchFindsAWeaponAndTheObjectiveIsCollected()
+        {
+            BoardGame.Load();
+            var game = BoardGameController.Instance;
+            var turn = game.BoardPlayerTurn;
+            Runtime.RunUntil(() => OnBoardUIManager.Instance.ShownActions.Count > 0, 300);
+            var zone = turn.CurrentCharacter.GetZone();
+            Assert.True(zone.HaveObjective());
+
+            OnBoardUIManager.Instance.ShownActions.First(x => x.ActionType == ActionType.Search).OnClicked();
+            Runtime.RunUntil(() => !turn.IsWorking && OnBoardUIManager.Instance.ShownActions.Any(x => x.ActionType == ActionType.Collect), 600);
+            OnBoardUIManager.Instance.ShownActions.First(x => x.ActionType == ActionType.Collect).OnClicked();
+            Runtime.RunUntil(() => !turn.IsWorking, 600);
+
+            BoardGame.AssertNoErrors();
+            Assert.Contains(game.ProgressManager.SearchResultsIngame, x => x == "wp_pistol" || x == "wp_fire_axe");
+            Assert.False(zone.IsSearchPossible());
+            Assert.False(zone.HaveObjective());
+            Assert.Equal(1, turn.CurrentCharacter.ActionPoints.LeftActions);
+            Assert.Equal(MissionGoalType.reach_exit, game.MissionManager.CurrentGoal.GoalType);
+        }
+    }
+}
