@@ -10,7 +10,7 @@ namespace Selrolor.Zombicide.LevelEditor
         {
             if (BoardGameController.Instance == null)
             {
-                SceneManager.LoadScene("BoardGame", LoadSceneMode.Additive);
+                SceneManager.LoadScene("BoardGameScene", LoadSceneMode.Additive);
             }
         }
     }

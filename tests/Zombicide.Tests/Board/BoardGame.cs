@@ -66,7 +66,7 @@ namespace Zombicide.Tests.Board
             Assert.True(Errors.Count == 0, string.Join("\n", Errors));
         }
 
-        private static void Collect(string message, string stack, LogType type)
+        public static void Collect(string message, string stack, LogType type)
         {
             if (type == LogType.Error || type == LogType.Exception || type == LogType.Assert)
             {
