@@ -1,7 +1,12 @@
 using System.Linq;
 using Selrolor.Zombicide;
 using Selrolor.Zombicide.Ingame;
+using GameAssets.Scripts.Backend.Characters;
+using Selrolor.Zombicide.Backend.Characters;
+using Selrolor.Zombicide.Constants;
 using Selrolor.Zombicide.Ingame.Characters;
+using Selrolor.Zombicide.Ingame.Map;
+using Selrolor.Zombicide.Services.AmplitudeSDK.Events;
 using Selrolor.Zombicide.Ingame.UI;
 using UnityEngine.StandIn;
 using Xunit;
@@ -42,6 +47,39 @@ namespace Zombicide.Tests.Board
             BoardGame.AssertNoErrors();
             Assert.Same(doug.GetZone(), walker.GetZone());
             Assert.Contains(walker, doug.GetZone().GetZoneZombies());
+        }
+
+        /// <summary>Doug (with Amy's fire axe) opens the building, makes noise and steps inside: the walker, seeing no one, heads for the noise</summary>
+        [Fact]
+        public void AZombieThatSeesNoSurvivorMovesTowardTheNoise()
+        {
+            BoardGame.Load(inCamp: data =>
+            {
+                BackendCharacterHelper.UnlockCharacter(ConstantsCharacters.Character.amy, AmplitudeContentUnlockReason.Bought, false);
+                ((IBackendCharacterHands)data.Characters["ch_doug"].Hands).LeftHand.SetItem(data.Characters["ch_amy"].Hands.LeftHandWeapon).Done();
+            });
+            var game = BoardGameController.Instance;
+            var turn = game.BoardPlayerTurn;
+            var walker = game.BoardInfoHolder.AllMapZombies.Single();
+            var doug = game.BoardInfoHolder.AllMapCharacters.Single();
+            var street = doug.GetZone();
+            OnBoardAction Act(ActionType type)
+            {
+                Runtime.RunUntil(() => !turn.IsWorking && OnBoardUIManager.Instance.ShownActions.Any(x => x.ActionType == type), 600);
+                return OnBoardUIManager.Instance.ShownActions.First(x => x.ActionType == type);
+            }
+            var door = (BoardDoorToken)Act(ActionType.OpenDoor).AssignedElement;
+            Act(ActionType.OpenDoor).OnClicked();
+            BoardGame.RollDice();
+            Act(ActionType.Noise).OnClicked();
+            Runtime.RunUntil(() => !turn.IsWorking && OnBoardUIManager.Instance.ShownActions.Any(x => x.AssignedElement == door.GetBuildingZones()[0]), 600);
+            OnBoardUIManager.Instance.ShownActions.First(x => x.ActionType == ActionType.Move && x.AssignedElement == door.GetBuildingZones()[0]).OnClicked();
+            Runtime.RunUntil(() => game.GameTurn != GameTurn.PlayerTurn, 600);
+            Runtime.RunUntil(() => game.GameTurn == GameTurn.PlayerTurn, 3000);
+
+            BoardGame.AssertNoErrors();
+            Assert.Same(door.GetBuildingZones()[0], doug.GetZone());
+            Assert.Same(street, walker.GetZone());
         }
 
         /// <summary>The deck's weights for the level: the first spawn draws only walkers, blue never draws the toxic walkers (weight 0), red does</summary>
