@@ -63,6 +63,8 @@ namespace Player
         public static void Register()
         {
             Runtime.RegisterScene(BOARD_GAME_SCENE, BuildScene);
+            // the level editor's game logic scene, which it loads beside itself, holds the same board game objects
+            Runtime.RegisterScene("BoardGame", BuildScene);
             Runtime.RegisterResource(ASSET_PACKS[0], BuildSurvivorsSpritesPack("ig-characters-gfx"));
             Runtime.RegisterResource(ASSET_PACKS[1], BuildZombiesBodiesPack("ig-zombies-gfx"));
 

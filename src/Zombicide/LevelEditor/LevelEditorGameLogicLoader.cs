@@ -10,7 +10,7 @@ namespace Selrolor.Zombicide.LevelEditor
         {
             if (BoardGameController.Instance == null)
             {
-                SceneManager.LoadScene("BoardGameScene", LoadSceneMode.Additive);
+                SceneManager.LoadScene("BoardGame", LoadSceneMode.Additive);
             }
         }
     }

@@ -34,7 +34,7 @@ namespace Zombicide.Tests.Board
             Application.logMessageReceived -= BoardGame.Collect;
             BoardGame.AssertNoErrors();
             Assert.True(editor != null);
-            Assert.True(SceneManager.GetSceneByName("BoardGameScene").isLoaded);
+            Assert.True(SceneManager.GetSceneByName("BoardGame").isLoaded);
             Assert.Single(Object.FindObjectsOfType<BoardGameSetuper>());
             Assert.True(Object.FindObjectOfType<BoardGameSetuper>().IsSetUp);
         }
