@@ -32,6 +32,8 @@ using UnityEngine.StandIn;
 using UnityEngine.UI;
 using Zenject;
 
+using static Player.Scenes;
+
 namespace Player
 {
     public static class BoardGameScene
@@ -516,40 +518,10 @@ namespace Player
 
         #region Helpers
 
-        private static GameObject Child(GameObject parent, string name, bool rectTransform = false)
-        {
-            var child = rectTransform ? new GameObject(name, typeof(RectTransform)) : new GameObject(name);
-            if (parent != null)
-            {
-                child.transform.SetParent(parent.transform, false);
-            }
-            child.layer = 0;
-            return child;
-        }
-
         /// <summary>A prefab's root; a UI prefab's root has a RectTransform (held under an asset, which has none)</summary>
         private static GameObject PrefabAsset(string name, bool rectTransform)
         {
             return rectTransform ? Child(Runtime.CreateAsset(name), name, true) : Runtime.CreateAsset(name);
-        }
-
-        /// <summary>A component on its own object with a ZenjectBinding that binds it, as the scenes bind their services</summary>
-        private static T Bound<T>(GameObject parent, string name) where T : Component
-        {
-            var owner = Child(parent, name);
-            var component = owner.AddComponent<T>();
-            owner.AddComponent<ZenjectBinding>().components = new Component[] { component };
-            return component;
-        }
-
-        private static LoaderHandler Handler<T>(Component loader, params (string field, object value)[] values) where T : LoaderHandler
-        {
-            var handler = Child(loader.gameObject, typeof(T).Name).AddComponent<T>();
-            foreach (var (field, value) in values)
-            {
-                Set(handler, field, value);
-            }
-            return handler;
         }
 
         private static FieldInfo Field(Type type, string name)
@@ -563,17 +535,6 @@ namespace Player
                 }
             }
             return null;
-        }
-
-        /// <summary>Sets a serialized field, as the scene or prefab file would</summary>
-        private static void Set(object target, string field, object value)
-        {
-            var info = Field(target.GetType(), field);
-            if (info == null)
-            {
-                throw new MissingFieldException(target.GetType().Name, field);
-            }
-            info.SetValue(target, value == null || info.FieldType.IsInstanceOfType(value) ? value : Convert.ChangeType(value, info.FieldType));
         }
 
         private static bool IsSerialized(FieldInfo info)
