@@ -158,6 +158,13 @@ namespace Player
             Child(gachaReward, "SumUp", typeof(RectTransform)).AddComponent<UICharactersGachaOpenRewardsSumUpEffect>();
             CloseButton(gachaReward, UIWindowID.character_gacha_reward);
 
+            // a building's profile: its refill button collects what the building produced
+            var buildingProfile = Window(group, UIWindowID.building_profile);
+            var refill = Button(buildingProfile, "RefillButton");
+            refill.gameObject.AddComponent<Selrolor.Zombicide.UI.Buildings.Refilling.UIBuildingRefillPromisedAction>();
+            Wire(refill);
+            CloseButton(buildingProfile, UIWindowID.building_profile);
+
             // a chapter's missions: its next mission not passed, whose button shows the mission's profile
             var missionList = Window(group, UIWindowID.mission_list);
             var nextMission = Child(missionList, "NextMission", typeof(RectTransform));
@@ -175,9 +182,12 @@ namespace Player
             Wire(team);
             CloseButton(missionProfile, UIWindowID.mission_profile);
 
-            // the team selection: its start is available when the team is ready for the mission
+            // the team selection: its start is available when the team is ready for the mission and loads its board
             var teamSelection = Window(group, UIWindowID.mission_team_selection);
-            Child(teamSelection, "Start", typeof(RectTransform)).AddComponent<UITeamReadyToStartAvailability>();
+            var start = Button(teamSelection, "Start");
+            start.gameObject.AddComponent<UITeamReadyToStartAvailability>();
+            start.gameObject.AddComponent<UIMissionLoadBoardAction>();
+            Wire(start);
             CloseButton(teamSelection, UIWindowID.mission_team_selection);
 
             // the scavenge missions: installed with the scavenge, a button a difficulty
