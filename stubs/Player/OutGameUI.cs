@@ -37,6 +37,8 @@ using UnityEngine.StandIn;
 using UnityEngine.UI;
 using Zenject;
 
+using static Player.Scenes;
+
 namespace Player
 {
     public static class OutGameUI
@@ -379,21 +381,6 @@ namespace Player
             var child = new GameObject(name, components);
             child.transform.SetParent(parent.transform, false);
             return child;
-        }
-
-        /// <summary>Sets a serialized field, as the scene file would</summary>
-        private static void Set(object target, string field, object value)
-        {
-            for (var type = target.GetType(); type != null; type = type.BaseType)
-            {
-                var info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (info != null)
-                {
-                    info.SetValue(target, value);
-                    return;
-                }
-            }
-            throw new System.MissingFieldException(target.GetType().Name, field);
         }
     }
 }
