@@ -1,16 +1,10 @@
-using System;
-using Selrolor.Playlive.IO;
-
 namespace Selrolor.Playlive
 {
     /// <summary>
-    /// Makes the requests that download files from addresses outside the platform.
+    /// Makes the requests that download files from addresses outside the platform. The offline build downloads
+    /// nothing: the registry has none and hands the value on to the resources initializer as it is.
     /// </summary>
     public interface IExternalDownloadRequestFactory
     {
-        /// <summary>
-        /// Makes the request that downloads the address into the store under the path.
-        /// </summary>
-        IRequest CreateDownloadRequest(Uri url, string path, IFileStore store);
     }
 }

@@ -1,16 +1,10 @@
-using Selrolor.Playlive.Entities;
-using Selrolor.Playlive.IO;
-
 namespace Selrolor.Playlive
 {
     /// <summary>
-    /// Makes the requests that download the content of File resources from the platform.
+    /// Makes the requests that download the content of File resources from the platform. The offline build
+    /// downloads nothing: the registry has none and hands the value on to the resources initializer as it is.
     /// </summary>
     public interface IFileResourceRequestFactory
     {
-        /// <summary>
-        /// Makes the request that downloads the file into the store.
-        /// </summary>
-        IRequest CreateFileRequest(FileHandler file, IFileStore store);
     }
 }
