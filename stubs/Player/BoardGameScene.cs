@@ -1,7 +1,13 @@
 // Stand-in for the Unity player, written for this project: what "BoardGameScene" and the board's prefabs would hold
 // (there are no scene or prefab files in this repository), built in code with blank art and their serialized values.
-// The scene: SceneContext (BoardGameInstaller, ZombiesCatalog), board camera, BoardGameController, BoardGameSetuper,
-// the end flow, the in-game UI (UIManager and its HUD), the windows of the results, the tutorial layer and a SceneLoader.
+// "BoardGameScene" (loaded by the project loader with the mission's id bound for BoardGameSetuper): SceneContext, board
+// camera, BoardGameSetuper (the level set-up), the windows of the results (UIWindowsManager injects the SceneLoader) and
+// a SceneLoader whose first handler loads "BoardGame" beside it.
+// "BoardGame" (the board's game logic, also loaded by the level editor beside itself): its own SceneContext
+// (BoardGameInstaller, whose pools AttackAction resolves through the controller's container; ZombiesCatalog, which
+// BoardGameSpawnerManager resolves there; MissionGoalIconsCatalog, which the goal icons inject), BoardGameController with
+// its statistics and action settings, the end flow, the in-game UI (UIManager, its HUD and the on-board UI: their Awake
+// and Start find BoardGameController.Instance) and the tutorial layer (BoardGameController injects it).
 // The prefabs: the levels named by the shipped missions' settings (a small board made of one tile), the tiles and the
 // tokens that the *Setter classes load from Resources, survivors, zombies, action buttons and attack targets.
 // Only the game's own classes do the work; this file places them as the scene and prefab files would.
@@ -14,6 +20,7 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using Selrolor.Zombicide;
 using Selrolor.Zombicide.AssetBundles;
+using Selrolor.Zombicide.Constants;
 using Selrolor.Zombicide.Ingame;
 using Selrolor.Zombicide.Ingame.BoardParts;
 using Selrolor.Zombicide.Ingame.Characters;
@@ -65,8 +72,7 @@ namespace Player
         public static void Register()
         {
             Runtime.RegisterScene(BOARD_GAME_SCENE, BuildScene);
-            // the level editor's game logic scene, which it loads beside itself, holds the same board game objects
-            Runtime.RegisterScene("BoardGame", BuildScene);
+            Runtime.RegisterScene(ConstantsScenes.GetSceneName(ConstantsScenes.Scene.BoardGame), BuildGameLogicScene);
             Runtime.RegisterResource(ASSET_PACKS[0], BuildSurvivorsSpritesPack("ig-characters-gfx"));
             Runtime.RegisterResource(ASSET_PACKS[1], BuildZombiesBodiesPack("ig-zombies-gfx"));
 
@@ -91,6 +97,33 @@ namespace Player
 
         private static void BuildScene()
         {
+            new GameObject("SceneContext").AddComponent<SceneContext>();
+
+            var camera = new GameObject("Main Camera");
+            camera.tag = "MainCamera";
+            camera.transform.position = new Vector3(0f, 0f, -10f);
+            camera.AddComponent<Camera>();
+            camera.AddComponent<CameraMover>();
+            camera.AddComponent<TouchCameraBoardGame>();
+            camera.AddComponent<InputManager>();
+
+            var setuper = new GameObject("BoardGameSetuper").AddComponent<BoardGameSetuper>();
+            Set(setuper, "_characterPrefab", BuildCharacter());
+
+            BuildWindows();
+
+            var sceneLoader = Bound<SceneLoader>(null, "SceneLoader");
+            Set(sceneLoader, "handlers", new LoaderHandler[]
+            {
+                Handler<AdditiveSceneLoaderHandler>(sceneLoader, ("sceneToLoad", ConstantsScenes.Scene.BoardGame)),
+                Handler<WaitForSecondsRealtimeLoaderHandler>(sceneLoader, ("delay", 0.5f)),
+                Handler<StartSceneResetLoaderHandler>(sceneLoader),
+            });
+        }
+
+        /// <summary>"BoardGame": the board's game logic and its UI, with their own SceneContext</summary>
+        private static void BuildGameLogicScene()
+        {
             var contextObject = new GameObject("SceneContext");
             var context = contextObject.AddComponent<SceneContext>();
             var installer = contextObject.AddComponent<BoardGameInstaller>();
@@ -102,14 +135,6 @@ namespace Player
             Set(goalIcons, "_icons", new MissionGoalIconsCatalog.GoalIcon[0]);
             Set(goalIcons, "_killZombiesIcons", new MissionGoalIconsCatalog.KillNZombiesGoalIcons[0]);
             context.scriptableObjectInstallers.Add(goalIcons);
-
-            var camera = new GameObject("Main Camera");
-            camera.tag = "MainCamera";
-            camera.transform.position = new Vector3(0f, 0f, -10f);
-            camera.AddComponent<Camera>();
-            camera.AddComponent<CameraMover>();
-            camera.AddComponent<TouchCameraBoardGame>();
-            camera.AddComponent<InputManager>();
 
             var controller = Bound<BoardGameController>(null, "BoardGameController");
             Set(controller, "_statisticsManager", Child(controller.gameObject, "Statistics").AddComponent<BoardGameStatisticsManager>());
@@ -124,19 +149,8 @@ namespace Player
             Set(controller, "actionSettings", actionSettings);
             Bound<BoardGameEndFlowHandler>(null, "BoardGameEndFlowHandler");
 
-            var setuper = new GameObject("BoardGameSetuper").AddComponent<BoardGameSetuper>();
-            Set(setuper, "_characterPrefab", BuildCharacter());
-
             BuildUI();
-            BuildWindows();
             Bound<UITutorialLayerManager>(null, "UITutorialLayer");
-
-            var sceneLoader = Bound<SceneLoader>(null, "SceneLoader");
-            Set(sceneLoader, "handlers", new LoaderHandler[]
-            {
-                Handler<WaitForSecondsRealtimeLoaderHandler>(sceneLoader, ("delay", 0.5f)),
-                Handler<StartSceneResetLoaderHandler>(sceneLoader),
-            });
         }
 
         private static void BuildUI()

@@ -17,7 +17,8 @@ namespace Selrolor.Zombicide.Ingame
 	/// <summary>
 	/// Builds the board of the mission bound into the scene (or of the auto-saved one): reads the mission's in-game
 	/// settings, instantiates its level, sets up zones, connections, doors and tokens, places the team's survivors and
-	/// the starting zombies (or the saved board), inits the UI and the board controller and starts the game
+	/// the starting zombies (or the saved board), inits the UI and the board controller (of the game logic scene
+	/// "BoardGame", waited for) and starts the game
 	/// </summary>
 	public class BoardGameSetuper : MonoBehaviour
 	{
@@ -67,6 +68,11 @@ namespace Selrolor.Zombicide.Ingame
 		private IEnumerator SetUp()
 		{
 			yield return null;
+			// the game logic ("BoardGame") is loaded beside the board by the scene's loader
+			while (BoardGameController.Instance == null)
+			{
+				yield return null;
+			}
 
 			AutoSaveManager = new AutoSaveManager(_missionId);
 			_missionId = AutoSaveManager.missionId;

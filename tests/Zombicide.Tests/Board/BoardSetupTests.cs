@@ -19,6 +19,9 @@ namespace Zombicide.Tests.Board
             var game = BoardGameController.Instance;
             var board = game.BoardInfoHolder;
             Assert.Equal("ms_story_1_1_1", setuper.MissionId);
+            Assert.Equal("BoardGameScene", setuper.gameObject.scene.name);
+            Assert.Equal("BoardGame", game.gameObject.scene.name);
+            Assert.Single(UnityEngine.Object.FindObjectsOfType<BoardGameController>());
             Assert.True(board.AllMapZones.Count >= 5);
             Assert.Equal(new[] { "ch_doug" }, board.AllMapCharacters.Select(x => x.Id));
             Assert.Single(board.AllMapZombies);

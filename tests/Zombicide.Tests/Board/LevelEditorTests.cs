@@ -1,3 +1,4 @@
+using System.Linq;
 using Player;
 using Selrolor.Zombicide.Ingame;
 using Selrolor.Zombicide.LevelEditor;
@@ -5,21 +6,19 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.StandIn;
 using Xunit;
-using Zenject;
 
 namespace Zombicide.Tests.Board
 {
     [Collection("Engine")]
     public class LevelEditorTests
     {
-        /// <summary>From an editor scene, the game logic loads the board scene beside it (once), which sets the mission's board up</summary>
+        /// <summary>From an editor scene, the game logic loads the board's logic scene "BoardGame" beside it, once</summary>
         [Fact]
-        public void LevelEditorLoadsTheBoardSceneAdditively()
+        public void LevelEditorLoadsTheGameLogicSceneAdditivelyOnce()
         {
             var player = TestPlayer.Create();
             player.Start();
             Assert.Equal(0, player.Run(3000));
-            ZenjectLocator.Container.Bind<string>().FromInstance("ms_story_1_1_1").WhenInjectedInto<BoardGameSetuper>();
             SceneManager.SetActiveScene(SceneManager.CreateScene("LevelEditor"));
             var editor = new GameObject("LevelEditor");
             var loader = new LevelEditorGameLogicLoader();
@@ -27,16 +26,16 @@ namespace Zombicide.Tests.Board
             Application.logMessageReceived += BoardGame.Collect;
 
             loader.LoadGameLogic();
-            Runtime.RunUntil(() => BoardGameController.Instance != null && BoardGameController.Instance.GameTurn == GameTurn.PlayerTurn, 600);
+            Runtime.RunUntil(() => BoardGameController.Instance != null, 60);
             loader.LoadGameLogic();
             Runtime.RunUntil(() => false, 30);
 
             Application.logMessageReceived -= BoardGame.Collect;
             BoardGame.AssertNoErrors();
             Assert.True(editor != null);
-            Assert.True(SceneManager.GetSceneByName("BoardGame").isLoaded);
-            Assert.Single(Object.FindObjectsOfType<BoardGameSetuper>());
-            Assert.True(Object.FindObjectOfType<BoardGameSetuper>().IsSetUp);
+            Assert.Single(Enumerable.Range(0, SceneManager.sceneCount).Select(SceneManager.GetSceneAt), x => x.name == "BoardGame");
+            Assert.Equal("BoardGame", BoardGameController.Instance.gameObject.scene.name);
+            Assert.Single(Object.FindObjectsOfType<BoardGameController>());
         }
     }
 }
