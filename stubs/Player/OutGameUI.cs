@@ -277,6 +277,13 @@ namespace Player
             Child(warning, "Text", typeof(RectTransform)).AddComponent<TMPro.TextMeshProUGUI>();
             Child(warning, "Text").AddComponent<UIWarningText>();
             CloseButton(warning, UIWindowID.warning_bar);
+
+            // the PlayReal rewards popup: its collect button receives the rewards of the PlayReal account's connection
+            var playReal = Window(group, UIWindowID.playreal_reward, isFullScreen: false);
+            var collectRewards = Button(playReal, "CollectButton");
+            collectRewards.gameObject.AddComponent<Selrolor.Zombicide.UI.PlayRealSDK.UIPlayRealRewardsCollectAction>();
+            Wire(collectRewards);
+            CloseButton(playReal, UIWindowID.playreal_reward);
         }
 
         /// <summary>A window (inactive unless it starts open) with its id and settings</summary>
