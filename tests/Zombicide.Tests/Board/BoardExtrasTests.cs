@@ -1,0 +1,115 @@
+using System.Collections.Generic;
+using System.Linq;
+using Selrolor.Zombicide;
+using Selrolor.Zombicide.Backend;
+using Selrolor.Zombicide.Constants;
+using Selrolor.Zombicide.Ingame;
+using Selrolor.Zombicide.Ingame.Map;
+using Selrolor.Zombicide.Ingame.UI;
+using Selrolor.Zombicide.UI.Tutorial;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Zombicide.Tests.Board
+{
+    /// <summary>The board's tutorial, manholes and time scale; what the shipped levels lack is placed on the level's prefab as the level editor would</summary>
+    [Collection("Engine")]
+    public class BoardExtrasTests
+    {
+        /// <summary>The level's tutorial root holds a step shown at the game's start until a move is performed; the debug parameter is cleared in the camp</summary>
+        [Fact]
+        public void TheLevelsTutorialStepShowsAtStartAndEndsWithTheFirstMove()
+        {
+            var shown = new List<string>();
+            var ended = new List<string>();
+            System.Action<UITutorialStep> onShown = step => shown.Add(step.Id), onEnded = step => ended.Add(step.Id);
+            TutorialManager.OnTutorialStepEnabled += onShown;
+            TutorialManager.OnTutorialStepDisabled += onEnded;
+            try
+            {
+                BoardGame.Load(inCamp: data =>
+                {
+                    Parameters.DisabledTutorial = false;
+                    var root = Level(data).GetComponent<Selrolor.Zombicide.LevelEditor.LevelSetter>()._tutorialRoot.gameObject;
+                    var stepObject = Runtime.CreateAsset("MoveStep");
+                    stepObject.transform.SetParent(root.transform);
+                    var step = stepObject.AddComponent<UITutorialStep>();
+                    typeof(UITutorialStep).GetField("id", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(step, "tu_board_move");
+                    step.enableTrigger = TutorialTrigger.ingame_start;
+                    step.disableTrigger = TutorialTrigger.move_performed;
+                    root.AddComponent<Selrolor.Zombicide.LevelEditor.BoardTutorialStepsSetter>();
+                });
+                var turn = BoardGameController.Instance.BoardPlayerTurn;
+                Runtime.RunUntil(() => OnBoardUIManager.Instance.ShownActions.Count > 0, 300);
+                Assert.Equal(new[] { "tu_board_move" }, shown);
+                Assert.Empty(ended);
+
+                OnBoardUIManager.Instance.ShownActions.First(x => x.ActionType == ActionType.Move).OnClicked();
+                Runtime.RunUntil(() => !turn.IsWorking, 600);
+
+                BoardGame.AssertNoErrors();
+                Assert.Equal(new[] { "tu_board_move" }, ended);
+            }
+            finally
+            {
+                TutorialManager.OnTutorialStepEnabled -= onShown;
+                TutorialManager.OnTutorialStepDisabled -= onEnded;
+            }
+        }
+
+        /// <summary>The board's stop-time action (a pause) holds a move in the middle; the default-time action lets it finish</summary>
+        [Fact]
+        public void StoppingTheBoardTimeHoldsAMoveUntilTheDefaultTimeScaleIsSet()
+        {
+            BoardGame.Load();
+            var turn = BoardGameController.Instance.BoardPlayerTurn;
+            Runtime.RunUntil(() => OnBoardUIManager.Instance.ShownActions.Count > 0, 300);
+            var move = OnBoardUIManager.Instance.ShownActions.First(x => x.ActionType == ActionType.Move);
+            var target = (BoardZone)move.AssignedElement;
+
+            move.OnClicked();
+            new GameObject("Pause").AddComponent<StopBoardTimeAction>().Execute();
+            Runtime.RunUntil(() => !turn.IsWorking, 300);
+            Assert.Equal(0f, Time.timeScale);
+            Assert.True(turn.IsWorking);
+            new GameObject("Resume").AddComponent<SetDefaultBoardTimeAction>().Execute();
+            Runtime.RunUntil(() => !turn.IsWorking, 300);
+
+            BoardGame.AssertNoErrors();
+            Assert.Equal(1f, Time.timeScale);
+            Assert.Same(target, turn.CurrentCharacter.GetZone());
+        }
+
+        /// <summary>A manhole on the board's tile (its prefab registered as the level's art would be) opens while a survivor stands on the tile</summary>
+        [Fact]
+        public void AManholeOnASurvivorsTileIsOpen()
+        {
+            BoardGame.Load(inCamp: data =>
+            {
+                var prefab = Runtime.CreateAsset("Manhole");
+                var token = prefab.AddComponent<BoardManholeToken>();
+                typeof(BoardManholeToken).GetField("spriteRenderer", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(token, prefab.AddComponent<SpriteRenderer>());
+                Runtime.RegisterResource("Prefabs/Manhole/Manhole", prefab);
+                var map = Level(data).GetComponent<Selrolor.Zombicide.LevelEditor.LevelSetter>()._mapRoot.gameObject;
+                var setter = Runtime.CreateAsset("Manhole");
+                setter.transform.SetParent(map.transform);
+                setter.transform.localPosition = new Vector3(12f, 1.5f, 0f);
+                setter.AddComponent<ManholeSetter>();
+            });
+            var game = BoardGameController.Instance;
+            Runtime.RunUntil(() => OnBoardUIManager.Instance.ShownActions.Count > 0, 300);
+
+            BoardGame.AssertNoErrors();
+            var manhole = game.BoardInfoHolder.AllMapManholes.Single();
+            Assert.True(manhole.IsOpen());
+            Assert.Equal(new[] { manhole }, game.MannholeManager.GetAllActiveManholes());
+        }
+
+        private static GameObject Level(BackendData data)
+        {
+            var mission = data.Chapters.GetChaptersOfType(ConstantsChapters.Group.story).First().Missions.First();
+            return Resources.Load<GameObject>(BoardGameSetuper.LEVELS_RESOURCES_PATH + mission.StaticInfo.IngameSettings.Level);
+        }
+    }
+}

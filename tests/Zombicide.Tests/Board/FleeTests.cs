@@ -1,0 +1,34 @@
+using Selrolor.Zombicide.Ingame;
+using Selrolor.Zombicide.Ingame.Missions;
+using Selrolor.Zombicide.Ingame.UI;
+using Selrolor.Zombicide.UI;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Zombicide.Tests.Board
+{
+    [Collection("Engine")]
+    public class FleeTests
+    {
+        /// <summary>The top bar's flee action opens the flee popup; its confirm button ends the game as fled and shows the result screen</summary>
+        [Fact]
+        public void ConfirmingTheFleePopupEndsTheGameAsFled()
+        {
+            BoardGame.Load();
+            var game = BoardGameController.Instance;
+            Runtime.RunUntil(() => OnBoardUIManager.Instance.ShownActions.Count > 0, 300);
+
+            new GameObject("Flee").AddComponent<UIOpenFleeAction>().Execute();
+            var popup = UIWindowsManager.Instance.GetWindow(UIWindowID.mission_flee);
+            Assert.True(popup.gameObject.activeInHierarchy);
+            popup.GetComponent<UIFleePopup>().ConfirmButton.onClick.Invoke();
+            Runtime.RunUntil(() => Object.FindObjectOfType<UIResultScreen>() != null, 600);
+
+            BoardGame.AssertNoErrors();
+            Assert.Equal(GameTurn.GameOver, game.GameTurn);
+            Assert.Equal(MissionStatus.Flee, game.MissionManager.MissionStatus);
+            Assert.False(popup.gameObject.activeInHierarchy);
+        }
+    }
+}

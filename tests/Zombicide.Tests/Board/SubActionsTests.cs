@@ -1,0 +1,95 @@
+using System.Linq;
+using GameAssets.Scripts.Backend.Characters;
+using Selrolor.Zombicide;
+using Selrolor.Zombicide.Backend.Characters;
+using Selrolor.Zombicide.Backend.Types;
+using Selrolor.Zombicide.Services.AmplitudeSDK.Events;
+using Selrolor.Zombicide.Constants;
+using Selrolor.Zombicide.Ingame;
+using Selrolor.Zombicide.Ingame.Map;
+using Selrolor.Zombicide.Ingame.UI;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Zombicide.Tests.Board
+{
+    [Collection("Engine")]
+    public class SubActionsTests
+    {
+        /// <summary>Doug (medic) is wounded: reselected, he is offered the medic action, which heals his zone by the skill's "hp" and uses the skill</summary>
+        [Fact]
+        public void MedicActionHealsTheWoundedInTheZone()
+        {
+            BoardGame.Load();
+            var turn = BoardGameController.Instance.BoardPlayerTurn;
+            Runtime.RunUntil(() => OnBoardUIManager.Instance.ShownActions.Count > 0, 300);
+            var doug = turn.CurrentCharacter;
+            doug.GotHit(1);
+            turn.ExitCombatMode();
+            Assert.True(doug.Health.IsInjured);
+
+            OnBoardUIManager.Instance.ShownActions.First(x => x.ActionType == ActionType.Medic).OnClicked();
+            Runtime.RunUntil(() => !turn.IsWorking, 600);
+
+            BoardGame.AssertNoErrors();
+            Assert.False(doug.Health.IsInjured);
+            Assert.Equal(doug.Health.InitialHealth, doug.Health.BoardHealth);
+            Assert.Equal(2, doug.ActionPoints.LeftActions);
+        }
+
+        /// <summary>The door's dice roller is swiped down: the action is cancelled, no action point is spent and the door stays closed</summary>
+        [Fact]
+        public void SwipingTheDiceRollerDownCancelsTheAction()
+        {
+            BoardGame.Load();
+            var turn = BoardGameController.Instance.BoardPlayerTurn;
+            Runtime.RunUntil(() => OnBoardUIManager.Instance.ShownActions.Count > 0, 300);
+            int left = turn.CurrentCharacter.ActionPoints.LeftActions;
+            var open = OnBoardUIManager.Instance.ShownActions.First(x => x.ActionType == ActionType.OpenDoor);
+            var door = (BoardDoorToken)open.AssignedElement;
+
+            open.OnClicked();
+            var roller = Resources.FindObjectsOfTypeAll<DiceRollerUI>().First();
+            Runtime.RunUntil(() => roller.IsDisplayed, 300);
+            InputManager.Swipe(SwipeDirection.Down);
+            Runtime.RunUntil(() => !turn.IsWorking, 600);
+
+            BoardGame.AssertNoErrors();
+            Assert.False(roller.IsDisplayed);
+            Assert.True(door.IsClosed());
+            Assert.Equal(left, turn.CurrentCharacter.ActionPoints.LeftActions);
+            Assert.Contains(OnBoardUIManager.Instance.ShownActions, x => x.ActionType == ActionType.OpenDoor);
+        }
+    
+
+        /// <summary>Doug, raised to level 2 (two hands), holds the pistol (left) and Amy's fire axe (right): at the door's dice roller, the right hand's card picks the axe and its opening odds</summary>
+        [Fact]
+        public void TheWeaponCardPicksTheWeaponOfTheDiceRoll()
+        {
+            BoardGame.Load(inCamp: data =>
+            {
+                BackendCharacterHelper.UnlockCharacter(ConstantsCharacters.Character.amy, AmplitudeContentUnlockReason.Bought, false);
+                Economy.Backend.Await(((ICharacterLevelUpdatable)data.Characters["ch_doug"].Level).Update());
+                ((IBackendCharacterHands)data.Characters["ch_doug"].Hands).RightHand.SetItem(data.Characters["ch_amy"].Hands.LeftHandWeapon).Done();
+            });
+            var turn = BoardGameController.Instance.BoardPlayerTurn;
+            Runtime.RunUntil(() => OnBoardUIManager.Instance.ShownActions.Count > 0, 300);
+            var hands = turn.CurrentCharacter.Hands;
+
+            OnBoardUIManager.Instance.ShownActions.First(x => x.ActionType == ActionType.OpenDoor).OnClicked();
+            var roller = Resources.FindObjectsOfTypeAll<DiceRollerUI>().First();
+            Runtime.RunUntil(() => roller.IsDisplayed, 300);
+            Assert.NotNull(hands.RightHandWeapon);
+            Assert.Same(hands.LeftHandWeapon, roller.Weapon);
+            UIManager.Instance.CharacterUI.CharacterHands.RightHandWeaponCard.CardClicked();
+            Assert.Same(hands.RightHandWeapon, roller.Weapon);
+            Assert.Equal(0.8f, roller.Accuracy, 3);
+            InputManager.Swipe(SwipeDirection.Down);
+            Runtime.RunUntil(() => !turn.IsWorking, 600);
+
+            BoardGame.AssertNoErrors();
+            Assert.False(roller.IsDisplayed);
+        }
+    }
+}
