@@ -17,7 +17,7 @@ namespace Zombicide.Tests.Board
     [Collection("Engine")]
     public class SubActionsTests
     {
-        /// <summary>Doug (medic) is wounded: reselected, he is offered the medic action, which heals his zone by the skill's "hp" and uses the skill</summary>
+        /// <summary>Doug (medic) is wounded: reselected, he is offered the medic action, which heals his zone by the skill's "hp" for one action</summary>
         [Fact]
         public void MedicActionHealsTheWoundedInTheZone()
         {
