@@ -86,6 +86,7 @@ namespace Player
             Runtime.RegisterResource("Prefabs/Noise/NoiseToken", Token<BoardNoiseToken>("NoiseToken").gameObject);
             Runtime.RegisterResource("Prefabs/Objective/ObjectiveToken", Token<BoardObjectiveToken>("ObjectiveToken").gameObject);
             Runtime.RegisterResource("Prefabs/Objective/SurvivorToken", Token<BoardSurvivorToken>("SurvivorToken").gameObject);
+            Runtime.RegisterResource("Prefabs/Manhole/Manhole", Token<BoardManholeToken>("Manhole").gameObject);
 
             foreach (var level in LevelNames())
             {
@@ -172,6 +173,7 @@ namespace Player
             var onBoardUI = Child(root, "OnBoardUIManager").AddComponent<OnBoardUIManager>();
             Set(onBoardUI, "_zoneButtonPrefab", BuildZoneButton());
             Child(root, "ActionsIconsHolder").AddComponent<ActionsIconsHolder>();
+            Child(root, "FleeButton").AddComponent<UIOpenFleeAction>();
         }
 
         /// <summary>The in-game windows: prefabs that the group loads when the game first asks for them</summary>

@@ -81,16 +81,12 @@ namespace Zombicide.Tests.Board
             Assert.Same(target, turn.CurrentCharacter.GetZone());
         }
 
-        /// <summary>A manhole on the board's tile (its prefab registered as the level's art would be) opens while a survivor stands on the tile</summary>
+        /// <summary>A manhole on the board's tile opens while a survivor stands on the tile</summary>
         [Fact]
         public void AManholeOnASurvivorsTileIsOpen()
         {
             BoardGame.Load(inCamp: data =>
             {
-                var prefab = Runtime.CreateAsset("Manhole");
-                var token = prefab.AddComponent<BoardManholeToken>();
-                typeof(BoardManholeToken).GetField("spriteRenderer", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(token, prefab.AddComponent<SpriteRenderer>());
-                Runtime.RegisterResource("Prefabs/Manhole/Manhole", prefab);
                 var map = Level(data).GetComponent<Selrolor.Zombicide.LevelEditor.LevelSetter>()._mapRoot.gameObject;
                 var setter = Runtime.CreateAsset("Manhole");
                 setter.transform.SetParent(map.transform);

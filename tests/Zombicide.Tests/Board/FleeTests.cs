@@ -19,7 +19,7 @@ namespace Zombicide.Tests.Board
             var game = BoardGameController.Instance;
             Runtime.RunUntil(() => OnBoardUIManager.Instance.ShownActions.Count > 0, 300);
 
-            new GameObject("Flee").AddComponent<UIOpenFleeAction>().Execute();
+            Object.FindObjectOfType<UIOpenFleeAction>().Execute();
             var popup = UIWindowsManager.Instance.GetWindow(UIWindowID.mission_flee);
             Assert.True(popup.gameObject.activeInHierarchy);
             popup.GetComponent<UIFleePopup>().ConfirmButton.onClick.Invoke();

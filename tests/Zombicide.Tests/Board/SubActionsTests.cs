@@ -17,7 +17,7 @@ namespace Zombicide.Tests.Board
     [Collection("Engine")]
     public class SubActionsTests
     {
-        /// <summary>Doug (medic) is wounded: reselected, he is offered the medic action, which heals his zone by the skill's "hp" for one action</summary>
+        /// <summary>Doug (medic) is wounded: reselected, he is offered the medic action, which heals his zone by the skill's "hp" for one action; a heal larger than a wound fills it</summary>
         [Fact]
         public void MedicActionHealsTheWoundedInTheZone()
         {
@@ -36,6 +36,11 @@ namespace Zombicide.Tests.Board
             Assert.False(doug.Health.IsInjured);
             Assert.Equal(doug.Health.InitialHealth, doug.Health.BoardHealth);
             Assert.Equal(2, doug.ActionPoints.LeftActions);
+
+            // a heal larger than the wound heals the wound only
+            doug.GotHit(1);
+            doug.GotHealth(2);
+            Assert.Equal(doug.Health.InitialHealth, doug.Health.BoardHealth);
         }
 
         /// <summary>The door's dice roller is swiped down: the action is cancelled, no action point is spent and the door stays closed</summary>

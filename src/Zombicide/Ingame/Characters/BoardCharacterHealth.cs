@@ -60,7 +60,7 @@ namespace Selrolor.Zombicide.Ingame.Characters
         {
             if (IsInjured)
             {
-                var healthToAdd = (_initialHealthPoints - _levelStats.BoardHealth) >= healthPoints ? healthPoints : _initialHealthPoints - _levelStats.Health;
+                var healthToAdd = (_initialHealthPoints - _levelStats.BoardHealth) >= healthPoints ? healthPoints : _initialHealthPoints - _levelStats.BoardHealth;
                 (_character.Level.Stats as BoardCharacterLevelStats).BoardHealth += healthToAdd;
 
                 _extraHelthEffect.ShowExtraHealth(healthToAdd);
