@@ -27,7 +27,9 @@ using Selrolor.Zombicide.UI.Gachas.Groups.Characters;
 using Selrolor.Zombicide.UI.PeriodicReward;
 using Selrolor.Zombicide.UI.Purchases;
 using Selrolor.Zombicide.UI.Purchases.Lists;
+using Selrolor.Zombicide.UI.Hospital;
 using Selrolor.Zombicide.UI.Hospitals;
+using Selrolor.Zombicide.UI.Lists;
 using Selrolor.Zombicide.Services.AmplitudeSDK.Handlers;
 using Selrolor.Zombicide.UI.WarningPopup;
 using Selrolor.Zombicide.Types;
@@ -144,6 +146,17 @@ namespace Player
             Trade<UIWeaponLevelTradePromisedAction>(weaponLevelUp, "LevelUpButton", TradeOperation.Update);
             CloseButton(weaponLevelUp, UIWindowID.weapon_level_up);
 
+            // a survivor's weapon selection for a hand: installed with the weapons held, an item a weapon whose selection
+            // puts it in the hand by the selection's command
+            var weaponSelection = Window(group, UIWindowID.character_weapon_selection);
+            weaponSelection.AddComponent<UIWeaponsInventoryListInstaller>();
+            var selection = weaponSelection.AddComponent<UIWeaponSelection>();
+            Set(selection, "onElementSelect", Child(weaponSelection, "Command").AddComponent<UICharacterProfileWeaponSelectionCommand>());
+            var weaponItem = Runtime.CreateAsset("WeaponItem");
+            Button(weaponItem, "SelectButton").gameObject.AddComponent<UIListItemSelectAction>();
+            ListView(Child(weaponSelection, "List", typeof(RectTransform)), selection, weaponItem);
+            CloseButton(weaponSelection, UIWindowID.character_weapon_selection);
+
             // a weapon's scrap confirmation: installed with the weapon, its level sold
             var scrap = Window(group, UIWindowID.trading_scrap_weapon_confirm);
             scrap.AddComponent<UIWeaponInstaller>();
@@ -210,10 +223,22 @@ namespace Player
             Wire(claim);
             CloseButton(achievements, UIWindowID.achievements);
 
-            // the hospital: installed with the hospital, its instant heal bought by its button for all the patients
+            // the hospital: installed with the hospital from the backend, its instant heal bought by its button for all the
+            // patients; its lists of the slots and of the waiting patients, an item a patient with its own instant heal
             var hospital = Window(group, UIWindowID.hospital);
-            hospital.AddComponent<UIHospitalInstantHealInstaller>();
-            Trade<UIHospitalInstantHealTradePromisedAction>(hospital, "InstantHealButton", TradeOperation.Buy);
+            hospital.AddComponent<UIHospitalInstallerByBackend>();
+            var instantHeal = Child(hospital, "InstantHeal", typeof(RectTransform));
+            instantHeal.AddComponent<UIHospitalInstantHealInstaller>();
+            Trade<UIHospitalInstantHealTradePromisedAction>(instantHeal, "InstantHealButton", TradeOperation.Buy);
+            // (the items' buttons reach their actions through persistent calls, which Instantiate copies and the stand-in lacks)
+            var patientItem = Runtime.CreateAsset("PatientItem");
+            Trade<UIHospitalInstantHealTradePromisedAction>(patientItem, "HealButton", TradeOperation.Buy);
+            var slots = Child(hospital, "Slots", typeof(RectTransform));
+            var slotsList = Child(slots, "List", typeof(RectTransform));
+            Set(slots.AddComponent<UIHospitalSlotsInstaller>(), "_listView", ListView(slotsList, slotsList.AddComponent<UIHospitalSlotsListController>(), patientItem));
+            var waiting = Child(hospital, "WaitingPatients", typeof(RectTransform));
+            var waitingList = Child(waiting, "List", typeof(RectTransform));
+            Set(waiting.AddComponent<UIHospitalWaitingPatientsInstaller>(), "_listView", ListView(waitingList, waitingList.AddComponent<UIHospitalWaitingPatientsListController>(), patientItem));
             CloseButton(hospital, UIWindowID.hospital);
 
             // the shop: opened by the camp's shop button, its shop events handler bound for it; its list, installed with
@@ -342,6 +367,15 @@ namespace Player
         private static Button Button(GameObject parent, string name)
         {
             return Child(parent, name, typeof(RectTransform)).AddComponent<Button>();
+        }
+
+        /// <summary>A list of the data set instantiating the item prefab in it (the list's one template, named "" as the list asks for)</summary>
+        private static UIListView ListView(GameObject list, MonoBehaviour source, GameObject item)
+        {
+            var view = list.AddComponent<UIListView>();
+            Set(view, "source", source);
+            Set(view, "templates", new[] { new UIListViewItemTemplate { Name = string.Empty, Parent = list.transform, Prefab = item.transform } });
+            return view;
         }
 
         /// <summary>A button executing a trade action set to its operation (regular mode)</summary>

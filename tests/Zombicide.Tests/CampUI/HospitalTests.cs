@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Selrolor.Zombicide.Backend.Hospitals;
 using Selrolor.Zombicide.Backend.Inventories;
 using Selrolor.Zombicide.Backend.Types;
@@ -23,9 +24,8 @@ namespace Zombicide.Tests.CampUI
             Runtime.RunUntil(() => admitted, 100);
             var gold = data.Currencies["mn_gold"].Count;
             var window = UIWindowsManager.Instance.Open(UIWindowID.hospital);
-            // the hospital's data as an installer from the backend would install it (the code has none for the hospital)
-            UIContainer<IBackendHospital>.InstallInChildren(window, data.Hospital);
-            var trade = window.GetComponentInChildren<UIHospitalInstantHealTradePromisedAction>();
+            Runtime.RunFrame();
+            var trade = window.transform.Find("InstantHeal").GetComponentInChildren<UIHospitalInstantHealTradePromisedAction>();
             IBackendInventoryChanges result = null;
             trade.OnResolvedEvent.AddListener(() => result = UIDbTradePromisedAction.CurrentResult.Result);
 
@@ -35,6 +35,39 @@ namespace Zombicide.Tests.CampUI
             Assert.Same(data.Hospital.InstantHeal, trade.Data);
             Assert.NotNull(result);
             Assert.Empty(data.Hospital.Patients);
+            Assert.True(data.Currencies["mn_gold"].Count < gold);
+        }
+
+        [Fact]
+        public void PatientListsShowTheHealingAndTheWaitingWhoseItemHealsItsPatientAlone()
+        {
+            var data = CampScreensTests.Boot();
+            var admitted = false;
+            data.Hospital.AddPatients(new[]
+            {
+                new KeyValuePair<ICharacter, int>(data.Characters["ch_doug"], 2),
+                new KeyValuePair<ICharacter, int>(data.Characters["ch_amy"], 2)
+            }).Then(() => { admitted = true; }).Done();
+            Runtime.RunUntil(() => admitted, 100);
+            var doug = data.Hospital.Patients[0];
+            var amy = data.Hospital.Patients[1];
+            var window = UIWindowsManager.Instance.Open(UIWindowID.hospital);
+            var waitingList = window.transform.Find("WaitingPatients/List");
+            Runtime.RunUntil(() => waitingList.childCount == 1, 100);
+            var healing = window.transform.Find("Slots/List").GetComponentsInChildren<UIHospitalInstantHealTradePromisedAction>();
+            var waiting = waitingList.GetComponentsInChildren<UIHospitalInstantHealTradePromisedAction>();
+            // the level's one slot holds Doug, the next slot is shown locked
+            Assert.Equal(new[] { doug.InstantHeal, null }, healing.Select(item => item.Data));
+            Assert.Same(amy.InstantHeal, Assert.Single(waiting).Data);
+            var gold = data.Currencies["mn_gold"].Count;
+            var resolved = false;
+            waiting[0].OnResolvedEvent.AddListener(() => resolved = true);
+
+            // the item's heal button, as its persistent call executes it
+            waiting[0].Execute();
+            Runtime.RunUntil(() => resolved, 100);
+
+            Assert.Equal(new[] { doug }, data.Hospital.Patients);
             Assert.True(data.Currencies["mn_gold"].Count < gold);
         }
     }

@@ -1,0 +1,41 @@
+using System.Linq;
+using Selrolor.Zombicide;
+using Selrolor.Zombicide.Backend.Characters;
+using Selrolor.Zombicide.UI;
+using Selrolor.Zombicide.UI.Lists;
+using Selrolor.Zombicide.UI.Weapons;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Zombicide.Tests.CampUI
+{
+    [Collection("Engine")]
+    public class WeaponSelectionTests
+    {
+        [Fact]
+        public void WeaponSelectionListsTheWeaponsHeldWhoseItemPutsItsWeaponInTheHand()
+        {
+            var data = CampScreensTests.Boot();
+            var doug = data.Characters["ch_doug"];
+            var pistol = data.Weapons.Values.Single();
+            var window = UIWindowsManager.Instance.GetWindow(UIWindowID.character_weapon_selection);
+            var command = window.GetComponentInChildren<UICharacterProfileWeaponSelectionCommand>(true);
+            var resolved = false;
+            command.OnResolvedEvent.AddListener(() => resolved = true);
+
+            // as the survivor profile's hand slot shows the selection
+            window.GetComponent<UIWeaponSelection>().Show(Hand.Right, doug);
+            Runtime.RunUntil(() => window.GetComponentsInChildren<UIListItemSelectAction>().Length == 1, 100);
+            var item = window.GetComponentInChildren<UIListItemSelectAction>();
+            Assert.Same(pistol, item.Data.Data);
+            // the item's select button, as its persistent call executes it
+            item.Execute();
+            Runtime.RunUntil(() => resolved, 100);
+
+            Assert.True(UIWindowsManager.Instance.IsOpened(UIWindowID.character_weapon_selection));
+            // the pistol leaves Doug's left hand for his right, kept hidden there until his level allows two hands
+            Assert.Null(doug.Hands.LeftHandWeapon);
+            Assert.Same(pistol, ((IBackendCharacterHands)doug.Hands).RightHand.UnhidedItem.Weapon);
+        }
+    }
+}
