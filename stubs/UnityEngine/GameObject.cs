@@ -96,8 +96,14 @@ namespace UnityEngine
         public Component GetComponent(Type type)
         {
             foreach (var c in components)
-                if (type.IsInstanceOfType(c)) return c;
+                if (Matches(type, c)) return c;
             return null;
+        }
+
+        /// <summary>A generic interface matches the components whose class implements it as it is (Unity applies no variance)</summary>
+        static bool Matches(Type type, Component c)
+        {
+            return type.IsInterface && type.IsGenericType ? Array.IndexOf(c.GetType().GetInterfaces(), type) >= 0 : type.IsInstanceOfType(c);
         }
 
         public T[] GetComponents<T>()
@@ -111,7 +117,7 @@ namespace UnityEngine
         {
             results.Clear();
             foreach (var c in components)
-                if (c is T t) results.Add(t);
+                if (Matches(typeof(T), c)) results.Add((T)(object)c);
         }
 
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
@@ -152,7 +158,7 @@ namespace UnityEngine
         {
             if (!includeInactive && !activeInHierarchy) return;
             foreach (var c in components)
-                if (c is T t) results.Add(t);
+                if (Matches(typeof(T), c)) results.Add((T)(object)c);
             foreach (var child in transform.children) child.go.CollectInChildren(includeInactive, results);
         }
 
