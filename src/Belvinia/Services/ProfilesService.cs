@@ -39,11 +39,6 @@ namespace Belvinia.Services
             }
         }
 
-        public static void ResetInstance()
-        {
-            _instance = null;
-        }
-
         protected override string BaseServiceUri { get { return "profiles"; } }
 
         /// <summary>

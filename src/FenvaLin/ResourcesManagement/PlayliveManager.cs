@@ -17,16 +17,5 @@ namespace FenvaLin.ResourcesManagement
         /// Raised when a file does not fit on the device (size of the file, free space)
         /// </summary>
         public event Action<ulong, ulong> OnNoFreeSpaceOnDevice;
-
-        /// <summary>
-        /// Reports that a file of the given size does not fit in the free space left
-        /// </summary>
-        public void NotifyNoFreeSpaceOnDevice(ulong itemSize, ulong spaceAvailable)
-        {
-            if (this.OnNoFreeSpaceOnDevice != null)
-            {
-                this.OnNoFreeSpaceOnDevice(itemSize, spaceAvailable);
-            }
-        }
     }
 }

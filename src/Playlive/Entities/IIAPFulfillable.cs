@@ -5,19 +5,5 @@ namespace Selrolor.Playlive.Entities
     /// </summary>
     public interface IIAPFulfillable
     {
-        /// <summary>
-        /// Store product bought.
-        /// </summary>
-        string ProductId { get; }
-
-        /// <summary>
-        /// Store transaction of the purchase.
-        /// </summary>
-        string TransactionId { get; }
-
-        /// <summary>
-        /// Whether the content has been delivered.
-        /// </summary>
-        bool IsFulfilled { get; }
     }
 }

@@ -15,11 +15,6 @@ namespace Selrolor.Playlive.Entities
         {
         }
 
-        public Price(IDictionary<string, uint> quantities)
-            : base(quantities)
-        {
-        }
-
         #endregion
 
         #region Methods

@@ -28,14 +28,6 @@ namespace Selrolor.Zombicide.Backend
         }
 
         /// <summary>
-        /// Writes the data to the file.
-        /// </summary>
-        public static void WriteJson(IDictionary<string, object> data, string file)
-        {
-            WriteJsonWithBackup(data, file, null);
-        }
-
-        /// <summary>
         /// Reads the file, or its backup when the file is missing or broken; null when neither can be read.
         /// </summary>
         public static object ReadJsonWithBackup(string file, string backupFile)
@@ -51,22 +43,6 @@ namespace Selrolor.Zombicide.Backend
                 return result;
             }
             return null;
-        }
-
-        /// <summary>
-        /// Reads the file; null when it is missing or broken.
-        /// </summary>
-        public static object ReadJson(string file)
-        {
-            return ReadJsonWithBackup(file, null);
-        }
-
-        /// <summary>
-        /// Whether the file (or folder) exists.
-        /// </summary>
-        public static bool Exists(string file)
-        {
-            return ES2.Exists(file);
         }
 
         /// <summary>

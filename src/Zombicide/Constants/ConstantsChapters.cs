@@ -6,8 +6,6 @@ namespace Selrolor.Zombicide.Constants
     /// </summary>
     public static class ConstantsChapters
     {
-        public const string ID_PREFIX = "mc_";
-
         public enum Group { story, scavenge, character }
 
         public static Group GetGroupById(string id)

@@ -13,10 +13,5 @@ namespace Selrolor.Zombicide.Constants
         {
             return ConstantsEnums.GetValueById(id, ID_PREFIX, Classes.scout);
         }
-
-        public static string GetClassId(Classes value)
-        {
-            return ConstantsEnums.GetId(value, ID_PREFIX);
-        }
     }
 }

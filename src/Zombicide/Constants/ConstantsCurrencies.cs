@@ -30,11 +30,6 @@ namespace Selrolor.Zombicide.Constants
             public const Group Standard = Group.currencies;
         }
 
-        public static Currency GetCurrencyById(string id)
-        {
-            return ConstantsEnums.GetValueById(id, ID_PREFIX, Currency.money);
-        }
-
         public static string GetCurrencyId(Currency currency)
         {
             return ConstantsEnums.GetId(currency, ID_PREFIX);

@@ -7,8 +7,6 @@ namespace Selrolor.Zombicide.Constants
     /// </summary>
     public static class ConstantsMissions
     {
-        public const string ID_PREFIX = "ms_";
-
         public enum Length { undefined, small, medium, big }
 
         public enum GoalType { undefined, survive_turns, kill_zombies, collect_objectives, killing_spree }

@@ -10,11 +10,9 @@ namespace Selrolor.Zombicide.Dialogues
   {
     [SerializeField]
     private UnityEvent onShow;
-    public UnityEvent OnShow { get { return this.onShow; } }
 
     [SerializeField]
     private UnityEvent onHide;
-    public UnityEvent OnHide { get { return this.onHide; } }
 
     public bool IsShown { get; private set; }
 

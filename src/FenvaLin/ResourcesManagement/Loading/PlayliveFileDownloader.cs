@@ -47,11 +47,6 @@ namespace FenvaLin.ResourcesManagement.Loading
             get { return this.filesToLoad; }
         }
 
-        public bool IsDone
-        {
-            get { return this.isDone; }
-        }
-
         /// <summary>
         /// Starts downloading the files
         /// </summary>

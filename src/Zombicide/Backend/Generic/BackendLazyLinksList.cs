@@ -21,22 +21,6 @@ namespace Selrolor.Zombicide.Backend.Generic
         }
 
         /// <summary>
-        /// Ids of the linked items.
-        /// </summary>
-        public IList<string> Ids
-        {
-            get
-            {
-                var result = new List<string>(this.links.Length);
-                foreach (BackendLazyLink<T> link in this.links)
-                {
-                    result.Add(link.Id);
-                }
-                return result;
-            }
-        }
-
-        /// <summary>
         /// The linked items in the order of their ids; kept once all of them are found.
         /// </summary>
         public IList<T> Values

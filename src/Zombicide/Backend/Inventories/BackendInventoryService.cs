@@ -126,17 +126,6 @@ namespace Selrolor.Zombicide.Backend.Inventories
                 : (DateTime?)null;
         }
 
-        /// <summary>
-        /// Saves the inventory with the service's state.
-        /// </summary>
-        protected void SaveMetadata()
-        {
-            if (this.InventoryStorage != null && this.InventoryStorage.NoPlaylive != null)
-            {
-                this.InventoryStorage.NoPlaylive.Save();
-            }
-        }
-
         #endregion
 
         #region Transactions

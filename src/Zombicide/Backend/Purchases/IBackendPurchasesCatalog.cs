@@ -12,6 +12,5 @@ namespace Selrolor.Zombicide.Backend.Purchases
         ICollection<IBackendPurchase>,
         IInitializable
     {
-        new int Count { get; }
     }
 }

@@ -29,14 +29,6 @@ namespace Selrolor.Zombicide.Services.AmplitudeSDK
         }
 
         /// <summary>
-        /// Gets whether the manager is initialized
-        /// </summary>
-        public static bool IsInitialized
-        {
-            get { return Storage != null; }
-        }
-
-        /// <summary>
         /// Initializes the manager with the storage of its counters
         /// </summary>
         public static void Initialize(IBackendOfflineStorage storage)
