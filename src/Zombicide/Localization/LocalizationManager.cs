@@ -67,7 +67,7 @@ namespace Selrolor.Zombicide.Localization
         {
             get
             {
-                return DeviceLanguage.ToLower();
+                return PlayerPrefs.GetString(PLAYER_PREFS_OVERRIDEN_LANGUAGE_KEY, DeviceLanguage).ToLower();
             }
         }
 

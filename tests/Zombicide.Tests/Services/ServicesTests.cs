@@ -212,6 +212,22 @@ namespace Zombicide.Tests.Services
             Assert.Equal(food + 40, data.Currencies["mn_food"].Count);
         }
 
+        /// <summary>The console's language is the next start's; a text missing in it is read in English</summary>
+        [Fact]
+        public void DebugConsoleLanguageIsReadOnTheNextStart()
+        {
+            var folder = TestPlayer.NewDataFolder();
+            Boot(TestPlayer.Create(folder));
+            SROptions.Current.LanguageName = SROptions.Language.french;
+
+            SROptions.Current.ChangeLanguage();
+            Assert.True(Runtime.QuitRequested);
+            Boot(TestPlayer.Create(folder));
+
+            Assert.Equal("french", LocalizationManager.CurrentLanguage);
+            Assert.Equal("Survivors' turn", LocalizationManager.Localize("lo_ig_phase_player_turn"));
+        }
+
         private static void Set(object target, string field, object value)
         {
             target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
