@@ -203,6 +203,34 @@ namespace Player
             start.gameObject.AddComponent<UITeamReadyToStartAvailability>();
             start.gameObject.AddComponent<UIMissionLoadBoardAction>();
             Wire(start);
+            // the member selected in the team's list, installed in its replace action; a survivor selected in the survivors'
+            // list replaces it, and a replace made saves the team (the replace action's persistent call)
+            var selected = Child(teamSelection, "Selected", typeof(RectTransform));
+            var replace = selected.AddComponent<UITeamReplaceCharacterAction>();
+            var onReplaced = new UnityEngine.Events.UnityEvent();
+            onReplaced.AddListener(selected.AddComponent<UITeamUpdateMembersPromiseAction>().Execute);
+            Set(replace, "OnReplaceAvailiableAction", onReplaced);
+            // the team's list (an item a member, marked when selected) and the survivors' list (an item a playable survivor);
+            // their items' root shows the survivor, which the lists' controllers read
+            var memberItem = Runtime.CreateAsset("TeamMemberItem");
+            memberItem.AddComponent<Selrolor.Zombicide.UI.Characters._UICharacterInstaller>();
+            Button(memberItem, "SelectButton").gameObject.AddComponent<UIListItemSelectAction>();
+            Child(memberItem, "SelectedMark", typeof(RectTransform)).AddComponent<UITeamIsSelectedAvailability>();
+            var teamView = Child(teamSelection, "Team", typeof(RectTransform));
+            teamView.AddComponent<UITeamViewInstaller>();
+            var teamList = Child(teamView, "List", typeof(RectTransform));
+            var teamController = teamList.AddComponent<UITeamViewListController>();
+            Set(teamController, "_teamSelection", selected.transform);
+            ListView(teamList, teamController, memberItem);
+            var survivorItem = Runtime.CreateAsset("SurvivorItem");
+            survivorItem.AddComponent<Selrolor.Zombicide.UI.Characters._UICharacterInstaller>();
+            Button(survivorItem, "SelectButton").gameObject.AddComponent<UIListItemSelectAction>();
+            var survivors = Child(teamSelection, "Survivors", typeof(RectTransform));
+            survivors.AddComponent<UITeamSelectionInstaller>();
+            var survivorsList = Child(survivors, "List", typeof(RectTransform));
+            var survivorsController = survivorsList.AddComponent<UITeamSelectionListController>();
+            Set(survivorsController, "_replaceCharactersAction", replace);
+            ListView(survivorsList, survivorsController, survivorItem);
             CloseButton(teamSelection, UIWindowID.mission_team_selection);
 
             // the scavenge missions: installed with the scavenge, a button a difficulty

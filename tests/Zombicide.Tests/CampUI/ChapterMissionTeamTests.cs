@@ -1,8 +1,11 @@
 using System.Linq;
+using System.Collections.Generic;
+using GameAssets.Scripts.Backend.Characters;
 using Selrolor.Zombicide.Backend.Missions;
 using Selrolor.Zombicide.Constants;
 using Selrolor.Zombicide.UI;
 using Selrolor.Zombicide.UI.Buildings;
+using Selrolor.Zombicide.UI.Lists;
 using Selrolor.Zombicide.UI.Missions;
 using Selrolor.Zombicide.UI.Team;
 using UnityEngine;
@@ -40,6 +43,36 @@ namespace Zombicide.Tests.CampUI
             Assert.Equal(2, mission.StaticInfo.CharactersCount);
             Assert.Equal(new[] { data.Characters["ch_doug"] }, data.Team.Members);
             Assert.False(start.IsAvailable);
+        }
+
+        [Fact]
+        public void SurvivorSelectedInTheListReplacesTheSelectedMemberAndTheTeamIsSaved()
+        {
+            var data = CampScreensTests.Boot();
+            BackendCharacterHelper.UnlockCharacter(ConstantsCharacters.Character.amy, Selrolor.Zombicide.Services.AmplitudeSDK.Events.AmplitudeContentUnlockReason.Bought, false).Done();
+            var open = new GameObject("ChapterItem").AddComponent<UIChapterOpenScreenAction>();
+            open.Data = data.Chapters.GetChaptersOfType(ConstantsChapters.Group.story).First();
+            var manager = UIWindowsManager.Instance;
+            open.Execute();
+            CampScreensTests.Click(manager.GetWindow(UIWindowID.mission_list), "MissionButton");
+            CampScreensTests.Click(manager.GetWindow(UIWindowID.mission_profile), "TeamButton");
+            var window = manager.GetWindow(UIWindowID.mission_team_selection).transform;
+            var survivors = window.Find("Survivors/List");
+            Runtime.RunUntil(() => window.Find("Team/List").childCount == 1 && survivors.childCount == 3, 100);
+            var doug = data.Characters["ch_doug"];
+            var amy = data.Characters["ch_amy"];
+            Assert.Equal(new[] { doug }, data.Team.Members);
+
+            // the items' select buttons, as their persistent calls execute them: the member Doug, then the survivor Amy
+            var member = window.Find("Team/List").GetComponentInChildren<UIListItemSelectAction>();
+            member.Execute();
+            Assert.True(member.transform.parent.GetComponentInChildren<UITeamIsSelectedAvailability>(true).IsAvailable);
+            survivors.GetComponentsInChildren<_UICharacter>().Single(item => item.Character == amy).GetComponentInChildren<UIListItemSelectAction>().Execute();
+            var stored = data.Storages.LocalStorage.Properties;
+            Runtime.RunUntil(() => stored.ContainsKey("team") && ((IEnumerable<object>)stored["team"]).Contains("ch_amy"), 100);
+
+            Assert.Equal(new[] { amy }, data.Team.Members);
+            Assert.Equal(new object[] { "ch_amy" }, (IEnumerable<object>)stored["team"]);
         }
     }
 }

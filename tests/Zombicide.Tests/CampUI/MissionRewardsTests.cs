@@ -1,8 +1,12 @@
+using System.Linq;
+using Selrolor.Zombicide.Backend;
 using Selrolor.Zombicide.Backend.Inventories;
 using Selrolor.Zombicide.Backend.Missions;
 using Selrolor.Zombicide.UI;
+using Selrolor.Zombicide.Tools;
 using Selrolor.Zombicide.UI.Missions;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.StandIn;
 using Xunit;
 
@@ -49,6 +53,43 @@ namespace Zombicide.Tests.CampUI
 
             Assert.False(mission.IsMissionPassTransactionActive);
             Assert.True(mission.IsMissionPassed);
+        }
+
+        [Fact]
+        public void NextStartDuringAPassShowsTheRewardSceneWhoseCardOpensARewardAndWhoseEndLoadsTheCamp()
+        {
+            var folder = TestPlayer.NewDataFolder();
+            var player = TestPlayer.Create(folder);
+            player.Start();
+            Assert.Equal(0, player.Run(3000));
+            Singleton<BackendManager>.Instance.Data.Missions["ms_story_1_1_1"].BeginMissionPassTransaction(new BackendMissionPassSettings()).Done();
+            Runtime.RunFrame();
+
+            player = TestPlayer.Create(folder);
+            player.Start();
+            Assert.Equal(0, player.Run(3000));
+            Assert.Equal("RewardScene", player.LoadedScene);
+            var mission = Singleton<BackendManager>.Instance.Data.Missions["ms_story_1_1_1"];
+            var zombies = Object.FindObjectOfType<UIMissionRewardZombiesController>();
+            Runtime.RunUntil(() => zombies.Data != null, 100);
+            var remain = mission.GetMissionPassTransactionState().RemainRewardsCount;
+            var cards = zombies.GetComponentsInChildren<UIMissionPassOpenRewardPromisedAction>();
+            Assert.Equal(System.Math.Min(remain, zombies.ZombieFrontPositions.Length), cards.Length);
+            var opened = false;
+            cards[0].OnResolvedEvent.AddListener(() => opened = true);
+
+            // the zombie card's button, as its persistent call executes it
+            cards[0].Execute();
+            Runtime.RunUntil(() => opened, 100);
+            Assert.Equal(remain - 1, mission.GetMissionPassTransactionState().RemainRewardsCount);
+            Assert.Single(mission.GetMissionPassTransactionState().RewardsOpenings);
+
+            var end = Object.FindObjectsOfType<UnityEngine.UI.Button>().Single(button => button.name == "EndButton");
+            end.onClick.Invoke();
+            Runtime.RunUntil(() => SceneManager.GetActiveScene().name == "OutGameScene", 200);
+
+            Assert.False(mission.IsMissionPassTransactionActive);
+            Assert.Equal("OutGameScene", SceneManager.GetActiveScene().name);
         }
     }
 }
