@@ -5,7 +5,8 @@
 // a SceneLoader whose first handler loads "BoardGame" beside it.
 // "BoardGame" (the board's game logic, also loaded by the level editor beside itself): its own SceneContext
 // (BoardGameInstaller, whose pools AttackAction resolves through the controller's container; ZombiesCatalog, which
-// BoardGameSpawnerManager resolves there; MissionGoalIconsCatalog, which the goal icons inject), BoardGameController with
+// BoardGameSpawnerManager resolves there; MissionGoalIconsCatalog, which the goal icons inject; the survivors' speech
+// bubbles, BoardCharacterSpeechesInstaller, whose manager and handlers inject BoardGameController), BoardGameController with
 // its statistics and action settings, the end flow, the in-game UI (UIManager, its HUD and the on-board UI: their Awake
 // and Start find BoardGameController.Instance) and the tutorial layer (BoardGameController injects it).
 // The prefabs: the levels named by the shipped missions' settings (a small board made of one tile), the tiles and the
@@ -23,6 +24,7 @@ using Selrolor.Zombicide.AssetBundles;
 using Selrolor.Zombicide.Constants;
 using Selrolor.Zombicide.Ingame;
 using Selrolor.Zombicide.Ingame.BoardParts;
+using Selrolor.Zombicide.Ingame.CharacterSpeeches;
 using Selrolor.Zombicide.Ingame.Characters;
 using Selrolor.Zombicide.Ingame.Map;
 using Selrolor.Zombicide.Ingame.Missions;
@@ -131,6 +133,9 @@ namespace Player
             Set(installer, "actionButtonPrefab", BuildActionButton());
             Set(installer, "attackTargetPrefab", BuildAttackTarget());
             context.monoInstallers.Add(installer);
+            var speeches = contextObject.AddComponent<BoardCharacterSpeechesInstaller>();
+            Set(speeches, "speechViewPrefab", Asset<BoardCharacterSpeechesView>("CharacterSpeechView"));
+            context.monoInstallers.Add(speeches);
             context.scriptableObjectInstallers.Add(BuildZombiesCatalog());
             var goalIcons = ScriptableObject.CreateInstance<MissionGoalIconsCatalog>();
             Set(goalIcons, "_icons", new MissionGoalIconsCatalog.GoalIcon[0]);
@@ -183,7 +188,7 @@ namespace Player
             root.AddComponent<UIWindowsManager>();
             var group = Child(root, "Ingame", true).AddComponent<UIWindowsGroup>();
             var windows = new List<UIWindowsGroup.WindowsReference>();
-            foreach (var id in new[] { UIWindowID.mission_result, UIWindowID.mission_no_result, UIWindowID.mission_flee, UIWindowID.mission_search_results, UIWindowID.warning_bar })
+            foreach (var id in new[] { UIWindowID.mission_result, UIWindowID.mission_no_result, UIWindowID.mission_flee, UIWindowID.mission_search_results, UIWindowID.warning_bar, UIWindowID.survivor_rescued })
             {
                 var window = PrefabAsset(id.ToString(), true);
                 var component = window.AddComponent<UIWindowComponent>();
@@ -195,6 +200,10 @@ namespace Player
                 else if (id == UIWindowID.mission_flee)
                 {
                     Fill(window.AddComponent<UIFleePopup>(), 2);
+                }
+                else if (id == UIWindowID.survivor_rescued)
+                {
+                    Fill(window.AddComponent<UISurvivorRescuedPopup>(), 2);
                 }
                 var reference = new UIWindowsGroup.WindowsReference();
                 Set(reference, "_windowPrefab", component);

@@ -1,9 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using Selrolor.Zombicide;
-using Selrolor.Zombicide.Backend;
-using Selrolor.Zombicide.Constants;
 using Selrolor.Zombicide.Ingame;
+using Selrolor.Zombicide.Ingame.CharacterSpeeches;
 using Selrolor.Zombicide.Ingame.Map;
 using Selrolor.Zombicide.Ingame.UI;
 using Selrolor.Zombicide.UI.Tutorial;
@@ -31,7 +30,7 @@ namespace Zombicide.Tests.Board
                 BoardGame.Load(inCamp: data =>
                 {
                     Parameters.DisabledTutorial = false;
-                    var root = Level(data).GetComponent<Selrolor.Zombicide.LevelEditor.LevelSetter>()._tutorialRoot.gameObject;
+                    var root = BoardGame.Level(data).GetComponent<Selrolor.Zombicide.LevelEditor.LevelSetter>()._tutorialRoot.gameObject;
                     var stepObject = Runtime.CreateAsset("MoveStep");
                     stepObject.transform.SetParent(root.transform);
                     var step = stepObject.AddComponent<UITutorialStep>();
@@ -81,13 +80,31 @@ namespace Zombicide.Tests.Board
             Assert.Same(target, turn.CurrentCharacter.GetZone());
         }
 
+        /// <summary>Doug collects the objective: his speech bubble (his "db_speeches_objective_collected_ch_doug" lines, said always) shows above him, and goes after its time</summary>
+        [Fact]
+        public void CollectingTheObjectiveShowsTheSurvivorsSpeechBubble()
+        {
+            BoardGame.Load();
+            var turn = BoardGameController.Instance.BoardPlayerTurn;
+            Runtime.RunUntil(() => OnBoardUIManager.Instance.ShownActions.Count > 0, 300);
+            var doug = turn.CurrentCharacter;
+
+            OnBoardUIManager.Instance.ShownActions.First(x => x.ActionType == ActionType.Collect).OnClicked();
+            Runtime.RunUntil(() => !turn.IsWorking, 600);
+
+            BoardGame.AssertNoErrors();
+            var bubble = doug.GetComponentInChildren<BoardCharacterSpeechesView>();
+            Assert.Contains(bubble.GetComponentInChildren<TMPro.TextMeshPro>().text, new[] { "Got it!", "That's what we came for." });
+            Assert.True(Runtime.RunUntil(() => doug.GetComponentInChildren<BoardCharacterSpeechesView>() == null, 300));
+        }
+
         /// <summary>A manhole on the board's tile opens while a survivor stands on the tile</summary>
         [Fact]
         public void AManholeOnASurvivorsTileIsOpen()
         {
             BoardGame.Load(inCamp: data =>
             {
-                var map = Level(data).GetComponent<Selrolor.Zombicide.LevelEditor.LevelSetter>()._mapRoot.gameObject;
+                var map = BoardGame.Level(data).GetComponent<Selrolor.Zombicide.LevelEditor.LevelSetter>()._mapRoot.gameObject;
                 var setter = Runtime.CreateAsset("Manhole");
                 setter.transform.SetParent(map.transform);
                 setter.transform.localPosition = new Vector3(12f, 1.5f, 0f);
@@ -100,12 +117,6 @@ namespace Zombicide.Tests.Board
             var manhole = game.BoardInfoHolder.AllMapManholes.Single();
             Assert.True(manhole.IsOpen());
             Assert.Equal(new[] { manhole }, game.MannholeManager.GetAllActiveManholes());
-        }
-
-        private static GameObject Level(BackendData data)
-        {
-            var mission = data.Chapters.GetChaptersOfType(ConstantsChapters.Group.story).First().Missions.First();
-            return Resources.Load<GameObject>(BoardGameSetuper.LEVELS_RESOURCES_PATH + mission.StaticInfo.IngameSettings.Level);
         }
     }
 }

@@ -41,6 +41,13 @@ namespace Zombicide.Tests.Board
             return Object.FindObjectOfType<BoardGameSetuper>();
         }
 
+        /// <summary>The first story mission's level prefab, to be given in the camp what the shipped levels lack, as a level designer would</summary>
+        public static GameObject Level(BackendData data)
+        {
+            var mission = data.Chapters.GetChaptersOfType(ConstantsChapters.Group.story).First().Missions.First();
+            return Resources.Load<GameObject>(BoardGameSetuper.LEVELS_RESOURCES_PATH + mission.StaticInfo.IngameSettings.Level);
+        }
+
         /// <summary>Attacks with the left hand's weapon through its action button, swipes the dice and keeps the roll</summary>
         public static void Attack(BoardGamePlayerTurn turn)
         {

@@ -7,6 +7,8 @@ using Selrolor.Zombicide.Services.AmplitudeSDK.Events;
 using Selrolor.Zombicide.Constants;
 using Selrolor.Zombicide.Ingame;
 using Selrolor.Zombicide.Ingame.Map;
+using Selrolor.Zombicide.Ingame.Missions.Goals;
+using Selrolor.Zombicide.LevelEditor;
 using Selrolor.Zombicide.Ingame.UI;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -92,6 +94,67 @@ namespace Zombicide.Tests.Board
             Assert.Equal(0.8f, roller.Accuracy, 3);
             InputManager.Swipe(SwipeDirection.Down);
             Runtime.RunUntil(() => !turn.IsWorking, 600);
+
+            BoardGame.AssertNoErrors();
+            Assert.False(roller.IsDisplayed);
+        }
+
+        /// <summary>The level's first goal is a survivor to rescue in Doug's zone: the goal puts him on the board, and the rescue action offered there takes an action, opens the rescued popup and completes the goal</summary>
+        [Fact]
+        public void RescuingTheSurvivorInTheZoneCompletesTheRescueGoal()
+        {
+            BoardGame.Load(inCamp: data =>
+            {
+                var level = BoardGame.Level(data).GetComponent<LevelSetter>();
+                var setter = Runtime.CreateAsset("Survivor");
+                setter.transform.SetParent(level._mapRoot);
+                setter.transform.localPosition = new Vector3(1.5f, 1.5f, 0f);
+                var goal = Runtime.CreateAsset("RescueSurvivor");
+                goal.transform.SetParent(level._goalsRoot);
+                goal.transform.SetSiblingIndex(0);
+                goal.AddComponent<RescueSurvivorGoal>().survivorToRescue = setter.AddComponent<SurvivorTokenSetter>();
+            });
+            var game = BoardGameController.Instance;
+            Runtime.RunUntil(() => OnBoardUIManager.Instance.ShownActions.Count > 0, 300);
+            var zone = game.BoardPlayerTurn.CurrentCharacter.GetZone();
+            int left = game.BoardPlayerTurn.CurrentCharacter.ActionPoints.LeftActions;
+            Assert.True(zone.HaveSurvivor());
+
+            OnBoardUIManager.Instance.ShownActions.First(x => x.ActionType == ActionType.RescueSurvivor).OnClicked();
+            Runtime.RunUntil(() => !game.BoardPlayerTurn.IsWorking, 600);
+
+            BoardGame.AssertNoErrors();
+            Assert.False(zone.HaveSurvivor());
+            Assert.Equal(left - 1, game.BoardPlayerTurn.CurrentCharacter.ActionPoints.LeftActions);
+            Assert.NotNull(Object.FindObjectOfType<UISurvivorRescuedPopup>());
+            Assert.Equal(1, game.MissionManager.CurrentGoalIndex);
+        }
+
+        /// <summary>Doug's pistol, upgraded in the camp to its reloading level, needs reloading once shot: the game offers the attack again (the walker stands), and its swipe reloads the pistol for one more action</summary>
+        [Fact]
+        public void AShotReloadingWeaponIsReloadedForAnActionAtTheNextAttack()
+        {
+            BoardGame.Load(inCamp: data =>
+            {
+                var pistol = ((ICharacterWeapon)data.Characters["ch_doug"].Hands.LeftHandWeapon).Weapon;
+                Economy.Backend.Await(((IWeaponLevelUpdatable)pistol.Level).Update());
+                BoardGame.Level(data).GetComponentInChildren<ZombieAtStartSetter>(true).health = 9;
+            });
+            var turn = BoardGameController.Instance.BoardPlayerTurn;
+            Runtime.RunUntil(() => OnBoardUIManager.Instance.ShownActions.Count > 0, 300);
+            var weapon = (IBoardWeapon)turn.CurrentCharacter.Hands.LeftHandWeapon;
+            int left = turn.CurrentCharacter.ActionPoints.LeftActions;
+
+            BoardGame.Attack(turn);
+            Assert.False(weapon.Reloading.IsReadyToShoot);
+            var roller = Resources.FindObjectsOfTypeAll<DiceRollerUI>().First();
+            Assert.True(Runtime.RunUntil(() => roller.IsDisplayed, 300));
+            InputManager.Swipe(SwipeDirection.Right);
+            Assert.True(weapon.Reloading.IsReadyToShoot);
+            Assert.Equal(left - 2, turn.CurrentCharacter.ActionPoints.LeftActions);
+            Runtime.RunUntil(() => !roller.IsRolling, 300);
+            if (roller.RerollButtonsDisplayed) roller.ConfirmClicked();
+            Runtime.RunUntil(() => !roller.IsDisplayed, 600);
 
             BoardGame.AssertNoErrors();
             Assert.False(roller.IsDisplayed);
