@@ -16,46 +16,6 @@ namespace Zombicide.Tests.CampUI
     public class MissionRewardsTests
     {
         [Fact]
-        public void MissionPassBeginsOpensARewardAndEnds()
-        {
-            var data = CampScreensTests.Boot();
-            var mission = data.Missions["ms_story_1_1_1"];
-            var screen = new GameObject("MissionReward");
-            var begin = screen.AddComponent<UIMissionPassBeginTransactionPromisedAction>();
-            var end = screen.AddComponent<UIMissionPassEndTransactionPromisedAction>();
-            var zombie = new GameObject("Zombie");
-            zombie.transform.SetParent(screen.transform, false);
-            var open = zombie.AddComponent<UIMissionPassOpenRewardPromisedAction>();
-            UIContainer<IBackendMission>.InstallInChildren(screen, mission);
-            var resolved = 0;
-            foreach (var action in new UIPromisedAction[] { begin, open, end })
-            {
-                action.OnResolvedEvent.AddListener(() => resolved++);
-            }
-            IBackendInventoryChanges changes = null;
-            data.Inventory.InventoryChanged += c => changes = c;
-
-            begin.Execute();
-            Runtime.RunUntil(() => resolved == 1, 100);
-            Assert.True(mission.IsMissionPassed);
-            Assert.True(mission.IsMissionPassTransactionActive);
-            var remain = mission.GetMissionPassTransactionState().RemainRewardsCount;
-            // the zombies' controller installs its card item once the pass began
-            UIContainer<UIMissionRewardZombiesItem>.InstallInChildren(zombie, new UIMissionRewardZombiesItem { Mission = mission, CardsHolder = screen.transform });
-            changes = null;
-            open.Execute();
-            Runtime.RunUntil(() => resolved == 2, 100);
-            Assert.NotNull(changes);
-            Assert.Single(mission.GetMissionPassTransactionState().RewardsOpenings);
-            Assert.Equal(remain - 1, mission.GetMissionPassTransactionState().RemainRewardsCount);
-            end.Execute();
-            Runtime.RunUntil(() => resolved == 3, 100);
-
-            Assert.False(mission.IsMissionPassTransactionActive);
-            Assert.True(mission.IsMissionPassed);
-        }
-
-        [Fact]
         public void NextStartDuringAPassShowsTheRewardSceneWhoseCardOpensARewardAndWhoseEndLoadsTheCamp()
         {
             var folder = TestPlayer.NewDataFolder();
