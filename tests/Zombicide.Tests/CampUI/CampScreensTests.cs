@@ -21,10 +21,10 @@ namespace Zombicide.Tests.CampUI
     [Collection("Engine")]
     public class CampScreensTests
     {
-        /// <summary>Boots through the player into OutGameScene and runs until the window manager has taken its windows</summary>
-        internal static BackendData Boot()
+        /// <summary>Boots through the player (in that data folder, else a new one) into OutGameScene and runs until the window manager has taken its windows</summary>
+        internal static BackendData Boot(string folder = null)
         {
-            var player = TestPlayer.Create();
+            var player = TestPlayer.Create(folder);
             player.Start();
             Assert.Equal(0, player.Run(3000));
             Runtime.RunUntil(() => UIWindowsManager.Instance.IsInitialized, 100);
@@ -142,21 +142,6 @@ namespace Zombicide.Tests.CampUI
 
             Assert.False(manager.IsOpened(UIWindowID.new_game));
             Assert.True(manager.IsOpened(UIWindowID.settings));
-        }
-
-        [Fact]
-        public void SettingsMusicToggleSwitchesTheAudioManager()
-        {
-            Boot();
-            var audio = ZenjectLocator.Container.Resolve<AudioManager>();
-            var enabled = audio.MusicEnabled;
-            var window = UIWindowsManager.Instance.Open(UIWindowID.settings);
-            Runtime.RunFrame();
-
-            Click(window, "MusicToggle");
-
-            Assert.Equal(!enabled, audio.MusicEnabled);
-            Assert.Equal(enabled ? 0 : 1, PlayerPrefs.GetInt("music"));
         }
     }
 }

@@ -18,16 +18,6 @@ namespace Zombicide.Tests.Services
     {
         private const string ACHIEVEMENT = "ac_system_playreal_1";
 
-        /// <summary>Starts the camp in the folder and runs until the window manager and the scene's loaders are done</summary>
-        private static BackendData Boot(string folder)
-        {
-            var player = TestPlayer.Create(folder);
-            player.Start();
-            Assert.Equal(0, player.Run(3000));
-            Runtime.RunUntil(() => UIWindowsManager.Instance.IsInitialized, 100);
-            return Singleton<BackendManager>.Instance.Data;
-        }
-
         /// <summary>Saves the PlayReal account, then collects its rewards with the popup's button</summary>
         private static void ConnectAndCollect(BackendData data)
         {
@@ -46,7 +36,7 @@ namespace Zombicide.Tests.Services
         public void CollectedConnectRewardsUnlockJoshOnTheNextStart()
         {
             var folder = TestPlayer.NewDataFolder();
-            var data = Boot(folder);
+            var data = CampUI.CampScreensTests.Boot(folder);
             // the game's login keeps the PlayReal account's credentials, as linking the account leaves them
             EmailPasswordLoginData credentials;
             new PlaylivePlayRealEmailPasswordCredentialSource(42, "password").Load(out credentials);
@@ -55,7 +45,7 @@ namespace Zombicide.Tests.Services
             Assert.Equal(1, data.Inventory.Achievements.GetAchievementState(ACHIEVEMENT).Progress);
             Assert.False(JoshUnlocked(data));
 
-            data = Boot(folder);
+            data = CampUI.CampScreensTests.Boot(folder);
 
             Assert.Equal("survivor", ZenjectLocator.Container.Resolve<PlayRealUserInfo>().login_name);
             Assert.True(Runtime.RunUntil(() => JoshUnlocked(data), 100));
@@ -65,9 +55,9 @@ namespace Zombicide.Tests.Services
         public void AnAccountNotLinkedToTheLoginIsResetOnTheNextStartAndUnlocksNothing()
         {
             var folder = TestPlayer.NewDataFolder();
-            ConnectAndCollect(Boot(folder));
+            ConnectAndCollect(CampUI.CampScreensTests.Boot(folder));
 
-            var data = Boot(folder);
+            var data = CampUI.CampScreensTests.Boot(folder);
 
             Assert.True(ZenjectLocator.Container.Resolve<PlayRealUserInfo>().IsEmpty);
             Assert.True(data.Inventory.Achievements.GetAchievementState(ACHIEVEMENT).IsAchieved);

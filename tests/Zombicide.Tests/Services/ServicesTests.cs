@@ -14,7 +14,7 @@ using Selrolor.Zombicide.PushNotifications;
 using Selrolor.Zombicide.Support;
 using Selrolor.Zombicide.Services.HelpshiftSDK;
 using Selrolor.Zombicide.Tools;
-using Selrolor.Zombicide.UI.Audio;
+using Selrolor.Zombicide.UI;
 using TMPro;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -124,18 +124,14 @@ namespace Zombicide.Tests.Services
         }
 
         [Fact]
-        public void MusicToggleMutesPlaylistsAndIsKeptForTheNextStart()
+        public void SettingsMusicToggleMutesPlaylistsAndIsKeptForTheNextStart()
         {
             var folder = TestPlayer.NewDataFolder();
-            Boot(TestPlayer.Create(folder));
-            var options = new GameObject("AudioOptions");
-            options.AddComponent<UIAudioInstaller>();
-            var toggle = new GameObject("MusicToggle").AddComponent<UIAudioToggleMusicAction>();
-            toggle.transform.SetParent(options.transform, false);
-            ZenjectLocator.Container.InjectGameObject(options);
+            CampUI.CampScreensTests.Boot(folder);
+            var window = UIWindowsManager.Instance.Open(UIWindowID.settings);
             Settle(2);
 
-            toggle.Execute();
+            CampUI.CampScreensTests.Click(window, "MusicToggle");
             Assert.True(MasterAudioStandIn.PlaylistsMuted);
             Assert.DoesNotContain("UI", MasterAudioStandIn.MutedBuses);
 
