@@ -286,7 +286,7 @@ namespace Player
             Set(purchasesList.AddComponent<UIPurchasesList>(), "uiListItemSlot", new InstantiationSlot { prefab = purchaseItem.transform, parent = purchasesList.transform });
             CloseButton(shop, UIWindowID.shop);
 
-            // the settings: the audio toggles, installed with the audio manager
+            // the settings: the audio toggles, installed with the audio manager, and the support
             var settings = Window(group, UIWindowID.settings);
             settings.AddComponent<UIAudioInstaller>();
             var music = Button(settings, "MusicToggle");
@@ -296,6 +296,12 @@ namespace Player
             var sounds = Button(settings, "SoundsToggle");
             sounds.gameObject.AddComponent<UIAudioToggleSoundsAction>();
             Wire(sounds);
+            // the support: the e-mail to the support team and Helpshift's FAQs
+            var support = Button(settings, "SupportButton");
+            support.gameObject.AddComponent<Selrolor.Zombicide.Support.SupportSendEmailAction>();
+            Wire(support);
+            var faq = Button(settings, "FaqButton");
+            faq.onClick.AddListener(faq.gameObject.AddComponent<Selrolor.Zombicide.Services.HelpshiftSDK.HelpshiftManager>().ShowFAQs);
             CloseButton(settings, UIWindowID.settings);
 
             // the notification of an achieved achievement group, above the windows

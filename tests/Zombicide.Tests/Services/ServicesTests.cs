@@ -176,17 +176,15 @@ namespace Zombicide.Tests.Services
         public void SupportOpensItsPagesAndHelpshiftIsNotAvailable()
         {
             Amplitude.Instance.LoggedEvents.Clear();
-            Boot(TestPlayer.Create());
+            CampUI.CampScreensTests.Boot();
             var warnings = new List<string>();
             Application.logMessageReceived += (message, stack, type) => warnings.Add(message);
-            var support = new GameObject("Support");
-            var email = support.AddComponent<SupportSendEmailAction>();
-            var store = support.AddComponent<AppStoreUpdateAppAction>();
-            var helpshift = support.AddComponent<HelpshiftManager>();
-            ZenjectLocator.Container.InjectGameObject(support);
+            var settings = UIWindowsManager.Instance.Open(UIWindowID.settings);
+            Settle(2);
+            var store = new GameObject("UpdateButton").AddComponent<AppStoreUpdateAppAction>();
 
-            email.Execute();
-            helpshift.ShowFAQs();
+            CampUI.CampScreensTests.Click(settings, "SupportButton");
+            CampUI.CampScreensTests.Click(settings, "FaqButton");
             store.Execute();
 
             Assert.Equal(new[] { "https://support.example/a/zombicide", "https://play.google.com/store/apps/details?id=com.rentabex.zombicide" }, Runtime.OpenedUrls);
