@@ -3,6 +3,7 @@
 // UIWindowsManager with its group of windows (those the loading chain and its popups open), the services the
 // actions inject (trading check popup, async operation blocker), the windows' installers and
 // their buttons wired to the project's actions as the prefabs wire them (Button.onClick -> action.Execute).
+using System.Collections.Generic;
 using System.Reflection;
 using Selrolor.Zombicide;
 using Selrolor.Zombicide.Backend.Types;
@@ -24,6 +25,7 @@ using Selrolor.Zombicide.UI.Missions;
 using Selrolor.Zombicide.UI.Team;
 using Selrolor.Zombicide.UI.Gachas;
 using Selrolor.Zombicide.UI.Gachas.Groups.Characters;
+using Selrolor.Zombicide.UI.Gachas.Lists;
 using Selrolor.Zombicide.UI.PeriodicReward;
 using Selrolor.Zombicide.UI.Purchases;
 using Selrolor.Zombicide.UI.Purchases.Lists;
@@ -80,7 +82,14 @@ namespace Player
 
             // the camp's screen stays open under the popups without counting as an opened window (a dumb window)
             var camp = Window(group, UIWindowID.camp, startsAsOpen: true, isDumbWindow: true);
-            Child(camp, "Chapters").AddComponent<UIChaptersListInstaller>();
+            // the chapter map: installed with the story chapters, an element a chapter whose button opens its missions
+            var chapters = Child(camp, "Chapters", typeof(RectTransform));
+            chapters.AddComponent<UIChaptersListInstaller>();
+            var chapter = Child(chapters, "Chapter", typeof(RectTransform));
+            var chapterButton = Button(chapter, "ChapterButton");
+            chapterButton.gameObject.AddComponent<Selrolor.Zombicide.UI.Buildings.UIChapterOpenScreenAction>();
+            Wire(chapterButton);
+            Set(chapters.AddComponent<UIChaptersListController>(), "_elements", new List<UIChapterSelectionView> { chapter.AddComponent<UIChapterSelectionView>() });
             // the camp's upgrade buildings: the training ground levels up and ranks up the survivor installed in it
             var campManager = camp.AddComponent<UICampManager>();
             var trainingGround = Child(camp, "TrainingGround", typeof(RectTransform));
@@ -157,11 +166,36 @@ namespace Player
             ListView(Child(weaponSelection, "List", typeof(RectTransform)), selection, weaponItem);
             CloseButton(weaponSelection, UIWindowID.character_weapon_selection);
 
+            // the weapons inventory: installed with the weapons shown, an item a weapon whose selection opens its profile,
+            // whose buttons open the weapon's level up and scrap popups
+            var weaponInventory = Window(group, UIWindowID.weapon_inventory);
+            weaponInventory.AddComponent<UIWeaponsInventoryListInstaller>();
+            var inventoryList = Child(weaponInventory, "List", typeof(RectTransform));
+            ListView(inventoryList, inventoryList.AddComponent<UIWeaponsInventoryListController>(), weaponItem);
+            CloseButton(weaponInventory, UIWindowID.weapon_inventory);
+            var weaponProfile = Window(group, UIWindowID.weapon_profile);
+            var openLevelUp = Button(weaponProfile, "LevelUpButton");
+            openLevelUp.gameObject.AddComponent<UIWeaponOpenLevelUpPopupAction>();
+            Wire(openLevelUp);
+            var openScrap = Button(weaponProfile, "ScrapButton");
+            openScrap.gameObject.AddComponent<UIWeaponOpenScrapPopupAction>();
+            Wire(openScrap);
+            CloseButton(weaponProfile, UIWindowID.weapon_profile);
+
             // a weapon's scrap confirmation: installed with the weapon, its level sold
             var scrap = Window(group, UIWindowID.trading_scrap_weapon_confirm);
             scrap.AddComponent<UIWeaponInstaller>();
             Trade<UIWeaponLevelTradePromisedAction>(scrap, "ScrapButton", TradeOperation.Sell);
             CloseButton(scrap, UIWindowID.trading_scrap_weapon_confirm);
+
+            // the gachas: installed with the gachas, an item a gacha whose button opens its rewards (a buy, regular)
+            var gachas = Window(group, UIWindowID.character_gacha_list);
+            gachas.AddComponent<UICharactersGachasListInstaller>();
+            var gachaItem = Runtime.CreateAsset("GachaItem");
+            Button(gachaItem, "OpenButton").gameObject.AddComponent<UICharactersGachaRewardsOpenAction>();
+            var gachasList = Child(gachas, "List", typeof(RectTransform));
+            ListView(gachasList, gachasList.AddComponent<UIGachasListController>(), gachaItem);
+            CloseButton(gachas, UIWindowID.character_gacha_list);
 
             // a gacha's rewards: installed with the gacha and opened by the gacha list's item, which sets the trade;
             // opening it buys the gacha and its resolved trade installs the rewards

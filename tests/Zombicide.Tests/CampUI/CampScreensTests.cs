@@ -9,7 +9,7 @@ using Selrolor.Zombicide.Tools;
 using Selrolor.Zombicide.UI;
 using Selrolor.Zombicide.UI.Achievements;
 using Selrolor.Zombicide.UI.DB.Trading;
-using Selrolor.Zombicide.UI.Weapons;
+using Selrolor.Zombicide.UI.Lists;
 using UnityEngine;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
@@ -36,6 +36,15 @@ namespace Zombicide.Tests.CampUI
             window.GetComponentsInChildren<Button>(true).Single(b => b.name == button).onClick.Invoke();
         }
 
+        /// <summary>Opens the window and runs until its list holds the item's component that matches</summary>
+        internal static T ListItem<T>(UIWindowID window, System.Func<T, bool> match) where T : Component
+        {
+            var list = UIWindowsManager.Instance.Open(window);
+            T item = null;
+            Runtime.RunUntil(() => (item = list.GetComponentsInChildren<T>().FirstOrDefault(match)) != null, 100);
+            return item;
+        }
+
         [Fact]
         public void WeaponLevelUpPopupTradesTheWeaponsLevel()
         {
@@ -44,10 +53,9 @@ namespace Zombicide.Tests.CampUI
             var money = data.Currencies["mn_money"].Count;
             IBackendInventoryChanges changes = null;
             data.Inventory.InventoryChanged += c => changes = c;
-            var open = new GameObject("WeaponProfile").AddComponent<UIWeaponOpenLevelUpPopupAction>();
-            open.Data = weapon;
+            ListItem<UIListItemSelectAction>(UIWindowID.weapon_inventory, item => item.Data?.Data == weapon).Execute();
 
-            open.Execute();
+            Click(UIWindowsManager.Instance.GetWindow(UIWindowID.weapon_profile), "LevelUpButton");
             var window = UIWindowsManager.Instance.GetWindow(UIWindowID.weapon_level_up);
             var trade = window.GetComponentInChildren<UIDbTradePromisedAction<IWeaponLevel>>(true);
             IBackendInventoryChanges result = null;

@@ -4,11 +4,9 @@ using GameAssets.Scripts.Backend.Characters;
 using Selrolor.Zombicide.Backend.Missions;
 using Selrolor.Zombicide.Constants;
 using Selrolor.Zombicide.UI;
-using Selrolor.Zombicide.UI.Buildings;
 using Selrolor.Zombicide.UI.Lists;
 using Selrolor.Zombicide.UI.Missions;
 using Selrolor.Zombicide.UI.Team;
-using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
@@ -24,11 +22,9 @@ namespace Zombicide.Tests.CampUI
             var chapter = data.Chapters.GetChaptersOfType(ConstantsChapters.Group.story).First();
             chapter.Missions[0].CompleteMission().Done();
             Runtime.RunUntil(() => chapter.Missions[0].IsMissionPassed, 100);
-            var open = new GameObject("ChapterItem").AddComponent<UIChapterOpenScreenAction>();
-            open.Data = chapter;
             var manager = UIWindowsManager.Instance;
 
-            open.Execute();
+            CampScreensTests.Click(manager.GetWindow(UIWindowID.camp), "ChapterButton");
             CampScreensTests.Click(manager.GetWindow(UIWindowID.mission_list), "MissionButton");
             var profile = manager.GetWindow(UIWindowID.mission_profile);
             CampScreensTests.Click(profile, "TeamButton");
@@ -50,10 +46,8 @@ namespace Zombicide.Tests.CampUI
         {
             var data = CampScreensTests.Boot();
             BackendCharacterHelper.UnlockCharacter(ConstantsCharacters.Character.amy, Selrolor.Zombicide.Services.AmplitudeSDK.Events.AmplitudeContentUnlockReason.Bought, false).Done();
-            var open = new GameObject("ChapterItem").AddComponent<UIChapterOpenScreenAction>();
-            open.Data = data.Chapters.GetChaptersOfType(ConstantsChapters.Group.story).First();
             var manager = UIWindowsManager.Instance;
-            open.Execute();
+            CampScreensTests.Click(manager.GetWindow(UIWindowID.camp), "ChapterButton");
             CampScreensTests.Click(manager.GetWindow(UIWindowID.mission_list), "MissionButton");
             CampScreensTests.Click(manager.GetWindow(UIWindowID.mission_profile), "TeamButton");
             var window = manager.GetWindow(UIWindowID.mission_team_selection).transform;

@@ -4,7 +4,6 @@ using Selrolor.Zombicide.UI;
 using Selrolor.Zombicide.UI.DB.Trading;
 using Selrolor.Zombicide.UI.Gachas;
 using Selrolor.Zombicide.UI.Gachas.Groups.Characters;
-using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
@@ -19,8 +18,7 @@ namespace Zombicide.Tests.CampUI
             var data = CampScreensTests.Boot();
             var gacha = data.Gachas["gc_bronze"];
             var gachas = data.Currencies["mn_gachas"].Count;
-            var open = new GameObject("GachaItem").AddComponent<UICharactersGachaRewardsOpenAction>();
-            open.Data = gacha;
+            var open = CampScreensTests.ListItem<UICharactersGachaRewardsOpenAction>(UIWindowID.character_gacha_list, item => item.Data == gacha);
             var window = UIWindowsManager.Instance.GetWindow(UIWindowID.character_gacha_reward);
             var trade = window.GetComponent<UIGachaBuyTradePromisedAction>();
             IBackendInventoryChanges result = null;

@@ -18,10 +18,8 @@ namespace Zombicide.Tests.CampUI
         {
             var data = CampScreensTests.Boot();
             var chapter = data.Chapters.GetChaptersOfType(ConstantsChapters.Group.story).First();
-            var open = new GameObject("ChapterItem").AddComponent<Selrolor.Zombicide.UI.Buildings.UIChapterOpenScreenAction>();
-            open.Data = chapter;
             var manager = UIWindowsManager.Instance;
-            open.Execute();
+            CampScreensTests.Click(manager.GetWindow(UIWindowID.camp), "ChapterButton");
             CampScreensTests.Click(manager.GetWindow(UIWindowID.mission_list), "MissionButton");
             CampScreensTests.Click(manager.GetWindow(UIWindowID.mission_profile), "TeamButton");
             Runtime.RunFrame();

@@ -3,8 +3,7 @@ using Selrolor.Zombicide.Backend.Inventories;
 using Selrolor.Zombicide.Backend.Types;
 using Selrolor.Zombicide.UI;
 using Selrolor.Zombicide.UI.DB.Trading;
-using Selrolor.Zombicide.UI.Weapons;
-using UnityEngine;
+using Selrolor.Zombicide.UI.Lists;
 using UnityEngine.StandIn;
 using Xunit;
 
@@ -21,10 +20,9 @@ namespace Zombicide.Tests.CampUI
             var money = data.Currencies["mn_money"].Count;
             IBackendInventoryChanges changes = null;
             data.Inventory.InventoryChanged += c => changes = c;
-            var open = new GameObject("WeaponProfile").AddComponent<UIWeaponOpenScrapPopupAction>();
-            open.Data = weapon;
+            CampScreensTests.ListItem<UIListItemSelectAction>(UIWindowID.weapon_inventory, item => item.Data?.Data == weapon).Execute();
 
-            open.Execute();
+            CampScreensTests.Click(UIWindowsManager.Instance.GetWindow(UIWindowID.weapon_profile), "ScrapButton");
             var window = UIWindowsManager.Instance.GetWindow(UIWindowID.trading_scrap_weapon_confirm);
             var trade = window.GetComponentInChildren<UIDbTradePromisedAction<IWeaponLevel>>(true);
             IBackendInventoryChanges result = null;
