@@ -14,9 +14,7 @@ namespace Zombicide.Tests.Board
         [Fact]
         public void AttackRollsTheWeaponsDiceAndHitsKillTheWalker()
         {
-            BoardGame.Load();
-            var turn = BoardGameController.Instance.BoardPlayerTurn;
-            Runtime.RunUntil(() => OnBoardUIManager.Instance.ShownActions.Count > 0, 300);
+            var turn = BoardGame.Play().BoardPlayerTurn;
             var survivor = turn.CurrentCharacter;
             var walker = BoardGameController.Instance.BoardInfoHolder.AllMapZombies.Single();
 

@@ -20,14 +20,12 @@ namespace Zombicide.Tests.Board
         [Fact]
         public void DoorOpensThroughItsActionButtonAndNoiseDrawsToTheSurvivorsZone()
         {
-            BoardGame.Load(inCamp: data =>
+            var turn = BoardGame.Play(inCamp: data =>
             {
                 BackendCharacterHelper.UnlockCharacter(ConstantsCharacters.Character.amy, AmplitudeContentUnlockReason.Bought, false);
                 var axe = data.Characters["ch_amy"].Hands.LeftHandWeapon;
                 ((IBackendCharacterHands)data.Characters["ch_doug"].Hands).LeftHand.SetItem(axe).Done();
-            });
-            var turn = BoardGameController.Instance.BoardPlayerTurn;
-            Runtime.RunUntil(() => OnBoardUIManager.Instance.ShownActions.Count > 0, 300);
+            }).BoardPlayerTurn;
             var open = OnBoardUIManager.Instance.ShownActions.First(x => x.ActionType == ActionType.OpenDoor);
             var door = (BoardDoorToken)open.AssignedElement;
 

@@ -27,7 +27,7 @@ namespace Zombicide.Tests.Board
             TutorialManager.OnTutorialStepDisabled += onEnded;
             try
             {
-                BoardGame.Load(inCamp: data =>
+                var turn = BoardGame.Play(inCamp: data =>
                 {
                     Parameters.DisabledTutorial = false;
                     var root = BoardGame.Level(data).GetComponent<Selrolor.Zombicide.LevelEditor.LevelSetter>()._tutorialRoot.gameObject;
@@ -38,9 +38,7 @@ namespace Zombicide.Tests.Board
                     step.enableTrigger = TutorialTrigger.ingame_start;
                     step.disableTrigger = TutorialTrigger.move_performed;
                     root.AddComponent<Selrolor.Zombicide.LevelEditor.BoardTutorialStepsSetter>();
-                });
-                var turn = BoardGameController.Instance.BoardPlayerTurn;
-                Runtime.RunUntil(() => OnBoardUIManager.Instance.ShownActions.Count > 0, 300);
+                }).BoardPlayerTurn;
                 Assert.Equal(new[] { "tu_board_move" }, shown);
                 Assert.Empty(ended);
 
@@ -61,9 +59,7 @@ namespace Zombicide.Tests.Board
         [Fact]
         public void StoppingTheBoardTimeHoldsAMoveUntilTheDefaultTimeScaleIsSet()
         {
-            BoardGame.Load();
-            var turn = BoardGameController.Instance.BoardPlayerTurn;
-            Runtime.RunUntil(() => OnBoardUIManager.Instance.ShownActions.Count > 0, 300);
+            var turn = BoardGame.Play().BoardPlayerTurn;
             var move = OnBoardUIManager.Instance.ShownActions.First(x => x.ActionType == ActionType.Move);
             var target = (BoardZone)move.AssignedElement;
 
@@ -84,9 +80,7 @@ namespace Zombicide.Tests.Board
         [Fact]
         public void CollectingTheObjectiveShowsTheSurvivorsSpeechBubble()
         {
-            BoardGame.Load();
-            var turn = BoardGameController.Instance.BoardPlayerTurn;
-            Runtime.RunUntil(() => OnBoardUIManager.Instance.ShownActions.Count > 0, 300);
+            var turn = BoardGame.Play().BoardPlayerTurn;
             var doug = turn.CurrentCharacter;
 
             OnBoardUIManager.Instance.ShownActions.First(x => x.ActionType == ActionType.Collect).OnClicked();
@@ -102,7 +96,7 @@ namespace Zombicide.Tests.Board
         [Fact]
         public void AManholeOnASurvivorsTileIsOpen()
         {
-            BoardGame.Load(inCamp: data =>
+            var game = BoardGame.Play(inCamp: data =>
             {
                 var map = BoardGame.Level(data).GetComponent<Selrolor.Zombicide.LevelEditor.LevelSetter>()._mapRoot.gameObject;
                 var setter = Runtime.CreateAsset("Manhole");
@@ -110,8 +104,6 @@ namespace Zombicide.Tests.Board
                 setter.transform.localPosition = new Vector3(12f, 1.5f, 0f);
                 setter.AddComponent<ManholeSetter>();
             });
-            var game = BoardGameController.Instance;
-            Runtime.RunUntil(() => OnBoardUIManager.Instance.ShownActions.Count > 0, 300);
 
             BoardGame.AssertNoErrors();
             var manhole = game.BoardInfoHolder.AllMapManholes.Single();

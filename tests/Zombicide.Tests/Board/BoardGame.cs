@@ -41,6 +41,14 @@ namespace Zombicide.Tests.Board
             return Object.FindObjectOfType<BoardGameSetuper>();
         }
 
+        /// <summary>Loads the board (see Load) and runs until the player's turn shows the selected survivor's actions</summary>
+        public static BoardGameController Play(GamePlayer player = null, System.Action<BackendData> inCamp = null)
+        {
+            Load(player, inCamp: inCamp);
+            Runtime.RunUntil(() => OnBoardUIManager.Instance.ShownActions.Count > 0, 300);
+            return BoardGameController.Instance;
+        }
+
         /// <summary>The first story mission's level prefab, to be given in the camp what the shipped levels lack, as a level designer would</summary>
         public static GameObject Level(BackendData data)
         {

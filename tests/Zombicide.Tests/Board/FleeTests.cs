@@ -15,9 +15,7 @@ namespace Zombicide.Tests.Board
         [Fact]
         public void ConfirmingTheFleePopupEndsTheGameAsFled()
         {
-            BoardGame.Load();
-            var game = BoardGameController.Instance;
-            Runtime.RunUntil(() => OnBoardUIManager.Instance.ShownActions.Count > 0, 300);
+            var game = BoardGame.Play();
 
             Object.FindObjectOfType<UIOpenFleeAction>().Execute();
             var popup = UIWindowsManager.Instance.GetWindow(UIWindowID.mission_flee);

@@ -15,9 +15,7 @@ namespace Zombicide.Tests.Board
         public void EndedTurnRunsTheZombiesAndTheSpawnAndSavesTheSessionThatARestartResumes()
         {
             var folder = TestPlayer.NewDataFolder();
-            BoardGame.Load(TestPlayer.Create(folder));
-            var game = BoardGameController.Instance;
-            Runtime.RunUntil(() => OnBoardUIManager.Instance.ShownActions.Count > 0, 300);
+            var game = BoardGame.Play(TestPlayer.Create(folder));
             int turn = game.ProgressManager.TurnCount;
             int zombies = game.BoardInfoHolder.AllMapZombies.Count;
 

@@ -17,9 +17,7 @@ namespace Zombicide.Tests.Board
         [Fact]
         public void ReachingTheExitEndsTheGameWonAndTheEndFlowBeginsTheMissionPass()
         {
-            BoardGame.Load();
-            var game = BoardGameController.Instance;
-            Runtime.RunUntil(() => OnBoardUIManager.Instance.ShownActions.Count > 0, 300);
+            var game = BoardGame.Play();
             var survivor = game.BoardPlayerTurn.CurrentCharacter;
             var exit = Object.FindObjectOfType<ExitSetter>().GetAssignedToken().GetZone();
 

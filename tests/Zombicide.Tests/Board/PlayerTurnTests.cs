@@ -14,8 +14,7 @@ namespace Zombicide.Tests.Board
         [Fact]
         public void SelectedSurvivorListsItsActionsAndMovesToANeighbourZone()
         {
-            BoardGame.Load();
-            Runtime.RunUntil(() => OnBoardUIManager.Instance.ShownActions.Count > 0, 300);
+            BoardGame.Play();
             var survivor = BoardGameController.Instance.BoardPlayerTurn.CurrentCharacter;
             var start = survivor.GetZone();
 

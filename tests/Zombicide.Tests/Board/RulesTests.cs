@@ -34,9 +34,7 @@ namespace Zombicide.Tests.Board
         [Fact]
         public void ZombiesMoveTowardTheSurvivorTheySee()
         {
-            BoardGame.Load();
-            var game = BoardGameController.Instance;
-            Runtime.RunUntil(() => OnBoardUIManager.Instance.ShownActions.Count > 0, 300);
+            var game = BoardGame.Play();
             var doug = game.BoardPlayerTurn.CurrentCharacter;
             var walker = game.BoardInfoHolder.AllMapZombies.Single();
             Assert.NotSame(doug.GetZone(), walker.GetZone());

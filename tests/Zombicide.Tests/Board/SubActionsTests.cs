@@ -23,9 +23,7 @@ namespace Zombicide.Tests.Board
         [Fact]
         public void MedicActionHealsTheWoundedInTheZone()
         {
-            BoardGame.Load();
-            var turn = BoardGameController.Instance.BoardPlayerTurn;
-            Runtime.RunUntil(() => OnBoardUIManager.Instance.ShownActions.Count > 0, 300);
+            var turn = BoardGame.Play().BoardPlayerTurn;
             var doug = turn.CurrentCharacter;
             doug.GotHit(1);
             turn.ExitCombatMode();
@@ -49,9 +47,7 @@ namespace Zombicide.Tests.Board
         [Fact]
         public void SwipingTheDiceRollerDownCancelsTheAction()
         {
-            BoardGame.Load();
-            var turn = BoardGameController.Instance.BoardPlayerTurn;
-            Runtime.RunUntil(() => OnBoardUIManager.Instance.ShownActions.Count > 0, 300);
+            var turn = BoardGame.Play().BoardPlayerTurn;
             int left = turn.CurrentCharacter.ActionPoints.LeftActions;
             var open = OnBoardUIManager.Instance.ShownActions.First(x => x.ActionType == ActionType.OpenDoor);
             var door = (BoardDoorToken)open.AssignedElement;
@@ -74,14 +70,12 @@ namespace Zombicide.Tests.Board
         [Fact]
         public void TheWeaponCardPicksTheWeaponOfTheDiceRoll()
         {
-            BoardGame.Load(inCamp: data =>
+            var turn = BoardGame.Play(inCamp: data =>
             {
                 BackendCharacterHelper.UnlockCharacter(ConstantsCharacters.Character.amy, AmplitudeContentUnlockReason.Bought, false);
                 Economy.Backend.Await(((ICharacterLevelUpdatable)data.Characters["ch_doug"].Level).Update());
                 ((IBackendCharacterHands)data.Characters["ch_doug"].Hands).RightHand.SetItem(data.Characters["ch_amy"].Hands.LeftHandWeapon).Done();
-            });
-            var turn = BoardGameController.Instance.BoardPlayerTurn;
-            Runtime.RunUntil(() => OnBoardUIManager.Instance.ShownActions.Count > 0, 300);
+            }).BoardPlayerTurn;
             var hands = turn.CurrentCharacter.Hands;
 
             OnBoardUIManager.Instance.ShownActions.First(x => x.ActionType == ActionType.OpenDoor).OnClicked();
@@ -103,7 +97,7 @@ namespace Zombicide.Tests.Board
         [Fact]
         public void RescuingTheSurvivorInTheZoneCompletesTheRescueGoal()
         {
-            BoardGame.Load(inCamp: data =>
+            var game = BoardGame.Play(inCamp: data =>
             {
                 var level = BoardGame.Level(data).GetComponent<LevelSetter>();
                 var setter = Runtime.CreateAsset("Survivor");
@@ -114,8 +108,6 @@ namespace Zombicide.Tests.Board
                 goal.transform.SetSiblingIndex(0);
                 goal.AddComponent<RescueSurvivorGoal>().survivorToRescue = setter.AddComponent<SurvivorTokenSetter>();
             });
-            var game = BoardGameController.Instance;
-            Runtime.RunUntil(() => OnBoardUIManager.Instance.ShownActions.Count > 0, 300);
             var zone = game.BoardPlayerTurn.CurrentCharacter.GetZone();
             int left = game.BoardPlayerTurn.CurrentCharacter.ActionPoints.LeftActions;
             Assert.True(zone.HaveSurvivor());
@@ -134,14 +126,12 @@ namespace Zombicide.Tests.Board
         [Fact]
         public void AShotReloadingWeaponIsReloadedForAnActionAtTheNextAttack()
         {
-            BoardGame.Load(inCamp: data =>
+            var turn = BoardGame.Play(inCamp: data =>
             {
                 var pistol = ((ICharacterWeapon)data.Characters["ch_doug"].Hands.LeftHandWeapon).Weapon;
                 Economy.Backend.Await(((IWeaponLevelUpdatable)pistol.Level).Update());
                 BoardGame.Level(data).GetComponentInChildren<ZombieAtStartSetter>(true).health = 9;
-            });
-            var turn = BoardGameController.Instance.BoardPlayerTurn;
-            Runtime.RunUntil(() => OnBoardUIManager.Instance.ShownActions.Count > 0, 300);
+            }).BoardPlayerTurn;
             var weapon = (IBoardWeapon)turn.CurrentCharacter.Hands.LeftHandWeapon;
             int left = turn.CurrentCharacter.ActionPoints.LeftActions;
 
