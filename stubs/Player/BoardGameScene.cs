@@ -178,7 +178,8 @@ namespace Player
             var onBoardUI = Child(root, "OnBoardUIManager").AddComponent<OnBoardUIManager>();
             Set(onBoardUI, "_zoneButtonPrefab", BuildZoneButton());
             Child(root, "ActionsIconsHolder").AddComponent<ActionsIconsHolder>();
-            Child(root, "FleeButton").AddComponent<UIOpenFleeAction>();
+            var flee = Child(root, "FleeButton", true).AddComponent<UIOpenFleeAction>();
+            Runtime.AddPersistentListener(flee.gameObject.AddComponent<Button>().onClick, flee, nameof(flee.Execute));
         }
 
         /// <summary>The in-game windows: prefabs that the group loads when the game first asks for them</summary>

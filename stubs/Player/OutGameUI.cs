@@ -2,7 +2,7 @@
 // window prefabs would hold (there are none in this repository), built in code without art: the canvas, the
 // UIWindowsManager with its group of windows (those the loading chain and its popups open), the services the
 // actions inject (trading check popup, async operation blocker), the windows' installers and
-// their buttons wired to the project's actions as the prefabs wire them (Button.onClick -> action.Execute).
+// their buttons wired to the project's actions by persistent calls as the files wire them (Button.onClick -> action.Execute).
 using System.Collections.Generic;
 using System.Reflection;
 using Selrolor.Zombicide;
@@ -162,7 +162,9 @@ namespace Player
             var selection = weaponSelection.AddComponent<UIWeaponSelection>();
             Set(selection, "onElementSelect", Child(weaponSelection, "Command").AddComponent<UICharacterProfileWeaponSelectionCommand>());
             var weaponItem = Runtime.CreateAsset("WeaponItem");
-            Button(weaponItem, "SelectButton").gameObject.AddComponent<UIListItemSelectAction>();
+            var weaponSelect = Button(weaponItem, "SelectButton");
+            weaponSelect.gameObject.AddComponent<UIListItemSelectAction>();
+            Wire(weaponSelect);
             ListView(Child(weaponSelection, "List", typeof(RectTransform)), selection, weaponItem);
             CloseButton(weaponSelection, UIWindowID.character_weapon_selection);
 
@@ -192,7 +194,9 @@ namespace Player
             var gachas = Window(group, UIWindowID.character_gacha_list);
             gachas.AddComponent<UICharactersGachasListInstaller>();
             var gachaItem = Runtime.CreateAsset("GachaItem");
-            Button(gachaItem, "OpenButton").gameObject.AddComponent<UICharactersGachaRewardsOpenAction>();
+            var gachaOpen = Button(gachaItem, "OpenButton");
+            gachaOpen.gameObject.AddComponent<UICharactersGachaRewardsOpenAction>();
+            Wire(gachaOpen);
             var gachasList = Child(gachas, "List", typeof(RectTransform));
             ListView(gachasList, gachasList.AddComponent<UIGachasListController>(), gachaItem);
             CloseButton(gachas, UIWindowID.character_gacha_list);
@@ -202,8 +206,8 @@ namespace Player
             var gachaReward = Window(group, UIWindowID.character_gacha_reward);
             var gachaTrade = gachaReward.AddComponent<UIGachaBuyTradePromisedAction>();
             var gachaRewards = gachaReward.AddComponent<UICharactersGachaRewardsInstaller>();
-            Events(gachaReward).OnOpen.AddListener(gachaTrade.Execute);
-            gachaTrade.OnResolvedEvent.AddListener(gachaRewards.Refresh);
+            Runtime.AddPersistentListener(Events(gachaReward).OnOpen, gachaTrade, nameof(gachaTrade.Execute));
+            Runtime.AddPersistentListener(gachaTrade.OnResolvedEvent, gachaRewards, nameof(gachaRewards.Refresh));
             Child(gachaReward, "SumUp", typeof(RectTransform)).AddComponent<UICharactersGachaOpenRewardsSumUpEffect>();
             CloseButton(gachaReward, UIWindowID.character_gacha_reward);
 
@@ -242,13 +246,15 @@ namespace Player
             var selected = Child(teamSelection, "Selected", typeof(RectTransform));
             var replace = selected.AddComponent<UITeamReplaceCharacterAction>();
             var onReplaced = new UnityEngine.Events.UnityEvent();
-            onReplaced.AddListener(selected.AddComponent<UITeamUpdateMembersPromiseAction>().Execute);
+            Runtime.AddPersistentListener(onReplaced, selected.AddComponent<UITeamUpdateMembersPromiseAction>(), nameof(BasicAction.Execute));
             Set(replace, "OnReplaceAvailiableAction", onReplaced);
             // the team's list (an item a member, marked when selected) and the survivors' list (an item a playable survivor);
             // their items' root shows the survivor, which the lists' controllers read
             var memberItem = Runtime.CreateAsset("TeamMemberItem");
             memberItem.AddComponent<Selrolor.Zombicide.UI.Characters._UICharacterInstaller>();
-            Button(memberItem, "SelectButton").gameObject.AddComponent<UIListItemSelectAction>();
+            var memberSelect = Button(memberItem, "SelectButton");
+            memberSelect.gameObject.AddComponent<UIListItemSelectAction>();
+            Wire(memberSelect);
             Child(memberItem, "SelectedMark", typeof(RectTransform)).AddComponent<UITeamIsSelectedAvailability>();
             var teamView = Child(teamSelection, "Team", typeof(RectTransform));
             teamView.AddComponent<UITeamViewInstaller>();
@@ -258,7 +264,9 @@ namespace Player
             ListView(teamList, teamController, memberItem);
             var survivorItem = Runtime.CreateAsset("SurvivorItem");
             survivorItem.AddComponent<Selrolor.Zombicide.UI.Characters._UICharacterInstaller>();
-            Button(survivorItem, "SelectButton").gameObject.AddComponent<UIListItemSelectAction>();
+            var survivorSelect = Button(survivorItem, "SelectButton");
+            survivorSelect.gameObject.AddComponent<UIListItemSelectAction>();
+            Wire(survivorSelect);
             var survivors = Child(teamSelection, "Survivors", typeof(RectTransform));
             survivors.AddComponent<UITeamSelectionInstaller>();
             var survivorsList = Child(survivors, "List", typeof(RectTransform));
@@ -292,7 +300,6 @@ namespace Player
             var instantHeal = Child(hospital, "InstantHeal", typeof(RectTransform));
             instantHeal.AddComponent<UIHospitalInstantHealInstaller>();
             Trade<UIHospitalInstantHealTradePromisedAction>(instantHeal, "InstantHealButton", TradeOperation.Buy);
-            // (the items' buttons reach their actions through persistent calls, which Instantiate copies and the stand-in lacks)
             var patientItem = Runtime.CreateAsset("PatientItem");
             Trade<UIHospitalInstantHealTradePromisedAction>(patientItem, "HealButton", TradeOperation.Buy);
             var slots = Child(hospital, "Slots", typeof(RectTransform));
@@ -315,8 +322,8 @@ namespace Player
             var purchaseItem = Runtime.CreateAsset("PurchaseItem");
             purchaseItem.AddComponent<UIPurchaseInstaller>();
             var purchaseBuy = Button(purchaseItem, "BuyButton");
-            // (a prefab's click reaches its action through a persistent call; listeners added here would not be copied)
             purchaseBuy.gameObject.AddComponent<UIPurchasePromisedAction>();
+            Wire(purchaseBuy);
             Set(purchasesList.AddComponent<UIPurchasesList>(), "uiListItemSlot", new InstantiationSlot { prefab = purchaseItem.transform, parent = purchasesList.transform });
             CloseButton(shop, UIWindowID.shop);
 
@@ -335,7 +342,8 @@ namespace Player
             support.gameObject.AddComponent<Selrolor.Zombicide.Support.SupportSendEmailAction>();
             Wire(support);
             var faq = Button(settings, "FaqButton");
-            faq.onClick.AddListener(faq.gameObject.AddComponent<Selrolor.Zombicide.Services.HelpshiftSDK.HelpshiftManager>().ShowFAQs);
+            var helpshift = faq.gameObject.AddComponent<Selrolor.Zombicide.Services.HelpshiftSDK.HelpshiftManager>();
+            Runtime.AddPersistentListener(faq.onClick, helpshift, nameof(helpshift.ShowFAQs));
             CloseButton(settings, UIWindowID.settings);
 
             // the notification of an achieved achievement group, above the windows
@@ -351,7 +359,7 @@ namespace Player
             Set(counter, "variant", Selrolor.Zombicide.UI.Effects.UICounterEffect.EffectVariant.FixedDuration);
             Set(counter, "duration", 0.5f);
             var progress = loadingScreen.AddComponent<UILoaderProgressController>();
-            progress.OnComplete.AddListener(() => loadingScreen.SetActive(false));
+            progress.OnComplete.AddListener(() => loadingScreen.SetActive(false)); // SetActive(false): see ErrorVariant
 
             // the error screen: shown when the project restarter holds an error, its button restarts the project
             var errorScreen = Child(canvas, "UIProjectRestarterError", typeof(RectTransform));
@@ -422,7 +430,8 @@ namespace Player
             return (UIWindowController.Events)typeof(UIWindowComponent).GetField("_events", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(window.GetComponent<UIWindowComponent>());
         }
 
-        /// <summary>A variant of the error switch setting the error panel active, as the prefab's persistent call does</summary>
+        /// <summary>A variant of the error switch setting the error panel active, as the prefab's persistent call does (with its bool
+        /// argument, which the stand-in's persistent calls do not carry: a runtime listener of a scene object, never copied)</summary>
         private static UIProjectRestarterErrorTypeSwitch.UIProjectRestarterErrorTypeSwitchVarian ErrorVariant(UIProjectRestarterErrorType value, GameObject panel, bool active, UISwitchCondition condition = UISwitchCondition.Equal)
         {
             var variant = new UIProjectRestarterErrorTypeSwitch.UIProjectRestarterErrorTypeSwitchVarian { value = value, condition = condition, onExecuted = new UnityEngine.Events.UnityEvent() };
@@ -470,12 +479,12 @@ namespace Player
             Wire(close);
         }
 
-        /// <summary>The button's click executes the actions of its object, as the prefabs' persistent listeners do</summary>
+        /// <summary>The button's click executes the actions of its object: the persistent calls of the scene and prefabs</summary>
         private static void Wire(Button button)
         {
             foreach (var action in button.GetComponents<BasicAction>())
             {
-                button.onClick.AddListener(action.Execute);
+                Runtime.AddPersistentListener(button.onClick, action, nameof(action.Execute));
             }
         }
 

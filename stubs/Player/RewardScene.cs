@@ -1,7 +1,8 @@
 // Stand-in for the Unity player, written for this project: what "RewardScene" would hold (there are no scene or prefab
 // files in this repository), built in code without art. MissionRewardLoaderHandler chooses it at start while a mission's
 // pass transaction is active: its screen, installed with that mission, shows a zombie card a front position (a card's
-// opening opens the pass's next reward) and ends the pass with its end button, whose resolution loads the start scene.
+// button opens the pass's next reward, whose resolution shows its reward card) and ends the pass with its end button, whose
+// resolution loads the start scene. The buttons and events are wired by persistent calls, as the files wire them.
 using Selrolor.Zombicide;
 using Selrolor.Zombicide.Actions;
 using Selrolor.Zombicide.Constants;
@@ -54,9 +55,11 @@ namespace Player
             var rewardCard = Runtime.CreateAsset("RewardCard");
             // a zombie card: its button opens the pass's next reward, whose resolution shows its reward card (persistent calls)
             var zombieCard = Runtime.CreateAsset("ZombieCard");
-            zombieCard.AddComponent<Button>();
-            zombieCard.AddComponent<UIMissionPassOpenRewardPromisedAction>();
-            Set(zombieCard.AddComponent<UIMissionPassShowRewardCardAction>(), "_rewardCardPrefab", rewardCard);
+            var open = zombieCard.AddComponent<UIMissionPassOpenRewardPromisedAction>();
+            Runtime.AddPersistentListener(zombieCard.AddComponent<Button>().onClick, open, nameof(open.Execute));
+            var show = zombieCard.AddComponent<UIMissionPassShowRewardCardAction>();
+            Set(show, "_rewardCardPrefab", rewardCard);
+            Runtime.AddPersistentListener(open.OnResolvedEvent, show, nameof(show.Execute));
             Set(controller, "_zombieFrontPositions", positions);
             Set(controller, "_cardsHolder", cards.transform);
             Set(controller, "_zombieCardPrefab", zombieCard);
@@ -65,10 +68,10 @@ namespace Player
             // the end button: ends the pass, then the start scene is loaded
             var end = Child(screen, "EndButton", true).AddComponent<Button>();
             var endAction = end.gameObject.AddComponent<UIMissionPassEndTransactionPromisedAction>();
-            end.onClick.AddListener(endAction.Execute);
+            Runtime.AddPersistentListener(end.onClick, endAction, nameof(endAction.Execute));
             var loadStartScene = Child(end.gameObject, "LoadStartScene").AddComponent<LoadStartSceneAction>();
             Set(loadStartScene, "async", true);
-            endAction.OnResolvedEvent.AddListener(loadStartScene.Execute);
+            Runtime.AddPersistentListener(endAction.OnResolvedEvent, loadStartScene, nameof(loadStartScene.Execute));
 
             var sceneLoader = Bound<SceneLoader>(null, "SceneLoader");
             Set(sceneLoader, "handlers", new LoaderHandler[]

@@ -1,6 +1,8 @@
-// Stand-in for UnityEngine.Events (Unity engine): UnityAction delegates and UnityEvent with runtime listeners.
+// Stand-in for UnityEngine.Events (Unity engine): UnityAction delegates and UnityEvent with persistent calls (serialized, set
+// in the editor) and runtime listeners.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine.Events
 {
@@ -8,11 +10,38 @@ namespace UnityEngine.Events
     public delegate void UnityAction<T0>(T0 arg0);
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
-    /// <summary>Listeners added at run time (not serialized, so not copied by Instantiate), called in the order added.</summary>
+    /// <summary>
+    /// Persistent calls (serialized: a target and the name of its public method, so Instantiate copies them with the target
+    /// remapped to the copy), called first, then listeners added at run time (not serialized, so not copied), each in the order added.
+    /// </summary>
     [Serializable]
     public abstract class UnityEventBase
     {
+        [Serializable]
+        class PersistentCall
+        {
+            [SerializeField] internal Object m_Target;
+            [SerializeField] internal string m_MethodName;
+        }
+
+        [SerializeField] List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
         [NonSerialized] List<Delegate> listeners;
+
+        /// <summary>The public instance method of that name on the target taking the event's arguments</summary>
+        protected abstract MethodInfo FindMethod(Object target, string methodName);
+
+        internal void AddPersistentCall(Object target, string methodName)
+        {
+            if (target == null || FindMethod(target, methodName) == null) throw new ArgumentException("No public method " + methodName + " taking the event's arguments on " + target);
+            m_PersistentCalls.Add(new PersistentCall { m_Target = target, m_MethodName = methodName });
+        }
+
+        /// <summary>The persistent calls whose target was not destroyed</summary>
+        protected void InvokePersistentCalls(object[] args)
+        {
+            foreach (var call in m_PersistentCalls.ToArray())
+                if (call.m_Target != null) FindMethod(call.m_Target, call.m_MethodName).Invoke(call.m_Target, BindingFlags.DoNotWrapExceptions, null, args, null);
+        }
 
         protected void AddDelegate(Delegate d)
         {
@@ -25,6 +54,7 @@ namespace UnityEngine.Events
 
         protected Delegate[] Listeners() { return listeners != null ? listeners.ToArray() : new Delegate[0]; }
 
+        /// <summary>The runtime listeners only, as in Unity</summary>
         public void RemoveAllListeners() { listeners?.Clear(); }
     }
 
@@ -33,7 +63,14 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction call) { AddDelegate(call); }
         public void RemoveListener(UnityAction call) { RemoveDelegate(call); }
-        public void Invoke() { foreach (UnityAction a in Listeners()) a(); }
+
+        public void Invoke()
+        {
+            InvokePersistentCalls(new object[0]);
+            foreach (UnityAction a in Listeners()) a();
+        }
+
+        protected override MethodInfo FindMethod(Object target, string methodName) { return target.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public, null, Type.EmptyTypes, null); }
     }
 
     [Serializable]
@@ -41,6 +78,13 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction<T0> call) { AddDelegate(call); }
         public void RemoveListener(UnityAction<T0> call) { RemoveDelegate(call); }
-        public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in Listeners()) a(arg0); }
+
+        public void Invoke(T0 arg0)
+        {
+            InvokePersistentCalls(new object[] { arg0 });
+            foreach (UnityAction<T0> a in Listeners()) a(arg0);
+        }
+
+        protected override MethodInfo FindMethod(Object target, string methodName) { return target.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public, null, new[] { typeof(T0) }, null); }
     }
 }

@@ -45,6 +45,12 @@ namespace UnityEngine.StandIn
         /// <summary>A root GameObject that belongs to no scene (a prefab): no messages run for it and its children; Instantiate makes live copies.</summary>
         public static GameObject CreateAsset(string name) { return new GameObject(name, null, false); }
 
+        /// <summary>
+        /// The editor's part (UnityEditor.Events.UnityEventTools.AddPersistentListener): adds a persistent call to the event, the
+        /// target's public method of that name taking the event's arguments; it is serialized, so Instantiate copies it.
+        /// </summary>
+        public static void AddPersistentListener(UnityEngine.Events.UnityEventBase unityEvent, Object target, string methodName) { unityEvent.AddPersistentCall(target, methodName); }
+
         /// <summary>Loads that scene at once (its builder, deferred awakening), then raises sceneLoaded.</summary>
         public static void LoadFirstScene(string name) { SceneRegistry.LoadNow(name); }
 

@@ -17,7 +17,7 @@ namespace Zombicide.Tests.Board
         {
             var game = BoardGame.Play();
 
-            Object.FindObjectOfType<UIOpenFleeAction>().Execute();
+            Object.FindObjectOfType<UIOpenFleeAction>().GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
             var popup = UIWindowsManager.Instance.GetWindow(UIWindowID.mission_flee);
             Assert.True(popup.gameObject.activeInHierarchy);
             popup.GetComponent<UIFleePopup>().ConfirmButton.onClick.Invoke();

@@ -53,7 +53,7 @@ namespace Zombicide.Tests.CampUI
             var money = data.Currencies["mn_money"].Count;
             IBackendInventoryChanges changes = null;
             data.Inventory.InventoryChanged += c => changes = c;
-            ListItem<UIListItemSelectAction>(UIWindowID.weapon_inventory, item => item.Data?.Data == weapon).Execute();
+            ListItem<UIListItemSelectAction>(UIWindowID.weapon_inventory, item => item.Data?.Data == weapon).GetComponent<Button>().onClick.Invoke();
 
             Click(UIWindowsManager.Instance.GetWindow(UIWindowID.weapon_profile), "LevelUpButton");
             var window = UIWindowsManager.Instance.GetWindow(UIWindowID.weapon_level_up);

@@ -8,6 +8,7 @@ using Selrolor.Zombicide.UI.Lists;
 using Selrolor.Zombicide.UI.Missions;
 using Selrolor.Zombicide.UI.Team;
 using UnityEngine.StandIn;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Zombicide.Tests.CampUI
@@ -57,11 +58,11 @@ namespace Zombicide.Tests.CampUI
             var amy = data.Characters["ch_amy"];
             Assert.Equal(new[] { doug }, data.Team.Members);
 
-            // the items' select buttons, as their persistent calls execute them: the member Doug, then the survivor Amy
+            // the items' select buttons: the member Doug, then the survivor Amy
             var member = window.Find("Team/List").GetComponentInChildren<UIListItemSelectAction>();
-            member.Execute();
+            member.GetComponent<Button>().onClick.Invoke();
             Assert.True(member.transform.parent.GetComponentInChildren<UITeamIsSelectedAvailability>(true).IsAvailable);
-            survivors.GetComponentsInChildren<_UICharacter>().Single(item => item.Character == amy).GetComponentInChildren<UIListItemSelectAction>().Execute();
+            survivors.GetComponentsInChildren<_UICharacter>().Single(item => item.Character == amy).GetComponentInChildren<Button>().onClick.Invoke();
             var stored = data.Storages.LocalStorage.Properties;
             Runtime.RunUntil(() => stored.ContainsKey("team") && ((IEnumerable<object>)stored["team"]).Contains("ch_amy"), 100);
 

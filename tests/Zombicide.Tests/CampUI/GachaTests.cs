@@ -5,6 +5,7 @@ using Selrolor.Zombicide.UI.DB.Trading;
 using Selrolor.Zombicide.UI.Gachas;
 using Selrolor.Zombicide.UI.Gachas.Groups.Characters;
 using UnityEngine.StandIn;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Zombicide.Tests.CampUI
@@ -24,7 +25,7 @@ namespace Zombicide.Tests.CampUI
             IBackendInventoryChanges result = null;
             trade.OnResolvedEvent.AddListener(() => result = UIDbTradePromisedAction.CurrentResult.Result);
 
-            open.Execute();
+            open.GetComponent<Button>().onClick.Invoke();
             Runtime.RunUntil(() => result != null, 100);
 
             Assert.True(UIWindowsManager.Instance.IsOpened(UIWindowID.character_gacha_reward));

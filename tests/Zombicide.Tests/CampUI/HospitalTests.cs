@@ -7,6 +7,7 @@ using Selrolor.Zombicide.UI;
 using Selrolor.Zombicide.UI.Buildings.Levels;
 using Selrolor.Zombicide.UI.DB.Trading;
 using UnityEngine.StandIn;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Zombicide.Tests.CampUI
@@ -63,8 +64,7 @@ namespace Zombicide.Tests.CampUI
             var resolved = false;
             waiting[0].OnResolvedEvent.AddListener(() => resolved = true);
 
-            // the item's heal button, as its persistent call executes it
-            waiting[0].Execute();
+            waiting[0].GetComponent<Button>().onClick.Invoke();
             Runtime.RunUntil(() => resolved, 100);
 
             Assert.Equal(new[] { doug }, data.Hospital.Patients);

@@ -16,7 +16,7 @@ namespace Zombicide.Tests.CampUI
     public class MissionRewardsTests
     {
         [Fact]
-        public void NextStartDuringAPassShowsTheRewardSceneWhoseCardOpensARewardAndWhoseEndLoadsTheCamp()
+        public void NextStartDuringAPassShowsTheRewardSceneWhoseCardOpensAndShowsARewardAndWhoseEndLoadsTheCamp()
         {
             var folder = TestPlayer.NewDataFolder();
             var player = TestPlayer.Create(folder);
@@ -38,11 +38,15 @@ namespace Zombicide.Tests.CampUI
             var opened = false;
             cards[0].OnResolvedEvent.AddListener(() => opened = true);
 
-            // the zombie card's button, as its persistent call executes it
-            cards[0].Execute();
+            var holder = zombies.transform.parent.Find("Cards");
+            Assert.Equal(0, holder.childCount);
+
+            cards[0].GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
             Runtime.RunUntil(() => opened, 100);
             Assert.Equal(remain - 1, mission.GetMissionPassTransactionState().RemainRewardsCount);
             Assert.Single(mission.GetMissionPassTransactionState().RewardsOpenings);
+            // the opened reward's card, shown in the cards' holder
+            Assert.Equal(1, holder.childCount);
 
             var end = Object.FindObjectsOfType<UnityEngine.UI.Button>().Single(button => button.name == "EndButton");
             end.onClick.Invoke();

@@ -2,6 +2,7 @@ using System.Linq;
 using Selrolor.Zombicide.UI;
 using Selrolor.Zombicide.UI.Purchases;
 using UnityEngine.StandIn;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Zombicide.Tests.CampUI
@@ -22,8 +23,7 @@ namespace Zombicide.Tests.CampUI
             var item = window.GetComponentsInChildren<UIPurchasePromisedAction>().Single(p => p.Data == data.Purchases["gp_money_pack"]);
             var resolved = false;
             item.OnResolvedEvent.AddListener(() => resolved = true);
-            // the instantiated item's button: its click executes the action (a persistent call, which the engine stand-in lacks)
-            item.Execute();
+            item.GetComponent<Button>().onClick.Invoke();
             Runtime.RunUntil(() => resolved, 100);
 
             Assert.True(manager.IsOpened(UIWindowID.shop));

@@ -5,6 +5,7 @@ using Selrolor.Zombicide.UI;
 using Selrolor.Zombicide.UI.DB.Trading;
 using Selrolor.Zombicide.UI.Lists;
 using UnityEngine.StandIn;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Zombicide.Tests.CampUI
@@ -20,7 +21,7 @@ namespace Zombicide.Tests.CampUI
             var money = data.Currencies["mn_money"].Count;
             IBackendInventoryChanges changes = null;
             data.Inventory.InventoryChanged += c => changes = c;
-            CampScreensTests.ListItem<UIListItemSelectAction>(UIWindowID.weapon_inventory, item => item.Data?.Data == weapon).Execute();
+            CampScreensTests.ListItem<UIListItemSelectAction>(UIWindowID.weapon_inventory, item => item.Data?.Data == weapon).GetComponent<Button>().onClick.Invoke();
 
             CampScreensTests.Click(UIWindowsManager.Instance.GetWindow(UIWindowID.weapon_profile), "ScrapButton");
             var window = UIWindowsManager.Instance.GetWindow(UIWindowID.trading_scrap_weapon_confirm);

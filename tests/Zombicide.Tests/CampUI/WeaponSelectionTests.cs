@@ -28,8 +28,7 @@ namespace Zombicide.Tests.CampUI
             Runtime.RunUntil(() => window.GetComponentsInChildren<UIListItemSelectAction>().Length == 1, 100);
             var item = window.GetComponentInChildren<UIListItemSelectAction>();
             Assert.Same(pistol, item.Data.Data);
-            // the item's select button, as its persistent call executes it
-            item.Execute();
+            CampScreensTests.Click(window, "SelectButton");
             Runtime.RunUntil(() => resolved, 100);
 
             Assert.True(UIWindowsManager.Instance.IsOpened(UIWindowID.character_weapon_selection));
