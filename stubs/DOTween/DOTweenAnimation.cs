@@ -68,7 +68,7 @@ namespace DG.Tweening
                     if (c is Graphic g) return fade ? g.DOFade(endValueFloat, duration) : g.DOColor(endValueColor, duration);
                     if (c is SpriteRenderer s)
                         return fade ? s.DOFade(endValueFloat, duration)
-                                    : ShortcutExtensions.Make(s, () => s.color, v => s.color = v, endValueColor, duration, DOTweenModuleUI.LerpColor);
+                                    : ShortcutExtensions.Make(s, () => s.color, v => s.color = v, endValueColor, duration, Color.Lerp);
                     if (c is CanvasGroup cg && fade) return cg.DOFade(endValueFloat, duration);
                     return null;
                 default: return null;

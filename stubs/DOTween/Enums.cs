@@ -1,5 +1,5 @@
-// Stand-in for DOTween (DG.Tweening), written for this project: the enums and the callback delegate. Eases are kept on the tween
-// but every tween moves linearly.
+// Stand-in for DOTween (DG.Tweening), written for this project: the enums and the callback delegate. Eases are not used: every
+// tween moves linearly.
 namespace DG.Tweening
 {
     public enum Ease { Linear, OutSine, InOutSine, OutQuad, InOutQuad, InOutCubic, InQuart, OutQuart, InOutExpo, OutBack }

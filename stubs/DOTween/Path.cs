@@ -3,13 +3,11 @@ namespace DG.Tweening.Plugins.Core.PathCore
 {
     public class Path
     {
-        internal readonly PathType type;
         internal readonly UnityEngine.Vector3[] waypoints;
 
         /// <summary>Every path is followed as straight segments: the subdivisions are not used.</summary>
         public Path(PathType type, UnityEngine.Vector3[] waypoints, int subdivisionsXSegment)
         {
-            this.type = type;
             this.waypoints = (UnityEngine.Vector3[])waypoints.Clone();
         }
     }

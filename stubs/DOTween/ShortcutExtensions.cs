@@ -15,8 +15,6 @@ namespace DG.Tweening
             return t;
         }
 
-        internal static Vector3 Lerp(Vector3 a, Vector3 b, float f) { return a + (b - a) * f; }
-
         internal static float LerpFloat(float a, float b, float f) { return a + (b - a) * f; }
 
         internal static float Snap(float v, bool snapping) { return snapping ? (float)Math.Round(v) : v; }
@@ -27,12 +25,12 @@ namespace DG.Tweening
 
         public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
         {
-            return Make(target, () => target.position, v => target.position = Snap(v, snapping), endValue, duration, Lerp);
+            return Make(target, () => target.position, v => target.position = Snap(v, snapping), endValue, duration, Vector3.Lerp);
         }
 
         public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
         {
-            return Make(target, () => target.localPosition, v => target.localPosition = Snap(v, snapping), endValue, duration, Lerp);
+            return Make(target, () => target.localPosition, v => target.localPosition = Snap(v, snapping), endValue, duration, Vector3.Lerp);
         }
 
         public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false)
@@ -46,7 +44,7 @@ namespace DG.Tweening
 
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
         {
-            return Make(target, () => target.localScale, v => target.localScale = v, endValue, duration, Lerp);
+            return Make(target, () => target.localScale, v => target.localScale = v, endValue, duration, Vector3.Lerp);
         }
 
         public static Tweener DOScale(this Transform target, float endValue, float duration)
@@ -74,9 +72,9 @@ namespace DG.Tweening
             if (mode == RotateMode.LocalAxisAdd)
             {
                 var baseRotation = Quaternion.identity;
-                return Make(target, () => { baseRotation = get(); return Vector3.zero; }, v => set(baseRotation * Quaternion.Euler(v)), endValue, duration, Lerp);
+                return Make(target, () => { baseRotation = get(); return Vector3.zero; }, v => set(baseRotation * Quaternion.Euler(v)), endValue, duration, Vector3.Lerp);
             }
-            Func<Vector3, Vector3, float, Vector3> lerp = Lerp;
+            Func<Vector3, Vector3, float, Vector3> lerp = Vector3.Lerp;
             if (mode == RotateMode.Fast)
                 lerp = (a, b, f) => a + new Vector3(DeltaAngle(a.x, b.x), DeltaAngle(a.y, b.y), DeltaAngle(a.z, b.z)) * f;
             return Make(target, () => get().eulerAngles, v => set(Quaternion.Euler(v)), endValue, duration, lerp);
@@ -150,21 +148,15 @@ namespace DG.Tweening
             }, 1f, duration, LerpFloat);
         }
 
-        static float Distance(Vector3 a, Vector3 b)
-        {
-            float x = a.x - b.x, y = a.y - b.y, z = a.z - b.z;
-            return (float)Math.Sqrt(x * x + y * y + z * z);
-        }
-
         static Vector3 PointAt(List<Vector3> points, float f)
         {
             float total = 0f;
-            for (int i = 1; i < points.Count; i++) total += Distance(points[i - 1], points[i]);
+            for (int i = 1; i < points.Count; i++) total += (points[i] - points[i - 1]).magnitude;
             float left = total * Math.Max(0f, Math.Min(1f, f));
             for (int i = 1; i < points.Count; i++)
             {
-                float len = Distance(points[i - 1], points[i]);
-                if (left <= len && len > 0f) return Lerp(points[i - 1], points[i], left / len);
+                float len = (points[i] - points[i - 1]).magnitude;
+                if (left <= len && len > 0f) return Vector3.Lerp(points[i - 1], points[i], left / len);
                 left -= len;
             }
             return points[points.Count - 1];

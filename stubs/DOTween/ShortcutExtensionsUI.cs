@@ -14,7 +14,7 @@ namespace DG.Tweening
 
         public static Tweener DOColor(this Graphic target, Color endValue, float duration)
         {
-            return ShortcutExtensions.Make(target, () => target.color, c => target.color = c, endValue, duration, LerpColor);
+            return ShortcutExtensions.Make(target, () => target.color, c => target.color = c, endValue, duration, Color.Lerp);
         }
 
         public static Tweener DOFade(this CanvasGroup target, float endValue, float duration)
@@ -59,11 +59,6 @@ namespace DG.Tweening
                 target.flexibleWidth = ShortcutExtensions.Snap(v.x, snapping);
                 target.flexibleHeight = ShortcutExtensions.Snap(v.y, snapping);
             }, endValue, duration, LerpVector2);
-        }
-
-        internal static Color LerpColor(Color a, Color b, float f)
-        {
-            return new Color(a.r + (b.r - a.r) * f, a.g + (b.g - a.g) * f, a.b + (b.b - a.b) * f, a.a + (b.a - a.a) * f);
         }
 
         static Vector2 LerpVector2(Vector2 a, Vector2 b, float f) { return new Vector2(a.x + (b.x - a.x) * f, a.y + (b.y - a.y) * f); }

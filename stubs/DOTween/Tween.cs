@@ -16,8 +16,6 @@ namespace DG.Tweening
 
         internal object id;
         internal object target;
-        internal Ease ease = Ease.OutQuad;
-        internal AnimationCurve easeCurve;
         internal float delay;
         internal int loops = 1;
         internal LoopType loopType;

@@ -6,11 +6,11 @@ namespace DG.Tweening
 {
     public static class TweenSettingsExtensions
     {
-        /// <summary>Kept on the tween; the stand-in moves every value linearly.</summary>
-        public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease; return t; }
+        /// <summary>The stand-in moves every value linearly: the ease is not used.</summary>
+        public static T SetEase<T>(this T t, Ease ease) where T : Tween { return t; }
 
-        /// <summary>Kept on the tween; the stand-in moves every value linearly.</summary>
-        public static T SetEase<T>(this T t, AnimationCurve animCurve) where T : Tween { t.easeCurve = animCurve; return t; }
+        /// <summary>The stand-in moves every value linearly: the curve is not used.</summary>
+        public static T SetEase<T>(this T t, AnimationCurve animCurve) where T : Tween { return t; }
 
         public static T SetDelay<T>(this T t, float delay) where T : Tween { t.delay = delay; return t; }
 

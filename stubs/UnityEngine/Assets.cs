@@ -1,3 +1,5 @@
+// Stand-in for UnityEngine (Unity engine): the assets: TextAsset (its bytes and text), textures, sprites, audio clips, shaders
+// and materials, holding their values; nothing is drawn or played.
 using System.Text;
 
 namespace UnityEngine
@@ -66,7 +68,6 @@ namespace UnityEngine
     public class Material : Object
     {
         [SerializeField] Shader m_Shader;
-        [SerializeField] Color m_Color = Color.white;
 
         internal Material() { }
 

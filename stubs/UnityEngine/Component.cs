@@ -1,3 +1,4 @@
+// Stand-in for UnityEngine (Unity engine): Component, the base of what a GameObject holds, and Behaviour, a component that can be disabled.
 using System.Collections.Generic;
 using UnityEngine.StandIn;
 

@@ -8,7 +8,6 @@ namespace UnityEngine
     {
         [SerializeField] bool m_Enabled = true;
         [SerializeField] int m_SortingOrder;
-        [SerializeField] string m_SortingLayerName = "Default";
         [SerializeField] Material m_Material;
 
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
@@ -60,7 +59,6 @@ namespace UnityEngine
     public class TextMesh : Component
     {
         [SerializeField] string m_Text = "";
-        [SerializeField] Color m_Color = Color.white;
 
         public string text { get { return m_Text; } set { m_Text = value; } }
     }

@@ -5,13 +5,13 @@ namespace UnityEngine
     {
         const float Step = 1f / 30f;
 
-        static double scaled, real, levelLoad;
+        static double scaled, real;
         static int frames;
         static float scale = 1f;
 
         internal static void Reset()
         {
-            scaled = real = levelLoad = 0;
+            scaled = real = 0;
             frames = 0;
             scale = 1f;
         }
@@ -23,8 +23,6 @@ namespace UnityEngine
             real = frames / 30.0;
             scaled += Step * (double)scale;
         }
-
-        internal static void MarkLevelLoad() { levelLoad = scaled; }
 
         internal static double timeAsDouble { get { return scaled; } }
         internal static double realtimeSinceStartupAsDouble { get { return real; } }

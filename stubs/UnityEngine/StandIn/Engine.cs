@@ -59,8 +59,7 @@ namespace UnityEngine.StandIn
             if (type == typeof(Transform)) return go.transform;
             if (type == typeof(RectTransform)) return ToRectTransform(go);
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                    if (t != null && !t.IsAbstract && !t.IsInterface && go.GetComponent(t) == null) AddComponent(go, t);
+                if (!req.m_Type0.IsAbstract && !req.m_Type0.IsInterface && go.GetComponent(req.m_Type0) == null) AddComponent(go, req.m_Type0);
             if (type.IsDefined(typeof(DisallowMultipleComponent), true) && go.GetComponent(type) != null)
             {
                 Debug.LogError("Can't add component '" + type.Name + "' to " + go.name + " because it already has one.");

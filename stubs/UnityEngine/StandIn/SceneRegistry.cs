@@ -191,7 +191,6 @@ namespace UnityEngine.StandIn
                     if (other != d && other.State == SceneState.Loaded) Unload(other);
             d.State = SceneState.Loaded;
             if (mode == LoadSceneMode.Single || Active == null) SetActive(d);
-            if (mode == LoadSceneMode.Single) Time.MarkLevelLoad();
             var previous = building;
             building = d;
             Engine.BeginDeferAwake();
