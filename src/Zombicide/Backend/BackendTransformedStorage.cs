@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using RSG;
 using Selrolor.Zombicide.Backend.Collections;
 

@@ -4,7 +4,6 @@ using System.Linq;
 using RSG;
 using Selrolor.Playlive.Entities;
 using Selrolor.Zombicide.Backend.Catalogs;
-using Selrolor.Zombicide.Backend.Types;
 using UnityEngine;
 
 namespace Selrolor.Zombicide.Backend.Gachas

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using Selrolor.Playlive.Entities;
 using Selrolor.Zombicide.Backend.Generic;
 using Selrolor.Zombicide.Backend.Types;

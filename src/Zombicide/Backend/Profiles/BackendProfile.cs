@@ -4,7 +4,6 @@ using System.Linq;
 using RSG;
 using Selrolor.Playlive;
 using Selrolor.Playlive.Services;
-using Selrolor.Zombicide.Backend.Types;
 using UnityEngine;
 
 namespace Selrolor.Zombicide.Backend.Profiles

@@ -1,5 +1,4 @@
 using RSG;
-using Selrolor.Zombicide.Backend.Types;
 
 namespace Selrolor.Zombicide.Backend.Relations
 {
