@@ -41,7 +41,7 @@ namespace Selrolor.Zombicide.Achivements
         /// <summary>
         /// Fills a localized text: {0} requirement, {1} progress, {2} first relation name, {3} second relation name, {4} main value
         /// </summary>
-        protected string FormatAchivementRelatedText(string text, int requirement, int progress, string firstRelationName, string secondRelationName, int mainValue)
+        public static string FormatAchivementRelatedText(string text, int requirement, int progress, string firstRelationName, string secondRelationName, int mainValue)
         {
             if (string.IsNullOrEmpty(text))
             {

@@ -88,28 +88,11 @@ namespace Selrolor.Zombicide.Achivements
             string description = achievement.Properties.GetStringSafely("loc_description").Localize(string.Empty);
             return new AchivementViewState
             {
-                Name = Format(name, state, achievement.MainValue),
-                Description = Format(description, state, achievement.MainValue),
+                Name = AchivementView.FormatAchivementRelatedText(name, state.Requirement, state.Progress, null, null, achievement.MainValue),
+                Description = AchivementView.FormatAchivementRelatedText(description, state.Requirement, state.Progress, null, null, achievement.MainValue),
                 Progress = state.Progress,
                 Requirement = state.Requirement
             };
-        }
-
-        private static string Format(string text, BackendInventoryAchievementState state, int mainValue)
-        {
-            if (string.IsNullOrEmpty(text))
-            {
-                return string.Empty;
-            }
-
-            try
-            {
-                return string.Format(text, state.Requirement, state.Progress, string.Empty, string.Empty, mainValue);
-            }
-            catch (FormatException)
-            {
-                return text;
-            }
         }
 
         public void Dispose()

@@ -5,7 +5,7 @@ namespace Selrolor.Zombicide.Tools
     /// </summary>
     public static class QualityDefiner
     {
-        private static bool isHighQuality = true;
+        private static readonly bool isHighQuality = true;
 
         /// <summary>
         /// True when the costly effects are played; when false they are skipped and their end is applied at once
@@ -13,7 +13,6 @@ namespace Selrolor.Zombicide.Tools
         public static bool IsHighQuality
         {
             get { return QualityDefiner.isHighQuality; }
-            set { QualityDefiner.isHighQuality = value; }
         }
     }
 }

@@ -56,14 +56,6 @@ namespace Selrolor.Zombicide.Ingame.Characters
 
 		public BoardZone TargetZone { get; private set; }
 
-		/// <summary>Damages of the hits still to hand out</summary>
-		public IList<int> HitsLeft { get { return _hits.AsReadOnly(); } }
-
-		/// <summary>The target markers shown while the player picks the zombie of the next hit</summary>
-		public IList<OnBoardAttackTarget> Targets { get { return _targets.AsReadOnly(); } }
-
-		public bool IsChoosingTarget { get { return _targets.Count > 0; } }
-
 		public bool LastAttackCritical { get; private set; }
 
 		#endregion

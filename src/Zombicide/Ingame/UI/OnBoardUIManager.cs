@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
-using Selrolor.Zombicide.Ingame.BoardParts;
 using Selrolor.Zombicide.Ingame.Map;
 using UnityEngine;
 using Zenject;
@@ -118,12 +116,6 @@ namespace Selrolor.Zombicide.Ingame.UI
 			}
 			CurrentlySelectedZone = null;
 			_character = null;
-		}
-
-		/// <summary>The shown button of an action type, for the element it acts on (any element when null)</summary>
-		public OnBoardAction GetShownAction(ActionType actionType, BoardPart element = null)
-		{
-			return _shownActions.FirstOrDefault(x => x != null && x.ActionType == actionType && (element == null || x.AssignedElement == element));
 		}
 
 		private void ShowActions(bool initial)

@@ -1,4 +1,5 @@
 using Selrolor.Zombicide.Backend.Types;
+using Selrolor.Zombicide.Localization;
 using UnityEngine;
 using UnityEngine.UI;
 
