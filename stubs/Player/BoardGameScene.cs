@@ -49,9 +49,6 @@ namespace Player
     {
         public const string BOARD_GAME_SCENE = "BoardGameScene";
 
-        /// <summary>The level built when the mission data names none</summary>
-        public const string DEFAULT_LEVEL = "level_01";
-
         private const int ZONES_LAYER = 8;
         private const int TILES_LAYER = 13;
 
@@ -396,12 +393,7 @@ namespace Player
         /// <summary>The levels that the shipped missions name in their in-game settings</summary>
         private static IEnumerable<string> LevelNames()
         {
-            var names = new HashSet<string>(ShippedValues("\"level\"\\s*:\\s*\"([^\"]+)\""));
-            if (names.Count == 0)
-            {
-                names.Add(DEFAULT_LEVEL);
-            }
-            return names;
+            return new HashSet<string>(ShippedValues("\"level\"\\s*:\\s*\"([^\"]+)\""));
         }
 
         /// <summary>The blank body parts of each shipped survivor ("{id}_body"), as the bundle holds them</summary>
@@ -440,15 +432,15 @@ namespace Player
         private static IEnumerable<string> ShippedValues(string pattern)
         {
             var repository = GamePlayer.FindRepositoryRoot(AppContext.BaseDirectory) ?? GamePlayer.FindRepositoryRoot(Directory.GetCurrentDirectory());
-            var resources = repository != null ? Path.Combine(repository, "src", "Resources") : null;
-            if (resources != null && Directory.Exists(resources))
+            if (repository == null)
             {
-                foreach (var file in Directory.GetFiles(resources, "*.json", SearchOption.AllDirectories))
+                yield break;
+            }
+            foreach (var file in Directory.GetFiles(Path.Combine(repository, "src", "Resources"), "*.json", SearchOption.AllDirectories))
+            {
+                foreach (Match match in Regex.Matches(File.ReadAllText(file), pattern))
                 {
-                    foreach (Match match in Regex.Matches(File.ReadAllText(file), pattern))
-                    {
-                        yield return match.Groups[1].Value;
-                    }
+                    yield return match.Groups[1].Value;
                 }
             }
         }
@@ -548,19 +540,6 @@ namespace Player
         private static GameObject PrefabAsset(string name, bool rectTransform)
         {
             return rectTransform ? Child(Runtime.CreateAsset(name), name, true) : Runtime.CreateAsset(name);
-        }
-
-        private static FieldInfo Field(Type type, string name)
-        {
-            for (; type != null; type = type.BaseType)
-            {
-                var info = type.GetField(name, FIELDS);
-                if (info != null)
-                {
-                    return info;
-                }
-            }
-            return null;
         }
 
         private static bool IsSerialized(FieldInfo info)

@@ -65,14 +65,14 @@ namespace Player
             Bound<UITradingCheckPopup>(canvas, "UITradingCheckPopup");
             // the tutorial layer: its overlay (an image shown while a step locks the screen)
             var tutorialLayer = Bound<UITutorialLayerManager>(canvas, "UITutorialLayer");
-            var overlayImage = Child(tutorialLayer.gameObject, "Overlay", typeof(RectTransform)).AddComponent<Image>();
+            var overlayImage = Child(tutorialLayer.gameObject, "Overlay", true).AddComponent<Image>();
             overlayImage.enabled = false;
             var overlay = overlayImage.gameObject.AddComponent<UITutorialLayerOverlay>();
             Set(overlay, "_image", overlayImage);
             Set(tutorialLayer, "_overlay", overlay);
             Runtime.RegisterResource(TUTORIAL_STEPS_OUT_GAME, BuildTutorialStepsOutGame());
             var blocker = Bound<UIAsyncOperationBlocker>(canvas, "UIAsyncOperationBlocker");
-            var blockerLayer = Child(blocker.gameObject, "Blocker", typeof(RectTransform));
+            var blockerLayer = Child(blocker.gameObject, "Blocker", true);
             blockerLayer.SetActive(false);
             Set(blocker, "uiBloker", blockerLayer.transform);
             Child(canvas, "UIPurchaseShowPopupAction").AddComponent<UIPurchaseShowPopupAction>();
@@ -83,20 +83,20 @@ namespace Player
             // the camp's screen stays open under the popups without counting as an opened window (a dumb window)
             var camp = Window(group, UIWindowID.camp, startsAsOpen: true, isDumbWindow: true);
             // the chapter map: installed with the story chapters, an element a chapter whose button opens its missions
-            var chapters = Child(camp, "Chapters", typeof(RectTransform));
+            var chapters = Child(camp, "Chapters", true);
             chapters.AddComponent<UIChaptersListInstaller>();
-            var chapter = Child(chapters, "Chapter", typeof(RectTransform));
+            var chapter = Child(chapters, "Chapter", true);
             var chapterButton = Button(chapter, "ChapterButton");
             chapterButton.gameObject.AddComponent<Selrolor.Zombicide.UI.Buildings.UIChapterOpenScreenAction>();
             Wire(chapterButton);
             Set(chapters.AddComponent<UIChaptersListController>(), "_elements", new List<UIChapterSelectionView> { chapter.AddComponent<UIChapterSelectionView>() });
             // the camp's upgrade buildings: the training ground levels up and ranks up the survivor installed in it
             var campManager = camp.AddComponent<UICampManager>();
-            var trainingGround = Child(camp, "TrainingGround", typeof(RectTransform));
+            var trainingGround = Child(camp, "TrainingGround", true);
             Trade<UICharacterLevelTradePromisedAction>(trainingGround, "LevelUpButton", TradeOperation.Update);
             Trade<UICharacterRankUpdateTradePromisedAction>(trainingGround, "RankUpButton", TradeOperation.Update);
             Set(campManager, "_trainingGround", trainingGround.transform);
-            Set(campManager, "_workshop", Child(camp, "Workshop", typeof(RectTransform)).transform);
+            Set(campManager, "_workshop", Child(camp, "Workshop", true).transform);
             // the camp's settings button, a target of the tutorial
             var campSettings = Button(camp, "SettingsButton");
             Set(campSettings.gameObject.AddComponent<UIOpenWindowAction>(), "_windowId", UIWindowID.settings);
@@ -115,7 +115,7 @@ namespace Player
                 var dailyRewards = Window(group, id);
                 dailyRewards.AddComponent<UIPeriodicRewardInstaller>();
                 // the day just claimed: its collect button frees its reward, which the loading chain kept blocked
-                var currentDay = Child(dailyRewards, "CurrentDay", typeof(RectTransform));
+                var currentDay = Child(dailyRewards, "CurrentDay", true);
                 currentDay.AddComponent<UIPeriodicRewardCurrentDayInstaller>();
                 var collect = Button(currentDay, "CollectButton");
                 collect.gameObject.AddComponent<UIRewardBlockInInventoryAction>();
@@ -132,7 +132,7 @@ namespace Player
 
             // the trading check: its part for a missing soft currency offers the exchange of gold for it
             var tradingCheck = Window(group, UIWindowID.traiding_check);
-            var softCurrencyPart = Child(tradingCheck, "NotEnoughSoftCurrency", typeof(RectTransform));
+            var softCurrencyPart = Child(tradingCheck, "NotEnoughSoftCurrency", true);
             softCurrencyPart.SetActive(false);
             softCurrencyPart.AddComponent<UITradingCheckNotEnoughSoftCurrencyPart>();
             var exchange = Button(softCurrencyPart, "ExchangeButton");
@@ -165,14 +165,14 @@ namespace Player
             var weaponSelect = Button(weaponItem, "SelectButton");
             weaponSelect.gameObject.AddComponent<UIListItemSelectAction>();
             Wire(weaponSelect);
-            ListView(Child(weaponSelection, "List", typeof(RectTransform)), selection, weaponItem);
+            ListView(Child(weaponSelection, "List", true), selection, weaponItem);
             CloseButton(weaponSelection, UIWindowID.character_weapon_selection);
 
             // the weapons inventory: installed with the weapons shown, an item a weapon whose selection opens its profile,
             // whose buttons open the weapon's level up and scrap popups
             var weaponInventory = Window(group, UIWindowID.weapon_inventory);
             weaponInventory.AddComponent<UIWeaponsInventoryListInstaller>();
-            var inventoryList = Child(weaponInventory, "List", typeof(RectTransform));
+            var inventoryList = Child(weaponInventory, "List", true);
             ListView(inventoryList, inventoryList.AddComponent<UIWeaponsInventoryListController>(), weaponItem);
             CloseButton(weaponInventory, UIWindowID.weapon_inventory);
             var weaponProfile = Window(group, UIWindowID.weapon_profile);
@@ -197,7 +197,7 @@ namespace Player
             var gachaOpen = Button(gachaItem, "OpenButton");
             gachaOpen.gameObject.AddComponent<UICharactersGachaRewardsOpenAction>();
             Wire(gachaOpen);
-            var gachasList = Child(gachas, "List", typeof(RectTransform));
+            var gachasList = Child(gachas, "List", true);
             ListView(gachasList, gachasList.AddComponent<UIGachasListController>(), gachaItem);
             CloseButton(gachas, UIWindowID.character_gacha_list);
 
@@ -208,7 +208,7 @@ namespace Player
             var gachaRewards = gachaReward.AddComponent<UICharactersGachaRewardsInstaller>();
             Runtime.AddPersistentListener(Events(gachaReward).OnOpen, gachaTrade, nameof(gachaTrade.Execute));
             Runtime.AddPersistentListener(gachaTrade.OnResolvedEvent, gachaRewards, nameof(gachaRewards.Refresh));
-            Child(gachaReward, "SumUp", typeof(RectTransform)).AddComponent<UICharactersGachaOpenRewardsSumUpEffect>();
+            Child(gachaReward, "SumUp", true).AddComponent<UICharactersGachaOpenRewardsSumUpEffect>();
             CloseButton(gachaReward, UIWindowID.character_gacha_reward);
 
             // a building's profile: its refill button collects what the building produced
@@ -220,7 +220,7 @@ namespace Player
 
             // a chapter's missions: its next mission not passed, whose button shows the mission's profile
             var missionList = Window(group, UIWindowID.mission_list);
-            var nextMission = Child(missionList, "NextMission", typeof(RectTransform));
+            var nextMission = Child(missionList, "NextMission", true);
             nextMission.AddComponent<UIChapterNextMissionInstaller>();
             var missionButton = Button(nextMission, "MissionButton");
             missionButton.gameObject.AddComponent<UIMissionsShowPopupAction>();
@@ -243,7 +243,7 @@ namespace Player
             Wire(start);
             // the member selected in the team's list, installed in its replace action; a survivor selected in the survivors'
             // list replaces it, and a replace made saves the team (the replace action's persistent call)
-            var selected = Child(teamSelection, "Selected", typeof(RectTransform));
+            var selected = Child(teamSelection, "Selected", true);
             var replace = selected.AddComponent<UITeamReplaceCharacterAction>();
             var onReplaced = new UnityEngine.Events.UnityEvent();
             Runtime.AddPersistentListener(onReplaced, selected.AddComponent<UITeamUpdateMembersPromiseAction>(), nameof(BasicAction.Execute));
@@ -255,10 +255,10 @@ namespace Player
             var memberSelect = Button(memberItem, "SelectButton");
             memberSelect.gameObject.AddComponent<UIListItemSelectAction>();
             Wire(memberSelect);
-            Child(memberItem, "SelectedMark", typeof(RectTransform)).AddComponent<UITeamIsSelectedAvailability>();
-            var teamView = Child(teamSelection, "Team", typeof(RectTransform));
+            Child(memberItem, "SelectedMark", true).AddComponent<UITeamIsSelectedAvailability>();
+            var teamView = Child(teamSelection, "Team", true);
             teamView.AddComponent<UITeamViewInstaller>();
-            var teamList = Child(teamView, "List", typeof(RectTransform));
+            var teamList = Child(teamView, "List", true);
             var teamController = teamList.AddComponent<UITeamViewListController>();
             Set(teamController, "_teamSelection", selected.transform);
             ListView(teamList, teamController, memberItem);
@@ -267,9 +267,9 @@ namespace Player
             var survivorSelect = Button(survivorItem, "SelectButton");
             survivorSelect.gameObject.AddComponent<UIListItemSelectAction>();
             Wire(survivorSelect);
-            var survivors = Child(teamSelection, "Survivors", typeof(RectTransform));
+            var survivors = Child(teamSelection, "Survivors", true);
             survivors.AddComponent<UITeamSelectionInstaller>();
-            var survivorsList = Child(survivors, "List", typeof(RectTransform));
+            var survivorsList = Child(survivors, "List", true);
             var survivorsController = survivorsList.AddComponent<UITeamSelectionListController>();
             Set(survivorsController, "_replaceCharactersAction", replace);
             ListView(survivorsList, survivorsController, survivorItem);
@@ -288,7 +288,7 @@ namespace Player
 
             // the achievements: an achievement's item with its claim button
             var achievements = Window(group, UIWindowID.achievements);
-            var claim = Button(Child(achievements, "Achievement", typeof(RectTransform)), "ClaimButton");
+            var claim = Button(Child(achievements, "Achievement", true), "ClaimButton");
             claim.gameObject.AddComponent<UIAchievementClaimRewardPromisedAction>();
             Wire(claim);
             CloseButton(achievements, UIWindowID.achievements);
@@ -297,16 +297,16 @@ namespace Player
             // patients; its lists of the slots and of the waiting patients, an item a patient with its own instant heal
             var hospital = Window(group, UIWindowID.hospital);
             hospital.AddComponent<UIHospitalInstallerByBackend>();
-            var instantHeal = Child(hospital, "InstantHeal", typeof(RectTransform));
+            var instantHeal = Child(hospital, "InstantHeal", true);
             instantHeal.AddComponent<UIHospitalInstantHealInstaller>();
             Trade<UIHospitalInstantHealTradePromisedAction>(instantHeal, "InstantHealButton", TradeOperation.Buy);
             var patientItem = Runtime.CreateAsset("PatientItem");
             Trade<UIHospitalInstantHealTradePromisedAction>(patientItem, "HealButton", TradeOperation.Buy);
-            var slots = Child(hospital, "Slots", typeof(RectTransform));
-            var slotsList = Child(slots, "List", typeof(RectTransform));
+            var slots = Child(hospital, "Slots", true);
+            var slotsList = Child(slots, "List", true);
             Set(slots.AddComponent<UIHospitalSlotsInstaller>(), "_listView", ListView(slotsList, slotsList.AddComponent<UIHospitalSlotsListController>(), patientItem));
-            var waiting = Child(hospital, "WaitingPatients", typeof(RectTransform));
-            var waitingList = Child(waiting, "List", typeof(RectTransform));
+            var waiting = Child(hospital, "WaitingPatients", true);
+            var waitingList = Child(waiting, "List", true);
             Set(waiting.AddComponent<UIHospitalWaitingPatientsInstaller>(), "_listView", ListView(waitingList, waitingList.AddComponent<UIHospitalWaitingPatientsListController>(), patientItem));
             CloseButton(hospital, UIWindowID.hospital);
 
@@ -318,7 +318,7 @@ namespace Player
             var shop = Window(group, UIWindowID.shop);
             shop.AddComponent<ZenjectBinding>().components = new Component[] { shop.AddComponent<AmplitudeShopEventsHandler>() };
             shop.AddComponent<UIPurchasesListInstaller>();
-            var purchasesList = Child(shop, "List", typeof(RectTransform));
+            var purchasesList = Child(shop, "List", true);
             var purchaseItem = Runtime.CreateAsset("PurchaseItem");
             purchaseItem.AddComponent<UIPurchaseInstaller>();
             var purchaseBuy = Button(purchaseItem, "BuyButton");
@@ -347,14 +347,15 @@ namespace Player
             CloseButton(settings, UIWindowID.settings);
 
             // the notification of an achieved achievement group, above the windows
-            var notification = Child(canvas, "UIAchievementNotification", typeof(RectTransform), typeof(CanvasGroup));
+            var notification = Child(canvas, "UIAchievementNotification", true);
+            notification.AddComponent<CanvasGroup>();
             var notificationController = notification.AddComponent<UIAchievementNotificationController>();
             Set(notificationController, "_hiddenPositionY", 200f);
             Set(notificationController, "_shownPositionY", 0f);
 
             // the loading screen: its slider follows the loading progress and the screen hides when the loading is done
-            var loadingScreen = Child(canvas, "UILoadingScreen", typeof(RectTransform));
-            var slider = Child(loadingScreen, "ProgressSlider", typeof(RectTransform)).AddComponent<Slider>();
+            var loadingScreen = Child(canvas, "UILoadingScreen", true);
+            var slider = Child(loadingScreen, "ProgressSlider", true).AddComponent<Slider>();
             var counter = slider.gameObject.AddComponent<Selrolor.Zombicide.UI.Effects.UISliderCounterEffect>();
             Set(counter, "variant", Selrolor.Zombicide.UI.Effects.UICounterEffect.EffectVariant.FixedDuration);
             Set(counter, "duration", 0.5f);
@@ -362,8 +363,8 @@ namespace Player
             progress.OnComplete.AddListener(() => loadingScreen.SetActive(false)); // SetActive(false): see ErrorVariant
 
             // the error screen: shown when the project restarter holds an error, its button restarts the project
-            var errorScreen = Child(canvas, "UIProjectRestarterError", typeof(RectTransform));
-            var errorPanel = Child(errorScreen, "Error", typeof(RectTransform));
+            var errorScreen = Child(canvas, "UIProjectRestarterError", true);
+            var errorPanel = Child(errorScreen, "Error", true);
             errorPanel.SetActive(false);
             var restart = Button(errorPanel, "RestartButton");
             restart.gameObject.AddComponent<RestartProjectPromisedAction>();
@@ -375,8 +376,9 @@ namespace Player
             });
 
             var warning = Window(group, UIWindowID.warning_bar, isFullScreen: false, isOverlay: true);
-            Child(warning, "Text", typeof(RectTransform)).AddComponent<TMPro.TextMeshProUGUI>();
-            Child(warning, "Text").AddComponent<UIWarningText>();
+            var warningText = Child(warning, "Text", true);
+            warningText.AddComponent<TMPro.TextMeshProUGUI>();
+            warningText.AddComponent<UIWarningText>();
             CloseButton(warning, UIWindowID.warning_bar);
 
             // the PlayReal rewards popup: its collect button receives the rewards of the PlayReal account's connection
@@ -390,7 +392,7 @@ namespace Player
         /// <summary>A window (inactive unless it starts open) with its id and settings</summary>
         private static GameObject Window(GameObject group, UIWindowID id, bool startsAsOpen = false, bool isFullScreen = true, bool isOverlay = false, bool isDumbWindow = false)
         {
-            var window = Child(group, id.ToString(), typeof(RectTransform));
+            var window = Child(group, id.ToString(), true);
             window.SetActive(startsAsOpen);
             var component = window.AddComponent<UIWindowComponent>();
             Set(component, "_id", id);
@@ -439,18 +441,9 @@ namespace Player
             return variant;
         }
 
-        /// <summary>A component on its own object with a ZenjectBinding that binds it, as the scene binds its services</summary>
-        private static T Bound<T>(GameObject parent, string name) where T : Component
-        {
-            var owner = Child(parent, name);
-            var component = owner.AddComponent<T>();
-            owner.AddComponent<ZenjectBinding>().components = new Component[] { component };
-            return component;
-        }
-
         private static Button Button(GameObject parent, string name)
         {
-            return Child(parent, name, typeof(RectTransform)).AddComponent<Button>();
+            return Child(parent, name, true).AddComponent<Button>();
         }
 
         /// <summary>A list of the data set instantiating the item prefab in it (the list's one template, named "" as the list asks for)</summary>
@@ -486,19 +479,6 @@ namespace Player
             {
                 Runtime.AddPersistentListener(button.onClick, action, nameof(action.Execute));
             }
-        }
-
-        private static GameObject Child(GameObject parent, string name, params System.Type[] components)
-        {
-            Transform existing = parent.transform.Find(name);
-            if (existing != null)
-            {
-                return existing.gameObject;
-            }
-
-            var child = new GameObject(name, components);
-            child.transform.SetParent(parent.transform, false);
-            return child;
         }
     }
 }

@@ -14,47 +14,17 @@ namespace Selrolor.Resources
     {
         #region Constructors
 
+        /// <summary>
+        /// Takes the services that the platform build downloads the resources with; offline nothing is downloaded, so
+        /// they are not kept.
+        /// </summary>
         public ResourcesInitializer(IFileResourceRequestFactory fileResourceRequestFactory,
                                     IExternalDownloadRequestFactory externalDownloadRequestFactory,
                                     ITextProtocolSerializer protocolSerializer,
                                     string platformScheme,
                                     IFileStore fileStore)
         {
-            this.FileResourceRequestFactory = fileResourceRequestFactory;
-            this.ExternalDownloadRequestFactory = externalDownloadRequestFactory;
-            this.ProtocolSerializer = protocolSerializer;
-            this.PlatformScheme = platformScheme;
-            this.FileStore = fileStore;
         }
-
-        #endregion
-
-        #region Properties: services
-
-        /// <summary>
-        /// Makes the requests that download File resources.
-        /// </summary>
-        public IFileResourceRequestFactory FileResourceRequestFactory { get; private set; }
-
-        /// <summary>
-        /// Makes the requests that download files from outside the platform.
-        /// </summary>
-        public IExternalDownloadRequestFactory ExternalDownloadRequestFactory { get; private set; }
-
-        /// <summary>
-        /// Reads the resources.
-        /// </summary>
-        public ITextProtocolSerializer ProtocolSerializer { get; private set; }
-
-        /// <summary>
-        /// Scheme of the platform's addresses ("https").
-        /// </summary>
-        public string PlatformScheme { get; private set; }
-
-        /// <summary>
-        /// Where downloaded files are kept.
-        /// </summary>
-        public IFileStore FileStore { get; private set; }
 
         #endregion
 
