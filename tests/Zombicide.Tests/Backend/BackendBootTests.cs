@@ -3,7 +3,6 @@ using Player;
 using Selrolor.Zombicide.Authentication;
 using Selrolor.Zombicide.Backend;
 using Selrolor.Zombicide.Tools;
-using UnityEngine.StandIn;
 using Xunit;
 using Zenject;
 
@@ -12,17 +11,10 @@ namespace Zombicide.Tests.Backend
     [Collection("Engine")]
     public class BackendBootTests
     {
-        private static BackendData Boot(GamePlayer player)
-        {
-            player.Start();
-            Assert.Equal(0, player.Run(3000));
-            return Singleton<BackendManager>.Instance.Data;
-        }
-
         [Fact]
         public void BootFillsTheCatalogsFromTheShippedData()
         {
-            var data = Boot(TestPlayer.Create());
+            var data = TestPlayer.Boot();
 
             Assert.True(data.Currencies.ContainsKey("mn_gold"));
             Assert.True(data.Characters.ContainsKey("ch_doug"));
@@ -34,13 +26,13 @@ namespace Zombicide.Tests.Backend
         public void SecondStartLogsIntoTheSameAccountAndFindsTheSavedInventory()
         {
             var folder = TestPlayer.NewDataFolder();
-            var data = Boot(TestPlayer.Create(folder));
+            var data = TestPlayer.Boot(folder);
             var account = ZenjectLocator.Container.Resolve<AuthenticationLogin>().AccountId;
             var gold = data.Currencies["mn_gold"];
             var count = gold.Count;
             gold.Add(25).Done();
 
-            data = Boot(TestPlayer.Create(folder));
+            data = TestPlayer.Boot(folder);
 
             Assert.Equal(account, ZenjectLocator.Container.Resolve<AuthenticationLogin>().AccountId);
             Assert.Equal(count + 25, data.Currencies["mn_gold"].Count);

@@ -7,7 +7,6 @@ using Selrolor.Zombicide.Ingame;
 using Selrolor.Zombicide.Ingame.Map;
 using Selrolor.Zombicide.Ingame.UI;
 using Selrolor.Zombicide.Services.AmplitudeSDK.Events;
-using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
@@ -30,11 +29,7 @@ namespace Zombicide.Tests.Board
             var door = (BoardDoorToken)open.AssignedElement;
 
             open.OnClicked();
-            var roller = Resources.FindObjectsOfTypeAll<DiceRollerUI>().First();
-            Runtime.RunUntil(() => roller.IsDisplayed, 300);
-            InputManager.Swipe(SwipeDirection.Right);
-            Runtime.RunUntil(() => roller.LastResults != null && !roller.IsRolling, 300);
-            if (roller.RerollButtonsDisplayed) roller.ConfirmClicked();
+            var roller = BoardGame.RollDice();
             Runtime.RunUntil(() => !turn.IsWorking, 600);
 
             var start = turn.CurrentCharacter.GetZone();

@@ -34,7 +34,7 @@ namespace Zombicide.Tests.Board
                     var stepObject = Runtime.CreateAsset("MoveStep");
                     stepObject.transform.SetParent(root.transform);
                     var step = stepObject.AddComponent<UITutorialStep>();
-                    typeof(UITutorialStep).GetField("id", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(step, "tu_board_move");
+                    TestPlayer.Set(step, "id", "tu_board_move");
                     step.enableTrigger = TutorialTrigger.ingame_start;
                     step.disableTrigger = TutorialTrigger.move_performed;
                     root.AddComponent<Selrolor.Zombicide.LevelEditor.BoardTutorialStepsSetter>();

@@ -7,12 +7,10 @@ using Selrolor.Zombicide.Constants;
 using Selrolor.Zombicide;
 using Selrolor.Zombicide.Ingame;
 using Selrolor.Zombicide.Ingame.UI;
-using Selrolor.Zombicide.Tools;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.StandIn;
 using Xunit;
-using Zenject;
 
 namespace Zombicide.Tests.Board
 {
@@ -22,29 +20,26 @@ namespace Zombicide.Tests.Board
         /// <summary>Errors logged since the mission was asked for</summary>
         public static readonly List<string> Errors = new List<string>();
 
-        /// <summary>Loads the first story mission as the camp does (ProjectLoader.LoadSceneAsync, its id bound into the setuper), after <paramref name="inCamp"/> has run in the camp</summary>
-        public static BoardGameSetuper Load(GamePlayer player = null, int frames = 200, System.Action<BackendData> inCamp = null)
+        /// <summary>Boots to the camp (in that data folder, else a new one) and loads the first story mission as the camp does (ProjectLoader.LoadSceneAsync, its id bound into the setuper), after <paramref name="inCamp"/> has run in the camp</summary>
+        public static BoardGameSetuper Load(string folder = null, System.Action<BackendData> inCamp = null)
         {
-            player = player ?? TestPlayer.Create();
-            player.Start();
-            Assert.Equal(0, player.Run(3000));
-            inCamp?.Invoke(Singleton<BackendManager>.Instance.Data);
+            var data = TestPlayer.Boot(folder);
+            inCamp?.Invoke(data);
             Errors.Clear();
             Application.logMessageReceived += Collect;
-            var data = Singleton<BackendManager>.Instance.Data;
             var mission = data.Chapters.GetChaptersOfType(ConstantsChapters.Group.story).First().Missions.First();
             GamePlayer.ProjectLoader.LoadSceneAsync("BoardGameScene", LoadSceneMode.Single, container =>
             {
                 container.BindInstance(((IId)mission).Id).WhenInjectedInto<BoardGameSetuper>();
             });
-            Runtime.RunUntil(() => Object.FindObjectOfType<BoardGameSetuper>() != null && Object.FindObjectOfType<BoardGameSetuper>().IsSetUp, frames);
+            Runtime.RunUntil(() => Object.FindObjectOfType<BoardGameSetuper>() != null && Object.FindObjectOfType<BoardGameSetuper>().IsSetUp, 200);
             return Object.FindObjectOfType<BoardGameSetuper>();
         }
 
         /// <summary>Loads the board (see Load) and runs until the player's turn shows the selected survivor's actions</summary>
-        public static BoardGameController Play(GamePlayer player = null, System.Action<BackendData> inCamp = null)
+        public static BoardGameController Play(string folder = null, System.Action<BackendData> inCamp = null)
         {
-            Load(player, inCamp: inCamp);
+            Load(folder, inCamp);
             Runtime.RunUntil(() => OnBoardUIManager.Instance.ShownActions.Count > 0, 300);
             return BoardGameController.Instance;
         }
@@ -57,12 +52,13 @@ namespace Zombicide.Tests.Board
         }
 
         /// <summary>Attacks with the left hand's weapon through its action button, swipes the dice and keeps the roll</summary>
-        public static void Attack(BoardGamePlayerTurn turn)
+        public static DiceRollerUI Attack(BoardGamePlayerTurn turn)
         {
             turn.EnterCombatMode((IBoardWeapon)turn.CurrentCharacter.Hands.LeftHandWeapon);
             OnBoardUIManager.Instance.ShownActions.First(x => x.ActionType == ActionType.Combat).OnClicked();
-            RollDice();
+            var roller = RollDice();
             Runtime.RunUntil(() => !turn.IsWorking, 600);
+            return roller;
         }
 
         /// <summary>Swipes the dice roller shown by an action and keeps its roll</summary>

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
-using System.Linq;
 using Selrolor.Zombicide;
 using Selrolor.Zombicide.Ingame;
-using Selrolor.Zombicide.Ingame.UI;
 using UnityEngine.StandIn;
 using Xunit;
 
@@ -18,7 +16,7 @@ namespace Zombicide.Tests.Board
             Parameters.UpdatedParameters(new Dictionary<string, object> { { "override_mission_settings", true }, { "mission_settings", new Dictionary<string, object> { { "lvl_yellow", 1 } } } });
             try
             {
-                BoardGame.Load();
+                BoardGame.Play();
             }
             finally
             {
@@ -26,7 +24,6 @@ namespace Zombicide.Tests.Board
             }
             var game = BoardGameController.Instance;
             var turn = game.BoardPlayerTurn;
-            Runtime.RunUntil(() => OnBoardUIManager.Instance.ShownActions.Count > 0, 300);
             Assert.Equal(DangerLevel.Blue, game.BoardDangerLevel.DangerLevel);
 
             while (game.BoardInfoHolder.AllMapZombies.Count > 0 && turn.CurrentCharacter.ActionPoints.LeftActions > 0)

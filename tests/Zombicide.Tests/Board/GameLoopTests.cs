@@ -1,7 +1,5 @@
-using Player;
 using Selrolor.Zombicide.Backend;
 using Selrolor.Zombicide.Ingame;
-using Selrolor.Zombicide.Ingame.UI;
 using Selrolor.Zombicide.Tools;
 using UnityEngine.StandIn;
 using Xunit;
@@ -15,7 +13,7 @@ namespace Zombicide.Tests.Board
         public void EndedTurnRunsTheZombiesAndTheSpawnAndSavesTheSessionThatARestartResumes()
         {
             var folder = TestPlayer.NewDataFolder();
-            var game = BoardGame.Play(TestPlayer.Create(folder));
+            var game = BoardGame.Play(folder);
             int turn = game.ProgressManager.TurnCount;
             int zombies = game.BoardInfoHolder.AllMapZombies.Count;
 
@@ -29,8 +27,7 @@ namespace Zombicide.Tests.Board
             int saved = game.BoardInfoHolder.AllMapZombies.Count;
 
             var player = TestPlayer.Create(folder);
-            player.Start();
-            Assert.Equal(0, player.Run(3000));
+            TestPlayer.Boot(player);
             Runtime.RunUntil(() => BoardGameController.Instance != null && BoardGameController.Instance.GameTurn == GameTurn.PlayerTurn, 600);
 
             Assert.Equal("BoardGameScene", player.LoadedScene);

@@ -1,7 +1,6 @@
 using System.Linq;
 using Selrolor.Zombicide;
 using Selrolor.Zombicide.Ingame;
-using Selrolor.Zombicide.Ingame.Map;
 using Selrolor.Zombicide.Ingame.Missions;
 using Selrolor.Zombicide.Ingame.UI;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using System.Linq;
-using Player;
 using Selrolor.Zombicide.Ingame;
 using Selrolor.Zombicide.LevelEditor;
 using UnityEngine;
@@ -16,9 +15,7 @@ namespace Zombicide.Tests.Board
         [Fact]
         public void LevelEditorLoadsTheGameLogicSceneAdditivelyOnce()
         {
-            var player = TestPlayer.Create();
-            player.Start();
-            Assert.Equal(0, player.Run(3000));
+            TestPlayer.Boot();
             SceneManager.SetActiveScene(SceneManager.CreateScene("LevelEditor"));
             var editor = new GameObject("LevelEditor");
             var loader = new LevelEditorGameLogicLoader();

@@ -1,7 +1,6 @@
 using System.Linq;
 using Selrolor.Zombicide;
 using Selrolor.Zombicide.Ingame;
-using Selrolor.Zombicide.Ingame.Missions;
 using Selrolor.Zombicide.Ingame.UI;
 using UnityEngine.StandIn;
 using Xunit;
@@ -15,10 +14,8 @@ namespace Zombicide.Tests.Board
         [Fact]
         public void SearchFindsAWeaponAndTheObjectiveIsCollected()
         {
-            BoardGame.Load();
-            var game = BoardGameController.Instance;
+            var game = BoardGame.Play();
             var turn = game.BoardPlayerTurn;
-            Runtime.RunUntil(() => OnBoardUIManager.Instance.ShownActions.Count > 0, 300);
             var zone = turn.CurrentCharacter.GetZone();
             Assert.True(zone.HaveObjective());
 

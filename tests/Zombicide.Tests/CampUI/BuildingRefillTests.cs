@@ -14,7 +14,7 @@ namespace Zombicide.Tests.CampUI
         [Fact]
         public void RefillButtonCollectsWhatTheFarmProduced()
         {
-            var data = CampScreensTests.Boot();
+            var data = TestPlayer.Boot();
             var farm = data.Buildings["bu_farm"];
             var upgraded = false;
             ((IBackendBuildingLevelUpdatable)farm.Level).Update().Done(c => upgraded = true);

@@ -1,11 +1,8 @@
 using System.Linq;
 using Selrolor.Zombicide.Achivements;
-using Selrolor.Zombicide.Audio;
-using Selrolor.Zombicide.Backend;
 using Selrolor.Zombicide.Backend.Achivements;
 using Selrolor.Zombicide.Backend.Inventories;
 using Selrolor.Zombicide.Backend.Types;
-using Selrolor.Zombicide.Tools;
 using Selrolor.Zombicide.UI;
 using Selrolor.Zombicide.UI.Achievements;
 using Selrolor.Zombicide.UI.DB.Trading;
@@ -14,26 +11,16 @@ using UnityEngine;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
 using Xunit;
-using Zenject;
 
 namespace Zombicide.Tests.CampUI
 {
     [Collection("Engine")]
     public class CampScreensTests
     {
-        /// <summary>Boots through the player (in that data folder, else a new one) into OutGameScene and runs until the window manager has taken its windows</summary>
-        internal static BackendData Boot(string folder = null)
+        /// <summary>Clicks the button of that name under the parent (a window, a screen), as a person would</summary>
+        internal static void Click(Component parent, string button)
         {
-            var player = TestPlayer.Create(folder);
-            player.Start();
-            Assert.Equal(0, player.Run(3000));
-            Runtime.RunUntil(() => UIWindowsManager.Instance.IsInitialized, 100);
-            return Singleton<BackendManager>.Instance.Data;
-        }
-
-        internal static void Click(UIWindowComponent window, string button)
-        {
-            window.GetComponentsInChildren<Button>(true).Single(b => b.name == button).onClick.Invoke();
+            parent.GetComponentsInChildren<Button>(true).Single(b => b.name == button).onClick.Invoke();
         }
 
         /// <summary>Opens the window and runs until its list holds the item's component that matches</summary>
@@ -48,7 +35,7 @@ namespace Zombicide.Tests.CampUI
         [Fact]
         public void WeaponLevelUpPopupTradesTheWeaponsLevel()
         {
-            var data = Boot();
+            var data = TestPlayer.Boot();
             var weapon = data.Weapons.Values.First();
             var money = data.Currencies["mn_money"].Count;
             IBackendInventoryChanges changes = null;
@@ -73,7 +60,7 @@ namespace Zombicide.Tests.CampUI
         [Fact]
         public void SurvivorUnlockWithoutFundsOpensTheTradingCheckInstead()
         {
-            var data = Boot();
+            var data = TestPlayer.Boot();
             var amy = data.Characters["ch_amy"];
             var changed = false;
             data.Inventory.InventoryChanged += c => changed = true;
@@ -96,7 +83,7 @@ namespace Zombicide.Tests.CampUI
         [Fact]
         public void AchievedGroupIsNotifiedAndItsRewardClaimed()
         {
-            var data = Boot();
+            var data = TestPlayer.Boot();
             var group = data.Achievements["ac_kill_zombies_group"];
             var achievement = group.Achievements[0];
             var notification = Object.FindObjectOfType<UIAchievementNotificationController>();
@@ -120,7 +107,7 @@ namespace Zombicide.Tests.CampUI
         [Fact]
         public void GroupAchievedWithoutNotificationIsQueuedUntilOneConnects()
         {
-            var data = Boot();
+            var data = TestPlayer.Boot();
             var group = data.Achievements["ac_kill_zombies_group"];
             var notification = Object.FindObjectOfType<UIAchievementNotificationController>();
             notification.gameObject.SetActive(false);
@@ -135,7 +122,7 @@ namespace Zombicide.Tests.CampUI
         [Fact]
         public void QueuedWindowsOpenOneAtATimeWhenNoneIsOpen()
         {
-            Boot();
+            TestPlayer.Boot();
             var manager = UIWindowsManager.Instance;
             UIWindowComponent opened = null;
 

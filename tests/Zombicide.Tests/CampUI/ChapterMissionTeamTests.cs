@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Collections.Generic;
 using GameAssets.Scripts.Backend.Characters;
-using Selrolor.Zombicide.Backend.Missions;
 using Selrolor.Zombicide.Constants;
 using Selrolor.Zombicide.UI;
 using Selrolor.Zombicide.UI.Lists;
@@ -19,7 +18,7 @@ namespace Zombicide.Tests.CampUI
         [Fact]
         public void ChapterShowsItsNextMissionWhoseTeamButtonDefinesTheTeamOfHeldSurvivors()
         {
-            var data = CampScreensTests.Boot();
+            var data = TestPlayer.Boot();
             var chapter = data.Chapters.GetChaptersOfType(ConstantsChapters.Group.story).First();
             chapter.Missions[0].CompleteMission().Done();
             Runtime.RunUntil(() => chapter.Missions[0].IsMissionPassed, 100);
@@ -45,7 +44,7 @@ namespace Zombicide.Tests.CampUI
         [Fact]
         public void SurvivorSelectedInTheListReplacesTheSelectedMemberAndTheTeamIsSaved()
         {
-            var data = CampScreensTests.Boot();
+            var data = TestPlayer.Boot();
             BackendCharacterHelper.UnlockCharacter(ConstantsCharacters.Character.amy, Selrolor.Zombicide.Services.AmplitudeSDK.Events.AmplitudeContentUnlockReason.Bought, false).Done();
             var manager = UIWindowsManager.Instance;
             CampScreensTests.Click(manager.GetWindow(UIWindowID.camp), "ChapterButton");

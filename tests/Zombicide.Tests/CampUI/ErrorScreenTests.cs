@@ -1,12 +1,9 @@
 using System;
-using System.Linq;
 using Player;
 using Selrolor.Zombicide.Loading;
 using Selrolor.Zombicide.UI;
 using Selrolor.Zombicide.UI.Loading;
-using UnityEngine;
 using UnityEngine.StandIn;
-using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
@@ -18,7 +15,7 @@ namespace Zombicide.Tests.CampUI
         [Fact]
         public void RequestedRestartShowsTheErrorAndItsButtonReloadsTheChain()
         {
-            CampScreensTests.Boot();
+            TestPlayer.Boot();
             var restarter = GamePlayer.ProjectRestarter;
             var screen = Object.FindObjectOfType<UIProjectRestarterErrorTypeSwitch>();
             var panel = screen.transform.Find("Error").gameObject;
@@ -28,7 +25,7 @@ namespace Zombicide.Tests.CampUI
             ProjectRestarter.RequestRestart(new InvalidOperationException("broken"));
             Assert.True(panel.activeSelf);
             Assert.Equal(UIProjectRestarterErrorType.ProjectRestarterError, screen.Value);
-            panel.GetComponentsInChildren<Button>().Single(b => b.name == "RestartButton").onClick.Invoke();
+            CampScreensTests.Click(panel.transform, "RestartButton");
             var reloading = !GamePlayer.ProjectLoader.IsDone;
             var reloaded = Runtime.RunUntil(() => camp == null && UIWindowsManager.Instance != null && GamePlayer.ProjectLoader.IsDone, 3000);
 

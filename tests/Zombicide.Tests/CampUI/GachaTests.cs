@@ -1,5 +1,4 @@
 using Selrolor.Zombicide.Backend.Inventories;
-using Selrolor.Zombicide.Backend.Types;
 using Selrolor.Zombicide.UI;
 using Selrolor.Zombicide.UI.DB.Trading;
 using Selrolor.Zombicide.UI.Gachas;
@@ -16,7 +15,7 @@ namespace Zombicide.Tests.CampUI
         [Fact]
         public void OpeningAGachasRewardsBuysItAndInstallsItsRewards()
         {
-            var data = CampScreensTests.Boot();
+            var data = TestPlayer.Boot();
             var gacha = data.Gachas["gc_bronze"];
             var gachas = data.Currencies["mn_gachas"].Count;
             var open = CampScreensTests.ListItem<UICharactersGachaRewardsOpenAction>(UIWindowID.character_gacha_list, item => item.Data == gacha);

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Selrolor.Zombicide.Backend.Hospitals;
 using Selrolor.Zombicide.Backend.Inventories;
 using Selrolor.Zombicide.Backend.Types;
 using Selrolor.Zombicide.UI;
@@ -18,7 +17,7 @@ namespace Zombicide.Tests.CampUI
         [Fact]
         public void InstantHealButtonPaysAndReleasesTheAdmittedSurvivor()
         {
-            var data = CampScreensTests.Boot();
+            var data = TestPlayer.Boot();
             var doug = data.Characters["ch_doug"];
             var admitted = false;
             data.Hospital.AddPatients(new[] { new KeyValuePair<ICharacter, int>(doug, 2) }).Then(() => { admitted = true; }).Done();
@@ -42,7 +41,7 @@ namespace Zombicide.Tests.CampUI
         [Fact]
         public void PatientListsShowTheHealingAndTheWaitingWhoseItemHealsItsPatientAlone()
         {
-            var data = CampScreensTests.Boot();
+            var data = TestPlayer.Boot();
             var admitted = false;
             data.Hospital.AddPatients(new[]
             {

@@ -14,7 +14,7 @@ namespace Zombicide.Tests.CampUI
         [Fact]
         public void ProgressSliderReachesTheEndAndCompletesWhenTheLoadersAreDone()
         {
-            CampScreensTests.Boot();
+            TestPlayer.Boot();
             var controller = Object.FindObjectOfType<UILoaderProgressController>();
             var slider = controller.GetComponentInChildren<Slider>();
             var completed = false;

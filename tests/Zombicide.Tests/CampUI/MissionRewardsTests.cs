@@ -1,9 +1,5 @@
 using System.Linq;
-using Selrolor.Zombicide.Backend;
-using Selrolor.Zombicide.Backend.Inventories;
 using Selrolor.Zombicide.Backend.Missions;
-using Selrolor.Zombicide.UI;
-using Selrolor.Zombicide.Tools;
 using Selrolor.Zombicide.UI.Missions;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -19,17 +15,12 @@ namespace Zombicide.Tests.CampUI
         public void NextStartDuringAPassShowsTheRewardSceneWhoseCardOpensAndShowsARewardAndWhoseEndLoadsTheCamp()
         {
             var folder = TestPlayer.NewDataFolder();
-            var player = TestPlayer.Create(folder);
-            player.Start();
-            Assert.Equal(0, player.Run(3000));
-            Singleton<BackendManager>.Instance.Data.Missions["ms_story_1_1_1"].BeginMissionPassTransaction(new BackendMissionPassSettings()).Done();
+            TestPlayer.Boot(folder).Missions["ms_story_1_1_1"].BeginMissionPassTransaction(new BackendMissionPassSettings()).Done();
             Runtime.RunFrame();
 
-            player = TestPlayer.Create(folder);
-            player.Start();
-            Assert.Equal(0, player.Run(3000));
+            var player = TestPlayer.Create(folder);
+            var mission = TestPlayer.Boot(player).Missions["ms_story_1_1_1"];
             Assert.Equal("RewardScene", player.LoadedScene);
-            var mission = Singleton<BackendManager>.Instance.Data.Missions["ms_story_1_1_1"];
             var zombies = Object.FindObjectOfType<UIMissionRewardZombiesController>();
             Runtime.RunUntil(() => zombies.Data != null, 100);
             var remain = mission.GetMissionPassTransactionState().RemainRewardsCount;

@@ -16,7 +16,7 @@ namespace Zombicide.Tests.CampUI
         [Fact]
         public void TeamSelectionStartLoadsTheBoardWithTheMissionSetUp()
         {
-            var data = CampScreensTests.Boot();
+            var data = TestPlayer.Boot();
             var chapter = data.Chapters.GetChaptersOfType(ConstantsChapters.Group.story).First();
             var manager = UIWindowsManager.Instance;
             CampScreensTests.Click(manager.GetWindow(UIWindowID.camp), "ChapterButton");

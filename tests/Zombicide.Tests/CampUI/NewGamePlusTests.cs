@@ -12,7 +12,7 @@ namespace Zombicide.Tests.CampUI
         [Fact]
         public void NewGameResetButtonResetsEveryPassedMission()
         {
-            var data = CampScreensTests.Boot();
+            var data = TestPlayer.Boot();
             var missions = data.Chapters.GetAllMissions().ToList();
             foreach (var mission in missions)
             {

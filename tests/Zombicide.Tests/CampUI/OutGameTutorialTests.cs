@@ -1,6 +1,4 @@
-using Selrolor.Zombicide.Backend;
 using Selrolor.Zombicide.Backend.Tutorials;
-using Selrolor.Zombicide.Tools;
 using Selrolor.Zombicide.UI;
 using Selrolor.Zombicide.UI.Tutorial;
 using UnityEngine;
@@ -18,17 +16,10 @@ namespace Zombicide.Tests.CampUI
         {
             // a returning player with the tutorial on: the first mission was played and passed
             var folder = TestPlayer.NewDataFolder();
-            var player = TestPlayer.Create(folder, firstStart: true);
-            player.Start();
-            Assert.Equal(0, player.Run(3000));
-            var board = Singleton<BackendManager>.Instance.Data;
+            var board = TestPlayer.Boot(folder, firstStart: true);
             board.Missions["ms_story_1_1_1"].CompleteMission().Done();
             board.AutoSave.RemoveData().Done();
-            player = TestPlayer.Create(folder, firstStart: true);
-            player.Start();
-            Assert.Equal(0, player.Run(3000));
-            Runtime.RunUntil(() => UIWindowsManager.Instance.IsInitialized, 100);
-            var data = Singleton<BackendManager>.Instance.Data;
+            var data = TestPlayer.Boot(folder, firstStart: true);
             var overlay = Object.FindObjectOfType<UITutorialLayerOverlay>().GetComponent<Image>();
             var camp = UIWindowsManager.Instance.GetWindow(UIWindowID.camp);
             Runtime.RunFrame();

@@ -1,5 +1,3 @@
-using Selrolor.Zombicide.Backend;
-using Selrolor.Zombicide.Tools;
 using Selrolor.Zombicide.UI;
 using UnityEngine.StandIn;
 using Xunit;
@@ -13,16 +11,10 @@ namespace Zombicide.Tests.CampUI
         public void DailyRewardClaimedAtStartIsShownAndItsCollectButtonFreesTheReward()
         {
             var folder = TestPlayer.NewDataFolder();
-            var player = TestPlayer.Create(folder);
-            player.Start();
-            Assert.Equal(0, player.Run(3000));
-            Singleton<BackendManager>.Instance.Data.Missions["ms_story_1_1_1"].CompleteMission().Done();
+            TestPlayer.Boot(folder).Missions["ms_story_1_1_1"].CompleteMission().Done();
             Runtime.RunUntil(() => false, 30); // the completion is saved
 
-            player = TestPlayer.Create(folder);
-            player.Start();
-            Assert.Equal(0, player.Run(3000));
-            var data = Singleton<BackendManager>.Instance.Data;
+            var data = TestPlayer.Boot(folder);
             var shown = Runtime.RunUntil(() => UIWindowsManager.Instance.IsOpened(UIWindowID.daily_rewards), 100);
             Runtime.RunFrame();
             var money = data.Currencies["mn_money"].Count;

@@ -12,7 +12,7 @@ namespace Zombicide.Tests.CampUI
         [Fact]
         public void PendingPromisedActionRefusesASecondExecutionAndBlocksTheUIUntilResolved()
         {
-            CampScreensTests.Boot();
+            TestPlayer.Boot();
             var blocker = Object.FindObjectOfType<UIAsyncOperationBlocker>().transform.Find("Blocker").gameObject;
             var reconnect = new GameObject("ReconnectButton").AddComponent<ReconnectProjectPromisedAction>();
             int resolved = 0, refused = 0;

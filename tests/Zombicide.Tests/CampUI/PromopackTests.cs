@@ -12,7 +12,7 @@ namespace Zombicide.Tests.CampUI
         [Fact]
         public void PromopackBuyButtonPurchasesThePackForItsPrice()
         {
-            var data = CampScreensTests.Boot();
+            var data = TestPlayer.Boot();
             var pack = data.Purchases["gp_money_pack"];
             var money = data.Currencies["mn_money"].Count;
             var gold = data.Currencies["mn_gold"].Count;

@@ -11,7 +11,7 @@ namespace Zombicide.Tests.CampUI
         [Fact]
         public void ScavengeDifficultyButtonSetsTheDifficultyOnceTheCityHallUnlocksIt()
         {
-            var data = CampScreensTests.Boot();
+            var data = TestPlayer.Boot();
             var scavenge = data.Scavenge;
             var changed = 0;
             scavenge.PropertyChanged += (s, e) => changed++;

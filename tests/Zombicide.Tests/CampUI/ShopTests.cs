@@ -13,7 +13,7 @@ namespace Zombicide.Tests.CampUI
         [Fact]
         public void ShopButtonOpensTheListWhoseItemBuysItsPack()
         {
-            var data = CampScreensTests.Boot();
+            var data = TestPlayer.Boot();
             var money = data.Currencies["mn_money"].Count;
             var manager = UIWindowsManager.Instance;
 

@@ -15,14 +15,13 @@ namespace Zombicide.Tests.CampUI
         [Fact]
         public void SwitchRunsItsVariantAgainOnlyWhenItsValueChanges()
         {
-            var data = CampScreensTests.Boot();
+            var data = TestPlayer.Boot();
             var money = data.Currencies["mn_money"];
             var executed = 0;
             var variant = new UICurrencyGroupSwitch.UICurrencyGroupSwitchVarian { value = money.Group, onExecuted = new UnityEvent() };
             variant.onExecuted.AddListener(() => executed++);
             var groupSwitch = new GameObject("MoneyGroup").AddComponent<UICurrencyGroupSwitch>();
-            typeof(UICurrencyGroupSwitch).GetField("variants", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                .SetValue(groupSwitch, new[] { variant });
+            TestPlayer.Set(groupSwitch, "variants", new[] { variant });
             UIContainer<ICurrency>.Install(groupSwitch, money);
             Runtime.RunFrame();
 

@@ -12,7 +12,7 @@ namespace Zombicide.Tests.CampUI
         [Fact]
         public void MissingMoneyIsExchangedForGoldThenTheLevelUpIsAllowed()
         {
-            var data = CampScreensTests.Boot();
+            var data = TestPlayer.Boot();
             var doug = data.Characters["ch_doug"];
             data.Inventory.DirectModification.RemoveFromInventory("mn_money", 900).Done();
             var gold = data.Currencies["mn_gold"].Count;
@@ -22,7 +22,7 @@ namespace Zombicide.Tests.CampUI
             var refused = false;
             level.OnExecutionNotAllowedEvent.AddListener(() => refused = true);
 
-            TrainingGroundTests.Click(trainingGround, "LevelUpButton");
+            CampScreensTests.Click(trainingGround, "LevelUpButton");
             var check = UIWindowsManager.Instance.GetWindow(UIWindowID.traiding_check);
             var part = check.GetComponentInChildren<UITradingCheckNotEnoughSoftCurrencyPart>(true);
             part.ShowPart((ITradable)doug.Level, level.TradeOperation, level.TradeMode, null);

@@ -1,13 +1,10 @@
-using System.Linq;
 using Selrolor.Zombicide.Backend.Inventories;
 using Selrolor.Zombicide.Backend.Types;
 using Selrolor.Zombicide.UI;
 using Selrolor.Zombicide.UI.Buildings.Levels;
 using Selrolor.Zombicide.UI.Characters.Levels;
 using Selrolor.Zombicide.UI.DB.Trading;
-using UnityEngine;
 using UnityEngine.StandIn;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Zombicide.Tests.CampUI
@@ -15,15 +12,10 @@ namespace Zombicide.Tests.CampUI
     [Collection("Engine")]
     public class TrainingGroundTests
     {
-        internal static void Click(Component parent, string button)
-        {
-            parent.GetComponentsInChildren<Button>(true).Single(b => b.name == button).onClick.Invoke();
-        }
-
         [Fact]
         public void SurvivorProfileLevelsUpThenRanksUp()
         {
-            var data = CampScreensTests.Boot();
+            var data = TestPlayer.Boot();
             var doug = data.Characters["ch_doug"];
             var money = data.Currencies["mn_money"].Count;
             var gold = data.Currencies["mn_gold"].Count;
@@ -40,9 +32,9 @@ namespace Zombicide.Tests.CampUI
             CampScreensTests.Click(window, "CloseButton");
             Runtime.RunFrame();
             Assert.True(trainingGround.gameObject.activeInHierarchy);
-            Click(trainingGround, "LevelUpButton");
+            CampScreensTests.Click(trainingGround, "LevelUpButton");
             Runtime.RunUntil(() => levelResult != null, 100);
-            Click(trainingGround, "RankUpButton");
+            CampScreensTests.Click(trainingGround, "RankUpButton");
             Runtime.RunUntil(() => rankResult != null, 100);
 
             Assert.Same(doug.Level, level.Data);

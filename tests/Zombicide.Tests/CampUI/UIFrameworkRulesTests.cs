@@ -29,7 +29,7 @@ namespace Zombicide.Tests.CampUI
         [Fact]
         public void AvailabilityFiresOnStartThenOnlyWhenItsStateChanges()
         {
-            var data = CampScreensTests.Boot();
+            var data = TestPlayer.Boot();
             var money = data.Currencies["mn_money"];
             var changed = 0;
             ((System.ComponentModel.INotifyPropertyChanged)money).PropertyChanged += (s, e) => changed++;

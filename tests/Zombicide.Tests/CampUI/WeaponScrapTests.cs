@@ -16,7 +16,7 @@ namespace Zombicide.Tests.CampUI
         [Fact]
         public void ScrapPopupSellsTheWeaponForItsSellPrice()
         {
-            var data = CampScreensTests.Boot();
+            var data = TestPlayer.Boot();
             var weapon = data.Weapons.Values.First(w => ((ISellable)w.Level).GetSellState().Status == TradeStatus.Available);
             var money = data.Currencies["mn_money"].Count;
             IBackendInventoryChanges changes = null;

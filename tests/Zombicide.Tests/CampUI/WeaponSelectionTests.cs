@@ -15,7 +15,7 @@ namespace Zombicide.Tests.CampUI
         [Fact]
         public void WeaponSelectionListsTheWeaponsHeldWhoseItemPutsItsWeaponInTheHand()
         {
-            var data = CampScreensTests.Boot();
+            var data = TestPlayer.Boot();
             var doug = data.Characters["ch_doug"];
             var pistol = data.Weapons.Values.Single();
             var window = UIWindowsManager.Instance.GetWindow(UIWindowID.character_weapon_selection);

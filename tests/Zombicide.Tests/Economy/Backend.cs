@@ -2,22 +2,13 @@ using System;
 using RSG;
 using Selrolor.Zombicide.Backend;
 using Selrolor.Zombicide.Backend.Inventories;
-using Selrolor.Zombicide.Tools;
 using Xunit;
 
 namespace Zombicide.Tests.Economy
 {
-    /// <summary>The backend booted from the shipped data by the player, and its promises settled</summary>
+    /// <summary>The booted backend's promises settled, and its inventory's counts</summary>
     public static class Backend
     {
-        public static BackendData Boot(string folder)
-        {
-            var player = TestPlayer.Create(folder);
-            player.Start();
-            Assert.Equal(0, player.Run(3000));
-            return Singleton<BackendManager>.Instance.Data;
-        }
-
         public static T Await<T>(IPromise<T> promise)
         {
             T result = default(T);

@@ -1,14 +1,10 @@
-using System;
 using System.Linq;
-using Player;
-using RSG;
-using Selrolor.Zombicide.Backend;
 using Selrolor.Zombicide.Backend.Characters;
 using Selrolor.Zombicide.Backend.Inventories;
 using Selrolor.Zombicide.Backend.Types;
-using Selrolor.Zombicide.Tools;
 using UnityEngine.Purchasing.StandIn;
 using Xunit;
+using static Zombicide.Tests.Economy.Backend;
 
 namespace Zombicide.Tests.Economy
 {
@@ -18,47 +14,10 @@ namespace Zombicide.Tests.Economy
     {
         private readonly string folder = TestPlayer.NewDataFolder();
 
-        private BackendData Boot()
-        {
-            GamePlayer player = TestPlayer.Create(folder);
-            player.Start();
-            Assert.Equal(0, player.Run(3000));
-            return Singleton<BackendManager>.Instance.Data;
-        }
-
-        private static T Await<T>(IPromise<T> promise)
-        {
-            T result = default(T);
-            Exception error = null;
-            promise.Then(r => { result = r; }, e => { error = e; });
-            Assert.Null(error);
-            return result;
-        }
-
-        private static void Await(IPromise promise)
-        {
-            Exception error = null;
-            promise.Then(() => { }, e => { error = e; });
-            Assert.Null(error);
-        }
-
-        private static Exception Refused<T>(IPromise<T> promise)
-        {
-            Exception error = null;
-            promise.Catch(e => { error = e; });
-            Assert.NotNull(error);
-            return error;
-        }
-
-        private static int Count(BackendData data, string label)
-        {
-            return data.Inventory.GetCatalogItemCount(label, BackendInventoryItemCountType.Free, BackendInventoryItemCountState.User);
-        }
-
         [Fact]
         public void J14_BuyingASurvivorPaysHisCardsArmsHimAndIsKept_RealMoneyFailsCleanly()
         {
-            var data = Boot();
+            var data = TestPlayer.Boot(folder);
             var amy = (IBackendCharacter)data.Characters["ch_amy"];
             Refused(amy.Buy());
             Assert.Equal(0, Count(data, "cu_amy"));
@@ -66,7 +25,7 @@ namespace Zombicide.Tests.Economy
             Await(data.Currencies["cc_amy"].Add(12));
             Await(amy.Buy());
 
-            data = Boot();
+            data = TestPlayer.Boot(folder);
             amy = (IBackendCharacter)data.Characters["ch_amy"];
             Assert.Equal(2, data.Currencies["cc_amy"].Count);
             Assert.Equal(1, Count(data, "cu_amy"));
@@ -81,12 +40,12 @@ namespace Zombicide.Tests.Economy
         [Fact]
         public void J15_LevelAndRankUpPayTheirPricesAndAreKept()
         {
-            var data = Boot();
+            var data = TestPlayer.Boot(folder);
             var doug = data.Characters["ch_doug"];
             Await(((ICharacterLevelUpdatable)doug.Level).Update());
             Await(((ICharacterRankUpdatable)doug.Rank).Update());
 
-            data = Boot();
+            data = TestPlayer.Boot(folder);
             Assert.Equal(1, Count(data, "cl_doug_2"));
             Assert.Equal("cl_doug_2", ((ICharacterLevelUpdatable)data.Characters["ch_doug"].Level).CurrentUpdate.Id);
             Assert.Equal(1, Count(data, "cr_doug_2"));
@@ -97,7 +56,7 @@ namespace Zombicide.Tests.Economy
         [Fact]
         public void J16_WeaponIsEquippedUpgradedAndScrapped_TeamIsDefined()
         {
-            var data = Boot();
+            var data = TestPlayer.Boot(folder);
             var doug = data.Characters["ch_doug"];
             IWeapon pistol = data.Weapons.Values.Single();
             Await(((IBackendCharacterHands)doug.Hands).LeftHand.SetItem(pistol));
@@ -105,7 +64,7 @@ namespace Zombicide.Tests.Economy
             data.Team.DefineMissionTeam(data.Missions["ms_story_1_1_1"]);
             Await(data.Team.UpdateMembers());
 
-            data = Boot();
+            data = TestPlayer.Boot(folder);
             doug = data.Characters["ch_doug"];
             Assert.Equal(new[] { "ch_doug" }, data.Team.Members.Select(member => member.Id));
             Assert.Equal(1, Count(data, "wl_pistol_2"));
@@ -113,7 +72,7 @@ namespace Zombicide.Tests.Economy
             Assert.Same(data.Weapons.Values.Single(), ((ICharacterWeapon)doug.Hands.LeftHandWeapon).Weapon);
 
             Await(((IWeaponLevelUpdatable)data.Weapons.Values.Single().Level).Sell());
-            data = Boot();
+            data = TestPlayer.Boot(folder);
             Assert.Equal(1000 - 150 + 60, data.Currencies["mn_money"].Count);
             Assert.Equal(0, Count(data, "wl_pistol_2"));
             Assert.Empty(data.Weapons.Values);
@@ -122,13 +81,13 @@ namespace Zombicide.Tests.Economy
         [Fact]
         public void J17_BuildingUpgradePaysAndIsKept_ProductionIsCollected()
         {
-            var data = Boot();
+            var data = TestPlayer.Boot(folder);
             Await(((IBackendBuildingLevelUpdatable)data.Buildings["bu_hospital"].Level).Update());
             var farm = data.Buildings["bu_farm"];
             Assert.Equal(600, farm.RefillConfiguration.ProductionInterval);
             Await(farm.Refill());
 
-            data = Boot();
+            data = TestPlayer.Boot(folder);
             Assert.Equal(1, Count(data, "bl_hospital_2"));
             Assert.Equal(1000 - 400, data.Currencies["mn_money"].Count);
         }
@@ -136,14 +95,14 @@ namespace Zombicide.Tests.Economy
         [Fact]
         public void J18_CurrenciesAreAddedAndExchanged_WithoutFundsNothingChanges()
         {
-            var data = Boot();
+            var data = TestPlayer.Boot(folder);
             var gold = data.Currencies["mn_gold"];
             Await(data.Currencies["mn_food"].Add(5));
             Await(gold.Exchange("mn_money", 250));
             Refused(gold.Exchange("mn_money", 100 * 100));
             Assert.False(gold.GetExchangePossibilityState("mn_money", 100 * 100).IsFundsCurrencyAvailable);
 
-            data = Boot();
+            data = TestPlayer.Boot(folder);
             Assert.Equal(105, data.Currencies["mn_food"].Count);
             Assert.Equal(50 - 3, data.Currencies["mn_gold"].Count);
             Assert.Equal(1250, data.Currencies["mn_money"].Count);
@@ -152,14 +111,14 @@ namespace Zombicide.Tests.Economy
         [Fact]
         public void J20_GachaDrawPaysItsTokenAndAddsTheDrawnRewards()
         {
-            var data = Boot();
+            var data = TestPlayer.Boot(folder);
             var gacha = data.Gachas["gc_bronze"];
             UnityEngine.Random.InitState(7);
             var changes = Await(gacha.Buy());
             var drawn = changes.PackInventoryChange().RemoveDecInventoryChange();
             Refused(gacha.Buy());
 
-            data = Boot();
+            data = TestPlayer.Boot(folder);
             Assert.Equal(0, data.Currencies["mn_gachas"].Count);
             Assert.Equal(2, drawn.Sum(change => change.CatalogItem.Id == "mn_money" ? change.Delta / 100 : change.Delta / 2));
             foreach (var change in drawn)
@@ -171,12 +130,12 @@ namespace Zombicide.Tests.Economy
         [Fact]
         public void J21_PeriodicRewardClaimGivesTheFirstDayOnceAPeriod()
         {
-            var data = Boot();
+            var data = TestPlayer.Boot(folder);
             var reward = data.PeriodicReward.GetCurrentPeriodicReward();
             Await(reward.ClaimPeriodicRewardReward());
             Refused(reward.ClaimPeriodicRewardReward());
 
-            data = Boot();
+            data = TestPlayer.Boot(folder);
             var state = data.PeriodicReward.GetCurrentPeriodicReward().GetPeriodicRewardState();
             Assert.Equal(1, state.LastClaimDay);
             Assert.Equal(2, state.NextClaimDay);
@@ -186,27 +145,27 @@ namespace Zombicide.Tests.Economy
         [Fact]
         public void J22_AchievementProgressIsKeptAndItsRewardClaimedOnce()
         {
-            var data = Boot();
+            var data = TestPlayer.Boot(folder);
             var achievement = data.Achievements.Values.SelectMany(group => group.Achievements).First(item => item.Id == "ac_kill_zombies_1");
             Await(achievement.UpdateAchievementProgress(10));
             Await(achievement.ClaimAchievementReward());
             Refused(achievement.ClaimAchievementReward());
 
-            data = Boot();
+            data = TestPlayer.Boot(folder);
             Assert.Equal(55, data.Currencies["mn_gold"].Count);
         }
 
         [Fact]
         public void J23_PackIsBoughtWithCurrency_RealMoneyPackIsRefusedCleanly()
         {
-            var data = Boot();
+            var data = TestPlayer.Boot(folder);
             Await(data.Purchases["gp_money_pack"].Purchase());
             var starter = data.Purchases["ip_starter_pack"];
             Refused(starter.Purchase());
             Assert.NotNull(starter.GetPurchaseStatus().Product);
             data.IAP.RestorePurchases();
 
-            data = Boot();
+            data = TestPlayer.Boot(folder);
             Assert.Equal(1500, data.Currencies["mn_money"].Count);
             Assert.Equal(40, data.Currencies["mn_gold"].Count);
         }
@@ -214,18 +173,18 @@ namespace Zombicide.Tests.Economy
         [Fact]
         public void J25_AutoSaveTutorialAndWipe()
         {
-            var data = Boot();
+            var data = TestPlayer.Boot(folder);
             Await(data.AutoSave.SaveData(new byte[] { 1, 2, 3 }));
             data.Tutorial.SetStepState("step_1", Selrolor.Zombicide.Backend.Tutorials.BackendTutorialStepStates.Finished);
 
-            data = Boot();
+            data = TestPlayer.Boot(folder);
             Assert.Equal(new byte[] { 1, 2, 3 }, data.AutoSave.ReadData());
             Assert.Equal(Selrolor.Zombicide.Backend.Tutorials.BackendTutorialStepStates.Finished, data.Tutorial.GetStepState("step_1"));
             Await(data.AutoSave.RemoveData());
             Await(data.Currencies["mn_gold"].Add(5));
             new Selrolor.Zombicide.Backend.UI.ClearAllBackendDataAction().Execute();
 
-            data = Boot();
+            data = TestPlayer.Boot(folder);
             Assert.Null(data.AutoSave.ReadData());
             Assert.Equal(50, data.Currencies["mn_gold"].Count);
         }

@@ -17,14 +17,14 @@ namespace Zombicide.Tests.Economy
         [Fact]
         public void J19_WoundedAreAdmittedAndKept_OneHealsOverTimeTheOtherAtOnceForItsPrice()
         {
-            var data = Boot(folder);
+            var data = TestPlayer.Boot(folder);
             Await(data.Hospital.AddPatients(new[]
             {
                 new KeyValuePair<ICharacter, int>(data.Characters["ch_doug"], 1),
                 new KeyValuePair<ICharacter, int>(data.Characters["ch_amy"], 100)
             }));
 
-            data = Boot(folder);
+            data = TestPlayer.Boot(folder);
             var patients = data.Hospital.Patients;
             var doug = patients.Single(patient => patient.Character.Id == "ch_doug");
             var amy = patients.Single(patient => patient.Character.Id == "ch_amy");
@@ -39,7 +39,7 @@ namespace Zombicide.Tests.Economy
             Thread.Sleep((doug.HealingDuration + 1) * 1000);
             Assert.Empty(data.Hospital.Patients);
 
-            data = Boot(folder);
+            data = TestPlayer.Boot(folder);
             Assert.Empty(data.Hospital.Patients);
             Assert.Equal(50 - 7, data.Currencies["mn_gold"].Count);
         }

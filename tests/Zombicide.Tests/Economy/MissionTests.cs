@@ -23,13 +23,13 @@ namespace Zombicide.Tests.Economy
         [Fact]
         public void J24_MissionIsPassedItsRewardsOpenedAcrossARestart_FailedRepeatedAndReset()
         {
-            var data = Boot(folder);
+            var data = TestPlayer.Boot(folder);
             var mission = data.Missions["ms_story_1_1_1"];
             Await(mission.BeginMissionPassTransaction(Found(3)));
             Refused(mission.BeginMissionPassTransaction(Found(3)));
             Await(mission.OpenNextMissionPassReward());
 
-            data = Boot(folder);
+            data = TestPlayer.Boot(folder);
             mission = data.Missions["ms_story_1_1_1"];
             Assert.True(mission.IsMissionPassed);
             var state = mission.GetMissionPassTransactionState();
@@ -42,7 +42,7 @@ namespace Zombicide.Tests.Economy
             Await(data.Missions["ms_story_1_1_2"].FailMissionPass(Found(4)));
             Await(mission.ResetMission());
 
-            data = Boot(folder);
+            data = TestPlayer.Boot(folder);
             mission = data.Missions["ms_story_1_1_1"];
             Assert.False(mission.IsMissionPassed);
             Assert.False(mission.IsMissionPassTransactionActive);
@@ -55,7 +55,7 @@ namespace Zombicide.Tests.Economy
         [Fact]
         public void J24_ScavengeDifficultyFollowsTheCityHall_SkipPaysAndDrawsAnotherMission_AllKept()
         {
-            var data = Boot(folder);
+            var data = TestPlayer.Boot(folder);
             var scavenge = data.Scavenge;
             scavenge.SetDifficulty(ConstantsDifficulties.Difficulty.hard);
             Assert.Equal(ConstantsDifficulties.Difficulty.normal, scavenge.Difficulty);
@@ -64,7 +64,7 @@ namespace Zombicide.Tests.Economy
             var skipped = scavenge.CurrentMission;
             Await(scavenge.Buyable.Buy());
 
-            data = Boot(folder);
+            data = TestPlayer.Boot(folder);
             scavenge = data.Scavenge;
             Assert.Equal(ConstantsDifficulties.Difficulty.hard, scavenge.Difficulty);
             var current = scavenge.CurrentMission;

@@ -14,7 +14,7 @@ namespace Zombicide.Tests.Economy
         [Fact]
         public void FarmProducesByItsIntervalUpToItsLimit_ACollectAddsWhatWasProducedAndIsKept()
         {
-            var data = Boot(folder);
+            var data = TestPlayer.Boot(folder);
             Await(((IBackendBuildingLevelUpdatable)data.Buildings["bu_farm"].Level).Update());
             int food = Count(data, "mn_food");
             Assert.Equal(0, data.Buildings["bu_farm"].GetRefillStatus().ProducedCount);
@@ -29,12 +29,12 @@ namespace Zombicide.Tests.Economy
             Assert.Equal(10, data.Buildings["bu_farm"].GetRefillStatus().ProducedCount);
 
             // three intervals since the last one collected: the limit
-            data = Boot(folder);
+            data = TestPlayer.Boot(folder);
             Thread.Sleep(3500);
             Assert.Equal(20, data.Buildings["bu_farm"].GetRefillStatus().ProducedCount);
             Await(data.Buildings["bu_farm"].Refill());
 
-            data = Boot(folder);
+            data = TestPlayer.Boot(folder);
             Assert.Equal(food + 30, Count(data, "mn_food"));
             Assert.Equal(0, data.Buildings["bu_farm"].GetRefillStatus().ProducedCount);
         }

@@ -17,7 +17,7 @@ namespace Zombicide.Tests.Economy
         [Fact]
         public void PendingOptimisticChangesShowToTheUser_PendingDecrementsOfBothModesReserveFunds()
         {
-            var inventory = Boot(folder).Inventory;
+            var inventory = TestPlayer.Boot(folder).Inventory;
             var money = inventory.GuarantyInventoryItem(inventory.GetCatalogResource<Item>("mn_money"));
             var optimistic = new BackendInventoryChanges(inventory, BackendInventoryOperationMode.Optimistic);
             optimistic.AddCountChange(money, BackendInventoryItemCountType.Free, -100);
@@ -43,7 +43,7 @@ namespace Zombicide.Tests.Economy
         [Fact]
         public void GachaDrawFollowsTheWeightsOverTheSeededRandom()
         {
-            var gacha = Boot(folder).Inventory.GetCatalogResource<GachaConfig>("gc_bronze");
+            var gacha = TestPlayer.Boot(folder).Inventory.GetCatalogResource<GachaConfig>("gc_bronze");
             UnityEngine.Random.InitState(11);
             var drawn = Enumerable.Range(0, 2000).SelectMany(i => BackendGachasService.DrawRewards(gacha)).GroupBy(reward => reward.ItemLabel)
                 .ToDictionary(group => group.Key, group => group.Count());
@@ -57,13 +57,13 @@ namespace Zombicide.Tests.Economy
         [Fact]
         public void RefusedModificationChangesNothing()
         {
-            var data = Boot(folder);
+            var data = TestPlayer.Boot(folder);
             Refused(data.Inventory.DirectModification.ModifyFromInventory(
                 new Dictionary<string, uint> { { "mn_food", 5 } },
                 new Dictionary<string, uint> { { "mn_money", 500 }, { "mn_gold", 51 } }));
             Assert.Equal(1000, data.Currencies["mn_money"].Count);
 
-            data = Boot(folder);
+            data = TestPlayer.Boot(folder);
             Assert.Equal(1000, data.Currencies["mn_money"].Count);
             Assert.Equal(100, data.Currencies["mn_food"].Count);
             Assert.Equal(50, data.Currencies["mn_gold"].Count);

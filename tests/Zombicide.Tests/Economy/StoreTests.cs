@@ -14,7 +14,7 @@ namespace Zombicide.Tests.Economy
         [Fact]
         public void PaidBundleUnlocksItsSurvivorsAndIsKept()
         {
-            var data = Boot(folder);
+            var data = TestPlayer.Boot(folder);
             Assert.Equal(0, Count(data, "cu_amy"));
             StoreStandIn.PayPurchases = true;
             try
@@ -27,7 +27,7 @@ namespace Zombicide.Tests.Economy
                 StoreStandIn.Reset();
             }
 
-            data = Boot(folder);
+            data = TestPlayer.Boot(folder);
             Assert.Equal(1, Count(data, "cu_doug"));
             Assert.Equal(1, Count(data, "cu_amy"));
             Assert.NotNull(((IBackendCharacter)data.Characters["ch_amy"]).Hands.LeftHandWeapon);

@@ -52,9 +52,7 @@ namespace Zombicide.Tests.Loading
             var player = TestPlayer.Create();
             player.Prepare();
             var prefab = Resources.Load<GameObject>("ProjectContext");
-            var assetPacks = prefab.GetComponentInChildren<AssetPackPreloaderLoaderHandler>(true);
-            var paths = typeof(AssetPackPreloaderLoaderHandler).GetField("assetPacksPaths", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
-            paths.SetValue(assetPacks, new[] { "Packs/missing" });
+            TestPlayer.Set(prefab.GetComponentInChildren<AssetPackPreloaderLoaderHandler>(true), "assetPacksPaths", new[] { "Packs/missing" });
             player.Launch();
 
             Assert.Equal(2, player.Run(3000));
@@ -62,7 +60,7 @@ namespace Zombicide.Tests.Loading
             Assert.Contains("Packs/missing", restarter.LastExecption.Message);
             Assert.False(GamePlayer.ProjectLoader.IsDone);
 
-            paths.SetValue(GamePlayer.ProjectLoader.GetComponentInChildren<AssetPackPreloaderLoaderHandler>(true), new string[0]);
+            TestPlayer.Set(GamePlayer.ProjectLoader.GetComponentInChildren<AssetPackPreloaderLoaderHandler>(true), "assetPacksPaths", new string[0]);
             GamePlayer.ProjectLoader.Reload();
 
             Assert.False(restarter.IsRestartRrquested);

@@ -5,7 +5,6 @@ using Selrolor.Zombicide.Backend;
 using Selrolor.Zombicide.Backend.Types;
 using Selrolor.Zombicide.Services.PlayliveSDK;
 using Selrolor.Zombicide.Services.PlayRealSDK;
-using Selrolor.Zombicide.Tools;
 using Selrolor.Zombicide.UI;
 using UnityEngine.StandIn;
 using Xunit;
@@ -36,7 +35,7 @@ namespace Zombicide.Tests.Services
         public void CollectedConnectRewardsUnlockJoshOnTheNextStart()
         {
             var folder = TestPlayer.NewDataFolder();
-            var data = CampUI.CampScreensTests.Boot(folder);
+            var data = TestPlayer.Boot(folder);
             // the game's login keeps the PlayReal account's credentials, as linking the account leaves them
             EmailPasswordLoginData credentials;
             new PlaylivePlayRealEmailPasswordCredentialSource(42, "password").Load(out credentials);
@@ -45,7 +44,7 @@ namespace Zombicide.Tests.Services
             Assert.Equal(1, data.Inventory.Achievements.GetAchievementState(ACHIEVEMENT).Progress);
             Assert.False(JoshUnlocked(data));
 
-            data = CampUI.CampScreensTests.Boot(folder);
+            data = TestPlayer.Boot(folder);
 
             Assert.Equal("survivor", ZenjectLocator.Container.Resolve<PlayRealUserInfo>().login_name);
             Assert.True(Runtime.RunUntil(() => JoshUnlocked(data), 100));
@@ -55,9 +54,9 @@ namespace Zombicide.Tests.Services
         public void AnAccountNotLinkedToTheLoginIsResetOnTheNextStartAndUnlocksNothing()
         {
             var folder = TestPlayer.NewDataFolder();
-            ConnectAndCollect(CampUI.CampScreensTests.Boot(folder));
+            ConnectAndCollect(TestPlayer.Boot(folder));
 
-            var data = CampUI.CampScreensTests.Boot(folder);
+            var data = TestPlayer.Boot(folder);
 
             Assert.True(ZenjectLocator.Container.Resolve<PlayRealUserInfo>().IsEmpty);
             Assert.True(data.Inventory.Achievements.GetAchievementState(ACHIEVEMENT).IsAchieved);

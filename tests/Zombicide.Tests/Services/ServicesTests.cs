@@ -5,15 +5,12 @@ using OneSignalPush.StandIn;
 using Player;
 using Selrolor.Zombicide.AssetBundles;
 using Selrolor.Zombicide.Audio;
-using Selrolor.Zombicide.Backend;
 using Selrolor.Zombicide.Backend.Missions;
 using Selrolor.Zombicide.Loading;
 using Selrolor.Zombicide.Loading.Spreadsheets;
 using Selrolor.Zombicide.Localization;
 using Selrolor.Zombicide.PushNotifications;
 using Selrolor.Zombicide.Support;
-using Selrolor.Zombicide.Services.HelpshiftSDK;
-using Selrolor.Zombicide.Tools;
 using Selrolor.Zombicide.UI;
 using TMPro;
 using UnityEngine;
@@ -26,36 +23,17 @@ namespace Zombicide.Tests.Services
     [Collection("Engine")]
     public class ServicesTests
     {
-        private static BackendData Boot(GamePlayer player)
-        {
-            player.Start();
-            Assert.Equal(0, player.Run(3000));
-            return Singleton<BackendManager>.Instance.Data;
-        }
-
-        private static void Settle(int frames = 30)
-        {
-            for (var i = 0; i < frames; i++)
-            {
-                Runtime.RunFrame();
-            }
-        }
-
+        /// <summary>An auto-saved mission comes before an active pass (whose reward scene MissionRewardsTests starts in)</summary>
         [Fact]
-        public void ActivePassLeadsToRewardSceneAndAutoSaveToBoardGameScene()
+        public void AutoSaveLeadsToBoardGameSceneBeforeAnActivePass()
         {
             var folder = TestPlayer.NewDataFolder();
-            var data = Boot(TestPlayer.Create(folder));
+            var data = TestPlayer.Boot(folder);
             data.Missions.Values.First().BeginMissionPassTransaction(new BackendMissionPassSettings()).Done();
-            Settle();
+            data.AutoSave.SaveData(new byte[] { 1, 2, 3 }).Done();
+            Runtime.RunUntil(() => false, 30);
 
             var player = TestPlayer.Create(folder);
-            data = Boot(player);
-            Assert.Equal("RewardScene", player.LoadedScene);
-
-            data.AutoSave.SaveData(new byte[] { 1, 2, 3 }).Done();
-            Settle();
-            player = TestPlayer.Create(folder);
             player.Start();
             player.Run(3000);
             Assert.Contains("[scene] BoardGameScene loaded", player.Finished);
@@ -64,7 +42,7 @@ namespace Zombicide.Tests.Services
         [Fact]
         public void LocalizationReadsTheShippedFileAndFallsBackToTheTextGiven()
         {
-            Boot(TestPlayer.Create());
+            TestPlayer.Boot();
             var label = new GameObject("Label");
             var text = label.AddComponent<TextMeshProUGUI>();
             label.AddComponent<LocalizeTextMeshPro>().Key = "lo_ig_phase_player_turn";
@@ -72,7 +50,7 @@ namespace Zombicide.Tests.Services
             var missingText = missing.AddComponent<TextMeshProUGUI>();
             missingText.text = "as designed";
             missing.AddComponent<LocalizeTextMeshPro>().Key = "lo_not_translated";
-            Settle(2);
+            Runtime.RunUntil(() => false, 2);
 
             Assert.Equal("Survivors' turn", text.text);
             Assert.Equal("as designed", missingText.text);
@@ -87,11 +65,11 @@ namespace Zombicide.Tests.Services
             player.Prepare();
             var icon = Runtime.CreateAsset("icon");
             var pack = ScriptableObject.CreateInstance<AssetPack>();
-            Set(pack, "path", "ui");
-            Set(pack, "assets", new Object[] { icon });
+            TestPlayer.Set(pack, "path", "ui");
+            TestPlayer.Set(pack, "assets", new Object[] { icon });
             Runtime.RegisterResource("Packs/ui", pack);
             var handler = Resources.Load<GameObject>("ProjectContext").GetComponentInChildren<AssetPackPreloaderLoaderHandler>(true);
-            Set(handler, "assetPacksPaths", new[] { "Packs/ui" });
+            TestPlayer.Set(handler, "assetPacksPaths", new[] { "Packs/ui" });
             player.Launch();
             Assert.Equal(0, player.Run(3000));
             var warnings = new List<string>();
@@ -109,7 +87,7 @@ namespace Zombicide.Tests.Services
         [Fact]
         public void SpreadsheetsLoadedByTheChainAreReadByLabelAndAMissingOneRestarts()
         {
-            var data = Boot(TestPlayer.Create());
+            var data = TestPlayer.Boot();
 
             Assert.Equal("lo_building_hospital_name", data.Buildings["bu_hospital"].StaticInfo.Properties["loc_name"]);
             Assert.Null(SpreadsheetsHelper.LoadDictionariesSpreadsheetSafely("db_buildings"));
@@ -117,7 +95,7 @@ namespace Zombicide.Tests.Services
             var player = TestPlayer.Create();
             player.Prepare();
             var handler = Resources.Load<GameObject>("ProjectContext").GetComponentInChildren<ResourcesSpreadsheetDataLoaderHandler>(true);
-            Set(handler, "names", new[] { "db_buildings", "db_missing" });
+            TestPlayer.Set(handler, "names", new[] { "db_buildings", "db_missing" });
             player.Launch();
             Assert.Equal(2, player.Run(3000));
             Assert.Contains("db_missing", GamePlayer.ProjectRestarter.LastExecption.Message);
@@ -127,16 +105,16 @@ namespace Zombicide.Tests.Services
         public void SettingsMusicToggleMutesPlaylistsAndIsKeptForTheNextStart()
         {
             var folder = TestPlayer.NewDataFolder();
-            CampUI.CampScreensTests.Boot(folder);
+            TestPlayer.Boot(folder);
             var window = UIWindowsManager.Instance.Open(UIWindowID.settings);
-            Settle(2);
+            Runtime.RunUntil(() => false, 2);
 
             CampUI.CampScreensTests.Click(window, "MusicToggle");
             Assert.True(MasterAudioStandIn.PlaylistsMuted);
             Assert.DoesNotContain("UI", MasterAudioStandIn.MutedBuses);
 
             MasterAudioStandIn.Reset();
-            Boot(TestPlayer.Create(folder));
+            TestPlayer.Boot(folder);
             Assert.False(ZenjectLocator.Container.Resolve<AudioManager>().MusicEnabled);
             Assert.True(MasterAudioStandIn.PlaylistsMuted);
         }
@@ -146,7 +124,7 @@ namespace Zombicide.Tests.Services
         {
             OneSignalStandIn.Reset();
             var folder = TestPlayer.NewDataFolder();
-            Boot(TestPlayer.Create(folder));
+            TestPlayer.Boot(folder);
             var pushes = ZenjectLocator.Container.Resolve<IPushNotificationService>();
 
             pushes.RegisterNotification("building_upgrade", "Hospital is ready", 600f);
@@ -155,7 +133,7 @@ namespace Zombicide.Tests.Services
             var contents = (Dictionary<string, string>)OneSignalStandIn.Notifications[0].Data["contents"];
             Assert.Equal("Farm is ready", contents["en"]);
 
-            Boot(TestPlayer.Create(folder));
+            TestPlayer.Boot(folder);
             Assert.True(Runtime.RunUntil(() => OneSignalStandIn.Notifications.Count == 0, 300));
         }
 
@@ -163,8 +141,7 @@ namespace Zombicide.Tests.Services
         public void AnalyticsLogsTheBootWithHeaderAndBuildingProperty()
         {
             Amplitude.Instance.LoggedEvents.Clear();
-            var folder = TestPlayer.NewDataFolder();
-            Boot(TestPlayer.Create(folder));
+            TestPlayer.Boot();
 
             var boot = Assert.Single(Amplitude.Instance.LoggedEvents, e => e.Key == "APP_BOOT").Value;
             Assert.Equal("cold_start", boot["launch_method"]);
@@ -176,11 +153,11 @@ namespace Zombicide.Tests.Services
         public void SupportOpensItsPagesAndHelpshiftIsNotAvailable()
         {
             Amplitude.Instance.LoggedEvents.Clear();
-            CampUI.CampScreensTests.Boot();
+            TestPlayer.Boot();
             var warnings = new List<string>();
             Application.logMessageReceived += (message, stack, type) => warnings.Add(message);
             var settings = UIWindowsManager.Instance.Open(UIWindowID.settings);
-            Settle(2);
+            Runtime.RunUntil(() => false, 2);
             var store = new GameObject("UpdateButton").AddComponent<AppStoreUpdateAppAction>();
 
             CampUI.CampScreensTests.Click(settings, "SupportButton");
@@ -196,12 +173,12 @@ namespace Zombicide.Tests.Services
         [Fact]
         public void DebugConsoleAddsCurrenciesToTheInventory()
         {
-            var data = Boot(TestPlayer.Create());
+            var data = TestPlayer.Boot();
             var food = data.Currencies["mn_food"].Count;
             SROptions.Current.FoodAmount = 40;
 
             SROptions.Current.AddFood();
-            Settle(2);
+            Runtime.RunUntil(() => false, 2);
 
             Assert.Equal(food + 40, data.Currencies["mn_food"].Count);
         }
@@ -211,20 +188,15 @@ namespace Zombicide.Tests.Services
         public void DebugConsoleLanguageIsReadOnTheNextStart()
         {
             var folder = TestPlayer.NewDataFolder();
-            Boot(TestPlayer.Create(folder));
+            TestPlayer.Boot(folder);
             SROptions.Current.LanguageName = SROptions.Language.french;
 
             SROptions.Current.ChangeLanguage();
             Assert.True(Runtime.QuitRequested);
-            Boot(TestPlayer.Create(folder));
+            TestPlayer.Boot(folder);
 
             Assert.Equal("french", LocalizationManager.CurrentLanguage);
             Assert.Equal("Survivors' turn", LocalizationManager.Localize("lo_ig_phase_player_turn"));
-        }
-
-        private static void Set(object target, string field, object value)
-        {
-            target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
         }
     }
 }
