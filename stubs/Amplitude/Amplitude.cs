@@ -1,16 +1,10 @@
 // Stand-in for the Amplitude analytics SDK (the Amplitude class), written for this project: nothing is sent anywhere;
-// the API key, the user id, the user properties and the logged events are kept in memory.
+// the user properties and the logged events are kept in memory.
 using System.Collections.Generic;
 
 public class Amplitude
 {
     public static Amplitude Instance { get; } = new Amplitude();
-
-    /// <summary>The API key given to init.</summary>
-    public string ApiKey { get; private set; }
-
-    /// <summary>The user id last set.</summary>
-    public string UserId { get; private set; }
 
     /// <summary>The user properties set so far.</summary>
     public Dictionary<string, object> UserProperties { get; } = new Dictionary<string, object>();
@@ -18,9 +12,9 @@ public class Amplitude
     /// <summary>The events logged so far: name and properties.</summary>
     public List<KeyValuePair<string, IDictionary<string, object>>> LoggedEvents { get; } = new List<KeyValuePair<string, IDictionary<string, object>>>();
 
-    public void init(string apiKey) { ApiKey = apiKey; }
+    public void init(string apiKey) { }
 
-    public void setUserId(string userId) { UserId = userId; }
+    public void setUserId(string userId) { }
 
     public void setUserProperties(IDictionary<string, object> properties)
     {

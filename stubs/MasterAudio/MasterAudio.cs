@@ -1,5 +1,5 @@
 // Stand-in for Master Audio (DarkTonic.MasterAudio), written for this project: the static sound and playlist calls the game
-// makes. Nothing is played; the calls are recorded in MasterAudioStandIn (muted buses, muted playlists, sounds, last clip).
+// makes. Nothing is played; MasterAudioStandIn keeps the muted buses and whether the playlists are muted.
 using System;
 using System.Collections.Generic;
 using DarkTonic.MasterAudio.StandIn;
@@ -19,15 +19,11 @@ namespace DarkTonic.MasterAudio
         public static PlaySoundResult PlaySound(string sType, float volumePercentage = 1f)
         {
             if (string.IsNullOrEmpty(sType)) return null;
-            MasterAudioStandIn.PlayedSounds.Add(sType);
-            return new PlaySoundResult(new SoundGroupVariation(sType, volumePercentage));
+            return new PlaySoundResult(new SoundGroupVariation());
         }
 
-        /// <summary>Switches the playlist to the named clip.</summary>
-        public static void TriggerPlaylistClip(string clipName)
-        {
-            MasterAudioStandIn.LastPlaylistClip = clipName;
-        }
+        /// <summary>Switches the playlist to the named clip (no playlist plays here).</summary>
+        public static void TriggerPlaylistClip(string clipName) { }
 
         public static void MuteBus(string busName) { MasterAudioStandIn.MutedBuses.Add(busName); }
 
@@ -45,28 +41,12 @@ namespace DarkTonic.MasterAudio
         public SoundGroupVariation ActingVariation { get; private set; }
     }
 
-    /// <summary>One playing sound: it plays until faded out or stopped.</summary>
+    /// <summary>One playing sound; nothing plays here, so fading out and stopping have nothing to do.</summary>
     public class SoundGroupVariation
     {
-        public SoundGroupVariation(string soundGroupName, float volume)
-        {
-            SoundGroupName = soundGroupName;
-            Volume = volume;
-            IsPlaying = true;
-        }
+        public void FadeOutNow(float fadeTime) { }
 
-        public string SoundGroupName { get; private set; }
-        public float Volume { get; private set; }
-        public bool IsPlaying { get; private set; }
-
-        /// <summary>Nothing fades: the volume drops to 0 and the sound ends at once.</summary>
-        public void FadeOutNow(float fadeTime)
-        {
-            Volume = 0f;
-            IsPlaying = false;
-        }
-
-        public void Stop() { IsPlaying = false; }
+        public void Stop() { }
     }
 
     /// <summary>Marks a string field as the name of a sound group (an inspector drop-down in Unity).</summary>
@@ -76,21 +56,16 @@ namespace DarkTonic.MasterAudio
 
 namespace DarkTonic.MasterAudio.StandIn
 {
-    /// <summary>Stand-in only: what the game asked Master Audio to do. Tests read it and call Reset.</summary>
+    /// <summary>Stand-in only: the buses and playlists the game muted. Tests read it and call Reset.</summary>
     public static class MasterAudioStandIn
     {
         public static HashSet<string> MutedBuses { get; } = new HashSet<string>();
         public static bool PlaylistsMuted { get; set; }
-        public static string LastPlaylistClip { get; set; }
-        /// <summary>Sound group names passed to PlaySound/PlaySoundAndForget, in order.</summary>
-        public static List<string> PlayedSounds { get; } = new List<string>();
 
         public static void Reset()
         {
             MutedBuses.Clear();
             PlaylistsMuted = false;
-            LastPlaylistClip = null;
-            PlayedSounds.Clear();
         }
     }
 }

@@ -21,31 +21,23 @@ public class OneSignal
 
     public enum OSInFocusDisplayOption { None, InAppAlert, Notification }
 
-    /// <summary>Collects the init settings; EndInit makes them current.</summary>
+    /// <summary>The init settings; no notification is ever received or opened here, so the handlers are never called.</summary>
     public class UnityBuilder
     {
-        internal string appId;
-        internal NotificationReceived notificationReceived;
-        internal NotificationOpened notificationOpened;
-        internal OSInFocusDisplayOption inFocusDisplay = OSInFocusDisplayOption.InAppAlert;
+        public UnityBuilder HandleNotificationReceived(NotificationReceived handler) { return this; }
 
-        public UnityBuilder HandleNotificationReceived(NotificationReceived handler) { notificationReceived = handler; return this; }
+        public UnityBuilder HandleNotificationOpened(NotificationOpened handler) { return this; }
 
-        public UnityBuilder HandleNotificationOpened(NotificationOpened handler) { notificationOpened = handler; return this; }
+        public UnityBuilder InFocusDisplaying(OSInFocusDisplayOption display) { return this; }
 
-        public UnityBuilder InFocusDisplaying(OSInFocusDisplayOption display) { inFocusDisplay = display; return this; }
-
-        public void EndInit() { OneSignalStandIn.Builder = this; }
+        public void EndInit() { }
     }
 
     const string UserIdKey = "OneSignal.StandIn.UserId";
 
-    public static UnityBuilder StartInit(string appId) { return new UnityBuilder { appId = appId }; }
+    public static UnityBuilder StartInit(string appId) { return new UnityBuilder(); }
 
-    public static void SetLogLevel(LOG_LEVEL logLevel, LOG_LEVEL visualLevel)
-    {
-        OneSignalStandIn.LogLevel = logLevel;
-    }
+    public static void SetLogLevel(LOG_LEVEL logLevel, LOG_LEVEL visualLevel) { }
 
     /// <summary>Calls back at once with this install's user id (made on first use, kept in PlayerPrefs) and a null push token.</summary>
     public static void IdsAvailable(IdsAvailableCallback callback)
@@ -110,8 +102,6 @@ namespace OneSignalPush.StandIn
     public static class OneSignalStandIn
     {
         public static List<PostedNotification> Notifications { get; } = new List<PostedNotification>();
-        public static OneSignal.LOG_LEVEL LogLevel { get; set; }
-        internal static OneSignal.UnityBuilder Builder { get; set; }
 
         /// <summary>
         /// Answers OneSignal's REST API in-process (BestHTTP's stand-in hands requests to onesignal.com here):
@@ -142,8 +132,6 @@ namespace OneSignalPush.StandIn
         public static void Reset()
         {
             Notifications.Clear();
-            LogLevel = OneSignal.LOG_LEVEL.NONE;
-            Builder = null;
         }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing), written for this project: the billing stand-in. Initializing succeeds
-// with the products the caller configured (prices from StoreStandIn.Metadata or a plain default); every purchase fails
+// with the products the caller configured (each priced $0.99, titled by its id); every purchase fails
 // with PaymentDeclined through OnPurchaseFailed unless a test has set StoreStandIn.PayPurchases. Nothing reaches a store.
 using System;
 using System.Collections.Generic;
@@ -167,18 +167,16 @@ namespace UnityEngine.Purchasing
         {
             if (listener == null) throw new ArgumentNullException(nameof(listener));
             if (builder == null) throw new ArgumentNullException(nameof(builder));
-            var products = builder.products.Select(d => new Product(d, StoreStandIn.MetadataFor(d.id))).ToList();
+            var products = builder.products.Select(d => new Product(d, new ProductMetadata("$0.99", d.id, "", "USD", 0.99m))).ToList();
             var store = new StandInStore(listener, new ProductCollection(products));
             listener.OnInitialized(store, store);
         }
     }
 
-    /// <summary>The store's answer to the configuration calls: it keeps what it is given.</summary>
+    /// <summary>The store's answer to the configuration calls: the stand-in store checks no signature, so it needs no key.</summary>
     internal sealed class StandInStoreConfiguration : IGooglePlayConfiguration
     {
-        internal string PublicKey;
-
-        public void SetPublicKey(string key) { PublicKey = key; }
+        public void SetPublicKey(string key) { }
     }
 
     /// <summary>The initialized store: controller and extensions.</summary>
@@ -186,7 +184,6 @@ namespace UnityEngine.Purchasing
     {
         readonly IStoreListener listener;
         readonly HashSet<Product> pending = new HashSet<Product>();
-        Action<Product> deferredListener;
 
         internal StandInStore(IStoreListener listener, ProductCollection products)
         {
@@ -227,8 +224,8 @@ namespace UnityEngine.Purchasing
             throw new ArgumentException("No store extension " + typeof(T).Name + " in the stand-in store");
         }
 
-        /// <summary>Kept; no purchase is ever deferred here.</summary>
-        public void RegisterPurchaseDeferredListener(Action<Product> callback) { deferredListener = callback; }
+        /// <summary>No purchase is ever deferred here, so the listener is never called.</summary>
+        public void RegisterPurchaseDeferredListener(Action<Product> callback) { }
     }
 }
 
@@ -236,28 +233,19 @@ namespace UnityEngine.Purchasing.StandIn
 {
     /// <summary>
     /// Stand-in only: the switches of the billing stand-in. PayPurchases is false by default (every purchase is declined);
-    /// a test that sets it, or Metadata, puts it back with Reset (UnityEngine.StandIn.Runtime.Reset does not touch it).
+    /// a test that sets it puts it back with Reset (UnityEngine.StandIn.Runtime.Reset does not touch it).
     /// </summary>
     public static class StoreStandIn
     {
         /// <summary>When true, purchases are paid: ProcessPurchase is called with a "standin-" transaction id.</summary>
         public static bool PayPurchases { get; set; }
 
-        /// <summary>The metadata of a product id; a product not named here gets "$0.99" (0.99 USD), titled by its id.</summary>
-        public static Dictionary<string, ProductMetadata> Metadata { get; } = new Dictionary<string, ProductMetadata>();
-
         /// <summary>The transaction ids of the paid purchases, in order.</summary>
         public static List<string> PaidTransactions { get; } = new List<string>();
-
-        internal static ProductMetadata MetadataFor(string id)
-        {
-            return Metadata.TryGetValue(id, out var m) ? m : new ProductMetadata("$0.99", id, "", "USD", 0.99m);
-        }
 
         public static void Reset()
         {
             PayPurchases = false;
-            Metadata.Clear();
             PaidTransactions.Clear();
         }
     }

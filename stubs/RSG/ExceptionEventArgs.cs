@@ -15,7 +15,7 @@ namespace RSG
         public Exception Exception { get; private set; }
     }
 
-    /// <summary>Thrown when a promise is settled (or reports progress) after it was already settled.</summary>
+    /// <summary>Thrown when a promise is settled after it was already settled.</summary>
     public class PromiseStateException : Exception
     {
         public PromiseStateException()

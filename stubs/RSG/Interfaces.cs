@@ -20,16 +20,6 @@ namespace RSG
         void Reject(Exception ex);
     }
 
-    /// <summary>Id and name of a promise.</summary>
-    public interface IPromiseInfo
-    {
-    }
-
-    /// <summary>The settling side of a promise without a value.</summary>
-    public interface IPendingPromise : IRejectable
-    {
-    }
-
     /// <summary>The settling side of a promise with a value.</summary>
     public interface IPendingPromise<PromisedT> : IRejectable
     {
@@ -56,8 +46,6 @@ namespace RSG
         IPromise Then(Action onResolved, Action<Exception> onRejected);
 
         IPromise<IEnumerable<ConvertedT>> ThenAll<ConvertedT>(Func<IEnumerable<IPromise<ConvertedT>>> chain);
-
-        IPromise Progress(Action<float> onProgress);
     }
 
     /// <summary>A promise of a value.</summary>
@@ -81,7 +69,5 @@ namespace RSG
 
         /// <summary>Maps the value to another one.</summary>
         IPromise<ConvertedT> Then<ConvertedT>(Func<PromisedT, ConvertedT> transform);
-
-        IPromise<PromisedT> Progress(Action<float> onProgress);
     }
 }

@@ -8,7 +8,7 @@ using System.Linq;
 namespace RSG
 {
     /// <summary>A promise of an operation without a value.</summary>
-    public class Promise : IPromise, IPendingPromise, IPromiseInfo, IPromiseSink
+    public class Promise : IPromise, IPromiseSink
     {
         #region Fields
 
@@ -76,26 +76,16 @@ namespace RSG
             this.core.Reject(ex);
         }
 
-        void IPromiseSink.ReportProgressIfPending(float progress)
-        {
-            this.core.ReportProgressIfPending(progress);
-        }
-
-        internal void ReportProgressIfPending(float progress)
-        {
-            this.core.ReportProgressIfPending(progress);
-        }
-
         /// <summary>Raw subscription: runs at once when settled, else when it settles. No exception guard.</summary>
-        internal void Subscribe(Action onResolved, Action<Exception> onRejected, Action<float> onProgress)
+        internal void Subscribe(Action onResolved, Action<Exception> onRejected)
         {
-            this.core.Subscribe(onResolved == null ? null : v => onResolved(), onRejected, onProgress);
+            this.core.Subscribe(v => onResolved(), onRejected);
         }
 
-        /// <summary>Subscription on behalf of <paramref name="result"/>: a throw from a handler rejects it; progress is passed on to it.</summary>
-        private void Subscribe(IPromiseSink result, Action onResolved, Action<Exception> onRejected, Action<float> onProgress)
+        /// <summary>Subscription on behalf of <paramref name="result"/>: a throw from a handler rejects it.</summary>
+        private void Subscribe(IPromiseSink result, Action onResolved, Action<Exception> onRejected)
         {
-            this.core.Subscribe(result, v => onResolved(), onRejected, onProgress);
+            this.core.Subscribe(result, v => onResolved(), onRejected);
         }
 
         #endregion
@@ -123,38 +113,27 @@ namespace RSG
                 {
                     onRejected?.Invoke(ex);
                     result.Resolve();
-                },
-                null);
+                });
             return result;
         }
 
         public IPromise<ConvertedT> Then<ConvertedT>(Func<IPromise<ConvertedT>> onResolved)
         {
-            return this.Then(onResolved, null, null);
+            return this.Then(onResolved, null);
         }
 
         public IPromise Then(Func<IPromise> onResolved)
         {
-            return this.Then(onResolved, (Action<Exception>)null, null);
+            return this.Then(onResolved, (Action<Exception>)null);
         }
 
         public IPromise Then(Action onResolved)
         {
-            return this.Then(onResolved, (Action<Exception>)null, null);
-        }
-
-        public IPromise Then(Func<IPromise> onResolved, Action<Exception> onRejected)
-        {
-            return this.Then(onResolved, onRejected, null);
-        }
-
-        public IPromise Then(Action onResolved, Action<Exception> onRejected)
-        {
-            return this.Then(onResolved, onRejected, null);
+            return this.Then(onResolved, (Action<Exception>)null);
         }
 
         /// <summary>The promise returned follows the one returned by the handler that runs (a rejection passes on when there is no onRejected).</summary>
-        public IPromise<ConvertedT> Then<ConvertedT>(Func<IPromise<ConvertedT>> onResolved, Func<Exception, IPromise<ConvertedT>> onRejected, Action<float> onProgress)
+        public IPromise<ConvertedT> Then<ConvertedT>(Func<IPromise<ConvertedT>> onResolved, Func<Exception, IPromise<ConvertedT>> onRejected)
         {
             Promise<ConvertedT> result = new Promise<ConvertedT>();
             this.Subscribe(
@@ -178,13 +157,12 @@ namespace RSG
                     }
 
                     PromiseHelpers.Forward(onRejected(ex), result);
-                },
-                onProgress);
+                });
             return result;
         }
 
         /// <summary>The promise returned follows the one returned by onResolved; on rejection onRejected runs and the rejection passes on.</summary>
-        public IPromise Then(Func<IPromise> onResolved, Action<Exception> onRejected, Action<float> onProgress)
+        public IPromise Then(Func<IPromise> onResolved, Action<Exception> onRejected)
         {
             Promise result = new Promise();
             this.Subscribe(
@@ -203,13 +181,12 @@ namespace RSG
                 {
                     onRejected?.Invoke(ex);
                     result.Reject(ex);
-                },
-                onProgress);
+                });
             return result;
         }
 
         /// <summary>The promise returned resolves after onResolved; a rejection handled by onRejected resolves it too.</summary>
-        public IPromise Then(Action onResolved, Action<Exception> onRejected, Action<float> onProgress)
+        public IPromise Then(Action onResolved, Action<Exception> onRejected)
         {
             Promise result = new Promise();
             this.Subscribe(
@@ -229,24 +206,13 @@ namespace RSG
 
                     onRejected(ex);
                     result.Resolve();
-                },
-                onProgress);
+                });
             return result;
         }
 
         public IPromise<IEnumerable<ConvertedT>> ThenAll<ConvertedT>(Func<IEnumerable<IPromise<ConvertedT>>> chain)
         {
             return this.Then(() => Promise<ConvertedT>.All(chain()));
-        }
-
-        public IPromise Progress(Action<float> onProgress)
-        {
-            if (onProgress != null)
-            {
-                this.Subscribe(null, null, onProgress);
-            }
-
-            return this;
         }
 
         #endregion
@@ -267,7 +233,7 @@ namespace RSG
             return promise;
         }
 
-        /// <summary>Resolves when all resolve, rejects with the first rejection; its progress is the average of theirs.</summary>
+        /// <summary>Resolves when all resolve, rejects with the first rejection.</summary>
         public static IPromise All(IEnumerable<IPromise> promises)
         {
             IPromise[] parts = promises.ToArray();
@@ -277,7 +243,6 @@ namespace RSG
             }
 
             Promise result = new Promise();
-            float[] progress = new float[parts.Length];
             int remaining = parts.Length;
             if (parts.Any(p => p == null))
             {
@@ -287,28 +252,12 @@ namespace RSG
             for (int i = 0; i < parts.Length; i++)
             {
                 int index = i;
-                Promise own = parts[index] as Promise;
-                Action<float> onProgress = p =>
-                {
-                    progress[index] = p;
-                    result.ReportProgressIfPending(progress.Average());
-                };
                 Action onResolved = () =>
                 {
-                    progress[index] = 1f;
                     remaining--;
-                    if (result.CurState != PromiseState.Pending)
-                    {
-                        return;
-                    }
-
-                    if (remaining <= 0)
+                    if (result.CurState == PromiseState.Pending && remaining <= 0)
                     {
                         result.Resolve();
-                    }
-                    else
-                    {
-                        result.ReportProgressIfPending(progress.Average());
                     }
                 };
                 Action<Exception> onRejected = ex =>
@@ -319,15 +268,7 @@ namespace RSG
                     }
                 };
 
-                if (own != null)
-                {
-                    own.Subscribe(onResolved, onRejected, onProgress);
-                }
-                else
-                {
-                    parts[index].Progress(onProgress);
-                    parts[index].Then(onResolved, onRejected);
-                }
+                ((Promise)parts[index]).Subscribe(onResolved, onRejected);
             }
 
             return result;
@@ -355,11 +296,6 @@ namespace RSG
                 return;
             }
 
-            if (index > 0)
-            {
-                result.ReportProgressIfPending((float)index / steps.Length);
-            }
-
             IPromise step;
             try
             {
@@ -377,19 +313,7 @@ namespace RSG
                 return;
             }
 
-            Action<float> onProgress = p => result.ReportProgressIfPending((index + p) / steps.Length);
-            Action onResolved = () => RunStep(steps, index + 1, result);
-            Action<Exception> onRejected = result.Reject;
-            Promise own = step as Promise;
-            if (own != null)
-            {
-                own.Subscribe(onResolved, onRejected, onProgress);
-            }
-            else
-            {
-                step.Progress(onProgress);
-                step.Then(onResolved, onRejected);
-            }
+            ((Promise)step).Subscribe(() => RunStep(steps, index + 1, result), result.Reject);
         }
 
         #endregion

@@ -10,7 +10,6 @@ namespace RSG
     {
         private List<Action<T>> resolveHandlers;
         private List<Action<Exception>> rejectHandlers;
-        private List<Action<float>> progressHandlers;
         private T resolveValue;
         private Exception rejectionException;
 
@@ -56,28 +55,14 @@ namespace RSG
             }
         }
 
-        internal void ReportProgressIfPending(float progress)
-        {
-            if (this.State != PromiseState.Pending || this.progressHandlers == null)
-            {
-                return;
-            }
-
-            foreach (Action<float> handler in this.progressHandlers.ToArray())
-            {
-                handler(progress);
-            }
-        }
-
         private void ClearHandlers()
         {
             this.resolveHandlers = null;
             this.rejectHandlers = null;
-            this.progressHandlers = null;
         }
 
         /// <summary>Raw subscription: runs at once when settled, else when it settles. No exception guard.</summary>
-        internal void Subscribe(Action<T> onResolved, Action<Exception> onRejected, Action<float> onProgress)
+        internal void Subscribe(Action<T> onResolved, Action<Exception> onRejected)
         {
             switch (this.State)
             {
@@ -98,26 +83,16 @@ namespace RSG
                         (this.rejectHandlers ?? (this.rejectHandlers = new List<Action<Exception>>())).Add(onRejected);
                     }
 
-                    if (onProgress != null)
-                    {
-                        (this.progressHandlers ?? (this.progressHandlers = new List<Action<float>>())).Add(onProgress);
-                    }
-
                     break;
             }
         }
 
-        /// <summary>Subscription on behalf of <paramref name="result"/>: a throw from a handler rejects it; progress is passed on to it.</summary>
-        internal void Subscribe(IPromiseSink result, Action<T> onResolved, Action<Exception> onRejected, Action<float> onProgress)
+        /// <summary>Subscription on behalf of <paramref name="result"/>: a throw from a handler rejects it.</summary>
+        internal void Subscribe(IPromiseSink result, Action<T> onResolved, Action<Exception> onRejected)
         {
             this.Subscribe(
                 v => PromiseHelpers.Guard(result, () => onResolved(v)),
-                ex => PromiseHelpers.Guard(result, () => onRejected(ex)),
-                p =>
-                {
-                    onProgress?.Invoke(p);
-                    result.ReportProgressIfPending(p);
-                });
+                ex => PromiseHelpers.Guard(result, () => onRejected(ex)));
         }
     }
 }

@@ -9,8 +9,6 @@ namespace RSG
     internal interface IPromiseSink : IRejectable
     {
         bool IsPending { get; }
-
-        void ReportProgressIfPending(float progress);
     }
 
     internal static class PromiseHelpers
@@ -54,7 +52,7 @@ namespace RSG
             return new InvalidOperationException("A promise handler returned null instead of a promise");
         }
 
-        /// <summary>Settles <paramref name="result"/> as <paramref name="inner"/> settles, passing its progress on.</summary>
+        /// <summary>Settles <paramref name="result"/> as <paramref name="inner"/> settles.</summary>
         internal static void Forward(IPromise inner, Promise result)
         {
             if (inner == null)
@@ -63,18 +61,10 @@ namespace RSG
                 return;
             }
 
-            Promise own = inner as Promise;
-            if (own != null)
-            {
-                own.Subscribe(result.Resolve, result.Reject, result.ReportProgressIfPending);
-                return;
-            }
-
-            inner.Progress(result.ReportProgressIfPending);
-            inner.Then(result.Resolve, result.Reject);
+            ((Promise)inner).Subscribe(result.Resolve, result.Reject);
         }
 
-        /// <summary>Settles <paramref name="result"/> as <paramref name="inner"/> settles, passing its progress on.</summary>
+        /// <summary>Settles <paramref name="result"/> as <paramref name="inner"/> settles.</summary>
         internal static void Forward<T>(IPromise<T> inner, Promise<T> result)
         {
             if (inner == null)
@@ -83,15 +73,7 @@ namespace RSG
                 return;
             }
 
-            Promise<T> own = inner as Promise<T>;
-            if (own != null)
-            {
-                own.Subscribe(result.Resolve, result.Reject, result.ReportProgressIfPending);
-                return;
-            }
-
-            inner.Progress(result.ReportProgressIfPending);
-            inner.Then(result.Resolve, result.Reject);
+            ((Promise<T>)inner).Subscribe(result.Resolve, result.Reject);
         }
     }
 }

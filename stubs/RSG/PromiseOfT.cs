@@ -8,7 +8,7 @@ using System.Linq;
 namespace RSG
 {
     /// <summary>A promise of a value.</summary>
-    public class Promise<PromisedT> : IPromise<PromisedT>, IPendingPromise<PromisedT>, IPromiseInfo, IPromiseSink
+    public class Promise<PromisedT> : IPromise<PromisedT>, IPendingPromise<PromisedT>, IPromiseSink
     {
         #region Fields
 
@@ -54,26 +54,16 @@ namespace RSG
             this.core.Reject(ex);
         }
 
-        void IPromiseSink.ReportProgressIfPending(float progress)
-        {
-            this.core.ReportProgressIfPending(progress);
-        }
-
-        internal void ReportProgressIfPending(float progress)
-        {
-            this.core.ReportProgressIfPending(progress);
-        }
-
         /// <summary>Raw subscription: runs at once when settled, else when it settles. No exception guard.</summary>
-        internal void Subscribe(Action<PromisedT> onResolved, Action<Exception> onRejected, Action<float> onProgress)
+        internal void Subscribe(Action<PromisedT> onResolved, Action<Exception> onRejected)
         {
-            this.core.Subscribe(onResolved, onRejected, onProgress);
+            this.core.Subscribe(onResolved, onRejected);
         }
 
-        /// <summary>Subscription on behalf of <paramref name="result"/>: a throw from a handler rejects it; progress is passed on to it.</summary>
-        private void Subscribe(IPromiseSink result, Action<PromisedT> onResolved, Action<Exception> onRejected, Action<float> onProgress)
+        /// <summary>Subscription on behalf of <paramref name="result"/>: a throw from a handler rejects it.</summary>
+        private void Subscribe(IPromiseSink result, Action<PromisedT> onResolved, Action<Exception> onRejected)
         {
-            this.core.Subscribe(result, onResolved, onRejected, onProgress);
+            this.core.Subscribe(result, onResolved, onRejected);
         }
 
         #endregion
@@ -106,33 +96,27 @@ namespace RSG
                 {
                     onRejected?.Invoke(ex);
                     result.Resolve(default(PromisedT));
-                },
-                null);
+                });
             return result;
         }
 
         public IPromise<ConvertedT> Then<ConvertedT>(Func<PromisedT, IPromise<ConvertedT>> onResolved)
         {
-            return this.Then(onResolved, null, null);
+            return this.Then(onResolved, null);
         }
 
         public IPromise Then(Func<PromisedT, IPromise> onResolved)
         {
-            return this.Then(onResolved, (Action<Exception>)null, null);
+            return this.Then(onResolved, (Action<Exception>)null);
         }
 
         public IPromise<PromisedT> Then(Action<PromisedT> onResolved)
         {
-            return this.Then(onResolved, (Action<Exception>)null, null);
-        }
-
-        public IPromise<PromisedT> Then(Action<PromisedT> onResolved, Action<Exception> onRejected)
-        {
-            return this.Then(onResolved, onRejected, null);
+            return this.Then(onResolved, (Action<Exception>)null);
         }
 
         /// <summary>The promise returned follows the one returned by the handler that runs (a rejection passes on when there is no onRejected).</summary>
-        public IPromise<ConvertedT> Then<ConvertedT>(Func<PromisedT, IPromise<ConvertedT>> onResolved, Func<Exception, IPromise<ConvertedT>> onRejected, Action<float> onProgress)
+        public IPromise<ConvertedT> Then<ConvertedT>(Func<PromisedT, IPromise<ConvertedT>> onResolved, Func<Exception, IPromise<ConvertedT>> onRejected)
         {
             Promise<ConvertedT> result = new Promise<ConvertedT>();
             this.Subscribe(
@@ -156,13 +140,12 @@ namespace RSG
                     }
 
                     PromiseHelpers.Forward(onRejected(ex), result);
-                },
-                onProgress);
+                });
             return result;
         }
 
         /// <summary>The promise returned follows the one returned by onResolved; on rejection onRejected runs and the rejection passes on.</summary>
-        public IPromise Then(Func<PromisedT, IPromise> onResolved, Action<Exception> onRejected, Action<float> onProgress)
+        public IPromise Then(Func<PromisedT, IPromise> onResolved, Action<Exception> onRejected)
         {
             Promise result = new Promise();
             this.Subscribe(
@@ -181,8 +164,7 @@ namespace RSG
                 {
                     onRejected?.Invoke(ex);
                     result.Reject(ex);
-                },
-                onProgress);
+                });
             return result;
         }
 
@@ -190,7 +172,7 @@ namespace RSG
         /// The promise returned resolves with the same value after onResolved has run; a rejection handled
         /// by onRejected resolves it too (with the default value).
         /// </summary>
-        public IPromise<PromisedT> Then(Action<PromisedT> onResolved, Action<Exception> onRejected, Action<float> onProgress)
+        public IPromise<PromisedT> Then(Action<PromisedT> onResolved, Action<Exception> onRejected)
         {
             Promise<PromisedT> result = new Promise<PromisedT>();
             this.Subscribe(
@@ -210,8 +192,7 @@ namespace RSG
 
                     onRejected(ex);
                     result.Resolve(default(PromisedT));
-                },
-                onProgress);
+                });
             return result;
         }
 
@@ -222,19 +203,8 @@ namespace RSG
             this.Subscribe(
                 result,
                 v => result.Resolve(transform(v)),
-                result.Reject,
-                null);
+                result.Reject);
             return result;
-        }
-
-        public IPromise<PromisedT> Progress(Action<float> onProgress)
-        {
-            if (onProgress != null)
-            {
-                this.Subscribe(null, null, onProgress);
-            }
-
-            return this;
         }
 
         #endregion
@@ -255,7 +225,7 @@ namespace RSG
             return promise;
         }
 
-        /// <summary>Resolves with all the values (in order) when all resolve, rejects with the first rejection; its progress is the average of theirs.</summary>
+        /// <summary>Resolves with all the values (in order) when all resolve, rejects with the first rejection.</summary>
         public static IPromise<IEnumerable<PromisedT>> All(IEnumerable<IPromise<PromisedT>> promises)
         {
             IPromise<PromisedT>[] parts = promises.ToArray();
@@ -271,33 +241,17 @@ namespace RSG
 
             Promise<IEnumerable<PromisedT>> result = new Promise<IEnumerable<PromisedT>>();
             PromisedT[] values = new PromisedT[parts.Length];
-            float[] progress = new float[parts.Length];
             int remaining = parts.Length;
             for (int i = 0; i < parts.Length; i++)
             {
                 int index = i;
-                Action<float> onProgress = p =>
-                {
-                    progress[index] = p;
-                    result.ReportProgressIfPending(progress.Average());
-                };
                 Action<PromisedT> onResolved = v =>
                 {
                     values[index] = v;
-                    progress[index] = 1f;
                     remaining--;
-                    if (result.CurState != PromiseState.Pending)
-                    {
-                        return;
-                    }
-
-                    if (remaining <= 0)
+                    if (result.CurState == PromiseState.Pending && remaining <= 0)
                     {
                         result.Resolve(values);
-                    }
-                    else
-                    {
-                        result.ReportProgressIfPending(progress.Average());
                     }
                 };
                 Action<Exception> onRejected = ex =>
@@ -308,16 +262,7 @@ namespace RSG
                     }
                 };
 
-                Promise<PromisedT> own = parts[index] as Promise<PromisedT>;
-                if (own != null)
-                {
-                    own.Subscribe(onResolved, onRejected, onProgress);
-                }
-                else
-                {
-                    parts[index].Progress(onProgress);
-                    parts[index].Then(onResolved, onRejected);
-                }
+                ((Promise<PromisedT>)parts[index]).Subscribe(onResolved, onRejected);
             }
 
             return result;

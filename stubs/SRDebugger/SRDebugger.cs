@@ -1,8 +1,5 @@
 // Stand-in for SRDebugger's missing part (the in-game debug console by Stompy Robot), written for this project: the types
 // that src/SROptions.cs and src/SRDebugger name but does not hold. No UI.
-using System;
-using System.Collections;
-using System.Collections.Generic;
 
 /// <summary>Raised by SROptions.OnPropertyChanged.</summary>
 public delegate void SROptionsPropertyChanged(object sender, string propertyName);
@@ -11,28 +8,9 @@ namespace SRDebugger
 {
     public enum PinAlignment { TopLeft, TopRight, BottomLeft, BottomRight, CenterLeft, CenterRight, TopCenter, BottomCenter }
 
-    /// <summary>A fixed-capacity buffer: pushing past the capacity drops the oldest item.</summary>
-    public class CircularBuffer<T> : IEnumerable<T>
+    /// <summary>The profiler's frame buffer (src's IProfilerService names it; nothing makes one).</summary>
+    public class CircularBuffer<T>
     {
-        readonly T[] items;
-        int start;
-        public int Count { get; private set; }
-
-        public T this[int index]
-        {
-            get
-            {
-                if (index < 0 || index >= Count) throw new IndexOutOfRangeException();
-                return items[(start + index) % items.Length];
-            }
-        }
-
-        public IEnumerator<T> GetEnumerator()
-        {
-            for (int i = 0; i < Count; i++) yield return this[i];
-        }
-
-        IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }
 }
 

@@ -1,6 +1,6 @@
 // Replacement for the Zenject dependency-injection library, written for this project (not Zenject's source).
 // What a binding holds (BindInfo, CreationInfo) and the fluent binders returned by DiContainer.Bind...:
-// To, FromInstance, AsSingle, WithId, When/WhenInjectedInto, NonLazy, IfNotBound.
+// To, FromInstance, AsSingle, WithId, When/WhenInjectedInto, NonLazy.
 // A binding is registered as soon as Bind is called; the chain then fills it in.
 
 using System;
@@ -15,20 +15,12 @@ namespace Zenject
     {
         New,
         Instance,
-        Method,
-        Resolve,
-        ComponentInHierarchy,
         ComponentInNewPrefab,
-        ComponentInNewPrefabResource,
-        NewComponentOnNewGameObject,
-        NewComponentOn,
-        ComponentOn,
         Custom,
     }
 
     internal enum ScopeKind
     {
-        Unset,
         Transient,
         Single,
         Cached,
@@ -39,41 +31,9 @@ namespace Zenject
     {
         public FromKind Kind = FromKind.New;
         public object Instance;
-        public Func<InjectContext, object> Method;
-        public object ResolveId;
         public UObject Prefab;
-        public string ResourcePath;
-        public GameObject Target;
-        public bool IncludeInactive = true;
-        public string GameObjectName;
         public string TransformGroup;
-        public Transform Parent;
-        public Func<InjectContext, Transform> ParentGetter;
-        public readonly List<object> Arguments = new List<object>();
         public Func<DiContainer, InjectContext, Type, object> Custom;
-
-        /// <summary>What tells two AsSingle bindings of one concrete type apart (none for FromNew: they share the instance).</summary>
-        public object Source(BindInfo info)
-        {
-            switch (Kind)
-            {
-                case FromKind.ComponentInNewPrefab:
-                    return Prefab;
-                case FromKind.ComponentInNewPrefabResource:
-                    return ResourcePath;
-                case FromKind.NewComponentOn:
-                case FromKind.ComponentOn:
-                    return Target;
-                case FromKind.Method:
-                    return Method;
-                case FromKind.Resolve:
-                    return ResolveId;
-                case FromKind.Custom:
-                    return info;
-                default:
-                    return null;
-            }
-        }
     }
 
     /// <summary>One binding: contracts, concrete types, identifier, scope, creation, conditions.</summary>
@@ -94,20 +54,6 @@ namespace Zenject
         public readonly List<Func<InjectContext, bool>> Conditions = new List<Func<InjectContext, bool>>();
         public bool NonLazy;
         public readonly Dictionary<Type, object> Cache = new Dictionary<Type, object>();
-
-        /// <summary>Unset scope: transient, but cached for lookups in the hierarchy and for memory pools.</summary>
-        public ScopeKind EffectiveScope
-        {
-            get
-            {
-                if (Scope != ScopeKind.Unset)
-                {
-                    return Scope;
-                }
-
-                return Creation.Kind == FromKind.ComponentInHierarchy || Creation.Kind == FromKind.Custom ? ScopeKind.Cached : ScopeKind.Transient;
-            }
-        }
 
         public void SetToTypes(IEnumerable<Type> types)
         {
@@ -146,7 +92,7 @@ namespace Zenject
 
     #region Binders (the fluent chain)
 
-    /// <summary>IfNotBound: the binding is dropped when the container already binds one of its contracts with the same identifier.</summary>
+    /// <summary>The end of the chain.</summary>
     public class IfNotBoundBinder
     {
         internal IfNotBoundBinder(BindInfo bindInfo)
@@ -155,14 +101,6 @@ namespace Zenject
         }
 
         internal BindInfo BindInfo { get; private set; }
-
-        public void IfNotBound()
-        {
-            if (BindInfo.Container.HasOtherLocalBinding(BindInfo))
-            {
-                BindInfo.Container.RemoveBinding(BindInfo);
-            }
-        }
     }
 
     /// <summary>NonLazy: the binding is resolved when its context starts, even if nothing asks for it.</summary>

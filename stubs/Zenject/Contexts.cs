@@ -1,6 +1,6 @@
 // Replacement for the Zenject dependency-injection library, written for this project (not Zenject's source).
 // Contexts: Context (installers, ZenjectBindings, and the lifecycle of its container: IInitializable in Start,
-// ITickable/ILateTickable/IFixedTickable each frame, IDisposable/ILateDisposable on destroy), ProjectContext
+// IDisposable on destroy), ProjectContext
 // (one per program, from the Resources prefab "ProjectContext"), SceneContext (one per scene, child of the
 // ProjectContext's container).
 
@@ -31,11 +31,7 @@ namespace Zenject
         #region Fields
 
         private List<IInitializable> initializables = new List<IInitializable>();
-        private List<ITickable> tickables = new List<ITickable>();
-        private List<ILateTickable> lateTickables = new List<ILateTickable>();
-        private List<IFixedTickable> fixedTickables = new List<IFixedTickable>();
         private List<IDisposable> disposables = new List<IDisposable>();
-        private List<ILateDisposable> lateDisposables = new List<ILateDisposable>();
         private bool kernelReady;
         private bool kernelInitialized;
         private bool kernelDisposed;
@@ -102,78 +98,32 @@ namespace Zenject
             }
         }
 
-        /// <summary>Binds the ZenjectBindings: those given (whose context is unset) and those anywhere whose context is this one.</summary>
-        protected void InstallZenjectBindings(IEnumerable<ZenjectBinding> ownBindings)
+        /// <summary>Binds each component of the ZenjectBindings FromInstance to its own type, with the binding's identifier.</summary>
+        protected void InstallZenjectBindings(IEnumerable<ZenjectBinding> bindings)
         {
-            var done = new HashSet<ZenjectBinding>();
-            foreach (ZenjectBinding binding in ownBindings)
+            foreach (ZenjectBinding binding in bindings)
             {
-                if (binding != null && binding.Context == null && done.Add(binding))
-                {
-                    InstallZenjectBinding(binding);
-                }
-            }
-
-            foreach (ZenjectBinding binding in Resources.FindObjectsOfTypeAll<ZenjectBinding>())
-            {
-                if (binding != null && binding.Context == this && done.Add(binding))
-                {
-                    InstallZenjectBinding(binding);
-                }
-            }
-        }
-
-        /// <summary>Binds each component of a ZenjectBinding FromInstance, by its bind type and identifier.</summary>
-        protected void InstallZenjectBinding(ZenjectBinding binding)
-        {
-            if (!binding.enabled)
-            {
-                return;
-            }
-
-            if (binding.Components == null || binding.Components.Length == 0)
-            {
-                Debug.LogWarning(string.Format("ZenjectBinding on '{0}' lists no component.", binding.name), binding);
-                return;
-            }
-
-            object identifier = string.IsNullOrEmpty(binding.Identifier) ? null : binding.Identifier;
-            foreach (Component component in binding.Components)
-            {
-                if (component == null)
-                {
-                    Debug.LogWarning(string.Format("ZenjectBinding on '{0}' lists a missing component.", binding.name), binding);
-                    continue;
-                }
-
-                Type type = component.GetType();
-                IEnumerable<Type> contracts;
-                switch (binding.BindType)
-                {
-                    case ZenjectBinding.BindTypes.Self:
-                        contracts = new[] { type };
-                        break;
-                    case ZenjectBinding.BindTypes.BaseType:
-                        contracts = new[] { type.BaseType };
-                        break;
-                    case ZenjectBinding.BindTypes.AllInterfaces:
-                        contracts = type.GetInterfaces();
-                        break;
-                    default:
-                        contracts = type.GetInterfaces().Concat(new[] { type });
-                        break;
-                }
-
-                List<Type> list = contracts.ToList();
-                if (list.Count == 0)
+                if (binding == null || !binding.enabled)
                 {
                     continue;
                 }
 
-                ScopeArgConditionCopyNonLazyBinder binder = Container.Bind(list).WithId(identifier).FromInstance(component);
-                if (binding.IfNotBound)
+                if (binding.components == null || binding.components.Length == 0)
                 {
-                    binder.IfNotBound();
+                    Debug.LogWarning(string.Format("ZenjectBinding on '{0}' lists no component.", binding.name), binding);
+                    continue;
+                }
+
+                object identifier = string.IsNullOrEmpty(binding.identifier) ? null : binding.identifier;
+                foreach (Component component in binding.components)
+                {
+                    if (component == null)
+                    {
+                        Debug.LogWarning(string.Format("ZenjectBinding on '{0}' lists a missing component.", binding.name), binding);
+                        continue;
+                    }
+
+                    Container.Bind(component.GetType()).WithId(identifier).FromInstance(component);
                 }
             }
         }
@@ -187,11 +137,7 @@ namespace Zenject
         {
             DiContainer container = Container;
             initializables = container.ResolveLocalUnique<IInitializable>();
-            tickables = container.ResolveLocalUnique<ITickable>();
-            lateTickables = container.ResolveLocalUnique<ILateTickable>();
-            fixedTickables = container.ResolveLocalUnique<IFixedTickable>();
             disposables = container.ResolveLocalUnique<IDisposable>();
-            lateDisposables = container.ResolveLocalUnique<ILateDisposable>();
             kernelReady = true;
         }
 
@@ -222,41 +168,12 @@ namespace Zenject
             InitializeKernel();
         }
 
-        protected virtual void Update()
-        {
-            TickAll(tickables, tickable => tickable.Tick());
-        }
-
-        protected virtual void LateUpdate()
-        {
-            TickAll(lateTickables, tickable => tickable.LateTick());
-        }
-
-        protected virtual void FixedUpdate()
-        {
-            TickAll(fixedTickables, tickable => tickable.FixedTick());
-        }
-
-        /// <summary>Ticks a copy of the list while the kernel runs (initialized and not disposed).</summary>
-        private void TickAll<T>(List<T> list, Action<T> tick)
-        {
-            if (!kernelInitialized || kernelDisposed)
-            {
-                return;
-            }
-
-            foreach (T item in list.ToList())
-            {
-                tick(item);
-            }
-        }
-
         protected virtual void OnDestroy()
         {
             DisposeKernel();
         }
 
-        /// <summary>Disposes every bound IDisposable, then every ILateDisposable (errors are logged).</summary>
+        /// <summary>Disposes every bound IDisposable (errors are logged).</summary>
         protected void DisposeKernel()
         {
             if (!kernelReady || kernelDisposed)
@@ -270,18 +187,6 @@ namespace Zenject
                 try
                 {
                     disposable.Dispose();
-                }
-                catch (Exception e)
-                {
-                    Debug.LogException(e);
-                }
-            }
-
-            foreach (ILateDisposable disposable in lateDisposables)
-            {
-                try
-                {
-                    disposable.LateDispose();
                 }
                 catch (Exception e)
                 {
@@ -307,11 +212,6 @@ namespace Zenject
 
         private DiContainer container;
         private bool initialized;
-
-        public static event Action PreInstall;
-        public static event Action PostInstall;
-        public static event Action PreResolve;
-        public static event Action PostResolve;
 
         /// <summary>True when a live ProjectContext exists (does not make one).</summary>
         public static bool HasInstance
@@ -429,26 +329,13 @@ namespace Zenject
                 container.QueueForInject(behaviour);
             }
 
-            PreInstall?.Invoke();
-            container.IsInstalling = true;
-            try
-            {
-                container.Bind(typeof(Context), typeof(ProjectContext)).FromInstance(this);
-                container.Bind<ZenjectSceneLoader>().AsSingle();
-                InstallZenjectBindings(injectables.OfType<ZenjectBinding>());
-                InstallInstallers();
-            }
-            finally
-            {
-                container.IsInstalling = false;
-            }
+            container.Bind(typeof(Context), typeof(ProjectContext)).FromInstance(this);
+            container.Bind<ZenjectSceneLoader>().AsSingle();
+            InstallZenjectBindings(injectables.OfType<ZenjectBinding>());
+            InstallInstallers();
 
-            PostInstall?.Invoke();
-
-            PreResolve?.Invoke();
             container.ResolveRoots();
             PrepareKernel();
-            PostResolve?.Invoke();
         }
 
         protected override void OnDestroy()
@@ -463,7 +350,7 @@ namespace Zenject
 
     /// <summary>
     /// The context of one scene. In its Awake (order -9999, before the scene's other Awakes): makes sure the
-    /// ProjectContext exists, makes a container whose parent is the ProjectContext's (or SceneContext.ParentContainers),
+    /// ProjectContext exists, makes a container whose parent is the ProjectContext's,
     /// binds itself and ZenjectSceneLoader, runs the extra bindings handed on by ZenjectSceneLoader, binds its scene's
     /// ZenjectBindings, runs its installers, injects every MonoBehaviour of its scene and resolves NonLazy bindings.
     /// IInitializable.Initialize runs in its Start.
@@ -474,29 +361,13 @@ namespace Zenject
     {
         private static readonly List<SceneContext> all = new List<SceneContext>();
 
-        /// <summary>Bindings for the next SceneContext to install (set by ZenjectSceneLoader; used once).</summary>
-        public static Action<DiContainer> ExtraBindingsEarlyInstallMethod;
-
-        /// <summary>Bindings for the next SceneContext, after its ZenjectBindings and before its installers (used once).</summary>
+        /// <summary>Bindings for the next SceneContext, after its ZenjectBindings and before its installers (set by
+        /// ZenjectSceneLoader; used once).</summary>
         public static Action<DiContainer> ExtraBindingsInstallMethod;
-
-        /// <summary>Bindings for the next SceneContext, after its installers (used once).</summary>
-        public static Action<DiContainer> ExtraBindingsLateInstallMethod;
-
-        /// <summary>Parent containers for the next SceneContext (null: the ProjectContext's; used once).</summary>
-        public static IEnumerable<DiContainer> ParentContainers;
-
-        /// <summary>When false, Run() must be called by hand instead of in Awake.</summary>
-        public bool autoRun = true;
 
         private DiContainer container;
         private bool hasInstalled;
         private bool hasResolved;
-
-        public event Action PreInstall;
-        public event Action PostInstall;
-        public event Action PreResolve;
-        public event Action PostResolve;
 
         /// <summary>The live SceneContexts, in the order they awoke.</summary>
         public static IEnumerable<SceneContext> All
@@ -530,10 +401,7 @@ namespace Zenject
                 all.Add(this);
             }
 
-            if (autoRun)
-            {
-                Run();
-            }
+            Run();
         }
 
         /// <summary>Installs and injects (once).</summary>
@@ -553,9 +421,7 @@ namespace Zenject
             hasInstalled = true;
             ProjectContext project = ProjectContext.Instance;
 
-            IEnumerable<DiContainer> parents = ParentContainers ?? new[] { project.Container };
-            ParentContainers = null;
-            container = new DiContainer(parents) { Context = this };
+            container = new DiContainer(new[] { project.Container }) { Context = this };
             container.DefaultParent = null;
 
             var injectables = new List<MonoBehaviour>();
@@ -565,31 +431,14 @@ namespace Zenject
                 container.QueueForInject(behaviour);
             }
 
-            Action<DiContainer> early = ExtraBindingsEarlyInstallMethod;
             Action<DiContainer> extra = ExtraBindingsInstallMethod;
-            Action<DiContainer> late = ExtraBindingsLateInstallMethod;
-            ExtraBindingsEarlyInstallMethod = null;
             ExtraBindingsInstallMethod = null;
-            ExtraBindingsLateInstallMethod = null;
 
-            PreInstall?.Invoke();
-            container.IsInstalling = true;
-            try
-            {
-                early?.Invoke(container);
-                container.Bind(typeof(Context), typeof(SceneContext)).FromInstance(this);
-                container.Bind<ZenjectSceneLoader>().AsSingle();
-                InstallZenjectBindings(injectables.OfType<ZenjectBinding>());
-                extra?.Invoke(container);
-                InstallInstallers();
-                late?.Invoke(container);
-            }
-            finally
-            {
-                container.IsInstalling = false;
-            }
-
-            PostInstall?.Invoke();
+            container.Bind(typeof(Context), typeof(SceneContext)).FromInstance(this);
+            container.Bind<ZenjectSceneLoader>().AsSingle();
+            InstallZenjectBindings(injectables.OfType<ZenjectBinding>());
+            extra?.Invoke(container);
+            InstallInstallers();
         }
 
         private void Resolve()
@@ -600,10 +449,8 @@ namespace Zenject
             }
 
             hasResolved = true;
-            PreResolve?.Invoke();
             container.ResolveRoots();
             PrepareKernel();
-            PostResolve?.Invoke();
         }
 
         protected override void Start()

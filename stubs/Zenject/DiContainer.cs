@@ -78,7 +78,7 @@ namespace Zenject
 
         private readonly List<DiContainer> parents;
         private readonly List<BindInfo> bindings = new List<BindInfo>();
-        private readonly Dictionary<SingletonKey, object> singletons = new Dictionary<SingletonKey, object>();
+        private readonly Dictionary<Type, object> singletons = new Dictionary<Type, object>();
         private readonly HashSet<object> underConstruction = new HashSet<object>();
         private readonly List<object> injectQueue = new List<object>();
         private readonly Dictionary<string, Transform> transformGroups = new Dictionary<string, Transform>();
@@ -105,12 +105,6 @@ namespace Zenject
 
         #region Properties
 
-        /// <summary>The direct parents: what this container does not bind is looked for there.</summary>
-        public IEnumerable<DiContainer> ParentContainers
-        {
-            get { return parents; }
-        }
-
         /// <summary>Where new game objects of this container go when no parent is given (inherited from the
         /// parents when never set; the ProjectContext sets its own transform, a SceneContext null: the scene's root).</summary>
         public Transform DefaultParent
@@ -125,8 +119,6 @@ namespace Zenject
 
         /// <summary>The context that owns this container (null for a container made by hand).</summary>
         public Context Context { get; internal set; }
-
-        public bool IsInstalling { get; set; }
 
         private Transform InheritedDefaultParent
         {
@@ -221,21 +213,8 @@ namespace Zenject
         public MemoryPoolIdInitialSizeMaxSizeBinder<TItemContract> BindMemoryPool<TItemContract, TPool>()
             where TPool : IMemoryPool
         {
-            return BindMemoryPoolCustomInterface<TItemContract, TPool, TPool>();
-        }
-
-        public MemoryPoolIdInitialSizeMaxSizeBinder<TItemContract> BindMemoryPoolCustomInterface<TItemContract, TPoolConcrete, TPoolContract>(bool includeConcreteType = false)
-            where TPoolConcrete : TPoolContract, IMemoryPool
-            where TPoolContract : IMemoryPool
-        {
-            var contracts = new List<Type> { typeof(TPoolContract) };
-            if (includeConcreteType && typeof(TPoolConcrete) != typeof(TPoolContract))
-            {
-                contracts.Add(typeof(TPoolConcrete));
-            }
-
-            BindInfo info = StartBinding(contracts);
-            info.ToTypes.Add(typeof(TPoolConcrete));
+            BindInfo info = StartBinding(new[] { typeof(TPool) });
+            info.ToTypes.Add(typeof(TPool));
             var poolInfo = new MemoryPoolBindInfo();
             info.Creation.Kind = FromKind.Custom;
             info.Creation.Custom = (container, context, concreteType) => container.CreateMemoryPool<TItemContract>(concreteType, poolInfo);
@@ -248,16 +227,6 @@ namespace Zenject
             var info = new BindInfo(this, contractTypes);
             bindings.Add(info);
             return info;
-        }
-
-        internal void RemoveBinding(BindInfo info)
-        {
-            bindings.Remove(info);
-        }
-
-        internal bool HasOtherLocalBinding(BindInfo info)
-        {
-            return bindings.Any(b => b != info && Equals(b.Identifier, info.Identifier) && b.ContractTypes.Intersect(info.ContractTypes).Any());
         }
 
         /// <summary>Called when a binding is marked NonLazy: after the roots were resolved it is resolved at once.</summary>
@@ -436,11 +405,10 @@ namespace Zenject
         private List<Match> FindMatches(InjectContext context, bool all)
         {
             List<List<DiContainer>> levels = Levels();
-            int first = context.SourceType == InjectSources.Parent || context.SourceType == InjectSources.AnyParent ? 1 : 0;
-            int last = context.SourceType == InjectSources.Local ? 0 : context.SourceType == InjectSources.Parent ? 1 : levels.Count - 1;
+            int last = context.SourceType == InjectSources.Local ? 0 : levels.Count - 1;
 
             var result = new List<Match>();
-            for (int i = first; i <= last && i < levels.Count; i++)
+            for (int i = 0; i <= last; i++)
             {
                 foreach (DiContainer c in levels[i])
                 {
@@ -514,11 +482,11 @@ namespace Zenject
             }
             else
             {
-                switch (info.EffectiveScope)
+                switch (info.Scope)
                 {
                     case ScopeKind.Single:
                     {
-                        var key = new SingletonKey(match.Concrete, info.Creation.Kind, info.Creation.Source(info));
+                        Type key = match.Concrete;
                         if (!singletons.TryGetValue(key, out instance))
                         {
                             instance = CreateGuarded(key, info, match.Concrete, context, o => singletons[key] = o);
@@ -590,70 +558,12 @@ namespace Zenject
                     return creation.Instance;
 
                 case FromKind.New:
-                    return InstantiateInternal(concrete, creation.Arguments, onConstructed);
-
-                case FromKind.Method:
-                {
-                    var methodContext = context.With(context.MemberType);
-                    methodContext.Container = this;
-                    return creation.Method(methodContext);
-                }
-
-                case FromKind.Resolve:
-                {
-                    var resolveContext = context.With(concrete);
-                    resolveContext.Identifier = creation.ResolveId;
-                    resolveContext.Container = this;
-                    return Resolve(resolveContext);
-                }
-
-                case FromKind.ComponentInHierarchy:
-                {
-                    foreach (GameObject root in ContextRootObjects())
-                    {
-                        Component component = root.GetComponentInChildren(concrete, creation.IncludeInactive);
-                        if (component != null)
-                        {
-                            return component;
-                        }
-                    }
-
-                    throw new ZenjectException(string.Format("No component '{0}' in the hierarchy of {1}{2}.", TypeName(concrete), DescribeContext(), DescribeTarget(context)));
-                }
+                    return InstantiateInternal(concrete, null, onConstructed);
 
                 case FromKind.ComponentInNewPrefab:
-                case FromKind.ComponentInNewPrefabResource:
                 {
-                    UObject prefab = creation.Kind == FromKind.ComponentInNewPrefab ? creation.Prefab : Resources.Load(creation.ResourcePath);
-                    if (prefab == null)
-                    {
-                        throw new ZenjectException(creation.Kind == FromKind.ComponentInNewPrefab
-                            ? string.Format("The prefab for '{0}' is null{1}.", TypeName(concrete), DescribeTarget(context))
-                            : string.Format("No prefab at the Resources path '{0}' for '{1}'.", creation.ResourcePath, TypeName(concrete)));
-                    }
-
                     Component component;
-                    InstantiatePrefabInternal(prefab, ParentFor(creation, context), creation.GameObjectName, concrete, creation.Arguments, out component);
-                    return component;
-                }
-
-                case FromKind.NewComponentOnNewGameObject:
-                {
-                    GameObject gameObject = CreateEmptyGameObjectInternal(creation.GameObjectName ?? concrete.Name, ParentFor(creation, context));
-                    return InstantiateComponent(concrete, gameObject, creation.Arguments);
-                }
-
-                case FromKind.NewComponentOn:
-                    return InstantiateComponent(concrete, creation.Target, creation.Arguments);
-
-                case FromKind.ComponentOn:
-                {
-                    Component component = creation.Target != null ? creation.Target.GetComponent(concrete) : null;
-                    if (component == null)
-                    {
-                        throw new ZenjectException(string.Format("No component '{0}' on the game object '{1}'{2}.", TypeName(concrete), creation.Target != null ? creation.Target.name : "null", DescribeTarget(context)));
-                    }
-
+                    InstantiatePrefabInternal(creation.Prefab, creation.TransformGroup != null ? GetTransformGroup(creation.TransformGroup) : null, null, concrete, null, out component);
                     return component;
                 }
 
@@ -803,7 +713,6 @@ namespace Zenject
 
             var context = new InjectContext(this, injectable.MemberType, injectable.Id, injectable.Optional || injectable.HasDefaultValue)
             {
-                SourceType = injectable.Source,
                 ObjectType = objectType,
                 ObjectInstance = objectInstance,
                 MemberName = injectable.Name,
@@ -850,7 +759,7 @@ namespace Zenject
 
             if (typeof(Component).IsAssignableFrom(concrete))
             {
-                throw new ZenjectException(string.Format("'{0}' is a component: use InstantiateComponent, FromNewComponentOnNewGameObject or FromComponentInNewPrefab.", TypeName(concrete)));
+                throw new ZenjectException(string.Format("'{0}' is a component: it is not made with new.", TypeName(concrete)));
             }
 
             var args = new ArgList(extraArgs);
@@ -891,32 +800,6 @@ namespace Zenject
 
             InjectMembers(instance, concrete, args);
             return instance;
-        }
-
-        public Component InstantiateComponent(Type componentType, GameObject gameObject, IEnumerable<object> extraArgs)
-        {
-            if (!typeof(Component).IsAssignableFrom(componentType))
-            {
-                throw new ZenjectException(string.Format("'{0}' is not a component.", TypeName(componentType)));
-            }
-
-            if (gameObject == null)
-            {
-                throw new ZenjectException(string.Format("InstantiateComponent<{0}> was given no game object.", TypeName(componentType)));
-            }
-
-            UnityEngine.StandIn.Runtime.BeginDeferAwake();
-            try
-            {
-                Component component = gameObject.AddComponent(componentType);
-                pendingInjections.Remove(component);
-                InjectMembers(component, component.GetType(), new ArgList(extraArgs));
-                return component;
-            }
-            finally
-            {
-                UnityEngine.StandIn.Runtime.EndDeferAwake();
-            }
         }
 
         private GameObject CreateEmptyGameObjectInternal(string name, Transform parent)
@@ -1001,26 +884,6 @@ namespace Zenject
             }
         }
 
-        private Transform ParentFor(CreationInfo creation, InjectContext context)
-        {
-            if (creation.Parent != null)
-            {
-                return creation.Parent;
-            }
-
-            if (creation.ParentGetter != null)
-            {
-                return creation.ParentGetter(context);
-            }
-
-            if (creation.TransformGroup != null)
-            {
-                return GetTransformGroup(creation.TransformGroup);
-            }
-
-            return null;
-        }
-
         /// <summary>The game object named so under DefaultParent (or at the scene's root), made when missing.</summary>
         internal Transform GetTransformGroup(string groupName)
         {
@@ -1074,9 +937,8 @@ namespace Zenject
                 throw new ZenjectException(string.Format("'{0}' is not a memory pool of '{1}'.", TypeName(poolType), TypeName(typeof(TItemContract))));
             }
 
-            Type itemType = poolInfo.ItemType ?? typeof(TItemContract);
             var itemContext = new InjectContext(this, typeof(TItemContract)) { ObjectType = poolType, ObjectInstance = pool };
-            setup.Setup(this, poolInfo.Settings, () => (TItemContract)Create(poolInfo.Item, itemType, itemContext, null));
+            setup.Setup(poolInfo.Settings, () => (TItemContract)Create(poolInfo.Item, typeof(TItemContract), itemContext, null));
             return pool;
         }
 
@@ -1135,12 +997,6 @@ namespace Zenject
             return list;
         }
 
-        private string DescribeContext()
-        {
-            Context context = EffectiveContext;
-            return context != null ? string.Format("the {0} '{1}'", context.GetType().Name, context.name) : "a container without context";
-        }
-
         private static string Describe(InjectContext context)
         {
             return string.Format("'{0}'{1}", TypeName(context.MemberType), context.Identifier != null ? string.Format(" with ID '{0}'", context.Identifier) : string.Empty);
@@ -1174,35 +1030,6 @@ namespace Zenject
             {
                 Info = info;
                 Concrete = concrete;
-            }
-        }
-
-        private struct SingletonKey : IEquatable<SingletonKey>
-        {
-            private readonly Type concrete;
-            private readonly FromKind kind;
-            private readonly object source;
-
-            public SingletonKey(Type concrete, FromKind kind, object source)
-            {
-                this.concrete = concrete;
-                this.kind = kind;
-                this.source = source;
-            }
-
-            public bool Equals(SingletonKey other)
-            {
-                return concrete == other.concrete && kind == other.kind && Equals(source, other.source);
-            }
-
-            public override bool Equals(object obj)
-            {
-                return obj is SingletonKey && Equals((SingletonKey)obj);
-            }
-
-            public override int GetHashCode()
-            {
-                return concrete.GetHashCode() * 31 + (int)kind;
             }
         }
 

@@ -1,19 +1,17 @@
 // Replacement for the Zenject dependency-injection library, written for this project (not Zenject's source).
-// The injection attributes: [Inject] (Id, Optional, Source) and [InjectOptional], on fields, properties,
+// The injection attributes: [Inject] (Id, Optional) and [InjectOptional], on fields, properties,
 // methods, constructors and parameters.
 
 using System;
 
 namespace Zenject
 {
-    /// <summary>Where a dependency is looked for: this container and then its parents (Any), only this
-    /// container (Local), only the direct parents (Parent), or any ancestor (AnyParent).</summary>
+    /// <summary>Where a dependency is looked for: this container and then its parents (Any), or only this
+    /// container (Local).</summary>
     public enum InjectSources
     {
         Any,
         Local,
-        Parent,
-        AnyParent,
     }
 
     /// <summary>Common base of the injection attributes.</summary>
@@ -25,9 +23,6 @@ namespace Zenject
 
         /// <summary>When true, an unresolvable dependency is left unset instead of throwing.</summary>
         public bool Optional { get; set; }
-
-        /// <summary>Which containers are searched.</summary>
-        public InjectSources Source { get; set; }
     }
 
     /// <summary>Marks a member, a constructor or a parameter to be injected.</summary>

@@ -18,14 +18,13 @@ namespace Zenject
         public string Name;
         public object Id;
         public bool Optional;
-        public InjectSources Source;
         public bool HasDefaultValue;
         public object DefaultValue;
         public Action<object, object> Setter;
 
         public static InjectableInfo ForMember(Type memberType, string name, InjectAttributeBase attribute, Action<object, object> setter)
         {
-            return new InjectableInfo { MemberType = memberType, Name = name, Id = attribute.Id, Optional = attribute.Optional, Source = attribute.Source, Setter = setter };
+            return new InjectableInfo { MemberType = memberType, Name = name, Id = attribute.Id, Optional = attribute.Optional, Setter = setter };
         }
 
         public static InjectableInfo ForParameter(ParameterInfo parameter)
@@ -37,7 +36,6 @@ namespace Zenject
                 Name = parameter.Name,
                 Id = attribute?.Id,
                 Optional = attribute != null && attribute.Optional,
-                Source = attribute?.Source ?? InjectSources.Any,
                 HasDefaultValue = parameter.HasDefaultValue,
                 DefaultValue = parameter.HasDefaultValue ? parameter.DefaultValue : null,
             };

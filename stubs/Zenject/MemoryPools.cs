@@ -12,69 +12,20 @@ namespace Zenject
 {
     #region Settings and interfaces
 
-    public enum PoolExpandMethods
-    {
-        OneAtATime,
-        Double,
-        Disabled,
-    }
-
     public class MemoryPoolSettings
     {
-        public static readonly MemoryPoolSettings Default = new MemoryPoolSettings();
-
         public int InitialSize;
-        public int MaxSize = int.MaxValue;
-        public PoolExpandMethods ExpandMethod = PoolExpandMethods.OneAtATime;
-
-        public MemoryPoolSettings()
-        {
-        }
     }
 
-    /// <summary>Thrown when a fixed-size pool is empty and asked for an item.</summary>
-    public class PoolExceededFixedSizeException : ZenjectException
-    {
-        public PoolExceededFixedSizeException(string message) : base(message)
-        {
-        }
-    }
-
+    /// <summary>What BindMemoryPool binds.</summary>
     public interface IMemoryPool
     {
-        int NumTotal { get; }
-
-        int NumActive { get; }
-
-        int NumInactive { get; }
-
-        Type ItemType { get; }
-
-        void Resize(int desiredPoolSize);
-
-        void Clear();
-
-        void ExpandBy(int numToAdd);
-
-        void ShrinkBy(int numToRemove);
-
-        void Despawn(object item);
     }
 
-    public interface IDespawnableMemoryPool<TValue> : IMemoryPool
-    {
-        void Despawn(TValue item);
-    }
-
-    public interface IMemoryPool<in TParam1, TValue> : IDespawnableMemoryPool<TValue>
-    {
-        TValue Spawn(TParam1 param1);
-    }
-
-    /// <summary>How DiContainer hands a new pool its container, settings and item factory.</summary>
+    /// <summary>How DiContainer hands a new pool its settings and item factory.</summary>
     internal interface IMemoryPoolSetup<TContract>
     {
-        void Setup(DiContainer container, MemoryPoolSettings settings, Func<TContract> factory);
+        void Setup(MemoryPoolSettings settings, Func<TContract> factory);
     }
 
     #endregion
@@ -82,52 +33,22 @@ namespace Zenject
     #region Pools
 
     /// <summary>
-    /// Keeps inactive items to hand out again. Spawn: takes an inactive item (making one when none is left, by
-    /// the expand method), OnSpawned, then Reinitialize with the arguments. Despawn: OnDespawned, back to the pool.
+    /// Keeps inactive items to hand out again. Spawn: takes an inactive item (making one when none is left),
+    /// OnSpawned, then Reinitialize with the arguments. Despawn: OnDespawned, back to the pool.
     /// </summary>
-    public abstract class MemoryPoolBase<TContract> : IDespawnableMemoryPool<TContract>, IMemoryPoolSetup<TContract>, IDisposable
+    public abstract class MemoryPoolBase<TContract> : IMemoryPool, IMemoryPoolSetup<TContract>
     {
         private readonly Stack<TContract> inactiveItems = new Stack<TContract>();
         private Func<TContract> factory;
-        private MemoryPoolSettings settings = MemoryPoolSettings.Default;
-        private DiContainer container;
-        private int activeCount;
 
-        public int NumTotal
+        /// <summary>Fills the pool with its initial items.</summary>
+        void IMemoryPoolSetup<TContract>.Setup(MemoryPoolSettings settings, Func<TContract> factory)
         {
-            get { return NumInactive + NumActive; }
-        }
-
-        public int NumActive
-        {
-            get { return activeCount; }
-        }
-
-        public int NumInactive
-        {
-            get { return inactiveItems.Count; }
-        }
-
-        public Type ItemType
-        {
-            get { return typeof(TContract); }
-        }
-
-        void IMemoryPoolSetup<TContract>.Setup(DiContainer container, MemoryPoolSettings settings, Func<TContract> factory)
-        {
-            this.container = container;
-            this.settings = settings ?? MemoryPoolSettings.Default;
             this.factory = factory;
-            Resize(this.settings.InitialSize);
-        }
-
-        public void Dispose()
-        {
-        }
-
-        void IMemoryPool.Despawn(object item)
-        {
-            Despawn((TContract)item);
+            while (settings.InitialSize > inactiveItems.Count)
+            {
+                inactiveItems.Push(AllocNew());
+            }
         }
 
         public void Despawn(TContract item)
@@ -137,76 +58,15 @@ namespace Zenject
                 throw new ZenjectException(string.Format("An item was returned twice to the pool '{0}'.", ZenUtil.TypeName(GetType())));
             }
 
-            activeCount--;
             inactiveItems.Push(item);
             OnDespawned(item);
-
-            if (inactiveItems.Count > settings.MaxSize)
-            {
-                Resize(settings.MaxSize);
-            }
-        }
-
-        public void Clear()
-        {
-            Resize(0);
-        }
-
-        public void ShrinkBy(int numToRemove)
-        {
-            Resize(inactiveItems.Count - numToRemove);
-        }
-
-        public void ExpandBy(int numToAdd)
-        {
-            Resize(inactiveItems.Count + numToAdd);
-        }
-
-        /// <summary>Makes or destroys inactive items until there are this many.</summary>
-        public void Resize(int desiredPoolSize)
-        {
-            if (desiredPoolSize < 0)
-            {
-                throw new ZenjectException("A pool cannot be resized to a negative size.");
-            }
-
-            while (inactiveItems.Count > desiredPoolSize)
-            {
-                OnDestroyed(inactiveItems.Pop());
-            }
-
-            while (desiredPoolSize > inactiveItems.Count)
-            {
-                inactiveItems.Push(AllocNew());
-            }
         }
 
         protected TContract GetInternal()
         {
-            if (inactiveItems.Count == 0)
-            {
-                ExpandPool();
-            }
-
-            TContract item = inactiveItems.Pop();
-            activeCount++;
+            TContract item = inactiveItems.Count == 0 ? AllocNew() : inactiveItems.Pop();
             OnSpawned(item);
             return item;
-        }
-
-        private void ExpandPool()
-        {
-            switch (settings.ExpandMethod)
-            {
-                case PoolExpandMethods.Disabled:
-                    throw new PoolExceededFixedSizeException(string.Format("The pool '{0}' is at its fixed size {1}.", ZenUtil.TypeName(GetType()), NumTotal));
-                case PoolExpandMethods.Double:
-                    ExpandBy(NumTotal == 0 ? 1 : NumTotal);
-                    break;
-                default:
-                    ExpandBy(1);
-                    break;
-            }
         }
 
         private TContract AllocNew()
@@ -231,11 +91,6 @@ namespace Zenject
         {
         }
 
-        /// <summary>An item is removed from the pool for good.</summary>
-        protected virtual void OnDestroyed(TContract item)
-        {
-        }
-
         /// <summary>An item leaves the pool (before Reinitialize).</summary>
         protected virtual void OnSpawned(TContract item)
         {
@@ -247,7 +102,7 @@ namespace Zenject
         }
     }
 
-    public class MemoryPool<TParam1, TValue> : MemoryPoolBase<TValue>, IMemoryPool<TParam1, TValue>
+    public class MemoryPool<TParam1, TValue> : MemoryPoolBase<TValue>
     {
         public TValue Spawn(TParam1 param1)
         {
@@ -262,7 +117,7 @@ namespace Zenject
     }
 
     /// <summary>What the MonoMemoryPools do with their game objects: inactive in the pool, active when spawned,
-    /// put back under their first parent when despawned, destroyed when the pool shrinks.</summary>
+    /// put back under their first parent when despawned.</summary>
     internal sealed class MonoPoolItems
     {
         private Transform originalParent;
@@ -275,14 +130,6 @@ namespace Zenject
             {
                 originalParent = item.transform.parent;
                 hasOriginalParent = true;
-            }
-        }
-
-        public void OnDestroyed(Component item)
-        {
-            if (item != null)
-            {
-                UObject.Destroy(item.gameObject);
             }
         }
 
@@ -307,8 +154,6 @@ namespace Zenject
 
         protected override void OnCreated(TValue item) { items.OnCreated(item); }
 
-        protected override void OnDestroyed(TValue item) { items.OnDestroyed(item); }
-
         protected override void OnSpawned(TValue item) { items.OnSpawned(item); }
 
         protected override void OnDespawned(TValue item) { items.OnDespawned(item); }
@@ -323,7 +168,6 @@ namespace Zenject
     {
         public readonly MemoryPoolSettings Settings = new MemoryPoolSettings();
         public readonly CreationInfo Item = new CreationInfo();
-        public Type ItemType;
     }
 
     /// <summary>Where the pool's item game objects go.</summary>

@@ -8,12 +8,7 @@ namespace ModestTree
         /// <summary>The type's name as written in code (generic arguments included)</summary>
         public static string Name(this Type type)
         {
-            if (!type.IsGenericType)
-            {
-                return type.Name;
-            }
-            var name = type.Name.Substring(0, type.Name.IndexOf('`'));
-            return name + "<" + string.Join(", ", Array.ConvertAll(type.GetGenericArguments(), argument => argument.Name())) + ">";
+            return Zenject.ZenUtil.TypeName(type);
         }
     }
 }
