@@ -1,6 +1,6 @@
 // Stand-in for the Playlive REST server (for the Belvinia client), written for this project: resources (by type, label and
 // version), application states, messages (with attachments claimed into the inventory), topics and their subscribers, and
-// in-app purchases (a store receipt cannot be checked here: any non-empty one is taken).
+// in-app purchases (the store is not reached: a receipt proves a paid purchase only when a test's own call accepted it).
 using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json.Linq;
@@ -205,13 +205,19 @@ namespace PlayliveServer.StandIn
             return transaction;
         }
 
-        /// <summary>The store's proof: receipt (apple), message and signature (google), receipt_id and user_id (amazon).</summary>
-        static void RequireReceipt(ServerCall call)
+        /// <summary>Store proofs of paid purchases: none unless a test's own call accepts one (unpaid by default).</summary>
+        readonly HashSet<string> paidReceipts = new HashSet<string>();
+
+        /// <summary>Takes that store proof (receipt, google signature or amazon receipt_id) as a paid purchase's.</summary>
+        public void AcceptReceipt(string receipt) { lock (gate) paidReceipts.Add(receipt); }
+
+        /// <summary>The store's proof: receipt (apple), message and signature (google), receipt_id and user_id (amazon), accepted as paid.</summary>
+        void RequireReceipt(ServerCall call)
         {
             var body = call.Json;
-            if (string.IsNullOrEmpty((string)body["receipt"]) && (string.IsNullOrEmpty((string)body["message"]) || string.IsNullOrEmpty((string)body["signature"]))
-                && (string.IsNullOrEmpty((string)body["receipt_id"]) || string.IsNullOrEmpty((string)body["user_id"])))
-                throw ServerError.Invalid("receipt", "A store receipt is required");
+            string proof = (string)body["receipt"] ?? (string)body["signature"] ?? (string)body["receipt_id"];
+            if (string.IsNullOrEmpty(proof) || !paidReceipts.Contains(proof))
+                throw ServerError.Invalid("receipt", "The store was not paid for this purchase");
         }
 
         Reply ValidatePurchase(ServerCall call)

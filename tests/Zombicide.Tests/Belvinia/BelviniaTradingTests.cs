@@ -103,6 +103,8 @@ namespace Zombicide.Tests.BelviniaLibrary
 
             IAPTransaction started = Await<IAPTransaction>((ok, fail) => iap.Start("com.game.gems", ok, fail));
             Assert.Equal("started", started.properties.status);
+            Fails<InvalidArgumentException>((ok, fail) => iap.Validate("receipt-data", ok, started.id, fail));
+            Server.AcceptReceipt("receipt-data");
             Await((ok, fail) => iap.Validate("receipt-data", ok, started.id, fail));
             IAPTransaction bought = Await<IAPTransaction>((ok, fail) => iap.Buy(started.id, "receipt-data", "0.99", ok, fail));
             Assert.Equal("success", bought.properties.status);
