@@ -206,6 +206,13 @@ public class AutoSaveManager
 		if (OnSaveSkip != null) OnSaveSkip();
 	}
 
+	/// <summary>Drops the auto-save (the mission is over and passed to the backend)</summary>
+	public IPromise RemoveSave()
+	{
+		var autoSave = BackendAutoSave;
+		return autoSave != null ? autoSave.RemoveData() : Promise.Resolved();
+	}
+
 	private IPromise Write()
 	{
 		var autoSave = BackendAutoSave;

@@ -51,7 +51,7 @@ namespace Selrolor.Zombicide
             return Promise.Resolved().Then(() =>
             {
                 return isMissionSucces ? boardController.Mission.BeginMissionPassTransaction(missionPassSettings) : boardController.Mission.FailMissionPass(missionPassSettings);
-            });
+            }).Then(() => boardController.AutoSaveManager.RemoveSave());
         }
 
         private void SaveInfoIfCompletedPerfectly()

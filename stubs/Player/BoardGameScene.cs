@@ -1,14 +1,16 @@
 // Stand-in for the Unity player, written for this project: what "BoardGameScene" and the board's prefabs would hold
 // (there are no scene or prefab files in this repository), built in code with blank art and their serialized values.
 // "BoardGameScene" (loaded by the project loader with the mission's id bound for BoardGameSetuper): SceneContext, board
-// camera, BoardGameSetuper (the level set-up), the windows of the results (UIWindowsManager injects the SceneLoader) and
-// a SceneLoader whose first handler loads "BoardGame" beside it.
+// camera, BoardGameSetuper (the level set-up), the windows of the results (UIWindowsManager injects the SceneLoader; the
+// result window's button runs the end flow, then goes back to the camp), the end flow and a SceneLoader whose first handler
+// loads "BoardGame" beside it.
 // "BoardGame" (the board's game logic, also loaded by the level editor beside itself): its own SceneContext
 // (BoardGameInstaller, whose pools AttackAction resolves through the controller's container; ZombiesCatalog, which
 // BoardGameSpawnerManager resolves there; MissionGoalIconsCatalog, which the goal icons inject; the survivors' speech
 // bubbles, BoardCharacterSpeechesInstaller, whose manager and handlers inject BoardGameController), BoardGameController with
-// its statistics and action settings, the end flow, the in-game UI (UIManager, its HUD and the on-board UI: their Awake
-// and Start find BoardGameController.Instance) and the tutorial layer (BoardGameController injects it).
+// its statistics and action settings, the in-game UI (UIManager, its HUD and the on-board UI: their Awake and Start find
+// BoardGameController.Instance; the animator states whose events the board waits on) and the tutorial layer
+// (BoardGameController injects it).
 // The prefabs: the levels named by the shipped missions' settings (a small board made of one tile), the tiles and the
 // tokens that the *Setter classes load from Resources, survivors, zombies, action buttons and attack targets.
 // Only the game's own classes do the work; this file places them as the scene and prefab files would.
@@ -35,6 +37,7 @@ using Selrolor.Zombicide.Ingame.Zombies;
 using Selrolor.Zombicide.LevelEditor;
 using Selrolor.Zombicide.Loading;
 using Selrolor.Zombicide.UI;
+using Selrolor.Zombicide.UI.AsyncOperations;
 using Selrolor.Zombicide.UI.Tutorial;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -150,8 +153,6 @@ namespace Player
             };
             Fill(actionSettings.molotovObject, 2);
             Set(controller, "actionSettings", actionSettings);
-            Bound<BoardGameEndFlowHandler>(null, "BoardGameEndFlowHandler");
-
             BuildUI();
             Bound<UITutorialLayerManager>(null, "UITutorialLayer");
         }
@@ -177,6 +178,42 @@ namespace Player
             Child(root, "ActionsIconsHolder").AddComponent<ActionsIconsHolder>();
             var flee = Child(root, "FleeButton", true).AddComponent<UIOpenFleeAction>();
             Runtime.AddPersistentListener(flee.gameObject.AddComponent<Button>().onClick, flee, nameof(flee.Execute));
+            BuildAnimations(root);
+        }
+
+        /// <summary>
+        /// The animator states whose clips' events the board waits on: the goal bar's update (a goal reached) and its counter's
+        /// update (a goal's step), and the danger level's interstitial, which plays when it is shown (on its own object, whose
+        /// clip reaches each survivor's line in turn and ends it)
+        /// </summary>
+        private static void BuildAnimations(GameObject root)
+        {
+            var goalDisplay = root.GetComponentInChildren<MissionGoalDisplay>(true);
+            Runtime.AddAnimatorState(goalDisplay.GetComponent<Animator>(), "Update", 1.5f, ClipEvent(0.5f, nameof(goalDisplay.UpdateGoalBar)),
+                ClipEvent(0.75f, nameof(goalDisplay.UpdateGoalTitleAndCounter)), ClipEvent(0.75f, nameof(goalDisplay.UpdateGoalIcon)), ClipEvent(1.5f, nameof(goalDisplay.AnimationDone)));
+            var counter = root.GetComponentInChildren<GoalCounter>(true);
+            Runtime.AddAnimatorState(counter.GetComponent<Animator>(), "UpdateCounter", 0.5f,
+                ClipEvent(0.25f, nameof(counter.UpdateCounterNumber)), ClipEvent(0.5f, nameof(counter.AnimationDone)));
+
+            var interstitial = root.GetComponentInChildren<LevelUpInterstitial>(true);
+            var animator = interstitial.gameObject.AddComponent<Animator>();
+            Set(interstitial, "animator", animator);
+            interstitial.gameObject.SetActive(false);
+            var events = new List<AnimationEvent> { ClipEvent(0f, nameof(interstitial.PlaySoundEffect)), ClipEvent(1f, nameof(interstitial.FinishAnimationIfNoNewAbilities)) };
+            int characters = ((Array)Field(typeof(LevelUpInterstitial), "characterInfos").GetValue(interstitial)).Length;
+            for (int i = 1; i <= characters; i++)
+            {
+                var reached = ClipEvent(1f + i, nameof(interstitial.CharacterAnimationReached));
+                reached.intParameter = i;
+                events.Add(reached);
+            }
+            events.Add(ClipEvent(characters + 2f, nameof(interstitial.AnimFinished)));
+            Runtime.AddAnimatorState(animator, null, characters + 2f, events.ToArray());
+        }
+
+        private static AnimationEvent ClipEvent(float time, string method)
+        {
+            return new AnimationEvent { time = time, functionName = method };
         }
 
         /// <summary>The in-game windows: prefabs that the group loads when the game first asks for them</summary>
@@ -184,16 +221,32 @@ namespace Player
         {
             var root = new GameObject("UIWindowsManager", typeof(RectTransform));
             root.AddComponent<UIWindowsManager>();
+            // the blocker that the windows' promised actions inject
+            var blocker = Bound<UIAsyncOperationBlocker>(root, "UIAsyncOperationBlocker");
+            var blockerLayer = Child(blocker.gameObject, "Blocker", true);
+            blockerLayer.SetActive(false);
+            Set(blocker, "uiBloker", blockerLayer.transform);
+            Bound<BoardGameEndFlowHandler>(root, "BoardGameEndFlowHandler");
             var group = Child(root, "Ingame", true).AddComponent<UIWindowsGroup>();
             var windows = new List<UIWindowsGroup.WindowsReference>();
             foreach (var id in new[] { UIWindowID.mission_result, UIWindowID.mission_no_result, UIWindowID.mission_flee, UIWindowID.mission_search_results, UIWindowID.warning_bar, UIWindowID.survivor_rescued })
             {
-                var window = PrefabAsset(id.ToString(), true);
+                // the result window is placed in the scene, whose context injects its actions
+                bool inScene = id == UIWindowID.mission_result;
+                var window = inScene ? Child(group.gameObject, id.ToString(), true) : PrefabAsset(id.ToString(), true);
+                window.SetActive(!inScene);
                 var component = window.AddComponent<UIWindowComponent>();
                 Set(component, "_id", id);
                 if (id == UIWindowID.mission_result)
                 {
                     Fill(window.AddComponent<UIResultScreen>(), 2);
+                    // its button ends the board through the end flow (the mission's pass begun or failed), then goes back to the camp
+                    var end = Child(window, "EndButton", true).AddComponent<Button>();
+                    var endFlow = end.gameObject.AddComponent<UIEndBoardGameAction>();
+                    Runtime.AddPersistentListener(end.onClick, endFlow, nameof(endFlow.Execute));
+                    var quit = Child(end.gameObject, "QuitIngame").AddComponent<QuitIngameAction>();
+                    Runtime.AddPersistentListener(endFlow.OnResolvedEvent, quit, nameof(quit.Execute));
+                    continue;
                 }
                 else if (id == UIWindowID.mission_flee)
                 {

@@ -1,7 +1,9 @@
-// Stand-in for UnityEngine (Unity engine): Animator (keeps the parameters and triggers set on it; nothing plays),
-// StateMachineBehaviour, AnimationCurve and Keyframe.
+// Stand-in for UnityEngine (Unity engine): Animator (keeps the parameters and triggers set on it; nothing is drawn, but the
+// states registered on it play their clip's events on the player's clock), AnimationEvent, StateMachineBehaviour,
+// AnimationCurve and Keyframe.
 using System;
 using System.Collections.Generic;
+using UnityEngine.StandIn;
 
 namespace UnityEngine
 {
@@ -27,14 +29,41 @@ namespace UnityEngine
         public float length { get; internal set; }
     }
 
+    /// <summary>A call that a clip makes at its time: the method of that name of the scripts on the animator's object, given the parameter its signature takes.</summary>
+    public sealed class AnimationEvent
+    {
+        public float time;
+        public string functionName;
+        public int intParameter;
+        public float floatParameter;
+        public string stringParameter;
+    }
+
     public class Animator : Behaviour
     {
+        /// <summary>A state of the controller: entered by its trigger (null: the entry state, entered when the animator becomes active), playing a clip of that length with its events.</summary>
+        [Serializable]
+        internal class State
+        {
+            [SerializeField] internal string m_Trigger;
+            [SerializeField] internal float m_Length;
+            [SerializeField] internal AnimationEvent[] m_Events;
+        }
+
         static readonly Dictionary<int, string> hashNames = new Dictionary<int, string>();
+        static readonly List<Animator> all = new List<Animator>();
         readonly Dictionary<string, (AnimatorControllerParameterType type, object value)> values =
             new Dictionary<string, (AnimatorControllerParameterType, object)>();
         int stateHash;
+        State playing;
+        float playTime;
+        int nextEvent;
+        bool wasActive;
 
         [SerializeField] float m_Speed = 1f;
+        [SerializeField] List<State> m_States = new List<State>();
+
+        public Animator() { all.Add(this); }
 
         public float speed { get { return m_Speed; } set { m_Speed = value; } }
 
@@ -68,7 +97,16 @@ namespace UnityEngine
             }
         }
 
-        public void SetTrigger(string name) { values[name] = (AnimatorControllerParameterType.Trigger, true); }
+        public void SetTrigger(string name)
+        {
+            values[name] = (AnimatorControllerParameterType.Trigger, true);
+            if (Runs && m_States.Exists(x => x.m_Trigger == name))
+            {
+                wasActive = true;
+                Enter(name);
+            }
+        }
+
         public void SetTrigger(int id) { SetTrigger(NameOf(id)); }
         public void ResetTrigger(string name) { values[name] = (AnimatorControllerParameterType.Trigger, false); }
         public void SetBool(string name, bool value) { values[name] = (AnimatorControllerParameterType.Bool, value); }
@@ -77,6 +115,73 @@ namespace UnityEngine
         public void Rebind() { values.Clear(); }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { fullPathHash = stateHash, shortNameHash = stateHash, normalizedTime = 1f }; }
         public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return default(AnimatorStateInfo); }
+
+        bool Runs { get { return isActiveAndEnabled && go.IsLive; } }
+
+        internal void AddState(string trigger, float length, AnimationEvent[] events)
+        {
+            var sorted = (AnimationEvent[])events.Clone();
+            Array.Sort(sorted, (a, b) => a.time.CompareTo(b.time));
+            m_States.Add(new State { m_Trigger = trigger, m_Length = length, m_Events = sorted });
+        }
+
+        void Enter(string trigger)
+        {
+            playing = m_States.Find(x => x.m_Trigger == trigger);
+            playTime = 0f;
+            nextEvent = 0;
+        }
+
+        /// <summary>The animation update of a frame (after Update, before LateUpdate): each animator with states advances its clip by the frame's scaled time times its speed and runs the events reached.</summary>
+        internal static void UpdateAll()
+        {
+            all.RemoveAll(x => x.destroyed);
+            foreach (var animator in all.ToArray())
+                if (animator.m_States.Count > 0) animator.Advance();
+        }
+
+        void Advance()
+        {
+            if (!Runs)
+            {
+                wasActive = false;
+                playing = null;
+                return;
+            }
+            if (!wasActive)
+            {
+                wasActive = true;
+                Enter(null);
+            }
+            var state = playing;
+            if (state == null) return;
+            playTime = Math.Min(playTime + Time.deltaTime * m_Speed, state.m_Length);
+            while (playing == state && Runs && nextEvent < state.m_Events.Length && state.m_Events[nextEvent].time <= playTime)
+                Fire(state.m_Events[nextEvent++]);
+        }
+
+        /// <summary>Calls the event's method on each script of the object that has one; none: an error, as Unity logs it</summary>
+        void Fire(AnimationEvent e)
+        {
+            bool received = false;
+            foreach (var component in go.components.ToArray())
+            {
+                if (!(component is MonoBehaviour mb) || mb.destroyed) continue;
+                var method = Messages.Find(mb.GetType(), e.functionName, 1);
+                if (method != null)
+                {
+                    var type = method.GetParameters()[0].ParameterType;
+                    Messages.Send(mb, e.functionName, type == typeof(int) ? e.intParameter : type == typeof(float) ? e.floatParameter : type == typeof(string) ? e.stringParameter : (object)e);
+                    received = true;
+                }
+                else if (Messages.Find(mb.GetType(), e.functionName, 0) != null)
+                {
+                    Messages.Send(mb, e.functionName);
+                    received = true;
+                }
+            }
+            if (!received) Debug.LogError("'" + go.name + "' AnimationEvent '" + e.functionName + "' has no receiver! Are you missing a component?");
+        }
     }
 
     public abstract class StateMachineBehaviour : ScriptableObject

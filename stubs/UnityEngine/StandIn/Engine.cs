@@ -441,6 +441,7 @@ namespace UnityEngine.StandIn
 
             CoroutineRunner.RunPass(false);
             RunInvokes();
+            Animator.UpdateAll();
 
             foreach (var mb in snapshot)
                 if (mb.started && Runs(mb)) Messages.Send(mb, "LateUpdate");

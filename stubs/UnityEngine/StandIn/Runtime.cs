@@ -51,6 +51,13 @@ namespace UnityEngine.StandIn
         /// </summary>
         public static void AddPersistentListener(UnityEngine.Events.UnityEventBase unityEvent, Object target, string methodName) { unityEvent.AddPersistentCall(target, methodName); }
 
+        /// <summary>
+        /// The editor's part (a state of the animator's controller and its clip): the state is entered by that trigger (null: the
+        /// entry state, entered when the animator becomes active) and plays a clip of that length whose events call the methods
+        /// they name on the animator's object at their times; it is serialized, so Instantiate copies it.
+        /// </summary>
+        public static void AddAnimatorState(Animator animator, string trigger, float length, params AnimationEvent[] events) { animator.AddState(trigger, length, events); }
+
         /// <summary>Loads that scene at once (its builder, deferred awakening), then raises sceneLoaded.</summary>
         public static void LoadFirstScene(string name) { SceneRegistry.LoadNow(name); }
 
@@ -88,7 +95,7 @@ namespace UnityEngine.StandIn
         }
 
         /// <summary>
-        /// One frame: queued scene loads and unloads, Start for new components, Update, coroutine continuations, Invoke timers,
+        /// One frame: queued scene loads and unloads, Start for new components, Update, coroutine continuations, Invoke timers, animators,
         /// LateUpdate, end of frame (WaitForEndOfFrame), deferred Destroy, then time advances by 1/30 s (times timeScale).
         /// </summary>
         public static void RunFrame() { Engine.RunFrame(); }

@@ -7,6 +7,7 @@ using Selrolor.Zombicide.Constants;
 using Selrolor.Zombicide;
 using Selrolor.Zombicide.Ingame;
 using Selrolor.Zombicide.Ingame.UI;
+using Selrolor.Zombicide.UI;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.StandIn;
@@ -20,7 +21,7 @@ namespace Zombicide.Tests.Board
         /// <summary>Errors logged since the mission was asked for</summary>
         public static readonly List<string> Errors = new List<string>();
 
-        /// <summary>Boots to the camp (in that data folder, else a new one) and loads the first story mission as the camp does (ProjectLoader.LoadSceneAsync, its id bound into the setuper), after <paramref name="inCamp"/> has run in the camp</summary>
+        /// <summary>Boots to the camp (in that data folder, else a new one) and loads the first story mission as the camp does (ProjectLoader.LoadSceneAsync, its id bound into the setuper), after <paramref name="inCamp"/> has run in the camp, until the board is set up and its scene ready</summary>
         public static BoardGameSetuper Load(string folder = null, System.Action<BackendData> inCamp = null)
         {
             var data = TestPlayer.Boot(folder);
@@ -32,7 +33,7 @@ namespace Zombicide.Tests.Board
             {
                 container.BindInstance(((IId)mission).Id).WhenInjectedInto<BoardGameSetuper>();
             });
-            Runtime.RunUntil(() => Object.FindObjectOfType<BoardGameSetuper>() != null && Object.FindObjectOfType<BoardGameSetuper>().IsSetUp, 200);
+            Runtime.RunUntil(() => Object.FindObjectOfType<BoardGameSetuper>() != null && Object.FindObjectOfType<BoardGameSetuper>().IsSetUp && UIWindowsManager.Instance.IsInitialized, 200);
             return Object.FindObjectOfType<BoardGameSetuper>();
         }
 
@@ -49,6 +50,13 @@ namespace Zombicide.Tests.Board
         {
             var mission = data.Chapters.GetChaptersOfType(ConstantsChapters.Group.story).First().Missions.First();
             return Resources.Load<GameObject>(BoardGameSetuper.LEVELS_RESOURCES_PATH + mission.StaticInfo.IngameSettings.Level);
+        }
+
+        /// <summary>The action button of that type, once the turn has finished its action and shows it</summary>
+        public static OnBoardAction Act(BoardGamePlayerTurn turn, ActionType type)
+        {
+            Runtime.RunUntil(() => !turn.IsWorking && OnBoardUIManager.Instance.ShownActions.Any(x => x.ActionType == type), 600);
+            return OnBoardUIManager.Instance.ShownActions.First(x => x.ActionType == type);
         }
 
         /// <summary>Attacks with the left hand's weapon through its action button, swipes the dice and keeps the roll</summary>

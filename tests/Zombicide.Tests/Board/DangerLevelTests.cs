@@ -9,7 +9,7 @@ namespace Zombicide.Tests.Board
     [Collection("Engine")]
     public class DangerLevelTests
     {
-        /// <summary>The mission's yellow threshold set to 1 through the game's own override of the mission settings: the walker's kill makes the danger yellow</summary>
+        /// <summary>The mission's yellow threshold set to 1 through the game's own override of the mission settings: the walker's kill makes the danger yellow and the turn goes on</summary>
         [Fact]
         public void ExperienceFromAKillRaisesTheDangerLevel()
         {
@@ -30,7 +30,8 @@ namespace Zombicide.Tests.Board
             {
                 BoardGame.Attack(turn);
             }
-            Runtime.RunUntil(() => !game.BoardDangerLevel.IsWorking, 600);
+            // the rise's interstitial plays to its end, then the turn's action ends
+            Assert.True(Runtime.RunUntil(() => !game.BoardDangerLevel.IsWorking && !turn.IsWorking, 600));
 
             BoardGame.AssertNoErrors();
             Assert.Empty(game.BoardInfoHolder.AllMapZombies);

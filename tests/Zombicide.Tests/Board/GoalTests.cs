@@ -1,9 +1,12 @@
 using System.Linq;
 using Selrolor.Zombicide;
+using Selrolor.Zombicide.Backend;
 using Selrolor.Zombicide.Ingame;
 using Selrolor.Zombicide.Ingame.Missions;
 using Selrolor.Zombicide.Ingame.UI;
+using Selrolor.Zombicide.Tools;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.StandIn;
 using Xunit;
 
@@ -12,29 +15,42 @@ namespace Zombicide.Tests.Board
     [Collection("Engine")]
     public class GoalTests
     {
-        /// <summary>Doug collects the objective, then moves to the exit: the last goal ends the game won and the end flow begins the mission pass</summary>
+        /// <summary>
+        /// Doug searches, collects the objective, then moves to the exit: the last goal ends the game won; the result screen's
+        /// button passes the mission (the weapon found added) and leads to the camp, and the next start opens the reward scene
+        /// </summary>
         [Fact]
-        public void ReachingTheExitEndsTheGameWonAndTheEndFlowBeginsTheMissionPass()
+        public void ReachingTheExitWinsAndTheResultScreenPassesTheMissionIntoTheCamp()
         {
-            var game = BoardGame.Play();
+            var folder = TestPlayer.NewDataFolder();
+            var game = BoardGame.Play(folder);
             var survivor = game.BoardPlayerTurn.CurrentCharacter;
             var exit = Object.FindObjectOfType<ExitSetter>().GetAssignedToken().GetZone();
+            var data = Singleton<BackendManager>.Instance.Data;
+            int weapons = data.Weapons.Count;
 
-            OnBoardUIManager.Instance.ShownActions.First(x => x.ActionType == ActionType.Collect).OnClicked();
+            BoardGame.Act(game.BoardPlayerTurn, ActionType.Search).OnClicked();
+            BoardGame.Act(game.BoardPlayerTurn, ActionType.Collect).OnClicked();
             Runtime.RunUntil(() => !game.BoardPlayerTurn.IsWorking && OnBoardUIManager.Instance.ShownActions.Any(x => x.AssignedElement == exit), 600);
             OnBoardUIManager.Instance.ShownActions.First(x => x.ActionType == ActionType.Move && x.AssignedElement == exit).OnClicked();
-            Runtime.RunUntil(() => Object.FindObjectOfType<UIResultScreen>() != null, 600);
+            Assert.True(Runtime.RunUntil(() => Object.FindObjectOfType<UIResultScreen>() != null, 600));
 
             Assert.Same(exit, survivor.GetZone());
             Assert.Equal(GameTurn.GameOver, game.GameTurn);
             Assert.Equal(MissionStatus.Succseed, game.ProgressManager.MissionStatus);
-            bool ended = false;
-            Object.FindObjectOfType<BoardGameEndFlowHandler>().EndBoardGame().Then(() => ended = true);
-            Runtime.RunUntil(() => ended, 300);
+            var mission = game.Mission;
+            Object.FindObjectOfType<UIResultScreen>().GetComponentInChildren<UnityEngine.UI.Button>().onClick.Invoke();
+            Runtime.RunUntil(() => SceneManager.GetActiveScene().name == "OutGameScene", 300);
 
             BoardGame.AssertNoErrors();
-            Assert.True(ended);
-            Assert.True(game.Mission.IsMissionPassTransactionActive);
+            Assert.Equal("OutGameScene", SceneManager.GetActiveScene().name);
+            Assert.True(mission.IsMissionPassTransactionActive);
+            Assert.Equal(weapons + 1, data.Weapons.Count);
+            Assert.False(data.AutoSave.IsExist);
+
+            var next = TestPlayer.Create(folder);
+            TestPlayer.Boot(next);
+            Assert.Equal("RewardScene", next.LoadedScene);
         }
     }
 }

@@ -4,6 +4,7 @@ using Selrolor.Zombicide.Ingame;
 using Selrolor.Zombicide.Ingame.Missions;
 using Selrolor.Zombicide.Ingame.UI;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.StandIn;
 using Xunit;
 
@@ -12,11 +13,12 @@ namespace Zombicide.Tests.Board
     [Collection("Engine")]
     public class MissionEndTests
     {
-        /// <summary>Turns are ended until the zombies have killed the lone survivor; the result screen's end flow then fails the mission pass</summary>
+        /// <summary>Turns are ended until the zombies have killed the lone survivor; the result screen's button fails the mission pass and leads to the camp, where the next start stays</summary>
         [Fact]
-        public void AllSurvivorsDeadEndsTheGameAndTheEndFlowFailsTheMissionPass()
+        public void AllSurvivorsDeadEndsTheGameAndTheResultScreenFailsTheMissionPassIntoTheCamp()
         {
-            BoardGame.Load();
+            var folder = TestPlayer.NewDataFolder();
+            BoardGame.Load(folder);
             var game = BoardGameController.Instance;
             for (int turn = 0; turn < 10 && game.GameTurn != GameTurn.GameOver; turn++)
             {
@@ -28,14 +30,18 @@ namespace Zombicide.Tests.Board
             Assert.NotNull(Object.FindObjectOfType<UIResultScreen>());
             Assert.True(game.BoardInfoHolder.AllMapCharacters.Single().Health.IsDead);
             Assert.Equal(MissionStatus.Failed, game.ProgressManager.MissionStatus);
-            bool ended = false;
-            Object.FindObjectOfType<BoardGameEndFlowHandler>().EndBoardGame().Then(() => ended = true);
-            Runtime.RunUntil(() => ended, 300);
+            var mission = game.Mission;
+            Object.FindObjectOfType<UIResultScreen>().GetComponentInChildren<UnityEngine.UI.Button>().onClick.Invoke();
+            Runtime.RunUntil(() => SceneManager.GetActiveScene().name == "OutGameScene", 300);
 
             BoardGame.AssertNoErrors();
-            Assert.True(ended);
-            Assert.False(game.Mission.IsMissionPassed);
-            Assert.False(game.Mission.IsMissionPassTransactionActive);
+            Assert.Equal("OutGameScene", SceneManager.GetActiveScene().name);
+            Assert.False(mission.IsMissionPassed);
+            Assert.False(mission.IsMissionPassTransactionActive);
+
+            var next = TestPlayer.Create(folder);
+            TestPlayer.Boot(next);
+            Assert.Equal("OutGameScene", next.LoadedScene);
         }
     }
 }

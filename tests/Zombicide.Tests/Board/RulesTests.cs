@@ -61,15 +61,10 @@ namespace Zombicide.Tests.Board
             var walker = game.BoardInfoHolder.AllMapZombies.Single();
             var doug = game.BoardInfoHolder.AllMapCharacters.Single();
             var street = doug.GetZone();
-            OnBoardAction Act(ActionType type)
-            {
-                Runtime.RunUntil(() => !turn.IsWorking && OnBoardUIManager.Instance.ShownActions.Any(x => x.ActionType == type), 600);
-                return OnBoardUIManager.Instance.ShownActions.First(x => x.ActionType == type);
-            }
-            var door = (BoardDoorToken)Act(ActionType.OpenDoor).AssignedElement;
-            Act(ActionType.OpenDoor).OnClicked();
+            var door = (BoardDoorToken)BoardGame.Act(turn, ActionType.OpenDoor).AssignedElement;
+            BoardGame.Act(turn, ActionType.OpenDoor).OnClicked();
             BoardGame.RollDice();
-            Act(ActionType.Noise).OnClicked();
+            BoardGame.Act(turn, ActionType.Noise).OnClicked();
             Runtime.RunUntil(() => !turn.IsWorking && OnBoardUIManager.Instance.ShownActions.Any(x => x.AssignedElement == door.GetBuildingZones()[0]), 600);
             OnBoardUIManager.Instance.ShownActions.First(x => x.ActionType == ActionType.Move && x.AssignedElement == door.GetBuildingZones()[0]).OnClicked();
             Runtime.RunUntil(() => game.GameTurn != GameTurn.PlayerTurn, 600);

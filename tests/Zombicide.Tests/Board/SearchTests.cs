@@ -25,7 +25,7 @@ namespace Zombicide.Tests.Board
             Runtime.RunUntil(() => !turn.IsWorking, 600);
 
             BoardGame.AssertNoErrors();
-            Assert.Contains(game.ProgressManager.SearchResultsIngame, x => x == "wp_pistol" || x == "wp_fire_axe");
+            Assert.Contains(game.ProgressManager.SearchResultsIngame, x => x == "wl_pistol_1" || x == "wl_fire_axe_1");
             Assert.False(zone.IsSearchPossible());
             Assert.False(zone.HaveObjective());
             Assert.Equal(1, turn.CurrentCharacter.ActionPoints.LeftActions);
