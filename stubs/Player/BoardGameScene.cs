@@ -17,7 +17,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
@@ -481,17 +480,12 @@ namespace Player
             return pack;
         }
 
-        /// <summary>The values of a pattern's first group in the shipped data files</summary>
+        /// <summary>The values of a pattern's first group in the shipped data files (the text assets under the Resources root)</summary>
         private static IEnumerable<string> ShippedValues(string pattern)
         {
-            var repository = GamePlayer.FindRepositoryRoot(AppContext.BaseDirectory) ?? GamePlayer.FindRepositoryRoot(Directory.GetCurrentDirectory());
-            if (repository == null)
+            foreach (var file in Resources.LoadAll<TextAsset>(""))
             {
-                yield break;
-            }
-            foreach (var file in Directory.GetFiles(Path.Combine(repository, "src", "Resources"), "*.json", SearchOption.AllDirectories))
-            {
-                foreach (Match match in Regex.Matches(File.ReadAllText(file), pattern))
+                foreach (Match match in Regex.Matches(file.text, pattern))
                 {
                     yield return match.Groups[1].Value;
                 }
