@@ -11,8 +11,9 @@
 // its statistics and action settings, the in-game UI (UIManager, its HUD and the on-board UI: their Awake and Start find
 // BoardGameController.Instance; the animator states whose events the board waits on) and the tutorial layer
 // (BoardGameController injects it).
-// The prefabs: the levels named by the shipped missions' settings (a small board made of one tile), the tiles and the
-// tokens that the *Setter classes load from Resources, survivors, zombies, action buttons and attack targets.
+// The prefabs: the levels named by the shipped missions' settings (a small board made of one tile, with the goals their
+// missions name), the tiles and the tokens that the *Setter classes load from Resources, survivors, zombies, action buttons
+// and attack targets.
 // Only the game's own classes do the work; this file places them as the scene and prefab files would.
 using System;
 using System.Collections;
@@ -67,6 +68,14 @@ namespace Player
             typeof(Camera), typeof(Context), typeof(MonoInstaller), typeof(UIWindowsManager), typeof(SceneLoader), typeof(LoaderHandler),
         };
 
+        /// <summary>The levels' contents by their names, which the shipped missions' settings name</summary>
+        private static readonly Dictionary<string, Action<GameObject, GameObject>> LEVELS = new Dictionary<string, Action<GameObject, GameObject>>
+        {
+            { "Level_story_1_1_1", BuildFirstLevel },
+            { "Level_story_1_1_2", BuildKillLevel },
+            { "Level_scavenge_1_1", BuildSupplyLevel },
+        };
+
         /// <summary>The asset packs that the project loader preloads: the survivors' board figures (bundle "ig-characters-gfx")</summary>
         public static readonly string[] ASSET_PACKS = { "Packs/ig-characters-gfx", "Packs/ig-zombies-gfx" };
 
@@ -88,10 +97,14 @@ namespace Player
             Runtime.RegisterResource("Prefabs/Objective/ObjectiveToken", Token<BoardObjectiveToken>("ObjectiveToken").gameObject);
             Runtime.RegisterResource("Prefabs/Objective/SurvivorToken", Token<BoardSurvivorToken>("SurvivorToken").gameObject);
             Runtime.RegisterResource("Prefabs/Manhole/Manhole", Token<BoardManholeToken>("Manhole").gameObject);
+            Runtime.RegisterResource("Prefabs/Objective/FoodToken", Token<BoardFoodToken>("FoodToken").gameObject);
+            Runtime.RegisterResource("Prefabs/Objective/ClueToken", Token<BoardObjectiveToken>("ClueToken").gameObject);
+            Runtime.RegisterResource("Prefabs/Barricade/BigBarricade", BuildConnector<BoardBarricadeToken>("BigBarricade"));
+            Runtime.RegisterResource("Prefabs/Barricade/SmallBarricade", BuildConnector<BoardBarricadeToken>("SmallBarricade"));
 
-            foreach (var level in LevelNames())
+            foreach (var level in LevelNames().Where(LEVELS.ContainsKey))
             {
-                Runtime.RegisterResource(BoardGameSetuper.LEVELS_RESOURCES_PATH + level, BuildLevel(level));
+                Runtime.RegisterResource(BoardGameSetuper.LEVELS_RESOURCES_PATH + level, BuildLevel(level, LEVELS[level]));
             }
         }
 
@@ -396,11 +409,10 @@ namespace Player
         }
 
         /// <summary>
-        /// A level as the level editor makes it: the tile, the door of the building, the survivors' spawn in S0, a zombie
-        /// spawn in S2 (under the holder of the spawners, whose order is their id), a walker in S1, a search and an objective in S0, a search in B1, the exit in S1 and the goals (as the mission's
-        /// "collect_objectives" with one objective) "collect the objective", then "reach the exit"
+        /// A level as the level editor makes it: the tile, the survivors' spawn in S0, a zombie spawn in S2 (under the holder of
+        /// the spawners, whose order is their id) and what the level of that name holds, with the goals its missions name
         /// </summary>
-        private static GameObject BuildLevel(string name)
+        private static GameObject BuildLevel(string name, Action<GameObject, GameObject> contents)
         {
             var level = Runtime.CreateAsset(name);
             level.tag = "Level";
@@ -412,27 +424,85 @@ namespace Player
             setter._tutorialRoot = Child(level, "Tutorial").transform;
 
             Setter<TileSetter>(map, "Tile", 0f, 0f);
-            var door = Setter<DoorSetter>(map, "Door_S0_B0", 0f, ZONE_STEP * 0.5f);
-            door.transform.localScale = new Vector3(1f, (ZONE_STEP - ZONE_SIZE) * 0.5f + 1f, 1f);
             Setter<CharactersSpawnSetter>(map, "CharactersSpawn", 0f, 0f);
             Setter<ZombieSpawnerSetter>(Child(map, "ZombieSpawners"), "ZombieSpawner", 2f * ZONE_STEP, -1.5f);
-            var walker = Setter<ZombieAtStartSetter>(map, "Walker", ZONE_STEP, 0f);
-            walker.zombieType = ZombieType.WALKER;
-            walker.zombieSpecies = ZombieSpecies.STANDARD;
-            walker.health = 1;
+            contents(map, goals);
+            return level;
+        }
+
+        /// <summary>
+        /// The first mission ("collect_objectives", one objective): the building's door, a walker in S1, a search and an objective
+        /// in S0, a search in B1, the exit in S1 and the goals "collect the objective", then "reach the exit"
+        /// </summary>
+        private static void BuildFirstLevel(GameObject map, GameObject goals)
+        {
+            var door = Setter<DoorSetter>(map, "Door_S0_B0", 0f, ZONE_STEP * 0.5f);
+            door.transform.localScale = new Vector3(1f, (ZONE_STEP - ZONE_SIZE) * 0.5f + 1f, 1f);
+            Walker(map, "Walker", ZONE_STEP, 0f);
             Set(Setter<SearchTokenSetter>(map, "Search", ZONE_STEP, ZONE_STEP), "_searchId", "se_1");
             Set(Setter<SearchTokenSetter>(map, "SearchStart", -1.5f, -1.5f), "_searchId", "se_1");
             var objective = Setter<ObjectiveTokenSetter>(map, "Objective", 1.5f, -1.5f);
             var exit = Setter<ExitSetter>(map, "Exit", ZONE_STEP, 1.5f);
 
-            var collect = Child(goals, "CollectObjective").AddComponent<CollectObjectivesGoal>();
-            collect.objectives = new[] { new CollectObjectivesGoal.ObjectiveInfo { objectiveToCollect = objective, expiernce = 1, tokensToChange = new GameObject[0] } };
-            Set(collect, "_descriptionLocalizeID", "lo_ig_mission_goal_collect_objectives");
-
+            Collect(goals, objective);
             var goal = Child(goals, "ReachExit").AddComponent<ReachExitZoneGoal>();
             Set(goal, "exitToken", exit);
             Set(goal, "_descriptionLocalizeID", "lo_ig_mission_goal_reach_exit");
-            return level;
+        }
+
+        /// <summary>
+        /// "Clear the street" ("kill_zombies"): a walker in S1 and one in the building, behind a barricade (one life point) in
+        /// the place of its door; the goal "kill two walkers"
+        /// </summary>
+        private static void BuildKillLevel(GameObject map, GameObject goals)
+        {
+            Barricade(map);
+            Walker(map, "Walker", ZONE_STEP, 0f);
+            Walker(map, "WalkerInside", -1.5f, ZONE_STEP);
+
+            var kill = Child(goals, "KillZombies").AddComponent<KillNZombiesGoal>();
+            Set(kill, "numberOfZombiesToKill", 2);
+            Set(kill, "typesOfZombiesToKill", new[] { ZombieType.WALKER });
+            Set(kill, "speciesOfZombiesToKill", new[] { ZombieSpecies.STANDARD });
+            Set(kill, "_descriptionLocalizeID", "lo_ig_mission_goal_kill_zombies");
+        }
+
+        /// <summary>
+        /// "Supply run" ("collect_objectives", two objectives): a clue in S0 and food in the building, behind a barricade in the
+        /// place of its door; the goal "collect the clue and the food"
+        /// </summary>
+        private static void BuildSupplyLevel(GameObject map, GameObject goals)
+        {
+            Barricade(map);
+            var clue = Setter<ClueTokenSetter>(map, "Clue", 1.5f, -1.5f);
+            var food = Setter<FoodTokenSetter>(map, "Food", 0f, ZONE_STEP);
+            Set(food, "foodValue", 5);
+
+            Collect(goals, clue, food);
+        }
+
+        private static void Walker(GameObject map, string name, float x, float y)
+        {
+            var walker = Setter<ZombieAtStartSetter>(map, name, x, y);
+            walker.zombieType = ZombieType.WALKER;
+            walker.zombieSpecies = ZombieSpecies.STANDARD;
+            walker.health = 1;
+        }
+
+        /// <summary>A barricade of one life point between S0 and the room above it, where the first level has its door</summary>
+        private static void Barricade(GameObject map)
+        {
+            var barricade = Setter<BarricadeSetter>(map, "Barricade_S0_B0", 0f, ZONE_STEP * 0.5f);
+            barricade.transform.localScale = new Vector3(1f, (ZONE_STEP - ZONE_SIZE) * 0.5f + 1f, 1f);
+            Set(barricade, "_helthPoints", 1);
+        }
+
+        /// <summary>The goal "collect the objectives", each worth one experience point</summary>
+        private static void Collect(GameObject goals, params ObjectiveTokenSetter[] objectives)
+        {
+            var collect = Child(goals, "CollectObjectives").AddComponent<CollectObjectivesGoal>();
+            collect.objectives = objectives.Select(x => new CollectObjectivesGoal.ObjectiveInfo { objectiveToCollect = x, expiernce = 1, tokensToChange = new GameObject[0] }).ToArray();
+            Set(collect, "_descriptionLocalizeID", "lo_ig_mission_goal_collect_objectives");
         }
 
         private static T Setter<T>(GameObject map, string name, float x, float y) where T : Component

@@ -5,6 +5,7 @@ using Selrolor.Zombicide.Backend.Characters;
 using Selrolor.Zombicide.Constants;
 using Selrolor.Zombicide.Ingame;
 using Selrolor.Zombicide.Ingame.Map;
+using Selrolor.Zombicide.Ingame.Missions;
 using Selrolor.Zombicide.Ingame.UI;
 using Selrolor.Zombicide.Services.AmplitudeSDK.Events;
 using UnityEngine.StandIn;
@@ -15,34 +16,40 @@ namespace Zombicide.Tests.Board
     [Collection("Engine")]
     public class BoardActionsTests
     {
-        /// <summary>Doug takes Amy's fire axe (unlocked with her) in the camp, opens the building's door with it, then makes noise</summary>
+        /// <summary>
+        /// "Supply run" (a scavenge mission): Doug, with Amy's fire axe (unlocked with her) taken in the camp, collects the clue
+        /// in his street, breaks the building's barricade through its action button and steps in; the next turn he collects the
+        /// food there, which completes the goal, and its food is kept for the mission's pass
+        /// </summary>
         [Fact]
-        public void DoorOpensThroughItsActionButtonAndNoiseDrawsToTheSurvivorsZone()
+        public void CluesAndFoodAreCollectedBehindABarricadeBrokenThroughItsActionButton()
         {
-            var turn = BoardGame.Play(inCamp: data =>
+            var game = BoardGame.Play(missionId: "ms_scavenge_1_1", inCamp: data =>
             {
                 BackendCharacterHelper.UnlockCharacter(ConstantsCharacters.Character.amy, AmplitudeContentUnlockReason.Bought, false);
                 var axe = data.Characters["ch_amy"].Hands.LeftHandWeapon;
                 ((IBackendCharacterHands)data.Characters["ch_doug"].Hands).LeftHand.SetItem(axe).Done();
-            }).BoardPlayerTurn;
-            var open = OnBoardUIManager.Instance.ShownActions.First(x => x.ActionType == ActionType.OpenDoor);
-            var door = (BoardDoorToken)open.AssignedElement;
+            });
+            var turn = game.BoardPlayerTurn;
+            var barricade = game.BoardInfoHolder.AllMapBarricades.Single();
 
+            BoardGame.Act(turn, ActionType.Collect).OnClicked();
+            var open = BoardGame.Act(turn, ActionType.OpenDoor);
+            Assert.Same(barricade, open.AssignedElement);
             open.OnClicked();
-            var roller = BoardGame.RollDice();
+            BoardGame.RollDice();
             Runtime.RunUntil(() => !turn.IsWorking, 600);
-
-            var start = turn.CurrentCharacter.GetZone();
-            Assert.Contains(true, roller.LastResults);
-            Assert.False(door.IsClosed());
-            Assert.Contains(door.GetBuildingZones()[0], start.GetNeighborZones(BoardZone.ConnectionType.WALK));
-
-            Runtime.RunUntil(() => OnBoardUIManager.Instance.ShownActions.Any(x => x.ActionType == ActionType.Noise), 300);
-            OnBoardUIManager.Instance.ShownActions.First(x => x.ActionType == ActionType.Noise).OnClicked();
-            Runtime.RunUntil(() => !turn.IsWorking, 300);
+            Assert.False(barricade.IsAlife());
+            var building = OnBoardUIManager.Instance.ShownActions.First(x => x.ActionType == ActionType.Move && ((BoardZone)x.AssignedElement).zoneType == BoardZone.zone.building);
+            building.OnClicked();
+            Runtime.RunUntil(() => game.GameTurn != GameTurn.PlayerTurn, 600);
+            Runtime.RunUntil(() => game.GameTurn == GameTurn.PlayerTurn, 3000);
+            BoardGame.Act(turn, ActionType.Collect).OnClicked();
+            Runtime.RunUntil(() => game.GameTurn == GameTurn.GameOver, 600);
 
             BoardGame.AssertNoErrors();
-            Assert.Same(start, BoardGameController.Instance.BoardNoiseManager.NoisestZone);
+            Assert.Equal(MissionStatus.Succseed, game.ProgressManager.MissionStatus);
+            Assert.Equal(5, game.ProgressManager.FoodCollectedIngame);
         }
     }
 }

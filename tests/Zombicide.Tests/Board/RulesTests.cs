@@ -31,13 +31,18 @@ namespace Zombicide.Tests.Board
             Assert.False(nodes.Single(x => x.zone.name == "B0").canBeVisited);
         }
 
+        /// <summary>"Clear the street" (the second mission, whose level holds its goal "kill the walkers"): at the zombies' turn the walker in S1 walks to Doug, the one in the building breaks the barricade in its way</summary>
         [Fact]
-        public void ZombiesMoveTowardTheSurvivorTheySee()
+        public void ZombiesMoveTowardTheSurvivorTheySeeAndBreakTheBarricadeInTheirWay()
         {
-            var game = BoardGame.Play();
+            var game = BoardGame.Play(missionId: "ms_story_1_1_2");
             var doug = game.BoardPlayerTurn.CurrentCharacter;
-            var walker = game.BoardInfoHolder.AllMapZombies.Single();
-            Assert.NotSame(doug.GetZone(), walker.GetZone());
+            var barricade = game.BoardInfoHolder.AllMapBarricades.Single();
+            var walker = game.BoardInfoHolder.AllMapZombies.Single(x => x.GetZone().name == "S1");
+            var inside = game.BoardInfoHolder.AllMapZombies.Single(x => x != walker);
+            var building = inside.GetZone();
+            Assert.Equal(MissionGoalType.kill_n_zombies, game.MissionManager.CurrentGoal.GoalType);
+            Assert.DoesNotContain(building, doug.GetZone().GetNeighborZones(BoardZone.ConnectionType.WALK));
 
             game.BoardPlayerTurn.EndTurn();
             Runtime.RunUntil(() => game.GameTurn == GameTurn.PlayerTurn, 3000);
@@ -45,6 +50,9 @@ namespace Zombicide.Tests.Board
             BoardGame.AssertNoErrors();
             Assert.Same(doug.GetZone(), walker.GetZone());
             Assert.Contains(walker, doug.GetZone().GetZoneZombies());
+            Assert.False(barricade.IsAlife());
+            Assert.Same(building, inside.GetZone());
+            Assert.Contains(building, doug.GetZone().GetNeighborZones(BoardZone.ConnectionType.WALK));
         }
 
         /// <summary>Doug (with Amy's fire axe) opens the building, makes noise and steps inside: the walker, seeing no one, heads for the noise</summary>
