@@ -8,9 +8,9 @@
 // (BoardGameInstaller, whose pools AttackAction resolves through the controller's container; ZombiesCatalog, which
 // BoardGameSpawnerManager resolves there; MissionGoalIconsCatalog, which the goal icons inject; the survivors' speech
 // bubbles, BoardCharacterSpeechesInstaller, whose manager and handlers inject BoardGameController), BoardGameController with
-// its statistics and action settings, the in-game UI (UIManager, its HUD and the on-board UI: their Awake and Start find
-// BoardGameController.Instance; the animator states whose events the board waits on) and the tutorial layer
-// (BoardGameController injects it).
+// its statistics and action settings, the in-game UI (UIManager, its HUD with the end-turn button and its confirmation, and
+// the on-board UI: their Awake and Start find BoardGameController.Instance; the animator states whose events the board
+// waits on) and the tutorial layer (BoardGameController injects it).
 // The prefabs: the levels named by the shipped missions' settings (a small board made of one tile, with the goals their
 // missions name), the tiles and the tokens that the *Setter classes load from Resources, survivors, zombies, action buttons
 // and attack targets.
@@ -179,6 +179,10 @@ namespace Player
                 var info = Field(manager.GetType(), field);
                 var part = (Component)Child(root, info.FieldType.Name, true).AddComponent(info.FieldType);
                 info.SetValue(manager, part);
+                if (part is CharacterUI characterUI)
+                {
+                    BuildEndTurn(characterUI);
+                }
                 Fill(part, 4);
             }
             foreach (var abilities in root.GetComponentsInChildren<UIOnBoardAbilitiesList>(true))
@@ -191,6 +195,31 @@ namespace Player
             var flee = Child(root, "FleeButton", true).AddComponent<UIOpenFleeAction>();
             Runtime.AddPersistentListener(flee.gameObject.AddComponent<Button>().onClick, flee, nameof(flee.Execute));
             BuildAnimations(root);
+        }
+
+        /// <summary>
+        /// The end of the turn in the survivor's HUD: its button shows the confirmation over the screen's overlay; the
+        /// confirmation's confirm button hides it and ends the player's turn, its cancel button hides it
+        /// </summary>
+        private static void BuildEndTurn(CharacterUI characterUI)
+        {
+            var endTurn = Child(characterUI.gameObject, "EndTurn", true).AddComponent<UIEndTurnController>();
+            Set(characterUI, "_endTurn", endTurn);
+            var overlay = Child(endTurn.gameObject, "ScreenOverlay", true);
+            overlay.AddComponent<Image>();
+            overlay.SetActive(false);
+            Set(endTurn, "screenOverlay", overlay);
+            var button = Child(endTurn.gameObject, "EndTurnButton", true).AddComponent<Button>();
+            Set(endTurn, "endTurnImage", button.gameObject.AddComponent<Image>());
+            Runtime.AddPersistentListener(button.onClick, endTurn, nameof(endTurn.ShowConfirmation));
+            var confirmation = Child(endTurn.gameObject, "Confirmation", true);
+            Set(endTurn, "confirmWindowShowHideEffect", confirmation.AddComponent<UIElementMoveShowHideEffect>());
+            var confirm = Child(confirmation, "ConfirmButton", true).AddComponent<Button>();
+            Runtime.AddPersistentListener(confirm.onClick, endTurn, nameof(endTurn.HideConfirmation));
+            Runtime.AddPersistentListener(confirm.onClick, endTurn, nameof(endTurn.ConfirmEndTurn));
+            var cancel = Child(confirmation, "CancelButton", true).AddComponent<Button>();
+            Runtime.AddPersistentListener(cancel.onClick, endTurn, nameof(endTurn.HideConfirmation));
+            confirmation.SetActive(false);
         }
 
         /// <summary>

@@ -11,6 +11,7 @@ using Selrolor.Zombicide.UI;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.StandIn;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Zombicide.Tests.Board
@@ -57,6 +58,16 @@ namespace Zombicide.Tests.Board
         {
             Runtime.RunUntil(() => !turn.IsWorking && OnBoardUIManager.Instance.ShownActions.Any(x => x.ActionType == type), 600);
             return OnBoardUIManager.Instance.ShownActions.First(x => x.ActionType == type);
+        }
+
+        /// <summary>Ends the player's turn as a user does: the HUD's end-turn button shows the confirmation over the screen, whose confirm button hides it and ends the turn</summary>
+        public static void EndTurn()
+        {
+            var endTurn = UIManager.Instance.CharacterUI.EndTurn.transform;
+            endTurn.Find("EndTurnButton").GetComponent<Button>().onClick.Invoke();
+            Assert.True(endTurn.Find("ScreenOverlay").gameObject.activeSelf);
+            endTurn.Find("Confirmation/ConfirmButton").GetComponent<Button>().onClick.Invoke();
+            Assert.False(endTurn.Find("ScreenOverlay").gameObject.activeSelf);
         }
 
         /// <summary>Attacks with the left hand's weapon through its action button, swipes the dice and keeps the roll</summary>

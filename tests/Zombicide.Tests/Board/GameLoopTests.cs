@@ -17,7 +17,7 @@ namespace Zombicide.Tests.Board
             int turn = game.ProgressManager.TurnCount;
             int zombies = game.BoardInfoHolder.AllMapZombies.Count;
 
-            game.BoardPlayerTurn.EndTurn();
+            BoardGame.EndTurn();
             Runtime.RunUntil(() => game.GameTurn == GameTurn.PlayerTurn && game.ProgressManager.TurnCount > turn, 3000);
 
             BoardGame.AssertNoErrors();

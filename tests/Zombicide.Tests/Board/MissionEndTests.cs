@@ -23,7 +23,7 @@ namespace Zombicide.Tests.Board
             for (int turn = 0; turn < 10 && game.GameTurn != GameTurn.GameOver; turn++)
             {
                 Runtime.RunUntil(() => game.GameTurn == GameTurn.PlayerTurn && OnBoardUIManager.Instance.ShownActions.Count > 0 || game.GameTurn == GameTurn.GameOver, 3000);
-                if (game.GameTurn == GameTurn.PlayerTurn) game.BoardPlayerTurn.EndTurn();
+                if (game.GameTurn == GameTurn.PlayerTurn) BoardGame.EndTurn();
             }
             Runtime.RunUntil(() => Object.FindObjectOfType<UIResultScreen>() != null, 600);
 

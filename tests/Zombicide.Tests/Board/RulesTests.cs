@@ -44,7 +44,7 @@ namespace Zombicide.Tests.Board
             Assert.Equal(MissionGoalType.kill_n_zombies, game.MissionManager.CurrentGoal.GoalType);
             Assert.DoesNotContain(building, doug.GetZone().GetNeighborZones(BoardZone.ConnectionType.WALK));
 
-            game.BoardPlayerTurn.EndTurn();
+            BoardGame.EndTurn();
             Runtime.RunUntil(() => game.GameTurn == GameTurn.PlayerTurn, 3000);
 
             BoardGame.AssertNoErrors();
