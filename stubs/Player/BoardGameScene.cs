@@ -2,8 +2,8 @@
 // (there are no scene or prefab files in this repository), built in code with blank art and their serialized values.
 // "BoardGameScene" (loaded by the project loader with the mission's id bound for BoardGameSetuper): SceneContext, board
 // camera, BoardGameSetuper (the level set-up), the windows of the results (UIWindowsManager injects the SceneLoader; the
-// result window's button runs the end flow, then goes back to the camp), the end flow and a SceneLoader whose first handler
-// loads "BoardGame" beside it.
+// result window's button runs the end flow, then goes back to the camp; the search's popup has a close button), the end
+// flow and a SceneLoader whose first handler loads "BoardGame" beside it.
 // "BoardGame" (the board's game logic, also loaded by the level editor beside itself): its own SceneContext
 // (BoardGameInstaller, whose pools AttackAction resolves through the controller's container; ZombiesCatalog, which
 // BoardGameSpawnerManager resolves there; MissionGoalIconsCatalog, which the goal icons inject; the survivors' speech
@@ -296,6 +296,14 @@ namespace Player
                 else if (id == UIWindowID.survivor_rescued)
                 {
                     Fill(window.AddComponent<UISurvivorRescuedPopup>(), 2);
+                }
+                else if (id == UIWindowID.mission_search_results)
+                {
+                    // the found weapon's popup is closed by its button
+                    var close = Child(window, "CloseButton", true).AddComponent<Button>();
+                    var action = close.gameObject.AddComponent<UICloseWindowAction>();
+                    Set(action, "_windowId", id);
+                    Runtime.AddPersistentListener(close.onClick, action, nameof(action.Execute));
                 }
                 var reference = new UIWindowsGroup.WindowsReference();
                 Set(reference, "_windowPrefab", component);

@@ -2,7 +2,9 @@ using System.Linq;
 using Selrolor.Zombicide;
 using Selrolor.Zombicide.Ingame;
 using Selrolor.Zombicide.Ingame.UI;
+using Selrolor.Zombicide.UI;
 using UnityEngine.StandIn;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Zombicide.Tests.Board
@@ -10,7 +12,7 @@ namespace Zombicide.Tests.Board
     [Collection("Engine")]
     public class SearchTests
     {
-        /// <summary>Doug searches his zone (a weapon of the search's table is found) and collects the objective lying there, which completes the first goal</summary>
+        /// <summary>Doug searches his zone (a weapon of the search's table is found, its popup closed by its button) and collects the objective lying there, which completes the first goal</summary>
         [Fact]
         public void SearchFindsAWeaponAndTheObjectiveIsCollected()
         {
@@ -21,10 +23,14 @@ namespace Zombicide.Tests.Board
 
             OnBoardUIManager.Instance.ShownActions.First(x => x.ActionType == ActionType.Search).OnClicked();
             Runtime.RunUntil(() => !turn.IsWorking && OnBoardUIManager.Instance.ShownActions.Any(x => x.ActionType == ActionType.Collect), 600);
+            var popup = UIWindowsManager.Instance.GetWindow(UIWindowID.mission_search_results);
+            Assert.True(popup.gameObject.activeInHierarchy);
+            popup.transform.Find("CloseButton").GetComponent<Button>().onClick.Invoke();
             OnBoardUIManager.Instance.ShownActions.First(x => x.ActionType == ActionType.Collect).OnClicked();
             Runtime.RunUntil(() => !turn.IsWorking, 600);
 
             BoardGame.AssertNoErrors();
+            Assert.False(popup.gameObject.activeInHierarchy);
             Assert.Contains(game.ProgressManager.SearchResultsIngame, x => x == "wl_pistol_1" || x == "wl_fire_axe_1");
             Assert.False(zone.IsSearchPossible());
             Assert.False(zone.HaveObjective());
