@@ -7,9 +7,11 @@ using System.Reflection;
 using Selrolor.Zombicide.Backend;
 using Selrolor.Zombicide.Loading;
 using Selrolor.Zombicide.Tools;
+using Selrolor.Zombicide.UI.Loading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.StandIn;
+using UnityEngine.UI;
 using Zenject;
 
 namespace Player
@@ -83,7 +85,9 @@ namespace Player
                 var restarter = ProjectRestarter;
                 if (restarter != null && restarter.IsRestartRrquested)
                 {
-                    output.WriteLine($"[error] restart requested: {restarter.LastExecption}");
+                    var errorScreen = UnityEngine.Object.FindObjectOfType<UIProjectRestarterErrorTypeSwitch>();
+                    var shown = errorScreen != null && errorScreen.Value != UIProjectRestarterErrorType.NoError ? " (the error screen shows it with its restart button)" : string.Empty;
+                    output.WriteLine($"[error] restart requested{shown}: {restarter.LastExecption}");
                     return 2;
                 }
                 if (LoadedScene != null)
@@ -179,9 +183,17 @@ namespace Player
                 if (reportedHandlers.Add(handler))
                 {
                     var part = ((Selrolor.Zombicide.Loading.Progress.LoaderProgressPartInformation)PART.Invoke(handler, null)).Reason;
-                    Print(part != null ? $"[loading] {part} ({handler.GetType().Name}) done" : $"[loading] {handler.GetType().Name} done");
+                    Print((part != null ? $"[loading] {part} ({handler.GetType().Name}) done" : $"[loading] {handler.GetType().Name} done") + LoadingScreen());
                 }
             }
+        }
+
+        /// <summary>What the loading screen's slider shows, when there is one</summary>
+        private static string LoadingScreen()
+        {
+            var screen = UnityEngine.Object.FindObjectOfType<UILoaderProgressController>();
+            var slider = screen != null ? screen.GetComponentInChildren<Slider>() : null;
+            return slider != null ? $", loading screen at {slider.value:0}%" : string.Empty;
         }
 
         private void Print(string line)

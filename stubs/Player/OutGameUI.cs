@@ -14,9 +14,7 @@ using Selrolor.Zombicide.UI.Audio;
 using Selrolor.Zombicide.UI.Weapons;
 using Selrolor.Zombicide.UI.Weapons.Levels;
 using Selrolor.Zombicide.UI.Buildings.Levels;
-using Selrolor.Zombicide.Loading;
 using Selrolor.Zombicide.UI.Camp;
-using Selrolor.Zombicide.UI.Loading;
 using Selrolor.Zombicide.UI.Characters.Levels;
 using Selrolor.Zombicide.UI.Chapters;
 using Selrolor.Zombicide.UI.Scavenge;
@@ -353,27 +351,7 @@ namespace Player
             Set(notificationController, "_hiddenPositionY", 200f);
             Set(notificationController, "_shownPositionY", 0f);
 
-            // the loading screen: its slider follows the loading progress and the screen hides when the loading is done
-            var loadingScreen = Child(canvas, "UILoadingScreen", true);
-            var slider = Child(loadingScreen, "ProgressSlider", true).AddComponent<Slider>();
-            var counter = slider.gameObject.AddComponent<Selrolor.Zombicide.UI.Effects.UISliderCounterEffect>();
-            Set(counter, "variant", Selrolor.Zombicide.UI.Effects.UICounterEffect.EffectVariant.FixedDuration);
-            Set(counter, "duration", 0.5f);
-            var progress = loadingScreen.AddComponent<UILoaderProgressController>();
-            progress.OnComplete.AddListener(() => loadingScreen.SetActive(false)); // SetActive(false): see ErrorVariant
-
-            // the error screen: shown when the project restarter holds an error, its button restarts the project
-            var errorScreen = Child(canvas, "UIProjectRestarterError", true);
-            var errorPanel = Child(errorScreen, "Error", true);
-            errorPanel.SetActive(false);
-            var restart = Button(errorPanel, "RestartButton");
-            restart.gameObject.AddComponent<RestartProjectPromisedAction>();
-            Wire(restart);
-            Set(errorScreen.AddComponent<UIProjectRestarterErrorTypeSwitch>(), "_variants", new[]
-            {
-                ErrorVariant(UIProjectRestarterErrorType.NoError, errorPanel, false),
-                ErrorVariant(UIProjectRestarterErrorType.NoError, errorPanel, true, UISwitchCondition.NotEqual),
-            });
+            LoadingScreens(canvas);
 
             var warning = Window(group, UIWindowID.warning_bar, isFullScreen: false, isOverlay: true);
             var warningText = Child(warning, "Text", true);
@@ -430,15 +408,6 @@ namespace Player
         private static UIWindowController.Events Events(GameObject window)
         {
             return (UIWindowController.Events)typeof(UIWindowComponent).GetField("_events", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(window.GetComponent<UIWindowComponent>());
-        }
-
-        /// <summary>A variant of the error switch setting the error panel active, as the prefab's persistent call does (with its bool
-        /// argument, which the stand-in's persistent calls do not carry: a runtime listener of a scene object, never copied)</summary>
-        private static UIProjectRestarterErrorTypeSwitch.UIProjectRestarterErrorTypeSwitchVarian ErrorVariant(UIProjectRestarterErrorType value, GameObject panel, bool active, UISwitchCondition condition = UISwitchCondition.Equal)
-        {
-            var variant = new UIProjectRestarterErrorTypeSwitch.UIProjectRestarterErrorTypeSwitchVarian { value = value, condition = condition, onExecuted = new UnityEngine.Events.UnityEvent() };
-            variant.onExecuted.AddListener(() => panel.SetActive(active));
-            return variant;
         }
 
         private static Button Button(GameObject parent, string name)

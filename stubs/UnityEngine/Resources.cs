@@ -1,5 +1,6 @@
-// Stand-in for UnityEngine (Unity engine): Resources. TextAssets come from the files under the resources root; other assets
-// are those the player registered (Runtime.RegisterResource); missing art is a blank placeholder named after its path.
+// Stand-in for UnityEngine (Unity engine): Resources. TextAssets come from the files under the resources root (a file changed
+// on disk is read again, as the editor reimports it); other assets are those the player registered (Runtime.RegisterResource);
+// missing art is a blank placeholder named after its path.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -53,7 +54,7 @@ namespace UnityEngine.StandIn
         static string root = "";
         static readonly List<(string path, Object asset)> registered = new List<(string, Object)>();
         static Dictionary<string, string> files;                 // "db/db_buildings" -> full path
-        static readonly Dictionary<string, TextAsset> textAssets = new Dictionary<string, TextAsset>();
+        static readonly Dictionary<string, (DateTime written, TextAsset asset)> textAssets = new Dictionary<string, (DateTime, TextAsset)>();
         static readonly Dictionary<(string, Type), Object> placeholders = new Dictionary<(string, Type), Object>();
 
         static readonly Type[] placeholderTypes =
@@ -109,12 +110,14 @@ namespace UnityEngine.StandIn
             return null;
         }
 
+        /// <summary>The file's text asset, read again when the file changed on disk (as the editor reimports it).</summary>
         static TextAsset TextAssetAt(string key)
         {
             if (!Files.TryGetValue(key, out var full)) return null;
-            if (textAssets.TryGetValue(key, out var ta)) return ta;
-            ta = new TextAsset(Path.GetFileNameWithoutExtension(full), File.ReadAllBytes(full));
-            textAssets[key] = ta;
+            var written = File.GetLastWriteTimeUtc(full);
+            if (textAssets.TryGetValue(key, out var loaded) && loaded.written == written) return loaded.asset;
+            var ta = new TextAsset(Path.GetFileNameWithoutExtension(full), File.ReadAllBytes(full));
+            textAssets[key] = (written, ta);
             return ta;
         }
 

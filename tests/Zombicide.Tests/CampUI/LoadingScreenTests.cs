@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Linq;
+using Player;
 using Selrolor.Zombicide.Loading.Progress;
 using Selrolor.Zombicide.UI.Loading;
 using UnityEngine;
@@ -12,9 +15,19 @@ namespace Zombicide.Tests.CampUI
     public class LoadingScreenTests
     {
         [Fact]
-        public void ProgressSliderReachesTheEndAndCompletesWhenTheLoadersAreDone()
+        public void ProgressMovesWhileTheChainRunsAndTheCampsSliderCompletesWhenTheLoadersAreDone()
         {
-            TestPlayer.Boot();
+            var player = TestPlayer.Create();
+            player.Start();
+            var start = Object.FindObjectOfType<UILoaderProgressController>().GetComponentInChildren<Slider>();
+            var shown = new List<float>();
+            Runtime.RunUntil(() => { shown.Add(start.value); return GamePlayer.ProjectLoader.IsDone; }, 300);
+
+            Assert.Equal("LoadingScene", start.gameObject.scene.name);
+            Assert.True(shown.Distinct().Count() > 2);
+            Assert.Equal(shown.OrderBy(value => value), shown);
+
+            Assert.Equal(0, player.Run(3000));
             var controller = Object.FindObjectOfType<UILoaderProgressController>();
             var slider = controller.GetComponentInChildren<Slider>();
             var completed = false;

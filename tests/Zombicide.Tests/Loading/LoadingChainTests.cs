@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using Player;
 using Selrolor.Zombicide.Backend;
@@ -6,9 +7,11 @@ using Selrolor.Zombicide.Constants;
 using Selrolor.Zombicide.Ingame;
 using Selrolor.Zombicide.Loading;
 using Selrolor.Zombicide.Tools;
+using Selrolor.Zombicide.UI.Loading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using Zombicide.Tests.CampUI;
 
 namespace Zombicide.Tests.Loading
 {
@@ -47,25 +50,41 @@ namespace Zombicide.Tests.Loading
         }
 
         [Fact]
-        public void FailingHandlerRequestsRestartAndReloadRunsTheChainAgain()
+        public void BrokenDataFileShowsTheErrorScreenWhoseButtonRunsTheChainAgain()
         {
-            var player = TestPlayer.Create();
-            player.Prepare();
-            var prefab = Resources.Load<GameObject>("ProjectContext");
-            TestPlayer.Set(prefab.GetComponentInChildren<AssetPackPreloaderLoaderHandler>(true), "assetPacksPaths", new[] { "Packs/missing" });
-            player.Launch();
+            var resources = Path.Combine(TestPlayer.NewDataFolder(), "Resources");
+            CopyDirectory(Path.Combine(TestPlayer.Repository, "src", "Resources"), resources);
+            var weapons = Path.Combine(resources, "NoPlaylive", "DB", "Entities", "weapons.json");
+            var shipped = File.ReadAllText(weapons);
+            File.WriteAllText(weapons, "[ { \"resource_type\": \"Weapon\", ");
+            var player = TestPlayer.Create(resourcesRoot: resources);
+            player.Start();
 
             Assert.Equal(2, player.Run(3000));
-            var restarter = GamePlayer.ProjectRestarter;
-            Assert.Contains("Packs/missing", restarter.LastExecption.Message);
+            var screen = Object.FindObjectOfType<UIProjectRestarterErrorTypeSwitch>();
+            var panel = screen.transform.Find("Error").gameObject;
+            Assert.True(panel.activeInHierarchy);
+            Assert.Equal(UIProjectRestarterErrorType.ProjectRestarterError, screen.Value);
             Assert.False(GamePlayer.ProjectLoader.IsDone);
+            Assert.False(Singleton<BackendManager>.Instance.IsInitialized);
 
-            TestPlayer.Set(GamePlayer.ProjectLoader.GetComponentInChildren<AssetPackPreloaderLoaderHandler>(true), "assetPacksPaths", new string[0]);
-            GamePlayer.ProjectLoader.Reload();
+            File.WriteAllText(weapons, shipped);
+            CampScreensTests.Click(panel.transform, "RestartButton");
 
-            Assert.False(restarter.IsRestartRrquested);
+            Assert.False(GamePlayer.ProjectRestarter.IsRestartRrquested);
+            Assert.False(panel.activeSelf);
             Assert.Equal(0, player.Run(3000));
             Assert.Equal("OutGameScene", player.LoadedScene);
+        }
+
+        private static void CopyDirectory(string source, string target)
+        {
+            foreach (var file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
+            {
+                var copy = Path.Combine(target, Path.GetRelativePath(source, file));
+                Directory.CreateDirectory(Path.GetDirectoryName(copy));
+                File.Copy(file, copy);
+            }
         }
     }
 }
