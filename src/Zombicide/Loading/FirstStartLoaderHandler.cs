@@ -14,7 +14,7 @@ using Zenject;
 
 namespace Selrolor.Zombicide.Loading
 {
-	public class FirstStartLoaderHandler : LoaderHandler
+	public class FirstStartLoaderHandler : LoaderHandler, IDisposable
 	{
 		private BackendData BackendData
 		{

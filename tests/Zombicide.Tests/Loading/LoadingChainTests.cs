@@ -10,6 +10,7 @@ using Selrolor.Zombicide.Tools;
 using Selrolor.Zombicide.UI.Loading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.StandIn;
 using Xunit;
 using Zombicide.Tests.CampUI;
 
@@ -36,10 +37,13 @@ namespace Zombicide.Tests.Loading
         }
 
         [Fact]
-        public void FirstStartLoadsTheFirstStoryMissionOnTheBoard()
+        public void FirstStartLoadsTheFirstStoryMissionOnTheBoardAlsoAfterARestart()
         {
             var player = TestPlayer.Create(firstStart: true);
             player.Start();
+            // the debug console's restart while the board loads, before its mission is saved
+            Runtime.RunUntil(() => GamePlayer.ProjectLoader.IsDone, 300);
+            SROptions.Current.RestartGame();
 
             Assert.Equal(0, player.Run(3000));
             Assert.Equal("BoardGameScene", player.LoadedScene);
