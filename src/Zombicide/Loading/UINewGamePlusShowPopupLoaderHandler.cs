@@ -15,7 +15,7 @@ namespace Selrolor.Zombicide.Loading {
 					return;
 				}
 
-				winManager.Open(UI.UIWindowID.new_game);
+				winManager.Enqueue(UI.UIWindowID.new_game);
 				NewGamePlusHelpers.MarkNewGamePopupAsShown();
 			}
 

@@ -10,21 +10,27 @@ namespace Zombicide.Tests.CampUI
     public class NewGamePlusTests
     {
         [Fact]
-        public void NewGameResetButtonResetsEveryPassedMission()
+        public void CampShowsTheNewGamePopupOnceEveryMissionIsPassedAndItsResetButtonResetsThem()
         {
-            var data = TestPlayer.Boot();
-            var missions = data.Chapters.GetAllMissions().ToList();
+            var folder = TestPlayer.NewDataFolder();
+            var missions = TestPlayer.Boot(folder).Chapters.GetAllMissions().ToList();
             foreach (var mission in missions)
             {
                 mission.CompleteMission().Done();
             }
             Runtime.RunUntil(() => missions.All(m => m.IsMissionPassed), 100);
-            NewGamePlusHelpers.MarkNewGamePopupAsShown();
-            var window = UIWindowsManager.Instance.Open(UIWindowID.new_game);
 
-            CampScreensTests.Click(window, "ResetButton");
+            missions = TestPlayer.Boot(folder).Chapters.GetAllMissions().ToList();
+            var windows = UIWindowsManager.Instance;
+            // the popup queued behind the daily rewards, shown once they are closed
+            var queued = !windows.IsOpened(UIWindowID.new_game);
+            CampScreensTests.Click(windows.CurrentWindow, "CloseButton");
+            var shown = Runtime.RunUntil(() => windows.IsOpened(UIWindowID.new_game), 100);
+            CampScreensTests.Click(windows.CurrentWindow, "ResetButton");
             Runtime.RunUntil(() => !missions.Any(m => m.IsMissionPassed), 100);
 
+            Assert.True(queued);
+            Assert.True(shown);
             Assert.NotEmpty(missions);
             Assert.DoesNotContain(missions, m => m.IsMissionPassed);
             Assert.False(NewGamePlusHelpers.WasNewGamePopupShown());
