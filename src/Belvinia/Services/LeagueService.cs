@@ -159,7 +159,7 @@ namespace Belvinia.Services
 			    	_processResponseAsText(request, response, body => {
 						ParseLeagueInfo(body, callback, errorCallback);
 					}, errorCallback);
-			});
+			}, errorCallback);
 		}
 
 		private void ParseLeagueInfo(string body, Action<LeagueInfo> callback, Action<Exception> error) {

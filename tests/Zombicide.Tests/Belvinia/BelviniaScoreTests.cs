@@ -56,6 +56,7 @@ namespace Zombicide.Tests.BelviniaLibrary
             var error = Fails<InvalidOperationException>((ok, fail) => leagues.SubmitScore(cid.id, app, 10, s => ok(), fail));
             Assert.Equal("/invalid-operation/not-qualified", error.Type);
             Fails<BaseException>((ok, fail) => leagues.GetLeagueInfo(cid.id, app, i => ok(), fail));
+            Fails<UndefinedObjectException>((ok, fail) => leagues.GetLeagueInfo(System.Guid.NewGuid().ToString("N"), app, i => ok(), fail));
         }
     }
 }
