@@ -75,8 +75,18 @@ namespace Player
             Set(blocker, "uiBloker", blockerLayer.transform);
             Child(canvas, "UIPurchaseShowPopupAction").AddComponent<UIPurchaseShowPopupAction>();
 
+            // the New Game+ popup over the camp, whose chapters its reset refreshes: a window prefab that the group references
+            // without preloading it, so the manager loads it when it is opened, before it has taken the scene's windows
+            var newGame = Window(Runtime.CreateAsset("NewGamePopup"), UIWindowID.new_game, isFullScreen: false);
+            var reset = Button(newGame, "ResetButton");
+            reset.gameObject.AddComponent<UIResetMissionsProgressAction>();
+            Wire(reset);
+            CloseButton(newGame, UIWindowID.new_game);
+            var newGameReference = new UIWindowsGroup.WindowsReference();
+            Set(newGameReference, "_windowPrefab", newGame.GetComponent<UIWindowComponent>());
+
             var group = Child(canvas, "Windows");
-            Set(group.AddComponent<UIWindowsGroup>(), "_windows", new UIWindowsGroup.WindowsReference[0]);
+            Set(group.AddComponent<UIWindowsGroup>(), "_windows", new[] { newGameReference });
 
             // the camp's screen stays open under the popups without counting as an opened window (a dumb window)
             var camp = Window(group, UIWindowID.camp, startsAsOpen: true, isDumbWindow: true);
@@ -100,13 +110,6 @@ namespace Player
             Set(campSettings.gameObject.AddComponent<UIOpenWindowAction>(), "_windowId", UIWindowID.settings);
             Set(campSettings.gameObject.AddComponent<UITutorialTargetStatic>(), "id", CAMP_SETTINGS_TARGET);
             Wire(campSettings);
-
-            // the New Game+ popup over the camp, whose chapters its reset refreshes
-            var newGame = Window(group, UIWindowID.new_game, isFullScreen: false);
-            var reset = Button(newGame, "ResetButton");
-            reset.gameObject.AddComponent<UIResetMissionsProgressAction>();
-            Wire(reset);
-            CloseButton(newGame, UIWindowID.new_game);
 
             foreach (var id in new[] { UIWindowID.daily_rewards, UIWindowID.daily_rewards_trial })
             {

@@ -15,7 +15,7 @@ namespace Selrolor.Zombicide.Loading {
 					return;
 				}
 
-				winManager.Enqueue(UI.UIWindowID.new_game);
+				winManager.Open(UI.UIWindowID.new_game);
 				NewGamePlusHelpers.MarkNewGamePopupAsShown();
 			}
 

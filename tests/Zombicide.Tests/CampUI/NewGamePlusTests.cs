@@ -22,14 +22,10 @@ namespace Zombicide.Tests.CampUI
 
             missions = TestPlayer.Boot(folder).Chapters.GetAllMissions().ToList();
             var windows = UIWindowsManager.Instance;
-            // the popup queued behind the daily rewards, shown once they are closed
-            var queued = !windows.IsOpened(UIWindowID.new_game);
-            CampScreensTests.Click(windows.CurrentWindow, "CloseButton");
-            var shown = Runtime.RunUntil(() => windows.IsOpened(UIWindowID.new_game), 100);
+            var shown = windows.IsOpened(UIWindowID.new_game);
             CampScreensTests.Click(windows.CurrentWindow, "ResetButton");
             Runtime.RunUntil(() => !missions.Any(m => m.IsMissionPassed), 100);
 
-            Assert.True(queued);
             Assert.True(shown);
             Assert.NotEmpty(missions);
             Assert.DoesNotContain(missions, m => m.IsMissionPassed);
