@@ -17,7 +17,6 @@ namespace Zombicide.Tests.Board
         {
             TestPlayer.Boot();
             SceneManager.SetActiveScene(SceneManager.CreateScene("LevelEditor"));
-            var editor = new GameObject("LevelEditor");
             var loader = new LevelEditorGameLogicLoader();
             BoardGame.Errors.Clear();
             Application.logMessageReceived += BoardGame.Collect;
@@ -29,7 +28,7 @@ namespace Zombicide.Tests.Board
 
             Application.logMessageReceived -= BoardGame.Collect;
             BoardGame.AssertNoErrors();
-            Assert.True(editor != null);
+            Assert.True(SceneManager.GetSceneByName("LevelEditor").isLoaded);
             Assert.Single(Enumerable.Range(0, SceneManager.sceneCount).Select(SceneManager.GetSceneAt), x => x.name == "BoardGame");
             Assert.Equal("BoardGame", BoardGameController.Instance.gameObject.scene.name);
             Assert.Single(Object.FindObjectsOfType<BoardGameController>());
