@@ -1,6 +1,4 @@
-/// <summary>
-/// Attack animation of a weapon (weapon property anim_info.anim_type)
-/// </summary>
+// Read from the weapon property anim_info.anim_type
 public enum AttackAnimType
 {
     melee_single,

@@ -14,15 +14,10 @@ using Selrolor.Zombicide.Ingame.Tutorial;
 using Selrolor.Zombicide.Tools;
 using UnityEngine;
 
-/// <summary>
-/// Saves the board game (session, board state, survivors, zombies, in-game tutorial) into the backend's auto-save
-/// at the start and at the end of each game turn, and hands the saved state to a resumed game
-/// </summary>
 public class AutoSaveManager
 {
 	#region Data
 
-	/// <summary>What one auto-save holds</summary>
 	public class AutoSaveData
 	{
 		public AutoSaveSessionData session;
@@ -32,7 +27,6 @@ public class AutoSaveManager
 		public AutoSaveTutorialData tutorial;
 	}
 
-	/// <summary>Writes vectors as their two coordinates</summary>
 	private class Vector2Converter : JsonConverter
 	{
 		public override bool CanConvert(Type objectType)
@@ -86,9 +80,6 @@ public class AutoSaveManager
 
 	#endregion
 
-	/// <summary>
-	/// Reads the backend's auto-save: it is resumed when it belongs to the mission (or when no mission is given)
-	/// </summary>
 	public AutoSaveManager(string missionId)
 	{
 		var saved = ReadBackendSave();
@@ -121,7 +112,6 @@ public class AutoSaveManager
 
 	public bool IsSaving { get; private set; }
 
-	/// <summary>How many saves were written by this game</summary>
 	public int SavesCount { get; private set; }
 
 	private static IBackendAutoSave BackendAutoSave
@@ -157,7 +147,6 @@ public class AutoSaveManager
 		return _savedData != null ? _savedData.zombies : null;
 	}
 
-	/// <summary>The auto-save that the backend holds, or null</summary>
 	public static AutoSaveData ReadBackendSave()
 	{
 		var autoSave = BackendAutoSave;
@@ -181,7 +170,6 @@ public class AutoSaveManager
 
 	#region Saving
 
-	/// <summary>Writes the current state of the board game</summary>
 	public IPromise Save()
 	{
 		var game = BoardGameController.Instance;
@@ -193,20 +181,17 @@ public class AutoSaveManager
 		return Write();
 	}
 
-	/// <summary>Writes again the state whose saving failed</summary>
 	public IPromise RetrySave()
 	{
 		return _pendingData != null ? Write() : Save();
 	}
 
-	/// <summary>Gives up the state whose saving failed</summary>
 	public void SkipSave()
 	{
 		_pendingData = null;
 		if (OnSaveSkip != null) OnSaveSkip();
 	}
 
-	/// <summary>Drops the auto-save (the mission is over and passed to the backend)</summary>
 	public IPromise RemoveSave()
 	{
 		var autoSave = BackendAutoSave;

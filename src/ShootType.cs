@@ -1,6 +1,4 @@
-/// <summary>
-/// How a ranged weapon shoots (weapon property anim_info.shoot_type)
-/// </summary>
+// Read from the weapon property anim_info.shoot_type
 public enum ShootType
 {
     single,

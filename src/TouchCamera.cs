@@ -2,10 +2,6 @@ using UnityEngine;
 
 namespace Selrolor
 {
-    /// <summary>
-    /// Camera moved by the player: dragged with one finger (or the mouse) and zoomed with two fingers, kept within
-    /// the bounds and sizes its subclass gives; nothing moves while the pointer is over the user interface
-    /// </summary>
     [RequireComponent(typeof(Camera))]
     public abstract class TouchCamera : MonoBehaviour
     {
@@ -19,13 +15,12 @@ namespace Selrolor
         protected abstract float MinY { get; }
         protected abstract float MaxY { get; }
 
-        /// <summary>Smallest orthographic size (closest zoom)</summary>
+        // Orthographic sizes: the smaller, the closer the zoom
         protected abstract float CameraMinSize { get; }
 
-        /// <summary>Largest orthographic size (farthest zoom)</summary>
         protected abstract float CameraMaxSize { get; }
 
-        /// <summary>Smallest change of size a pinch applies</summary>
+        // Smallest change of size a pinch applies
         protected abstract float CameraMinJumpSize { get; }
 
         protected abstract bool IsPointerOverUIOBject { get; }

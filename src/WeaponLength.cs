@@ -1,6 +1,4 @@
-/// <summary>
-/// Length of a weapon held by a survivor (weapon property anim_info.length)
-/// </summary>
+// Read from the weapon property anim_info.length
 public enum WeaponLength
 {
     none,

@@ -2,9 +2,7 @@ using System;
 
 namespace Selrolor.Zombicide
 {
-	/// <summary>
-	/// Script execution order of a component (the lower, the earlier its Awake, Start and Update run)
-	/// </summary>
+	// The lower the order, the earlier Awake, Start and Update run
 	[AttributeUsage(AttributeTargets.Class, Inherited = false)]
 	public sealed class ScriptExecutionOrderAttribute : Attribute
 	{

@@ -2,18 +2,12 @@ using System;
 
 namespace Selrolor.Zombicide.Constants
 {
-    /// <summary>
-    /// Constants and enums related to the camp's buildings. A building's id is "bu_" and its name.
-    /// </summary>
     public static class ConstantsBuildings
     {
         public const string ID_PREFIX = "bu_";
 
         public enum Building { city_hall, hospital, training_ground, workshop, farm, market }
 
-        /// <summary>
-        /// Groups of buildings: the city hall, the producing buildings, the buildings that upgrade survivors and weapons, the hospital.
-        /// </summary>
         public enum Group { city_hall, production, upgrade, hospital }
 
         public static Building GetBuildingById(string id)

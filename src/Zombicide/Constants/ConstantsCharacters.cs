@@ -1,17 +1,11 @@
 namespace Selrolor.Zombicide.Constants
 {
-    /// <summary>
-    /// Constants and enums related to survivors. A survivor's id is "ch_" and its name.
-    /// </summary>
     public static class ConstantsCharacters
     {
         public const string ID_PREFIX = "ch_";
 
         public enum Character { amy, wanda, josh, doug, derek, elsa, james, joe, neema, ned, tiff, belle, louise, phil, shannon, jane, parker, raoul, julien, mitch }
 
-        /// <summary>
-        /// How a survivor is obtained.
-        /// </summary>
         public enum CharacterObtainingType { Regular, PlayRealReward, DLC }
 
         public static Character GetCharacterById(string id)

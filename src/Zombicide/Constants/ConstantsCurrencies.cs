@@ -2,11 +2,6 @@ using System;
 
 namespace Selrolor.Zombicide.Constants
 {
-    /// <summary>
-    /// Constants and enums related to currencies. The standard currencies' ids are "mn_" and their names; the
-    /// currencies of characters (pieces of a survivor) are "cc_" (from gachas) or "cf_" (free) ids; keys of gachas and
-    /// weapons are "gk_" and "wk_" ids.
-    /// </summary>
     public static class ConstantsCurrencies
     {
         public const string ID_PREFIX = "mn_";
@@ -19,14 +14,8 @@ namespace Selrolor.Zombicide.Constants
 
         public enum Group { currencies, characters, keys }
 
-        /// <summary>
-        /// Named groups of currencies.
-        /// </summary>
         public static class Groups
         {
-            /// <summary>
-            /// The standard currencies (food, money, gold, ...).
-            /// </summary>
             public const Group Standard = Group.currencies;
         }
 

@@ -1,8 +1,5 @@
 namespace Selrolor.Zombicide.Constants
 {
-    /// <summary>
-    /// Constants and enums related to what survivors say during a mission. A speech type's id is its name.
-    /// </summary>
     public static class ConstantsIngameSpeeches
     {
         public enum Type

@@ -2,9 +2,6 @@ using Selrolor.Zombicide.Loading.Progress;
 
 namespace Selrolor.Zombicide.Constants
 {
-	/// <summary>
-	/// Loading parts of the project loader, in the order of its handlers
-	/// </summary>
 	public static class ConstantsLoading
 	{
 		public static readonly LoaderProgressPartInformation PART_03_CLEARMEMORY = new LoaderProgressPartInformation("PART_03_CLEARMEMORY", LoaderProgressPartType.Time, 0.5f);
@@ -26,9 +23,7 @@ namespace Selrolor.Zombicide.Constants
 			PART_09_ASSETBUNDLES, PART_10_FILES, PART_11_ASSETPACKS, PART_12_BACKEND, PART_13_STATICDATAMEMORYCLEAR, PART_LOCKER
 		};
 
-		/// <summary>
-		/// Part by its name (a handler's serialized loaderPartReason); unknown names give the default (no part)
-		/// </summary>
+		// name: a handler's serialized loaderPartReason
 		public static LoaderProgressPartInformation GetLoaderProgressPartInformation(string name)
 		{
 			for (var i = 0; i < PARTS_BY_NAME.Length; i++)

@@ -1,10 +1,6 @@
 namespace Selrolor.Zombicide.Constants
 {
-    /// <summary>
-    /// Constants and enums related to missions. A mission's id is "ms_", its type ("story" or "scavenge"), its chapter's
-    /// number and difficulty level and its number ("ms_story_1_1_1"); its length and goal type are the "length" and
-    /// "goal_type" of its data.
-    /// </summary>
+    // Length and goal type are the "length" and "goal_type" of a mission's data
     public static class ConstantsMissions
     {
         public enum Length { undefined, small, medium, big }

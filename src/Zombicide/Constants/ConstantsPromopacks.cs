@@ -1,8 +1,5 @@
 namespace Selrolor.Zombicide.Constants
 {
-    /// <summary>
-    /// Constants and enums related to the layouts of promotion packs. A layout's id is its name.
-    /// </summary>
     public static class ConstantsPromopacks
     {
         public enum Promopacks { promo, starter, character }

@@ -1,8 +1,5 @@
 namespace Selrolor.Zombicide.Constants
 {
-	/// <summary>
-	/// Scenes of the project
-	/// </summary>
 	public static class ConstantsScenes
 	{
 		public enum Scene
@@ -14,9 +11,6 @@ namespace Selrolor.Zombicide.Constants
 			BoardGame
 		}
 
-		/// <summary>
-		/// Scene name as the scene manager knows it
-		/// </summary>
 		public static string GetSceneName(Scene scene)
 		{
 			return scene.ToString();

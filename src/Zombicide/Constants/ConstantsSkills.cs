@@ -1,9 +1,6 @@
 namespace Selrolor.Zombicide.Constants
 {
-    /// <summary>
-    /// Constants and enums related to skills. A skill's id (the "group" of the skills' data) is "sk_" and its name;
-    /// a skill mode's id is its name.
-    /// </summary>
+    // A skill's id ("sk_" and its name) is the "group" of the skills' data
     public static class ConstantsSkills
     {
         public const string ID_PREFIX = "sk_";

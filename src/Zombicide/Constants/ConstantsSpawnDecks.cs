@@ -2,10 +2,7 @@ using System;
 
 namespace Selrolor.Zombicide.Constants
 {
-    /// <summary>
-    /// Constants related to spawn decks. A card's zombie id is the zombie's type ("walker", "runner", "fatty",
-    /// "abomination", "abomb"), preceded by its species and "_" for other species than the standard one ("toxic_walker").
-    /// </summary>
+    // A card's zombie id is its type, preceded by its species and "_" unless standard ("walker", "toxic_walker")
     public static class ConstantsSpawnDecks
     {
         private const string SEPARATOR = "_";

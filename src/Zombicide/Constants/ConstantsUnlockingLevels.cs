@@ -1,9 +1,6 @@
 namespace Selrolor.Zombicide.Constants
 {
-    /// <summary>
-    /// Constants and enums related to unlocking levels (features the player unlocks by passing missions).
-    /// An unlocking level's id is "ul_" and its type; its type is also the "type" of its data.
-    /// </summary>
+    // The type is also the "type" of an unlocking level's data
     public static class ConstantsUnlockingLevels
     {
         public const string ID_PREFIX = "ul_";

@@ -3,9 +3,6 @@ using UnityEngine.Events;
 
 namespace Selrolor.Zombicide.Dialogues
 {
-  /// <summary>
-  /// Part of a dialog message (bubble, character) shown while its message is displayed
-  /// </summary>
   public class DialogMessageEntity : MonoBehaviour
   {
     [SerializeField]

@@ -14,18 +14,11 @@ using Zenject;
 
 namespace Selrolor.Zombicide.Ingame
 {
-	/// <summary>
-	/// Builds the board of the mission bound into the scene (or of the auto-saved one): reads the mission's in-game
-	/// settings, instantiates its level, sets up zones, connections, doors and tokens, places the team's survivors and
-	/// the starting zombies (or the saved board), inits the UI and the board controller (of the game logic scene
-	/// "BoardGame", waited for) and starts the game
-	/// </summary>
 	public class BoardGameSetuper : MonoBehaviour
 	{
-		/// <summary>Resources folder of the levels: a level is the prefab named by the mission's settings</summary>
 		public const string LEVELS_RESOURCES_PATH = "Levels/";
 
-		/// <summary>Distance under which a saved position names a token</summary>
+		// A saved position within this distance names a token
 		private const float SAVED_POSITION_TOLERANCE = 0.1f;
 
 		[SerializeField] private BoardCharacter _characterPrefab;
@@ -151,7 +144,6 @@ namespace Selrolor.Zombicide.Ingame
 			return level;
 		}
 
-		/// <summary>Zones (street zones merged), their tiles and the connections between them</summary>
 		private void SetUpBoard()
 		{
 			foreach (var zone in FindObjectsOfType<BoardZone>().ToList())
@@ -174,7 +166,7 @@ namespace Selrolor.Zombicide.Ingame
 			}
 		}
 
-		/// <summary>The buildings behind the doors (found once the survivors stand on the board), doors open at start</summary>
+		// Once the survivors stand on the board: the buildings found and the doors open at start depend on them
 		private void SetUpDoors()
 		{
 			foreach (var door in BoardInfoHolder.AllMapDoors)
@@ -216,7 +208,6 @@ namespace Selrolor.Zombicide.Ingame
 
 		#region Survivors
 
-		/// <summary>The mission's team (the saved survivors when resuming), as board characters</summary>
 		private List<BoardCharacter> CreateCharacters()
 		{
 			var characters = new List<BoardCharacter>();

@@ -5,10 +5,6 @@ using UnityEngine;
 
 namespace Selrolor.Zombicide.Ingame
 {
-	/// <summary>
-	/// Moves the board camera: to a target, along a survivor's move, over a set of positions (zooming out to show
-	/// them all), back to the default zoom, and shakes it
-	/// </summary>
 	[RequireComponent(typeof(Camera))]
 	public class CameraMover : MonoBehaviour
 	{
@@ -56,7 +52,6 @@ namespace Selrolor.Zombicide.Ingame
 			});
 		}
 
-		/// <summary>Follows a survivor's move: to the middle of both zones</summary>
 		public void MoveBehavior(BoardZone from, BoardZone to)
 		{
 			if (from == null || to == null)
@@ -66,7 +61,6 @@ namespace Selrolor.Zombicide.Ingame
 			MoveToTarget((from.GetPosition() + to.GetPosition()) * 0.5f);
 		}
 
-		/// <summary>Centers the positions; with adjustZoom the view is sized to show them all</summary>
 		public void ShowAllPositions(Vector2[] positions, bool adjustZoom = true, Action callback = null)
 		{
 			if (positions == null || positions.Length == 0)

@@ -2,9 +2,7 @@ using Selrolor.Zombicide.Ingame.Map;
 
 namespace Selrolor.Zombicide.Ingame
 {
-	/// <summary>
-	/// Reads the actions that ActionsInfoSetuper last stored in the board's zones for a survivor
-	/// </summary>
+	// Reads what ActionsInfoSetuper last stored in the zones
 	public static class CharacterActionsHelpers
 	{
 		public static bool IsActionPossibleToDo(ActionType actionType)

@@ -5,25 +5,19 @@ using Selrolor.Zombicide.Ingame.Map;
 
 namespace Selrolor.Zombicide.Ingame
 {
-	/// <summary>
-	/// Lines of sight on the board: straight along the streets through open connections in the four directions,
-	/// one zone into a building, and to the open neighbours of a building zone
-	/// </summary>
 	public static class FieldOfViewHelpers
 	{
-		/// <summary>The zones seen from the zone that hold survivors the zombies go for, nearest first</summary>
 		public static List<BoardZone> GetZonesWithVisibleCharacters(BoardZone zone)
 		{
 			return GetVisibleZones(zone).Where(HasTargetCharacters).ToList();
 		}
 
-		/// <summary>The nearest zone seen from the zone that holds survivors the zombies go for, or null</summary>
 		public static BoardZone GetZoneWithVisibleCharacter(BoardZone zone)
 		{
 			return GetZonesWithVisibleCharacters(zone).FirstOrDefault();
 		}
 
-		/// <summary>The zones seen from the zone (itself excluded), nearest first</summary>
+		// Nearest first, the zone itself excluded
 		public static List<BoardZone> GetVisibleZones(BoardZone zone)
 		{
 			var visible = new List<BoardZone>();

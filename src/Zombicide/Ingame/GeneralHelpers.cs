@@ -7,15 +7,10 @@ using UnityEngine;
 
 namespace Selrolor.Zombicide.Ingame
 {
-	/// <summary>
-	/// Board queries shared by the board code: zones and tiles under a point, places in zones, connections, colors
-	/// </summary>
 	public static class GeneralHelpers
 	{
-		/// <summary>Layer mask of the zones' colliders (layer 8)</summary>
 		public const int ZONES_LAYER_MASK = 1 << 8;
 
-		/// <summary>Layer mask of the tiles' colliders (layer 13)</summary>
 		public const int TILES_LAYER_MASK = 1 << 13;
 
 		private static readonly Color BLUE_DANGER_COLOR = new Color(0.13f, 0.55f, 0.93f);
@@ -35,9 +30,7 @@ namespace Selrolor.Zombicide.Ingame
 			return collider != null ? collider.GetComponent<BoardTile>() : null;
 		}
 
-		/// <summary>
-		/// Takes a free spot of the zone for the actor; success is false when the zone is full (the zone's center is returned)
-		/// </summary>
+		// When the zone is full, success is false and the zone's center is returned
 		public static Vector2 FindRandomPlaceInZone(BoardZone zone, IBoardActor actor, out bool success)
 		{
 			if (zone == null || zone.zonePosManager == null)
@@ -49,9 +42,6 @@ namespace Selrolor.Zombicide.Ingame
 			return zone.zonePosManager.GetPositionInZone(actor, out success);
 		}
 
-		/// <summary>
-		/// Takes a free spot of the zone for a zombie, preferring the half of the zone that is closer to where it comes from
-		/// </summary>
 		public static Vector2 FindPlaceInCloserHalfOfZone(BoardZone zone, IBoardActor actor, Vector3 comingFrom, out bool success)
 		{
 			if (zone == null || zone.zonePosManager == null)
@@ -62,9 +52,6 @@ namespace Selrolor.Zombicide.Ingame
 			return zone.zonePosManager.GetPositionForZombieInCloserHalfOfZone(actor, comingFrom, out success);
 		}
 
-		/// <summary>
-		/// The two points of the connection between neighbouring zones: the point on the first zone's side, then the second's
-		/// </summary>
 		public static void GetConnectionBetweenZones(BoardZone from, BoardZone to, out Vector3 fromPoint, out Vector3 toPoint)
 		{
 			foreach (var neighbor in from.GetNeighbors())
@@ -91,7 +78,7 @@ namespace Selrolor.Zombicide.Ingame
 			}
 		}
 
-		/// <summary>The danger color a little lighter, as the UI shows it over dark panels</summary>
+		// Lighter, as the UI shows it over dark panels
 		public static Color GetUIColorByDanger(DangerLevel dangerLevel)
 		{
 			return Color.Lerp(GetColorByDanger(dangerLevel), Color.white, 0.2f);
@@ -109,7 +96,6 @@ namespace Selrolor.Zombicide.Ingame
 			}
 		}
 
-		/// <summary>Whether killing the zombie counts for the current goal (kill all, kill n of some kinds, clear an area)</summary>
 		public static bool IsZombieMissionGoalRelated(IMissionGoal goal, BoardZombie zombie)
 		{
 			if (goal == null || zombie == null)

@@ -3,9 +3,6 @@ using UnityEngine;
 
 namespace Selrolor.Zombicide.Ingame
 {
-	/// <summary>
-	/// Turns touches and mouse drags on the board into swipes (the dice roller is thrown by a side swipe, closed by a down swipe)
-	/// </summary>
 	public class InputManager : MonoBehaviour
 	{
 		private const float MIN_SWIPE_DISTANCE = 50f;
@@ -15,7 +12,6 @@ namespace Selrolor.Zombicide.Ingame
 		private Vector2 _pressPosition;
 		private bool _pressed;
 
-		/// <summary>Raises a swipe as if the player made it</summary>
 		public static void Swipe(SwipeDirection direction)
 		{
 			if (OnSwipe != null)

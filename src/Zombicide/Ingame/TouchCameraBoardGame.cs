@@ -3,9 +3,6 @@ using UnityEngine;
 
 namespace Selrolor.Zombicide.Ingame
 {
-	/// <summary>
-	/// Lets the player drag the board camera within the board's bounds
-	/// </summary>
 	[RequireComponent(typeof(Camera))]
 	public class TouchCameraBoardGame : MonoBehaviour
 	{
@@ -17,7 +14,6 @@ namespace Selrolor.Zombicide.Ingame
 
 		public bool IsInitialized { get; private set; }
 
-		/// <summary>Measures the board from its zones</summary>
 		public void Init()
 		{
 			_camera = GetComponent<Camera>();

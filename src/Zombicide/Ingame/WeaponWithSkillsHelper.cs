@@ -4,10 +4,7 @@ using UnityEngine;
 
 namespace Selrolor.Zombicide.Ingame
 {
-	/// <summary>
-	/// Weapon stats as a survivor uses them: with the survivor's skills (through the rank, which on the board
-	/// answers only the skills unlocked at the danger level), level bonuses and dual wielding
-	/// </summary>
+	// On the board, a character's rank answers only the skills unlocked at the danger level
 	public static class WeaponWithSkillsHelper
 	{
 		#region Hands and dual wielding
@@ -17,7 +14,6 @@ namespace Selrolor.Zombicide.Ingame
 			return characterHands != null ? characterHands.LeftHandWeapon : null;
 		}
 
-		/// <summary>The right hand's weapon, only when the character's level lets it use two hands</summary>
 		public static IWeapon GetRightWeapon(ICharacterLevel characterLevel, ICharacterHands characterHands)
 		{
 			if (characterHands == null || characterLevel == null || characterLevel.Stats == null || !characterLevel.Stats.TwoHands)
@@ -27,10 +23,6 @@ namespace Selrolor.Zombicide.Ingame
 			return characterHands.RightHandWeapon;
 		}
 
-		/// <summary>
-		/// Two weapons fire together: two hands, a weapon in each, and either the same dual weapon twice or
-		/// two melee (ambidextrous) or two ranged (ambidextrous_range) weapons
-		/// </summary>
 		public static bool IsDualActive(ICharacterRank characterRank, ICharacterLevel characterLevel, IWeapon leftWeapon, IWeapon rightWeapon)
 		{
 			if (characterLevel == null || characterLevel.Stats == null || !characterLevel.Stats.TwoHands)
@@ -70,7 +62,7 @@ namespace Selrolor.Zombicide.Ingame
 			return IsDualActive(character.Rank, character.Level, GetLeftWeapon(character.Level, character.Hands), GetRightWeapon(character.Level, character.Hands));
 		}
 
-		/// <summary>With dual wielding one weapon card stands for both: the hand holding the higher level weapon</summary>
+		// With dual wielding one weapon card stands for both hands
 		public static Hand UsedHandWhenDualActive(ICharacter character)
 		{
 			var left = character.Hands.LeftHandWeapon;
@@ -123,7 +115,7 @@ namespace Selrolor.Zombicide.Ingame
 			return AccuracyWithSkills(weapon, character != null ? character.Rank : null);
 		}
 
-		/// <summary>Chance of a die to open a door or break a barricade (breakin: always)</summary>
+		// Chance of a die to open a door or break a barricade
 		public static float OpenAccuracyWithSkills(this IWeapon weapon, ICharacter character)
 		{
 			var stats = Stats(weapon);
@@ -138,7 +130,6 @@ namespace Selrolor.Zombicide.Ingame
 			return Mathf.Clamp01(stats.OpenDoorAccuracy);
 		}
 
-		/// <summary>The weapon's damage with the character level's bonus and plus_damage</summary>
 		public static int DamageWithSkills(IWeapon weapon, ICharacterRank characterRank, ICharacterLevel characterLevel)
 		{
 			var stats = Stats(weapon);
@@ -161,10 +152,7 @@ namespace Selrolor.Zombicide.Ingame
 			return stats == null ? 0 : stats.MaxRange;
 		}
 
-		/// <summary>
-		/// Whether an attack with the weapon is a ranged one (it may hit survivors in the target zone);
-		/// a gunblade used in its own zone strikes as a melee weapon
-		/// </summary>
+		// A ranged attack may hit the survivors in the target zone
 		public static bool IsWeaponRange(IWeapon weapon, ICharacter character, bool attackInSameZone)
 		{
 			var stats = Stats(weapon);
@@ -175,7 +163,6 @@ namespace Selrolor.Zombicide.Ingame
 			return !(stats.Gunblade && attackInSameZone);
 		}
 
-		/// <summary>Doors open without a roll: a weapon that always opens, or the breakin skill</summary>
 		public static bool IsWeaponInstantOpening(IWeapon weapon, ICharacter character)
 		{
 			var stats = Stats(weapon);
@@ -200,7 +187,6 @@ namespace Selrolor.Zombicide.Ingame
 			return characterRank != null && characterRank.TryGetSkill(skill) != null;
 		}
 
-		/// <summary>The skill's value (at least 1) when the character has it, else 0</summary>
 		private static int SkillValue(ICharacterRank characterRank, ConstantsSkills.Skill skill)
 		{
 			var found = characterRank != null ? characterRank.TryGetSkill(skill) : null;

@@ -4,15 +4,12 @@ using UnityEngine;
 
 namespace Selrolor.Zombicide.Ingame
 {
-	/// <summary>
-	/// How much a zone matters for the camera: the positions to show in it and their summed weight
-	/// </summary>
+	// How much a zone matters for the camera
 	public class ZoneImportanceData
 	{
-		/// <summary>Weight of a survivor position (tuned from the debug options)</summary>
+		// Weights of survivor and zombie positions, tuned from the debug options
 		public static float CharacterImportance = 1f;
 
-		/// <summary>Weight of a zombie position (tuned from the debug options)</summary>
 		public static float ZombieImportance = 1f;
 
 		public ZoneImportanceData(BoardZone zone)

@@ -2,9 +2,6 @@ using UnityEngine;
 
 namespace Selrolor.Zombicide.Tools
 {
-	/// <summary>
-	/// Component that has one instance: the first one awakened, or the one found in the scenes
-	/// </summary>
 	public abstract class Singleton<T> : MonoBehaviour where T : Singleton<T>
 	{
 		private static T instance;

@@ -5,27 +5,17 @@ using UnityEngine.Events;
 
 namespace Selrolor.Zombicide.Types
 {
-	/// <summary>
-	/// Event component: when it happens, executes the actions of its object and of its children
-	/// (down to a child that has an event of its own) and notifies its listeners
-	/// </summary>
 	public abstract class BasicEvent : MonoBehaviour, IUICallback
 	{
 		private static readonly List<BasicAction> reusableActions = new List<BasicAction>();
 
 		public event UnityAction<IUICallback> OnExecute;
 
-		/// <summary>
-		/// Executes the actions of the active objects
-		/// </summary>
 		public void Execute()
 		{
 			this.Execute(false);
 		}
 
-		/// <summary>
-		/// Executes the actions, those of inactive objects too when asked
-		/// </summary>
 		protected virtual void Execute(bool includeInactive)
 		{
 			var actions = new List<BasicAction>();

@@ -3,9 +3,6 @@ using UnityEngine;
 
 namespace Selrolor.Zombicide.Types
 {
-    /// <summary>
-    /// Where and what to instantiate: a prefab, placed at a position and put under a parent (both optional)
-    /// </summary>
     [Serializable]
     public class InstantiationSlot
     {
@@ -15,9 +12,6 @@ namespace Selrolor.Zombicide.Types
 
         public Transform position;
 
-        /// <summary>
-        /// Instantiates the prefab in the slot (null when there is no prefab)
-        /// </summary>
         public Transform Instantiate()
         {
             if (this.prefab == null)

@@ -13,12 +13,6 @@ using Zenject;
 
 namespace Selrolor.Zombicide.Ingame.Characters
 {
-	/// <summary>
-	/// A survivor's attack on a zone: the weapon (the chosen one, or the other hand), the dice roll with reroll and
-	/// dual weapons (DiceRollingManager), then the hits: a ranged attack hits the other survivors standing in the
-	/// zone first (unless steady hand; not low profile ones), then the zombies; with several zombies left the
-	/// player picks the target of each hit on the board
-	/// </summary>
 	public class AttackAction : IBoardGameAction
 	{
 		[Serializable]
@@ -85,7 +79,7 @@ namespace Selrolor.Zombicide.Ingame.Characters
 			_diceRollingManager.ShowDiceRoller(_weapon, _itemInfo, ActionType.Combat, RollResultConfirmed);
 		}
 
-		/// <summary>The dice roller was closed before throwing</summary>
+		// The dice roller was closed before throwing
 		public void CancelAttack()
 		{
 			_diceRollingManager.WeaponSwithced -= WeaponSwitched;
@@ -180,7 +174,6 @@ namespace Selrolor.Zombicide.Ingame.Characters
 			_hitsCoroutine = _actionManager.CorutinesHandler.StartCoroutine(ResolveHits());
 		}
 
-		/// <summary>The damage of one hit: a regular share of the weapon's damage with skills, or its critical damage</summary>
 		private int HitDamage(out bool critical)
 		{
 			critical = false;

@@ -2,9 +2,7 @@ using UnityEngine;
 
 namespace Selrolor.Zombicide.Ingame.Characters
 {
-	/// <summary>
-	/// The body part sprites of a survivor's board (and camp) figure, one asset a survivor
-	/// </summary>
+	// One asset per survivor, used on the board and in the camp
 	public class CharacterInGameSprites : ScriptableObject
 	{
 		public Sprite arm_down_L;

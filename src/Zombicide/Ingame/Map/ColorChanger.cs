@@ -2,9 +2,6 @@ using UnityEngine;
 
 namespace Selrolor.Zombicide.Ingame.Map
 {
-	/// <summary>
-	/// Tints the sprites of a token (an objective takes its goal's color)
-	/// </summary>
 	public class ColorChanger : MonoBehaviour
 	{
 		[SerializeField] private SpriteRenderer[] _renderers;

@@ -3,9 +3,7 @@ using UnityEngine;
 
 namespace Selrolor.Zombicide.Ingame.Map
 {
-	/// <summary>
-	/// What the selected survivor can do in this zone (filled by ActionsInfoSetuper) and the zone's on-board button
-	/// </summary>
+	// actionsInfo is filled by ActionsInfoSetuper
 	public class ZoneActionManager : MonoBehaviour
 	{
 		[SerializeField] private OnBoardZone _zoneButton;

@@ -3,9 +3,6 @@ using UnityEngine;
 
 namespace Selrolor.Zombicide.Ingame.UI
 {
-	/// <summary>
-	/// The icons, button sprites and colors of the action types, for the board and the UI
-	/// </summary>
 	public class ActionsIconsHolder : MonoBehaviour
 	{
 		[Serializable]

@@ -5,10 +5,6 @@ using UnityEngine.UI;
 
 namespace Selrolor.Zombicide.Ingame.UI
 {
-	/// <summary>
-	/// The dice roller panel: the weapon's odds, the dice to throw (a side swipe throws them), their results,
-	/// the reroll and confirm buttons and the reload cost
-	/// </summary>
 	public class DiceRollerUI : MonoBehaviour
 	{
 		private const float DICE_ANIMATION_DURATION = 1f;
@@ -37,7 +33,7 @@ namespace Selrolor.Zombicide.Ingame.UI
 
 		public Action OnRerollButtonClicked { get; set; }
 
-		/// <summary>A tutorial step may keep the roller open</summary>
+		// A tutorial step may keep the roller open
 		public bool ClosingNotAllowed { get; set; }
 
 		public bool IsDisplayed { get; private set; }
@@ -135,7 +131,6 @@ namespace Selrolor.Zombicide.Ingame.UI
 			SetActive(_reloadAction, false);
 		}
 
-		/// <summary>Rolls the dice on screen, shows the results, then calls back</summary>
 		public void StartDicesAnimation(bool[] results, Action onResultShowed)
 		{
 			LastResults = results;

@@ -4,9 +4,6 @@ using UnityEngine;
 
 namespace Selrolor.Zombicide.Ingame.UI
 {
-	/// <summary>
-	/// The healing effect shown over a zone when a medic heals the survivors there; it removes itself
-	/// </summary>
 	public class OnBoardMedicEffect : MonoBehaviour
 	{
 		[SerializeField] private float _duration = 1f;

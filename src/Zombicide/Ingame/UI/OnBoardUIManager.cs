@@ -5,10 +5,6 @@ using Zenject;
 
 namespace Selrolor.Zombicide.Ingame.UI
 {
-	/// <summary>
-	/// The on-board UI of the player's turn: the zones' buttons and the action buttons of the selected survivor
-	/// (moves, doors, search, collect, rescue, heal; in combat mode the zones the chosen weapon can attack)
-	/// </summary>
 	public class OnBoardUIManager : MonoBehaviour
 	{
 		public static OnBoardUIManager Instance { get; private set; }
@@ -23,7 +19,6 @@ namespace Selrolor.Zombicide.Ingame.UI
 
 		public BoardZone CurrentlySelectedZone { get; private set; }
 
-		/// <summary>The action buttons on the board now</summary>
 		public IList<OnBoardAction> ShownActions
 		{
 			get { return _shownActions.AsReadOnly(); }
@@ -42,7 +37,6 @@ namespace Selrolor.Zombicide.Ingame.UI
 			}
 		}
 
-		/// <summary>Gives every zone its on-board button</summary>
 		public void Init(List<BoardZone> zones)
 		{
 			foreach (var zone in zones)
@@ -66,7 +60,6 @@ namespace Selrolor.Zombicide.Ingame.UI
 			}
 		}
 
-		/// <summary>Shows what the survivor can do now, its zone selected</summary>
 		public void SetUpOnBoardUI(BoardCharacter character)
 		{
 			HideOnBoardUI();
@@ -79,7 +72,6 @@ namespace Selrolor.Zombicide.Ingame.UI
 			ShowActions(true);
 		}
 
-		/// <summary>Selects a zone of the board (a zone's button was clicked)</summary>
 		public void SelectZone(BoardZone zone)
 		{
 			CurrentlySelectedZone = zone;

@@ -3,10 +3,6 @@ using UnityEngine;
 
 namespace Selrolor.Zombicide.Ingame.UI
 {
-	/// <summary>
-	/// The clickable area of a zone on the board: shows its selection and, when clicked, selects the zone
-	/// (showing its actions) or warns why nothing can be done there
-	/// </summary>
 	public class OnBoardZone : MonoBehaviour
 	{
 		[SerializeField] private OnBoardZoneSelection _boardZoneSelection;

@@ -4,9 +4,6 @@ using UnityEngine.UI;
 
 namespace Selrolor.Zombicide.Ingame.UI
 {
-	/// <summary>
-	/// The banner announcing the phase of a game turn; the turn flow waits while it is shown
-	/// </summary>
 	public class PhaseIndicator : MonoBehaviour, IBoardWorker
 	{
 		private const string PLAYER_TURN_TEXT_ID = "lo_ig_phase_player_turn";
@@ -21,7 +18,6 @@ namespace Selrolor.Zombicide.Ingame.UI
 
 		public bool IsWorking { get; private set; }
 
-		/// <summary>The localization key of the last phase shown</summary>
 		public string CurrentPhaseTextId { get; private set; }
 
 		public void ShowPlayerTurn()

@@ -3,9 +3,6 @@ using UnityEngine;
 
 namespace Selrolor.Zombicide.Ingame.UI
 {
-	/// <summary>
-	/// Warns that a ranged attack into the chosen zone may hit survivors standing there (and shows the steady hand skill that prevents it)
-	/// </summary>
 	public class UICombatPhaseWarning : MonoBehaviour
 	{
 		[SerializeField] private GameObject _warning;

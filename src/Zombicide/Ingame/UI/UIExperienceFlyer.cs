@@ -4,9 +4,6 @@ using UnityEngine.UI;
 
 namespace Selrolor.Zombicide.Ingame.UI
 {
-	/// <summary>
-	/// The experience gained for a hit, flying from the board position to the danger gauge
-	/// </summary>
 	public class UIExperienceFlyer : MonoBehaviour
 	{
 		private const float FLY_DURATION = 0.8f;

@@ -3,9 +3,6 @@ using UnityEngine.Events;
 
 namespace Selrolor.Zombicide.Ingame.UI
 {
-	/// <summary>
-	/// Keeps a UI pointer on the edge of its area towards a board position and tells when the position enters or leaves the area
-	/// </summary>
 	public class UIPointWorldPosition : MonoBehaviour
 	{
 		public UnityEvent OnTargetInArea = new UnityEvent();

@@ -3,9 +3,6 @@ using UnityEngine.UI;
 
 namespace Selrolor.Zombicide.Ingame.UI
 {
-	/// <summary>
-	/// The hint shown while the player hands out the hits of an attack to the zombies of the target zone
-	/// </summary>
 	public class UIZombieSelector : MonoBehaviour
 	{
 		[SerializeField] private GameObject _panel;

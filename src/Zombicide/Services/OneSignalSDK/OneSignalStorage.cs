@@ -6,9 +6,7 @@ using Json = OneSignalPush.MiniJSON.Json;
 
 namespace Selrolor.Zombicide.Services.OneSignalSDK
 {
-    /// <summary>
-    /// Notifications registered on OneSignal, kept on the device so that they can be unregistered later
-    /// </summary>
+    // Kept on the device so that the notifications can be unregistered later
     public class OneSignalStorage
     {
         private const string PLAYER_PREFS_KEY = "Selrolor.OneSignal.Notifications";
@@ -21,9 +19,6 @@ namespace Selrolor.Zombicide.Services.OneSignalSDK
 
         #region Public API
 
-        /// <summary>
-        /// Reads the kept notifications
-        /// </summary>
         public IPromise Initialize()
         {
             notifications.Clear();

@@ -5,9 +5,6 @@ using UnityEngine;
 
 namespace Selrolor.Zombicide.Services.PlayliveSDK
 {
-    /// <summary>
-    /// Configures the Playlive registry for the game before the first scene loads
-    /// </summary>
     public static class PlayliveRegistryInitializer
     {
         [RuntimeInitializeOnLoadMethod(RuntimeInitializeLoadType.BeforeSceneLoad)]

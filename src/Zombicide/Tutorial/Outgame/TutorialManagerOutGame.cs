@@ -4,10 +4,6 @@ using Selrolor.Zombicide.UI.Tutorial;
 
 namespace Selrolor.Zombicide.Tutorial.Outgame
 {
-    /// <summary>
-    /// Tutorial of the camp (out of the board game): its steps come from the steps setter of the scene; a change of
-    /// a step's custom trigger fires <see cref="TutorialTrigger.custom_trigger"/>
-    /// </summary>
     public class TutorialManagerOutGame : TutorialManager
     {
         public TutorialManagerOutGame(UITutorialLayerManager layerManager, IEnumerable<UITutorialStep> steps)

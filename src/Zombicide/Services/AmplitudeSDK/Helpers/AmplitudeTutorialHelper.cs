@@ -8,9 +8,6 @@ using Selrolor.Zombicide.Tools;
 
 namespace Selrolor.Zombicide.Services.AmplitudeSDK.Helpers
 {
-    /// <summary>
-    /// Tutorial facts for the analytics: the tutorial mission is the first mission of the story chapters
-    /// </summary>
     public static class AmplitudeTutorialHelper
     {
         private static IBackendMission GetTutorialMission()
@@ -25,18 +22,12 @@ namespace Selrolor.Zombicide.Services.AmplitudeSDK.Helpers
             return storyChapter != null ? storyChapter.Missions.FirstOrDefault() : null;
         }
 
-        /// <summary>
-        /// Whether the mission is the tutorial mission
-        /// </summary>
         public static bool IsTutorialMission(string missionId)
         {
             IBackendMission tutorialMission = GetTutorialMission();
             return tutorialMission != null && !string.IsNullOrEmpty(missionId) && string.Equals(((IId)tutorialMission).Id, missionId);
         }
 
-        /// <summary>
-        /// Whether the tutorial is over: disabled, or its mission passed
-        /// </summary>
         public static bool IsTutorialComplete()
         {
             if (Parameters.DisabledTutorial)
