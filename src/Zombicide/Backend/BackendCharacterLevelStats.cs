@@ -3,9 +3,6 @@ using Selrolor.Zombicide.Backend.Types;
 
 namespace Selrolor.Zombicide.Backend
 {
-    /// <summary>
-    /// Stats a survivor has at a level.
-    /// </summary>
     public class BackendCharacterLevelStats : ICharacterLevelStats
     {
         private const string PROPERTY_KEY_FOR_BOOSTERS_CAPACITY = "boosters_capacity";

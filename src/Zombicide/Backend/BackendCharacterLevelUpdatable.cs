@@ -7,10 +7,6 @@ using Selrolor.Zombicide.Tools;
 
 namespace Selrolor.Zombicide.Backend
 {
-    /// <summary>
-    /// The level of a survivor with its level ups: the levels of its "levels" (each bought as the item of its label);
-    /// the current level is the highest one held (the first one when none is), or the one the parameters override.
-    /// </summary>
     public class BackendCharacterLevelUpdatable : ICharacterLevelUpdatable
     {
         #region Fields

@@ -5,9 +5,6 @@ using Selrolor.Zombicide.Backend.Types;
 
 namespace Selrolor.Zombicide.Backend
 {
-    /// <summary>
-    /// What does not change of a survivor: its texts, gender, class, rarity and how it is obtained.
-    /// </summary>
     public class BackendCharacterStaticInfo : BackendEntity, ICharacterStaticInfo
     {
         private const string PROPERTY_KEY_FOR_DESCRIPTION = "description";

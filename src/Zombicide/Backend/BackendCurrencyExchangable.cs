@@ -8,11 +8,6 @@ using Selrolor.Zombicide.Backend.Types;
 
 namespace Selrolor.Zombicide.Backend
 {
-    /// <summary>
-    /// Exchange of a currency (gold) for the other currencies at the rates of its content: "exchange_rates"
-    /// {currency label: units of that currency one unit of this currency buys}. Getting a quantity of another currency
-    /// costs that quantity divided by the rate, rounded up; an exchange that cannot be paid is refused.
-    /// </summary>
     public class BackendCurrencyExchangable : BackendEntity, IExchangable
     {
         #region Constants
@@ -46,9 +41,6 @@ namespace Selrolor.Zombicide.Backend
 
         #region IExchangable
 
-        /// <summary>
-        /// Gets the quantity of the other currency, paying its exchange price.
-        /// </summary>
         public IPromise<IBackendInventoryChanges> Exchange(string exchangeFor, int quantity)
         {
             int price = this.GetExchangePriceCount(exchangeFor, quantity);
@@ -83,9 +75,6 @@ namespace Selrolor.Zombicide.Backend
 
         #endregion
 
-        /// <summary>
-        /// Count of this currency paid for the quantity of the other currency; -1 when there is no rate.
-        /// </summary>
         private int GetExchangePriceCount(string exchangeFor, int quantity)
         {
             decimal? rate = BackendHelpers.GetDecimalSafely(this.exchangeRates, exchangeFor ?? string.Empty);

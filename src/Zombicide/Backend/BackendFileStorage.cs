@@ -7,11 +7,7 @@ using UnityEngine;
 
 namespace Selrolor.Zombicide.Backend
 {
-    /// <summary>
-    /// A key-value storage kept in a file of the device (through <see cref="ES2NoAlloc"/>, with a backup). A file that
-    /// does not exist yet starts with the template's values. Stored values are kept in the form they are read back
-    /// in (dictionaries, lists and plain values), so that they read the same before and after a restart.
-    /// </summary>
+    // Values are kept in the form they are read back in, so that they read the same after a restart.
     public class BackendFileStorage : IBackendFileStorage
     {
         private const string BACKUP_FILE_POSTFIX = "_backup";
@@ -75,9 +71,6 @@ namespace Selrolor.Zombicide.Backend
             return promise;
         }
 
-        /// <summary>
-        /// Removes the removed keys, then sets the properties (a null value removes its key), and writes the file.
-        /// </summary>
         public IPromise UpdateProperties(IDictionary<string, object> properties, IEnumerable<string> removed = null)
         {
             try
@@ -121,9 +114,6 @@ namespace Selrolor.Zombicide.Backend
 
         #endregion
 
-        /// <summary>
-        /// Writes the data to the file.
-        /// </summary>
         protected virtual void WriteData(IDictionary<string, object> data)
         {
             BackendNoPlayliveWriteBatching.Write(data, this.file, this.file + BACKUP_FILE_POSTFIX, true);

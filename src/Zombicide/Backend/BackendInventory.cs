@@ -29,14 +29,6 @@ using UnityEngine.Purchasing;
 
 namespace Selrolor.Zombicide.Backend
 {
-    /// <summary>
-    /// The player's inventory: the items held, counted per count type (free, blocked, upgraded, promised), and the
-    /// sub-services that change them through transactions.
-    /// A transaction is begun (its decrements checked against the counts available and its changes pending: shown at
-    /// once when optimistic, kept aside when pessimistic), then committed (applied to the committed counts) and
-    /// written (the inventory saved by <see cref="NoPlaylive"/>), or rolled back on an error, leaving the counts as
-    /// they were.
-    /// </summary>
     public class BackendInventory : BackendCatalogGeneric<BackendInventoryItem>, IBackendInventory, IBackendInventoryStorage
     {
         #region Fields
@@ -143,9 +135,6 @@ namespace Selrolor.Zombicide.Backend
             get { return this; }
         }
 
-        /// <summary>
-        /// The sub-services, in the order they are initialized.
-        /// </summary>
         public IList<BackendInventoryService> Services
         {
             get { return this.services; }
@@ -171,10 +160,6 @@ namespace Selrolor.Zombicide.Backend
 
         public bool IsInitialized { get; private set; }
 
-        /// <summary>
-        /// Loads the saved inventory (on a first start, the inventory template of the player's profile) and initializes
-        /// the sub-services with their saved state.
-        /// </summary>
         public IPromise Initialize()
         {
             this.IsInitialized = false;
@@ -213,10 +198,7 @@ namespace Selrolor.Zombicide.Backend
             return promise;
         }
 
-        /// <summary>
-        /// Second step of the initialization, once the catalogs are loaded: the store gets the products of the
-        /// catalog and of the characters sold for real money. The store answers later (or never): it is not waited for.
-        /// </summary>
+        // The store answers later (or never): it is not waited for.
         public IPromise InitializeAfterLowLevel()
         {
             if (this.IAP == null)
@@ -358,9 +340,6 @@ namespace Selrolor.Zombicide.Backend
             this.counts[id] = itemCounts;
         }
 
-        /// <summary>
-        /// Committed counts of an inventory item.
-        /// </summary>
         public BackendInventoryItemCounts GetInventoryItemCounts(string id)
         {
             BackendInventoryItemCounts itemCounts;
@@ -424,9 +403,6 @@ namespace Selrolor.Zombicide.Backend
             return string.IsNullOrEmpty(label) ? null : this.items.Values.FirstOrDefault(inventoryItem => string.Equals(inventoryItem.Label, label));
         }
 
-        /// <summary>
-        /// The inventory item of a catalog item that is not unique (the one with the catalog item's id).
-        /// </summary>
         public BackendInventoryItem GetInventoryItemByCatalogItem(Item catalogItem)
         {
             if (catalogItem == null)
@@ -436,10 +412,6 @@ namespace Selrolor.Zombicide.Backend
             return this.GetInventoryItemById(catalogItem.Id ?? Playlive.Services.PlayliveNoPlaylive.GenerateId(catalogItem.Label));
         }
 
-        /// <summary>
-        /// A new inventory item of the catalog item, not registered yet: a unique item gets an id of its own, another
-        /// item the id of its catalog item.
-        /// </summary>
         public BackendInventoryItem CreateInventoryItem(Item catalogItem)
         {
             if (catalogItem == null)
@@ -455,10 +427,6 @@ namespace Selrolor.Zombicide.Backend
             return new BackendInventoryItem(catalogItem, this, metadata);
         }
 
-        /// <summary>
-        /// The inventory item of a catalog item, registered: the one held for an item that is not unique (made when
-        /// there is none), a new one for a unique item.
-        /// </summary>
         public BackendInventoryItem GuarantyInventoryItem(Item catalogItem)
         {
             if (catalogItem == null)
@@ -475,9 +443,6 @@ namespace Selrolor.Zombicide.Backend
             return inventoryItem;
         }
 
-        /// <summary>
-        /// Adds an inventory item read from the saved inventory, with its committed counts.
-        /// </summary>
         public BackendInventoryItem RestoreInventoryItem(IDictionary<string, object> metadata, BackendInventoryItemCounts itemCounts)
         {
             Item catalogItem = this.GetCatalogResource<Item>(BackendHelpers.GetStringSafely(metadata, ResourceFields.Label.Value));
@@ -506,10 +471,6 @@ namespace Selrolor.Zombicide.Backend
             this.counts.Remove(inventoryItem.Id);
         }
 
-        /// <summary>
-        /// The item is an instance of its catalog item (a unique item, or an item attached to a mutable item), not the
-        /// inventory item of a catalog item; an instance holding nothing is dropped.
-        /// </summary>
         private bool IsInstance(BackendInventoryItem inventoryItem)
         {
             Item catalogItem = inventoryItem.CatalogItem;
@@ -535,10 +496,6 @@ namespace Selrolor.Zombicide.Backend
             }
         }
 
-        /// <summary>
-        /// Checks the decrements of the transaction against the counts available (committed, less the decrements
-        /// pending) and makes its changes pending. Rejected when a count would go below zero.
-        /// </summary>
         public IPromise BeginInventoryTransaction(BackendInventoryChanges inventoryTransaction)
         {
             if (inventoryTransaction == null)
@@ -584,9 +541,6 @@ namespace Selrolor.Zombicide.Backend
             return Promise.Resolved();
         }
 
-        /// <summary>
-        /// Applies the pending changes of the transaction to the committed counts and to the items' content.
-        /// </summary>
         public IPromise CommitInventoryTransaction(BackendInventoryChanges inventoryTransaction)
         {
             if (inventoryTransaction == null)
@@ -622,9 +576,6 @@ namespace Selrolor.Zombicide.Backend
             return Promise.Resolved();
         }
 
-        /// <summary>
-        /// Saves the inventory with the transaction applied.
-        /// </summary>
         public IPromise WriteInventoryTransaction(BackendInventoryChanges inventoryTransaction)
         {
             try
@@ -639,9 +590,6 @@ namespace Selrolor.Zombicide.Backend
             return Promise.Resolved();
         }
 
-        /// <summary>
-        /// Drops the pending changes of the transaction; the items it made that hold nothing are dropped too.
-        /// </summary>
         public IPromise RollbackInventoryTransaction(BackendInventoryChanges inventoryTransaction)
         {
             if (inventoryTransaction == null)
@@ -666,18 +614,11 @@ namespace Selrolor.Zombicide.Backend
             return Promise.Resolved();
         }
 
-        /// <summary>
-        /// Begins, commits and writes the transaction; the promise is resolved once it is written.
-        /// </summary>
         public IPromise PerformAtomicInventoryTransaction(BackendInventoryChanges inventoryTransaction)
         {
             return this.PerformInventoryTransaction(inventoryTransaction);
         }
 
-        /// <summary>
-        /// Performs an optimistic transaction: its changes are shown from its beginning, and it is committed and
-        /// written right after.
-        /// </summary>
         public IPromise PerformDeferredInventoryTransaction(BackendInventoryChanges inventoryTransaction)
         {
             return this.PerformInventoryTransaction(inventoryTransaction);
@@ -756,9 +697,6 @@ namespace Selrolor.Zombicide.Backend
 
         #region INotifyPropertyChanged
 
-        /// <summary>
-        /// Tells the listeners of each changed item: its label (the catalog item counted) and its inventory item id.
-        /// </summary>
         private void NotifyTransactionPropertiesChanged(BackendInventoryChanges inventoryTransaction)
         {
             var names = new List<string>();
@@ -811,9 +749,7 @@ namespace Selrolor.Zombicide.Backend
             }
         }
 
-        /// <summary>
-        /// Tells the listeners of a transaction, each apart: a listener failing does not undo the transaction.
-        /// </summary>
+        // Each listener apart: one failing does not undo the transaction.
         private static void Raise(Action<IBackendInventoryChanges> handlers, BackendInventoryChanges inventoryTransaction)
         {
             if (handlers == null)
@@ -838,9 +774,6 @@ namespace Selrolor.Zombicide.Backend
 
         #region Helpers
 
-        /// <summary>
-        /// Deep copy of a value made of dictionaries, lists and plain values.
-        /// </summary>
         public static object CloneObject(object value)
         {
             var dictionary = value as IDictionary<string, object>;

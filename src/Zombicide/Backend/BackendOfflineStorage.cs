@@ -8,12 +8,7 @@ using UnityEngine;
 
 namespace Selrolor.Zombicide.Backend
 {
-    /// <summary>
-    /// A key-value storage kept locally and synchronized with a remote storage when the remote one can be reached.
-    /// Both storages keep the time of their last change (property "$time"); synchronizing copies the newer one over
-    /// the older one. Changes are made locally first: a failed remote change leaves the storage unsynchronized, not
-    /// failed. Without a remote storage the storage is the local one alone, always synchronized.
-    /// </summary>
+    // Changes are made locally first: a failed remote change leaves the storage unsynchronized, not failed.
     public class BackendOfflineStorage : IBackendOfflineStorage
     {
         protected const string PROPERTY_KEY_FOR_TIME = "$time";
@@ -56,9 +51,6 @@ namespace Selrolor.Zombicide.Backend
 
         public Exception SynchronizationError { get; private set; }
 
-        /// <summary>
-        /// Whether a change waits for the remote storage's change before it is done.
-        /// </summary>
         public bool WaitForSynchronization { get; set; }
 
         public virtual IPromise Initialize()
@@ -118,9 +110,6 @@ namespace Selrolor.Zombicide.Backend
                 });
         }
 
-        /// <summary>
-        /// Copies the newer of the two storages over the older one.
-        /// </summary>
         public IPromise Synchronize()
         {
             if (this.remoteStorage == null)
@@ -168,9 +157,6 @@ namespace Selrolor.Zombicide.Backend
 
         #endregion
 
-        /// <summary>
-        /// Whether the storages are to be synchronized (they are not known to be).
-        /// </summary>
         protected virtual bool IsSynchronizationNeeded
         {
             get { return this.SynchronizationState != BackendOfflineStorageState.Succeeded; }
@@ -181,17 +167,11 @@ namespace Selrolor.Zombicide.Backend
             return GetStorageStatus(this.remoteStorage);
         }
 
-        /// <summary>
-        /// Makes the changes in the remote storage.
-        /// </summary>
         protected virtual IPromise UpdateRemoteProperties(IDictionary<string, object> changedProperties, IEnumerable<string> removedProperties)
         {
             return this.remoteStorage != null ? this.remoteStorage.UpdateProperties(changedProperties, removedProperties) : Promise.Resolved();
         }
 
-        /// <summary>
-        /// Replaces the remote storage's properties.
-        /// </summary>
         protected virtual IPromise SetRemoteProperties(IDictionary<string, object> properties)
         {
             if (this.remoteStorage == null)

@@ -5,11 +5,7 @@ using Selrolor.Zombicide.Backend.Profiles;
 
 namespace Selrolor.Zombicide.Backend
 {
-    /// <summary>
-    /// The offline storage of the offline (NoPlaylive) build: there is no remote storage, the player's data is the local
-    /// file storage alone, which is always synchronized. The data belongs to the player's profile (property "$profile"):
-    /// data of another profile (one wiped since) is dropped when the storage is initialized.
-    /// </summary>
+    // Data of another profile (one wiped since) is dropped on initialization.
     public class BackendOfflineStorageNoPlaylive : BackendOfflineStorage
     {
         private const string PROPERTY_KEY_FOR_PROFILE = "$profile";
@@ -20,9 +16,6 @@ namespace Selrolor.Zombicide.Backend
             this.Profile = profile;
         }
 
-        /// <summary>
-        /// The profile the data belongs to.
-        /// </summary>
         public IBackendProfile Profile { get; private set; }
 
         public override IPromise Initialize()

@@ -3,17 +3,10 @@ using RSG;
 
 namespace Selrolor.Zombicide.Backend
 {
-    /// <summary>
-    /// Runs asynchronous operations one after another: an operation enqueued starts when the ones before it are done.
-    /// </summary>
     public class BackendPromisesQueue
     {
         private IPromise last = Promise.Resolved();
 
-        /// <summary>
-        /// Enqueues the operation; with <paramref name="afterFailures"/> it runs even when an operation before it failed,
-        /// otherwise such a failure rejects it too.
-        /// </summary>
         public IPromise Enqueue(Func<IPromise> operation, bool afterFailures)
         {
             if (operation == null)

@@ -13,12 +13,6 @@ using Selrolor.Zombicide.Tools;
 
 namespace Selrolor.Zombicide.Backend
 {
-    /// <summary>
-    /// An item of the catalog bought and sold at the prices of its content: "price"/"prices" (one price a trade mode,
-    /// the regular one first) to buy it, "sell_price" to sell it. Bought for a mutable item (a level of a weapon), it is
-    /// held by that mutable item; sold for a mutable item, the mutable item's items go with it.
-    /// Its state is told through <see cref="PropertyChanged"/> when the inventory changes it or its prices.
-    /// </summary>
     public class BackendTradableItem : BackendEntity, IBuyable, ISellable
     {
         #region Fields
@@ -89,9 +83,6 @@ namespace Selrolor.Zombicide.Backend
 
         #region Buy
 
-        /// <summary>
-        /// Buys the item at its price. Refused when it has no price in the mode, is already held, or the price cannot be paid.
-        /// </summary>
         public IPromise<IBackendInventoryChanges> Buy(TradeMode mode = TradeMode.Regular)
         {
             Price price = this.GetBuyServerPrice(mode);
@@ -116,9 +107,6 @@ namespace Selrolor.Zombicide.Backend
             return price != null ? (IPrice)new BackendPrice(price, this.inventory, this.Currencies) : null;
         }
 
-        /// <summary>
-        /// Price of the content for the trade mode (null when it is not sold in that mode).
-        /// </summary>
         public Price GetBuyServerPrice(TradeMode mode = TradeMode.Regular)
         {
             return Price.FromDictionary(BackendHelpers.GetPrice(BackendHelpers.GetPricesSafely(this.Content), (int)mode));
@@ -130,10 +118,6 @@ namespace Selrolor.Zombicide.Backend
             return price != null ? TradePossibilityState.FromBuyPrice(price) : TradePossibilityState.unavailable;
         }
 
-        /// <summary>
-        /// Held items: done when free, blocked when only blocked, pending while upgraded, delivered while promised;
-        /// not held: available when it has a price.
-        /// </summary>
         public TradeState GetBuyState()
         {
             if (this.inventory == null)
@@ -169,10 +153,6 @@ namespace Selrolor.Zombicide.Backend
 
         #region Sell
 
-        /// <summary>
-        /// Sells the item (for a mutable item: the mutable item with all its items) at its sell price. Refused when it is
-        /// not held or has no sell price.
-        /// </summary>
         public IPromise<IBackendInventoryChanges> Sell(TradeMode mode = TradeMode.Regular)
         {
             Price price = this.GetSellServerPrice(mode);
@@ -197,9 +177,6 @@ namespace Selrolor.Zombicide.Backend
             return price != null ? (IPrice)new BackendPrice(price, this.inventory, this.Currencies) : null;
         }
 
-        /// <summary>
-        /// Sell price of the content for the trade mode (null when it cannot be sold in that mode).
-        /// </summary>
         public Price GetSellServerPrice(TradeMode mode = TradeMode.Regular)
         {
             return Price.FromDictionary(BackendHelpers.GetPrice(BackendHelpers.GetSellPricesSafely(this.Content), (int)mode));
@@ -237,9 +214,6 @@ namespace Selrolor.Zombicide.Backend
 
         #region Helpers
 
-        /// <summary>
-        /// Count of the item held (for a mutable item: held by that mutable item).
-        /// </summary>
         private int GetHeldCount(BackendInventoryItemCountType countType)
         {
             if (this.mutableItem == null)

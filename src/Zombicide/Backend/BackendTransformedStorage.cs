@@ -4,10 +4,6 @@ using Selrolor.Zombicide.Backend.Collections;
 
 namespace Selrolor.Zombicide.Backend
 {
-    /// <summary>
-    /// A view of a part of a key-value storage under other keys: the internal transformer gives the view's key of a
-    /// storage's key (false for a key out of the view), the external one the storage's key of a view's key.
-    /// </summary>
     public abstract class BackendTransformedStorage : IBackendKeyValueStorageGeneric
     {
         private readonly IBackendKeyValueStorageGeneric storage;
@@ -26,9 +22,6 @@ namespace Selrolor.Zombicide.Backend
             get { return this.storage != null ? this.storage.Id : null; }
         }
 
-        /// <summary>
-        /// The view's properties (a copy: change them with <see cref="UpdateProperties"/>).
-        /// </summary>
         public IDictionary<string, object> Properties
         {
             get

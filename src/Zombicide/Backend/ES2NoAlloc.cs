@@ -6,17 +6,9 @@ using UnityEngine;
 
 namespace Selrolor.Zombicide.Backend
 {
-    /// <summary>
-    /// The backend's files over Easy Save 2: each file holds one JSON value (written through the platform's text
-    /// protocol, so read back as plain dictionaries, lists and values) under the file's own tag. A file written with a
-    /// backup is written to its backup file first, so that one of the two is whole whenever writing stops; reading takes
-    /// the file, or the backup when the file is missing or broken.
-    /// </summary>
+    // A file with a backup is written to the backup first, so that one of the two is whole whenever writing stops.
     public static class ES2NoAlloc
     {
-        /// <summary>
-        /// Writes the data to the backup file, then to the file.
-        /// </summary>
         public static void WriteJsonWithBackup(IDictionary<string, object> data, string file, string backupFile)
         {
             JToken token = JToken.Parse(Registry.ProtocolSerializer.Serialize(data));
@@ -27,9 +19,6 @@ namespace Selrolor.Zombicide.Backend
             ES2.Save(token, file);
         }
 
-        /// <summary>
-        /// Reads the file, or its backup when the file is missing or broken; null when neither can be read.
-        /// </summary>
         public static object ReadJsonWithBackup(string file, string backupFile)
         {
             object result;
@@ -45,9 +34,6 @@ namespace Selrolor.Zombicide.Backend
             return null;
         }
 
-        /// <summary>
-        /// Deletes the file, or a folder ("Playlive/Profiles/") with all it holds.
-        /// </summary>
         public static void Delete(string path)
         {
             ES2.Delete(path);

@@ -3,9 +3,6 @@ using Selrolor.Zombicide.Backend.Types;
 
 namespace Selrolor.Zombicide.Backend.Abilities
 {
-    /// <summary>
-    /// Catalog of the survivors' abilities by id.
-    /// </summary>
     public interface IBackendAbilitiesCatalog :
         IBackendCatalogGeneric<IAbility>,
         IInitializable

@@ -3,11 +3,7 @@ using Selrolor.Zombicide.Backend.Types;
 
 namespace Selrolor.Zombicide.Backend.Catalogs
 {
-    /// <summary>
-    /// A catalog of the backend's data. Catalogs are initialized once the backend's services they read are ready;
-    /// a catalog that is filled when it is made (and so does not implement the initialization itself) is initialized
-    /// from the start.
-    /// </summary>
+    // A catalog filled when it is made is initialized from the start.
     public interface IBackendCatalog : IInitializable
     {
         bool IInitializable.IsInitialized

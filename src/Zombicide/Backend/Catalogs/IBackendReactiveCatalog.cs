@@ -2,9 +2,7 @@ using System.ComponentModel;
 
 namespace Selrolor.Zombicide.Backend.Catalogs
 {
-    /// <summary>
-    /// A catalog that reports the changes of its items (the property name is the changed item's id).
-    /// </summary>
+    // PropertyChanged names the changed item's id.
     public interface IBackendReactiveCatalog<TItem> : IBackendCatalog<TItem>, INotifyPropertyChanged
         where TItem : IBackendCatalogItem
     {

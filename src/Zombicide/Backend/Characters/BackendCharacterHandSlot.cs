@@ -9,11 +9,6 @@ using Selrolor.Zombicide.Backend.Types;
 
 namespace Selrolor.Zombicide.Backend.Characters
 {
-    /// <summary>
-    /// A hand of a survivor: the inventory slot (labelled "{survivor}_{hand}") holding the unique inventory item of the
-    /// weapon in that hand. The right hand holds a weapon only when the survivor's level allows two hands: its weapon is
-    /// kept but hidden (<see cref="Item"/> is null, <see cref="UnhidedItem"/> is the weapon) until then.
-    /// </summary>
     public class BackendCharacterHandSlot : INotifyPropertyChanged
     {
         #region Fields
@@ -52,16 +47,10 @@ namespace Selrolor.Zombicide.Backend.Characters
 
         #region Properties
 
-        /// <summary>
-        /// Label of the slot.
-        /// </summary>
         public string Id { get; private set; }
 
         public Hand Hand { get; private set; }
 
-        /// <summary>
-        /// The weapon held, when it can be used (null in a right hand the survivor cannot use yet).
-        /// </summary>
         public ICharacterWeapon Item
         {
             get
@@ -79,9 +68,6 @@ namespace Selrolor.Zombicide.Backend.Characters
             }
         }
 
-        /// <summary>
-        /// The weapon held.
-        /// </summary>
         public ICharacterWeapon UnhidedItem
         {
             get
@@ -113,9 +99,6 @@ namespace Selrolor.Zombicide.Backend.Characters
 
         #region Methods
 
-        /// <summary>
-        /// Puts the weapon in the hand (taking it out of any other hand), or empties the hand for null.
-        /// </summary>
         public IPromise SetItem(IWeapon weapon)
         {
             if (Slots == null || MutableItems == null)

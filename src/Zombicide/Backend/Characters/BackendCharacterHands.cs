@@ -3,9 +3,6 @@ using Selrolor.Zombicide.Backend.Types;
 
 namespace Selrolor.Zombicide.Backend.Characters
 {
-    /// <summary>
-    /// The hands of a survivor and the weapons in them.
-    /// </summary>
     public class BackendCharacterHands : IBackendCharacterHands
     {
         public BackendCharacterHands(ICharacter character, BackendData backendData)

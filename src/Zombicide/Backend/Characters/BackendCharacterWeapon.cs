@@ -2,9 +2,6 @@ using Selrolor.Zombicide.Backend.Types;
 
 namespace Selrolor.Zombicide.Backend.Characters
 {
-    /// <summary>
-    /// A weapon in a survivor's hand: the weapon, seen with the survivor and the hand holding it.
-    /// </summary>
     public class BackendCharacterWeapon : ICharacterWeapon
     {
         public BackendCharacterWeapon(IWeapon weapon, ICharacter character, Hand hand)

@@ -11,11 +11,6 @@ using UnityEngine;
 
 namespace Selrolor.Zombicide.Backend.Characters
 {
-    /// <summary>
-    /// Catalog of the survivors, read from the spreadsheet "db_characters" (each with its levels, ranks, abilities,
-    /// unlock item and currency); the levels the ranks require come from the entry "CharacterRanksRelations" of
-    /// "db_configurations". Also a collection of the survivors; reports the changes of its survivors.
-    /// </summary>
     public class BackendCharactersCatalog : BackendCatalogGeneric<ICharacter>, IBackendCharactersCatalog
     {
         private const string FILE_LABEL_FOR_SPREADSHEET = "db_characters";
@@ -36,9 +31,6 @@ namespace Selrolor.Zombicide.Backend.Characters
             return this.items;
         }
 
-        /// <summary>
-        /// The survivor bought with a currency (its pieces); null when none is.
-        /// </summary>
         public ICharacter GetCharacterByCurrency(string id)
         {
             if (string.IsNullOrEmpty(id))

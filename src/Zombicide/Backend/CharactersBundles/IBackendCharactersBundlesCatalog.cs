@@ -3,9 +3,6 @@ using Selrolor.Zombicide.Backend.Types;
 
 namespace Selrolor.Zombicide.Backend.CharactersBundles
 {
-    /// <summary>
-    /// Catalog of the bundles of two survivors sold together by id.
-    /// </summary>
     public interface IBackendCharactersBundlesCatalog :
         IBackendCatalogGeneric<ICharactersBundle>,
         IInitializable

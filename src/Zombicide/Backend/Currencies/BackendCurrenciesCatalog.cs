@@ -9,10 +9,6 @@ using UnityEngine;
 
 namespace Selrolor.Zombicide.Backend.Currencies
 {
-    /// <summary>
-    /// Catalog of the currencies: the resources of type "Currency" (standard currencies, characters' currencies, keys).
-    /// Reports the changes of the currencies' counts.
-    /// </summary>
     public class BackendCurrenciesCatalog : BackendCatalogGeneric<ICurrency>, IBackendCurrenciesCatalog
     {
         private readonly BackendData backendData;

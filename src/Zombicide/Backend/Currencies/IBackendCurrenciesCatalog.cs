@@ -4,9 +4,7 @@ using Selrolor.Zombicide.Backend.Types;
 
 namespace Selrolor.Zombicide.Backend.Currencies
 {
-    /// <summary>
-    /// Catalog of the currencies by id; reports the changes of their counts (the property name is the currency's id).
-    /// </summary>
+    // PropertyChanged names the currency whose count changed.
     public interface IBackendCurrenciesCatalog :
         IBackendCatalogGeneric<ICurrency>,
         IInitializable,

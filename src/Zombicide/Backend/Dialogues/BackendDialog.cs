@@ -3,9 +3,6 @@ using Selrolor.Zombicide.Backend.Catalogs;
 
 namespace Selrolor.Zombicide.Backend.Dialogues
 {
-    /// <summary>
-    /// A dialog: its messages in the order they are shown (the list "messages" of its data).
-    /// </summary>
     public class BackendDialog : BackendCatalogItem<IBackendDialoguesCatalog>, IBackendDialog
     {
         private const string PROPERTY_KEY_FOR_MESSAGES = "messages";

@@ -6,10 +6,6 @@ using Selrolor.Zombicide.Localization;
 
 namespace Selrolor.Zombicide.Backend.Dialogues
 {
-    /// <summary>
-    /// A message of a dialog: the survivor who says it, its localized text, where its bubble and its survivor are
-    /// shown and the prefabs shown with it.
-    /// </summary>
     public class BackendDialogMessage : BackendId, IBackendDialogMessage
     {
         private const string PROPERTY_KEY_FOR_CHARACTER = "character";

@@ -7,9 +7,6 @@ using UnityEngine;
 
 namespace Selrolor.Zombicide.Backend.Dialogues
 {
-    /// <summary>
-    /// Catalog of the dialogues, read from the spreadsheet "db_dialogues".
-    /// </summary>
     public class BackendDialoguesCatalog : BackendCatalog<IBackendDialog>, IBackendDialoguesCatalog
     {
         private const string FILE_LABEL_FOR_SPREADSHEET = "db_dialogues";

@@ -3,9 +3,6 @@ using Selrolor.Zombicide.Backend.Types;
 
 namespace Selrolor.Zombicide.Backend.Dialogues
 {
-    /// <summary>
-    /// Catalog of the dialogues (of missions and tutorial steps) by id.
-    /// </summary>
     public interface IBackendDialoguesCatalog :
         IBackendCatalog<IBackendDialog>,
         IInitializable

@@ -8,9 +8,6 @@ using UnityEngine;
 
 namespace Selrolor.Zombicide.Backend.Gachas
 {
-    /// <summary>
-    /// Catalog of the gachas: the resources of type GachaConfig. Reports the changes of its gachas.
-    /// </summary>
     public class BackendGachasCatalog : BackendReactiveCatalog<IBackendGachasCatalogItem>, IBackendGachasCatalog
     {
         private readonly BackendData backendData;
@@ -26,18 +23,11 @@ namespace Selrolor.Zombicide.Backend.Gachas
             return this.items;
         }
 
-        /// <summary>
-        /// A gacha can be drawn now: its price can be paid.
-        /// </summary>
         public bool IsSpecialGachaAvailable
         {
             get { return this.items.Values.Any(gacha => gacha.GetBuyPossibilityState().IsFundsCurrencyAvailable); }
         }
 
-        /// <summary>
-        /// Polaroids shown for a reward of the given count: the setting "UIGachaPalaroidsCount" (count -> polaroids),
-        /// else one a unit.
-        /// </summary>
         public int UIGachaPalaroidsCount(int rewardsCount)
         {
             Setting setting = this.backendData.Resources.GetCatalogResource<Setting>(BackendDataConstants.RESOURCE_LABEL_FOR_UI_GACHA_PALAROIDS_COUNT_SETTINGS_CONFIGURATION);

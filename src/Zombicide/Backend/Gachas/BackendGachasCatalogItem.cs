@@ -9,11 +9,6 @@ using Selrolor.Zombicide.Backend.Types;
 
 namespace Selrolor.Zombicide.Backend.Gachas
 {
-    /// <summary>
-    /// A gacha (resource GachaConfig, label prefix "gc_"): buying it is a draw through the inventory's gachas service,
-    /// paid with the gacha's price (content "price", one per trade mode); the draw adds "rewards_count" rewards drawn
-    /// by weight from its "items".
-    /// </summary>
     public class BackendGachasCatalogItem : BackendCatalogItem<IBackendGachasCatalog>, IBackendGachasCatalogItem
     {
         private const string PROPERTY_KEY_FOR_ORDER = "order";
@@ -48,9 +43,6 @@ namespace Selrolor.Zombicide.Backend.Gachas
             get { return BackendHelpers.GetIntSafely(this.resource.Properties, PROPERTY_KEY_FOR_ORDER) ?? 0; }
         }
 
-        /// <summary>
-        /// Rewards a draw gives (every draw gives "rewards_count" of them).
-        /// </summary>
         public BackendGachasCatalogItemRewardsStatistic GetRewardsStatistic()
         {
             int count = BackendHelpers.GetIntSafely(BackendHelpers.GetContentSafely(this.resource), CONTENT_KEY_FOR_REWARDS_COUNT) ?? 1;

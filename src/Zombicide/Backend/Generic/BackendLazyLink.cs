@@ -2,15 +2,9 @@ using System.Collections.Generic;
 
 namespace Selrolor.Zombicide.Backend.Generic
 {
-    /// <summary>
-    /// A link to an item of a catalog by its id, resolved when it is read: catalogs are made before they are filled,
-    /// and items link to items of catalogs filled after theirs. A resolved item is kept.
-    /// </summary>
+    // Resolved when read: items link to items of catalogs filled after theirs.
     public class BackendLazyLink<T> where T : class
     {
-        /// <summary>
-        /// A link to nothing.
-        /// </summary>
         public static readonly BackendLazyLink<T> empty = new BackendLazyLink<T>(null, null);
 
         private readonly IDictionary<string, T> catalog;
@@ -24,14 +18,8 @@ namespace Selrolor.Zombicide.Backend.Generic
             this.defaultValue = defaultValue;
         }
 
-        /// <summary>
-        /// Id of the linked item.
-        /// </summary>
         public string Id { get; private set; }
 
-        /// <summary>
-        /// The linked item; the default value while the catalog does not hold it.
-        /// </summary>
         public T Value
         {
             get

@@ -2,10 +2,6 @@ using System.Collections.Generic;
 
 namespace Selrolor.Zombicide.Backend.Generic
 {
-    /// <summary>
-    /// Links to items of a catalog by their ids, resolved when they are read (see <see cref="BackendLazyLink{T}"/>).
-    /// <see cref="Values"/> keeps the order of the ids: an item the catalog does not hold is the default value.
-    /// </summary>
     public class BackendLazyLinksList<T> where T : class
     {
         private readonly BackendLazyLink<T>[] links;
@@ -20,9 +16,6 @@ namespace Selrolor.Zombicide.Backend.Generic
             }
         }
 
-        /// <summary>
-        /// The linked items in the order of their ids; kept once all of them are found.
-        /// </summary>
         public IList<T> Values
         {
             get

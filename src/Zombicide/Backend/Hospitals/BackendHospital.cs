@@ -11,13 +11,6 @@ using UnityEngine;
 
 namespace Selrolor.Zombicide.Backend.Hospitals
 {
-    /// <summary>
-    /// The hospital, from the settings of its building ("bu_hospital": "levels" with their "healing_rate" and
-    /// "slots_count", "speedup_price" and "speedup_factors"). Wounded survivors admitted wait for a free slot (as many as
-    /// the level of the building gives), then heal over time on the backend's clock: a damage point takes an hour divided
-    /// by the healing rate. Healing can be finished at once for the speedup price of the time remaining.
-    /// The patients are kept in the local storage (property "hospital").
-    /// </summary>
     public class BackendHospital : BackendId, IBackendHospital
     {
         #region Constants
@@ -99,9 +92,6 @@ namespace Selrolor.Zombicide.Backend.Hospitals
             get { return slots.Cast<IBackendHospitalSlot>().ToList(); }
         }
 
-        /// <summary>
-        /// Admits wounded survivors (a survivor already admitted gets the damage added).
-        /// </summary>
         public IPromise AddPatients(IEnumerable<KeyValuePair<ICharacter, int>> addedPatients)
         {
             if (addedPatients == null)
@@ -137,9 +127,6 @@ namespace Selrolor.Zombicide.Backend.Hospitals
             return SaveState();
         }
 
-        /// <summary>
-        /// Releases the patients healed, puts the waiting ones in the free slots, and updates the patients' states.
-        /// </summary>
         public void UpdateState()
         {
             if (RefreshState(false))
@@ -154,9 +141,6 @@ namespace Selrolor.Zombicide.Backend.Hospitals
 
         public bool IsInitialized { get; private set; }
 
-        /// <summary>
-        /// Reads the saved patients.
-        /// </summary>
         public IPromise Initialize()
         {
             IsInitialized = false;
@@ -203,9 +187,6 @@ namespace Selrolor.Zombicide.Backend.Hospitals
 
         #region Healing
 
-        /// <summary>
-        /// Seconds of healing left for the patient (the whole healing for a waiting patient).
-        /// </summary>
         public int GetRemainingHealingDuration(BackendHospitalPatient patient)
         {
             int damage;
@@ -223,9 +204,6 @@ namespace Selrolor.Zombicide.Backend.Hospitals
             return remaining <= 0 ? 0 : remaining >= int.MaxValue ? int.MaxValue : (int)remaining;
         }
 
-        /// <summary>
-        /// The patients healed at once by the instant heal: the patient, or all the patients.
-        /// </summary>
         public IList<BackendHospitalPatient> GetInstantHealPatients(BackendHospitalPatient patient)
         {
             UpdateState();
@@ -234,9 +212,6 @@ namespace Selrolor.Zombicide.Backend.Hospitals
                 : new List<BackendHospitalPatient>(patients);
         }
 
-        /// <summary>
-        /// Heals the patients at once (they leave the hospital).
-        /// </summary>
         public IPromise Heal(IEnumerable<BackendHospitalPatient> healedPatients)
         {
             foreach (BackendHospitalPatient patient in healedPatients.ToArray())
@@ -272,9 +247,7 @@ namespace Selrolor.Zombicide.Backend.Hospitals
             get { return backendData != null && backendData.Storages != null ? backendData.Storages.LocalStorage : null; }
         }
 
-        /// <summary>
-        /// A saved time (UTC): a JSON reader may give it as a time or as its ISO 8601 text.
-        /// </summary>
+        // A JSON reader may give a saved time as a DateTime or as its ISO 8601 text.
         private static DateTime? ReadTime(object value)
         {
             if (value is DateTime)
@@ -322,9 +295,6 @@ namespace Selrolor.Zombicide.Backend.Hospitals
             patient.SetState(new BackendHospitalPatientState { Status = BackendHospitalPatientSatus.Healthy });
         }
 
-        /// <summary>
-        /// Brings the patients and slots to the current time; tells and returns whether they changed.
-        /// </summary>
         private bool RefreshState(bool isChanged)
         {
             if (isUpdatingState)

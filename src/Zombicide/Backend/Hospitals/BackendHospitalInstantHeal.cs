@@ -9,12 +9,6 @@ using Selrolor.Zombicide.Backend.Types;
 
 namespace Selrolor.Zombicide.Backend.Hospitals
 {
-    /// <summary>
-    /// Healing at once of a patient (of all the patients when made for no patient). Its price is the hospital's speedup
-    /// price for the healing time remaining (<see cref="BackendTradeHelpers.CalculateUpgradeSpeedupFee"/>, summed over the
-    /// patients); it can be bought while the patients are healing or waiting, and a purchase that cannot be paid is
-    /// refused.
-    /// </summary>
     public class BackendHospitalInstantHeal : BackendId, IBackendHospitalInstantHeal
     {
         #region Fields
@@ -51,9 +45,6 @@ namespace Selrolor.Zombicide.Backend.Hospitals
 
         #region IBuyable
 
-        /// <summary>
-        /// Pays the price and heals the patients. Refused when there is no one to heal or the price cannot be paid.
-        /// </summary>
         public IPromise<IBackendInventoryChanges> Buy(TradeMode mode = TradeMode.Regular)
         {
             if (parent == null || inventory == null || GetBuyState().Status != TradeStatus.Pending)
@@ -88,9 +79,6 @@ namespace Selrolor.Zombicide.Backend.Hospitals
             return price != null && GetBuyState().Status == TradeStatus.Pending ? TradePossibilityState.FromBuyPrice(price) : TradePossibilityState.unavailable;
         }
 
-        /// <summary>
-        /// Pending while the patients heal or wait, with the time remaining.
-        /// </summary>
         public TradeState GetBuyState()
         {
             if (parent == null || speedupSettings.BaseSpeedupPrice == null)

@@ -3,9 +3,6 @@ using Selrolor.Zombicide.Backend.Hospitals.Patients;
 
 namespace Selrolor.Zombicide.Backend.Hospitals
 {
-    /// <summary>
-    /// A bed of the hospital: available when the hospital's level has that many slots, it heals one patient at a time.
-    /// </summary>
     public class BackendHospitalSlot : BackendId, IBackendHospitalSlot
     {
         private readonly BackendHospital parent;

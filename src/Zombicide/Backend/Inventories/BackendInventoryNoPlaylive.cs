@@ -8,15 +8,7 @@ using Selrolor.Playlive.Entities;
 
 namespace Selrolor.Zombicide.Backend.Inventories
 {
-    /// <summary>
-    /// The offline (NoPlaylive) keeping of the inventory. The player's inventory is a file among the player's profiles
-    /// (<see cref="BackendNoPlaylive.PROFILES_PATH"/> + <see cref="BackendNoPlaylive.NO_PLAYLIVE_INVENTORY_PATH"/> + profile id,
-    /// so that wiping the profiles wipes it too) holding the inventory items with their counts (key
-    /// <see cref="BackendNoPlaylive.NO_PLAYLIVE_INVENTORY_KEY_FOR_INVENTORY"/>), the achievements' states (key
-    /// <see cref="BackendNoPlaylive.NO_PLAYLIVE_INVENTORY_KEY_FOR_ACHIEVEMENTS"/>) and the states of the other
-    /// sub-services (key "metadata"). It is written whole, with a backup, after each change.
-    /// On a first start the inventory is made of the "inventory_template" of the player's profile.
-    /// </summary>
+    // Kept among the profiles' files so that wiping the profiles wipes it too.
     public class BackendInventoryNoPlaylive
     {
         #region Constants
@@ -49,9 +41,6 @@ namespace Selrolor.Zombicide.Backend.Inventories
 
         #region Properties
 
-        /// <summary>
-        /// File of the player's inventory.
-        /// </summary>
         public string File
         {
             get
@@ -66,19 +55,12 @@ namespace Selrolor.Zombicide.Backend.Inventories
             get { return this.File + BACKUP_FILE_POSTFIX; }
         }
 
-        /// <summary>
-        /// No inventory was saved before the last <see cref="Load"/>.
-        /// </summary>
         public bool IsNew { get; private set; }
 
         #endregion
 
         #region Methods
 
-        /// <summary>
-        /// Reads the saved inventory into the inventory (its items and counts) and returns the state the sub-services
-        /// are initialized with: the counts of the items that are not unique and the saved metadata.
-        /// </summary>
         public BackendInventoryInitializationState Load()
         {
             IDictionary<string, object> data = Normalize(ES2NoAlloc.ReadJsonWithBackup(this.File, this.BackupFile)) as IDictionary<string, object>;
@@ -125,9 +107,6 @@ namespace Selrolor.Zombicide.Backend.Inventories
             };
         }
 
-        /// <summary>
-        /// Writes the inventory: its items with their committed counts, the achievements and the sub-services' states.
-        /// </summary>
         public void Save()
         {
             var itemsData = new Dictionary<string, object>();
@@ -188,10 +167,6 @@ namespace Selrolor.Zombicide.Backend.Inventories
             this.IsNew = false;
         }
 
-        /// <summary>
-        /// The items the inventory starts with, from the "inventory_template" of the player's profile: a dictionary
-        /// label -> count, or a list of added values.
-        /// </summary>
         public IList<KeyValuePair<string, uint>> GetInventoryTemplate()
         {
             var result = new List<KeyValuePair<string, uint>>();
@@ -225,10 +200,6 @@ namespace Selrolor.Zombicide.Backend.Inventories
             return result.Where(kv => kv.Value > 0).ToList();
         }
 
-        /// <summary>
-        /// A read value in the form the backend reads: dictionaries as Dictionary&lt;string, object&gt;, lists as
-        /// List&lt;object&gt;, JSON values as plain values.
-        /// </summary>
         public static object Normalize(object value)
         {
             var token = value as JToken;

@@ -8,19 +8,10 @@ using Selrolor.Playlive.Entities;
 
 namespace Selrolor.Zombicide.Backend.Inventories
 {
-    /// <summary>
-    /// Base of the inventory sub-services: they build their transactions from the count changes of the items they add,
-    /// remove or move between count types, and perform them on the inventory storage.
-    /// A service that keeps a state of its own gives it as metadata (<see cref="GetMetadata"/>) saved with the inventory
-    /// under its <see cref="MetadataKey"/>, and gets it back on initialization.
-    /// </summary>
     public abstract class BackendInventoryService : IBackendInventoryService
     {
         #region Constants
 
-        /// <summary>
-        /// Most nested packages unpacked when an item is added.
-        /// </summary>
         private const int MAX_PACKAGE_DEPTH = 8;
 
         #endregion
@@ -52,9 +43,6 @@ namespace Selrolor.Zombicide.Backend.Inventories
 
         public IBackendInventoryStorage InventoryStorage { get; private set; }
 
-        /// <summary>
-        /// Key of the service's state in the inventory's metadata (null: the service keeps no state).
-        /// </summary>
         public virtual string MetadataKey
         {
             get { return null; }
@@ -87,32 +75,20 @@ namespace Selrolor.Zombicide.Backend.Inventories
 
         #region Metadata
 
-        /// <summary>
-        /// The service's state to save (null: nothing to save).
-        /// </summary>
         public virtual IDictionary<string, object> GetMetadata()
         {
             return null;
         }
 
-        /// <summary>
-        /// Takes the service's saved state (null on a first start).
-        /// </summary>
         protected virtual void ReadMetadata(IDictionary<string, object> metadata)
         {
         }
 
-        /// <summary>
-        /// A time in the form it is saved (ISO 8601, UTC).
-        /// </summary>
         protected static object ConvertTimeToMetadata(DateTime time)
         {
             return time.ToUniversalTime().ToString("o", CultureInfo.InvariantCulture);
         }
 
-        /// <summary>
-        /// A saved time (UTC); null when there is none.
-        /// </summary>
         protected static DateTime? ConvertTimeFromMetadata(object value)
         {
             if (value is DateTime)
@@ -130,10 +106,6 @@ namespace Selrolor.Zombicide.Backend.Inventories
 
         #region Transactions
 
-        /// <summary>
-        /// Runs the action when the transaction is applied to the inventory (before it is written); dropped when the
-        /// transaction fails.
-        /// </summary>
         protected void DoOnCommit(IBackendInventoryChanges transaction, Action action)
         {
             List<Action> actions;
@@ -145,9 +117,6 @@ namespace Selrolor.Zombicide.Backend.Inventories
             actions.Add(action);
         }
 
-        /// <summary>
-        /// Called for each transaction applied to the inventory, once the service's own actions for it have run.
-        /// </summary>
         protected virtual void OnInventoryTransactionApplied(IBackendInventoryChanges transaction)
         {
         }
@@ -174,11 +143,6 @@ namespace Selrolor.Zombicide.Backend.Inventories
             }
         }
 
-        /// <summary>
-        /// Fills the transaction and performs it: at once for a pessimistic transaction, shown at once and written
-        /// after for an optimistic one. The promise is rejected with the error of filling or performing, the
-        /// transaction keeping the error and the inventory unchanged.
-        /// </summary>
         protected IPromise<TResult> Perform<TResult>(BackendInventoryChanges transaction, Action fill) where TResult : class, IBackendInventoryChanges
         {
             if (this.InventoryStorage == null)
@@ -213,13 +177,6 @@ namespace Selrolor.Zombicide.Backend.Inventories
             return result;
         }
 
-        /// <summary>
-        /// Adds (positive quantity) or removes (negative quantity) items of a label to the transaction.
-        /// An added unique item is a new inventory item for each unit; an added item with a content (a package) adds its
-        /// content too, a package that is not an item of the inventory (item package, IAP package, promotion) adds only
-        /// its content, and an added gacha adds what is drawn from it. Removed items are taken first from the given
-        /// unique items.
-        /// </summary>
         protected void AddItemCount(BackendInventoryChanges transaction, string label, int quantity,
             BackendInventoryItemCountType countType = BackendInventoryItemCountType.Free, IEnumerable<string> uniqueItemsIds = null)
         {
@@ -333,9 +290,6 @@ namespace Selrolor.Zombicide.Backend.Inventories
             }
         }
 
-        /// <summary>
-        /// Inventory items of a label: the given unique items first, then the others.
-        /// </summary>
         protected IList<BackendInventoryItem> GetInventoryItems(string label, IEnumerable<string> uniqueItemsIds = null)
         {
             var result = new List<BackendInventoryItem>();
@@ -355,9 +309,6 @@ namespace Selrolor.Zombicide.Backend.Inventories
             return result;
         }
 
-        /// <summary>
-        /// Adds the items of a price, removed (paid) or added (received).
-        /// </summary>
         protected void AddPrice(BackendInventoryChanges transaction, IDictionary<string, uint> price, int multiplier, bool isPaid)
         {
             if (price == null)
@@ -372,9 +323,6 @@ namespace Selrolor.Zombicide.Backend.Inventories
             }
         }
 
-        /// <summary>
-        /// Adds a list of added values.
-        /// </summary>
         protected void AddAddedValues(BackendInventoryChanges transaction, IEnumerable<AddedValue> addedValues)
         {
             if (addedValues == null)

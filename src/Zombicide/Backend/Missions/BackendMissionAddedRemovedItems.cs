@@ -2,9 +2,6 @@ using System.Collections.Generic;
 
 namespace Selrolor.Zombicide.Backend.Missions
 {
-    /// <summary>
-    /// Items added to and removed from the inventory by a step of a mission pass (label -> count).
-    /// </summary>
     public class BackendMissionAddedRemovedItems
     {
         public BackendMissionAddedRemovedItems()

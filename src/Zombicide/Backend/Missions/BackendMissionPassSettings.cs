@@ -3,9 +3,6 @@ using System.Linq;
 
 namespace Selrolor.Zombicide.Backend.Missions
 {
-    /// <summary>
-    /// What a mission brings back: the items found (label -> count).
-    /// </summary>
     public class BackendMissionPassSettings : IBackendMissionPassSettings
     {
         private const string PROPERTY_KEY_FOR_ADDED_ITEMS = "added_items";

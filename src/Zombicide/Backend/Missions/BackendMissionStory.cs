@@ -13,15 +13,7 @@ using Selrolor.Zombicide.Backend.Types;
 
 namespace Selrolor.Zombicide.Backend.Missions
 {
-    /// <summary>
-    /// A story mission. It is passed when its achievement (the mission's own resource) is achieved, which its first
-    /// pass does, giving the achievement's rewards.
-    /// The pass of a mission is a transaction kept in the local storage (so that it survives a restart): it begins with
-    /// the items the mission brought back and its immediate rewards, then the player opens reward cards ("pass_rewards":
-    /// each {"rarity", "items": added values with weights}, one drawn by weight when the card is opened) as many times as
-    /// the openings allow (the property "pass_openings", else the crates capacity of the team), buying more openings
-    /// with the mission's promotion ("pass_promotion": an item of the catalog and its price), and ends.
-    /// </summary>
+    // The pass under way is kept in the local storage so that it survives a restart.
     public class BackendMissionStory : BackendEntity, IBackendMission
     {
         #region Constants
@@ -51,16 +43,10 @@ namespace Selrolor.Zombicide.Backend.Missions
 
         protected readonly IBackendInventory inventory;
 
-        /// <summary>
-        /// Gachas among the immediate rewards of the last pass.
-        /// </summary>
         protected readonly List<string> gachasIds = new List<string>();
 
         private IBackendMissionPassRewardsPromotion missionPassRewardsPromotion;
 
-        /// <summary>
-        /// The mission pass transaction under way (null when there is none).
-        /// </summary>
         private Dictionary<string, object> passState;
 
         private BeginMissionPassTransactionState beginState;
@@ -107,9 +93,6 @@ namespace Selrolor.Zombicide.Backend.Missions
             get { return this.passState != null; }
         }
 
-        /// <summary>
-        /// The offer of one more opening during a pass (null when the mission has none).
-        /// </summary>
         public IBackendMissionPassRewardsPromotion MissionPassRewardsPromotion
         {
             get
@@ -158,9 +141,6 @@ namespace Selrolor.Zombicide.Backend.Missions
                 .Done(() => this.NotifyPropertyChanged(), e => UnityEngine.Debug.LogError(string.Format("[DB][Missions] Saving of {0} failed with Error = {1}", this, e)));
         }
 
-        /// <summary>
-        /// Puts the mission back to not passed (New Game+): its achievement is reset and a pass under way is dropped.
-        /// </summary>
         public IPromise<IBackendUpdateAchievementProgressTransaction> ResetMission()
         {
             if (this.inventory == null)
@@ -179,9 +159,6 @@ namespace Selrolor.Zombicide.Backend.Missions
             return result;
         }
 
-        /// <summary>
-        /// Marks the mission passed (its achievement achieved), without its rewards.
-        /// </summary>
         public IPromise<IBackendUpdateAchievementProgressTransaction> CompleteMission()
         {
             if (this.inventory == null)
@@ -192,9 +169,6 @@ namespace Selrolor.Zombicide.Backend.Missions
             return this.inventory.Achievements.CompleteAchievementProgress(this.Id).Then(r => this.NotifyPropertyChanged());
         }
 
-        /// <summary>
-        /// The mission's rewards (the currencies of its achievement).
-        /// </summary>
         public IList<BackendItemCount<ICurrency>> GetRewards()
         {
             return this.ToCurrencies(this.inventory != null ? this.inventory.Achievements.GetAchievementRewards(this.Id) : null);
@@ -205,9 +179,6 @@ namespace Selrolor.Zombicide.Backend.Missions
             return this.ToCurrencies(this.CreateMissionPassTransactionGetAchievementRewards());
         }
 
-        /// <summary>
-        /// Food dropped by each zombie killed: the mission's "zombie_drop", else the main building's setting.
-        /// </summary>
         public int GetZombieDropAmount()
         {
             int? zombieDrop = BackendHelpers.GetIntSafely(this.Properties, PROPERTY_KEY_FOR_ZOMBIE_DROP);
@@ -222,10 +193,6 @@ namespace Selrolor.Zombicide.Backend.Missions
 
         #region Mission pass
 
-        /// <summary>
-        /// Begins the pass of the mission won: adds what the mission brought back and the immediate rewards, marks the
-        /// mission passed, and opens the reward cards. Refused while a pass is under way.
-        /// </summary>
         public IPromise BeginMissionPassTransaction(IBackendMissionPassSettings settings)
         {
             return BackendMission.PromisesQueue.Enqueue(() =>
@@ -262,9 +229,6 @@ namespace Selrolor.Zombicide.Backend.Missions
             }, true);
         }
 
-        /// <summary>
-        /// Opens the next reward card: one of its items is drawn and added. Refused when no opening or card is left.
-        /// </summary>
         public IPromise OpenNextMissionPassReward()
         {
             return BackendMission.PromisesQueue.Enqueue(() =>
@@ -309,9 +273,6 @@ namespace Selrolor.Zombicide.Backend.Missions
             }, true);
         }
 
-        /// <summary>
-        /// Ends the pass under way. Refused when there is none.
-        /// </summary>
         public IPromise EndMissionPassTransaction()
         {
             return BackendMission.PromisesQueue.Enqueue(() =>
@@ -328,9 +289,6 @@ namespace Selrolor.Zombicide.Backend.Missions
             }, true);
         }
 
-        /// <summary>
-        /// Ends a mission lost: only what it brought back is added, and no pass begins.
-        /// </summary>
         public IPromise FailMissionPass(IBackendMissionPassSettings settings)
         {
             return BackendMission.PromisesQueue.Enqueue(() =>
@@ -346,18 +304,12 @@ namespace Selrolor.Zombicide.Backend.Missions
             }, true);
         }
 
-        /// <summary>
-        /// Passes the mission again: the pass under way, if any, ends first.
-        /// </summary>
         public IPromise RepeatMissionPass(IBackendMissionPassSettings settings)
         {
             IPromise ending = this.IsMissionPassTransactionActive ? this.EndMissionPassTransaction() : Promise.Resolved();
             return ending.Then(() => this.BeginMissionPassTransaction(settings));
         }
 
-        /// <summary>
-        /// Goes on with the pass under way (after a restart). Refused when there is none.
-        /// </summary>
         public IPromise ResumeMissionPassTransaction()
         {
             return this.IsMissionPassTransactionActive
@@ -413,9 +365,6 @@ namespace Selrolor.Zombicide.Backend.Missions
 
         #region Specialization
 
-        /// <summary>
-        /// Marks the story mission passed (its achievement achieved) on its first pass.
-        /// </summary>
         protected virtual IPromise BeginMissionPassTransactionUpdateAchievement(BeginMissionPassTransactionState transactionState)
         {
             return this.IsMissionPassed
@@ -428,9 +377,6 @@ namespace Selrolor.Zombicide.Backend.Missions
             return Promise.Resolved();
         }
 
-        /// <summary>
-        /// The immediate rewards of a pass: the achievement's rewards on the first pass, none after.
-        /// </summary>
         protected virtual IList<AddedValue> CreateMissionPassTransactionGetAchievementRewards()
         {
             gachasIds.Clear();
@@ -483,9 +429,6 @@ namespace Selrolor.Zombicide.Backend.Missions
             };
         }
 
-        /// <summary>
-        /// Pays the promotion (the items removed) and gives one more opening.
-        /// </summary>
         private IPromise PromoteMissionPass(BackendMissionAddedRemovedItems addedRemovedItems)
         {
             if (!this.IsMissionPassTransactionActive)
@@ -502,9 +445,6 @@ namespace Selrolor.Zombicide.Backend.Missions
                 });
         }
 
-        /// <summary>
-        /// Saves the state of the pass (null: no pass under way) and tells the change.
-        /// </summary>
         private IPromise SavePassState(Dictionary<string, object> passState)
         {
             if (this.Storage == null)

@@ -4,9 +4,6 @@ using Selrolor.Zombicide.Backend.Types;
 
 namespace Selrolor.Zombicide.Backend.Missions
 {
-    /// <summary>
-    /// Catalog of the missions (story and scavenge) by id; reports the changes of its missions.
-    /// </summary>
     public interface IBackendMissionsCatalog :
         IBackendCatalog<IBackendMission>,
         IInitializable,

@@ -10,11 +10,7 @@ using UnityEngine;
 
 namespace Selrolor.Zombicide.Backend.Normalizers
 {
-    /// <summary>
-    /// Makes the survivors' items consistent after the catalogs are read: an unlocked survivor (one that holds its
-    /// unlock item, a level or a rank) holds at least its first level and its first rank; a survivor held with both hands
-    /// empty (given by the profile template) gets in its hands the weapons its unlock item brought, as unlocking does.
-    /// </summary>
+    // Survivors the profile template gives get what unlocking gives: first level and rank, the unlock item's weapons in hand.
     public class BackendCharactersNormalizer : IInitializable
     {
         private const BackendInventoryItemCountType HELD_COUNT_TYPES = BackendInventoryItemCountType.Free | BackendInventoryItemCountType.Blocked | BackendInventoryItemCountType.Upgraded;

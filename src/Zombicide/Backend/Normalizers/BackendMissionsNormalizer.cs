@@ -9,10 +9,7 @@ using UnityEngine;
 
 namespace Selrolor.Zombicide.Backend.Normalizers
 {
-    /// <summary>
-    /// Makes the missions' progress consistent after the catalogs are read: the missions a passed mission requires
-    /// (one after the other) are passed too.
-    /// </summary>
+    // Missions a passed mission requires are passed too.
     public class BackendMissionsNormalizer : IInitializable
     {
         private readonly BackendData backendData;

@@ -7,10 +7,6 @@ using Selrolor.Zombicide.Backend.Inventories.PeriodicRewards;
 
 namespace Selrolor.Zombicide.Backend.PeriodicRewards
 {
-    /// <summary>
-    /// A periodic (daily) reward (resource PeriodicRewardSettings, label prefix "pr_"): its days, claimed one a
-    /// "period" through the inventory's periodic rewards service, which keeps the claims.
-    /// </summary>
     public class BackendPeriodicReward : BackendEntity, IBackendPeriodicReward
     {
         private const string PROPERTY_KEY_FOR_ORDER = "order";
@@ -30,9 +26,7 @@ namespace Selrolor.Zombicide.Backend.PeriodicRewards
             Days = days.Select((day, index) => (IBackendPeriodicRewardDay)new BackendPeriodicRewardDay(Id, index, day, backendData)).OrderBy(day => day.Day).ToList();
         }
 
-        /// <summary>
-        /// Seconds between two claims.
-        /// </summary>
+        // In seconds.
         public int AvailabilityDuration
         {
             get { return BackendHelpers.GetIntSafely(this.content, CONTENT_KEY_FOR_PERIOD) ?? 0; }
@@ -45,9 +39,7 @@ namespace Selrolor.Zombicide.Backend.PeriodicRewards
             get { return BackendHelpers.GetIntSafely(Properties, PROPERTY_KEY_FOR_ORDER) ?? 0; }
         }
 
-        /// <summary>
-        /// Seconds after the last claim when an unclaimed cycle starts again.
-        /// </summary>
+        // In seconds.
         public int ResetDuration
         {
             get { return BackendHelpers.GetIntSafely(this.content, CONTENT_KEY_FOR_RESET) ?? 0; }

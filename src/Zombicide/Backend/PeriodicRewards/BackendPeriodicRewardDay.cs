@@ -5,9 +5,6 @@ using Selrolor.Zombicide.Backend.Types;
 
 namespace Selrolor.Zombicide.Backend.PeriodicRewards
 {
-    /// <summary>
-    /// A day of a periodic reward: an entry of its content's "days" ({"day": n, "items": added values, "rarity": label}).
-    /// </summary>
     public class BackendPeriodicRewardDay : IBackendPeriodicRewardDay
     {
         private const string KEY_FOR_DAY = "day";

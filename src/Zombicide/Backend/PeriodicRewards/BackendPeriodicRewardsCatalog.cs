@@ -8,9 +8,6 @@ using UnityEngine;
 
 namespace Selrolor.Zombicide.Backend.PeriodicRewards
 {
-    /// <summary>
-    /// Catalog of the periodic rewards: the resources of type PeriodicRewardSettings.
-    /// </summary>
     public class BackendPeriodicRewardsCatalog : BackendCatalogGeneric<IBackendPeriodicReward>, IBackendPeriodicRewardsCatalog
     {
         private readonly BackendData backendData;
@@ -26,9 +23,6 @@ namespace Selrolor.Zombicide.Backend.PeriodicRewards
             return this.items;
         }
 
-        /// <summary>
-        /// The periodic reward the player claims now: the first by order.
-        /// </summary>
         public IBackendPeriodicReward GetCurrentPeriodicReward()
         {
             return this.items.Values.OrderBy(item => item.Order).FirstOrDefault();

@@ -3,9 +3,6 @@ using Selrolor.Zombicide.Tools;
 
 namespace Selrolor.Zombicide.Backend.Players
 {
-    /// <summary>
-    /// The player: the name kept in the player's profile (property "name").
-    /// </summary>
     public class BackendPlayer : IPlayer
     {
         private const string PROFILE_KEY_FOR_NAME = "name";

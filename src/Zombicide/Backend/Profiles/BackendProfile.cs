@@ -8,11 +8,6 @@ using UnityEngine;
 
 namespace Selrolor.Zombicide.Backend.Profiles
 {
-    /// <summary>
-    /// A profile of the player, kept in the file <see cref="BackendNoPlaylive.PROFILES_PATH"/> + its label (with a backup):
-    /// its id (made when the profile is made), its label, its creation time and its properties. A new profile starts
-    /// with its template's properties; a profile read back gets the template's properties it does not have yet.
-    /// </summary>
     public class BackendProfile : IBackendProfile
     {
         private const string BACKUP_FILE_POSTFIX = "_backup";
@@ -48,9 +43,6 @@ namespace Selrolor.Zombicide.Backend.Profiles
             get { return BackendNoPlaylive.PROFILES_PATH + this.Label; }
         }
 
-        /// <summary>
-        /// Reads the profile, or makes it from its template when it does not exist yet.
-        /// </summary>
         public IPromise Initialize()
         {
             this.IsInitialized = false;
@@ -102,9 +94,6 @@ namespace Selrolor.Zombicide.Backend.Profiles
             return Promise.Resolved();
         }
 
-        /// <summary>
-        /// Removes the removed keys, then sets the properties (a null value removes its key), and writes the profile.
-        /// </summary>
         public IPromise UpdateProperties(IDictionary<string, object> properties, IEnumerable<string> removed = null)
         {
             try

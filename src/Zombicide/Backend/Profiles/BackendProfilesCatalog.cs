@@ -9,10 +9,6 @@ using UnityEngine;
 
 namespace Selrolor.Zombicide.Backend.Profiles
 {
-    /// <summary>
-    /// Catalog of the player's profiles by label, made from the storage creations it is given: each profile starts
-    /// with the creation's properties, or with the content of its template resource.
-    /// </summary>
     public class BackendProfilesCatalog : BackendCatalog<IBackendProfile>, IBackendProfilesCatalog
     {
         private readonly SortedList<string, IBackendProfile> items = new SortedList<string, IBackendProfile>();
@@ -47,9 +43,6 @@ namespace Selrolor.Zombicide.Backend.Profiles
             return promise;
         }
 
-        /// <summary>
-        /// Adds the profile of a creation (read back if it exists) to the catalog.
-        /// </summary>
         public IPromise<IBackendKeyValueStorage> AddStorage(BackendKeyValueStorageCreation storageCreation)
         {
             if (string.IsNullOrEmpty(storageCreation.Label))

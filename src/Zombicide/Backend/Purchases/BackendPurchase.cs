@@ -13,13 +13,6 @@ using UnityEngine.Purchasing;
 
 namespace Selrolor.Zombicide.Backend.Purchases
 {
-    /// <summary>
-    /// A pack of the shop: an ItemPackage (sold for currency, "gp_"), an IAPPackage (sold for real money, "ip_") or a
-    /// PromotionPackage (featured). Its content holds the price and the items it gives; its properties the order,
-    /// "disposable", "enabled", "type", the availability ("availability_begin"/"availability_end" ISO times,
-    /// "availability_duration" seconds from the begin), the required "character" and "mission", "ui_layout", "ui_image".
-    /// It is bought through the inventory's purchase service.
-    /// </summary>
     public class BackendPurchase : BackendEntity, IBackendPurchase
     {
         private const string PROPERTY_KEY_FOR_ORDER = "order";
@@ -156,10 +149,6 @@ namespace Selrolor.Zombicide.Backend.Purchases
             return GetRewards();
         }
 
-        /// <summary>
-        /// The pack is shown now: enabled, in its availability time, its required mission passed and survivor held,
-        /// and not bought yet if disposable. The duration is the seconds left until its availability ends.
-        /// </summary>
         public BackendPurchasePackStatus GetPurchasePackStatus()
         {
             DateTime now = this.backendData.Time.Now;

@@ -10,10 +10,6 @@ using UnityEngine;
 
 namespace Selrolor.Zombicide.Backend.Purchases
 {
-    /// <summary>
-    /// Catalog of the shop's packs: the resources of types ItemPackage, IAPPackage and PromotionPackage. Reports the
-    /// changes of a pack when the inventory changes its count.
-    /// </summary>
     public class BackendPurchasesCatalog : BackendReactiveCatalog<IBackendPurchase>, IBackendPurchasesCatalog
     {
         private readonly BackendData backendData;

@@ -8,9 +8,6 @@ using UnityEngine;
 
 namespace Selrolor.Zombicide.Backend.Rarities
 {
-    /// <summary>
-    /// Catalog of the rarities, read from the spreadsheet "db_rarities".
-    /// </summary>
     public class BackendRaritiesCatalog : BackendCatalogGeneric<IRarity>, IBackendRaritiesCatalog
     {
         private const string FILE_LABEL_FOR_SPREADSHEET = "db_rarities";

@@ -4,9 +4,6 @@ using Selrolor.Zombicide.Constants;
 
 namespace Selrolor.Zombicide.Backend.Rarities
 {
-    /// <summary>
-    /// A rarity: its name, its order among the rarities and the metal it is shown in.
-    /// </summary>
     public class BackendRarity : BackendEntity, IRarity
     {
         private const string PROPERTY_KEY_FOR_ORDER = "order";

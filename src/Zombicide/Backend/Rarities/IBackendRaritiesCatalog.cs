@@ -3,9 +3,6 @@ using Selrolor.Zombicide.Backend.Types;
 
 namespace Selrolor.Zombicide.Backend.Rarities
 {
-    /// <summary>
-    /// Catalog of the rarities by id.
-    /// </summary>
     public interface IBackendRaritiesCatalog :
         IBackendCatalogGeneric<IRarity>,
         IInitializable

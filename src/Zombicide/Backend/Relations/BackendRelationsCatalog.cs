@@ -2,9 +2,7 @@ using RSG;
 
 namespace Selrolor.Zombicide.Backend.Relations
 {
-    /// <summary>
-    /// The player's relations with other players: the offline build has no platform, hence no relations.
-    /// </summary>
+    // The offline build has no platform, hence no relations.
     public class BackendRelationsCatalog : IBackendRelationsCatalog
     {
         public bool IsInitialized { get; private set; }

@@ -15,14 +15,6 @@ using UnityEngine;
 
 namespace Selrolor.Zombicide.Backend.Scavenge
 {
-    /// <summary>
-    /// The scavenge: one mission at a time among the missions of the scavenge chapters, played at a difficulty the
-    /// player chooses among those the level of the main building unlocks. A mission passed (or skipped, for a price) is
-    /// followed by another one drawn over <see cref="UnityEngine.Random"/>. The current mission and the difficulty are
-    /// kept in the player's profile (property "scavenge").
-    /// Its settings are the content of the Setting "scavenge_settings": "building" (the main building, "bu_city_hall"
-    /// by default), "required_building_levels" {difficulty: level} and "skip_price" {currency: count}.
-    /// </summary>
     public class BackendScavenge : IBackendScavenge, IBackendScavengeBuyable
     {
         #region Constants
@@ -106,9 +98,6 @@ namespace Selrolor.Zombicide.Backend.Scavenge
                 && (Parameters.DisabledMissionsProgressRestrictions || this.GetBuildingLevel() >= this.GetRequiredBuildingLevel(difficulty));
         }
 
-        /// <summary>
-        /// Chooses the difficulty of the next missions, when it is unlocked.
-        /// </summary>
         public void SetDifficulty(ConstantsDifficulties.Difficulty difficulty)
         {
             if (!this.IsDifficultyAvaliable(difficulty))
@@ -125,9 +114,6 @@ namespace Selrolor.Zombicide.Backend.Scavenge
             this.SaveState().Done(() => this.NotifyPropertyChanged(), e => Debug.LogError(string.Format("[DB][Scavenge] Saving of {0} failed with Error = {1}", this, e)));
         }
 
-        /// <summary>
-        /// Goes to another mission.
-        /// </summary>
         public IPromise SkipMission()
         {
             IBackendMission current = this.CurrentMission;
@@ -136,9 +122,6 @@ namespace Selrolor.Zombicide.Backend.Scavenge
             return this.SaveState().Then(() => this.NotifyPropertyChanged());
         }
 
-        /// <summary>
-        /// Makes sure the current mission is one of the scavenge missions (a new one is drawn, and kept, otherwise).
-        /// </summary>
         public void UpdateState()
         {
             string previousMissionId = this.currentMissionId;
@@ -165,9 +148,6 @@ namespace Selrolor.Zombicide.Backend.Scavenge
 
         #region IBuyable
 
-        /// <summary>
-        /// Pays the skip price and goes to another mission. Refused when it cannot be paid.
-        /// </summary>
         public IPromise<IBackendInventoryChanges> Buy(TradeMode mode = TradeMode.Regular)
         {
             Dictionary<string, uint> price = this.GetSkipPrice();
@@ -237,9 +217,6 @@ namespace Selrolor.Zombicide.Backend.Scavenge
             return candidates.Length > 0 ? candidates[UnityEngine.Random.Range(0, candidates.Length)] : null;
         }
 
-        /// <summary>
-        /// Level of the main building: the highest of its levels held.
-        /// </summary>
         private int GetBuildingLevel()
         {
             if (this.inventory == null)

@@ -4,11 +4,6 @@ using Selrolor.Zombicide.Backend.Types;
 
 namespace Selrolor.Zombicide.Backend.Search
 {
-    /// <summary>
-    /// What a search token of the board gives: a weapon drawn among its "weapons" (weapon labels, or
-    /// {"weapon": label, "weight": w} entries; a text of labels separated by commas also does) by weight over
-    /// <see cref="UnityEngine.Random"/>.
-    /// </summary>
     public class BackendSearchResult : BackendEntity, ISearchResult
     {
         private const string PROPERTY_KEY_FOR_SEARCH_ID = "search_id";
@@ -46,9 +41,6 @@ namespace Selrolor.Zombicide.Backend.Search
 
         public int SearchId { get; private set; }
 
-        /// <summary>
-        /// A weapon drawn by weight; null when there is none.
-        /// </summary>
         public string GetRandomWeaponId()
         {
             if (weapons.Count == 0)

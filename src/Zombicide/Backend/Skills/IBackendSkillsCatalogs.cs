@@ -3,9 +3,6 @@ using Selrolor.Zombicide.Backend.Types;
 
 namespace Selrolor.Zombicide.Backend.Skills
 {
-    /// <summary>
-    /// Catalog of the skills (of the abilities' levels) by id.
-    /// </summary>
     public interface IBackendSkillsCatalogs :
         IBackendCatalogGeneric<ISkill>,
         IInitializable

@@ -3,10 +3,7 @@ using System;
 
 namespace Selrolor.Zombicide.Backend.Times
 {
-    /// <summary>
-    /// The backend's clock. The offline (NoPlaylive) build has no server to take the time from: its time is the
-    /// device's UTC time.
-    /// </summary>
+    // No server in the offline build: the time is the device's UTC time.
     public class BackendTime : IBackendTime
     {
         public bool IsInitialized { get; private set; }

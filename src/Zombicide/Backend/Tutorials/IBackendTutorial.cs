@@ -4,9 +4,7 @@ using Selrolor.Zombicide.Tutorial;
 
 namespace Selrolor.Zombicide.Backend.Tutorials
 {
-    /// <summary>
-    /// States of the tutorial's steps, kept for the player; reports a changed step (the property name is its id).
-    /// </summary>
+    // PropertyChanged names the changed step's id.
     public interface IBackendTutorial :
         ITutorialStepsState,
         IInitializable,

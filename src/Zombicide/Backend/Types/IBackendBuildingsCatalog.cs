@@ -3,9 +3,6 @@ using Selrolor.Zombicide.Backend.Catalogs;
 
 namespace Selrolor.Zombicide.Backend.Types
 {
-    /// <summary>
-    /// Catalog of the camp's buildings by id.
-    /// </summary>
     public interface IBackendBuildingsCatalog :
         IBackendCatalogGeneric<IBackendBuilding>,
         IInitializable,

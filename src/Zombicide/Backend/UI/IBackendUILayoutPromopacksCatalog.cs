@@ -3,9 +3,6 @@ using Selrolor.Zombicide.Backend.Types;
 
 namespace Selrolor.Zombicide.Backend.UI
 {
-    /// <summary>
-    /// Catalog of the layouts of the promotion packs' windows by id.
-    /// </summary>
     public interface IBackendUILayoutPromopacksCatalog :
         IBackendCatalogGeneric<IBackendUILayoutPromopack>,
         IInitializable

@@ -7,12 +7,6 @@ using Selrolor.Playlive.Entities;
 
 namespace Selrolor.Zombicide.Backend.Inventories.Achievements
 {
-    /// <summary>
-    /// Keeps the progress of the achievements and gives their rewards. An achievement (any resource of the catalog: an
-    /// Achievement, a mission) is achieved when its progress reaches its requirement (its content's "requirement",
-    /// else its property "main_value", else 1); its rewards are the items of its content, received once, when claimed.
-    /// The states are saved with the inventory (key <see cref="BackendNoPlaylive.NO_PLAYLIVE_INVENTORY_KEY_FOR_ACHIEVEMENTS"/>).
-    /// </summary>
     public class BackendInventoryAchievementsService : BackendInventoryService, IBackendInventoryAchievementsService
     {
         #region Constants
@@ -129,9 +123,6 @@ namespace Selrolor.Zombicide.Backend.Inventories.Achievements
             return this.ClaimAchievementReward(new[] { label });
         }
 
-        /// <summary>
-        /// Gives the rewards of achieved achievements not received yet. Refused when one is not achieved or already received.
-        /// </summary>
         public IPromise<IBackendUpdateAchievementProgressTransaction> ClaimAchievementReward(IEnumerable<string> achievementsLabels)
         {
             string[] labels = achievementsLabels != null ? achievementsLabels.Distinct().ToArray() : new string[0];
@@ -168,9 +159,6 @@ namespace Selrolor.Zombicide.Backend.Inventories.Achievements
             return this.UpdateAchievementProgress(new[] { new KeyValuePair<string, int>(label, progress) });
         }
 
-        /// <summary>
-        /// Adds the progress made (a count of times, kills, ...) to the achievements.
-        /// </summary>
         public IPromise<IBackendUpdateAchievementProgressTransaction> UpdateAchievementProgress(IEnumerable<KeyValuePair<string, int>> achievementsProgress)
         {
             KeyValuePair<string, int>[] updates = achievementsProgress != null ? achievementsProgress.ToArray() : new KeyValuePair<string, int>[0];
@@ -181,17 +169,11 @@ namespace Selrolor.Zombicide.Backend.Inventories.Achievements
             });
         }
 
-        /// <summary>
-        /// Puts the achievement back to no progress, its reward not received.
-        /// </summary>
         public IPromise<IBackendUpdateAchievementProgressTransaction> ResetAchievementProgress(string label)
         {
             return this.ChangeProgress(new[] { label }, (l, progress) => 0, true);
         }
 
-        /// <summary>
-        /// Brings the progress of the achievement to its requirement.
-        /// </summary>
         public IPromise<IBackendUpdateAchievementProgressTransaction> CompleteAchievementProgress(string label)
         {
             return this.ChangeProgress(new[] { label }, (l, progress) => Math.Max(progress, this.GetRequirement(l)));

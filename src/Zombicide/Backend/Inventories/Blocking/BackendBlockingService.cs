@@ -3,10 +3,6 @@ using RSG;
 
 namespace Selrolor.Zombicide.Backend.Inventories.Blocking
 {
-    /// <summary>
-    /// Blocks items (moves them from the free count to the blocked count: held, but not to be spent) and unblocks them.
-    /// Blocking more than is free, or unblocking more than is blocked, is refused.
-    /// </summary>
     public class BackendBlockingService : BackendInventoryService, IBackendBlockingService
     {
         public BackendBlockingService(IBackendInventoryStorage inventoryStorage)

@@ -4,10 +4,6 @@ using RSG;
 
 namespace Selrolor.Zombicide.Backend.Inventories.DirectModifications
 {
-    /// <summary>
-    /// Adds items to and removes items from the inventory without a price (rewards, cheats, unlocks).
-    /// Removing more than is held is refused.
-    /// </summary>
     public class BackendDirectModificationService : BackendInventoryService, IBackendDirectModificationService
     {
         public BackendDirectModificationService(IBackendInventoryStorage inventoryStorage)

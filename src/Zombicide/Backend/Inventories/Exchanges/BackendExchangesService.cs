@@ -8,11 +8,6 @@ using Selrolor.Zombicide.Backend.Inventories.MutableItems;
 
 namespace Selrolor.Zombicide.Backend.Inventories.Exchanges
 {
-    /// <summary>
-    /// Buys and sells items at a price. Buying is refused (and changes nothing) when the price cannot be paid.
-    /// Given unique items, an item bought is attached to their mutable item (e.g. a level bought for a weapon), and
-    /// selling takes those unique items, with what is attached to them.
-    /// </summary>
     public class BackendExchangesService : BackendInventoryService, IBackendExchangesService
     {
         public BackendExchangesService(IBackendInventoryStorage inventoryStorage)
@@ -80,9 +75,6 @@ namespace Selrolor.Zombicide.Backend.Inventories.Exchanges
 
         #endregion
 
-        /// <summary>
-        /// The mutable item of the first of the unique items that has one.
-        /// </summary>
         private BackendMutableItem GetMutableItem(IEnumerable<string> uniqueItemsIds)
         {
             IBackendMutableItemsService mutableItems = this.InventoryStorage.Inventory.MutableItems;
@@ -91,9 +83,6 @@ namespace Selrolor.Zombicide.Backend.Inventories.Exchanges
                 : uniqueItemsIds.Select(mutableItems.GetMutableItemByInventoryItemId).FirstOrDefault(mutableItem => mutableItem != null);
         }
 
-        /// <summary>
-        /// Adds the removal of the items attached to the mutable items whose first item the transaction removes whole.
-        /// </summary>
         private void RemoveAttachedItems(BackendInventoryChanges transaction)
         {
             IBackendMutableItemsService mutableItems = this.InventoryStorage.Inventory.MutableItems;

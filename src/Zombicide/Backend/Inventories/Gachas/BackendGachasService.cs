@@ -7,12 +7,6 @@ using Selrolor.Playlive.Entities;
 
 namespace Selrolor.Zombicide.Backend.Inventories.Gachas
 {
-    /// <summary>
-    /// Draws from gachas: a draw pays its price and adds the rewards drawn. A gacha (GachaConfig) holds in its content
-    /// the items it draws from ("items": added values, each with a "weight", 1 by default) and how many rewards a draw
-    /// gives ("rewards_count", 1 by default); each reward is drawn by weight over <see cref="UnityEngine.Random"/>.
-    /// A draw that cannot be paid is refused and changes nothing.
-    /// </summary>
     public class BackendGachasService : BackendInventoryService, IBackendGachasService
     {
         #region Constants
@@ -67,9 +61,6 @@ namespace Selrolor.Zombicide.Backend.Inventories.Gachas
 
         #endregion
 
-        /// <summary>
-        /// Draws the rewards of one draw of the gacha.
-        /// </summary>
         public static IList<AddedValue> DrawRewards(BaseResource gacha)
         {
             IDictionary<string, object> content = BackendHelpers.GetContentSafely(gacha);
@@ -92,10 +83,6 @@ namespace Selrolor.Zombicide.Backend.Inventories.Gachas
             return result;
         }
 
-        /// <summary>
-        /// Draws one of the entries (added values, each with a "weight", 1 by default) by weight over
-        /// <see cref="UnityEngine.Random"/>; null when there is nothing to draw.
-        /// </summary>
         public static AddedValue DrawReward(IList<object> entries)
         {
             var candidates = new List<KeyValuePair<AddedValue, float>>();

@@ -3,11 +3,6 @@ using System.Linq;
 
 namespace Selrolor.Zombicide.Backend.Inventories.MutableItems
 {
-    /// <summary>
-    /// An item of the inventory with properties of its own (e.g. a weapon and its level): it groups the unique
-    /// inventory items it is made of (the unique item it was made for, then the items attached to it, such as the
-    /// levels bought for it). Its label is the inheritance label of the unique item it was made for.
-    /// </summary>
     public class BackendMutableItem : BackendInventoryBaseResource, IBackendMutableItem
     {
         #region Constants

@@ -7,11 +7,6 @@ using Selrolor.Playlive;
 
 namespace Selrolor.Zombicide.Backend.Inventories.MutableItems
 {
-    /// <summary>
-    /// Keeps the mutable items: one is made for each unique item added to the inventory, items are attached to it
-    /// (<see cref="AttachOnCommit"/>), and it is dropped with its last inventory item. Changes are told through
-    /// <see cref="PropertyChanged"/> with the mutable item's id.
-    /// </summary>
     public class BackendMutableItemsService : BackendInventoryService, IBackendMutableItemsService
     {
         #region Fields
@@ -79,9 +74,6 @@ namespace Selrolor.Zombicide.Backend.Inventories.MutableItems
             }
         }
 
-        /// <summary>
-        /// Makes the mutable items of the unique items added by the transaction, and drops the inventory items removed.
-        /// </summary>
         protected override void OnInventoryTransactionApplied(IBackendInventoryChanges transaction)
         {
             if (transaction == null)
@@ -141,9 +133,6 @@ namespace Selrolor.Zombicide.Backend.Inventories.MutableItems
             this.changedMutableItems.AddRange(changed);
         }
 
-        /// <summary>
-        /// Tells the mutable items changed by a transaction once it is written.
-        /// </summary>
         private void OnInventoryChanged(IBackendInventoryChanges transaction)
         {
             string[] changed = this.changedMutableItems.Distinct().ToArray();
@@ -219,9 +208,6 @@ namespace Selrolor.Zombicide.Backend.Inventories.MutableItems
 
         #region Attachments
 
-        /// <summary>
-        /// Attaches the inventory items to the mutable item when the transaction is applied.
-        /// </summary>
         public void AttachOnCommit(IBackendInventoryChanges transaction, BackendMutableItem mutableItem, IEnumerable<BackendInventoryItem> inventoryItems)
         {
             BackendInventoryItem[] attached = inventoryItems.ToArray();

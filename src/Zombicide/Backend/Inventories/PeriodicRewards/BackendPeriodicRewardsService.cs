@@ -6,13 +6,6 @@ using Selrolor.Playlive;
 
 namespace Selrolor.Zombicide.Backend.Inventories.PeriodicRewards
 {
-    /// <summary>
-    /// Gives the periodic (daily) rewards on the inventory's clock. A periodic reward (PeriodicRewardSettings) holds in
-    /// its content its "days" (each {"day": n, "items": added values}), the "period" after which the next day can be
-    /// claimed (seconds, a day by default) and the "reset" time after which an unclaimed cycle starts again from its
-    /// first day (seconds, two periods by default). After the last day the cycle starts again.
-    /// Claiming before the period is over is refused.
-    /// </summary>
     public class BackendPeriodicRewardsService : BackendInventoryService, IBackendPeriodicRewardsService
     {
         #region Constants
@@ -115,9 +108,6 @@ namespace Selrolor.Zombicide.Backend.Inventories.PeriodicRewards
             return result;
         }
 
-        /// <summary>
-        /// Gives the rewards of the next day. Refused when the period since the last claim is not over.
-        /// </summary>
         public IPromise<IBackendPeriodicRewardsClaimRewardTransaction> ClaimPeriodicReward(string label)
         {
             var transaction = new BackendPeriodicRewardsClaimRewardTransaction(this.InventoryStorage);
@@ -159,9 +149,6 @@ namespace Selrolor.Zombicide.Backend.Inventories.PeriodicRewards
             return BackendHelpers.GetContentSafely(this.InventoryStorage.GetCatalogResource<BaseResource>(label));
         }
 
-        /// <summary>
-        /// The days of the cycle, ordered by their number.
-        /// </summary>
         private static IList<IDictionary<string, object>> GetDays(IDictionary<string, object> content)
         {
             IList<IDictionary<string, object>> days = BackendHelpers.GetDictionariesListSafely(content, CONTENT_KEY_FOR_DAYS);

@@ -4,9 +4,6 @@ using UnityEngine.Purchasing;
 
 namespace Selrolor.Zombicide.Backend.Inventories.Purchases
 {
-    /// <summary>
-    /// Purchase of a pack: the price paid and the content received.
-    /// </summary>
     public class BackendPurchaseInventoryChanges : BackendInventoryChanges, IBackendPurchaseInventoryChanges
     {
         public BackendPurchaseInventoryChanges(IBackendInventoryStorage inventoryStorage, BackendInventoryOperationMode transactionMode = BackendInventoryOperationMode.Pessimistic)

@@ -8,12 +8,7 @@ using Selrolor.Zombicide.Purchases;
 
 namespace Selrolor.Zombicide.Backend.Inventories.Purchases
 {
-    /// <summary>
-    /// Sells the packs of the catalog for in-game currency: the pack's price (first of its content's "price"/"prices")
-    /// is paid and its content added. A pack sold only for real money (a store id and no price) is bought through the
-    /// store (<see cref="IAPManager.PurchaseProduct"/>), not here: its purchase is refused as in the offline build.
-    /// A pack whose property "disposable" is true is sold once.
-    /// </summary>
+    // A pack sold only for real money goes through the store (IAPManager), not here: refused, as in the offline build.
     public class BackendPurchaseService : BackendInventoryService, IBackendPurchaseService
     {
         #region Constants
@@ -87,10 +82,6 @@ namespace Selrolor.Zombicide.Backend.Inventories.Purchases
             return result;
         }
 
-        /// <summary>
-        /// Buys the pack for its price. Refused when the pack is not sold for currency, is already bought (disposable)
-        /// or cannot be paid; nothing changes then.
-        /// </summary>
         public IPromise<IBackendPurchaseInventoryChanges> Purchase(string label)
         {
             BackendPurchaseStatus status = this.GetItemPurchaseStatus(label);

@@ -6,13 +6,6 @@ using Selrolor.Playlive;
 
 namespace Selrolor.Zombicide.Backend.Inventories.Refilling
 {
-    /// <summary>
-    /// Refills the refillable items on the inventory's clock (<see cref="IBackendInventoryStorage.Time"/>).
-    /// An item whose content has "autorefill" {"interval", "quantity", "limit"} refills itself (energy); an item whose
-    /// content has "produces" {"item_label", "interval", "quantity", "limit"} produces another item (a building level
-    /// producing food). Production runs from the time the item is first held (or last refilled): every interval adds
-    /// the quantity, up to the limit, and a refill collects what is produced.
-    /// </summary>
     public class BackendRefillService : BackendInventoryService, IBackendRefillService
     {
         #region Constants
@@ -26,9 +19,6 @@ namespace Selrolor.Zombicide.Backend.Inventories.Refilling
 
         #region Fields
 
-        /// <summary>
-        /// Time of the last refill of each refillable item held.
-        /// </summary>
         private readonly Dictionary<string, DateTime> lastRefillTimes = new Dictionary<string, DateTime>();
 
         #endregion
@@ -72,10 +62,6 @@ namespace Selrolor.Zombicide.Backend.Inventories.Refilling
             }
         }
 
-        /// <summary>
-        /// Starts the production of the refillable items the transaction brings (held from now) and stops that of the
-        /// items no longer held.
-        /// </summary>
         protected override void OnInventoryTransactionApplied(IBackendInventoryChanges transaction)
         {
             if (transaction == null)
@@ -153,10 +139,6 @@ namespace Selrolor.Zombicide.Backend.Inventories.Refilling
             return this.Refill(labels, transactionMode);
         }
 
-        /// <summary>
-        /// Adds to the inventory what the items produced since their last refill; the production goes on from the
-        /// last interval begun (from now when the limit was reached).
-        /// </summary>
         public IPromise<IBackendRefillTransaction> Refill(IEnumerable<string> labels, BackendInventoryOperationMode transactionMode = BackendInventoryOperationMode.Pessimistic)
         {
             var transaction = new BackendRefillTransaction(this.InventoryStorage, transactionMode);

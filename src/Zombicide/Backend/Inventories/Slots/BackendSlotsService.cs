@@ -6,11 +6,6 @@ using RSG;
 
 namespace Selrolor.Zombicide.Backend.Inventories.Slots
 {
-    /// <summary>
-    /// Keeps which inventory items are put in which slot (e.g. the weapon in a survivor's hand), with a count.
-    /// An item cannot be put in slots more times than it is held; items leaving the inventory leave their slots.
-    /// Changes are told through <see cref="PropertyChanged"/> with the slot's label and the inventory item's id.
-    /// </summary>
     public class BackendSlotsService : BackendInventoryService, IBackendSlotsService
     {
         #region Fields
@@ -68,9 +63,6 @@ namespace Selrolor.Zombicide.Backend.Inventories.Slots
             }
         }
 
-        /// <summary>
-        /// Takes out of the slots the items held fewer times than they are put in slots.
-        /// </summary>
         protected override void OnInventoryTransactionApplied(IBackendInventoryChanges transaction)
         {
             foreach (string inventoryItemId in this.slots.Values.SelectMany(slot => slot.Keys).Distinct().ToArray())
@@ -131,10 +123,6 @@ namespace Selrolor.Zombicide.Backend.Inventories.Slots
             return this.UpdateSlots(new Dictionary<string, IDictionary<string, int>> { { slotLabel, inevntoryItemsUpdates } });
         }
 
-        /// <summary>
-        /// Changes the counts of inventory items in slots by the given deltas (slot label -> inventory item id -> delta).
-        /// Refused when a count would go below zero or an item would be put in slots more times than it is held.
-        /// </summary>
         public IPromise<IBackendSlotsUpdateOperation> UpdateSlots(IDictionary<string, IDictionary<string, int>> slotsUpdates)
         {
             var transaction = new BackendSlotsUpdateOperation(this.InventoryStorage);
