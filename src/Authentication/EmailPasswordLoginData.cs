@@ -2,9 +2,6 @@ using Selrolor.Playlive;
 
 namespace Selrolor.Authentication
 {
-    /// <summary>
-    /// Credentials of an account: its e-mail address and password.
-    /// </summary>
     public class EmailPasswordLoginData : LoginData
     {
         #region Constructors
@@ -20,14 +17,8 @@ namespace Selrolor.Authentication
 
         #region Properties
 
-        /// <summary>
-        /// E-mail address of the account.
-        /// </summary>
         public string EmailAddress { get; private set; }
 
-        /// <summary>
-        /// Password of the account.
-        /// </summary>
         public string Password { get; private set; }
 
         #endregion

@@ -3,10 +3,6 @@ using UnityEngine;
 
 namespace Selrolor.Authentication
 {
-    /// <summary>
-    /// Keeps the account credentials of an application in PlayerPrefs, under "Selrolor.Authentication.{application id}.EmailAddress"
-    /// and "...Password"; a null application id means the one set in the Registry.
-    /// </summary>
     public class PlayerPrefsEmailPasswordCredentialSource : IEmailPasswordCredentialSource
     {
         #region Constants

@@ -3,19 +3,12 @@ using System.Collections.Generic;
 
 namespace Belvinia
 {
-    /// <summary>
-    /// Base of the SDK's errors. Errors of the server come as an HTTP status of 400 or more with a JSON body
-    /// <c>{"type": "/kind/detail-path", "title": "...", "status": 404, "detail": "..."}</c>; <see cref="FromRawJSONError"/>
-    /// turns it into the exception of that kind (by the first segment of its type, or else by the status code).
-    /// </summary>
+    // Server errors: HTTP status >= 400 with a JSON body {"type": "/kind/detail-path", "title", "status", "detail"}.
     public class BaseException : Exception
     {
         #region constructors
 
-        /// <param name="type">Error type path, such as "/undefined-object/profile".</param>
-        /// <param name="statusCode">HTTP status code (0 for errors found by the client).</param>
-        /// <param name="title">Short name of the error.</param>
-        /// <param name="detail">Explanation, if any.</param>
+        // statusCode 0: an error found by the client.
         public BaseException(string type, uint statusCode, string title, string detail = null)
             : base(string.IsNullOrEmpty(detail) ? title : string.Format("{0}: {1}", title, detail))
         {
@@ -41,9 +34,6 @@ namespace Belvinia
 
         #region methods
 
-        /// <summary>
-        /// Decodes an error reply of the server. A body that is not such JSON keeps its text as the title.
-        /// </summary>
         public static BaseException FromRawJSONError(string json, uint statusCode)
         {
             string type = null;

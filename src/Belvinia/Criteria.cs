@@ -3,11 +3,7 @@ using System.Collections.Generic;
 
 namespace Belvinia
 {
-    /// <summary>
-    /// What a Get or a Count asks the server for: filters on fields, text searches, joined fields, limit, offset and order.
-    /// <see cref="QueryStringFactory"/> turns it into URL parameters; the services take some filters (application, entity id)
-    /// into the path instead.
-    /// </summary>
+    // QueryStringFactory turns it into URL parameters; the services put some filters (application, entity id) into the path.
     public class Criteria
     {
         #region -- CTOR
@@ -23,13 +19,13 @@ namespace Belvinia
 
         #region -- PROPERTIES
 
-        /// <summary>Filters by field name (filter.{field}[.{operator}][.{type}]={value}).</summary>
+        // filter.{field}[.{operator}][.{type}]={value}
         public FilterCollection Filters { get; private set; }
 
-        /// <summary>Text searched in fields (search.{field}={text}).</summary>
+        // search.{field}={text}
         public SearchCollection Searches { get; private set; }
 
-        /// <summary>Fields of related entities to include (join.{entity}={field},{field}).</summary>
+        // join.{entity}={field},{field}
         public JoinCollection Joins { get; private set; }
 
         public uint? Limit { get; set; }
@@ -42,10 +38,7 @@ namespace Belvinia
 
         #region -- NESTED TYPES
 
-        /// <summary>
-        /// A condition on a field: its value, how it is compared (equality when no operator) and the type the server
-        /// casts the field to before comparing.
-        /// </summary>
+        // No operator means equality; PropertyCastType is the type the server casts the field to before comparing.
         public class Filter
         {
             public enum Operators
@@ -65,9 +58,6 @@ namespace Belvinia
             public Type PropertyCastType { get; set; }
         }
 
-        /// <summary>
-        /// The order of the results: a field, "asc" or "desc", and the type the server casts the field to.
-        /// </summary>
         public struct Ord
         {
             public string Field { get; set; }
@@ -79,9 +69,6 @@ namespace Belvinia
 
         public class FilterCollection : Dictionary<string, Filter>
         {
-            /// <summary>
-            /// Sets an equality filter on the field (replacing any filter on it).
-            /// </summary>
             public FilterCollection AddSimpleValueFilter(string fieldName, object value)
             {
                 this[fieldName] = new Filter { Value = value };

@@ -4,18 +4,13 @@ using System.Text;
 
 namespace Belvinia
 {
-    /// <summary>
-    /// HTTP headers of a request or a response, one value per name; names are compared without case.
-    /// </summary>
     public class HeaderCollection : Dictionary<string, string>
     {
         public HeaderCollection() : base(StringComparer.OrdinalIgnoreCase)
         {
         }
 
-        /// <summary>
-        /// Takes the first value of each header of a reply (BestHTTP keeps every value of a name).
-        /// </summary>
+        // BestHTTP keeps every value of a name; the first one is taken.
         public static HeaderCollection FromDictionary(IDictionary<string, List<string>> headers)
         {
             var result = new HeaderCollection();
@@ -32,9 +27,6 @@ namespace Belvinia
             return result;
         }
 
-        /// <summary>
-        /// Copies the other collection's headers into this one; the other's values win.
-        /// </summary>
         public void MergeWithOther(HeaderCollection other)
         {
             foreach (var header in other)

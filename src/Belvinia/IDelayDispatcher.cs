@@ -2,9 +2,7 @@ using System;
 
 namespace Belvinia
 {
-    /// <summary>
-    /// Runs an action later, on the main thread (the retries and polls of <see cref="Services.CommunicationModule"/>).
-    /// </summary>
+    // Runs on the main thread (CommunicationModule's retries and polls).
     public interface IDelayDispatcher
     {
         void DispatchLater(float delaySeconds, Action action);

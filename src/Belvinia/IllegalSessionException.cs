@@ -1,8 +1,6 @@
 namespace Belvinia
 {
-    /// <summary>
-    /// The session is missing, unknown or expired (HTTP 401); it may be renewed automatically.
-    /// </summary>
+    // HTTP 401: missing, unknown or expired session; it may be renewed automatically.
     public class IllegalSessionException : BaseException
     {
         public IllegalSessionException(string title, string detail = null, uint statusCode = 401)

@@ -1,8 +1,6 @@
 namespace Belvinia
 {
-    /// <summary>
-    /// The server failed (HTTP 500 and above).
-    /// </summary>
+    // HTTP 500 and above.
     public class InternalServerError : BaseException
     {
         public InternalServerError(string title, string detail = null, uint statusCode = 500)

@@ -1,8 +1,6 @@
 namespace Belvinia
 {
-    /// <summary>
-    /// An argument was refused (by the client's checks or by the server: HTTP 400).
-    /// </summary>
+    // Refused by the client's checks or by the server (HTTP 400).
     public class InvalidArgumentException : BaseException
     {
         public InvalidArgumentException(string title, string detail = null, uint statusCode = 400)

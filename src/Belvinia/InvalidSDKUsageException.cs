@@ -1,8 +1,6 @@
 namespace Belvinia
 {
-    /// <summary>
-    /// The SDK was called wrongly (missing argument, no session, no current profile...); found by the client.
-    /// </summary>
+    // Found by the client (missing argument, no session, no current profile...).
     public class InvalidSDKUsageException : BaseException
     {
         public InvalidSDKUsageException(string title, string detail = null, uint statusCode = 0)

@@ -7,12 +7,8 @@ using Newtonsoft.Json.Linq;
 
 namespace Belvinia
 {
-    /// <summary>
-    /// JSON reading and writing of the SDK, on Newtonsoft.Json.
-    /// Read JSON becomes plain objects: Dictionary&lt;string, object&gt; for objects, List&lt;object&gt; for arrays (double[] for
-    /// a non-empty array of numbers only), long, double, string, bool or null; dates stay strings.
-    /// Entities (<see cref="DictionaryBasedEntity"/>) are written from their ToDictionary, leaving unset fields out.
-    /// </summary>
+    // Reads into Dictionary<string, object>, List<object> (double[] for a non-empty array of numbers only), long, double,
+    // string, bool or null; dates stay strings. Entities are written from ToDictionary without unset fields.
     public static class JSONConverter
     {
         #region fields
@@ -24,9 +20,7 @@ namespace Belvinia
 
         #region methods
 
-        /// <summary>
-        /// Sets the serializer up. Called by <see cref="Controller"/>; the first use does it too.
-        /// </summary>
+        // Called by Controller; the first use does it too.
         public static void Init()
         {
             if (_settings != null)
@@ -49,9 +43,6 @@ namespace Belvinia
             return JsonConvert.SerializeObject(value, _settings);
         }
 
-        /// <summary>
-        /// Reads JSON text into plain objects (see the class summary).
-        /// </summary>
         public static object ToObject(string json)
         {
             Init();
@@ -61,10 +52,6 @@ namespace Belvinia
             }
         }
 
-        /// <summary>
-        /// Converts a value read from JSON (or set by code) into the given type: numbers between number types, strings into
-        /// dates, lists and dictionaries into typed collections, dictionaries into entities.
-        /// </summary>
         public static object ConvertValue(object value, Type type)
         {
             Init();
@@ -120,9 +107,6 @@ namespace Belvinia
 
         #region nested types
 
-        /// <summary>
-        /// Writes an entity as its dictionary (unset fields left out) and reads one from a JSON object.
-        /// </summary>
         private class EntityConverter : JsonConverter
         {
             public override bool CanConvert(Type objectType)

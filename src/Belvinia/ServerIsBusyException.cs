@@ -1,8 +1,6 @@
 namespace Belvinia
 {
-    /// <summary>
-    /// The server cannot take the request now (HTTP 503); the request is retried.
-    /// </summary>
+    // HTTP 503; the request is retried.
     public class ServerIsBusyException : BaseException
     {
         public ServerIsBusyException(string title, string detail = null, uint statusCode = 503)

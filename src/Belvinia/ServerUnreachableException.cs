@@ -1,8 +1,6 @@
 namespace Belvinia
 {
-    /// <summary>
-    /// No reply from the server, retries included.
-    /// </summary>
+    // No reply from the server, retries included.
     public class ServerUnreachableException : BaseException
     {
         public ServerUnreachableException(string title, string detail = null, uint statusCode = 0)

@@ -1,8 +1,6 @@
 namespace Belvinia
 {
-    /// <summary>
-    /// The object asked for does not exist (HTTP 404).
-    /// </summary>
+    // HTTP 404.
     public class UndefinedObjectException : BaseException
     {
         public UndefinedObjectException(string title, string detail = null, uint statusCode = 404)

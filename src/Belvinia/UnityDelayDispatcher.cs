@@ -4,9 +4,6 @@ using UnityEngine;
 
 namespace Belvinia
 {
-    /// <summary>
-    /// Delays actions with a coroutine of a behaviour of the scene (the <see cref="Controller"/>), in real time.
-    /// </summary>
     public class UnityDelayDispatcher : IDelayDispatcher
     {
         #region fields
@@ -17,8 +14,6 @@ namespace Belvinia
 
         #region constructors
 
-        /// <param name="host">The behaviour that runs the coroutines; when it is missing or destroyed, the live
-        /// <see cref="Controller"/> of the scene is used.</param>
         public UnityDelayDispatcher(MonoBehaviour host)
         {
             this.host = host;

@@ -4,9 +4,6 @@ using System.Globalization;
 
 namespace Selrolor.Playlive
 {
-    /// <summary>
-    /// Base of the Playlive resources: the fields every resource has (id, label, resource type, description, properties, dates, owner).
-    /// </summary>
     public abstract class BaseResource : Entity, IResource
     {
         #region Constants
@@ -26,49 +23,25 @@ namespace Selrolor.Playlive
 
         #region Properties
 
-        /// <summary>
-        /// Unique label of the resource in its application.
-        /// </summary>
         public string Label { get; set; }
 
-        /// <summary>
-        /// Resource type name ("Item", "Currency", "Setting", ...).
-        /// </summary>
         public string Type { get; set; }
 
-        /// <summary>
-        /// Description (the display name) of the resource.
-        /// </summary>
+        // The display name.
         public string Description { get; set; }
 
-        /// <summary>
-        /// Free properties of the resource.
-        /// </summary>
         public IDictionary<string, object> Properties { get; set; }
 
-        /// <summary>
-        /// Creation time (UTC).
-        /// </summary>
+        // UTC.
         public DateTime Created { get; set; }
 
-        /// <summary>
-        /// Last update time (UTC).
-        /// </summary>
+        // UTC.
         public DateTime Updated { get; set; }
 
-        /// <summary>
-        /// Account that created the resource.
-        /// </summary>
         public string CreatedBy { get; set; }
 
-        /// <summary>
-        /// Application the resource belongs to.
-        /// </summary>
         public string ApplicationId { get; set; }
 
-        /// <summary>
-        /// Whether the resource is visible to the application's players.
-        /// </summary>
         public bool IsPublic { get; set; }
 
         #endregion

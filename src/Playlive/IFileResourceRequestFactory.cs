@@ -1,9 +1,6 @@
 namespace Selrolor.Playlive
 {
-    /// <summary>
-    /// Makes the requests that download the content of File resources from the platform. The offline build
-    /// downloads nothing: the registry has none and hands the value on to the resources initializer as it is.
-    /// </summary>
+    // Offline nothing is downloaded: the Registry has none and hands it on to ResourcesInitializer as it is.
     public interface IFileResourceRequestFactory
     {
     }

@@ -6,9 +6,6 @@ using Newtonsoft.Json.Linq;
 
 namespace Selrolor.Playlive
 {
-    /// <summary>
-    /// The platform's text protocol in JSON (through Newtonsoft.Json).
-    /// </summary>
     public class JsonTextProtocolSerializer : ITextProtocolSerializer
     {
         #region Fields
@@ -122,9 +119,6 @@ namespace Selrolor.Playlive
 
         #region Writing
 
-        /// <summary>
-        /// Writes <see cref="IDictConvertable"/> objects as their dictionaries.
-        /// </summary>
         private sealed class DictConvertableConverter : JsonConverter
         {
             public override bool CanRead

@@ -1,8 +1,5 @@
 namespace Selrolor.Playlive
 {
-    /// <summary>
-    /// Credentials a session is opened with.
-    /// </summary>
     public abstract class LoginData
     {
         #region Constructors
@@ -16,9 +13,7 @@ namespace Selrolor.Playlive
 
         #region Properties
 
-        /// <summary>
-        /// Application the credentials are for (null: the application set in the Registry).
-        /// </summary>
+        // Null: the application set in the Registry.
         public string ApplicationId { get; private set; }
 
         #endregion

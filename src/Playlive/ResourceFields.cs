@@ -1,8 +1,5 @@
 namespace Selrolor.Playlive
 {
-    /// <summary>
-    /// Names of the fields of a resource in its protocol form.
-    /// </summary>
     public sealed class ResourceFields
     {
         #region Fields
@@ -32,9 +29,6 @@ namespace Selrolor.Playlive
 
         #region Properties
 
-        /// <summary>
-        /// Field name as written in the protocol.
-        /// </summary>
         public string Value { get; private set; }
 
         #endregion

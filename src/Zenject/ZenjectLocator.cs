@@ -3,23 +3,14 @@ using UnityEngine.SceneManagement;
 
 namespace Zenject
 {
-    /// <summary>
-    /// Finds the Zenject contexts and containers of the project and of its scenes
-    /// </summary>
     public static class ZenjectLocator
     {
         #region Properties
-        /// <summary>
-        /// Project context (null until it is created)
-        /// </summary>
         public static ProjectContext ProjectContext
         {
             get { return ProjectContext.HasInstance ? ProjectContext.Instance : null; }
         }
 
-        /// <summary>
-        /// Project-wide container
-        /// </summary>
         public static DiContainer Container
         {
             get
@@ -31,9 +22,6 @@ namespace Zenject
         #endregion
 
         #region Methods
-        /// <summary>
-        /// Context of a component: the project context for the objects under it, else the context of its scene
-        /// </summary>
         public static Context GetContext(Component component)
         {
             if (component == null)
@@ -51,18 +39,12 @@ namespace Zenject
             return sceneContext != null ? sceneContext : projectContext;
         }
 
-        /// <summary>
-        /// Container of a component's context
-        /// </summary>
         public static DiContainer GetContainer(Component component)
         {
             var context = GetContext(component);
             return context != null ? context.Container : null;
         }
 
-        /// <summary>
-        /// Container of a scene's context (null for a scene without one)
-        /// </summary>
         public static DiContainer GetContainer(Scene scene)
         {
             var sceneContext = GetSceneContext(scene);

@@ -2,9 +2,7 @@ using System;
 
 namespace Belvinia.Entities
 {
-    /// <summary>
-    /// The daily reward a profile claimed (the reply of the daily_reward endpoint).
-    /// </summary>
+    // Reply of the daily_reward endpoint.
     [Serializable]
     public class DailyReward : PeriodicReward
     {

@@ -4,11 +4,7 @@ using System.Collections.Generic;
 
 namespace Belvinia.Entities
 {
-    /// <summary>
-    /// Base of the entities. The fields live in a dictionary as JSON gives them (see <see cref="JSONConverter.ToObject"/>);
-    /// the typed properties of the subclasses read and write that dictionary, so fields the class does not know survive a
-    /// round trip.
-    /// </summary>
+    // The typed properties read and write the JSON dictionary, so fields a class does not know survive a round trip.
     [Serializable]
     public class DictionaryBasedEntity
     {
@@ -16,16 +12,12 @@ namespace Belvinia.Entities
 
         protected Dictionary<string, object> dataRepresentation = new Dictionary<string, object>();
 
-        /// <summary>The field that <see cref="ID"/> reads.</summary>
         protected string defaultIdFieldName = "id";
 
         #endregion
 
         #region properties
 
-        /// <summary>
-        /// The fields of the entity (the same dictionary, not a copy).
-        /// </summary>
         [Newtonsoft.Json.JsonIgnore]
         public Dictionary<string, object> Data
         {
@@ -33,9 +25,6 @@ namespace Belvinia.Entities
             set { this.dataRepresentation = value ?? new Dictionary<string, object>(); }
         }
 
-        /// <summary>
-        /// The identifier of the entity (the "id" field, or the field the subclass names).
-        /// </summary>
         [Newtonsoft.Json.JsonIgnore]
         public string ID
         {
@@ -46,10 +35,6 @@ namespace Belvinia.Entities
 
         #region methods
 
-        /// <summary>
-        /// The fields as plain values (entities become dictionaries), for sending.
-        /// </summary>
-        /// <param name="skipNulls">If true, leaves null fields out.</param>
         public virtual Dictionary<string, object> ToDictionary(bool skipNulls = false)
         {
             var dict = new Dictionary<string, object>();
@@ -65,9 +50,6 @@ namespace Belvinia.Entities
             return JSONConverter.ToJSON(this.ToDictionary(true));
         }
 
-        /// <summary>
-        /// The fields whose values differ in the other entity (with the other's values), or null when they are the same.
-        /// </summary>
         public Dictionary<string, object> GetDifferences(DictionaryBasedEntity other)
         {
             var mine = this.ToDictionary(true);
@@ -88,10 +70,6 @@ namespace Belvinia.Entities
             return differences.Count == 0 ? null : differences;
         }
 
-        /// <summary>
-        /// The field converted to T (numbers, dates from strings, collections, entities); default(T) when it is missing,
-        /// null or not convertible.
-        /// </summary>
         protected T getValueOrDefault<T>(string key)
         {
             object value;
@@ -119,10 +97,7 @@ namespace Belvinia.Entities
             this.dataRepresentation[key] = value;
         }
 
-        /// <summary>
-        /// The field as a dictionary: the stored dictionary itself when it is one (changes go into the entity), otherwise a
-        /// copy of a stored map or entity; null when missing or not a map.
-        /// </summary>
+        // The stored dictionary itself when it is one: changes go into the entity.
         protected Dictionary<string, object> getAsDict(string key)
         {
             object value;
@@ -153,9 +128,6 @@ namespace Belvinia.Entities
             return dict;
         }
 
-        /// <summary>
-        /// The field, a list of objects, as entities of type T (null when missing).
-        /// </summary>
         protected List<T> convertToList<T>(string key) where T : DictionaryBasedEntity, new()
         {
             return this.convertToList<T>(key, (item) =>
@@ -165,9 +137,6 @@ namespace Belvinia.Entities
             });
         }
 
-        /// <summary>
-        /// The field, a list, with each element converted (elements already of type T are kept; null results dropped).
-        /// </summary>
         protected List<T> convertToList<T>(string key, Func<object, T> converter) where T : class
         {
             object value;
@@ -187,9 +156,6 @@ namespace Belvinia.Entities
             return result;
         }
 
-        /// <summary>
-        /// The objects of a list (dictionaries) as entities of type T.
-        /// </summary>
         protected List<T> convertListElements<T>(List<object> list) where T : DictionaryBasedEntity, new()
         {
             var result = new List<T>();
@@ -209,10 +175,6 @@ namespace Belvinia.Entities
             return result;
         }
 
-        /// <summary>
-        /// Puts a value into a dictionary being built by ToDictionary: entities (also inside lists) as their dictionaries;
-        /// a null value is left out when skipNulls is set.
-        /// </summary>
         protected void AddValueToDictionary(string key, object value, bool skipNulls, ref Dictionary<string, object> dictionary)
         {
             if (value == null && skipNulls)

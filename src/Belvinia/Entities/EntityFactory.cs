@@ -3,16 +3,8 @@ using System.Collections.Generic;
 
 namespace Belvinia.Entities
 {
-    /// <summary>
-    /// Makes entities of type T from the JSON text of a reply.
-    /// </summary>
     public static class EntityFactory<T> where T : DictionaryBasedEntity, new()
     {
-        /// <summary>
-        /// The entity of a JSON object; with <paramref name="fromArray"/>, the first entity of a JSON array (null when the
-        /// array is empty).
-        /// </summary>
-        /// <exception cref="ProtocolBrokenException">The text is not JSON of that shape.</exception>
         public static T Create(string json, bool fromArray = false)
         {
             object parsed = _parse(json);
@@ -28,10 +20,6 @@ namespace Belvinia.Entities
             return list.Count == 0 ? null : _fromObject(list[0]);
         }
 
-        /// <summary>
-        /// The entities of a JSON array.
-        /// </summary>
-        /// <exception cref="ProtocolBrokenException">The text is not a JSON array of objects.</exception>
         public static T[] CreateArray(string json)
         {
             var list = _parse(json) as List<object>;
@@ -42,10 +30,6 @@ namespace Belvinia.Entities
             return list.ConvertAll(_fromObject).ToArray();
         }
 
-        /// <summary>
-        /// Like <see cref="Create"/>, but an empty entity when there is none, and null (with the error notified) when the
-        /// text cannot be read.
-        /// </summary>
         public static T CreateOrDefault(string json, bool fromArray, Action<Exception> errorCallback)
         {
             try

@@ -2,9 +2,6 @@ using System;
 
 namespace Belvinia.Entities
 {
-    /// <summary>
-    /// A promotion resource, named by its label in a purchase.
-    /// </summary>
     [Serializable]
     public class PromotionPackage : Resource
     {

@@ -2,9 +2,6 @@ using System;
 
 namespace Belvinia.Entities
 {
-    /// <summary>
-    /// A score sent to a leaderboard or a league.
-    /// </summary>
     [Serializable]
     public class ScoreSubmission : DictionaryBasedEntity
     {
@@ -16,9 +13,7 @@ namespace Belvinia.Entities
             set { this.setValue("application_id", value); }
         }
 
-        /// <summary>
-        /// Leaderboard the score goes to (none for leagues).
-        /// </summary>
+        // None for leagues.
         public string leaderboard_id
         {
             get { return this.getValueOrDefault<string>("leaderboard_id"); }

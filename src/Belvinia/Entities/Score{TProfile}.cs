@@ -2,9 +2,6 @@ using System;
 
 namespace Belvinia.Entities
 {
-    /// <summary>
-    /// A score with the fields of its profile that were joined (join.profiles).
-    /// </summary>
     [Serializable]
     public class Score<TProfile> : Score where TProfile : AbstractProfile, new()
     {
@@ -12,9 +9,7 @@ namespace Belvinia.Entities
 
         public Score() : base() { }
 
-        /// <summary>
-        /// The joined profile (null when none was joined).
-        /// </summary>
+        // Null unless the query joined profiles (join.profiles).
         public TProfile profile
         {
             get

@@ -2,9 +2,6 @@ using System;
 
 namespace Belvinia.Entities
 {
-    /// <summary>
-    /// An application state recorded by the server (see <see cref="Services.ApplicationStatesService"/>).
-    /// </summary>
     [Serializable]
     public class State : DictionaryBasedEntity
     {

@@ -3,9 +3,6 @@ using System.Collections.Generic;
 
 namespace Belvinia.Entities
 {
-    /// <summary>
-    /// A profile's subscription to a topic, with the push settings of its devices.
-    /// </summary>
     [Serializable]
     public class Subscriber : DictionaryBasedEntity
     {
@@ -17,9 +14,7 @@ namespace Belvinia.Entities
             set { this.setValue("profile_id", value); }
         }
 
-        /// <summary>
-        /// Push settings (see <see cref="PushHelpers"/>), or lists of them to subscribe and unsubscribe.
-        /// </summary>
+        // Push settings (see PushHelpers), or lists of them to subscribe and unsubscribe.
         public Dictionary<string, string> push_properties
         {
             get { return this.getValueOrDefault<Dictionary<string, string>>("push_properties"); }

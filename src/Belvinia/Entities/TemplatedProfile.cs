@@ -2,9 +2,6 @@ using System;
 
 namespace Belvinia.Entities
 {
-    /// <summary>
-    /// A profile created from a profile template resource: the server starts it with the template's properties and items.
-    /// </summary>
     [Serializable]
     public class TemplatedProfile : Profile
     {
@@ -12,18 +9,13 @@ namespace Belvinia.Entities
         {
         }
 
-        /// <summary>
-        /// Profile name.
-        /// </summary>
         public string name
         {
             get { return this.getValueOrDefault<string>("name"); }
             set { this.setValue("name", value); }
         }
 
-        /// <summary>
-        /// Label of the profile template resource the profile is made from.
-        /// </summary>
+        // Label of the ProfileTemplate resource the server starts the profile's properties and items from.
         public string profile_template
         {
             get { return this.getValueOrDefault<string>("profile_template"); }

@@ -5,9 +5,6 @@ using Belvinia.Services;
 
 namespace Belvinia.Managers
 {
-    /// <summary>
-    /// The friend list of the current profile (see <see cref="FriendsManager"/>).
-    /// </summary>
     public interface IFriendsManager
     {
         IRelationsManager<Friend> RelationsManager { get; set; }
@@ -16,7 +13,6 @@ namespace Belvinia.Managers
 
         IRelationsService RelationsService { get; set; }
 
-        /// <summary>The friend list's relation ID.</summary>
         string CurrentRelationID { get; set; }
 
         void Get(Action<Friend[]> callback, Action<Exception> errorCallback = null);

@@ -5,15 +5,11 @@ using Belvinia.Services;
 
 namespace Belvinia.Managers
 {
-    /// <summary>
-    /// Keeps one relation (a list of elements, such as a friend list) in step with the server
-    /// (see <see cref="RelationsManager{TRelationElement}"/>).
-    /// </summary>
     public interface IRelationsManager<TRelationElement> where TRelationElement : RelationElement, new()
     {
         IRelationsService RelationsService { get; set; }
 
-        /// <summary>The relation worked on: null unknown, empty for a relation to create on the first addition.</summary>
+        // Null: unknown; empty: a relation to create on the first addition.
         string CurrentRelationID { get; set; }
 
         void Get(Action<TRelationElement[]> callback, Action<Exception> errorCallback = null);

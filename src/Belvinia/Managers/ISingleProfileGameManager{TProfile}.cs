@@ -2,10 +2,7 @@ using Belvinia.Entities;
 
 namespace Belvinia.Managers
 {
-    /// <summary>
-    /// One account with one profile: create or log in, then keep the profile and its inventory at hand
-    /// (see <see cref="SingleProfileGameManager{TProfile}"/>; its members are used on the class).
-    /// </summary>
+    // Empty: callers use the members of SingleProfileGameManager itself.
     public interface ISingleProfileGameManager<TProfile> where TProfile : AbstractProfile, new()
     {
     }

@@ -3,14 +3,11 @@ namespace Belvinia.Request
     using System;
     using BestHTTP;
 
-    /// <summary>
-    /// An HTTP request of the SDK, made by an <see cref="IRequestFactory"/>.
-    /// </summary>
     public interface IRequest
     {
         string BodyAsText { get; }
 
-        /// <summary>The name of the request's state: Initial, Queued, Processing, Finished, Error, Aborted, TimedOut...</summary>
+        // Initial, Queued, Processing, Finished, Error, Aborted, TimedOut...
         string State { get; }
 
         string AbsoluteURL { get; }
@@ -21,15 +18,14 @@ namespace Belvinia.Request
 
         HTTPMethods Method { get; }
 
-        /// <summary>How many times this request was sent again before (see CommunicationModule's retries).</summary>
         uint RetryCount { get; set; }
 
-        /// <summary>Download progress in percent.</summary>
+        // In percent.
         double Progress { get; }
 
         void SetTimeout(uint seconds);
 
-        /// <summary>Sends the request; the callback gets a null response when no reply came.</summary>
+        // The callback gets a null response when no reply came.
         void Send(Action<IRequest, IResponse> callback = null);
 
         void Abort();

@@ -4,9 +4,6 @@ namespace Belvinia.Request
     using System.Collections.Generic;
     using BestHTTP;
 
-    /// <summary>
-    /// Makes the request objects of the SDK (settable on the services, e.g. to send through another HTTP client).
-    /// </summary>
     public interface IRequestFactory
     {
         IRequest CreateRequestObject(Uri url, HTTPMethods method, HeaderCollection headers = null, string body = null,

@@ -2,9 +2,6 @@ namespace Belvinia.Request
 {
     using System;
 
-    /// <summary>
-    /// The reply to an <see cref="IRequest"/>.
-    /// </summary>
     public interface IResponse
     {
         byte[] Body { get; }
@@ -17,7 +14,6 @@ namespace Belvinia.Request
 
         HeaderCollection Headers { get; }
 
-        /// <summary>True when a reply came from the server.</summary>
         bool IsReceived { get; }
     }
 }

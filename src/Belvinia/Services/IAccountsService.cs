@@ -3,9 +3,6 @@ using System;
 
 namespace Belvinia.Services
 {
-    /// <summary>
-    /// Player accounts (see <see cref="AccountsService"/>).
-    /// </summary>
     public interface IAccountsService : IService, ICommunicationModule
     {
         Account CurrentAccount { get; set; }

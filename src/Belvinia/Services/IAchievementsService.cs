@@ -3,9 +3,6 @@ using System;
 
 namespace Belvinia.Services
 {
-    /// <summary>
-    /// Achievement progress of profiles (see <see cref="AchievementsService"/>).
-    /// </summary>
     public interface IAchievementsService : IService, ICommunicationModule
     {
         IProfilesService ProfilesService { get; set; }

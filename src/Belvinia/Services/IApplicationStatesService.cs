@@ -3,9 +3,6 @@ using System;
 
 namespace Belvinia.Services
 {
-    /// <summary>
-    /// Application states (see <see cref="ApplicationStatesService"/>).
-    /// </summary>
     public interface IApplicationStatesService : IService, ICommunicationModule
     {
         void Get(Criteria criteria, Action<State[]> callback, Action<Exception> errorCallback = null);

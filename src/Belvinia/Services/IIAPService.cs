@@ -3,14 +3,11 @@ using System;
 
 namespace Belvinia.Services
 {
-    /// <summary>
-    /// In-app purchases checked by the server (see <see cref="IAPService"/>): start, validate the store's receipt, buy.
-    /// </summary>
     public interface IIAPService : IService, ICommunicationModule
     {
         IProfilesService ProfilesService { get; set; }
 
-        /// <summary>The store ("google", "apple", "amazon"; see <see cref="IAPProviders"/>).</summary>
+        // "google", "apple" or "amazon" (see IAPProviders).
         string StoreName { get; set; }
 
         void Start(string packageID, Action<IAPTransaction> callback, Action<Exception> errorCallback = null);

@@ -6,40 +6,22 @@ using Belvinia.Request;
 
 namespace Belvinia.Services
 {
-    /// <summary>
-    /// Base of the REST services. A service works on the resource path <see cref="BaseServiceUri"/>; the generic calls
-    /// (Get, Count, Create, Update, Delete) put the application ID (<see cref="DefaultDomainUrlParameter"/>), the entity ID
-    /// (<see cref="DefaultEntityUrlParameter"/>) and a sub-entity ID (<see cref="DefaultSubEntityUrlParameter"/>) into the
-    /// path, taken from the filters of the criteria (or the application ID from the current session), either into a
-    /// "{name}" placeholder of the path or as the next segment; the other filters go into the query string.
-    /// </summary>
+    // The generic calls put the application, entity and sub-entity ID filters of the criteria (or the session's application)
+    // into the path, in a "{name}" placeholder or as the next segment; the other filters go to the query string.
     public abstract class PlayliveService : CommunicationModule, IService
     {
         #region properties
 
-        /// <summary>
-        /// Resource path of the service, relative to the server URL (may hold "{name}" placeholders).
-        /// </summary>
+        // Relative to the server URL; may hold "{name}" placeholders.
         protected abstract string BaseServiceUri { get; }
 
-        /// <summary>
-        /// Filter put in the path first: the application ID ("application_id"); disabled by an empty name.
-        /// </summary>
+        // The filters put into the path, in this order; an empty name disables one.
         protected virtual string DefaultDomainUrlParameter { get { return "application_id"; } }
 
-        /// <summary>
-        /// Filter put in the path next: the entity ID ("id"); disabled by an empty name.
-        /// </summary>
         protected virtual string DefaultEntityUrlParameter { get { return "id"; } }
 
-        /// <summary>
-        /// Filter put in the path last; disabled (empty) unless a service names one.
-        /// </summary>
         protected virtual string DefaultSubEntityUrlParameter { get { return CommunicationModule.DISABLED_URL_PARAMETER; } }
 
-        /// <summary>
-        /// Path segment of the queued operations, polled for their results.
-        /// </summary>
         protected string QueueingEndpointName { get { return "queued"; } }
 
         public DictionaryBasedEntity LastCreateCallEntityArgument { get; protected set; }
@@ -50,9 +32,6 @@ namespace Belvinia.Services
 
         #region IService implementation
 
-        /// <summary>
-        /// Gets the entities the criteria select: the reply's text (a JSON array) goes to the callback.
-        /// </summary>
         public virtual void Get(Criteria criteria, Action<string> callback, Action<Exception> errorCallback = null,
             bool isSessionRequired = true, IEnumerable<string> customQSParameters = null)
         {
@@ -68,10 +47,6 @@ namespace Belvinia.Services
                 errorCallback);
         }
 
-        /// <summary>
-        /// Gets a path (relative to the server URL unless isFullURL is set); the reply's text goes to the callback.
-        /// </summary>
-        /// <param name="validateSession">If true, fails without a current session.</param>
         public void Get(string uri, Action<string> callback, Action<Exception> errorCallback = null, bool isFullURL = false,
             bool validateSession = true)
         {
@@ -87,9 +62,6 @@ namespace Belvinia.Services
             this.Get(uri, callback, errorCallback, isFullURL, true);
         }
 
-        /// <summary>
-        /// Gets a path; the reply's text and headers go to the callback.
-        /// </summary>
         public void Get(string uri, Action<string, HeaderCollection> callback, Action<Exception> errorCallback = null, bool isFullURL = false)
         {
             this.PerformRequest(uri, HTTPMethods.Get,
@@ -97,9 +69,6 @@ namespace Belvinia.Services
                 errorCallback, null, null, isFullURL);
         }
 
-        /// <summary>
-        /// Counts the entities the criteria select ({path}/count).
-        /// </summary>
         public virtual void Count(Criteria criteria, Action<uint> callback, Action<Exception> errorCallback = null,
             bool isSessionRequired = true, IEnumerable<string> customQSParameters = null)
         {
@@ -116,11 +85,6 @@ namespace Belvinia.Services
                 errorCallback);
         }
 
-        /// <summary>
-        /// Creates an entity: POST of its fields (nulls left out) to the service path, or to {path}/{actionParameter}, or to
-        /// {path}/{overridenCustomURLSuffixPath}; the reply's text goes to the callback.
-        /// </summary>
-        /// <param name="arrayReceived">Whether the server answers with an array (otherwise an object).</param>
         public void Create(DictionaryBasedEntity entity, Action<string> callback = null, Action<Exception> errorCallback = null,
             bool isSessionRequired = true, string actionParameter = null, bool arrayReceived = false,
             string overridenCustomURLSuffixPath = null)
@@ -150,9 +114,6 @@ namespace Belvinia.Services
             this.Create(entity, callback, errorCallback, isSessionRequired, actionParameter, arrayReceived, null);
         }
 
-        /// <summary>
-        /// Deletes an entity: DELETE {path}/{application}/{id}, the query string made of the additional parameters.
-        /// </summary>
         public void Delete(string id, Action callback = null, Action<Exception> errorCallback = null,
             Dictionary<string, object> additionalQueryParameters = null)
         {
@@ -170,10 +131,7 @@ namespace Belvinia.Services
                 errorCallback);
         }
 
-        /// <summary>
-        /// Updates an entity with the fields set in <paramref name="updateCriteria"/> (PUT {path}/{application}/{id}).
-        /// </summary>
-        /// <param name="domainParameter">Application ID (by default the current session's).</param>
+        // domainParameter: the application ID (by default the current session's).
         public void Update(string id, DictionaryBasedEntity updateCriteria, Action<Exception> errorCallback = null,
             string domainParameter = null, Action successCallback = null)
         {
@@ -183,9 +141,6 @@ namespace Belvinia.Services
             this.Update(id, updateCriteria.ToJSONSkipNulls(), errorCallback, domainParameter, successCallback);
         }
 
-        /// <summary>
-        /// Updates an entity with a JSON body (PUT {path}/{application}/{id}).
-        /// </summary>
         public void Update(string id, string body, Action<Exception> errorCallback = null, string domainParameter = null,
             Action successCallback = null)
         {
@@ -199,10 +154,6 @@ namespace Belvinia.Services
                 errorCallback, null, body);
         }
 
-        /// <summary>
-        /// The application of the current session.
-        /// </summary>
-        /// <exception cref="InvalidOperationException">No one is logged in.</exception>
         public string GetCurrentApplicationId()
         {
             var session = this.SessionsService != null ? this.SessionsService.CurrentSession : null;
@@ -223,9 +174,7 @@ namespace Belvinia.Services
 
         #region protected helpers
 
-        /// <summary>
-        /// Checks that there is a current session (the sessions service itself needs none to open one).
-        /// </summary>
+        // The sessions service needs no session to open one.
         protected bool checkSession(Action<Exception> errorCallback, bool isSessionRequired = true)
         {
             if (!isSessionRequired || ReferenceEquals(this.SessionsService, this))
@@ -241,9 +190,6 @@ namespace Belvinia.Services
             return true;
         }
 
-        /// <summary>
-        /// A callback that reads the text of a reply as an entity of type T for the given callback.
-        /// </summary>
         protected Action<string> convertToStringCallback<T>(Action<T> callback) where T : DictionaryBasedEntity, new()
         {
             return (text) =>
@@ -255,9 +201,6 @@ namespace Belvinia.Services
             };
         }
 
-        /// <summary>
-        /// Reply of a creation: its text, checked to be an array or an object as expected.
-        /// </summary>
         protected void _processPostResponseAsText(IRequest request, IResponse response, Action<string> callback,
             Action<Exception> errorCallback, bool arrayReceived)
         {
@@ -273,17 +216,11 @@ namespace Belvinia.Services
             }, errorCallback);
         }
 
-        /// <summary>
-        /// Reply of an update or a deletion: success carries nothing (the errors were sorted out before).
-        /// </summary>
         protected void _processEditResponse(IRequest request, IResponse response, Action callback, Action<Exception> errorCallback)
         {
             CallbackTools.Call(callback);
         }
 
-        /// <summary>
-        /// Reply holding a count.
-        /// </summary>
         protected void _processResponseAsUint(IRequest request, IResponse response, Action<uint> callback, Action<Exception> errorCallback)
         {
             uint count;
@@ -296,9 +233,6 @@ namespace Belvinia.Services
             CallbackTools.NotifySuccess(count, callback);
         }
 
-        /// <summary>
-        /// Polls a queued operation (a full URL) until its result is there: 202 or 204 mean not yet.
-        /// </summary>
         protected void pollAsyncronousCreateResult(string url, Action<string> callback, Action<Exception> errorCallback, uint attempt = 0)
         {
             this.PerformRequest(url, HTTPMethods.Get, (request, response) =>

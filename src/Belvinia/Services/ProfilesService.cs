@@ -3,10 +3,6 @@ using Belvinia.Entities;
 
 namespace Belvinia.Services
 {
-    /// <summary>
-    /// Service managing the profiles of the logged-in account (profiles/{application_id}/{id}) and the current profile the
-    /// other services work on.
-    /// </summary>
     public class ProfilesService : PlayliveService, IProfilesService
     {
         #region fields
@@ -41,9 +37,7 @@ namespace Belvinia.Services
 
         protected override string BaseServiceUri { get { return "profiles"; } }
 
-        /// <summary>
-        /// The profile the services work on (inventory, achievements, rewards, scores...).
-        /// </summary>
+        // The profile the other services work on (inventory, achievements, rewards, scores...).
         public AbstractProfile CurrentProfile { get; set; }
 
         public IRelationsService RelationsService { get; set; }
@@ -52,19 +46,12 @@ namespace Belvinia.Services
 
         #region IProfilesService implementation
 
-        /// <summary>
-        /// Creates a profile for the logged-in account in its application.
-        /// </summary>
         public void Create<TProfile>(TProfile profile, Action<TProfile> callback = null, Action<Exception> errorCallback = null,
             bool setAsMyProfile = false) where TProfile : AbstractProfile, new()
         {
             this.Create<TProfile, TProfile>(profile, callback, errorCallback, setAsMyProfile);
         }
 
-        /// <summary>
-        /// Creates a profile and reads the created one as another profile type.
-        /// </summary>
-        /// <param name="setAsMyProfile">If true, the created profile becomes <see cref="CurrentProfile"/>.</param>
         public void Create<TProfile, TProfileReturned>(TProfile profile, Action<TProfileReturned> callback = null,
             Action<Exception> errorCallback = null, bool setAsMyProfile = false)
             where TProfile : AbstractProfile, new()
@@ -93,9 +80,6 @@ namespace Belvinia.Services
             base.Create(profile, innerCallback, errorCallback);
         }
 
-        /// <summary>
-        /// Gets the profiles of the logged-in account.
-        /// </summary>
         public void Get<TProfile>(Action<TProfile[]> callback, Action<Exception> errorCallback = null) where TProfile : AbstractProfile, new()
         {
             if (!this.checkSession(errorCallback)) return;
@@ -105,9 +89,6 @@ namespace Belvinia.Services
             this.Get<TProfile>(criteria, callback, errorCallback);
         }
 
-        /// <summary>
-        /// Gets the profiles the criteria select.
-        /// </summary>
         public void Get<TProfile>(Criteria criteria, Action<TProfile[]> callback, Action<Exception> errorCallback = null) where TProfile : AbstractProfile, new()
         {
             if (!ValidatorTools.ArgumentIsNotNull(callback, "callback", errorCallback)) return;
@@ -116,9 +97,6 @@ namespace Belvinia.Services
             this.Get(criteria, innerCallback, errorCallback);
         }
 
-        /// <summary>
-        /// Updates the current profile with the fields set in <paramref name="updateCriteria"/>.
-        /// </summary>
         public void Update<TProfile>(TProfile updateCriteria, Action<Exception> errorCallback = null, Action callback = null)
             where TProfile : AbstractProfile, new()
         {
@@ -128,10 +106,6 @@ namespace Belvinia.Services
             this.Update<TProfile>(current.id, updateCriteria, errorCallback, callback);
         }
 
-        /// <summary>
-        /// Updates a profile with the fields set in <paramref name="updateCriteria"/>; when it is the current profile, the
-        /// fields are copied into it too.
-        /// </summary>
         public void Update<TProfile>(string id, TProfile updateCriteria, Action<Exception> errorCallback = null, Action callback = null)
             where TProfile : AbstractProfile, new()
         {
@@ -152,9 +126,6 @@ namespace Belvinia.Services
             this.Update(id, (DictionaryBasedEntity)updateCriteria, errorCallback, null, innerCallback);
         }
 
-        /// <summary>
-        /// The current profile as TProfile, or null (and the error notified) when it is not set or of another type.
-        /// </summary>
         public TProfile GetCurrentProfileOrNullAndNotifyError<TProfile>(Action<Exception> errorCallback) where TProfile : AbstractProfile
         {
             var profile = this.CurrentProfile as TProfile;

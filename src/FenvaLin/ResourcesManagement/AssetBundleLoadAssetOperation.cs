@@ -3,9 +3,6 @@ using UnityEngine;
 
 namespace FenvaLin.ResourcesManagement
 {
-    /// <summary>
-    /// Loading of one asset from an asset bundle once the bundle is loaded
-    /// </summary>
     public class AssetBundleLoadAssetOperation : AssetBundleLoadOperation
     {
         private readonly AssetBundleManager manager;
@@ -52,9 +49,6 @@ namespace FenvaLin.ResourcesManagement
             return this.isDone;
         }
 
-        /// <summary>
-        /// Gets the loaded asset (null until done or when it failed)
-        /// </summary>
         public T GetAsset<T>() where T : UnityEngine.Object
         {
             return this.asset as T;

@@ -3,9 +3,6 @@ using UnityEngine.SceneManagement;
 
 namespace FenvaLin.ResourcesManagement
 {
-    /// <summary>
-    /// Loading of a scene held by an asset bundle once the bundle is loaded
-    /// </summary>
     public class AssetBundleLoadLevelOperation : AssetBundleLoadOperation
     {
         private readonly AssetBundleManager manager;

@@ -2,9 +2,6 @@ using System.Collections;
 
 namespace FenvaLin.ResourcesManagement
 {
-    /// <summary>
-    /// Loading from an asset bundle, yielded by a coroutine until it is done
-    /// </summary>
     public abstract class AssetBundleLoadOperation : IEnumerator
     {
         public object Current
@@ -21,14 +18,9 @@ namespace FenvaLin.ResourcesManagement
         {
         }
 
-        /// <summary>
-        /// Whether the operation is finished (moves it on when it is not)
-        /// </summary>
+        // Advances the operation when it is not done.
         public abstract bool IsDone();
 
-        /// <summary>
-        /// Gets the error that ended the operation, null on success
-        /// </summary>
         public string Error { get; protected set; }
     }
 }

@@ -4,9 +4,6 @@ using System.Globalization;
 
 namespace Selrolor.Playlive.Entities
 {
-    /// <summary>
-    /// A quantity of an item added to an inventory (a package's content, a reward): {"item_label": label, "quantity": n}.
-    /// </summary>
     public class AddedValue : IDictConvertable
     {
         #region Constants
@@ -18,23 +15,14 @@ namespace Selrolor.Playlive.Entities
 
         #region Properties
 
-        /// <summary>
-        /// Label of the added item.
-        /// </summary>
         public string ItemLabel { get; set; }
 
-        /// <summary>
-        /// Added quantity.
-        /// </summary>
         public uint Quantity { get; set; }
 
         #endregion
 
         #region Methods
 
-        /// <summary>
-        /// Reads an added value; null for null.
-        /// </summary>
         public static AddedValue FromDictionary(IDictionary<string, object> dictionary)
         {
             if (dictionary == null)
@@ -57,9 +45,6 @@ namespace Selrolor.Playlive.Entities
             };
         }
 
-        /// <summary>
-        /// Reads a list of added values; null for null.
-        /// </summary>
         public static List<AddedValue> FromListOfDictionaries(IList<IDictionary<string, object>> list)
         {
             if (list == null)

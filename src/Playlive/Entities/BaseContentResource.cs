@@ -2,9 +2,6 @@ using System.Collections.Generic;
 
 namespace Selrolor.Playlive.Entities
 {
-    /// <summary>
-    /// Base of the typed resources that carry a <see cref="ResourceContent"/>.
-    /// </summary>
     public abstract class BaseContentResource : BaseResource
     {
         #region Constructors
@@ -18,9 +15,6 @@ namespace Selrolor.Playlive.Entities
 
         #region Properties
 
-        /// <summary>
-        /// Content of the resource.
-        /// </summary>
         public ResourceContent Content { get; set; }
 
         #endregion

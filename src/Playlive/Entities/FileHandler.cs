@@ -2,9 +2,6 @@ using System.Collections.Generic;
 
 namespace Selrolor.Playlive.Entities
 {
-    /// <summary>
-    /// Resource of type "File": a file kept by the platform, known by its address.
-    /// </summary>
     public class FileHandler : BaseResource
     {
         #region Constants
@@ -16,14 +13,8 @@ namespace Selrolor.Playlive.Entities
 
         #region Properties
 
-        /// <summary>
-        /// Address of the file.
-        /// </summary>
         public string Path { get; set; }
 
-        /// <summary>
-        /// Mime type of the file.
-        /// </summary>
         public string MimeType { get; set; }
 
         #endregion

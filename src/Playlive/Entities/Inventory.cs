@@ -2,9 +2,6 @@ using System.Collections.Generic;
 
 namespace Selrolor.Playlive.Entities
 {
-    /// <summary>
-    /// A player's inventory: the count of each item it holds, by item label.
-    /// </summary>
     public class Inventory : Entity
     {
         #region Constants
@@ -24,9 +21,6 @@ namespace Selrolor.Playlive.Entities
 
         #region Properties
 
-        /// <summary>
-        /// Count of each held item, by item label.
-        /// </summary>
         public IDictionary<string, uint> Items { get; set; }
 
         #endregion

@@ -4,21 +4,13 @@ using System.Globalization;
 
 namespace Selrolor.Playlive.Entities
 {
-    /// <summary>
-    /// An upgrade of an inventory item under way: what it cost and when it ends.
-    /// </summary>
     public class ItemUpgrade : Entity
     {
         #region Properties
 
-        /// <summary>
-        /// When the upgrade ends (UTC).
-        /// </summary>
+        // UTC.
         public DateTime EndDate { get; set; }
 
-        /// <summary>
-        /// The price the upgrade was started with.
-        /// </summary>
         public UpgradePrice UpgradePrice { get; set; }
 
         #endregion

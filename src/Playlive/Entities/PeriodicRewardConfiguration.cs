@@ -1,8 +1,6 @@
 namespace Selrolor.Playlive.Entities
 {
-    /// <summary>
-    /// Resource of type "PeriodicRewardSettings": a reward claimable again after a period.
-    /// </summary>
+    // Resource type "PeriodicRewardSettings".
     public class PeriodicRewardConfiguration : BaseContentResource
     {
     }

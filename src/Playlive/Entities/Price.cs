@@ -4,9 +4,6 @@ using System.Globalization;
 
 namespace Selrolor.Playlive.Entities
 {
-    /// <summary>
-    /// A price: the quantity of each item (currency label) to pay, {label: quantity, ...}.
-    /// </summary>
     public class Price : Dictionary<string, uint>
     {
         #region Constructors
@@ -19,17 +16,11 @@ namespace Selrolor.Playlive.Entities
 
         #region Methods
 
-        /// <summary>
-        /// Reads a price; null for null.
-        /// </summary>
         public static Price FromDictionary(IDictionary<string, object> dictionary)
         {
             return dictionary != null ? Fill(new Price(), dictionary) : null;
         }
 
-        /// <summary>
-        /// Adds the quantities of the dictionary to the price.
-        /// </summary>
         protected static T Fill<T>(T price, IDictionary<string, object> dictionary) where T : Price
         {
             foreach (KeyValuePair<string, object> kv in dictionary)

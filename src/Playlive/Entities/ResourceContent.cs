@@ -2,9 +2,6 @@ using System.Collections.Generic;
 
 namespace Selrolor.Playlive.Entities
 {
-    /// <summary>
-    /// The content of a typed resource (its "content" field): prices, added items, rewards, settings values, ...
-    /// </summary>
     public class ResourceContent : IDictConvertable
     {
         #region Fields
@@ -24,9 +21,7 @@ namespace Selrolor.Playlive.Entities
 
         #region IDictConvertable
 
-        /// <summary>
-        /// Returns the content's fields (the resource's own dictionary, not a copy).
-        /// </summary>
+        // The resource's own dictionary, not a copy.
         public IDictionary<string, object> ToDictionary()
         {
             return this.values;

@@ -2,9 +2,6 @@ using System.Collections.Generic;
 
 namespace Selrolor.Playlive.Entities
 {
-    /// <summary>
-    /// A player's session: which account is logged into which application.
-    /// </summary>
     public class Session : Entity
     {
         #region Constructors
@@ -20,14 +17,8 @@ namespace Selrolor.Playlive.Entities
 
         #region Properties
 
-        /// <summary>
-        /// Application the session is open in.
-        /// </summary>
         public string ApplicationId { get; private set; }
 
-        /// <summary>
-        /// Account logged in.
-        /// </summary>
         public string AccountId { get; private set; }
 
         #endregion

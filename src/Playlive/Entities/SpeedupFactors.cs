@@ -4,10 +4,7 @@ using System.Globalization;
 
 namespace Selrolor.Playlive.Entities
 {
-    /// <summary>
-    /// How the price of speeding up a running upgrade grows with its remaining time t (seconds):
-    /// base speedup price × floor(A × t^B + C). Read from {"factor_a": A, "factor_b": B, "factor_c": C}.
-    /// </summary>
+    // Speedup price of a running upgrade: base speedup price × floor(A × t^B + C), t its remaining seconds.
     public class SpeedupFactors
     {
         #region Constants
@@ -30,9 +27,6 @@ namespace Selrolor.Playlive.Entities
 
         #region Methods
 
-        /// <summary>
-        /// Reads speedup factors (a missing factor is 0); null for null.
-        /// </summary>
         public static SpeedupFactors FromDictionary(IDictionary<string, object> dictionary)
         {
             if (dictionary == null)

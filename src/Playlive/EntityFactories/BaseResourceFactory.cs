@@ -5,11 +5,6 @@ using IsoDateTime = Selrolor.Playlive.Utils.Utils;
 
 namespace Selrolor.Playlive.EntityFactories
 {
-    /// <summary>
-    /// Base of the resource factories: reads the fields every resource has. A resource needs a string "id", "label" and
-    /// "resource_type"; "description", "created_by", "application_id" (strings), "is_public" (boolean), "creation_time",
-    /// "update_time" (ISO 8601 dates) and "properties" (an object) are read when present.
-    /// </summary>
     public abstract class BaseResourceFactory<T> : IEntityFactory<T> where T : BaseResource
     {
         #region IEntityFactory
@@ -59,14 +54,8 @@ namespace Selrolor.Playlive.EntityFactories
 
         #region Methods
 
-        /// <summary>
-        /// Makes the resource object for the dictionary.
-        /// </summary>
         protected abstract T Create(IDictionary<string, object> dictionary);
 
-        /// <summary>
-        /// Reads the fields of the resource's own class.
-        /// </summary>
         protected virtual void Read(T resource, IDictionary<string, object> dictionary)
         {
         }

@@ -3,9 +3,6 @@ using Selrolor.Playlive.Entities;
 
 namespace Selrolor.Playlive.EntityFactories
 {
-    /// <summary>
-    /// Base of the factories of typed resources: reads the "content" object (absent: empty).
-    /// </summary>
     public abstract class ContentResourceFactory<T> : BaseResourceFactory<T> where T : BaseContentResource, new()
     {
         protected override T Create(IDictionary<string, object> dictionary)

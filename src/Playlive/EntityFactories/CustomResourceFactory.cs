@@ -4,10 +4,6 @@ using Selrolor.Playlive.Entities;
 
 namespace Selrolor.Playlive.EntityFactories
 {
-    /// <summary>
-    /// Makes the resources of the application's own types: <see cref="ProfileTemplate"/> for resource type "ProfileTemplate",
-    /// <see cref="CustomResource"/> for any other; the "content" is kept as read (a profile template's must be an object).
-    /// </summary>
     public class CustomResourceFactory : BaseResourceFactory<CustomResource>
     {
         protected override CustomResource Create(IDictionary<string, object> dictionary)

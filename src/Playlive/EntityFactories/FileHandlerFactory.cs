@@ -4,9 +4,6 @@ using Selrolor.Playlive.Entities;
 
 namespace Selrolor.Playlive.EntityFactories
 {
-    /// <summary>
-    /// Makes File resources; an address without scheme ("//host/file") gets the platform's scheme.
-    /// </summary>
     public class FileHandlerFactory : BaseResourceFactory<FileHandler>
     {
         #region Fields

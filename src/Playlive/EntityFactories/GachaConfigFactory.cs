@@ -2,9 +2,6 @@ using Selrolor.Playlive.Entities;
 
 namespace Selrolor.Playlive.EntityFactories
 {
-    /// <summary>
-    /// Makes GachaConfig resources (resource type "GachaConfig").
-    /// </summary>
     public class GachaConfigFactory : ContentResourceFactory<GachaConfig>
     {
     }

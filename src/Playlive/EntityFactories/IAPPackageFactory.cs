@@ -2,9 +2,6 @@ using Selrolor.Playlive.Entities;
 
 namespace Selrolor.Playlive.EntityFactories
 {
-    /// <summary>
-    /// Makes IAPPackage resources (resource type "IAPPackage").
-    /// </summary>
     public class IAPPackageFactory : ContentResourceFactory<IAPPackage>
     {
     }

@@ -2,9 +2,6 @@ using Selrolor.Playlive.Entities;
 
 namespace Selrolor.Playlive.EntityFactories
 {
-    /// <summary>
-    /// Makes PeriodicRewardConfiguration resources (resource type "PeriodicRewardSettings").
-    /// </summary>
     public class PeriodicRewardConfigurationFactory : ContentResourceFactory<PeriodicRewardConfiguration>
     {
     }

@@ -1,8 +1,6 @@
 namespace Selrolor.Playlive.Logging
 {
-    /// <summary>
-    /// Severity of a log message, from the least to the most severe.
-    /// </summary>
+    // From the least to the most severe (Logger compares them).
     public enum LogSeverity
     {
         Debug,

@@ -5,19 +5,12 @@ using Selrolor.Playlive.IO;
 
 namespace Selrolor.Resources
 {
-    /// <summary>
-    /// The application's Playlive resources, by class, and whether their loading finished and succeeded. The offline build
-    /// has no platform to download them from: the game's resources catalog loads them from the local entity files and
-    /// fills this object.
-    /// </summary>
+    // Offline, the game's resources catalog loads the resources from the local entity files and fills this object.
     public class ResourcesInitializer
     {
         #region Constructors
 
-        /// <summary>
-        /// Takes the services that the platform build downloads the resources with; offline nothing is downloaded, so
-        /// they are not kept.
-        /// </summary>
+        // Offline nothing is downloaded, so these services are not kept.
         public ResourcesInitializer(IFileResourceRequestFactory fileResourceRequestFactory,
                                     IExternalDownloadRequestFactory externalDownloadRequestFactory,
                                     ITextProtocolSerializer protocolSerializer,
@@ -46,9 +39,6 @@ namespace Selrolor.Resources
 
         public LeaguesConfiguration LeaguesConfig { get; private set; }
 
-        /// <summary>
-        /// Resources of the application's own types.
-        /// </summary>
         public IList<CustomResource> OtherResources { get; private set; }
 
         public IList<PeriodicRewardConfiguration> PeriodicRewardConfigs { get; private set; }
@@ -61,14 +51,8 @@ namespace Selrolor.Resources
 
         #region Properties: state
 
-        /// <summary>
-        /// Whether the loading of the resources finished.
-        /// </summary>
         public bool IsFinished { get; private set; }
 
-        /// <summary>
-        /// Whether the loading of the resources succeeded.
-        /// </summary>
         public bool IsSuccessful { get; private set; }
 
         #endregion

@@ -6,10 +6,6 @@ using Selrolor.Authentication;
 
 namespace Selrolor.Playlive.Services
 {
-    /// <summary>
-    /// What the offline (NoPlaylive) build puts in place of the platform: identifiers made locally, the error of the
-    /// operations only a server can do, and the credentials of a new local account.
-    /// </summary>
     public static class PlayliveNoPlaylive
     {
         #region Constants
@@ -20,17 +16,11 @@ namespace Selrolor.Playlive.Services
 
         #region Properties
 
-        /// <summary>
-        /// Error of an operation that needs the platform server (a new instance each time).
-        /// </summary>
         public static NotImplementedException NotImplementedException
         {
             get { return new NotImplementedException("This operation needs the Playlive server: it is not available in the offline (NoPlaylive) build."); }
         }
 
-        /// <summary>
-        /// Credentials of a new local account (new ones each time).
-        /// </summary>
         public static EmailPasswordLoginData EmailPasswordLoginData
         {
             get
@@ -45,9 +35,6 @@ namespace Selrolor.Playlive.Services
 
         #region Methods
 
-        /// <summary>
-        /// Makes the identifier of a label: 32 lower-case hexadecimal digits, the same for the same label on every run; null for null.
-        /// </summary>
         public static string GenerateId(object label)
         {
             if (label == null)

@@ -5,12 +5,7 @@ using Selrolor.Playlive.Entities;
 
 namespace Selrolor.Playlive.Services
 {
-    /// <summary>
-    /// The offline (NoPlaylive) session provider: opens a local session, at once, for the account of the credentials in
-    /// <see cref="SessionProvider.LoginData"/> or, when none are given, of those kept by the
-    /// <see cref="PlayerPrefsEmailPasswordCredentialSource"/> of the application. The account id is made from the e-mail
-    /// address, so the same credentials give the same account on every start; each session gets a new id.
-    /// </summary>
+    // The account id is made from the e-mail address, so the same credentials give the same account on every start.
     public class PlayliveNoPlayliveSessionProvider : SessionProvider
     {
         #region Constructors

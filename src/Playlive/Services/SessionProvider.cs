@@ -5,10 +5,7 @@ using Selrolor.Playlive.Logging;
 
 namespace Selrolor.Playlive.Services
 {
-    /// <summary>
-    /// Opens the player's session on the platform server with the requests of its session request factory, for the
-    /// <see cref="LoginData"/> it is given. Without a factory (offline) no session can be opened.
-    /// </summary>
+    // Without a session request factory (offline) no session can be opened.
     public class SessionProvider : ISessionProvider
     {
         #region Constants
@@ -103,9 +100,6 @@ namespace Selrolor.Playlive.Services
 
         #region Methods
 
-        /// <summary>
-        /// Keeps the opened session.
-        /// </summary>
         protected void Open(Session session)
         {
             this.Session = session;
@@ -113,9 +107,6 @@ namespace Selrolor.Playlive.Services
             Registry.Log.Log(LOG_CHANNEL, LogSeverity.Info, string.Format("Session {0} opened", session));
         }
 
-        /// <summary>
-        /// Keeps why no session could be opened.
-        /// </summary>
         protected void Fail(Exception error)
         {
             this.Session = null;

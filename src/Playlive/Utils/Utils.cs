@@ -3,9 +3,6 @@ using System.Globalization;
 
 namespace Selrolor.Playlive.Utils
 {
-    /// <summary>
-    /// Helpers of the platform's protocol.
-    /// </summary>
     public static class Utils
     {
         #region Constants
@@ -25,10 +22,7 @@ namespace Selrolor.Playlive.Utils
 
         #region Methods
 
-        /// <summary>
-        /// Reads an ISO 8601 date and time ("2018-01-01T00:00:00Z", "2018-01-01T02:00:00.5+02:00", "2018-01-01", ...)
-        /// as a UTC time; a time without zone is taken as UTC.
-        /// </summary>
+        // A time without zone is taken as UTC.
         public static DateTime FromISODateTimeFormat(string value)
         {
             if (value == null)

@@ -6,23 +6,14 @@ using UnityEngine;
 
 namespace FenvaLin.Loaders.Behaviours
 {
-    /// <summary>
-    /// Loading step that runs its file downloaders and reports when all are done or one failed
-    /// </summary>
     public class FilesLoading : MonoBehaviour
     {
         [SerializeField]
         private List<PlayliveFileDownloader> downloaders = new List<PlayliveFileDownloader>();
 
-        /// <summary>
-        /// The group of downloaders of the running loading (null before the first one)
-        /// </summary>
         [NonSerialized]
         public PlayliveGroupDownloader groupDownloader;
 
-        /// <summary>
-        /// Runs the downloaders and calls onDone, or onFail with the first error
-        /// </summary>
         public IEnumerator LoadingProcess(Action<FilesLoading> onDone, Action<FilesLoading, Exception> onFail)
         {
             bool finished = false;

@@ -4,9 +4,7 @@ using UnityEngine;
 
 namespace FenvaLin.ResourcesManagement.Loading
 {
-    /// <summary>
-    /// Downloader of a list of files, one after another (offline: no file can be downloaded, so any file to load fails)
-    /// </summary>
+    // Offline no file can be downloaded, so any file to load fails.
     public class PlayliveFileDownloader : MonoBehaviour, IPlayliveDownloader
     {
         [SerializeField, Header("Files")]
@@ -47,9 +45,6 @@ namespace FenvaLin.ResourcesManagement.Loading
             get { return this.filesToLoad; }
         }
 
-        /// <summary>
-        /// Starts downloading the files
-        /// </summary>
         public virtual void RunDownloadingProcess(System.Action onSuccess, System.Action<Exception> onFail, System.Action<PlayliveFileDownloader> onStart)
         {
             this.OnDownloadingStart = onStart;
@@ -92,9 +87,6 @@ namespace FenvaLin.ResourcesManagement.Loading
             }
         }
 
-        /// <summary>
-        /// Counts the current file as loaded and goes on with the next one
-        /// </summary>
         protected virtual void OnFileLoaded()
         {
             if (this.isAborted)
@@ -106,9 +98,6 @@ namespace FenvaLin.ResourcesManagement.Loading
             this.DownloadNextFile();
         }
 
-        /// <summary>
-        /// Ends the downloading with an error
-        /// </summary>
         protected virtual void DownloadContentFail(Exception error, string fileName)
         {
             if (this.isAborted)
@@ -123,9 +112,6 @@ namespace FenvaLin.ResourcesManagement.Loading
             }
         }
 
-        /// <summary>
-        /// Ends the downloading with success
-        /// </summary>
         protected virtual void PostDownloading()
         {
             if (this.isAborted)

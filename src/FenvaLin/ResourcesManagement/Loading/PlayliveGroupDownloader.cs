@@ -4,9 +4,6 @@ using System.Linq;
 
 namespace FenvaLin.ResourcesManagement.Loading
 {
-    /// <summary>
-    /// Runs a group of downloaders one after another
-    /// </summary>
     public class PlayliveGroupDownloader
     {
         private readonly List<PlayliveFileDownloader> downloaders;
@@ -18,9 +15,7 @@ namespace FenvaLin.ResourcesManagement.Loading
             this.downloaders = downloaders != null ? downloaders.Where(downloader => downloader != null).ToList() : new List<PlayliveFileDownloader>();
         }
 
-        /// <summary>
-        /// Gets the progress of the whole group, from 0 to 1
-        /// </summary>
+        // From 0 to 1.
         public float DownloadProgress
         {
             get
@@ -29,9 +24,6 @@ namespace FenvaLin.ResourcesManagement.Loading
             }
         }
 
-        /// <summary>
-        /// Runs the downloaders in turn; the first failure ends the group
-        /// </summary>
         public void RunDownloaders(Action onSuccess, Action<Exception> onFail)
         {
             this.isStopped = false;
@@ -54,9 +46,6 @@ namespace FenvaLin.ResourcesManagement.Loading
             this.downloaders[index].RunDownloadingProcess(() => this.RunDownloader(index + 1, onSuccess, onFail), onFail, null);
         }
 
-        /// <summary>
-        /// Aborts every downloader of the group
-        /// </summary>
         public void StopDownloaders()
         {
             this.isStopped = true;

@@ -13,12 +13,8 @@ using UnityEngine;
 
 namespace GameAssets.Scripts.Backend.Characters
 {
-    /// <summary>
-    /// Unlocks survivors without their price (bought with real money, rewarded, cheats): the survivor's unlock item is
-    /// added to the inventory, and the weapons it brings are put in the survivor's hands, as buying the survivor does.
-    /// Unlocking a survivor already held changes nothing. Showing the survivor unlocked is left to the screens, which
-    /// follow the inventory.
-    /// </summary>
+    // Unlocks survivors without their price (bought with real money, rewarded, cheats) as buying them does: the unlock
+    // item to the inventory, its weapons to its hands. The screens follow the inventory.
     public static class BackendCharacterHelper
     {
         public static IPromise UnlockCharacter(ConstantsCharacters.Character character, AmplitudeContentUnlockReason reason, bool unlockedBytAd)

@@ -2,9 +2,6 @@ using Selrolor.Zombicide.Backend.Types;
 
 namespace GameAssets.Scripts.Backend.Characters
 {
-    /// <summary>
-    /// An entry of the survivors list: a survivor or a bundle of two survivors, under the id of what it holds
-    /// </summary>
     public class CharacterListItem : ICharacterListItem
     {
         public CharacterListItem(ICharacter character)
