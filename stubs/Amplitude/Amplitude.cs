@@ -1,4 +1,4 @@
-// Stand-in for the Amplitude analytics SDK (the Amplitude class), written for this project: nothing is sent anywhere;
+// Stand-in for the Amplitude analytics SDK (the Amplitude class): nothing is sent anywhere;
 // the user properties and the logged events are kept in memory.
 using System.Collections.Generic;
 
@@ -6,10 +6,8 @@ public class Amplitude
 {
     public static Amplitude Instance { get; } = new Amplitude();
 
-    /// <summary>The user properties set so far.</summary>
     public Dictionary<string, object> UserProperties { get; } = new Dictionary<string, object>();
 
-    /// <summary>The events logged so far: name and properties.</summary>
     public List<KeyValuePair<string, IDictionary<string, object>>> LoggedEvents { get; } = new List<KeyValuePair<string, IDictionary<string, object>>>();
 
     public void init(string apiKey) { }

@@ -1,4 +1,4 @@
-// Stand-in for BestHTTP (Best HTTP, the HTTP client asset), written for this project: the hidden behaviour that hands the
+// Stand-in for BestHTTP (Best HTTP, the HTTP client asset): the hidden behaviour that hands the
 // ends of the requests back to the player's main thread, from its Update, as BestHTTP does with its own updater object.
 using System;
 using System.Collections.Concurrent;
@@ -11,7 +11,7 @@ namespace BestHTTP
         static readonly ConcurrentQueue<Action> pending = new ConcurrentQueue<Action>();
         static HTTPCallbackPump instance;
 
-        /// <summary>Makes the pump on first use, and again if it was destroyed. Call from the main thread.</summary>
+        // main thread only
         internal static void EnsureExists()
         {
             if (instance != null) return;
@@ -21,7 +21,7 @@ namespace BestHTTP
             instance = go.AddComponent<HTTPCallbackPump>();
         }
 
-        /// <summary>Queues a request's end; any thread.</summary>
+        // any thread
         internal static void Enqueue(Action end) { pending.Enqueue(end); }
 
         void Update()

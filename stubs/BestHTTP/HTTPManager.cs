@@ -1,4 +1,4 @@
-// Stand-in for BestHTTP (Best HTTP, the HTTP client asset), written for this project: the global settings that src sets
+// Stand-in for BestHTTP (Best HTTP, the HTTP client asset): the global settings that src sets
 // (the default timeout and the proxy) and the System.Net.Http.HttpClient the requests are handed on to.
 using System;
 using System.Collections.Generic;
@@ -14,13 +14,11 @@ namespace BestHTTP
         static HttpClient client;
         static HTTPProxy clientProxy;
 
-        /// <summary>The timeout of a request that sets none.</summary>
         public static TimeSpan RequestTimeout { get; set; } = TimeSpan.FromSeconds(60);
 
-        /// <summary>The proxy every request goes through (none: straight to the server).</summary>
         public static HTTPProxy Proxy { get; set; }
 
-        /// <summary>The shared client, made again when the proxy changes. Redirects are not followed: the caller sees them.</summary>
+        // made again when the proxy changes; redirects are not followed: the caller sees them
         internal static HttpClient Client
         {
             get
@@ -39,7 +37,7 @@ namespace BestHTTP
             }
         }
     
-        /// <summary>Outside services whose stand-ins answer in-process: requests to these hosts never leave this machine.</summary>
+        // hosts whose stand-ins answer in-process: requests to them never leave this machine
         static readonly Dictionary<string, Func<HttpRequestMessage, HttpResponseMessage>> StandInHosts = new Dictionary<string, Func<HttpRequestMessage, HttpResponseMessage>>(StringComparer.OrdinalIgnoreCase)
         {
             { "onesignal.com", OneSignalPush.StandIn.OneSignalStandIn.AnswerRestApi },

@@ -1,4 +1,4 @@
-// Stand-in for BestHTTP (Best HTTP, the HTTP client asset), written for this project: the request methods.
+// Stand-in for BestHTTP (Best HTTP, the HTTP client asset): the request methods.
 namespace BestHTTP
 {
     public enum HTTPMethods

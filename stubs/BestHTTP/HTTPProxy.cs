@@ -1,4 +1,4 @@
-// Stand-in for BestHTTP (Best HTTP, the HTTP client asset), written for this project: a proxy address for HTTPManager.Proxy.
+// Stand-in for BestHTTP (Best HTTP, the HTTP client asset): a proxy address for HTTPManager.Proxy.
 using System;
 
 namespace BestHTTP

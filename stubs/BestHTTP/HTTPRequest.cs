@@ -1,4 +1,4 @@
-// Stand-in for BestHTTP (Best HTTP, the HTTP client asset), written for this project: a request handed on to
+// Stand-in for BestHTTP (Best HTTP, the HTTP client asset): a request handed on to
 // System.Net.Http.HttpClient. Its callback comes back on the player's main thread, during a frame (HTTPCallbackPump).
 using System;
 using System.Collections.Generic;
@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 
 namespace BestHTTP
 {
-    /// <summary>Called once when the request ends; response is null when no reply came (failure, timeout, abort).</summary>
+    // response is null when no reply came (failure, timeout, abort)
     public delegate void OnRequestFinishedDelegate(HTTPRequest originalRequest, HTTPResponse response);
 
     public delegate void OnDownloadProgressDelegate(HTTPRequest originalRequest, int downloaded, int downloadLength);
@@ -31,7 +31,6 @@ namespace BestHTTP
             State = HTTPRequestStates.Initial;
         }
 
-        /// <summary>A GET request; keep-alive and caching are the client's business here.</summary>
         public HTTPRequest(Uri uri, bool isKeepAlive, bool disableCache, OnRequestFinishedDelegate callback)
             : this(uri, HTTPMethods.Get, callback) { }
 
@@ -39,10 +38,10 @@ namespace BestHTTP
         public HTTPMethods MethodType { get; set; }
         public byte[] RawData { get; set; }
         public TimeSpan Timeout { get; set; }
-        /// <summary>When set, the reply's data is also handed out as streamed fragments (HTTPResponse.GetStreamedFragments).</summary>
+        // the reply's data is also handed out as fragments (HTTPResponse.GetStreamedFragments)
         public bool UseStreaming { get; set; }
         public OnRequestFinishedDelegate Callback { get; set; }
-        /// <summary>Called on the main thread with the downloaded byte count when the reply has been read.</summary>
+        // called on the main thread once the reply has been read
         public OnDownloadProgressDelegate OnProgress { get; set; }
         public HTTPRequestStates State { get; private set; }
 
@@ -51,7 +50,7 @@ namespace BestHTTP
             headers[name] = new List<string> { value };
         }
 
-        /// <summary>Sends the request on a worker; the end (state, progress, callback) is delivered during a later frame.</summary>
+        // the end (state, progress, callback) is delivered during a later frame
         public HTTPRequest Send()
         {
             HTTPCallbackPump.EnsureExists();
@@ -85,14 +84,12 @@ namespace BestHTTP
             return this;
         }
 
-        /// <summary>Releases the request once its callback has run.</summary>
         public void Dispose()
         {
             if (cancellation != null) cancellation.Dispose();
             cancellation = null;
         }
 
-        /// <summary>Stops a request on its way: its callback gets no response and State is Aborted.</summary>
         public void Abort()
         {
             if (State != HTTPRequestStates.Queued && State != HTTPRequestStates.Processing) return;

@@ -1,4 +1,4 @@
-// Stand-in for BestHTTP (Best HTTP, the HTTP client asset), written for this project: a reply as HttpClient received it.
+// Stand-in for BestHTTP (Best HTTP, the HTTP client asset): a reply as HttpClient received it.
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
@@ -19,12 +19,12 @@ namespace BestHTTP
 
         public int StatusCode { get; private set; }
         public bool IsSuccess { get { return StatusCode >= 200 && StatusCode < 300; } }
-        /// <summary>Header names in lower case, each with its values.</summary>
+        // names in lower case
         public Dictionary<string, List<string>> Headers { get; private set; }
         public byte[] Data { get; private set; }
         public string DataAsText { get { return Data == null ? null : Encoding.UTF8.GetString(Data); } }
 
-        /// <summary>A blank texture of the image's size when the data is a PNG image; null otherwise (nothing is decoded).</summary>
+        // a blank texture of the PNG's size (nothing is decoded); null when the data is no PNG
         public Texture2D DataAsTexture2D
         {
             get
@@ -37,17 +37,15 @@ namespace BestHTTP
             }
         }
 
-        /// <summary>Releases the reply's data.</summary>
         public void Dispose()
         {
             Data = null;
             fragments = null;
         }
 
-        /// <summary>The whole reply arrives at once, so streaming is finished as soon as there is a reply.</summary>
         public bool IsStreamingFinished { get { return true; } }
 
-        /// <summary>For a streamed request, the data not handed out yet (all of it at the first call), then nothing.</summary>
+        // all of the data at the first call, then nothing
         public List<byte[]> GetStreamedFragments()
         {
             var result = fragments;

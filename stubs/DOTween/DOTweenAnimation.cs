@@ -1,4 +1,4 @@
-// Stand-in for DOTween Pro's DOTweenAnimation (DG.Tweening), written for this project: a component describing one tween of its
+// Stand-in for DOTween Pro's DOTweenAnimation (DG.Tweening): a component describing one tween of its
 // target (the transform, or the Graphic / CanvasGroup / SpriteRenderer for Fade and Color), made in Start and played at once with
 // autoPlay; DOPlay, DORewind and DORestart control it (making it again when it was killed).
 using UnityEngine;
@@ -11,7 +11,7 @@ namespace DG.Tweening
         public enum AnimationType { None, Move, LocalMove, Scale, Fade, Color, PunchScale }
 
         public AnimationType animationType;
-        /// <summary>The animated component; null: the transform, or a fadeable component of this GameObject.</summary>
+        // null: the transform, or a fadeable component of this GameObject
         public Component target;
         public float duration = 1f;
         public float delay;
@@ -86,13 +86,11 @@ namespace DG.Tweening
             if (tween != null) tween.playing = true;
         }
 
-        /// <summary>Back to the start values, paused.</summary>
         public void DORewind()
         {
             if (tween != null && tween.active) tween.Rewind(true);
         }
 
-        /// <summary>Plays from the start again (from the current values with <paramref name="fromHere"/>).</summary>
         public void DORestart(bool fromHere = false)
         {
             if (tween == null || !tween.active || fromHere)

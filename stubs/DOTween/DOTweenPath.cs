@@ -1,4 +1,4 @@
-// Stand-in for DOTween Pro's DOTweenPath (DG.Tweening), written for this project: a component that moves its transform along its
+// Stand-in for DOTween Pro's DOTweenPath (DG.Tweening): a component that moves its transform along its
 // waypoints (straight segments from where it stands), made in Awake and playing at once with autoPlay; OnDestroy kills it.
 using System.Collections.Generic;
 using DG.Tweening.Plugins.Core.PathCore;
@@ -18,7 +18,6 @@ namespace DG.Tweening
         public bool autoPlay = true;
         public bool autoKill = true;
         public List<Vector3> wps = new List<Vector3>();
-        /// <summary>Made from wps in Awake when not set.</summary>
         public Path path;
 
         Tween tween;
@@ -39,7 +38,6 @@ namespace DG.Tweening
 
         public Tween GetTween() { return tween; }
 
-        /// <summary>Plays from the start again (from the current position with <paramref name="fromHere"/>).</summary>
         public void DORestart(bool fromHere = false)
         {
             if (tween == null || !tween.active || fromHere)

@@ -1,4 +1,4 @@
-// Stand-in for DOTween (DG.Tweening), written for this project: the enums and the callback delegate. Eases are not used: every
+// Stand-in for DOTween (DG.Tweening): the enums and the callback delegate. Eases are not used: every
 // tween moves linearly.
 namespace DG.Tweening
 {
@@ -6,11 +6,9 @@ namespace DG.Tweening
 
     public enum LoopType { Restart, Yoyo }
 
-    /// <summary>Fast: the shortest way to the end angles; FastBeyond360: the angles as given (full turns kept);
-    /// LocalAxisAdd: the angles are added to the start rotation, in local axes.</summary>
     public enum RotateMode { Fast, FastBeyond360, LocalAxisAdd }
 
-    /// <summary>Every path is followed as straight segments between its points.</summary>
+    // CatmullRom paths are followed as straight segments too
     public enum PathType { Linear, CatmullRom }
 
     public delegate void TweenCallback();

@@ -1,4 +1,4 @@
-// Stand-in for DOTween (DG.Tweening), written for this project: the shortcut tweens on Transform and the controls of the tweens
+// Stand-in for DOTween (DG.Tweening): the shortcut tweens on Transform and the controls of the tweens
 // whose target is a component (DOKill, DOPause, DORestart, DORewind). A shortcut's target is the component it is called on.
 using System;
 using System.Collections.Generic;
@@ -20,8 +20,6 @@ namespace DG.Tweening
         internal static float Snap(float v, bool snapping) { return snapping ? (float)Math.Round(v) : v; }
 
         static Vector3 Snap(Vector3 v, bool snapping) { return snapping ? new Vector3(Snap(v.x, true), Snap(v.y, true), Snap(v.z, true)) : v; }
-
-        // ---- move, scale ----
 
         public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
         {
@@ -52,8 +50,6 @@ namespace DG.Tweening
             return target.DOScale(new Vector3(endValue, endValue, endValue), duration);
         }
 
-        // ---- rotate ----
-
         public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
         {
             return Rotate(target, false, endValue, duration, mode);
@@ -64,7 +60,7 @@ namespace DG.Tweening
             return Rotate(target, true, endValue, duration, mode);
         }
 
-        /// <summary>Euler angles moved linearly: the shortest way (Fast), as given (FastBeyond360) or added to the start rotation (LocalAxisAdd).</summary>
+        // Fast: the shortest way; FastBeyond360: the angles as given; LocalAxisAdd: added to the start rotation
         static Tweener Rotate(Transform target, bool local, Vector3 endValue, float duration, RotateMode mode)
         {
             Func<Quaternion> get = () => local ? target.localRotation : target.rotation;
@@ -80,7 +76,7 @@ namespace DG.Tweening
             return Make(target, () => get().eulerAngles, v => set(Quaternion.Euler(v)), endValue, duration, lerp);
         }
 
-        /// <summary>The shortest turn from angle a to angle b, in [-180, 180].</summary>
+        // in [-180, 180]
         static float DeltaAngle(float a, float b)
         {
             float d = (b - a) % 360f;
@@ -89,9 +85,7 @@ namespace DG.Tweening
             return d;
         }
 
-        // ---- shake, punch, path ----
-
-        /// <summary>Shakes around the start rotation (deterministically: <paramref name="vibrato"/> swings, fading out) and ends on it.</summary>
+        // deterministic: vibrato swings fading out, ending on the start rotation
         public static Tweener DOShakeRotation(this Transform target, float duration, Vector3 strength, int vibrato = 10, float randomness = 90f, bool fadeOut = true)
         {
             var baseRotation = Quaternion.identity;
@@ -105,7 +99,6 @@ namespace DG.Tweening
             return target.DOShakeRotation(duration, new Vector3(strength, strength, strength), vibrato, randomness, fadeOut);
         }
 
-        /// <summary>Shakes around the start position and ends on it.</summary>
         public static Tweener DOShakePosition(this Transform target, float duration, Vector3 strength, int vibrato = 10, float randomness = 90f, bool snapping = false, bool fadeOut = true)
         {
             var basePosition = Vector3.zero;
@@ -114,7 +107,6 @@ namespace DG.Tweening
                 1f, duration, LerpFloat);
         }
 
-        /// <summary>Scale goes out by <paramref name="punch"/> and back, swinging, and ends on the start scale.</summary>
         internal static Tweener DOPunchScale(this Transform target, Vector3 punch, float duration, int vibrato = 10)
         {
             var baseScale = Vector3.one;
@@ -123,14 +115,14 @@ namespace DG.Tweening
                 1f, duration, LerpFloat);
         }
 
-        /// <summary>The offset at fraction f: <paramref name="vibrato"/> sine swings of <paramref name="strength"/> over the tween, none at its ends.</summary>
+        // vibrato sine swings of strength over the tween, none at its ends
         static Vector3 Oscillation(Vector3 strength, int vibrato, float f, bool fadeOut)
         {
             if (f <= 0f || f >= 1f) return Vector3.zero;
             return strength * ((float)Math.Sin(2 * Math.PI * Math.Max(1, vibrato) * f) * (fadeOut ? 1f - f : 1f));
         }
 
-        /// <summary>Moves at even speed along straight segments from the current position through the waypoints.</summary>
+        // even speed along straight segments from the current position
         internal static Tweener DOPath(this Transform target, Vector3[] waypoints, float duration, bool local)
         {
             var points = new List<Vector3>();
@@ -161,8 +153,6 @@ namespace DG.Tweening
             }
             return points[points.Count - 1];
         }
-
-        // ---- controls of the tweens of a target ----
 
         public static int DOKill(this Component target, bool complete = false) { return DOTween.Kill(target, complete); }
 

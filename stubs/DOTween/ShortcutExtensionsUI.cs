@@ -1,4 +1,4 @@
-// Stand-in for DOTween (DG.Tweening), written for this project: the shortcut tweens on UI and sprite components (Graphic,
+// Stand-in for DOTween (DG.Tweening): the shortcut tweens on UI and sprite components (Graphic,
 // CanvasGroup, RectTransform, LayoutElement, SpriteRenderer).
 using UnityEngine;
 using UnityEngine.UI;

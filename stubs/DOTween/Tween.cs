@@ -1,4 +1,4 @@
-// Stand-in for DOTween (DG.Tweening), written for this project: Tween, Tweener and Sequence. A tween waits out its delay, then runs
+// Stand-in for DOTween (DG.Tweening): Tween, Tweener and Sequence. A tween waits out its delay, then runs
 // its loops (Restart or Yoyo) on the player's clock; values move linearly and land exactly on their end. Callbacks: OnStart once
 // after the delay, OnComplete at the end, OnKill when it is killed (by default right after completing).
 using System;
@@ -11,7 +11,6 @@ namespace DG.Tweening
     {
         const double Epsilon = 1e-5;
 
-        /// <summary>Multiplies the time this tween receives.</summary>
         public float timeScale = 1f;
 
         internal object id;
@@ -30,19 +29,17 @@ namespace DG.Tweening
 
         internal Tween() { TweenManager.Add(this); }
 
-        /// <summary>Length of one loop, in seconds.</summary>
         internal abstract float LoopDuration { get; }
 
-        /// <summary>Captures the start values (once, before the tween first moves).</summary>
+        // once, before the tween first moves
         internal abstract void Startup();
 
-        /// <summary>Sets the values for that fraction of a loop (0 = start, 1 = exactly the end).</summary>
+        // fraction of a loop: 0 = start, 1 = exactly the end
         internal abstract void Apply(float fraction);
 
-        /// <summary>Whether the Unity object the tween animates has been destroyed.</summary>
         internal virtual bool TargetDestroyed() { return target is UnityEngine.Object o && o == null; }
 
-        /// <summary>Delay plus all loops (one loop for infinite loops inside a Sequence); infinity for infinite loops.</summary>
+        // infinity for infinite loops (one loop when nested in a Sequence)
         internal double FullDuration(bool nested)
         {
             if (loops < 0) return nested ? delay + LoopDuration : double.PositiveInfinity;
@@ -60,7 +57,6 @@ namespace DG.Tweening
             Startup();
         }
 
-        /// <summary>One frame of a top-level tween.</summary>
         internal void Update(float deltaTime, float unscaledDeltaTime)
         {
             if (!active || !playing || completed) return;
@@ -84,7 +80,7 @@ namespace DG.Tweening
             TweenManager.Fire(onStart);
         }
 
-        /// <summary>Moves to that time (after the delay, loops included), applies the values and completes at the end.</summary>
+        // to: the time after the delay, loops included
         internal void GotoPosition(double to)
         {
             if (!active) return;
@@ -126,7 +122,6 @@ namespace DG.Tweening
             Apply(fraction);
         }
 
-        /// <summary>Goes to a time inside the loops (the delay skipped) and plays or pauses.</summary>
         internal void Goto(float to, bool andPlay)
         {
             if (!active) return;
@@ -142,7 +137,6 @@ namespace DG.Tweening
             playing = true;
         }
 
-        /// <summary>Back to the start values (when it had started), paused.</summary>
         internal void Rewind(bool includeDelay)
         {
             if (!active) return;
@@ -172,7 +166,6 @@ namespace DG.Tweening
             TweenManager.Fire(onKill);
         }
 
-        /// <summary>Killed without callbacks (its target is gone, or it failed).</summary>
         internal void KillSilently()
         {
             active = false;
@@ -187,7 +180,6 @@ namespace DG.Tweening
         internal abstract void MakeFrom();
     }
 
-    /// <summary>A tween of one value between its start (read when it starts) and its end.</summary>
     internal sealed class ValueTweener<T> : Tweener
     {
         readonly Func<T> getter;
@@ -220,7 +212,7 @@ namespace DG.Tweening
             setter(fraction >= 1f ? end : fraction <= 0f ? start : lerp(start, end, fraction));
         }
 
-        /// <summary>From(): the given end becomes the start, the current value the end; the value jumps to the start now.</summary>
+        // From(): the given end becomes the start, the current value the end
         internal override void MakeFrom()
         {
             from = true;
@@ -229,7 +221,6 @@ namespace DG.Tweening
         }
     }
 
-    /// <summary>Tweens laid out on one timeline: Append after the end, Join with the last added, Insert at a time.</summary>
     public sealed class Sequence : Tween
     {
         readonly List<(Tween tween, float at)> children = new List<(Tween, float)>();

@@ -1,4 +1,4 @@
-// Stand-in for DOTween (DG.Tweening), written for this project: the settings and controls of a tween (SetEase, SetDelay, SetLoops,
+// Stand-in for DOTween (DG.Tweening): the settings and controls of a tween (SetEase, SetDelay, SetLoops,
 // SetUpdate, SetId, OnStart/OnComplete/OnKill, From, the Sequence builders, Kill, Play, Goto).
 using UnityEngine;
 
@@ -6,15 +6,14 @@ namespace DG.Tweening
 {
     public static class TweenSettingsExtensions
     {
-        /// <summary>The stand-in moves every value linearly: the ease is not used.</summary>
+        // the stand-in moves every value linearly
         public static T SetEase<T>(this T t, Ease ease) where T : Tween { return t; }
 
-        /// <summary>The stand-in moves every value linearly: the curve is not used.</summary>
         public static T SetEase<T>(this T t, AnimationCurve animCurve) where T : Tween { return t; }
 
         public static T SetDelay<T>(this T t, float delay) where T : Tween { t.delay = delay; return t; }
 
-        /// <summary>-1: loops forever.</summary>
+        // -1: forever
         public static T SetLoops<T>(this T t, int loops) where T : Tween { t.loops = loops == 0 ? 1 : loops; return t; }
 
         public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween
@@ -23,7 +22,6 @@ namespace DG.Tweening
             return t.SetLoops(loops);
         }
 
-        /// <summary>true: runs on unscaled time (ignores Time.timeScale).</summary>
         public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween { t.unscaledTime = isIndependentUpdate; return t; }
 
         public static T SetId<T>(this T t, object id) where T : Tween { t.id = id; return t; }
@@ -34,12 +32,10 @@ namespace DG.Tweening
 
         public static T OnKill<T>(this T t, TweenCallback action) where T : Tween { t.onKill = action; return t; }
 
-        /// <summary>Goes from the given end value to the current one (the value jumps there now).</summary>
         public static T From<T>(this T t) where T : Tweener { t.MakeFrom(); return t; }
 
         public static Sequence Append(this Sequence s, Tween t) { s.Add(t, s.Length); return s; }
 
-        /// <summary>At the start of the last tween or interval added.</summary>
         public static Sequence Join(this Sequence s, Tween t) { s.Add(t, s.LastStart); return s; }
 
         public static Sequence Insert(this Sequence s, float atPosition, Tween t) { s.Add(t, atPosition); return s; }
@@ -49,7 +45,6 @@ namespace DG.Tweening
 
     public static class TweenExtensions
     {
-        /// <summary>Kills the tween (completing it first with <paramref name="complete"/>); OnKill runs.</summary>
         public static void Kill(this Tween t, bool complete = false)
         {
             if (t != null && t.owner == null) t.Kill(complete);
@@ -61,7 +56,6 @@ namespace DG.Tweening
             return t;
         }
 
-        /// <summary>Goes to that time (delay skipped, loops included) and plays or pauses.</summary>
         public static void Goto(this Tween t, float to, bool andPlay = false)
         {
             if (t != null && t.owner == null) t.Goto(to, andPlay);

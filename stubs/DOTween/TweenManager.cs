@@ -1,4 +1,4 @@
-// Stand-in for DOTween (DG.Tweening), written for this project: the list of running tweens and the hidden MonoBehaviour that
+// Stand-in for DOTween (DG.Tweening): the list of running tweens and the hidden MonoBehaviour that
 // drives them each frame (scaled Time.deltaTime, or Time.unscaledDeltaTime for SetUpdate(true)). The driver is created on first
 // use (DontDestroyOnLoad); when it has been destroyed (the engine was reset) the old tweens are dropped and a new driver is made.
 // A tween whose target is a destroyed Unity object is killed without callbacks.
@@ -14,7 +14,6 @@ namespace DG.Tweening
         static TweenDriver driver;
         static bool driverMade;
 
-        /// <summary>The running top-level tweens (none left from before an engine reset).</summary>
         internal static List<Tween> Tweens
         {
             get
@@ -58,7 +57,7 @@ namespace DG.Tweening
             tweens.RemoveAll(t => !t.active);
         }
 
-        /// <summary>Runs a callback; an exception is logged and does not stop the tweens.</summary>
+        // an exception is logged and does not stop the tweens
         internal static void Fire(TweenCallback callback)
         {
             if (callback == null) return;
@@ -66,7 +65,6 @@ namespace DG.Tweening
             catch (Exception e) { Debug.LogException(e); }
         }
 
-        /// <summary>Calls the action on the active top-level tweens whose id or target is <paramref name="targetOrId"/>; returns how many.</summary>
         internal static int ForEach(object targetOrId, Action<Tween> action)
         {
             int n = 0;

@@ -1,4 +1,4 @@
-// Stand-in for the DeltaDNA SDK's ClientInfo (device and system facts), written for this project: it reports the machine
+// Stand-in for the DeltaDNA SDK's ClientInfo (device and system facts): it reports the machine
 // the program runs on.
 using System;
 using System.Runtime.InteropServices;

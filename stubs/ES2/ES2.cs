@@ -1,4 +1,4 @@
-// Stand-in for Easy Save 2 (ES2), written for this project: a replacement that really saves and loads. An ES2 path is
+// Stand-in for Easy Save 2 (ES2): a replacement that really saves and loads. An ES2 path is
 // "file?tag=name" (other parameters are ignored); the file lies under Application.persistentDataPath (a rooted path is
 // taken as it is) and holds a JSON object of tag -> value, values serialized with Newtonsoft.Json (no tag: the tag "").
 // A path that names a folder is that folder for Exists and Delete.
@@ -11,7 +11,7 @@ using UnityEngine;
 
 public static class ES2
 {
-    /// <summary>Saves <paramref name="data"/> under the path's tag, keeping the file's other tags.</summary>
+    // keeps the file's other tags
     public static void Save<T>(T data, string identifier)
     {
         var (file, tag) = Parse(identifier);
@@ -23,7 +23,7 @@ public static class ES2
         File.Move(temp, file, true);
     }
 
-    /// <summary>The value saved under the path's tag; FileNotFoundException or KeyNotFoundException when there is none.</summary>
+    // FileNotFoundException or KeyNotFoundException when there is none
     public static T Load<T>(string identifier)
     {
         var (file, tag) = Parse(identifier);
@@ -32,7 +32,7 @@ public static class ES2
         return token.ToObject<T>();
     }
 
-    /// <summary>Whether the file (or folder) exists, or with a tag, whether the file holds that tag.</summary>
+    // with a tag: whether the file holds that tag
     public static bool Exists(string identifier)
     {
         var (file, tag) = Parse(identifier);
@@ -41,7 +41,7 @@ public static class ES2
         return content != null && content.ContainsKey(tag);
     }
 
-    /// <summary>Deletes the file (a folder with all it holds), or with a tag, only that tag.</summary>
+    // with a tag: only that tag
     public static void Delete(string identifier)
     {
         var (file, tag) = Parse(identifier);

@@ -1,4 +1,4 @@
-// Stand-in for the Helpshift Unity SDK (Helpshift.HelpshiftSdk, in-app support), written for this project: support is not
+// Stand-in for the Helpshift Unity SDK (Helpshift.HelpshiftSdk, in-app support): support is not
 // available offline, so the calls only log that; nothing is shown or sent.
 using UnityEngine;
 
@@ -16,7 +16,7 @@ namespace Helpshift
 
         public void registerDelegates() { }
 
-        /// <summary>No conversation exists: there is no count to report.</summary>
+        // no conversation exists offline
         public void requestUnreadMessagesCount(bool isAsync) { }
 
         public void showConversation() { Debug.LogWarning("[Helpshift] Support conversation not available"); }

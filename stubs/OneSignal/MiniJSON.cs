@@ -1,5 +1,5 @@
 // Stand-in for MiniJSON (the small JSON reader/writer shipped inside SDKs: MiniJSON.Json and OneSignal's copy
-// OneSignalPush.MiniJSON.Json), written for this project: it hands on to Newtonsoft.Json and gives MiniJSON's plain shapes
+// OneSignalPush.MiniJSON.Json): it hands on to Newtonsoft.Json and gives MiniJSON's plain shapes
 // (objects as Dictionary<string, object>, arrays as List<object>, whole numbers as long, others as double).
 using System.Collections.Generic;
 using Newtonsoft.Json;
@@ -9,13 +9,12 @@ namespace MiniJSON
 {
     public static class Json
     {
-        /// <summary>The value of the JSON text as plain objects; null when the text is not JSON.</summary>
+        // null when the text is not JSON
         public static object Deserialize(string json) { return PlainJson.Parse(json); }
 
         public static string Serialize(object obj) { return JsonConvert.SerializeObject(obj); }
     }
 
-    /// <summary>JSON text to and from plain objects, shared by the MiniJSON variants.</summary>
     internal static class PlainJson
     {
         internal static object Parse(string json)

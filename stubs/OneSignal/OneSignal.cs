@@ -1,4 +1,4 @@
-// Stand-in for the OneSignal Unity SDK (push notifications), written for this project: it answers locally and sends
+// Stand-in for the OneSignal Unity SDK (push notifications): it answers locally and sends
 // nothing. IdsAvailable gives a user id made once and kept in PlayerPrefs, with no push token; PostNotification keeps
 // the notification in OneSignalStandIn.Notifications and answers success with a new id.
 using System;
@@ -21,7 +21,7 @@ public class OneSignal
 
     public enum OSInFocusDisplayOption { None, InAppAlert, Notification }
 
-    /// <summary>The init settings; no notification is ever received or opened here, so the handlers are never called.</summary>
+    // no notification is received here: the handlers are never called
     public class UnityBuilder
     {
         public UnityBuilder HandleNotificationReceived(NotificationReceived handler) { return this; }
@@ -39,7 +39,6 @@ public class OneSignal
 
     public static void SetLogLevel(LOG_LEVEL logLevel, LOG_LEVEL visualLevel) { }
 
-    /// <summary>Calls back at once with this install's user id (made on first use, kept in PlayerPrefs) and a null push token.</summary>
     public static void IdsAvailable(IdsAvailableCallback callback)
     {
         var userId = PlayerPrefs.GetString(UserIdKey, "");
@@ -51,7 +50,6 @@ public class OneSignal
         callback?.Invoke(userId, null);
     }
 
-    /// <summary>Keeps the notification (it needs "contents") in OneSignalStandIn.Notifications and answers {"id", "recipients"}.</summary>
     public static void PostNotification(Dictionary<string, object> data, OnPostNotificationSuccess onSuccess, OnPostNotificationFailure onFailure)
     {
         if (data == null || !data.ContainsKey("contents"))
@@ -85,7 +83,6 @@ public class OSNotificationOpenedResult
 
 namespace OneSignalPush.StandIn
 {
-    /// <summary>A notification handed to PostNotification: the id it was given and the data as sent.</summary>
     public sealed class PostedNotification
     {
         public PostedNotification(string id, Dictionary<string, object> data)
@@ -98,15 +95,12 @@ namespace OneSignalPush.StandIn
         public Dictionary<string, object> Data { get; private set; }
     }
 
-    /// <summary>Stand-in only: what the game gave the SDK. Tests read it and call Reset.</summary>
+    // stand-in only: what the game gave the SDK, for tests
     public static class OneSignalStandIn
     {
         public static List<PostedNotification> Notifications { get; } = new List<PostedNotification>();
 
-        /// <summary>
-        /// Answers OneSignal's REST API in-process (BestHTTP's stand-in hands requests to onesignal.com here):
-        /// DELETE api/v1/notifications/{id} cancels a kept notification; nothing is sent off this machine.
-        /// </summary>
+        // OneSignal's REST API, answered in-process (BestHTTP's stand-in hands onesignal.com here)
         public static HttpResponseMessage AnswerRestApi(HttpRequestMessage request)
         {
             const string NOTIFICATIONS_PATH = "/api/v1/notifications/";

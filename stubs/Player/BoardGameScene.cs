@@ -1,20 +1,10 @@
-// Stand-in for the Unity player, written for this project: what "BoardGameScene" and the board's prefabs would hold
-// (there are no scene or prefab files in this repository), built in code with blank art and their serialized values.
-// "BoardGameScene" (loaded by the project loader with the mission's id bound for BoardGameSetuper): SceneContext, board
-// camera, BoardGameSetuper (the level set-up), the windows of the results (UIWindowsManager injects the SceneLoader; the
-// result window's button runs the end flow, then goes back to the camp; the search's popup has a close button), the end
-// flow and a SceneLoader whose first handler loads "BoardGame" beside it.
-// "BoardGame" (the board's game logic, also loaded by the level editor beside itself): its own SceneContext
-// (BoardGameInstaller, whose pools AttackAction resolves through the controller's container; ZombiesCatalog, which
-// BoardGameSpawnerManager resolves there; MissionGoalIconsCatalog, which the goal icons inject; the survivors' speech
-// bubbles, BoardCharacterSpeechesInstaller, whose manager and handlers inject BoardGameController), BoardGameController with
-// its statistics and action settings, the in-game UI (UIManager, its HUD with the end-turn button and its confirmation, and
-// the on-board UI: their Awake and Start find BoardGameController.Instance; the animator states whose events the board
-// waits on) and the tutorial layer (BoardGameController injects it).
-// The prefabs: the levels named by the shipped missions' settings (a small board made of one tile, with the goals their
-// missions name), the tiles and the tokens that the *Setter classes load from Resources, survivors, zombies, action buttons
-// and attack targets.
-// Only the game's own classes do the work; this file places them as the scene and prefab files would.
+// Stand-in for the Unity player: what "BoardGameScene", "BoardGame" and the board's prefabs would hold (there are no scene or
+// prefab files here), built in code with blank art; only the game's own classes do the work, placed as those files would.
+// "BoardGameScene" is loaded by the project loader with the mission's id bound for BoardGameSetuper; its SceneLoader's first
+// handler loads "BoardGame" (the board's logic, also loaded by the level editor) beside it. "BoardGame" has its own
+// SceneContext, through which AttackAction resolves BoardGameInstaller's pools, BoardGameSpawnerManager the ZombiesCatalog,
+// the goal icons MissionGoalIconsCatalog and the speech bubbles BoardGameController; the HUD and the on-board UI find
+// BoardGameController.Instance in their Awake and Start.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -55,20 +45,20 @@ namespace Player
         private const int ZONES_LAYER = 8;
         private const int TILES_LAYER = 13;
 
-        /// <summary>Side of a zone; zones stand ZONE_STEP apart so that street zones do not merge</summary>
+        // zones stand ZONE_STEP apart so that street zones do not merge
         private const float ZONE_SIZE = 5f;
         private const float ZONE_STEP = 6f;
 
         private static readonly BindingFlags FIELDS = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
-        /// <summary>Component types that the blank filler never creates: board pieces and singletons of the scene</summary>
+        // never made by Fill: board pieces and the scene's singletons
         private static readonly Type[] NOT_FILLED =
         {
             typeof(BoardPart), typeof(BoardGameController), typeof(UIManager), typeof(OnBoardUIManager), typeof(CameraMover),
             typeof(Camera), typeof(Context), typeof(MonoInstaller), typeof(UIWindowsManager), typeof(SceneLoader), typeof(LoaderHandler),
         };
 
-        /// <summary>The levels' contents by their names, which the shipped missions' settings name</summary>
+        // the levels named by the shipped missions' settings
         private static readonly Dictionary<string, Action<GameObject, GameObject>> LEVELS = new Dictionary<string, Action<GameObject, GameObject>>
         {
             { "Level_story_1_1_1", BuildFirstLevel },
@@ -76,7 +66,7 @@ namespace Player
             { "Level_scavenge_1_1", BuildSupplyLevel },
         };
 
-        /// <summary>The asset packs that the project loader preloads: the survivors' board figures (bundle "ig-characters-gfx")</summary>
+        // preloaded by the project loader
         public static readonly string[] ASSET_PACKS = { "Packs/ig-characters-gfx", "Packs/ig-zombies-gfx" };
 
         public static void Register()
@@ -136,7 +126,7 @@ namespace Player
             });
         }
 
-        /// <summary>"BoardGame": the board's game logic and its UI, with their own SceneContext</summary>
+        // "BoardGame": the board's logic and its UI, with their own SceneContext
         private static void BuildGameLogicScene()
         {
             var contextObject = new GameObject("SceneContext");
@@ -197,10 +187,7 @@ namespace Player
             BuildAnimations(root);
         }
 
-        /// <summary>
-        /// The end of the turn in the survivor's HUD: its button shows the confirmation over the screen's overlay; the
-        /// confirmation's confirm button hides it and ends the player's turn, its cancel button hides it
-        /// </summary>
+        // the HUD's end turn: its button shows the confirmation, whose confirm button ends the player's turn
         private static void BuildEndTurn(CharacterUI characterUI)
         {
             var endTurn = Child(characterUI.gameObject, "EndTurn", true).AddComponent<UIEndTurnController>();
@@ -222,11 +209,8 @@ namespace Player
             confirmation.SetActive(false);
         }
 
-        /// <summary>
-        /// The animator states whose clips' events the board waits on: the goal bar's update (a goal reached) and its counter's
-        /// update (a goal's step), and the danger level's interstitial, which plays when it is shown (on its own object, whose
-        /// clip reaches each survivor's line in turn and ends it)
-        /// </summary>
+        // the animator states whose clips' events the board waits on: the goal bar's and counter's updates, and the danger level's
+        // interstitial (on its own object; its clip reaches each survivor's line in turn)
         private static void BuildAnimations(GameObject root)
         {
             var goalDisplay = root.GetComponentInChildren<MissionGoalDisplay>(true);
@@ -257,7 +241,7 @@ namespace Player
             return new AnimationEvent { time = time, functionName = method };
         }
 
-        /// <summary>The in-game windows: prefabs that the group loads when the game first asks for them</summary>
+        // the in-game windows: prefabs that the group loads when the game first asks for them
         private static void BuildWindows()
         {
             var root = new GameObject("UIWindowsManager", typeof(RectTransform));
@@ -332,10 +316,7 @@ namespace Player
 
         #region Prefabs: board pieces
 
-        /// <summary>
-        /// A tile of 2 x 3 zones: streets S0 - S1 - S2 along y = 0 and S3 above S2, rooms B0 - B1 above S0 and S1
-        /// (the door between S0 and B0 is the level's); open connections between neighbouring streets and rooms
-        /// </summary>
+        // 2 x 3 zones: streets S0 - S1 - S2 along y = 0 and S3 above S2, rooms B0 - B1 above S0 and S1 (the S0 - B0 door is the level's)
         private static GameObject BuildTile(string name)
         {
             var tile = Runtime.CreateAsset(name);
@@ -390,7 +371,6 @@ namespace Player
             return zone;
         }
 
-        /// <summary>An open connection between two zones: its points stand 1 unit inside each zone from the gap</summary>
         private static void Connect(GameObject tile, BoardZone a, BoardZone b)
         {
             var connector = BuildConnectorOn<BoardConnectionToken>(Child(tile, "Connection_" + a.name + "_" + b.name));
@@ -426,7 +406,6 @@ namespace Player
             return connector;
         }
 
-        /// <summary>Puts a connection between the gap of two neighbouring zones given by their centers</summary>
         private static void Place(BoardConnectionToken connector, Vector3 centerA, Vector3 centerB)
         {
             var middle = (centerA + centerB) * 0.5f;
@@ -445,10 +424,7 @@ namespace Player
             return token;
         }
 
-        /// <summary>
-        /// A level as the level editor makes it: the tile, the survivors' spawn in S0, a zombie spawn in S2 (under the holder of
-        /// the spawners, whose order is their id) and what the level of that name holds, with the goals its missions name
-        /// </summary>
+        // as the level editor makes it; the order of the spawners under their holder is their id
         private static GameObject BuildLevel(string name, Action<GameObject, GameObject> contents)
         {
             var level = Runtime.CreateAsset(name);
@@ -467,10 +443,7 @@ namespace Player
             return level;
         }
 
-        /// <summary>
-        /// The first mission ("collect_objectives", one objective): the building's door, a walker in S1, a search and an objective
-        /// in S0, a search in B1, the exit in S1 and the goals "collect the objective", then "reach the exit"
-        /// </summary>
+        // the first mission ("collect_objectives", one objective)
         private static void BuildFirstLevel(GameObject map, GameObject goals)
         {
             var door = Setter<DoorSetter>(map, "Door_S0_B0", 0f, ZONE_STEP * 0.5f);
@@ -487,10 +460,7 @@ namespace Player
             Set(goal, "_descriptionLocalizeID", "lo_ig_mission_goal_reach_exit");
         }
 
-        /// <summary>
-        /// "Clear the street" ("kill_zombies"): a walker in S1 and one in the building, behind a barricade (one life point) in
-        /// the place of its door; the goal "kill two walkers"
-        /// </summary>
+        // "Clear the street" ("kill_zombies")
         private static void BuildKillLevel(GameObject map, GameObject goals)
         {
             Barricade(map);
@@ -504,10 +474,7 @@ namespace Player
             Set(kill, "_descriptionLocalizeID", "lo_ig_mission_goal_kill_zombies");
         }
 
-        /// <summary>
-        /// "Supply run" ("collect_objectives", two objectives): a clue in S0 and food in the building, behind a barricade in the
-        /// place of its door; the goal "collect the clue and the food"
-        /// </summary>
+        // "Supply run" ("collect_objectives", two objectives)
         private static void BuildSupplyLevel(GameObject map, GameObject goals)
         {
             Barricade(map);
@@ -526,7 +493,7 @@ namespace Player
             walker.health = 1;
         }
 
-        /// <summary>A barricade of one life point between S0 and the room above it, where the first level has its door</summary>
+        // where the first level has its door
         private static void Barricade(GameObject map)
         {
             var barricade = Setter<BarricadeSetter>(map, "Barricade_S0_B0", 0f, ZONE_STEP * 0.5f);
@@ -534,7 +501,6 @@ namespace Player
             Set(barricade, "_helthPoints", 1);
         }
 
-        /// <summary>The goal "collect the objectives", each worth one experience point</summary>
         private static void Collect(GameObject goals, params ObjectiveTokenSetter[] objectives)
         {
             var collect = Child(goals, "CollectObjectives").AddComponent<CollectObjectivesGoal>();
@@ -549,13 +515,12 @@ namespace Player
             return owner.AddComponent<T>();
         }
 
-        /// <summary>The levels that the shipped missions name in their in-game settings</summary>
         private static IEnumerable<string> LevelNames()
         {
             return new HashSet<string>(ShippedValues("\"level\"\\s*:\\s*\"([^\"]+)\""));
         }
 
-        /// <summary>The blank body parts of each shipped survivor ("{id}_body"), as the bundle holds them</summary>
+        // as the bundle holds them
         private static AssetPack BuildSurvivorsSpritesPack(string path)
         {
             var pack = ScriptableObject.CreateInstance<AssetPack>();
@@ -570,7 +535,7 @@ namespace Player
             return pack;
         }
 
-        /// <summary>The blank figure (no sprites drawn) of each zombie ("Zombie_{species}_{type}_body"), as the bundle holds them</summary>
+        // blank figures, as the bundle holds them
         private static AssetPack BuildZombiesBodiesPack(string path)
         {
             var bodies = new List<UnityEngine.Object>();
@@ -587,7 +552,6 @@ namespace Player
             return pack;
         }
 
-        /// <summary>The values of a pattern's first group in the shipped data files (the text assets under the Resources root)</summary>
         private static IEnumerable<string> ShippedValues(string pattern)
         {
             foreach (var file in Resources.LoadAll<TextAsset>(""))
@@ -690,7 +654,7 @@ namespace Player
 
         #region Helpers
 
-        /// <summary>A prefab's root; a UI prefab's root has a RectTransform (held under an asset, which has none)</summary>
+        // a UI prefab's root has a RectTransform, so it is held under an asset, which has none
         private static GameObject PrefabAsset(string name, bool rectTransform)
         {
             return rectTransform ? Child(Runtime.CreateAsset(name), name, true) : Runtime.CreateAsset(name);
@@ -708,11 +672,8 @@ namespace Player
                 && type != typeof(Transform) && !NOT_FILLED.Any(x => x.IsAssignableFrom(type));
         }
 
-        /// <summary>
-        /// Gives the empty serialized references of a component blank parts, as a prefab made with blank art would hold:
-        /// a child with the referenced component (filled in turn), a child object or transform, four parts for an empty
-        /// array of components, default entries for an empty array of values; "prefab" references become assets
-        /// </summary>
+        // gives empty serialized references blank parts, as a prefab made with blank art would hold: a child with the component
+        // (filled in turn), four parts for an empty array of components, default entries for one of values; "prefab" fields get assets
         private static void Fill(object target, int depth)
         {
             if (target == null || depth <= 0)
@@ -780,7 +741,6 @@ namespace Player
             }
         }
 
-        /// <summary>The references of a serialized settings object, parts made on its owner</summary>
         private static void FillSettings(object settings, Component owner, int depth)
         {
             foreach (var info in settings.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Where(IsSerialized))

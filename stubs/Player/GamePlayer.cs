@@ -1,4 +1,4 @@
-// Stand-in for the Unity player, written for this project: it plays the player's part around the
+// Stand-in for the Unity player: it plays the player's part around the
 // game's own classes (engine set-up, first scene, frames) and prints what the loading does.
 using System;
 using System.Collections.Generic;
@@ -33,10 +33,8 @@ namespace Player
             this.output = output;
         }
 
-        /// <summary>Loading parts and scenes in the order they finished</summary>
         public List<string> Finished { get; } = new List<string>();
 
-        /// <summary>The scene that the loading chose, once its SceneLoader is done</summary>
         public string LoadedScene { get; private set; }
 
         public static string FindRepositoryRoot(string start)
@@ -51,21 +49,18 @@ namespace Player
             return null;
         }
 
-        /// <summary>Sets the engine up and loads the first scene, as the Unity player does at launch</summary>
         public void Start()
         {
             Prepare();
             Launch();
         }
 
-        /// <summary>Resets the engine and registers the scenes and prefabs</summary>
         public void Prepare()
         {
             Runtime.Reset(resourcesRoot, persistentDataPath);
             Scenes.Register();
         }
 
-        /// <summary>Loads the first scene with the runtime initialization methods around it</summary>
         public void Launch()
         {
             var game = typeof(ProjectLoader).Assembly;
@@ -74,7 +69,7 @@ namespace Player
             Runtime.InvokeRuntimeInitializeOnLoadMethods(RuntimeInitializeLoadType.AfterSceneLoad, game);
         }
 
-        /// <summary>Runs frames until the chosen scene's SceneLoader is done (0), a restart is requested (2) or the frame limit (3)</summary>
+        // 0: the chosen scene's SceneLoader is done; 2: a restart was requested; 3: the frame limit was reached
         public int Run(int maxFrames)
         {
             for (var frame = 0; frame < maxFrames; frame++)
@@ -188,7 +183,6 @@ namespace Player
             }
         }
 
-        /// <summary>What the loading screen's slider shows, when there is one</summary>
         private static string LoadingScreen()
         {
             var screen = UnityEngine.Object.FindObjectOfType<UILoaderProgressController>();

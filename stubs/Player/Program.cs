@@ -1,6 +1,5 @@
-// Stand-in for the Unity player, written for this project: the console start of the game.
-// It sets the stand-in engine up, builds in code what the scenes would hold (Scenes.cs),
-// loads the first scene and runs frames; `dotnet run --project stubs/Player` starts the game.
+// Stand-in for the Unity player: the console start (`dotnet run --project stubs/Player`). It sets the stand-in engine up,
+// builds in code what the scenes would hold (Scenes.cs), loads the first scene and runs frames.
 using System;
 using System.IO;
 
@@ -8,7 +7,7 @@ namespace Player
 {
     public static class Program
     {
-        /// <summary>Frames run at most before the start is taken for a hang (5 minutes of the 1/30 s clock)</summary>
+        // 5 minutes of the 1/30 s clock, then the start is taken for a hang
         private const int FRAME_LIMIT = 30 * 60 * 5;
 
         public static int Main(string[] args)

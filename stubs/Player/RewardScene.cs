@@ -1,8 +1,5 @@
-// Stand-in for the Unity player, written for this project: what "RewardScene" would hold (there are no scene or prefab
-// files in this repository), built in code without art. MissionRewardLoaderHandler chooses it at start while a mission's
-// pass transaction is active: its screen, installed with that mission, shows a zombie card a front position (a card's
-// button opens the pass's next reward, whose resolution shows its reward card) and ends the pass with its end button, whose
-// resolution loads the start scene. The buttons and events are wired by persistent calls, as the files wire them.
+// Stand-in for the Unity player: what "RewardScene" would hold, built in code without art. MissionRewardLoaderHandler
+// chooses it at start while a mission's pass transaction is active; buttons and events are wired by persistent calls.
 using Selrolor.Zombicide;
 using Selrolor.Zombicide.Actions;
 using Selrolor.Zombicide.Constants;

@@ -1,4 +1,4 @@
-// Stand-in for the Playlive REST server (for the Belvinia client), written for this project: accounts, sessions, OAuth
+// Stand-in for the Playlive REST server (for the Belvinia client): accounts, sessions, OAuth
 // accounts of mobile logins (the browser OAuth flows are not available), and the utils routes.
 using System;
 using System.Globalization;
@@ -55,7 +55,7 @@ namespace PlayliveServer.StandIn
             return account;
         }
 
-        /// <summary>An account with generated credentials (returned with them, in an array).</summary>
+        // returned with its generated credentials, in an array
         Reply CreateTemporaryAccount(ServerCall call)
         {
             string domain = call.Body is JObject o ? (string)o["domain"] : null;
@@ -113,8 +113,7 @@ namespace PlayliveServer.StandIn
             return Reply.Created(OpenSession((string)account["id"], call.Required("application_id")));
         }
 
-        /// <summary>Login by a provider's user id and token (the token is taken as valid): the account linked to that user,
-        /// or a new one when auto_create_account is set.</summary>
+        // the token is taken as valid; a new account when auto_create_account is set
         Reply LoginWithOAuth(ServerCall call)
         {
             string provider = call.Required("provider_name"), user = call.Required("user_id");

@@ -1,4 +1,4 @@
-// Stand-in for the Playlive REST server (for the Belvinia client), written for this project: resources (by type, label and
+// Stand-in for the Playlive REST server (for the Belvinia client): resources (by type, label and
 // version), application states, messages (with attachments claimed into the inventory), topics and their subscribers, and
 // in-app purchases (the store is not reached: a receipt proves a paid purchase only when a test's own call accepted it).
 using System.Collections.Generic;
@@ -9,7 +9,7 @@ namespace PlayliveServer.StandIn
 {
     public sealed partial class PlayliveStandInServer
     {
-        /// <summary>Resource types that filters on a base type include with include_subclasses.</summary>
+        // the types a filter on a base type includes with include_subclasses
         static readonly Dictionary<string, string[]> Subclasses = new Dictionary<string, string[]> { ["Item"] = new[] { "Item", "Currency" } };
 
         readonly List<JObject> states = new List<JObject>();
@@ -59,8 +59,7 @@ namespace PlayliveServer.StandIn
 
         #region resources
 
-        /// <summary>Resources of the application by the query: filter.resource_type (with filter.include_subclasses), other
-        /// filters; of each label the newest version up to "version" (exactly it with strict=true).</summary>
+        // filter.resource_type (with filter.include_subclasses) and other filters; of each label the newest version up to\x01// "version" (exactly it with strict=true)
         List<JObject> SelectResources(ServerCall call, IEnumerable<JObject> candidates)
         {
             string type = call.QueryValue("filter.resource_type");
@@ -77,8 +76,7 @@ namespace PlayliveServer.StandIn
 
         #region messages
 
-        /// <summary>From one of the caller's profiles to a profile ("destination") or to all (no destination); the
-        /// properties may carry an "attachment" {label: count} that the receiver claims.</summary>
+        // to a profile ("destination") or to all (none); the properties may carry an "attachment" {label: count} the receiver claims
         Reply SendMessage(ServerCall call)
         {
             var message = (JObject)call.Json.DeepClone();
@@ -95,7 +93,7 @@ namespace PlayliveServer.StandIn
             return Reply.Created(message);
         }
 
-        /// <summary>filter.destination: the messages to that profile, and (filter.include_broadcast) those to all.</summary>
+        // filter.destination, and with filter.include_broadcast the messages to all
         Reply GetMessages(ServerCall call)
         {
             string destination = call.QueryValue("filter.destination");
@@ -105,7 +103,7 @@ namespace PlayliveServer.StandIn
             return Reply.Json(new JArray(Select(selected, call, "destination", "include_broadcast")));
         }
 
-        /// <summary>Body {"profile_id", "inventory_name"}: the attachment goes into the receiver's inventory, once.</summary>
+        // body {"profile_id", "inventory_name"}: the attachment goes into the receiver's inventory, once
         Reply ClaimMessage(ServerCall call)
         {
             var message = messages.FirstOrDefault(m => (string)m["id"] == call["id"]);
@@ -134,8 +132,7 @@ namespace PlayliveServer.StandIn
             return topic;
         }
 
-        /// <summary>The profile's subscription to the topic (made if needed), with a device's push settings added and some
-        /// removed. A subscriber keeps the list of its devices' settings.</summary>
+        // a subscriber keeps the list of its devices' push settings
         JObject Subscribe(ServerCall call, string profileId, JObject device, IEnumerable<JObject> removedDevices)
         {
             string topicId = (string)Topic(call["id"])["id"];
@@ -153,7 +150,7 @@ namespace PlayliveServer.StandIn
             return subscriber;
         }
 
-        /// <summary>Body {"profile_id", "push_properties": {"subscribe": JSON text of a list of settings, "unsubscribe": ...}}.</summary>
+        // body {"profile_id", "push_properties": {"subscribe": JSON text of a list of settings, "unsubscribe": ...}}
         Reply ModifySubscription(ServerCall call)
         {
             var push = call.Json["push_properties"] as JObject;
@@ -163,8 +160,7 @@ namespace PlayliveServer.StandIn
             return Reply.Json(subscriber);
         }
 
-        /// <summary>Body {"push_properties": a device's settings} removes that device; the subscription ends with its last
-        /// device, or at once without settings.</summary>
+        // body {"push_properties": a device's settings}; the subscription ends with its last device, or at once without settings
         Reply Unsubscribe(ServerCall call)
         {
             OwnProfile(call, call["profile"]);
@@ -181,7 +177,7 @@ namespace PlayliveServer.StandIn
 
         #region in-app purchases
 
-        /// <summary>Body {"profile_id", "package_id"}: a Transaction.IAP for the IAPPackage whose store_id (or label) it is.</summary>
+        // body {"profile_id", "package_id"}: a Transaction.IAP for the IAPPackage whose store_id (or label) it is
         Reply StartPurchase(ServerCall call)
         {
             string profileId = (string)OwnProfile(call, call.Required("profile_id"))["id"];
@@ -195,7 +191,6 @@ namespace PlayliveServer.StandIn
             }));
         }
 
-        /// <summary>The caller's started purchase named by "transaction_id", of this store.</summary>
         JObject Purchase(ServerCall call)
         {
             string id = call.Required("transaction_id");
@@ -205,13 +200,13 @@ namespace PlayliveServer.StandIn
             return transaction;
         }
 
-        /// <summary>Store proofs of paid purchases: none unless a test's own call accepts one (unpaid by default).</summary>
+        // unpaid by default: only a test's own call accepts a receipt
         readonly HashSet<string> paidReceipts = new HashSet<string>();
 
-        /// <summary>Takes that store proof (receipt, google signature or amazon receipt_id) as a paid purchase's.</summary>
+        // receipt, google signature or amazon receipt_id
         public void AcceptReceipt(string receipt) { lock (gate) paidReceipts.Add(receipt); }
 
-        /// <summary>The store's proof: receipt (apple), message and signature (google), receipt_id and user_id (amazon), accepted as paid.</summary>
+        // receipt (apple), message and signature (google), receipt_id and user_id (amazon)
         void RequireReceipt(ServerCall call)
         {
             var body = call.Json;
@@ -230,7 +225,7 @@ namespace PlayliveServer.StandIn
             return Reply.Created(transaction);
         }
 
-        /// <summary>Completes a started purchase once: the package's added_value goes into the inventory.</summary>
+        // once: the package's added_value goes into the inventory
         Reply CompletePurchase(ServerCall call)
         {
             RequireReceipt(call);

@@ -1,4 +1,4 @@
-// Stand-in for the Playlive REST server (for the Belvinia client), written for this project: profiles (made from profile
+// Stand-in for the Playlive REST server (for the Belvinia client): profiles (made from profile
 // templates), their inventories, achievement progress, periodic (daily and hourly) rewards and transactions.
 using System;
 using System.Collections.Generic;
@@ -12,7 +12,7 @@ namespace PlayliveServer.StandIn
     {
         readonly Dictionary<string, SortedDictionary<string, long>> achievementProgress = new Dictionary<string, SortedDictionary<string, long>>();
         readonly Dictionary<string, (DateTime last, int streak)> claims = new Dictionary<string, (DateTime, int)>();
-        /// <summary>Purchases, rewards and in-app purchases, as relation elements whose element is the profile.</summary>
+        // purchases, rewards and in-app purchases, as relation elements whose element is the profile
         readonly List<JObject> transactions = new List<JObject>();
 
         void AddProfileRoutes()
@@ -43,8 +43,7 @@ namespace PlayliveServer.StandIn
             Route("GET", "profiles/{app}/{id}/transactions", call => Reply.Json(new JArray(Select(transactions.Where(t => (string)t["element_id"] == call["id"]), call))));
         }
 
-        /// <summary>A profile of the caller's account; from its profile_template resource it gets the template's properties
-        /// (under the ones sent) and items. Its ord is its position among the account's profiles.</summary>
+        // the template's properties (under the ones sent) and items come in; its ord is its position among the account's profiles
         Reply CreateProfile(ServerCall call)
         {
             var profile = (JObject)call.Json.DeepClone();
@@ -67,7 +66,7 @@ namespace PlayliveServer.StandIn
             return Reply.Created(profile);
         }
 
-        /// <summary>Sets the fields sent (properties key by key); the identity fields stay.</summary>
+        // properties key by key; the identity fields stay
         Reply UpdateProfile(ServerCall call)
         {
             var profile = OwnProfile(call, call["id"]);
@@ -80,7 +79,7 @@ namespace PlayliveServer.StandIn
             return Reply.Json(profile);
         }
 
-        /// <summary>Body {"item_label", "quantity"} or {"items": {label: count}}, with "inventory_name" or not.</summary>
+        // body {"item_label", "quantity"} or {"items": {label: count}}, with "inventory_name" or not
         Reply ModifyInventory(ServerCall call, bool add)
         {
             string profileId = (string)OwnProfile(call, call["id"])["id"];
@@ -107,8 +106,7 @@ namespace PlayliveServer.StandIn
             return new JObject { ["relation_type"] = "Achievement.Progress", ["element_id"] = profileId, ["properties"] = new JObject { ["progress"] = progress } };
         }
 
-        /// <summary>Body {"progress": {achievement label: value}}: progress only goes up; an achievement that reaches its
-        /// requirement (1 by default) adds its reward to the inventory, once.</summary>
+        // body {"progress": {label: value}}: progress only goes up; an achievement that reaches its requirement (1 by default)\x01// adds its reward to the inventory, once
         Reply UpdateAchievements(ServerCall call)
         {
             string profileId = (string)OwnProfile(call, call["id"])["id"];
@@ -128,7 +126,7 @@ namespace PlayliveServer.StandIn
             return Reply.Json(ProgressJson(profileId));
         }
 
-        /// <summary>Start of the period (UTC day or hour) holding the time, moved by some periods.</summary>
+        // UTC day or hour, moved by some periods
         static DateTime PeriodStart(string kind, DateTime time, int move = 0)
         {
             return kind == "daily_reward"
@@ -136,7 +134,7 @@ namespace PlayliveServer.StandIn
                 : new DateTime(time.Year, time.Month, time.Day, time.Hour, 0, 0, DateTimeKind.Utc).AddHours(move);
         }
 
-        /// <summary>Claims in a row up to the current or the previous period; 0 once a period was missed.</summary>
+        // claims in a row up to the current or the previous period; 0 once a period was missed
         int Streak(string profileId, string kind)
         {
             (DateTime last, int streak) claim;
@@ -144,8 +142,7 @@ namespace PlayliveServer.StandIn
             return PeriodStart(kind, claim.last) >= PeriodStart(kind, DateTime.UtcNow, -1) ? claim.streak : 0;
         }
 
-        /// <summary>Once a period: the reward of the streak's day (PeriodicRewardSettings labelled as the kind, its
-        /// "rewards" cycling) goes into the inventory and is returned as a transaction.</summary>
+        // once a period: the streak day's reward (PeriodicRewardSettings labelled as the kind, its "rewards" cycling)
         Reply ClaimReward(ServerCall call, string kind)
         {
             string profileId = (string)OwnProfile(call, call["id"])["id"];

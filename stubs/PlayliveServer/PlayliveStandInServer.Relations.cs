@@ -1,4 +1,4 @@
-// Stand-in for the Playlive REST server (for the Belvinia client), written for this project: relations (ordered lists of
+// Stand-in for the Playlive REST server (for the Belvinia client): relations (ordered lists of
 // elements such as friend lists), purchases made by creating a Transaction.Buy relation element, and inventories made by
 // creating an Inventory one.
 using System.Collections.Generic;
@@ -21,7 +21,7 @@ namespace PlayliveServer.StandIn
             Route("DELETE", "relations/{relation}", DeleteRelationElements);
         }
 
-        /// <summary>The elements of a relation, by ord (404 when it has none).</summary>
+        // by ord; 404 when it has none
         List<JObject> Relation(string relationId)
         {
             var elements = relationElements.Where(e => (string)e["relation_id"] == relationId).OrderBy(e => (int)e["ord"]).ToList();
@@ -56,8 +56,7 @@ namespace PlayliveServer.StandIn
             return element;
         }
 
-        /// <summary>Body {"relation_id" (none: a new relation), "element_ids", "relation_type", "properties" (one per element,
-        /// in order)}: the elements are added in order; the created elements are returned.</summary>
+        // body {"relation_id" (none: a new relation), "element_ids", "relation_type", "properties" (one per element, in order)}
         Reply ImportRelationElements(ServerCall call)
         {
             var ids = call.Json["element_ids"] as JArray;
@@ -76,7 +75,7 @@ namespace PlayliveServer.StandIn
             return Reply.Created(created);
         }
 
-        /// <summary>Query element_id (and ord to move it), body {"relation_id", fields to set (properties key by key)}.</summary>
+        // query element_id (and ord to move it), body {"relation_id", fields to set (properties key by key)}
         Reply UpdateRelationElement(ServerCall call)
         {
             string elementId = call.QueryValue("element_id");
@@ -93,7 +92,7 @@ namespace PlayliveServer.StandIn
             return Reply.Json(element);
         }
 
-        /// <summary>With query element_id: that element; without: the whole relation.</summary>
+        // with query element_id: that element; without: the whole relation
         Reply DeleteRelationElements(ServerCall call)
         {
             var relation = Relation(call["relation"]);
@@ -104,9 +103,7 @@ namespace PlayliveServer.StandIn
             return Reply.NoContent();
         }
 
-        /// <summary>Body {"element_id": profile, "properties": {"item" or "package_label", "price": {currency: amount},
-        /// "quantity", "promotion_label"}}. The price must be one of the resource's prices; price x quantity leaves the
-        /// inventory (405 when it holds too little) and the item (or the package's items) x quantity come in.</summary>
+        // body {"element_id": profile, "properties": {"item" or "package_label", "price": {currency: amount}, "quantity",\x01// "promotion_label"}}; the price must be one of the resource's; 405 when the inventory holds too little
         JObject Buy(ServerCall call, JObject sent)
         {
             string profileId = (string)OwnProfile(call, (string)sent["element_id"])["id"];
@@ -133,7 +130,7 @@ namespace PlayliveServer.StandIn
             });
         }
 
-        /// <summary>An inventory for the profile in "element_id", with the items sent, if it has none yet.</summary>
+        // if the profile in "element_id" has none yet
         JObject CreateInventory(ServerCall call, JObject sent)
         {
             string profileId = (string)OwnProfile(call, (string)sent["element_id"])["id"];

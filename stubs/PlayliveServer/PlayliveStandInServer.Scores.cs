@@ -1,4 +1,4 @@
-// Stand-in for the Playlive REST server (for the Belvinia client), written for this project: leaderboards and their
+// Stand-in for the Playlive REST server (for the Belvinia client): leaderboards and their
 // ranked scores (friends' scores through a relation, profile fields joined), and leagues that profiles enter by their
 // rating property (LeaguesConfiguration resource).
 using System.Collections.Generic;
@@ -10,9 +10,9 @@ namespace PlayliveServer.StandIn
     public sealed partial class PlayliveStandInServer
     {
         readonly List<JObject> leaderboards = new List<JObject>();
-        /// <summary>Best (or last, when worse scores are accepted) score of each profile on each leaderboard.</summary>
+        // best (or last, when worse scores are accepted) score of each profile on each leaderboard
         readonly List<JObject> scores = new List<JObject>();
-        /// <summary>League scores; "league" names the league a profile plays in.</summary>
+        // "league" names the league a profile plays in
         readonly List<JObject> leagueScores = new List<JObject>();
 
         void AddScoreRoutes()
@@ -39,7 +39,7 @@ namespace PlayliveServer.StandIn
             return board;
         }
 
-        /// <summary>Scores ranked by value (ascending boards: low first), earlier first on ties; "rank" from 1.</summary>
+        // ascending boards: low first; earlier first on ties; "rank" from 1
         static List<JObject> Rank(IEnumerable<JObject> entries, bool ascending)
         {
             var ordered = (ascending ? entries.OrderBy(s => (long)s["value"]) : entries.OrderByDescending(s => (long)s["value"]))
@@ -53,8 +53,7 @@ namespace PlayliveServer.StandIn
             return Rank(entries ?? scores.Where(s => (string)s["leaderboard_id"] == (string)board["id"]), (bool)board["is_order_ascending"]);
         }
 
-        /// <summary>A copy of the score with, when the query has join.profiles, its profile's fields listed there (paths in
-        /// the profile, "profile." and "data." prefixes ignored; all fields when none is listed).</summary>
+        // with join.profiles, the profile's fields listed there (paths in the profile, "profile." and "data." prefixes ignored;\x01// all fields when none is listed)
         JObject Joined(JObject score, ServerCall call)
         {
             var copy = (JObject)score.DeepClone();
@@ -84,8 +83,7 @@ namespace PlayliveServer.StandIn
             return copy;
         }
 
-        /// <summary>Body {"leaderboard_id", "profile_id", "value"}: kept when it beats the profile's score (or always when
-        /// the board accepts worse scores); the profile's score on the board is returned, ranked.</summary>
+        // body {"leaderboard_id", "profile_id", "value"}: kept when it beats the profile's score (always when the board accepts\x01// worse scores)
         Reply SubmitScore(ServerCall call)
         {
             var board = Leaderboard(call.Required("leaderboard_id"));
@@ -107,7 +105,7 @@ namespace PlayliveServer.StandIn
             return Reply.Created(Ranked(board).First(s => s == score));
         }
 
-        /// <summary>The board's ranking; with filter.relation_id, of the profiles in that relation only (ranked among them).</summary>
+        // with filter.relation_id, of the profiles in that relation only (ranked among them)
         Reply GetScores(ServerCall call)
         {
             var board = Leaderboard(call["board"]);
@@ -130,7 +128,7 @@ namespace PlayliveServer.StandIn
             return Reply.NoContent();
         }
 
-        /// <summary>The newest LeaguesConfiguration resource (404 when there is none).</summary>
+        // the newest; 404 when there is none
         JObject LeaguesConfiguration()
         {
             var configuration = resources.Where(r => (string)r["resource_type"] == "LeaguesConfiguration").OrderByDescending(r => (int)r["version"]).FirstOrDefault();
@@ -138,7 +136,7 @@ namespace PlayliveServer.StandIn
             return configuration;
         }
 
-        /// <summary>The league the profile's rating (its property named by the configuration) falls in; null when none.</summary>
+        // by its property the configuration names; null when none
         JObject LeagueFor(JObject profile)
         {
             var configuration = LeaguesConfiguration();
@@ -148,8 +146,7 @@ namespace PlayliveServer.StandIn
                 .FirstOrDefault(l => ((long?)l["min_rating"] ?? long.MinValue) <= rating && rating <= ((long?)l["max_rating"] ?? long.MaxValue));
         }
 
-        /// <summary>Body {"profile_id", "value"}: the profile joins the league of its rating at its first score (405 when
-        /// its rating fits no league); its best score is kept and returned, ranked in the league.</summary>
+        // body {"profile_id", "value"}: the profile joins the league of its rating at its first score (405 when it fits no league)
         Reply SubmitLeagueScore(ServerCall call)
         {
             var profile = OwnProfile(call, call.Required("profile_id"));
@@ -171,15 +168,13 @@ namespace PlayliveServer.StandIn
             return Reply.Created(LeagueRanking(profileId).First(s => s == score));
         }
 
-        /// <summary>The scores of the league the profile plays in, ranked (empty when it plays in none).</summary>
         List<JObject> LeagueRanking(string profileId)
         {
             var mine = leagueScores.FirstOrDefault(s => (string)s["profile_id"] == profileId);
             return mine == null ? new List<JObject>() : Rank(leagueScores.Where(s => (string)s["league"] == (string)mine["league"]), false);
         }
 
-        /// <summary>The league the profile plays in, from the configuration (name, rating range, rewards as "reward" in the
-        /// properties); an empty list when it plays in none.</summary>
+        // rewards as "reward" in the properties; an empty list when it plays in none
         Reply GetPlayersLeague(ServerCall call)
         {
             Profile(call["profile"]);

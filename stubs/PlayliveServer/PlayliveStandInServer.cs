@@ -1,4 +1,4 @@
-// Stand-in for the Playlive REST server (for the Belvinia client), written for this project: a plain HTTP server on
+// Stand-in for the Playlive REST server (for the Belvinia client): a plain HTTP server on
 // 127.0.0.1 (a free port of its own) that answers the routes Belvinia calls by keeping what it is sent in memory.
 // Sessions come in the Authorization header (the session id); errors are JSON bodies (see ServerError).
 // What an administrator would set up on a real server (resources, leaderboards, topics) is added by code: AddResource,
@@ -39,7 +39,7 @@ namespace PlayliveServer.StandIn
         readonly Dictionary<string, SortedDictionary<string, long>> inventories = new Dictionary<string, SortedDictionary<string, long>>();
         readonly List<JObject> resources = new List<JObject>();
 
-        /// <param name="applicationId">The application the server serves (32 hexadecimal digits; a new one by default).</param>
+        // applicationId: 32 hexadecimal digits; a new one by default
         public PlayliveStandInServer(string applicationId = null)
         {
             ApplicationId = applicationId ?? ServerCall.NewId();
@@ -50,18 +50,15 @@ namespace PlayliveServer.StandIn
             AddScoreRoutes();
         }
 
-        /// <summary>The server's URL (http://127.0.0.1:port), once started.</summary>
         public Uri BaseUri { get; private set; }
 
         public string ApplicationId { get; private set; }
 
-        /// <summary>The API version utils/version reports.</summary>
         public string ApiVersion { get; set; } = "2.5.7";
 
-        /// <summary>While above 0, each request is answered 503 ServerIsBusy and the count goes down by one.</summary>
+        // while above 0, each request is answered 503 ServerIsBusy and counts it down
         public int BusyReplies { get; set; }
 
-        /// <summary>Starts listening on a free port of 127.0.0.1; returns BaseUri.</summary>
         public Uri Start()
         {
             for (int attempt = 0; ; attempt++)
@@ -87,7 +84,6 @@ namespace PlayliveServer.StandIn
 
         public void Dispose() { Stop(); }
 
-        /// <summary>A port of 127.0.0.1 nothing listens on (when this returns).</summary>
         public static int FreePort()
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);
@@ -99,8 +95,7 @@ namespace PlayliveServer.StandIn
 
         #region administration (what a real server's console would set up)
 
-        /// <summary>Adds a resource of the server's application from its JSON (label and resource_type required; id,
-        /// version 1, application_id and creation_time filled when missing). Returns its id.</summary>
+        // label and resource_type required; id, version 1, application_id and creation_time filled when missing
         public string AddResource(string json)
         {
             var resource = JObject.Parse(json);
@@ -114,7 +109,6 @@ namespace PlayliveServer.StandIn
             return (string)resource["id"];
         }
 
-        /// <summary>Adds a leaderboard; returns its id.</summary>
         public string AddLeaderboard(string name, bool isOrderAscending = false, bool isWorseScoreAccepted = false)
         {
             var board = new JObject
@@ -127,7 +121,6 @@ namespace PlayliveServer.StandIn
             return (string)board["id"];
         }
 
-        /// <summary>Adds a push notification topic; returns its id.</summary>
         public string AddTopic(string name)
         {
             var topic = new JObject { ["id"] = ServerCall.NewId(), ["application_id"] = ApplicationId, ["name"] = name, ["created"] = ServerCall.Now() };
@@ -237,8 +230,7 @@ namespace PlayliveServer.StandIn
 
         #region selection by the query (filter., search., order., offset, limit)
 
-        /// <summary>The records that pass the query's filters and searches, ordered, then offset and limited. Filters on
-        /// the fields named in <paramref name="handled"/> are left to the caller.</summary>
+        // filters on the fields named in handled are left to the caller
         static List<JObject> Select(IEnumerable<JObject> records, ServerCall call, params string[] handled)
         {
             var filters = new List<(string field, string op, string value)>();
@@ -289,7 +281,7 @@ namespace PlayliveServer.StandIn
             return op == "g" ? c > 0 : op == "ge" ? c >= 0 : op == "l" ? c < 0 : c <= 0;
         }
 
-        /// <summary>A JSON value as the query writes it (booleans lower case, numbers invariant); null for null or missing.</summary>
+        // as the query writes it: booleans lower case, numbers invariant; null for null or missing
         static string Text(JToken token)
         {
             if (token == null || token.Type == JTokenType.Null) return null;
@@ -298,7 +290,7 @@ namespace PlayliveServer.StandIn
             return token.Type == JTokenType.String ? (string)token : token.ToString(Formatting.None);
         }
 
-        /// <summary>Numbers as numbers, dates as dates, anything else as ordinal text; null first.</summary>
+        // numbers as numbers, dates as dates, anything else as ordinal text; null first
         static int CompareValues(string a, string b)
         {
             if (a == null || b == null) return a == null ? (b == null ? 0 : -1) : 1;
@@ -318,7 +310,7 @@ namespace PlayliveServer.StandIn
             if (o[field] == null || o[field].Type == JTokenType.Null) o[field] = value;
         }
 
-        /// <summary>The newest version of the resource with that label (of one of the types, when given); 404 if none.</summary>
+        // the newest version (of one of the types, when given); 404 if none
         JObject Resource(string label, string what, params string[] types)
         {
             var found = resources.Where(r => (string)r["label"] == label && (types.Length == 0 || types.Contains((string)r["resource_type"])))
@@ -334,7 +326,7 @@ namespace PlayliveServer.StandIn
             return profile;
         }
 
-        /// <summary>A profile of the caller's account (404 when missing, 403 when someone else's).</summary>
+        // 404 when missing, 403 when someone else's
         JObject OwnProfile(ServerCall call, string id)
         {
             var profile = Profile(id);
@@ -361,7 +353,7 @@ namespace PlayliveServer.StandIn
             };
         }
 
-        /// <summary>Adds items (each label a resource of the application) to an inventory.</summary>
+        // each label a resource of the application
         void AddItems(string profileId, IDictionary<string, long> items, string inventoryName = null)
         {
             foreach (var item in items)
@@ -378,8 +370,7 @@ namespace PlayliveServer.StandIn
             }
         }
 
-        /// <summary>Takes items out of an inventory, all or none (405 when there are not enough). An item at zero leaves
-        /// the inventory unless its content allows zero quantities.</summary>
+        // all or none (405 when there are not enough); an item at zero leaves the inventory unless its content allows it
         void RemoveItems(string profileId, IDictionary<string, long> items, string inventoryName = null, string what = "not-enough-items")
         {
             var inventory = Inventory(profileId, inventoryName);
@@ -401,7 +392,7 @@ namespace PlayliveServer.StandIn
             }
         }
 
-        /// <summary>{label: count} of a JSON object.</summary>
+        // {label: count}
         static Dictionary<string, long> Counts(JToken counts, long times = 1)
         {
             var result = new Dictionary<string, long>();
@@ -410,7 +401,7 @@ namespace PlayliveServer.StandIn
             return result;
         }
 
-        /// <summary>{label: count} of a list of {"label", "quantity"} (added values).</summary>
+        // from a list of {"label", "quantity"}
         static Dictionary<string, long> AddedValues(JToken list, long times = 1)
         {
             var result = new Dictionary<string, long>();

@@ -1,4 +1,4 @@
-// Stand-in for the Playlive REST server (for the Belvinia client), written for this project: one received request, parsed
+// Stand-in for the Playlive REST server (for the Belvinia client): one received request, parsed
 // (path segments, query, JSON body, session), and the reply to it.
 using System;
 using System.Collections.Generic;
@@ -11,11 +11,11 @@ namespace PlayliveServer.StandIn
     {
         public string Method;
         public string[] Segments;
-        /// <summary>Path parameters bound by the route ("{app}", "{id}"...).</summary>
+        // bound by the route ("{app}", "{id}"...)
         public Dictionary<string, string> Path = new Dictionary<string, string>();
         public Dictionary<string, string> Query = new Dictionary<string, string>();
         public JToken Body;
-        /// <summary>The session of the Authorization header (null on the routes open without one).</summary>
+        // null on the routes open without one
         public JObject Session;
 
         public string this[string pathParameter] { get { return Path[pathParameter]; } }
@@ -23,7 +23,7 @@ namespace PlayliveServer.StandIn
         public string AccountId { get { return (string)Session["account_id"]; } }
         public string AppId { get { return (string)Session["application_id"]; } }
 
-        /// <summary>The body as a JSON object (400 when it is not one).</summary>
+        // 400 when it is not a JSON object
         public JObject Json
         {
             get
@@ -34,7 +34,7 @@ namespace PlayliveServer.StandIn
             }
         }
 
-        /// <summary>A string field of the body that must be set (400 otherwise).</summary>
+        // 400 when missing
         public string Required(string field)
         {
             string value = (string)Json[field];

@@ -1,4 +1,4 @@
-// Stand-in for the Playlive REST server (for the Belvinia client), written for this project: an error reply, sent as
+// Stand-in for the Playlive REST server (for the Belvinia client): an error reply, sent as
 // {"type": "/kind/detail", "title": "...", "status": n, "detail": "..."} (what Belvinia's BaseException.FromRawJSONError reads).
 using System;
 using Newtonsoft.Json.Linq;
@@ -23,22 +23,17 @@ namespace PlayliveServer.StandIn
             return new JObject { ["type"] = Type, ["title"] = Title, ["status"] = Status, ["detail"] = Message };
         }
 
-        /// <summary>400: a wrong or missing argument.</summary>
         public static ServerError Invalid(string what, string detail) { return new ServerError(400, "/invalid-argument/" + what, "InvalidArgument", detail); }
 
-        /// <summary>401/403: no valid session, or not allowed with this one.</summary>
         public static ServerError Session(int status, string what, string detail) { return new ServerError(status, "/illegal-session/" + what, "IllegalSession", detail); }
 
-        /// <summary>404: no such object.</summary>
         public static ServerError NotFound(string what, string detail) { return new ServerError(404, "/undefined-object/" + what, "UndefinedObject", detail); }
 
-        /// <summary>405: not allowed in the current state.</summary>
         public static ServerError NotAllowed(string what, string title, string detail) { return new ServerError(405, "/invalid-operation/" + what, title, detail); }
 
-        /// <summary>503: busy.</summary>
         public static ServerError Busy() { return new ServerError(503, "/server-is-busy", "ServerIsBusy", "Too many requests, try again later"); }
 
-        /// <summary>501: a route this stand-in does not provide (browser OAuth flows).</summary>
+        // the routes this stand-in does not provide (browser OAuth flows)
         public static ServerError NotAvailable(string detail) { return new ServerError(501, "/invalid-operation/not-available", "NotAvailable", detail); }
     }
 }

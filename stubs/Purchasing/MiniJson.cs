@@ -1,12 +1,12 @@
 // Stand-in for the MiniJSON helpers of Unity IAP (UnityEngine.Purchasing.MiniJson and the toJson extension of
-// UnityEngine.Purchasing.MiniJSON), written for this project: they hand on to the MiniJSON stand-in over Newtonsoft.Json.
+// UnityEngine.Purchasing.MiniJSON): they hand on to the MiniJSON stand-in over Newtonsoft.Json.
 using System.Collections.Generic;
 
 namespace UnityEngine.Purchasing
 {
     public static class MiniJson
     {
-        /// <summary>Dictionary&lt;string, object&gt;, List&lt;object&gt;, long, double, bool, string; null when not JSON.</summary>
+        // null when not JSON
         public static object JsonDecode(string json) { return global::MiniJSON.Json.Deserialize(json); }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity IAP (UnityEngine.Purchasing), written for this project: the billing stand-in. Initializing succeeds
+// Stand-in for Unity IAP (UnityEngine.Purchasing): the billing stand-in. Initializing succeeds
 // with the products the caller configured (each priced $0.99, titled by its id); every purchase fails
 // with PaymentDeclined through OnPurchaseFailed unless a test has set StoreStandIn.PayPurchases. Nothing reaches a store.
 using System;
@@ -69,7 +69,7 @@ namespace UnityEngine.Purchasing
         public ProductDefinition definition { get; private set; }
         public ProductMetadata metadata { get; internal set; }
         public bool availableToPurchase { get; internal set; }
-        /// <summary>Set by a paid purchase ("standin-" and a new id).</summary>
+        // set by a paid purchase: "standin-" and a new id
         public string transactionID { get; internal set; }
     }
 
@@ -85,7 +85,6 @@ namespace UnityEngine.Purchasing
 
         public HashSet<Product> set { get; private set; }
 
-        /// <summary>The product of that id, or null.</summary>
         public Product WithID(string id) { return id != null && byId.TryGetValue(id, out var p) ? p : null; }
     }
 
@@ -132,7 +131,6 @@ namespace UnityEngine.Purchasing
 
     public interface IPurchasingModule { }
 
-    /// <summary>The module of the platform stores; the stand-in store needs nothing from it.</summary>
     public class StandardPurchasingModule : IPurchasingModule
     {
         static StandardPurchasingModule instance;
@@ -150,7 +148,6 @@ namespace UnityEngine.Purchasing
 
         public static ConfigurationBuilder Instance(IPurchasingModule first, params IPurchasingModule[] rest) { return new ConfigurationBuilder(); }
 
-        /// <summary>The products to initialize with; callers add ProductDefinitions to it.</summary>
         public HashSet<ProductDefinition> products { get; } = new HashSet<ProductDefinition>();
 
         public T Configure<T>() where T : IStoreConfiguration
@@ -162,7 +159,6 @@ namespace UnityEngine.Purchasing
 
     public static class UnityPurchasing
     {
-        /// <summary>Calls the listener's OnInitialized at once with a product for each configured definition.</summary>
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
             if (listener == null) throw new ArgumentNullException(nameof(listener));
@@ -173,13 +169,12 @@ namespace UnityEngine.Purchasing
         }
     }
 
-    /// <summary>The store's answer to the configuration calls: the stand-in store checks no signature, so it needs no key.</summary>
+    // the stand-in store checks no signature, so it needs no key
     internal sealed class StandInStoreConfiguration : IGooglePlayConfiguration
     {
         public void SetPublicKey(string key) { }
     }
 
-    /// <summary>The initialized store: controller and extensions.</summary>
     internal sealed class StandInStore : IStoreController, IExtensionProvider, IAppleExtensions
     {
         readonly IStoreListener listener;
@@ -193,7 +188,7 @@ namespace UnityEngine.Purchasing
 
         public ProductCollection products { get; private set; }
 
-        /// <summary>Unpaid (PaymentDeclined) unless StoreStandIn.PayPurchases; a paid one goes to ProcessPurchase.</summary>
+        // unpaid (PaymentDeclined) unless StoreStandIn.PayPurchases
         public void InitiatePurchase(Product product)
         {
             if (product == null || products.WithID(product.definition.id) != product || !product.availableToPurchase)
@@ -224,23 +219,18 @@ namespace UnityEngine.Purchasing
             throw new ArgumentException("No store extension " + typeof(T).Name + " in the stand-in store");
         }
 
-        /// <summary>No purchase is ever deferred here, so the listener is never called.</summary>
+        // no purchase is ever deferred here
         public void RegisterPurchaseDeferredListener(Action<Product> callback) { }
     }
 }
 
 namespace UnityEngine.Purchasing.StandIn
 {
-    /// <summary>
-    /// Stand-in only: the switches of the billing stand-in. PayPurchases is false by default (every purchase is declined);
-    /// a test that sets it puts it back with Reset (UnityEngine.StandIn.Runtime.Reset does not touch it).
-    /// </summary>
+    // Stand-in only: PayPurchases is false by default; a test that sets it puts it back with Reset (Runtime.Reset does not)
     public static class StoreStandIn
     {
-        /// <summary>When true, purchases are paid: ProcessPurchase is called with a "standin-" transaction id.</summary>
         public static bool PayPurchases { get; set; }
 
-        /// <summary>The transaction ids of the paid purchases, in order.</summary>
         public static List<string> PaidTransactions { get; } = new List<string>();
 
         public static void Reset()

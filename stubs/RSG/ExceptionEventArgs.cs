@@ -1,10 +1,8 @@
-// Replacement for the RSG promise library (namespace RSG), written for this project so that
-// its sources build and run on plain .NET.
+// Replacement for the RSG promise library (namespace RSG), on plain .NET.
 using System;
 
 namespace RSG
 {
-    /// <summary>Arguments of <see cref="Promise.UnhandledException"/>.</summary>
     public class ExceptionEventArgs : EventArgs
     {
         public ExceptionEventArgs(Exception exception)
@@ -15,7 +13,7 @@ namespace RSG
         public Exception Exception { get; private set; }
     }
 
-    /// <summary>Thrown when a promise is settled after it was already settled.</summary>
+    // a promise settled twice
     public class PromiseStateException : Exception
     {
         public PromiseStateException()

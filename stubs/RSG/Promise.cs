@@ -1,13 +1,10 @@
-// Replacement for the RSG promise library (namespace RSG), written for this project so that
-// its sources build and run on plain .NET. Synchronous, like the original: handlers attached
-// to a settled promise run at once, and settling runs the handlers in the order they were attached.
+// Replacement for the RSG promise library (namespace RSG). Synchronous, like the original: handlers attached to a settled\x01// promise run at once, and settling runs the handlers in the order they were attached.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace RSG
 {
-    /// <summary>A promise of an operation without a value.</summary>
     public class Promise : IPromise, IPromiseSink
     {
         #region Fields
@@ -18,13 +15,12 @@ namespace RSG
 
         #region Construction
 
-        /// <summary>A pending promise, settled later through Resolve or Reject.</summary>
         public Promise()
         {
             this.Id = PromiseHelpers.NextId();
         }
 
-        /// <summary>A promise settled by <paramref name="resolver"/>; a throw from it rejects the promise.</summary>
+        // a throw from the resolver rejects the promise
         public Promise(Action<Action, Action<Exception>> resolver) : this()
         {
             PromiseHelpers.Guard(this, () => resolver(this.Resolve, this.Reject));
@@ -50,7 +46,7 @@ namespace RSG
 
         #region Unhandled exceptions
 
-        /// <summary>Raised for a rejection that reaches the end of a Done chain (also a throw inside a Done handler).</summary>
+        // a rejection reaching the end of a Done chain, or a throw inside a Done handler
         public static event EventHandler<ExceptionEventArgs> UnhandledException;
 
         internal static void PropagateUnhandledException(object sender, Exception ex)
@@ -76,13 +72,13 @@ namespace RSG
             this.core.Reject(ex);
         }
 
-        /// <summary>Raw subscription: runs at once when settled, else when it settles. No exception guard.</summary>
+        // no exception guard
         internal void Subscribe(Action onResolved, Action<Exception> onRejected)
         {
             this.core.Subscribe(v => onResolved(), onRejected);
         }
 
-        /// <summary>Subscription on behalf of <paramref name="result"/>: a throw from a handler rejects it.</summary>
+        // a throw from a handler rejects result
         private void Subscribe(IPromiseSink result, Action onResolved, Action<Exception> onRejected)
         {
             this.core.Subscribe(result, v => onResolved(), onRejected);
@@ -102,7 +98,7 @@ namespace RSG
             this.Catch(ex => PropagateUnhandledException(this, ex));
         }
 
-        /// <summary>Handles a rejection: the promise returned resolves once the handler has run.</summary>
+        // the promise returned resolves once the handler has run
         public IPromise Catch(Action<Exception> onRejected)
         {
             Promise result = new Promise();
@@ -132,7 +128,7 @@ namespace RSG
             return this.Then(onResolved, (Action<Exception>)null);
         }
 
-        /// <summary>The promise returned follows the one returned by the handler that runs (a rejection passes on when there is no onRejected).</summary>
+        // follows the promise of the handler that runs; a rejection passes on when there is no onRejected
         public IPromise<ConvertedT> Then<ConvertedT>(Func<IPromise<ConvertedT>> onResolved, Func<Exception, IPromise<ConvertedT>> onRejected)
         {
             Promise<ConvertedT> result = new Promise<ConvertedT>();
@@ -161,7 +157,7 @@ namespace RSG
             return result;
         }
 
-        /// <summary>The promise returned follows the one returned by onResolved; on rejection onRejected runs and the rejection passes on.</summary>
+        // on rejection onRejected runs and the rejection passes on
         public IPromise Then(Func<IPromise> onResolved, Action<Exception> onRejected)
         {
             Promise result = new Promise();
@@ -185,7 +181,7 @@ namespace RSG
             return result;
         }
 
-        /// <summary>The promise returned resolves after onResolved; a rejection handled by onRejected resolves it too.</summary>
+        // a rejection handled by onRejected resolves the promise returned too
         public IPromise Then(Action onResolved, Action<Exception> onRejected)
         {
             Promise result = new Promise();
@@ -233,7 +229,6 @@ namespace RSG
             return promise;
         }
 
-        /// <summary>Resolves when all resolve, rejects with the first rejection.</summary>
         public static IPromise All(IEnumerable<IPromise> promises)
         {
             IPromise[] parts = promises.ToArray();
@@ -279,7 +274,6 @@ namespace RSG
             return Sequence((IEnumerable<Func<IPromise>>)fns);
         }
 
-        /// <summary>Calls each factory after the promise of the one before has resolved; stops at the first rejection.</summary>
         public static IPromise Sequence(IEnumerable<Func<IPromise>> fns)
         {
             Func<IPromise>[] steps = fns.ToArray();

@@ -1,11 +1,9 @@
-// Replacement for the RSG promise library (namespace RSG), written for this project so that
-// its sources build and run on plain .NET. The settling state shared by Promise and Promise<T>.
+// Replacement for the RSG promise library (namespace RSG): the settling state shared by Promise and Promise<T>.
 using System;
 using System.Collections.Generic;
 
 namespace RSG
 {
-    /// <summary>State, value and handlers of a promise: settling runs the handlers in the order they were attached.</summary>
     internal sealed class PromiseCore<T>
     {
         private List<Action<T>> resolveHandlers;
@@ -61,7 +59,7 @@ namespace RSG
             this.rejectHandlers = null;
         }
 
-        /// <summary>Raw subscription: runs at once when settled, else when it settles. No exception guard.</summary>
+        // no exception guard
         internal void Subscribe(Action<T> onResolved, Action<Exception> onRejected)
         {
             switch (this.State)
@@ -87,7 +85,7 @@ namespace RSG
             }
         }
 
-        /// <summary>Subscription on behalf of <paramref name="result"/>: a throw from a handler rejects it.</summary>
+        // a throw from a handler rejects result
         internal void Subscribe(IPromiseSink result, Action<T> onResolved, Action<Exception> onRejected)
         {
             this.Subscribe(

@@ -1,11 +1,9 @@
-// Replacement for the RSG promise library (namespace RSG), written for this project so that
-// its sources build and run on plain .NET. Internal plumbing shared by Promise and Promise<T>.
+// Replacement for the RSG promise library (namespace RSG): plumbing shared by Promise and Promise<T>.
 using System;
 using System.Threading;
 
 namespace RSG
 {
-    /// <summary>What the helpers need of a promise that they settle.</summary>
     internal interface IPromiseSink : IRejectable
     {
         bool IsPending { get; }
@@ -20,7 +18,7 @@ namespace RSG
             return Interlocked.Increment(ref lastId);
         }
 
-        /// <summary>Runs a handler on behalf of <paramref name="result"/>: a throw rejects it (when it is still pending).</summary>
+        // a throw rejects result when it is still pending
         internal static void Guard(IPromiseSink result, Action action)
         {
             try
@@ -52,7 +50,6 @@ namespace RSG
             return new InvalidOperationException("A promise handler returned null instead of a promise");
         }
 
-        /// <summary>Settles <paramref name="result"/> as <paramref name="inner"/> settles.</summary>
         internal static void Forward(IPromise inner, Promise result)
         {
             if (inner == null)
@@ -64,7 +61,6 @@ namespace RSG
             ((Promise)inner).Subscribe(result.Resolve, result.Reject);
         }
 
-        /// <summary>Settles <paramref name="result"/> as <paramref name="inner"/> settles.</summary>
         internal static void Forward<T>(IPromise<T> inner, Promise<T> result)
         {
             if (inner == null)

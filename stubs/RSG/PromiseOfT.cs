@@ -1,13 +1,10 @@
-// Replacement for the RSG promise library (namespace RSG), written for this project so that
-// its sources build and run on plain .NET. Synchronous, like the original: handlers attached
-// to a settled promise run at once, and settling runs the handlers in the order they were attached.
+// Replacement for the RSG promise library (namespace RSG). Synchronous, like the original: handlers attached to a settled\x01// promise run at once, and settling runs the handlers in the order they were attached.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace RSG
 {
-    /// <summary>A promise of a value.</summary>
     public class Promise<PromisedT> : IPromise<PromisedT>, IPendingPromise<PromisedT>, IPromiseSink
     {
         #region Fields
@@ -18,7 +15,6 @@ namespace RSG
 
         #region Construction
 
-        /// <summary>A pending promise, settled later through Resolve or Reject.</summary>
         public Promise()
         {
             this.Id = PromiseHelpers.NextId();
@@ -54,13 +50,13 @@ namespace RSG
             this.core.Reject(ex);
         }
 
-        /// <summary>Raw subscription: runs at once when settled, else when it settles. No exception guard.</summary>
+        // no exception guard
         internal void Subscribe(Action<PromisedT> onResolved, Action<Exception> onRejected)
         {
             this.core.Subscribe(onResolved, onRejected);
         }
 
-        /// <summary>Subscription on behalf of <paramref name="result"/>: a throw from a handler rejects it.</summary>
+        // a throw from a handler rejects result
         private void Subscribe(IPromiseSink result, Action<PromisedT> onResolved, Action<Exception> onRejected)
         {
             this.core.Subscribe(result, onResolved, onRejected);
@@ -85,7 +81,7 @@ namespace RSG
             this.Catch(ex => Promise.PropagateUnhandledException(this, ex));
         }
 
-        /// <summary>Handles a rejection: the promise returned then resolves with the default value (else with the value).</summary>
+        // the promise returned then resolves with the default value (else with the value)
         public IPromise<PromisedT> Catch(Action<Exception> onRejected)
         {
             Promise<PromisedT> result = new Promise<PromisedT>();
@@ -115,7 +111,7 @@ namespace RSG
             return this.Then(onResolved, (Action<Exception>)null);
         }
 
-        /// <summary>The promise returned follows the one returned by the handler that runs (a rejection passes on when there is no onRejected).</summary>
+        // follows the promise of the handler that runs; a rejection passes on when there is no onRejected
         public IPromise<ConvertedT> Then<ConvertedT>(Func<PromisedT, IPromise<ConvertedT>> onResolved, Func<Exception, IPromise<ConvertedT>> onRejected)
         {
             Promise<ConvertedT> result = new Promise<ConvertedT>();
@@ -144,7 +140,7 @@ namespace RSG
             return result;
         }
 
-        /// <summary>The promise returned follows the one returned by onResolved; on rejection onRejected runs and the rejection passes on.</summary>
+        // on rejection onRejected runs and the rejection passes on
         public IPromise Then(Func<PromisedT, IPromise> onResolved, Action<Exception> onRejected)
         {
             Promise result = new Promise();
@@ -168,10 +164,7 @@ namespace RSG
             return result;
         }
 
-        /// <summary>
-        /// The promise returned resolves with the same value after onResolved has run; a rejection handled
-        /// by onRejected resolves it too (with the default value).
-        /// </summary>
+        // resolves with the same value after onResolved; a rejection handled by onRejected resolves it with the default value
         public IPromise<PromisedT> Then(Action<PromisedT> onResolved, Action<Exception> onRejected)
         {
             Promise<PromisedT> result = new Promise<PromisedT>();
@@ -196,7 +189,7 @@ namespace RSG
             return result;
         }
 
-        /// <summary>Maps the value to another one (a throw from <paramref name="transform"/> rejects).</summary>
+        // a throw from transform rejects
         public IPromise<ConvertedT> Then<ConvertedT>(Func<PromisedT, ConvertedT> transform)
         {
             Promise<ConvertedT> result = new Promise<ConvertedT>();
@@ -225,7 +218,6 @@ namespace RSG
             return promise;
         }
 
-        /// <summary>Resolves with all the values (in order) when all resolve, rejects with the first rejection.</summary>
         public static IPromise<IEnumerable<PromisedT>> All(IEnumerable<IPromise<PromisedT>> promises)
         {
             IPromise<PromisedT>[] parts = promises.ToArray();

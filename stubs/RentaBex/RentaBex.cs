@@ -1,6 +1,4 @@
-// Stand-in for the RentaBex plugins (account management, cross-promotion and their common part), written for this
-// project: the parts that src/RentaBex does not hold. No account service is reached: the REST API only carries the events
-// the game listens to; the cross-promotion has no games to show.
+// Stand-in for the RentaBex plugins (account management, cross-promotion and their common part): the parts that\x01// src/RentaBex does not hold. No account service is reached: the REST API only carries the events the game listens to;\x01// the cross-promotion has no games to show.
 using System;
 using RentaBex.Common.Plugin.Domain;
 using RentaBex.Common.Plugin.Events;
@@ -9,7 +7,6 @@ using UnityEngine;
 
 namespace RentaBex.Common.Plugin.Domain
 {
-    /// <summary>A user as the account API answers it.</summary>
     [Serializable]
     public class ApiResponseUser
     {
@@ -27,7 +24,7 @@ namespace RentaBex.Common.Plugin.Events
 
 namespace RentaBex.Common.Plugin.Services
 {
-    /// <summary>The account REST API's events; offline there is no server, so none is raised.</summary>
+    // offline there is no server: no event is raised
     public class AccountRestAPI
     {
         public event UserEventHandler AccountCreatedEvent;
@@ -42,7 +39,7 @@ namespace RentaBex.Common.Plugin.Services
 
 namespace RentaBex.Common.Plugin.Manager.Event
 {
-    /// <summary>Runs callbacks for the plugins (on the main thread in the plugin; see InstantEventManager).</summary>
+    // on the main thread in the plugin (see InstantEventManager)
     public interface IEventManager
     {
         void QueueEvent(Action action);
@@ -64,7 +61,6 @@ namespace RentaBex.Common.Plugin.Manager.Random
 
 namespace RentaBex.Common.Plugin.UI
 {
-    /// <summary>A popup: shown and hidden by activating its GameObject.</summary>
     public class Popup : MonoBehaviour
     {
         public virtual void Show() { gameObject.SetActive(true); }
@@ -87,7 +83,6 @@ namespace RentaBex.AccountManagement.Plugin.Manager
 
 namespace RentaBex.CrossPromo.Plugin.View
 {
-    /// <summary>The "more games" view; the promoted games come from a server, so here there are none and nothing is shown.</summary>
     public class CrossPromoView : MonoBehaviour
     {
         public void ShowMoreGamesPopup() { Debug.Log("[CrossPromo] More games not available"); }

@@ -1,4 +1,4 @@
-// Stand-in for the ReusablePrefabs library, written for this project: a component that places one copy of its prefab
+// Stand-in for the ReusablePrefabs library: a component that places one copy of its prefab
 // under itself the first time the copy is asked for.
 using UnityEngine;
 
@@ -9,7 +9,6 @@ namespace ReusablePrefabs
         [SerializeField] GameObject prefab;
         [SerializeField] GameObject instance;
 
-        /// <summary>The copy of the prefab under this object, made on first use.</summary>
         public GameObject Instance
         {
             get

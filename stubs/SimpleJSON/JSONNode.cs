@@ -1,4 +1,4 @@
-// Stand-in for SimpleJSON's JSONNode (the MetaSheets copy, namespace SimpleJSONMetaSheets), written for this project: a node
+// Stand-in for SimpleJSON's JSONNode (the MetaSheets copy, namespace SimpleJSONMetaSheets): a node
 // holds a Newtonsoft.Json token; Parse hands on to Newtonsoft.Json, leaving strings as written (no dates).
 using System.IO;
 using Newtonsoft.Json;
@@ -10,10 +10,9 @@ namespace SimpleJSONMetaSheets
     {
         JSONNode(JToken token) { Token = token; }
 
-        /// <summary>The parsed value (JObject, JArray or JValue).</summary>
         public JToken Token { get; private set; }
 
-        /// <summary>The node of the JSON text; JsonReaderException when the text is not JSON.</summary>
+        // JsonReaderException when the text is not JSON
         public static JSONNode Parse(string aJSON)
         {
             using (var reader = new JsonTextReader(new StringReader(aJSON)) { DateParseHandling = DateParseHandling.None })

@@ -1,4 +1,4 @@
-// Stand-in for Unity's social platform API (UnityEngine.Social and UnityEngine.SocialPlatforms), written for this project:
+// Stand-in for Unity's social platform API (UnityEngine.Social and UnityEngine.SocialPlatforms):
 // there is no game service here, so the local user is never authenticated.
 using UnityEngine.SocialPlatforms;
 

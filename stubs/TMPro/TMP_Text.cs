@@ -15,7 +15,6 @@ namespace TMPro
 
         public int maxVisibleCharacters { get { return m_maxVisibleCharacters; } set { m_maxVisibleCharacters = value; } }
 
-        /// <summary>Worked out from the current text on each read.</summary>
         public TMP_TextInfo textInfo { get { return new TMP_TextInfo(StripTags(m_text).Length); } }
 
         static string StripTags(string s)

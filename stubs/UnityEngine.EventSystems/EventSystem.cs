@@ -10,7 +10,7 @@ namespace UnityEngine.EventSystems
 
         [SerializeField] int m_DragThreshold = 10;
 
-        /// <summary>The last enabled EventSystem; null when none is enabled.</summary>
+        // the last enabled one
         public static EventSystem current
         {
             get
@@ -42,7 +42,6 @@ namespace UnityEngine.EventSystems
         }
     }
 
-    /// <summary>The input a module reads: the stand-in's Input.</summary>
     public class BaseInput : UIBehaviour
     {
         public virtual int touchCount { get { return Input.touchCount; } }
@@ -64,7 +63,7 @@ namespace UnityEngine.EventSystems
         public abstract void Process();
     }
 
-    /// <summary>Processes nothing: pointer events are not generated from the (blank) input.</summary>
+    // processes nothing: no pointer events come from the blank input
     public class StandaloneInputModule : BaseInputModule
     {
         public override void Process() { }

@@ -20,7 +20,6 @@ namespace UnityEngine
         [SerializeField] bool m_Interactable = true;
         [SerializeField] bool m_BlocksRaycasts = true;
 
-        /// <summary>Between 0 and 1.</summary>
         public float alpha { get { return m_Alpha; } set { m_Alpha = Math.Max(0f, Math.Min(1f, value)); } }
 
         public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
@@ -30,13 +29,11 @@ namespace UnityEngine
 
     public static class RectTransformUtility
     {
-        /// <summary>The screen point of a world point: the point itself without a camera (overlay), else the camera's projection.</summary>
         public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint)
         {
             return cam == null ? (Vector2)worldPoint : (Vector2)cam.WorldToScreenPoint(worldPoint);
         }
 
-        /// <summary>The point in the rect's local space under a screen point (on the rect's plane).</summary>
         public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
         {
             Vector3 world;
@@ -51,7 +48,6 @@ namespace UnityEngine
             return true;
         }
 
-        /// <summary>Whether the screen point falls inside the rect.</summary>
         public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam)
         {
             return ScreenPointToLocalPointInRectangle(rect, screenPoint, cam, out var local) && rect.rect.Contains(local);

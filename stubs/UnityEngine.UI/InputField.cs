@@ -6,7 +6,6 @@ namespace UnityEngine.UI
     {
         [SerializeField] string m_Text = "";
 
-        /// <summary>Never null: null is stored as "".</summary>
         public string text { get { return m_Text; } set { m_Text = value ?? ""; } }
 
         public bool isFocused { get; private set; }

@@ -12,7 +12,6 @@ namespace UnityEngine.UI
 
         public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
 
-        /// <summary>interactable, and no CanvasGroup on it or above it forbids interaction.</summary>
         public virtual bool IsInteractable()
         {
             if (!m_Interactable) return false;
@@ -25,7 +24,7 @@ namespace UnityEngine.UI
             return true;
         }
 
-        /// <summary>Nothing keeps a keyboard selection in the stand-in: nothing to do.</summary>
+        // no keyboard selection in the stand-in
         public virtual void Select() { }
     }
 

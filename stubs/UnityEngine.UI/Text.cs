@@ -5,7 +5,6 @@ namespace UnityEngine.UI
     {
         [SerializeField] string m_Text = "";
 
-        /// <summary>Never null: null is stored as "".</summary>
         public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
     }
 }

@@ -29,7 +29,6 @@ namespace UnityEngine
         public float length { get; internal set; }
     }
 
-    /// <summary>A call that a clip makes at its time: the method of that name of the scripts on the animator's object, given the parameter its signature takes.</summary>
     public sealed class AnimationEvent
     {
         public float time;
@@ -41,7 +40,7 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        /// <summary>A state of the controller: entered by its trigger (null: the entry state, entered when the animator becomes active), playing a clip of that length with its events.</summary>
+        // trigger null: the entry state, entered when the animator becomes active
         [Serializable]
         internal class State
         {
@@ -67,7 +66,7 @@ namespace UnityEngine
 
         public float speed { get { return m_Speed; } set { m_Speed = value; } }
 
-        /// <summary>Unity's id of a name: the CRC-32 of its UTF-8 bytes.</summary>
+        // the CRC-32 of the name's UTF-8 bytes
         public static int StringToHash(string name)
         {
             uint crc = 0xFFFFFFFF;
@@ -86,7 +85,6 @@ namespace UnityEngine
             lock (hashNames) return hashNames.TryGetValue(id, out var n) ? n : id.ToString();
         }
 
-        /// <summary>The parameters set on this animator so far.</summary>
         public AnimatorControllerParameter[] parameters
         {
             get
@@ -132,7 +130,7 @@ namespace UnityEngine
             nextEvent = 0;
         }
 
-        /// <summary>The animation update of a frame (after Update, before LateUpdate): each animator with states advances its clip by the frame's scaled time times its speed and runs the events reached.</summary>
+        // after Update, before LateUpdate
         internal static void UpdateAll()
         {
             all.RemoveAll(x => x.destroyed);
@@ -160,7 +158,7 @@ namespace UnityEngine
                 Fire(state.m_Events[nextEvent++]);
         }
 
-        /// <summary>Calls the event's method on each script of the object that has one; none: an error, as Unity logs it</summary>
+        // no such method: an error, as Unity logs it
         void Fire(AnimationEvent e)
         {
             bool received = false;
@@ -205,7 +203,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>A curve through its keys, cubic Hermite between them (with their tangents), flat before the first and after the last.</summary>
+    // cubic Hermite between the keys, flat before the first and after the last
     [Serializable]
     public class AnimationCurve
     {

@@ -47,10 +47,8 @@ namespace UnityEngine
         public static bool isPlaying { get { return true; } }
         public static int targetFrameRate { get; set; } = -1;
 
-        /// <summary>Asks the player to stop (Runtime.QuitRequested).</summary>
         public static void Quit() { Runtime.QuitRequested = true; }
 
-        /// <summary>Nothing is opened: the URL is recorded in Runtime.OpenedUrls.</summary>
         public static void OpenURL(string url) { Runtime.OpenedUrls.Add(url); }
 
         [Obsolete("Use Application.logMessageReceived")]

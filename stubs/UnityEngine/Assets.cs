@@ -16,7 +16,7 @@ namespace UnityEngine
             m_Bytes = bytes;
         }
 
-        /// <summary>The contents as UTF-8 text (a byte order mark is dropped).</summary>
+        // a byte order mark is dropped
         public string text
         {
             get
@@ -61,7 +61,6 @@ namespace UnityEngine
 
     public class Shader : Object
     {
-        /// <summary>Any name gives a blank shader of that name.</summary>
         public static Shader Find(string name) { return new Shader { name = name }; }
     }
 

@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-    /// <summary>Serialized by Unity even if not public: kept by Instantiate's copy and given serializer defaults.</summary>
+    // kept by Instantiate's copy and given serializer defaults
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute { }
 
@@ -56,7 +56,7 @@ namespace UnityEngine
         public string menuName { get; set; }
     }
 
-    /// <summary>AddComponent adds the required components first.</summary>
+    // AddComponent adds the required components first
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
@@ -70,7 +70,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, Inherited = false)]
     public sealed class ExecuteInEditMode : Attribute { }
 
-    /// <summary>Awake, OnEnable, Start and Update of this script run before (lower) or after (higher) the others.</summary>
+    // lower runs Awake, OnEnable, Start and Update before the others, higher after
     [AttributeUsage(AttributeTargets.Class)]
     public class DefaultExecutionOrder : Attribute
     {
@@ -87,7 +87,7 @@ namespace UnityEngine
         SubsystemRegistration = 4
     }
 
-    /// <summary>Called by Runtime.InvokeRuntimeInitializeOnLoadMethods.</summary>
+    // called by Runtime.InvokeRuntimeInitializeOnLoadMethods
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = false)]
     public class RuntimeInitializeOnLoadMethodAttribute : Attribute
     {

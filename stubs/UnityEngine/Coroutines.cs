@@ -7,7 +7,7 @@ namespace UnityEngine
 {
     public class YieldInstruction { }
 
-    /// <summary>A running coroutine; stepped by StandIn.CoroutineRunner.</summary>
+    // stepped by StandIn.CoroutineRunner
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;

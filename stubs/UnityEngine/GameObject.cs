@@ -9,7 +9,7 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        /// <summary>The scene the object lives in; null for assets (prefabs).</summary>
+        // null for assets (prefabs)
         internal SceneData sceneData;
         bool activeValue = true;
         string objectTag = "Untagged";
@@ -54,7 +54,7 @@ namespace UnityEngine
 
         public Scene scene { get { return sceneData != null ? new Scene(sceneData.Handle) : default(Scene); } }
 
-        /// <summary>Alive and in a scene (not an asset): message methods run only for these.</summary>
+        // message methods run only for live objects
         internal bool IsLive { get { return !destroyed && sceneData != null; } }
 
         public bool activeSelf { get { return activeValue; } }
@@ -85,8 +85,6 @@ namespace UnityEngine
             Engine.RefreshActivation(this);
         }
 
-        // ---- components ----
-
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
         public Component AddComponent(Type componentType) { return Engine.AddComponent(this, componentType); }
@@ -100,7 +98,7 @@ namespace UnityEngine
             return null;
         }
 
-        /// <summary>A generic interface matches the components whose class implements it as it is (Unity applies no variance)</summary>
+        // Unity applies no variance: the class must implement the generic interface as it is
         static bool Matches(Type type, Component c)
         {
             return type.IsInterface && type.IsGenericType ? Array.IndexOf(c.GetType().GetInterfaces(), type) >= 0 : type.IsInstanceOfType(c);
@@ -176,8 +174,6 @@ namespace UnityEngine
             }
             return null;
         }
-
-        // ---- finding ----
 
         public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 

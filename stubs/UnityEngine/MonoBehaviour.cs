@@ -16,7 +16,7 @@ namespace UnityEngine
 
         public void StopCoroutine(Coroutine routine) { CoroutineRunner.Stop(routine); }
 
-        /// <summary>Calls the method of that name (any access) after <paramref name="time"/> seconds of scaled time.</summary>
+        // any access; scaled time
         public void Invoke(string methodName, float time) { Engine.ScheduleInvoke(this, methodName, time); }
     }
 }

@@ -26,7 +26,7 @@ namespace UnityEngine
         readonly int instanceId = ++nextInstanceId;
         string objectName = "";
 
-        /// <summary>True once the object is destroyed: it then equals null.</summary>
+        // once destroyed, the object equals null
         internal bool destroyed;
 
         public string name
@@ -68,8 +68,6 @@ namespace UnityEngine
 
         public static implicit operator bool(Object o) { return !IsNull(o); }
 
-        // ---- Destroy ----
-
         public static void Destroy(Object obj) { Engine.ScheduleDestroy(obj, 0f); }
 
         public static void Destroy(Object obj, float t) { Engine.ScheduleDestroy(obj, t); }
@@ -77,8 +75,6 @@ namespace UnityEngine
         public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
 
         public static void DontDestroyOnLoad(Object target) { SceneRegistry.DontDestroyOnLoad(target); }
-
-        // ---- Find ----
 
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 
@@ -94,8 +90,6 @@ namespace UnityEngine
             foreach (var o in Engine.FindObjects(typeof(T), false, false)) list.Add((T)o);
             return list.ToArray();
         }
-
-        // ---- Instantiate ----
 
         public static Object Instantiate(Object original) { return Cloner.Instantiate(original, null, false, null, null); }
 

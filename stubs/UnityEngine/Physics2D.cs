@@ -11,7 +11,6 @@ namespace UnityEngine
 
         public Vector2 offset { get { return m_Offset; } set { m_Offset = value; } }
 
-        /// <summary>The world-space box around the collider.</summary>
         public virtual Bounds bounds
         {
             get { return new Bounds(transform.TransformPoint(m_Offset), Vector3.zero); }

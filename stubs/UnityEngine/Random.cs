@@ -22,13 +22,13 @@ namespace UnityEngine
             set { InitState(value); }
         }
 
-        /// <summary>A float in [0, 1], both included.</summary>
+        // [0, 1], both included
         public static float value { get { return (float)(generator.Next(0, 0x1000001) / (double)0x1000000); } }
 
-        /// <summary>A float in [min, max], both included.</summary>
+        // both included
         public static float Range(float min, float max) { return min + (max - min) * value; }
 
-        /// <summary>An int in [min, max), max excluded (min if max &lt;= min).</summary>
+        // max excluded (min if max <= min)
         public static int Range(int min, int max) { return max <= min ? min : generator.Next(min, max); }
     }
 }

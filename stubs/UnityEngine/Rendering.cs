@@ -12,14 +12,13 @@ namespace UnityEngine
 
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
         public int sortingOrder { get { return m_SortingOrder; } set { m_SortingOrder = value; } }
-        /// <summary>The renderer's material; one with the default sprite shader is made on first use when none is set, as Unity does.</summary>
+        // made on first use when none is set, with the default sprite shader, as Unity does
         public Material material
         {
             get { return m_Material != null ? m_Material : (m_Material = new Material { name = "Sprites-Default", shader = Shader.Find("Sprites/Default") }); }
             set { m_Material = value; }
         }
 
-        /// <summary>World-space bounds: a point at the object's position (nothing is drawn).</summary>
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
     }
 
@@ -31,7 +30,7 @@ namespace UnityEngine
         public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
         public Color color { get { return m_Color; } set { m_Color = value; } }
 
-        /// <summary>World-space bounds of the sprite (100 pixels a unit), scaled by the object's scale.</summary>
+        // 100 pixels a unit, scaled by the object's scale
         public override Bounds bounds
         {
             get
@@ -68,12 +67,11 @@ namespace UnityEngine
         public bool enableEmission { get; set; } = true;
     }
 
-    /// <summary>An orthographic camera looking down +z: screen points map linearly to world x/y.</summary>
+    // orthographic, looking down +z: screen points map linearly to world x/y
     public class Camera : Behaviour
     {
         [SerializeField] float m_OrthographicSize = 5f;
 
-        /// <summary>The first active and enabled camera tagged "MainCamera".</summary>
         public static Camera main
         {
             get
@@ -116,7 +114,6 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Editor drawing: nothing is drawn.</summary>
     public static class Gizmos
     {
         public static Color color { get; set; } = Color.white;

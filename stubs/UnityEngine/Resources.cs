@@ -20,7 +20,7 @@ namespace UnityEngine
 
         public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
 
-        /// <summary>Completes at once; the asset is there.</summary>
+        // completes at once
         public static ResourceRequest LoadAsync(string path, Type type)
         {
             var request = new ResourceRequest { loaded = ResourceStore.Load(path, type) };
@@ -37,7 +37,7 @@ namespace UnityEngine
             return op;
         }
 
-        /// <summary>Every object of that type, inactive ones and assets too.</summary>
+        // inactive ones and assets too
         public static T[] FindObjectsOfTypeAll<T>() where T : Object
         {
             var list = new List<T>();
@@ -101,7 +101,7 @@ namespace UnityEngine.StandIn
             }
         }
 
-        /// <summary>The asset itself, or for a component type the component on a registered GameObject.</summary>
+        // the asset itself, or for a component type the component on a registered GameObject
         static Object Match(Object asset, Type type)
         {
             if (!asset) return null;
@@ -110,7 +110,6 @@ namespace UnityEngine.StandIn
             return null;
         }
 
-        /// <summary>The file's text asset, read again when the file changed on disk (as the editor reimports it).</summary>
         static TextAsset TextAssetAt(string key)
         {
             if (!Files.TryGetValue(key, out var full)) return null;
@@ -149,7 +148,7 @@ namespace UnityEngine.StandIn
             return null;
         }
 
-        /// <summary>All assets of that type at the path or under that folder (recursively), registered ones first.</summary>
+        // recursively under a folder; registered ones first
         internal static List<Object> LoadAll(string path, Type type)
         {
             var key = Normalize(path);

@@ -8,7 +8,6 @@ namespace UnityEngine
     {
         public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
 
-        /// <summary>A new instance with its serialized defaults; Awake and OnEnable run as in Unity.</summary>
         public static ScriptableObject CreateInstance(Type type)
         {
             var so = (ScriptableObject)SerializedFields.NewInstance(type);

@@ -16,7 +16,7 @@ namespace UnityEngine
             scale = 1f;
         }
 
-        /// <summary>Called at the end of each frame.</summary>
+        // at the end of each frame
         internal static void Advance()
         {
             frames++;

@@ -16,8 +16,6 @@ namespace UnityEngine
 
         internal Transform() { }
 
-        // ---- hierarchy ----
-
         public Transform parent
         {
             get { return parentTransform; }
@@ -71,7 +69,7 @@ namespace UnityEngine
             return false;
         }
 
-        /// <summary>The child at that path ("a/b/c"), inactive ones too.</summary>
+        // a path such as "a/b/c"; inactive children too
         public Transform Find(string n)
         {
             var t = this;
@@ -88,8 +86,6 @@ namespace UnityEngine
         }
 
         public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
-
-        // ---- sibling order ----
 
         IList SiblingList()
         {
@@ -114,8 +110,6 @@ namespace UnityEngine
         public void SetAsFirstSibling() { SetSiblingIndex(0); }
 
         public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-
-        // ---- position, rotation, scale ----
 
         public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
         public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value; } }
@@ -159,14 +153,13 @@ namespace UnityEngine
             return new Vector3(Div(v.x, m_LocalScale.x), Div(v.y, m_LocalScale.y), Div(v.z, m_LocalScale.z));
         }
 
-        /// <summary>A world vector into local space (rotation and scale, not position).</summary>
         public Vector3 InverseTransformVector(Vector3 vector)
         {
             return InverseTransformPoint(vector) - InverseTransformPoint(Vector3.zero);
         }
     }
 
-    /// <summary>Plain values: anchoredPosition is the local x/y position; rect is sizeDelta around the pivot.</summary>
+    // plain values: anchoredPosition is the local x/y position; rect is sizeDelta around the pivot
     public sealed class RectTransform : Transform
     {
         [SerializeField] Vector2 m_SizeDelta = new Vector2(100f, 100f);

@@ -5,7 +5,7 @@ namespace UnityEngine
 {
     public static class WWW
     {
-        /// <summary>Escapes as Unity does: spaces become '+', other reserved characters %XX.</summary>
+        // as Unity does: spaces become '+', other reserved characters %XX
         public static string EscapeURL(string s)
         {
             return s == null ? null : Uri.EscapeDataString(s).Replace("%20", "+");

@@ -1,7 +1,4 @@
-// Replacement for the Zenject dependency-injection library, written for this project (not Zenject's source).
-// What a binding holds (BindInfo, CreationInfo) and the fluent binders returned by DiContainer.Bind...:
-// To, FromInstance, AsSingle, WithId, When/WhenInjectedInto, NonLazy.
-// A binding is registered as soon as Bind is called; the chain then fills it in.
+// Replacement for the Zenject dependency-injection library (not Zenject's source): what a binding holds and the fluent\x01// binders DiContainer.Bind... returns. A binding is registered as soon as Bind is called; the chain then fills it in.
 
 using System;
 using System.Collections.Generic;
@@ -26,7 +23,6 @@ namespace Zenject
         Cached,
     }
 
-    /// <summary>How the instances of a binding (or the items of a pool) are made.</summary>
     internal sealed class CreationInfo
     {
         public FromKind Kind = FromKind.New;
@@ -36,7 +32,6 @@ namespace Zenject
         public Func<DiContainer, InjectContext, Type, object> Custom;
     }
 
-    /// <summary>One binding: contracts, concrete types, identifier, scope, creation, conditions.</summary>
     internal sealed class BindInfo
     {
         public BindInfo(DiContainer container, IEnumerable<Type> contractTypes)
@@ -92,7 +87,6 @@ namespace Zenject
 
     #region Binders (the fluent chain)
 
-    /// <summary>The end of the chain.</summary>
     public class IfNotBoundBinder
     {
         internal IfNotBoundBinder(BindInfo bindInfo)
@@ -103,7 +97,6 @@ namespace Zenject
         internal BindInfo BindInfo { get; private set; }
     }
 
-    /// <summary>NonLazy: the binding is resolved when its context starts, even if nothing asks for it.</summary>
     public class NonLazyBinder : IfNotBoundBinder
     {
         internal NonLazyBinder(BindInfo bindInfo) : base(bindInfo)
@@ -118,7 +111,6 @@ namespace Zenject
         }
     }
 
-    /// <summary>Conditions on whom the binding is injected into.</summary>
     public class ConditionCopyNonLazyBinder : NonLazyBinder
     {
         internal ConditionCopyNonLazyBinder(BindInfo bindInfo) : base(bindInfo)
@@ -131,7 +123,7 @@ namespace Zenject
             return this;
         }
 
-        /// <summary>Only for injection into T or a class derived from it.</summary>
+        // T or a class derived from it
         public NonLazyBinder WhenInjectedInto<T>()
         {
             return WhenInjectedInto(typeof(T));
@@ -143,7 +135,6 @@ namespace Zenject
         }
     }
 
-    /// <summary>Arguments handed to the constructor / [Inject] members of new instances.</summary>
     public class ArgConditionCopyNonLazyBinder : ConditionCopyNonLazyBinder
     {
         internal ArgConditionCopyNonLazyBinder(BindInfo bindInfo) : base(bindInfo)
@@ -151,8 +142,7 @@ namespace Zenject
         }
     }
 
-    /// <summary>Scope: AsSingle (one instance per concrete type and container, shared across bindings),
-    /// AsCached (one per binding), AsTransient (a new one each time).</summary>
+    // AsSingle: one instance per concrete type and container, shared across bindings; AsCached: one per binding;\x01// AsTransient: a new one each time
     public class ScopeArgConditionCopyNonLazyBinder : ArgConditionCopyNonLazyBinder
     {
         internal ScopeArgConditionCopyNonLazyBinder(BindInfo bindInfo) : base(bindInfo)
@@ -166,7 +156,6 @@ namespace Zenject
         }
     }
 
-    /// <summary>What BindInstance returns.</summary>
     public class IdScopeArgConditionCopyNonLazyBinder : ScopeArgConditionCopyNonLazyBinder
     {
         internal IdScopeArgConditionCopyNonLazyBinder(BindInfo bindInfo) : base(bindInfo)
@@ -174,7 +163,7 @@ namespace Zenject
         }
     }
 
-    /// <summary>Where instances come from (default: FromNew).</summary>
+    // default: FromNew
     public class FromBinder : ScopeArgConditionCopyNonLazyBinder
     {
         internal FromBinder(BindInfo bindInfo) : base(bindInfo)
@@ -182,14 +171,13 @@ namespace Zenject
         }
     }
 
-    /// <summary>From... with the contract's static type.</summary>
     public class FromBinderGeneric<TContract> : FromBinder
     {
         internal FromBinderGeneric(BindInfo bindInfo) : base(bindInfo)
         {
         }
 
-        /// <summary>This instance (not injected by the binding).</summary>
+        // not injected by the binding
         public ScopeArgConditionCopyNonLazyBinder FromInstance(TContract instance)
         {
             BindInfo.SetInstance(instance);
@@ -197,7 +185,6 @@ namespace Zenject
         }
     }
 
-    /// <summary>From... for bindings of several or runtime types.</summary>
     public class FromBinderNonGeneric : FromBinder
     {
         internal FromBinderNonGeneric(BindInfo bindInfo) : base(bindInfo)
@@ -211,7 +198,6 @@ namespace Zenject
         }
     }
 
-    /// <summary>To: the concrete type(s) behind the contract.</summary>
     public class ConcreteBinderGeneric<TContract> : FromBinderGeneric<TContract>
     {
         internal ConcreteBinderGeneric(BindInfo bindInfo) : base(bindInfo)
@@ -225,7 +211,6 @@ namespace Zenject
         }
     }
 
-    /// <summary>What Bind&lt;TContract&gt;() returns.</summary>
     public class ConcreteIdBinderGeneric<TContract> : ConcreteBinderGeneric<TContract>
     {
         internal ConcreteIdBinderGeneric(BindInfo bindInfo) : base(bindInfo)
@@ -246,7 +231,6 @@ namespace Zenject
         }
     }
 
-    /// <summary>What Bind(types) returns.</summary>
     public class ConcreteIdBinderNonGeneric : ConcreteBinderNonGeneric
     {
         internal ConcreteIdBinderNonGeneric(BindInfo bindInfo) : base(bindInfo)

@@ -1,8 +1,4 @@
-// Replacement for the Zenject dependency-injection library, written for this project (not Zenject's source).
-// Contexts: Context (installers, ZenjectBindings, and the lifecycle of its container: IInitializable in Start,
-// IDisposable on destroy), ProjectContext
-// (one per program, from the Resources prefab "ProjectContext"), SceneContext (one per scene, child of the
-// ProjectContext's container).
+// Replacement for the Zenject dependency-injection library (not Zenject's source): Context (installers, ZenjectBindings,\x01// IInitializable in Start, IDisposable on destroy), ProjectContext (one per program, from the Resources prefab\x01// "ProjectContext") and SceneContext (one per scene, its container a child of the ProjectContext's).
 
 using System;
 using System.Collections.Generic;
@@ -12,18 +8,17 @@ using UObject = UnityEngine.Object;
 
 namespace Zenject
 {
-    /// <summary>Common base of ProjectContext and SceneContext.</summary>
     public abstract class Context : MonoBehaviour
     {
         #region Serialized fields (filled by the scene / prefab)
 
-        /// <summary>Installer components (on this object or in the scene), run in this order after the ScriptableObject installers.</summary>
+        // run in this order, after the ScriptableObject installers
         public List<MonoInstaller> monoInstallers = new List<MonoInstaller>();
 
-        /// <summary>Installer assets, run first.</summary>
+        // run first
         public List<ScriptableObjectInstaller> scriptableObjectInstallers = new List<ScriptableObjectInstaller>();
 
-        /// <summary>Installer prefabs: each is copied under this context, injected and run last.</summary>
+        // each copied under this context, injected and run last
         public List<MonoInstaller> installerPrefabs = new List<MonoInstaller>();
 
         #endregion
@@ -40,25 +35,22 @@ namespace Zenject
 
         #region Properties
 
-        /// <summary>This context's container (null before it installs).</summary>
+        // null before it installs
         public abstract DiContainer Container { get; }
 
         #endregion
 
         #region Public methods
 
-        /// <summary>The root game objects searched and injected by this context.</summary>
         public abstract IEnumerable<GameObject> GetRootGameObjects();
 
         #endregion
 
         #region Installing
 
-        /// <summary>The MonoBehaviours this context injects when it starts.</summary>
         protected abstract void GetInjectableMonoBehaviours(List<MonoBehaviour> monoBehaviours);
 
-        /// <summary>Runs the installers: ScriptableObject ones, MonoInstallers, then installer prefabs
-        /// (each injected before its InstallBindings).</summary>
+        // each installer is injected before its InstallBindings
         protected void InstallInstallers()
         {
             var all = new List<IInstaller>();
@@ -98,7 +90,7 @@ namespace Zenject
             }
         }
 
-        /// <summary>Binds each component of the ZenjectBindings FromInstance to its own type, with the binding's identifier.</summary>
+        // FromInstance to its own type, with the binding's identifier
         protected void InstallZenjectBindings(IEnumerable<ZenjectBinding> bindings)
         {
             foreach (ZenjectBinding binding in bindings)
@@ -132,7 +124,7 @@ namespace Zenject
 
         #region Lifecycle (what Zenject's kernel does)
 
-        /// <summary>After installing and injecting: collects what the lifecycle runs (bound locally, once per instance, in binding order).</summary>
+        // bound locally, once per instance, in binding order
         protected void PrepareKernel()
         {
             DiContainer container = Container;
@@ -141,7 +133,7 @@ namespace Zenject
             kernelReady = true;
         }
 
-        /// <summary>Calls IInitializable.Initialize once per instance (done in Start).</summary>
+        // once per instance, in Start
         public void InitializeKernel()
         {
             if (!kernelReady || kernelInitialized || kernelDisposed)
@@ -173,7 +165,7 @@ namespace Zenject
             DisposeKernel();
         }
 
-        /// <summary>Disposes every bound IDisposable (errors are logged).</summary>
+        // errors are logged
         protected void DisposeKernel()
         {
             if (!kernelReady || kernelDisposed)
@@ -198,11 +190,7 @@ namespace Zenject
         #endregion
     }
 
-    /// <summary>
-    /// The program-wide context. ProjectContext.Instance makes it on first use: a copy of the prefab registered at
-    /// the Resources path "ProjectContext" (else an empty one), kept with DontDestroyOnLoad, installed and injected
-    /// before any of its objects' Awake. Its container is the parent of every SceneContext's.
-    /// </summary>
+    // made by Instance on first use: a copy of the prefab at Resources "ProjectContext" (else an empty one), kept with\x01// DontDestroyOnLoad, installed and injected before any of its objects' Awake
     [DefaultExecutionOrder(-9999)]
     public class ProjectContext : Context
     {
@@ -213,13 +201,12 @@ namespace Zenject
         private DiContainer container;
         private bool initialized;
 
-        /// <summary>True when a live ProjectContext exists (does not make one).</summary>
+        // does not make one
         public static bool HasInstance
         {
             get { return instance != null; }
         }
 
-        /// <summary>The ProjectContext, made and initialized when missing.</summary>
         public static ProjectContext Instance
         {
             get
@@ -242,13 +229,11 @@ namespace Zenject
             get { return container; }
         }
 
-        /// <summary>The prefab registered at Resources "ProjectContext", or null.</summary>
         public static GameObject TryGetPrefab()
         {
             return Resources.Load<GameObject>(ProjectContextResourcePath);
         }
 
-        /// <summary>Installs and injects now if not done yet.</summary>
         public void EnsureIsInitialized()
         {
             Initialize();
@@ -259,7 +244,6 @@ namespace Zenject
             return new[] { gameObject };
         }
 
-        /// <summary>Default: every MonoBehaviour under this game object, inactive included, but contexts and installers.</summary>
         protected override void GetInjectableMonoBehaviours(List<MonoBehaviour> monoBehaviours)
         {
             ZenUtil.AddInjectableMonoBehaviours(gameObject, monoBehaviours);
@@ -348,28 +332,20 @@ namespace Zenject
         }
     }
 
-    /// <summary>
-    /// The context of one scene. In its Awake (order -9999, before the scene's other Awakes): makes sure the
-    /// ProjectContext exists, makes a container whose parent is the ProjectContext's,
-    /// binds itself and ZenjectSceneLoader, runs the extra bindings handed on by ZenjectSceneLoader, binds its scene's
-    /// ZenjectBindings, runs its installers, injects every MonoBehaviour of its scene and resolves NonLazy bindings.
-    /// IInitializable.Initialize runs in its Start.
-    /// Finding it: SceneContext.All.
-    /// </summary>
+    // in its Awake (before the scene's other Awakes): a container under the ProjectContext's; binds itself and\x01// ZenjectSceneLoader, runs the extra bindings, the scene's ZenjectBindings and the installers, injects the scene's\x01// MonoBehaviours and resolves NonLazy bindings; IInitializable.Initialize runs in its Start
     [DefaultExecutionOrder(-9999)]
     public class SceneContext : Context
     {
         private static readonly List<SceneContext> all = new List<SceneContext>();
 
-        /// <summary>Bindings for the next SceneContext, after its ZenjectBindings and before its installers (set by
-        /// ZenjectSceneLoader; used once).</summary>
+        // after its ZenjectBindings and before its installers; set by ZenjectSceneLoader, used once
         public static Action<DiContainer> ExtraBindingsInstallMethod;
 
         private DiContainer container;
         private bool hasInstalled;
         private bool hasResolved;
 
-        /// <summary>The live SceneContexts, in the order they awoke.</summary>
+        // in the order they awoke
         public static IEnumerable<SceneContext> All
         {
             get { return all.Where(c => c != null).ToList(); }
@@ -385,7 +361,6 @@ namespace Zenject
             return gameObject.scene.GetRootGameObjects();
         }
 
-        /// <summary>Every MonoBehaviour of the scene's root objects and their children, inactive included, but contexts and installers.</summary>
         protected override void GetInjectableMonoBehaviours(List<MonoBehaviour> monoBehaviours)
         {
             foreach (GameObject root in GetRootGameObjects())
@@ -404,7 +379,6 @@ namespace Zenject
             Run();
         }
 
-        /// <summary>Installs and injects (once).</summary>
         public void Run()
         {
             Install();

@@ -1,4 +1,4 @@
-// Replacement for the Zenject dependency-injection library, written for this project (not Zenject's source).
+// Replacement for the Zenject dependency-injection library (not Zenject's source).
 // DiContainer: bindings, resolution (local bindings first, then the parent containers), instantiation with
 // constructor injection, injection into fields, properties and methods, prefabs and components, and the
 // queue of objects waiting for injection (an object that is handed out before its turn is injected first).
@@ -15,7 +15,6 @@ using UObject = UnityEngine.Object;
 
 namespace Zenject
 {
-    /// <summary>What is being resolved, and for whom (ObjectType/ObjectInstance are null for a plain Resolve).</summary>
     public class InjectContext
     {
         public InjectContext()
@@ -38,26 +37,23 @@ namespace Zenject
             Optional = optional;
         }
 
-        /// <summary>The container resolving.</summary>
         public DiContainer Container { get; set; }
 
-        /// <summary>The contract type asked for.</summary>
         public Type MemberType { get; set; }
 
-        /// <summary>The binding identifier asked for (null: unnamed).</summary>
+        // null: unnamed
         public object Identifier { get; set; }
 
         public bool Optional { get; set; }
 
         public InjectSources SourceType { get; set; }
 
-        /// <summary>The type of the object being injected (null when resolved directly).</summary>
+        // null when resolved directly
         public Type ObjectType { get; set; }
 
-        /// <summary>The object being injected, when it exists already (null for constructor parameters).</summary>
+        // null for constructor parameters
         public object ObjectInstance { get; set; }
 
-        /// <summary>The field, property or parameter being injected.</summary>
         public string MemberName { get; set; }
 
         internal InjectContext With(Type memberType)
@@ -68,12 +64,10 @@ namespace Zenject
         }
     }
 
-    /// <summary>The dependency-injection container.</summary>
     public class DiContainer
     {
         #region Fields
 
-        /// <summary>Objects queued for injection (QueueForInject) and not injected yet, with the container that injects them.</summary>
         private static readonly Dictionary<object, DiContainer> pendingInjections = new Dictionary<object, DiContainer>(ReferenceEqualityComparer.Instance);
 
         private readonly List<DiContainer> parents;
@@ -105,8 +99,7 @@ namespace Zenject
 
         #region Properties
 
-        /// <summary>Where new game objects of this container go when no parent is given (inherited from the
-        /// parents when never set; the ProjectContext sets its own transform, a SceneContext null: the scene's root).</summary>
+        // inherited from the parents when never set; the ProjectContext sets its own transform, a SceneContext null (the\x01// scene's root)
         public Transform DefaultParent
         {
             get { return InheritedDefaultParent; }
@@ -117,7 +110,7 @@ namespace Zenject
             }
         }
 
-        /// <summary>The context that owns this container (null for a container made by hand).</summary>
+        // null for a container made by hand
         public Context Context { get; internal set; }
 
         private Transform InheritedDefaultParent
@@ -142,7 +135,6 @@ namespace Zenject
             }
         }
 
-        /// <summary>The nearest context up the container chain.</summary>
         private Context EffectiveContext
         {
             get
@@ -187,7 +179,6 @@ namespace Zenject
             return new ConcreteIdBinderNonGeneric(StartBinding(contracts));
         }
 
-        /// <summary>Binds every interface of T and T itself to T.</summary>
         public FromBinderNonGeneric BindInterfacesAndSelfTo<T>()
         {
             return BindInterfacesAndSelfTo(typeof(T));
@@ -200,7 +191,7 @@ namespace Zenject
             return new FromBinderNonGeneric(info);
         }
 
-        /// <summary>Binds an instance to its (static) type.</summary>
+        // to its static type
         public IdScopeArgConditionCopyNonLazyBinder BindInstance<TContract>(TContract instance)
         {
             BindInfo info = StartBinding(new[] { typeof(TContract) });
@@ -209,7 +200,7 @@ namespace Zenject
             return new IdScopeArgConditionCopyNonLazyBinder(info);
         }
 
-        /// <summary>Binds a memory pool TPool of TItemContract (the pool is created once per binding).</summary>
+        // the pool is created once per binding
         public MemoryPoolIdInitialSizeMaxSizeBinder<TItemContract> BindMemoryPool<TItemContract, TPool>()
             where TPool : IMemoryPool
         {
@@ -229,7 +220,7 @@ namespace Zenject
             return info;
         }
 
-        /// <summary>Called when a binding is marked NonLazy: after the roots were resolved it is resolved at once.</summary>
+        // resolved at once after the roots were resolved
         internal void OnNonLazy(BindInfo info)
         {
             if (rootsResolved)
@@ -242,13 +233,11 @@ namespace Zenject
 
         #region Unbinding
 
-        /// <summary>Removes the unnamed local bindings of TContract.</summary>
         public bool Unbind<TContract>()
         {
             return UnbindId(typeof(TContract), null);
         }
 
-        /// <summary>Removes the local bindings of TContract with this identifier.</summary>
         public bool UnbindId<TContract>(object identifier)
         {
             return UnbindId(typeof(TContract), identifier);
@@ -290,7 +279,7 @@ namespace Zenject
             return Resolve(new InjectContext(this, contractType));
         }
 
-        /// <summary>Resolves one instance; throws when there is none (unless optional: null) or more than one.</summary>
+        // throws when there is none (unless optional: null) or more than one
         public object Resolve(InjectContext context)
         {
             object value;
@@ -298,7 +287,7 @@ namespace Zenject
             return value;
         }
 
-        /// <summary>Null when nothing is bound; still throws when more than one binding matches.</summary>
+        // still throws when more than one binding matches
         public TContract TryResolve<TContract>() where TContract : class
         {
             return (TContract)TryResolve(typeof(TContract));
@@ -325,7 +314,7 @@ namespace Zenject
             return FindMatches(context, true).Select(m => m.Info.Container.GetInstance(m, context)).ToList();
         }
 
-        /// <summary>Every instance bound locally to T, once each, in binding order (what a context's lifecycle runs).</summary>
+        // once each, in binding order (what a context's lifecycle runs)
         internal List<T> ResolveLocalUnique<T>()
         {
             var context = new InjectContext(this, typeof(T)) { SourceType = InjectSources.Local };
@@ -374,7 +363,6 @@ namespace Zenject
             return true;
         }
 
-        /// <summary>The containers level by level: this one, its parents, their parents...</summary>
         private List<List<DiContainer>> Levels()
         {
             var levels = new List<List<DiContainer>>();
@@ -470,7 +458,7 @@ namespace Zenject
             return info.ToTypes.Where(contractType.IsAssignableFrom);
         }
 
-        /// <summary>The instance for a match, by the binding's scope. Runs on the container that owns the binding.</summary>
+        // runs on the container that owns the binding
         private object GetInstance(Match match, InjectContext context)
         {
             BindInfo info = match.Info;
@@ -549,7 +537,6 @@ namespace Zenject
             }
         }
 
-        /// <summary>Makes one instance of a concrete type as the creation info says.</summary>
         internal object Create(CreationInfo creation, Type concrete, InjectContext context, Action<object> onConstructed)
         {
             switch (creation.Kind)
@@ -575,7 +562,6 @@ namespace Zenject
             }
         }
 
-        /// <summary>Resolves the bindings marked NonLazy, then injects what was queued for injection.</summary>
         public void ResolveRoots()
         {
             foreach (BindInfo info in bindings.Where(b => b.NonLazy).ToList())
@@ -612,7 +598,6 @@ namespace Zenject
 
         #region Injection
 
-        /// <summary>Injects the [Inject] fields, properties and methods of an existing object.</summary>
         public void Inject(object injectable)
         {
             Inject(injectable, null);
@@ -629,7 +614,7 @@ namespace Zenject
             InjectMembers(injectable, injectable.GetType(), new ArgList(extraArgs));
         }
 
-        /// <summary>Injects every MonoBehaviour of a game object and its children (inactive included), children first.</summary>
+        // inactive included, children first
         public void InjectGameObject(GameObject gameObject)
         {
             foreach (MonoBehaviour behaviour in ZenUtil.GetInjectableMonoBehaviours(gameObject))
@@ -638,7 +623,7 @@ namespace Zenject
             }
         }
 
-        /// <summary>Queues an object to be injected when this container resolves its roots (or earlier, when it is handed out).</summary>
+        // injected when this container resolves its roots, or earlier when it is handed out
         public void QueueForInject(object instance)
         {
             if (instance == null || pendingInjections.ContainsKey(instance))
@@ -654,7 +639,6 @@ namespace Zenject
             }
         }
 
-        /// <summary>Injects every queued object that was not injected yet, in queue order.</summary>
         public void FlushInjectQueue()
         {
             for (int i = 0; i < injectQueue.Count; i++)
@@ -701,9 +685,7 @@ namespace Zenject
             }
         }
 
-        /// <summary>The value for a field, property or parameter: a matching extra argument, else a resolved
-        /// binding (a List/array with no binding of its own collects all bindings of its element type). False when
-        /// optional and not found (the value is then the parameter's default).</summary>
+        // a matching extra argument, else a binding (a List/array without a binding of its own collects all bindings of its\x01// element type); false when optional and not found (the value is then the parameter's default)
         private bool ResolveInjectable(InjectableInfo injectable, Type objectType, object objectInstance, ArgList args, out object value)
         {
             if (args.TryPop(injectable.MemberType, out value))
@@ -744,7 +726,7 @@ namespace Zenject
             return Instantiate(concreteType, null);
         }
 
-        /// <summary>Creates an object of a plain class (constructor injection, then members) or a ScriptableObject.</summary>
+        // constructor injection, then members; or a ScriptableObject
         public object Instantiate(Type concreteType, IEnumerable<object> extraArgs)
         {
             return InstantiateInternal(concreteType, extraArgs, null);
@@ -874,7 +856,7 @@ namespace Zenject
             }
         }
 
-        /// <summary>Objects made by a scene container without a parent go to that scene.</summary>
+        // objects made by a scene container without a parent go to that scene
         private void MoveToContextScene(GameObject gameObject)
         {
             SceneContext sceneContext = EffectiveContext as SceneContext;
@@ -884,7 +866,7 @@ namespace Zenject
             }
         }
 
-        /// <summary>The game object named so under DefaultParent (or at the scene's root), made when missing.</summary>
+        // made when missing, under DefaultParent or at the scene's root
         internal Transform GetTransformGroup(string groupName)
         {
             Transform group;
@@ -920,14 +902,14 @@ namespace Zenject
             return group;
         }
 
-        /// <summary>The root objects searched by FromComponentInHierarchy: the context's own.</summary>
+        // FromComponentInHierarchy searches the context's own roots
         private IEnumerable<GameObject> ContextRootObjects()
         {
             Context context = EffectiveContext;
             return context != null ? context.GetRootGameObjects() : Enumerable.Empty<GameObject>();
         }
 
-        /// <summary>Makes a memory pool of a binding: created, injected, then filled to its initial size.</summary>
+        // created, injected, then filled to its initial size
         internal object CreateMemoryPool<TItemContract>(Type poolType, MemoryPoolBindInfo poolInfo)
         {
             object pool = Instantiate(poolType);
@@ -1033,7 +1015,7 @@ namespace Zenject
             }
         }
 
-        /// <summary>Extra arguments given to Instantiate: each is used once, for the first member or parameter of a matching type.</summary>
+        // each used once, for the first member or parameter of a matching type
         private sealed class ArgList
         {
             private readonly List<object> args;

@@ -1,37 +1,31 @@
-// Replacement for the Zenject dependency-injection library, written for this project (not Zenject's source).
-// The injection attributes: [Inject] (Id, Optional) and [InjectOptional], on fields, properties,
-// methods, constructors and parameters.
+// Replacement for the Zenject dependency-injection library (not Zenject's source): the injection attributes.
 
 using System;
 
 namespace Zenject
 {
-    /// <summary>Where a dependency is looked for: this container and then its parents (Any), or only this
-    /// container (Local).</summary>
+    // Any: this container, then its parents; Local: only this one
     public enum InjectSources
     {
         Any,
         Local,
     }
 
-    /// <summary>Common base of the injection attributes.</summary>
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property | AttributeTargets.Method | AttributeTargets.Constructor | AttributeTargets.Parameter, AllowMultiple = false, Inherited = true)]
     public abstract class InjectAttributeBase : Attribute
     {
-        /// <summary>Identifier of the binding to use (null: an unnamed binding).</summary>
+        // null: an unnamed binding
         public object Id { get; set; }
 
-        /// <summary>When true, an unresolvable dependency is left unset instead of throwing.</summary>
+        // an unresolvable dependency is left unset instead of throwing
         public bool Optional { get; set; }
     }
 
-    /// <summary>Marks a member, a constructor or a parameter to be injected.</summary>
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property | AttributeTargets.Method | AttributeTargets.Constructor | AttributeTargets.Parameter, AllowMultiple = false, Inherited = true)]
     public class InjectAttribute : InjectAttributeBase
     {
     }
 
-    /// <summary>Same as [Inject(Optional = true)].</summary>
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property | AttributeTargets.Method | AttributeTargets.Parameter, AllowMultiple = false, Inherited = true)]
     public class InjectOptionalAttribute : InjectAttributeBase
     {

@@ -1,4 +1,4 @@
-// Replacement for the Zenject dependency-injection library, written for this project (not Zenject's source).
+// Replacement for the Zenject dependency-injection library (not Zenject's source).
 // What reflection finds to inject in a type (kept per type): the constructor and its parameters, the
 // [Inject] fields and properties of any access up the class chain (base class first), then the [Inject]
 // methods (base class first; an overridden method is called once).
@@ -11,7 +11,6 @@ using System.Reflection;
 
 namespace Zenject
 {
-    /// <summary>One thing to inject: a field, a property or a parameter.</summary>
     internal sealed class InjectableInfo
     {
         public Type MemberType;
@@ -42,14 +41,12 @@ namespace Zenject
         }
     }
 
-    /// <summary>An [Inject] method and its parameters.</summary>
     internal sealed class InjectMethodInfo
     {
         public MethodInfo Method;
         public InjectableInfo[] Parameters;
     }
 
-    /// <summary>Everything injectable in one type.</summary>
     internal sealed class InjectTypeInfo
     {
         private const BindingFlags DeclaredInstance = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
@@ -80,7 +77,6 @@ namespace Zenject
                 }
             }
 
-            // The class chain, base class first.
             var chain = new List<Type>();
             for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
             {
@@ -174,7 +170,7 @@ namespace Zenject
             return info;
         }
 
-        /// <summary>The [Inject] constructor; else the only public one; else the one with most parameters.</summary>
+        // the [Inject] one, else the only public one, else the one with most parameters
         private static ConstructorInfo ChooseConstructor(Type type)
         {
             ConstructorInfo[] constructors = type.GetConstructors(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
@@ -209,7 +205,6 @@ namespace Zenject
             return candidates.OrderByDescending(c => c.GetParameters().Length).First();
         }
 
-        /// <summary>The engine's own classes (UnityEngine.*) hold nothing to inject.</summary>
         internal static bool IsEngineType(Type type)
         {
             string ns = type.Namespace;

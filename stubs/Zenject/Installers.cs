@@ -1,20 +1,16 @@
-// Replacement for the Zenject dependency-injection library, written for this project (not Zenject's source).
-// Installers: MonoInstaller (a MonoBehaviour listed by a context) and ScriptableObjectInstaller
-// (an asset listed by a context). Each gets its Container injected before
-// InstallBindings is called.
+// Replacement for the Zenject dependency-injection library (not Zenject's source): MonoInstaller and\x01// ScriptableObjectInstaller, each given its Container before InstallBindings is called.
 
 using System;
 using UnityEngine;
 
 namespace Zenject
 {
-    /// <summary>Base of the MonoBehaviour installers.</summary>
     public abstract class MonoInstallerBase : MonoBehaviour, IInstaller
     {
         [Inject]
         protected DiContainer Container { get; set; }
 
-        /// <summary>A disabled installer component is skipped.</summary>
+        // a disabled installer component is skipped
         public virtual bool IsEnabled
         {
             get { return enabled; }
@@ -26,12 +22,10 @@ namespace Zenject
         }
     }
 
-    /// <summary>An installer on a game object; a context lists it in its monoInstallers (or installerPrefabs).</summary>
     public class MonoInstaller : MonoInstallerBase
     {
     }
 
-    /// <summary>Base of the ScriptableObject installers.</summary>
     public abstract class ScriptableObjectInstallerBase : ScriptableObject, IInstaller
     {
         [Inject]
@@ -53,7 +47,6 @@ namespace Zenject
         }
     }
 
-    /// <summary>An installer asset; a context lists it in its scriptableObjectInstallers.</summary>
     public class ScriptableObjectInstaller : ScriptableObjectInstallerBase
     {
     }

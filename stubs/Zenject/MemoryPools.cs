@@ -1,4 +1,4 @@
-// Replacement for the Zenject dependency-injection library, written for this project (not Zenject's source).
+// Replacement for the Zenject dependency-injection library (not Zenject's source).
 // Memory pools: MemoryPool<..., TValue> and MonoMemoryPool<..., TValue> (items are game objects, inactive
 // while in the pool), their settings, and the binder chain of DiContainer.BindMemoryPool:
 // WithInitialSize / FromComponentInNewPrefab / UnderTransformGroup.
@@ -17,12 +17,10 @@ namespace Zenject
         public int InitialSize;
     }
 
-    /// <summary>What BindMemoryPool binds.</summary>
     public interface IMemoryPool
     {
     }
 
-    /// <summary>How DiContainer hands a new pool its settings and item factory.</summary>
     internal interface IMemoryPoolSetup<TContract>
     {
         void Setup(MemoryPoolSettings settings, Func<TContract> factory);
@@ -32,16 +30,12 @@ namespace Zenject
 
     #region Pools
 
-    /// <summary>
-    /// Keeps inactive items to hand out again. Spawn: takes an inactive item (making one when none is left),
-    /// OnSpawned, then Reinitialize with the arguments. Despawn: OnDespawned, back to the pool.
-    /// </summary>
+    // Spawn: takes an inactive item (made when none is left), OnSpawned, then Reinitialize; Despawn: OnDespawned, back to the pool
     public abstract class MemoryPoolBase<TContract> : IMemoryPool, IMemoryPoolSetup<TContract>
     {
         private readonly Stack<TContract> inactiveItems = new Stack<TContract>();
         private Func<TContract> factory;
 
-        /// <summary>Fills the pool with its initial items.</summary>
         void IMemoryPoolSetup<TContract>.Setup(MemoryPoolSettings settings, Func<TContract> factory)
         {
             this.factory = factory;
@@ -86,17 +80,15 @@ namespace Zenject
             return item;
         }
 
-        /// <summary>A new item was made (it goes into the pool).</summary>
         protected virtual void OnCreated(TContract item)
         {
         }
 
-        /// <summary>An item leaves the pool (before Reinitialize).</summary>
+        // before Reinitialize
         protected virtual void OnSpawned(TContract item)
         {
         }
 
-        /// <summary>An item comes back to the pool.</summary>
         protected virtual void OnDespawned(TContract item)
         {
         }
@@ -116,8 +108,7 @@ namespace Zenject
         }
     }
 
-    /// <summary>What the MonoMemoryPools do with their game objects: inactive in the pool, active when spawned,
-    /// put back under their first parent when despawned.</summary>
+    // inactive in the pool, active when spawned, put back under their first parent when despawned
     internal sealed class MonoPoolItems
     {
         private Transform originalParent;
@@ -163,14 +154,12 @@ namespace Zenject
 
     #region Binders
 
-    /// <summary>The pool part of a BindMemoryPool binding: settings and how items are made.</summary>
     internal sealed class MemoryPoolBindInfo
     {
         public readonly MemoryPoolSettings Settings = new MemoryPoolSettings();
         public readonly CreationInfo Item = new CreationInfo();
     }
 
-    /// <summary>Where the pool's item game objects go.</summary>
     public class TransformConditionCopyNonLazyBinder : ConditionCopyNonLazyBinder
     {
         internal TransformConditionCopyNonLazyBinder(BindInfo bindInfo, CreationInfo item) : base(bindInfo)
@@ -180,7 +169,6 @@ namespace Zenject
 
         internal CreationInfo Item { get; private set; }
 
-        /// <summary>Under a game object of this name (made when missing) under the container's DefaultParent or at its scene's root.</summary>
         public ConditionCopyNonLazyBinder UnderTransformGroup(string groupName)
         {
             Item.TransformGroup = groupName;
@@ -195,7 +183,7 @@ namespace Zenject
         }
     }
 
-    /// <summary>How the pool's items are made (default: FromNew).</summary>
+    // default: FromNew
     public class FactoryFromBinder<TContract> : ConditionCopyNonLazyBinder
     {
         internal FactoryFromBinder(BindInfo bindInfo, MemoryPoolBindInfo poolInfo) : base(bindInfo)
@@ -205,7 +193,6 @@ namespace Zenject
 
         internal MemoryPoolBindInfo PoolInfo { get; private set; }
 
-        /// <summary>Each item is the component in a new, injected copy of the prefab.</summary>
         public NameTransformConditionCopyNonLazyBinder FromComponentInNewPrefab(UObject prefab)
         {
             if (prefab == null)
@@ -239,7 +226,6 @@ namespace Zenject
         {
         }
 
-        /// <summary>Items made when the pool is made.</summary>
         public MemoryPoolMaxSizeBinder<TContract> WithInitialSize(int size)
         {
             PoolInfo.Settings.InitialSize = size;
@@ -247,7 +233,6 @@ namespace Zenject
         }
     }
 
-    /// <summary>What DiContainer.BindMemoryPool returns.</summary>
     public class MemoryPoolIdInitialSizeMaxSizeBinder<TContract> : MemoryPoolInitialSizeMaxSizeBinder<TContract>
     {
         internal MemoryPoolIdInitialSizeMaxSizeBinder(BindInfo bindInfo, MemoryPoolBindInfo poolInfo) : base(bindInfo, poolInfo)

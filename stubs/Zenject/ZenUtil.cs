@@ -1,4 +1,4 @@
-// Replacement for the Zenject dependency-injection library, written for this project (not Zenject's source).
+// Replacement for the Zenject dependency-injection library (not Zenject's source).
 // Helpers: which MonoBehaviours of a game object tree get injected, and readable names for messages.
 
 using System;
@@ -10,8 +10,7 @@ namespace Zenject
 {
     internal static class ZenUtil
     {
-        /// <summary>The MonoBehaviours under a game object (inactive included) that injection concerns, children
-        /// before their parents; contexts, installers and the engine's own components are left out.</summary>
+        // inactive included, children before their parents; contexts, installers and the engine's own components left out
         public static List<MonoBehaviour> GetInjectableMonoBehaviours(GameObject gameObject)
         {
             var result = new List<MonoBehaviour>();
@@ -52,7 +51,7 @@ namespace Zenject
             return !(behaviour is Context) && !(behaviour is MonoInstallerBase) && !InjectTypeInfo.IsEngineType(type);
         }
 
-        /// <summary>"Action&lt;DiContainer&gt;" rather than "System.Action`1[...]".</summary>
+        // "Action<DiContainer>" rather than "System.Action`1[...]"
         public static string TypeName(Type type)
         {
             if (type == null)
@@ -86,7 +85,7 @@ namespace Zenject
             return arguments.Length == 0 ? name : name + "<" + string.Join(", ", arguments.Select(TypeName)) + ">";
         }
 
-        /// <summary>"'Path/To/Object' (Type)" for a component, the type name otherwise.</summary>
+        // "'Path/To/Object' (Type)" for a component, else the type name
         public static string DescribeObject(object instance, Type type)
         {
             var component = instance as Component;

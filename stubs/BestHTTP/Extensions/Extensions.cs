@@ -1,4 +1,4 @@
-// Stand-in for BestHTTP (Best HTTP, the HTTP client asset), written for this project: the helper extensions src calls.
+// Stand-in for BestHTTP (Best HTTP, the HTTP client asset): the helper extensions src calls.
 using System.Security.Cryptography;
 using System.Text;
 
@@ -6,7 +6,6 @@ namespace BestHTTP.Extensions
 {
     public static class Extensions
     {
-        /// <summary>The MD5 hash of the bytes as lower-case hexadecimal.</summary>
         public static string CalculateMD5Hash(this byte[] input)
         {
             byte[] hash = MD5.HashData(input);

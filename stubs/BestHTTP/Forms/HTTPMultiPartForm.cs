@@ -1,4 +1,4 @@
-// Stand-in for BestHTTP (Best HTTP, the HTTP client asset), written for this project: a multipart/form-data body of
+// Stand-in for BestHTTP (Best HTTP, the HTTP client asset): a multipart/form-data body of
 // text fields and binary parts.
 using System;
 using System.Collections.Generic;
@@ -22,7 +22,6 @@ namespace BestHTTP.Forms
             parts.Add((fieldName, fieldName, content ?? new byte[0]));
         }
 
-        /// <summary>Sets the request's Content-Type to this form's (with its boundary).</summary>
         public void PrepareRequest(HTTPRequest request)
         {
             request.SetHeader("Content-Type", "multipart/form-data; boundary=\"" + boundary + "\"");

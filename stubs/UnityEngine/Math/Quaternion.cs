@@ -52,7 +52,6 @@ namespace UnityEngine
             return new Quaternion(axis.x * s, axis.y * s, axis.z * s, (float)Math.Cos(half));
         }
 
-        /// <summary>Rotation by z degrees about z, then x about x, then y about y (as Unity).</summary>
         public static Quaternion Euler(float x, float y, float z)
         {
             return AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
@@ -60,7 +59,7 @@ namespace UnityEngine
 
         public static Quaternion Euler(Vector3 euler) { return Euler(euler.x, euler.y, euler.z); }
 
-        /// <summary>Euler angles in degrees, each in [0, 360).</summary>
+        // each in [0, 360)
         public Vector3 eulerAngles
         {
             get

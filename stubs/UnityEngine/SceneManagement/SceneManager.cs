@@ -23,7 +23,7 @@ namespace UnityEngine.SceneManagement
         internal static void RaiseUnloaded(Scene scene) { sceneUnloaded?.Invoke(scene); }
         internal static void RaiseActiveChanged(Scene previous, Scene next) { activeSceneChanged?.Invoke(previous, next); }
 
-        /// <summary>Loaded and loading scenes, the DontDestroyOnLoad scene not counted.</summary>
+        // the DontDestroyOnLoad scene not counted
         public static int sceneCount { get { return SceneRegistry.ListedScenes().Count; } }
 
         public static Scene GetSceneAt(int index)
@@ -63,7 +63,6 @@ namespace UnityEngine.SceneManagement
             return op;
         }
 
-        /// <summary>Moves a root GameObject (with its children) to another loaded scene.</summary>
         public static void MoveGameObjectToScene(GameObject go, Scene scene)
         {
             var d = scene.Data;

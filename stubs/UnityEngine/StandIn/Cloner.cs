@@ -14,7 +14,7 @@ namespace UnityEngine.StandIn
         const int MaxDepth = 10;
         static readonly Dictionary<Type, FieldInfo[]> cache = new Dictionary<Type, FieldInfo[]>();
 
-        /// <summary>Serialized fields up the class chain: public or [SerializeField], not static, readonly, [NonSerialized] or delegates.</summary>
+        // public or [SerializeField]; not static, readonly, [NonSerialized] or delegates
         internal static FieldInfo[] Of(Type type)
         {
             if (cache.TryGetValue(type, out var fields)) return fields;
@@ -32,7 +32,7 @@ namespace UnityEngine.StandIn
             return fields;
         }
 
-        /// <summary>A class Unity's serializer keeps by value: UnityEvents and the project's own [Serializable] classes.</summary>
+        // kept by value: UnityEvents and the project's own [Serializable] classes
         internal static bool IsSerializableClass(Type t)
         {
             if (!t.IsClass || t.IsAbstract || t == typeof(string) || t.IsArray || typeof(Object).IsAssignableFrom(t) || typeof(Delegate).IsAssignableFrom(t)) return false;
@@ -51,7 +51,7 @@ namespace UnityEngine.StandIn
                 : RuntimeHelpers.GetUninitializedObject(t);
         }
 
-        /// <summary>Null serialized fields of serializable class type get an instance, null arrays and lists become empty.</summary>
+        // null fields of a serializable class type get an instance; null arrays and lists become empty
         internal static void ApplyDefaults(object obj) { ApplyDefaults(obj, 0); }
 
         static void ApplyDefaults(object obj, int depth)
@@ -86,7 +86,7 @@ namespace UnityEngine.StandIn
             }
         }
 
-        /// <summary>Copies the serialized fields of <paramref name="src"/> into <paramref name="dst"/>, remapping references through <paramref name="map"/>.</summary>
+        // references are remapped through map
         internal static void Copy(object src, object dst, Dictionary<Object, Object> map, int depth)
         {
             foreach (var f in Of(src.GetType())) f.SetValue(dst, CopyValue(f.GetValue(src), map, depth));
@@ -165,7 +165,7 @@ namespace UnityEngine.StandIn
             finally { Engine.EndDeferAwake(); }
         }
 
-        /// <summary>Copies the objects and components (new instances, field initializers run) of a tree; fields are copied afterwards.</summary>
+        // new instances (field initializers run); the fields are copied afterwards
         static GameObject CloneTree(GameObject src, SceneData scene, Dictionary<Object, Object> map)
         {
             var copy = new GameObject(src.name, scene, src.transform is RectTransform);

@@ -60,7 +60,6 @@ namespace UnityEngine.StandIn
                 if (!w.finished && ReferenceEquals(w.waitingOn, co)) Step(w);
         }
 
-        /// <summary>Runs the coroutine's body up to its next yield and records what it waits on.</summary>
         static void Step(Coroutine co)
         {
             co.waitingOn = null;
@@ -132,7 +131,7 @@ namespace UnityEngine.StandIn
             }
         }
 
-        /// <summary>One pass: after Update (endOfFrame false) or at the end of the frame.</summary>
+        // after Update (endOfFrame false) or at the end of the frame
         internal static void RunPass(bool endOfFrame)
         {
             foreach (var co in running.ToArray())

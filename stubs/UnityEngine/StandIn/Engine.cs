@@ -9,11 +9,11 @@ namespace UnityEngine.StandIn
 {
     internal static class Engine
     {
-        /// <summary>Root GameObjects that belong to no scene: assets (prefabs).</summary>
+        // root GameObjects of no scene: assets (prefabs)
         internal static readonly List<GameObject> AssetRoots = new List<GameObject>();
         internal static readonly List<ScriptableObject> ScriptableObjects = new List<ScriptableObject>();
 
-        /// <summary>Serial of the frame being run (incremented at the start of each RunFrame).</summary>
+        // incremented at the start of each RunFrame
         internal static int FrameSerial;
 
         static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
@@ -46,8 +46,6 @@ namespace UnityEngine.StandIn
             foreach (var c in go.components) c.destroyed = true;
         }
 
-        // ---------------- components ----------------
-
         internal static Component AddComponent(GameObject go, Type type)
         {
             if (go.destroyed) throw new InvalidOperationException("The GameObject has been destroyed.");
@@ -77,7 +75,7 @@ namespace UnityEngine.StandIn
             return c;
         }
 
-        /// <summary>Replaces a GameObject's Transform with a RectTransform, as AddComponent&lt;RectTransform&gt; does.</summary>
+        // as AddComponent<RectTransform> does
         static RectTransform ToRectTransform(GameObject go)
         {
             if (go.transform is RectTransform rt) return rt;
@@ -117,8 +115,6 @@ namespace UnityEngine.StandIn
             behaviours.Sort(CompareOrder);
             behavioursDirty = false;
         }
-
-        // ---------------- awakening ----------------
 
         internal static void BeginDeferAwake() { deferDepth++; }
 
@@ -167,7 +163,7 @@ namespace UnityEngine.StandIn
             }
         }
 
-        /// <summary>After an object's active state, parent or scene changed: Awake/OnEnable or OnDisable for its subtree.</summary>
+        // after an object's active state, parent or scene changed
         internal static void RefreshActivation(GameObject root)
         {
             if (root == null || root.destroyed) return;
@@ -226,9 +222,7 @@ namespace UnityEngine.StandIn
             foreach (var child in go.transform.children) CollectGameObjects(child.go, list);
         }
 
-        // ---------------- hierarchy and scenes ----------------
-
-        /// <summary>Moves a transform under a new parent (null: a root of its scene), carrying the subtree to the parent's scene.</summary>
+        // null: a root of its scene; the subtree goes to the parent's scene
         internal static void Reparent(Transform t, Transform newParent)
         {
             var go = t.go;
@@ -255,7 +249,6 @@ namespace UnityEngine.StandIn
             foreach (var child in go.transform.children) SetScene(child.go, scene);
         }
 
-        /// <summary>Moves a root object (or the root of the given object) to another scene.</summary>
         internal static void MoveRootToScene(GameObject go, SceneData scene)
         {
             var root = go.transform.root.go;
@@ -268,7 +261,6 @@ namespace UnityEngine.StandIn
             RefreshActivation(root);
         }
 
-        /// <summary>GameObjects of the loaded scenes (depth first), and of the assets too if asked.</summary>
         internal static IEnumerable<GameObject> AllGameObjects(bool includeAssets)
         {
             var list = new List<GameObject>();
@@ -285,7 +277,7 @@ namespace UnityEngine.StandIn
                 if (!go.destroyed) yield return go;
         }
 
-        /// <summary>FindObjectsOfType (active, in scenes) or Resources.FindObjectsOfTypeAll (inactive and assets too).</summary>
+        // FindObjectsOfType (active, in scenes) or Resources.FindObjectsOfTypeAll (inactive and assets too)
         internal static IEnumerable<Object> FindObjects(Type type, bool includeInactive, bool includeAssets)
         {
             var found = new List<Object>();
@@ -306,8 +298,6 @@ namespace UnityEngine.StandIn
                     if (asset && type.IsInstanceOfType(asset) && !found.Contains(asset)) found.Add(asset);
             return found;
         }
-
-        // ---------------- destroy ----------------
 
         internal static void ScheduleDestroy(Object obj, float t)
         {
@@ -388,8 +378,6 @@ namespace UnityEngine.StandIn
             foreach (var d in due) DestroyNow(d.obj);
         }
 
-        // ---------------- Invoke ----------------
-
         internal static void ScheduleInvoke(MonoBehaviour owner, string method, float delay)
         {
             invokes.Add((owner, method, Time.timeAsDouble + delay, FrameSerial));
@@ -411,8 +399,6 @@ namespace UnityEngine.StandIn
                 Messages.Send(inv.owner, inv.method);
             }
         }
-
-        // ---------------- frame ----------------
 
         static bool Runs(MonoBehaviour mb) { return !mb.destroyed && mb.enableCalled && mb.isActiveAndEnabled && mb.go.IsLive; }
 
@@ -452,7 +438,7 @@ namespace UnityEngine.StandIn
         }
     }
 
-    /// <summary>Finds message methods (Awake, Update...) by reflection up the class chain, whatever their access; cached per type.</summary>
+    // whatever their access, up the class chain; cached per type
     internal static class Messages
     {
         static readonly Dictionary<(Type, string, int), MethodInfo> cache = new Dictionary<(Type, string, int), MethodInfo>();
@@ -471,7 +457,7 @@ namespace UnityEngine.StandIn
             return found;
         }
 
-        /// <summary>Calls the message method if the type has one; an exception is logged, as Unity does.</summary>
+        // an exception is logged, as Unity does
         internal static object Send(Object target, string name, params object[] args)
         {
             var m = Find(target.GetType(), name, args.Length);
@@ -482,7 +468,7 @@ namespace UnityEngine.StandIn
         }
     }
 
-    /// <summary>The execution order of a script: [DefaultExecutionOrder(n)], else the project's [ScriptExecutionOrder(n)], else 0.</summary>
+    // [DefaultExecutionOrder(n)], else the project's [ScriptExecutionOrder(n)], else 0
     internal static class ExecutionOrder
     {
         static readonly Dictionary<Type, int> cache = new Dictionary<Type, int>();

@@ -59,7 +59,7 @@ namespace UnityEngine.StandIn
 
         internal static SceneData Get(int handle) { return handle != 0 && all.TryGetValue(handle, out var d) ? d : null; }
 
-        /// <summary>Loaded and loading scenes, in load order, without the DontDestroyOnLoad scene.</summary>
+        // in load order, without the DontDestroyOnLoad scene
         internal static List<SceneData> ListedScenes() { return new List<SceneData>(listed); }
 
         internal static IEnumerable<SceneData> AllLoadedScenes()
@@ -85,7 +85,7 @@ namespace UnityEngine.StandIn
             return d;
         }
 
-        /// <summary>Where a new GameObject goes: the scene being built, else the active scene (an empty one is made if there is none).</summary>
+        // the scene being built, else the active scene (an empty one is made if there is none)
         internal static SceneData SceneForNewObject()
         {
             if (building != null) return building;
@@ -114,8 +114,6 @@ namespace UnityEngine.StandIn
             Engine.MoveRootToScene(go, dontDestroy);
         }
 
-        // ---------------- loading ----------------
-
         internal static void QueueLoad(string name, LoadSceneMode mode, AsyncOperation op)
         {
             var d = NewScene(name, SceneState.Loading);
@@ -140,7 +138,7 @@ namespace UnityEngine.StandIn
             return op;
         }
 
-        /// <summary>Loads a scene at once (the player's first scene).</summary>
+        // the player's first scene
         internal static void LoadNow(string name)
         {
             var d = NewScene(name, SceneState.Loading);
@@ -148,7 +146,7 @@ namespace UnityEngine.StandIn
             Build(d, LoadSceneMode.Single);
         }
 
-        /// <summary>At the start of a frame: completes the loads built last frame, then runs the queued loads and unloads.</summary>
+        // at the start of a frame: completes the loads built last frame, then runs the queued loads and unloads
         internal static void ProcessPending()
         {
             foreach (var c in completing.ToArray())
