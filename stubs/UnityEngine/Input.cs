@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine (Unity engine): Input, Screen and SystemInfo as plain values (no keys, no touches, a fixed screen).
+// Stand-in for UnityEngine (Unity engine): Input, Screen and SystemInfo as plain values (no touches, a fixed screen); a key pressed
+// (Runtime.PressKey) is down for one frame.
 namespace UnityEngine
 {
     public enum KeyCode
@@ -20,10 +21,19 @@ namespace UnityEngine
 
     public static class Input
     {
+        static KeyCode pressedKey;
+        static int pressedFrame = -1;
+
+        internal static void Press(KeyCode key)
+        {
+            pressedKey = key;
+            pressedFrame = Time.frameCount;
+        }
+
         public static Vector3 mousePosition { get { return Vector3.zero; } }
         public static int touchCount { get { return 0; } }
         public static Touch GetTouch(int index) { return default(Touch); }
-        public static bool GetKeyDown(KeyCode key) { return false; }
+        public static bool GetKeyDown(KeyCode key) { return key == pressedKey && pressedFrame == Time.frameCount; }
         public static bool GetMouseButtonDown(int button) { return false; }
         public static bool GetMouseButtonUp(int button) { return false; }
     }

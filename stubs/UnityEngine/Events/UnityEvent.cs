@@ -11,8 +11,9 @@ namespace UnityEngine.Events
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
     /// <summary>
-    /// Persistent calls (serialized: a target and the name of its public method, so Instantiate copies them with the target
-    /// remapped to the copy), called first, then listeners added at run time (not serialized, so not copied), each in the order added.
+    /// Persistent calls (serialized: a target and the name of its public method, with the event's arguments or a bool argument of
+    /// their own, so Instantiate copies them with the target remapped to the copy), called first, then listeners added at run time
+    /// (not serialized, so not copied), each in the order added.
     /// </summary>
     [Serializable]
     public abstract class UnityEventBase
@@ -22,6 +23,8 @@ namespace UnityEngine.Events
         {
             [SerializeField] internal Object m_Target;
             [SerializeField] internal string m_MethodName;
+            [SerializeField] internal bool m_HasBoolArgument;
+            [SerializeField] internal bool m_BoolArgument;
         }
 
         [SerializeField] List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
@@ -30,17 +33,22 @@ namespace UnityEngine.Events
         /// <summary>The public instance method of that name on the target taking the event's arguments</summary>
         protected abstract MethodInfo FindMethod(Object target, string methodName);
 
-        internal void AddPersistentCall(Object target, string methodName)
+        MethodInfo FindMethod(Object target, string methodName, bool hasBoolArgument)
         {
-            if (target == null || FindMethod(target, methodName) == null) throw new ArgumentException("No public method " + methodName + " taking the event's arguments on " + target);
-            m_PersistentCalls.Add(new PersistentCall { m_Target = target, m_MethodName = methodName });
+            return hasBoolArgument ? target.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public, null, new[] { typeof(bool) }, null) : FindMethod(target, methodName);
+        }
+
+        internal void AddPersistentCall(Object target, string methodName, bool? boolArgument = null)
+        {
+            if (target == null || FindMethod(target, methodName, boolArgument.HasValue) == null) throw new ArgumentException("No public method " + methodName + " taking the call's arguments on " + target);
+            m_PersistentCalls.Add(new PersistentCall { m_Target = target, m_MethodName = methodName, m_HasBoolArgument = boolArgument.HasValue, m_BoolArgument = boolArgument ?? false });
         }
 
         /// <summary>The persistent calls whose target was not destroyed</summary>
         protected void InvokePersistentCalls(object[] args)
         {
             foreach (var call in m_PersistentCalls.ToArray())
-                if (call.m_Target != null) FindMethod(call.m_Target, call.m_MethodName).Invoke(call.m_Target, BindingFlags.DoNotWrapExceptions, null, args, null);
+                if (call.m_Target != null) FindMethod(call.m_Target, call.m_MethodName, call.m_HasBoolArgument).Invoke(call.m_Target, BindingFlags.DoNotWrapExceptions, null, call.m_HasBoolArgument ? new object[] { call.m_BoolArgument } : args, null);
         }
 
         protected void AddDelegate(Delegate d)

@@ -30,6 +30,7 @@ namespace UnityEngine.StandIn
             Application.versionValue = "1.0.0";
             Application.reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             PlayerPrefs.Reset();
+            Input.Press(KeyCode.None);
             SceneManager.ResetEvents();
             QuitRequested = false;
             OpenedUrls.Clear();
@@ -50,6 +51,12 @@ namespace UnityEngine.StandIn
         /// target's public method of that name taking the event's arguments; it is serialized, so Instantiate copies it.
         /// </summary>
         public static void AddPersistentListener(UnityEngine.Events.UnityEventBase unityEvent, Object target, string methodName) { unityEvent.AddPersistentCall(target, methodName); }
+
+        /// <summary>The same with a bool argument of the call's own (UnityEventTools.AddBoolPersistentListener), e.g. GameObject.SetActive.</summary>
+        public static void AddPersistentListener(UnityEngine.Events.UnityEventBase unityEvent, Object target, string methodName, bool argument) { unityEvent.AddPersistentCall(target, methodName, argument); }
+
+        /// <summary>A key pressed on the device: Input.GetKeyDown reports it during the next frame.</summary>
+        public static void PressKey(KeyCode key) { Input.Press(key); }
 
         /// <summary>Loads that scene at once (its builder, deferred awakening), then raises sceneLoaded.</summary>
         public static void LoadFirstScene(string name) { SceneRegistry.LoadNow(name); }
