@@ -1,8 +1,9 @@
 // Stand-in for the Unity player, written for this project: the user interface that the OutGameScene file and the
 // window prefabs would hold (there are none in this repository), built in code without art: the canvas, the
-// UIWindowsManager with its group of windows (those the loading chain and its popups open), the services the
+// UIWindowsManager with its group of windows (those the loading chain, its popups and the camp's buttons open), the services the
 // actions inject (trading check popup, async operation blocker), the windows' installers and
 // their buttons wired to the project's actions by persistent calls as the files wire them (Button.onClick -> action.Execute).
+using System;
 using System.Collections.Generic;
 using System.Reflection;
 using Selrolor.Zombicide;
@@ -36,6 +37,8 @@ using Selrolor.Zombicide.Services.AmplitudeSDK.Handlers;
 using Selrolor.Zombicide.UI.WarningPopup;
 using Selrolor.Zombicide.Types;
 using Selrolor.Zombicide.UI.Tutorial;
+using Selrolor.Zombicide.UI.Tales;
+using Selrolor.Zombicide.UI.DB.Trading;
 using UnityEngine;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
@@ -90,18 +93,47 @@ namespace Player
             chapterButton.gameObject.AddComponent<Selrolor.Zombicide.UI.Buildings.UIChapterOpenScreenAction>();
             Wire(chapterButton);
             Set(chapters.AddComponent<UIChaptersListController>(), "_elements", new List<UIChapterSelectionView> { chapter.AddComponent<UIChapterSelectionView>() });
-            // the camp's upgrade buildings: the training ground levels up and ranks up the survivor installed in it
+            // the camp's buildings, each installed with its building by its id, whose button shows the building's profile
+            foreach (var building in new[] { ConstantsBuildings.Building.city_hall, ConstantsBuildings.Building.hospital, ConstantsBuildings.Building.training_ground, ConstantsBuildings.Building.workshop, ConstantsBuildings.Building.farm })
+            {
+                var buildingObject = Child(camp, building.ToString(), true);
+                Set(buildingObject.AddComponent<Selrolor.Zombicide.UI.Buildings.UIBuildingInstallerById>(), "building", building);
+                var profileButton = Button(buildingObject, building + "Button");
+                profileButton.gameObject.AddComponent<Selrolor.Zombicide.UI.Buildings.UIBuildingShowProfileAction>();
+                Wire(profileButton);
+            }
+            // the camp's buttons opening its windows (the training ground is the survivor's profile, see there)
             var campManager = camp.AddComponent<UICampManager>();
-            var trainingGround = Child(camp, "TrainingGround", true);
-            Trade<UICharacterLevelTradePromisedAction>(trainingGround, "LevelUpButton", TradeOperation.Update);
-            Trade<UICharacterRankUpdateTradePromisedAction>(trainingGround, "RankUpButton", TradeOperation.Update);
-            Set(campManager, "_trainingGround", trainingGround.transform);
             Set(campManager, "_workshop", Child(camp, "Workshop", true).transform);
+            OpenButton(camp, "SurvivorsButton", UIWindowID.character_list);
+            OpenButton(camp, "WorkshopButton", UIWindowID.weapon_inventory);
+            OpenButton(camp, "HospitalButton", UIWindowID.hospital);
+            OpenButton(camp, "GachasButton", UIWindowID.character_gacha_list);
+            OpenButton(camp, "ScavengeButton", UIWindowID.scavenge_list);
+            OpenButton(camp, "TalesButton", UIWindowID.tales_character_list);
+            OpenButton(camp, "AchievementsButton", UIWindowID.achievements);
             // the camp's settings button, a target of the tutorial
-            var campSettings = Button(camp, "SettingsButton");
-            Set(campSettings.gameObject.AddComponent<UIOpenWindowAction>(), "_windowId", UIWindowID.settings);
+            var campSettings = OpenButton(camp, "SettingsButton", UIWindowID.settings);
             Set(campSettings.gameObject.AddComponent<UITutorialTargetStatic>(), "id", CAMP_SETTINGS_TARGET);
-            Wire(campSettings);
+
+            // the currency bar and the player bar, over the camp and its windows: a counter a currency, installed by its id,
+            // counting to the currency's count as it changes; the player's name
+            var currencyBar = Window(group, UIWindowID.currency_bar, startsAsOpen: true, isFullScreen: false, isDumbWindow: true, ignoreClosing: true);
+            foreach (var currency in new[] { ConstantsCurrencies.Currency.money, ConstantsCurrencies.Currency.gold, ConstantsCurrencies.Currency.food, ConstantsCurrencies.Currency.gachas })
+            {
+                var currencyCounter = Child(currencyBar, currency.ToString(), true);
+                Set(currencyCounter.AddComponent<Selrolor.Zombicide.UI.Currencies.UICurrencyInstallerById>(), "currency", currency);
+                var count = Child(currencyCounter, "Count", true);
+                count.AddComponent<UIFormatedText>();
+                var counterEffect = count.AddComponent<Selrolor.Zombicide.UI.Effects.UITextCounterEffect>();
+                Set(counterEffect, "variant", Selrolor.Zombicide.UI.Effects.UICounterEffect.EffectVariant.FixedDuration);
+                Set(counterEffect, "duration", 0.5f);
+                count.AddComponent<Selrolor.Zombicide.UI.Currencies.UICurrencyCount>();
+            }
+            var playerBar = Window(group, UIWindowID.player_bar, startsAsOpen: true, isFullScreen: false, isDumbWindow: true, ignoreClosing: true);
+            playerBar.AddComponent<Selrolor.Zombicide.UI.Players.UIPlayerInstallerByBackend>();
+            var playerName = Child(playerBar, "Name", true);
+            Set(playerName.AddComponent<Selrolor.Zombicide.UI.Players.UIPlayerName>(), "uiText", playerName.AddComponent<Text>());
 
             // the New Game+ popup over the camp, whose chapters its reset refreshes
             var newGame = Window(group, UIWindowID.new_game, isFullScreen: false);
@@ -130,29 +162,76 @@ namespace Player
             Wire(buy);
             CloseButton(promopack, UIWindowID.promopack);
 
-            // the trading check: its part for a missing soft currency offers the exchange of gold for it
+            // the trading check: its part for a missing soft currency offers the exchange of gold for it; the exchange made closes
+            // the check and resumes the trade it stopped
             var tradingCheck = Window(group, UIWindowID.traiding_check);
             var softCurrencyPart = Child(tradingCheck, "NotEnoughSoftCurrency", true);
             softCurrencyPart.SetActive(false);
-            softCurrencyPart.AddComponent<UITradingCheckNotEnoughSoftCurrencyPart>();
+            var part = softCurrencyPart.AddComponent<UITradingCheckNotEnoughSoftCurrencyPart>();
             var exchange = Button(softCurrencyPart, "ExchangeButton");
-            exchange.gameObject.AddComponent<UICurrencyExchangePromisedAction>();
+            var exchangeAction = exchange.gameObject.AddComponent<UICurrencyExchangePromisedAction>();
             Wire(exchange);
+            var closeCheck = softCurrencyPart.AddComponent<UICloseWindowAction>();
+            Set(closeCheck, "_windowId", UIWindowID.traiding_check);
+            Runtime.AddPersistentListener(exchangeAction.OnResolvedEvent, closeCheck, nameof(closeCheck.Execute));
+            Runtime.AddPersistentListener(exchangeAction.OnResolvedEvent, part, nameof(part.RestoreBreakedPromisedAction));
             CloseButton(tradingCheck, UIWindowID.traiding_check);
 
-            // a survivor's profile: its unlock (bought with the survivor's cards)
-            // and its training button, which installs the survivor in the training ground
+            // the survivors: installed with the playable survivors and the bundles, the survivors held shown until the All button shows
+            // them all; an item a survivor whose button installs it in the training ground and opens its profile, or a bundle whose
+            // button buys it in the store
+            var characterList = Window(group, UIWindowID.character_list);
+            characterList.AddComponent<UICharacterListPopupInstaller>();
+            var charactersList = Child(characterList, "List", true);
+            var charactersController = charactersList.AddComponent<UICharacterListController>();
+            var showAll = Button(characterList, "AllButton");
+            Runtime.AddPersistentListener(showAll.onClick, charactersController, nameof(charactersController.ShowAllCharacters));
+            var characterItem = Runtime.CreateAsset("CharacterItem");
+            characterItem.AddComponent<Selrolor.Zombicide.UI.Characters._UICharacterListItemInstaller>();
+            var isCharacter = characterItem.AddComponent<UICharacterAvailability>();
+            var showProfile = Button(characterItem, "SelectButton");
+            showProfile.gameObject.AddComponent<UICharacterLevelInstallInBuildingAction>();
+            Set(showProfile.gameObject.AddComponent<UIOpenWindowAction>(), "_windowId", UIWindowID.character_profile);
+            Wire(showProfile);
+            var buyBundle = Button(characterItem, "BuyBundleButton");
+            buyBundle.gameObject.AddComponent<UIPurchaseBundleAction>();
+            Wire(buyBundle);
+            Shows(isCharacter, showProfile.gameObject);
+            Shows(isCharacter, buyBundle.gameObject, whenAvailable: false);
+            ListView(charactersList, charactersController, characterItem);
+            CloseButton(characterList, UIWindowID.character_list);
+
+            // a survivor's profile, the camp's training ground (the survivors' list installs the survivor in it): its unlock (bought
+            // with the survivor's cards) shown while the survivor can be bought; for a survivor held, its level up and rank up shown
+            // while possible and its hands' slots, which show the weapon selection for their hand
             var characterProfile = Window(group, UIWindowID.character_profile);
-            Trade<UICharacterUnlockTradePromisedAction>(characterProfile, "UnlockButton", TradeOperation.Buy);
-            var training = Button(characterProfile, "TrainingButton");
-            training.gameObject.AddComponent<UICharacterLevelInstallInBuildingAction>();
-            Wire(training);
+            characterProfile.AddComponent<Selrolor.Zombicide.UI.Characters._UICharacterInstaller>();
+            Set(campManager, "_trainingGround", characterProfile.transform);
+            var unlockStatus = Child(characterProfile, "Unlock", true).AddComponent<UICharacterUnlockTradeStatus>();
+            Set(unlockStatus, "varints", ShownWhen(typeof(UICharacterUnlockTradeStatus).GetNestedType("Varian", BindingFlags.NonPublic), TradeStatus.Available,
+                Trade<UICharacterUnlockTradePromisedAction>(unlockStatus.gameObject, "UnlockButton", TradeOperation.Buy).gameObject));
+            var held = Child(characterProfile, "Held", true);
+            var training = Child(held, "Training", true);
+            Shows(held.AddComponent<Selrolor.Zombicide.UI.Characters.UICharacterIsInInventory>(), training);
+            var levelStatus = Child(training, "LevelUp", true).AddComponent<UICharacterLevelTradeStatusSwitch>();
+            Set(levelStatus, "tradeOperation", TradeOperation.Update);
+            Set(levelStatus, "variants", ShownWhen(typeof(UIDbTradeStatusSwitchVariant), TradeStatus.Available,
+                Trade<UICharacterLevelTradePromisedAction>(levelStatus.gameObject, "LevelUpButton", TradeOperation.Update).gameObject));
+            var rank = Child(training, "RankUp", true);
+            Shows(rank.AddComponent<Selrolor.Zombicide.UI.Characters.Ranks.UICharacterRankUpdateAvialability>(),
+                Trade<UICharacterRankUpdateTradePromisedAction>(rank, "RankUpButton", TradeOperation.Update).gameObject);
+            foreach (var hand in new[] { Hand.Left, Hand.Right })
+            {
+                var handSlot = Button(training, hand + "HandButton");
+                Set(handSlot.gameObject.AddComponent<UICharacterShowWeaponSelectionAction>(), "hand", hand);
+                Wire(handSlot);
+            }
             CloseButton(characterProfile, UIWindowID.character_profile);
 
-            // a weapon's level up popup: installed with the weapon, its level handed to the trade
+            // a weapon's level up popup: installed with the weapon, its level handed to the trade (shown while available)
             var weaponLevelUp = Window(group, UIWindowID.weapon_level_up);
             weaponLevelUp.AddComponent<UIWeaponInstaller>();
-            Trade<UIWeaponLevelTradePromisedAction>(weaponLevelUp, "LevelUpButton", TradeOperation.Update);
+            WeaponLevelTrade(weaponLevelUp, "LevelUpButton", TradeOperation.Update);
             CloseButton(weaponLevelUp, UIWindowID.weapon_level_up);
 
             // a survivor's weapon selection for a hand: installed with the weapons held, an item a weapon whose selection
@@ -184,10 +263,10 @@ namespace Player
             Wire(openScrap);
             CloseButton(weaponProfile, UIWindowID.weapon_profile);
 
-            // a weapon's scrap confirmation: installed with the weapon, its level sold
+            // a weapon's scrap confirmation: installed with the weapon, its level sold (shown while available)
             var scrap = Window(group, UIWindowID.trading_scrap_weapon_confirm);
             scrap.AddComponent<UIWeaponInstaller>();
-            Trade<UIWeaponLevelTradePromisedAction>(scrap, "ScrapButton", TradeOperation.Sell);
+            WeaponLevelTrade(scrap, "ScrapButton", TradeOperation.Sell);
             CloseButton(scrap, UIWindowID.trading_scrap_weapon_confirm);
 
             // the gachas: installed with the gachas, an item a gacha whose button opens its rewards (a buy, regular)
@@ -211,11 +290,17 @@ namespace Player
             Child(gachaReward, "SumUp", true).AddComponent<UICharactersGachaOpenRewardsSumUpEffect>();
             CloseButton(gachaReward, UIWindowID.character_gacha_reward);
 
-            // a building's profile: its refill button collects what the building produced
+            // a building's profile: installed with the building, which hands its level down; its refill button collects what the
+            // building produced, its level up (shown while available) buys the building's next level
             var buildingProfile = Window(group, UIWindowID.building_profile);
+            buildingProfile.AddComponent<Selrolor.Zombicide.UI.Buildings.UIBuildingInstaller>();
             var refill = Button(buildingProfile, "RefillButton");
             refill.gameObject.AddComponent<Selrolor.Zombicide.UI.Buildings.Refilling.UIBuildingRefillPromisedAction>();
             Wire(refill);
+            var buildingLevelStatus = Child(buildingProfile, "LevelUp", true).AddComponent<UIDbTradeStatusSwitch<IBackendBuildingLevel>>();
+            Set(buildingLevelStatus, "tradeOperation", TradeOperation.Update);
+            Set(buildingLevelStatus, "variants", ShownWhen(typeof(UIDbTradeStatusSwitchVariant), TradeStatus.Available,
+                Trade<UIDbTradePromisedAction<IBackendBuildingLevel>>(buildingLevelStatus.gameObject, "LevelUpButton", TradeOperation.Update).gameObject));
             CloseButton(buildingProfile, UIWindowID.building_profile);
 
             // a chapter's missions: its next mission not passed, whose button shows the mission's profile
@@ -235,18 +320,20 @@ namespace Player
             Wire(team);
             CloseButton(missionProfile, UIWindowID.mission_profile);
 
-            // the team selection: its start is available when the team is ready for the mission and loads its board
+            // the team selection: its start, shown when the team is ready for the mission, loads its board
             var teamSelection = Window(group, UIWindowID.mission_team_selection);
-            var start = Button(teamSelection, "Start");
-            start.gameObject.AddComponent<UITeamReadyToStartAvailability>();
+            var ready = Child(teamSelection, "Ready", true);
+            var start = Button(ready, "Start");
             start.gameObject.AddComponent<UIMissionLoadBoardAction>();
             Wire(start);
+            Shows(ready.AddComponent<UITeamReadyToStartAvailability>(), start.gameObject);
             // the member selected in the team's list, installed in its replace action; a survivor selected in the survivors'
             // list replaces it, and a replace made saves the team (the replace action's persistent call)
             var selected = Child(teamSelection, "Selected", true);
             var replace = selected.AddComponent<UITeamReplaceCharacterAction>();
             var onReplaced = new UnityEngine.Events.UnityEvent();
-            Runtime.AddPersistentListener(onReplaced, selected.AddComponent<UITeamUpdateMembersPromiseAction>(), nameof(BasicAction.Execute));
+            var updateMembers = selected.AddComponent<UITeamUpdateMembersPromiseAction>();
+            Runtime.AddPersistentListener(onReplaced, updateMembers, nameof(BasicAction.Execute));
             Set(replace, "OnReplaceAvailiableAction", onReplaced);
             // the team's list (an item a member, marked when selected) and the survivors' list (an item a playable survivor);
             // their items' root shows the survivor, which the lists' controllers read
@@ -256,8 +343,11 @@ namespace Player
             memberSelect.gameObject.AddComponent<UIListItemSelectAction>();
             Wire(memberSelect);
             Child(memberItem, "SelectedMark", true).AddComponent<UITeamIsSelectedAvailability>();
+            // the team's list is installed again when the window opens and when the team is saved
             var teamView = Child(teamSelection, "Team", true);
-            teamView.AddComponent<UITeamViewInstaller>();
+            var teamViewInstaller = teamView.AddComponent<UITeamViewInstaller>();
+            Runtime.AddPersistentListener(Events(teamSelection).OnOpen, teamViewInstaller, nameof(teamViewInstaller.Refresh));
+            Runtime.AddPersistentListener(updateMembers.OnResolvedEvent, teamViewInstaller, nameof(teamViewInstaller.Refresh));
             var teamList = Child(teamView, "List", true);
             var teamController = teamList.AddComponent<UITeamViewListController>();
             Set(teamController, "_teamSelection", selected.transform);
@@ -286,12 +376,36 @@ namespace Player
             }
             CloseButton(scavenge, UIWindowID.scavenge_list);
 
-            // the achievements: an achievement's item with its claim button
+            // the achievements: installed with the achievement groups, an item a group (injected when it is instantiated: its views
+            // read the achievements manager) showing its achievement's progress and its claim button while it is to claim
             var achievements = Window(group, UIWindowID.achievements);
-            var claim = Button(Child(achievements, "Achievement", true), "ClaimButton");
+            achievements.AddComponent<UIAchievementsGroupsListInstaller>();
+            var achievementItem = Runtime.CreateAsset("AchievementItem");
+            achievementItem.AddComponent<ZenAutoInjecter>();
+            achievementItem.AddComponent<UIAchievementGroupInstaller>();
+            var progressText = Child(achievementItem, "Progress", true).AddComponent<UIFormatedText>();
+            progressText.format = "{0}/{1}";
+            Set(progressText.gameObject.AddComponent<UIAchievementProgressText>(), "uiText", progressText);
+            var toClaim = Child(achievementItem, "Claim", true);
+            var claim = Button(toClaim, "ClaimButton");
             claim.gameObject.AddComponent<UIAchievementClaimRewardPromisedAction>();
             Wire(claim);
+            Shows(toClaim.AddComponent<UIAchievementToClaimAvailability>(), claim.gameObject);
+            var achievementsList = Child(achievements, "List", true);
+            ListView(achievementsList, achievementsList.AddComponent<UIAchievementsGroupsListController>(), achievementItem);
             CloseButton(achievements, UIWindowID.achievements);
+
+            // the survivors' tales: installed with the tales, an item a survivor's tale whose button opens its missions
+            var tales = Window(group, UIWindowID.tales_character_list);
+            tales.AddComponent<UITalesCharacterListPopupInstaller>();
+            var taleItem = Runtime.CreateAsset("TaleItem");
+            var openTale = Button(taleItem, "OpenButton");
+            openTale.gameObject.AddComponent<UITalesOpenMissionListAction>();
+            Wire(openTale);
+            var talesList = Child(tales, "List", true);
+            ListView(talesList, talesList.AddComponent<UITalesCharacterListController>(), taleItem);
+            CloseButton(tales, UIWindowID.tales_character_list);
+            CloseButton(Window(group, UIWindowID.tales_mission_list), UIWindowID.tales_mission_list);
 
             // the hospital: installed with the hospital from the backend, its instant heal bought by its button for all the
             // patients; its lists of the slots and of the waiting patients, an item a patient with its own instant heal
@@ -344,7 +458,18 @@ namespace Player
             var faq = Button(settings, "FaqButton");
             var helpshift = faq.gameObject.AddComponent<Selrolor.Zombicide.Services.HelpshiftSDK.HelpshiftManager>();
             Runtime.AddPersistentListener(faq.onClick, helpshift, nameof(helpshift.ShowFAQs));
+            // the credits, and the wipe of all saved data once confirmed (the project then restarts)
+            OpenButton(settings, "CreditsButton", UIWindowID.credits);
+            OpenButton(settings, "ResetDataButton", UIWindowID.confirm_reset_data);
             CloseButton(settings, UIWindowID.settings);
+            var credits = Window(group, UIWindowID.credits);
+            Set(credits.AddComponent<UICreditsController>(), "content", Child(credits, "Content", true).GetComponent<RectTransform>());
+            CloseButton(credits, UIWindowID.credits);
+            var resetData = Window(group, UIWindowID.confirm_reset_data, isFullScreen: false);
+            var confirmReset = Button(resetData, "ConfirmButton");
+            confirmReset.gameObject.AddComponent<Selrolor.Zombicide.Backend.UI.ClearAllBackendDataAction>();
+            Wire(confirmReset);
+            CloseButton(resetData, UIWindowID.confirm_reset_data);
 
             // the notification of an achieved achievement group, above the windows
             var notification = Child(canvas, "UIAchievementNotification", true);
@@ -390,7 +515,7 @@ namespace Player
         }
 
         /// <summary>A window (inactive unless it starts open) with its id and settings</summary>
-        private static GameObject Window(GameObject group, UIWindowID id, bool startsAsOpen = false, bool isFullScreen = true, bool isOverlay = false, bool isDumbWindow = false)
+        private static GameObject Window(GameObject group, UIWindowID id, bool startsAsOpen = false, bool isFullScreen = true, bool isOverlay = false, bool isDumbWindow = false, bool ignoreClosing = false)
         {
             var window = Child(group, id.ToString(), true);
             window.SetActive(startsAsOpen);
@@ -402,6 +527,7 @@ namespace Player
                 IsFullScreen = isFullScreen,
                 IsOverlay = isOverlay,
                 IsDumbWindow = isDumbWindow,
+                IgnoreClosing = ignoreClosing,
             });
             return window;
         }
@@ -463,6 +589,51 @@ namespace Player
             Set(action, "tradeOperation", operation);
             Wire(button);
             return action;
+        }
+
+        /// <summary>A button opening the window of that id</summary>
+        private static Button OpenButton(GameObject parent, string name, UIWindowID id)
+        {
+            var button = Button(parent, name);
+            Set(button.gameObject.AddComponent<UIOpenWindowAction>(), "_windowId", id);
+            Wire(button);
+            return button;
+        }
+
+        /// <summary>A weapon level's trade button under the level's trade status switch, which shows it while the trade is available</summary>
+        private static void WeaponLevelTrade(GameObject window, string name, TradeOperation operation)
+        {
+            var status = Child(window, name + "Status", true).AddComponent<UIWeaponLevelTradeStatusSwitch>();
+            Set(status, "tradeOperation", operation);
+            Set(status, "variants", ShownWhen(typeof(UIDbTradeStatusSwitchVariant), TradeStatus.Available, Trade<UIWeaponLevelTradePromisedAction>(status.gameObject, name, operation).gameObject));
+        }
+
+        /// <summary>A switch's variants as a prefab sets them: the object shown when the switch's value is the one given, hidden otherwise
+        /// (persistent calls of GameObject.SetActive with their argument)</summary>
+        private static Array ShownWhen(Type variantType, object value, GameObject shown)
+        {
+            var variants = Array.CreateInstance(variantType, 2);
+            for (var i = 0; i < variants.Length; i++)
+            {
+                var variant = Activator.CreateInstance(variantType);
+                var onExecuted = new UnityEngine.Events.UnityEvent();
+                Runtime.AddPersistentListener(onExecuted, shown, nameof(GameObject.SetActive), i == 0);
+                Set(variant, "value", value);
+                Set(variant, "condition", i == 0 ? UISwitchCondition.Equal : UISwitchCondition.NotEqual);
+                Set(variant, "onExecuted", onExecuted);
+                variants.SetValue(variant, i);
+            }
+            return variants;
+        }
+
+        /// <summary>The availability shows the object while available (or while unavailable) and hides it otherwise, as the prefab's
+        /// persistent calls of GameObject.SetActive do</summary>
+        private static void Shows(Component availability, GameObject shown, bool whenAvailable = true)
+        {
+            foreach (var (field, active) in new[] { ("onAvailable", whenAvailable), ("onUnavailable", !whenAvailable) })
+            {
+                Runtime.AddPersistentListener((UnityEngine.Events.UnityEvent)Field(availability.GetType(), field).GetValue(availability), shown, nameof(GameObject.SetActive), active);
+            }
         }
 
         private static void CloseButton(GameObject window, UIWindowID id)

@@ -12,7 +12,7 @@ using UnityEngine;
 using Object = System.Object;
 
 namespace Selrolor.Zombicide.Backend {
-	public class BackendCharacterRankUpdatable : ICharacterRankUpdatable {
+	public class BackendCharacterRankUpdatable : ICharacterRankUpdatable, INotifyPropertyChanged {
 		#region fields
 
 		private List<IAbilityLevel> allBaseAbilityLevels;

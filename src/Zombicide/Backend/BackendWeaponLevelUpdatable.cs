@@ -8,7 +8,7 @@ using Selrolor.Zombicide.Backend.Inventories.MutableItems;
 
 namespace Selrolor.Zombicide.Backend
 {
-	public class BackendWeaponLevelUpdatable : IWeaponLevelUpdatable
+	public class BackendWeaponLevelUpdatable : IWeaponLevelUpdatable, INotifyPropertyChanged
 	{
 		private const string PROPERTY_KEY_FOR_RARITY = "rarity";
 		private const string PROPERTY_KEY_FOR_LEVELS = "levels";

@@ -12,7 +12,6 @@ namespace Selrolor.Zombicide.UI {
 
 		public void ShowPart(ITradable tradingItem, TradeOperation? tradeOperation, TradeMode? tradeMode, Action onExchange)
 		{
-			gameObject.SetActive(true);
 			_onExchange = onExchange;
 
 			var total = 0;
@@ -39,7 +38,12 @@ namespace Selrolor.Zombicide.UI {
 					break;
 				}
 			}
-			var exchangePrice = localCurrency.GetExchangePrice(missedCurrency.Id, total);
+			var exchangePrice = missedCurrency != null? localCurrency.GetExchangePrice(missedCurrency.Id, total): null;
+			gameObject.SetActive(exchangePrice != null);
+			if(exchangePrice == null)
+			{
+				return;
+			}
 			var explanationData = new UICurrencyExchangeData(localCurrency, missedCurrency, exchangePrice.Count, total);
 			UIContainer<ICurrency>.InstallInChildren(this, missedCurrency);
 			UIContainer<UICurrencyExchangeData>.InstallInChildren(this, explanationData);

@@ -1,3 +1,4 @@
+using System;
 using Selrolor.Zombicide.Backend.Types;
 using Selrolor.Zombicide.Constants;
 using UnityEngine;
@@ -6,12 +7,17 @@ namespace Selrolor.Zombicide.UI {
 	public class UITradingCheckPopup : MonoBehaviour {
 		#region Methods
 
-		public void ShowPopup()
+		public void ShowPopup(ITradable tradingItem = null, TradeOperation? tradeOperation = null, TradeMode? tradeMode = null, Action onExchange = null)
 		{
 			var instance = UIWindowsManager.Instance;
 			if(instance != null)
 			{
-				instance.Open(UIWindowID.traiding_check);
+				var window = instance.Open(UIWindowID.traiding_check);
+				var softCurrencyPart = window != null? window.GetComponentInChildren<UITradingCheckNotEnoughSoftCurrencyPart>(true): null;
+				if(softCurrencyPart != null)
+				{
+					softCurrencyPart.ShowPart(tradingItem, tradeOperation, tradeMode, onExchange);
+				}
 			}
 		}
 		#endregion Methods

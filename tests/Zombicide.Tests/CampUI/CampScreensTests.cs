@@ -1,7 +1,5 @@
 using System.Linq;
 using Selrolor.Zombicide.Achivements;
-using Selrolor.Zombicide.Backend.Achivements;
-using Selrolor.Zombicide.Backend.Inventories;
 using Selrolor.Zombicide.Backend.Types;
 using Selrolor.Zombicide.UI;
 using Selrolor.Zombicide.UI.Achievements;
@@ -17,55 +15,102 @@ namespace Zombicide.Tests.CampUI
     [Collection("Engine")]
     public class CampScreensTests
     {
-        /// <summary>Clicks the button of that name under the parent (a window, a screen), as a person would</summary>
+        /// <summary>Clicks the button of that name shown under the parent (a window, a screen), as a person would</summary>
         internal static void Click(Component parent, string button)
         {
-            parent.GetComponentsInChildren<Button>(true).Single(b => b.name == button).onClick.Invoke();
+            parent.GetComponentsInChildren<Button>().Single(b => b.name == button).onClick.Invoke();
         }
 
-        /// <summary>Opens the window and runs until its list holds the item's component that matches</summary>
-        internal static T ListItem<T>(UIWindowID window, System.Func<T, bool> match) where T : Component
+        /// <summary>Clicks the camp's button and runs until the window it opens lists the item's component that matches</summary>
+        internal static T ListItem<T>(string campButton, UIWindowID window, System.Func<T, bool> match) where T : Component
         {
-            var list = UIWindowsManager.Instance.Open(window);
+            Click(UIWindowsManager.Instance.GetWindow(UIWindowID.camp), campButton);
+            var list = UIWindowsManager.Instance.GetWindow(window);
             T item = null;
             Runtime.RunUntil(() => (item = list.GetComponentsInChildren<T>().FirstOrDefault(match)) != null, 100);
             return item;
         }
 
+        /// <summary>Opens the survivor's profile from the camp's survivors list (opened unless it is, all of them shown) and returns it</summary>
+        internal static UIWindowComponent Profile(ICharacter survivor)
+        {
+            if (!UIWindowsManager.Instance.IsOpened(UIWindowID.character_list))
+            {
+                Click(UIWindowsManager.Instance.GetWindow(UIWindowID.camp), "SurvivorsButton");
+            }
+            var list = UIWindowsManager.Instance.GetWindow(UIWindowID.character_list);
+            Runtime.RunUntil(() => list.GetComponentsInChildren<_UICharacterListItem>(true).Any(item => item.CharacterListItem?.Character == survivor), 100);
+            Click(list, "AllButton");
+            Runtime.RunFrame();
+            Click(list.GetComponentsInChildren<_UICharacterListItem>().Single(item => item.CharacterListItem.Character == survivor), "SelectButton");
+            Runtime.RunFrame();
+            return UIWindowsManager.Instance.GetWindow(UIWindowID.character_profile);
+        }
+
+        /// <summary>Runs until the camp's currency bar shows the count of the currency ("money", "gold", ...)</summary>
+        internal static void AssertCurrencyBarShows(string currency, int count)
+        {
+            var text = UIWindowsManager.Instance.GetWindow(UIWindowID.currency_bar).transform.Find(currency + "/Count").GetComponent<Text>();
+            Runtime.RunUntil(() => text.text == count.ToString(), 100);
+            Assert.Equal(count.ToString(), text.text);
+        }
+
         [Fact]
-        public void WeaponLevelUpPopupTradesTheWeaponsLevel()
+        public void WeaponLevelUpAdvancesItsAchievementWhoseRewardIsClaimedOnce()
         {
             var data = TestPlayer.Boot();
             var weapon = data.Weapons.Values.First();
             var money = data.Currencies["mn_money"].Count;
-            IBackendInventoryChanges changes = null;
-            data.Inventory.InventoryChanged += c => changes = c;
-            ListItem<UIListItemSelectAction>(UIWindowID.weapon_inventory, item => item.Data?.Data == weapon).GetComponent<Button>().onClick.Invoke();
-
+            var gold = data.Currencies["mn_gold"].Count;
+            var notification = Object.FindObjectOfType<UIAchievementNotificationController>().GetComponent<RectTransform>();
+            ListItem<UIListItemSelectAction>("WorkshopButton", UIWindowID.weapon_inventory, item => item.Data?.Data == weapon).GetComponent<Button>().onClick.Invoke();
             Click(UIWindowsManager.Instance.GetWindow(UIWindowID.weapon_profile), "LevelUpButton");
             var window = UIWindowsManager.Instance.GetWindow(UIWindowID.weapon_level_up);
             var trade = window.GetComponentInChildren<UIDbTradePromisedAction<IWeaponLevel>>(true);
-            IBackendInventoryChanges result = null;
-            trade.OnResolvedEvent.AddListener(() => result = UIDbTradePromisedAction.CurrentResult.Result);
-            Click(window, "LevelUpButton");
-            Runtime.RunUntil(() => result != null, 100);
+            var resolved = false;
+            trade.OnResolvedEvent.AddListener(() => resolved = true);
 
-            Assert.True(UIWindowsManager.Instance.IsOpened(UIWindowID.weapon_level_up));
+            Assert.Equal(200f, notification.anchoredPosition.y);
+            Click(window, "LevelUpButton");
+            Runtime.RunUntil(() => resolved, 100);
+            Runtime.RunFrame();
+
+            // the weapon at its last level: the trade is no longer shown; the achievement of a weapon at level 2 is notified
             Assert.Same(weapon.Level, trade.Data);
-            Assert.NotNull(result);
-            Assert.Same(result, changes);
-            Assert.Equal(money - 150, data.Currencies["mn_money"].Count);
+            Assert.Equal(2, weapon.Level.Number);
+            Assert.False(trade.gameObject.activeInHierarchy);
+            Assert.True(Runtime.RunUntil(() => notification.anchoredPosition.y == 0f, 100));
+            AssertCurrencyBarShows("money", money - 150);
+
+            Click(window, "CloseButton");
+            Click(UIWindowsManager.Instance.GetWindow(UIWindowID.weapon_profile), "CloseButton");
+            Click(UIWindowsManager.Instance.GetWindow(UIWindowID.weapon_inventory), "CloseButton");
+            var achievement = data.Achievements["ac_have_weapon_group"].Achievements[0];
+            var item = ListItem<UIAchievementGroupInstaller>("AchievementsButton", UIWindowID.achievements, group => group.Data == data.Achievements["ac_have_weapon_group"]);
+            Runtime.RunFrame();
+            Assert.Equal("2/2", item.transform.Find("Progress").GetComponent<Text>().text);
+            Click(item, "ClaimButton");
+            Runtime.RunUntil(() => achievement.GetAchievementState().IsReceived, 100);
+
+            // claimed once: the group shows its next achievement, not achieved, without its claim button
+            Assert.True(achievement.GetAchievementState().IsReceived);
+            AssertCurrencyBarShows("gold", gold + 5);
+            Runtime.RunFrame();
+            Assert.Empty(item.GetComponentsInChildren<Button>());
+            Assert.Equal("1/2", item.transform.Find("Progress").GetComponent<Text>().text);
         }
 
         [Fact]
-        public void SurvivorUnlockWithoutFundsOpensTheTradingCheckInstead()
+        public void SurvivorIsUnlockedFromItsProfileOnceItsCardsAreThere_HeldSurvivorHasNoUnlock_BundleIsRefusedByTheStore()
         {
             var data = TestPlayer.Boot();
-            var amy = data.Characters["ch_amy"];
+            var amy = (IBackendCharacter)data.Characters["ch_amy"];
             var changed = false;
             data.Inventory.InventoryChanged += c => changed = true;
-            var window = UIWindowsManager.Instance.Open(UIWindowID.character_profile);
-            UIContainer<ICharacter>.InstallInChildren(window, amy);
+            var window = Profile(data.Characters["ch_doug"]);
+            Assert.DoesNotContain(window.GetComponentsInChildren<Button>(), button => button.name == "UnlockButton");
+            Click(window, "CloseButton");
+            window = Profile(amy);
             var trade = window.GetComponentInChildren<UICharacterUnlockTradePromisedAction>();
             var refused = false;
             trade.OnExecutionNotAllowedEvent.AddListener(() => refused = true);
@@ -73,54 +118,55 @@ namespace Zombicide.Tests.CampUI
             Click(window, "UnlockButton");
             Runtime.RunFrame();
 
+            // without the survivor's cards: the trading check instead, with no exchange for cards
             Assert.True(refused);
             Assert.False(trade.IsExecuted);
             Assert.True(UIWindowsManager.Instance.IsOpened(UIWindowID.traiding_check));
+            Assert.Empty(UIWindowsManager.Instance.GetWindow(UIWindowID.traiding_check).GetComponentsInChildren<UICurrencyExchangePromisedAction>());
             Assert.False(changed);
-            Assert.Equal(0, data.Currencies["cc_amy"].Count);
-        }
 
-        [Fact]
-        public void AchievedGroupIsNotifiedAndItsRewardClaimed()
-        {
-            var data = TestPlayer.Boot();
-            var group = data.Achievements["ac_kill_zombies_group"];
-            var achievement = group.Achievements[0];
-            var notification = Object.FindObjectOfType<UIAchievementNotificationController>();
-            var gold = data.Currencies["mn_gold"].Count;
+            // the bundle of Doug and Amy: the store stand-in does not pay
+            Click(UIWindowsManager.Instance.GetWindow(UIWindowID.traiding_check), "CloseButton");
+            Click(window, "CloseButton");
+            var bundle = UIWindowsManager.Instance.GetWindow(UIWindowID.character_list).GetComponentsInChildren<_UICharacterListItem>().Single(item => item.CharacterListItem.CharactersBundle != null);
+            Click(bundle, "BuyBundleButton");
+            Runtime.RunFrame();
+            Assert.Empty(UnityEngine.Purchasing.StandIn.StoreStandIn.PaidTransactions);
+            Assert.False(amy.IsInInventory);
+            Assert.False(changed);
 
-            achievement.UpdateAchievementProgress(10).Done();
-            var position = notification.GetComponent<RectTransform>();
-            Assert.Equal(200f, position.anchoredPosition.y);
+            data.Currencies["cc_amy"].Add(12).Done();
+            window = Profile(amy);
+            var resolved = false;
+            trade.OnResolvedEvent.AddListener(() => resolved = true);
+            Click(window, "UnlockButton");
+            Runtime.RunUntil(() => resolved, 100);
+            Runtime.RunFrame();
 
-            Runtime.RunUntil(() => position.anchoredPosition.y == 0f, 100);
-
-            Assert.Equal(0f, position.anchoredPosition.y);
-            var window = UIWindowsManager.Instance.Open(UIWindowID.achievements);
-            UIContainer<IBackendAchievement>.InstallInChildren(window, achievement);
-            Click(window, "ClaimButton");
-            Runtime.RunUntil(() => achievement.GetAchievementState().IsReceived, 100);
-            Assert.True(achievement.GetAchievementState().IsReceived);
-            Assert.Equal(gold + 5, data.Currencies["mn_gold"].Count);
+            Assert.True(amy.IsInInventory);
+            Assert.Equal(2, data.Currencies["cc_amy"].Count);
+            Assert.NotNull(amy.Hands.LeftHandWeapon);
+            Assert.False(trade.gameObject.activeInHierarchy);
+            Assert.True(window.transform.Find("Held/Training").gameObject.activeInHierarchy);
         }
 
         [Fact]
         public void GroupAchievedWithoutNotificationIsQueuedUntilOneConnects()
         {
             var data = TestPlayer.Boot();
-            var group = data.Achievements["ac_kill_zombies_group"];
+            var group = data.Achievements["ac_have_weapon_group"];
             var notification = Object.FindObjectOfType<UIAchievementNotificationController>();
             notification.gameObject.SetActive(false);
 
-            group.Achievements[0].UpdateAchievementProgress(10).Done();
             group.Achievements[0].UpdateAchievementProgress(1).Done();
+            group.Achievements[1].UpdateAchievementProgress(1).Done();
 
             Assert.True(ReferenceEquals(group, AchievementNotificationManager.Instance.GetQueuedAchievement()));
             Assert.Null(AchievementNotificationManager.Instance.GetQueuedAchievement());
         }
 
         [Fact]
-        public void QueuedWindowsOpenOneAtATimeWhenNoneIsOpen()
+        public void QueuedWindowsOpenOneAtATimeWhenNoneIsOpen_TheBackKeyClosesTheTopWindow()
         {
             TestPlayer.Boot();
             var manager = UIWindowsManager.Instance;
@@ -136,6 +182,11 @@ namespace Zombicide.Tests.CampUI
             Runtime.RunFrame();
 
             Assert.False(manager.IsOpened(UIWindowID.new_game));
+            Assert.True(manager.IsOpened(UIWindowID.settings));
+            Click(manager.GetWindow(UIWindowID.settings), "CreditsButton");
+            Runtime.PressKey(KeyCode.Escape);
+            Runtime.RunFrame();
+            Assert.False(manager.IsOpened(UIWindowID.credits));
             Assert.True(manager.IsOpened(UIWindowID.settings));
         }
     }

@@ -39,6 +39,7 @@ namespace Zombicide.Tests.CampUI
             Assert.Equal(2, mission.StaticInfo.CharactersCount);
             Assert.Equal(new[] { data.Characters["ch_doug"] }, data.Team.Members);
             Assert.False(start.IsAvailable);
+            Assert.False(start.transform.Find("Start").gameObject.activeSelf);
         }
 
         [Fact]
@@ -67,6 +68,9 @@ namespace Zombicide.Tests.CampUI
 
             Assert.Equal(new[] { amy }, data.Team.Members);
             Assert.Equal(new object[] { "ch_amy" }, (IEnumerable<object>)stored["team"]);
+            // the team's list follows: it shows Amy in Doug's place
+            Runtime.RunUntil(() => window.Find("Team/List").GetComponentInChildren<_UICharacter>().Character == amy, 100);
+            Assert.Same(amy, window.Find("Team/List").GetComponentInChildren<_UICharacter>().Character);
         }
     }
 }

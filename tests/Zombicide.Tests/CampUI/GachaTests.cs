@@ -18,7 +18,7 @@ namespace Zombicide.Tests.CampUI
             var data = TestPlayer.Boot();
             var gacha = data.Gachas["gc_bronze"];
             var gachas = data.Currencies["mn_gachas"].Count;
-            var open = CampScreensTests.ListItem<UICharactersGachaRewardsOpenAction>(UIWindowID.character_gacha_list, item => item.Data == gacha);
+            var open = CampScreensTests.ListItem<UICharactersGachaRewardsOpenAction>("GachasButton", UIWindowID.character_gacha_list, item => item.Data == gacha);
             var window = UIWindowsManager.Instance.GetWindow(UIWindowID.character_gacha_reward);
             var trade = window.GetComponent<UIGachaBuyTradePromisedAction>();
             IBackendInventoryChanges result = null;

@@ -23,7 +23,8 @@ namespace Zombicide.Tests.CampUI
             data.Hospital.AddPatients(new[] { new KeyValuePair<ICharacter, int>(doug, 2) }).Then(() => { admitted = true; }).Done();
             Runtime.RunUntil(() => admitted, 100);
             var gold = data.Currencies["mn_gold"].Count;
-            var window = UIWindowsManager.Instance.Open(UIWindowID.hospital);
+            CampScreensTests.Click(UIWindowsManager.Instance.GetWindow(UIWindowID.camp), "HospitalButton");
+            var window = UIWindowsManager.Instance.GetWindow(UIWindowID.hospital);
             Runtime.RunFrame();
             var trade = window.transform.Find("InstantHeal").GetComponentInChildren<UIHospitalInstantHealTradePromisedAction>();
             IBackendInventoryChanges result = null;
@@ -51,7 +52,8 @@ namespace Zombicide.Tests.CampUI
             Runtime.RunUntil(() => admitted, 100);
             var doug = data.Hospital.Patients[0];
             var amy = data.Hospital.Patients[1];
-            var window = UIWindowsManager.Instance.Open(UIWindowID.hospital);
+            CampScreensTests.Click(UIWindowsManager.Instance.GetWindow(UIWindowID.camp), "HospitalButton");
+            var window = UIWindowsManager.Instance.GetWindow(UIWindowID.hospital);
             var waitingList = window.transform.Find("WaitingPatients/List");
             Runtime.RunUntil(() => waitingList.childCount == 1, 100);
             var healing = window.transform.Find("Slots/List").GetComponentsInChildren<UIHospitalInstantHealTradePromisedAction>();

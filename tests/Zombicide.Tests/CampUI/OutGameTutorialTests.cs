@@ -22,6 +22,10 @@ namespace Zombicide.Tests.CampUI
             var data = TestPlayer.Boot(folder, firstStart: true);
             var overlay = Object.FindObjectOfType<UITutorialLayerOverlay>().GetComponent<Image>();
             var camp = UIWindowsManager.Instance.GetWindow(UIWindowID.camp);
+            // the day's reward shown over the camp at the start is collected first
+            Runtime.RunUntil(() => UIWindowsManager.Instance.IsOpened(UIWindowID.daily_rewards), 100);
+            Runtime.RunFrame();
+            CampScreensTests.Click(UIWindowsManager.Instance.GetWindow(UIWindowID.daily_rewards), "CollectButton");
             Runtime.RunFrame();
             var shownBeforeTheMission = overlay.enabled;
 

@@ -9,19 +9,28 @@ namespace Zombicide.Tests.CampUI
     public class ScavengeTests
     {
         [Fact]
-        public void ScavengeDifficultyButtonSetsTheDifficultyOnceTheCityHallUnlocksIt()
+        public void ScavengeDifficultyButtonSetsTheDifficultyOnceTheCityHallIsLevelledUpFromItsProfile()
         {
             var data = TestPlayer.Boot();
             var scavenge = data.Scavenge;
             var changed = 0;
             scavenge.PropertyChanged += (s, e) => changed++;
-            var window = UIWindowsManager.Instance.Open(UIWindowID.scavenge_list);
+            var camp = UIWindowsManager.Instance.GetWindow(UIWindowID.camp);
+            CampScreensTests.Click(camp, "ScavengeButton");
+            var window = UIWindowsManager.Instance.GetWindow(UIWindowID.scavenge_list);
             Runtime.RunFrame();
 
             CampScreensTests.Click(window, "hardButton");
             Runtime.RunFrame();
             var lockedDifficulty = scavenge.Difficulty;
-            data.Inventory.DirectModification.AddToInventory("bl_city_hall_2").Done();
+            CampScreensTests.Click(window, "CloseButton");
+            CampScreensTests.Click(camp, "city_hallButton");
+            var cityHall = UIWindowsManager.Instance.GetWindow(UIWindowID.building_profile);
+            CampScreensTests.Click(cityHall, "LevelUpButton");
+            Runtime.RunUntil(() => data.Buildings["bu_city_hall"].Level.Number == 2, 100);
+            CampScreensTests.Click(cityHall, "CloseButton");
+            CampScreensTests.Click(camp, "ScavengeButton");
+            Runtime.RunFrame();
             CampScreensTests.Click(window, "hardButton");
             Runtime.RunUntil(() => changed > 0, 100);
 

@@ -1,4 +1,3 @@
-using Selrolor.Zombicide.Backend.Types;
 using Selrolor.Zombicide.UI;
 using Selrolor.Zombicide.UI.Characters.Levels;
 using UnityEngine.StandIn;
@@ -10,33 +9,31 @@ namespace Zombicide.Tests.CampUI
     public class TradingCheckExchangeTests
     {
         [Fact]
-        public void MissingMoneyIsExchangedForGoldThenTheLevelUpIsAllowed()
+        public void MissingMoneyIsExchangedForGoldThenTheLevelUpResumes()
         {
             var data = TestPlayer.Boot();
             var doug = data.Characters["ch_doug"];
             data.Inventory.DirectModification.RemoveFromInventory("mn_money", 900).Done();
             var gold = data.Currencies["mn_gold"].Count;
-            var trainingGround = UICampManager.Instance.TrainingGround;
-            UIContainer<ICharacterLevel>.InstallInChildren(trainingGround, doug.Level);
-            var level = trainingGround.GetComponentInChildren<UICharacterLevelTradePromisedAction>();
+            var window = CampScreensTests.Profile(doug);
+            var level = window.GetComponentInChildren<UICharacterLevelTradePromisedAction>();
             var refused = false;
             level.OnExecutionNotAllowedEvent.AddListener(() => refused = true);
+            var resolved = false;
+            level.OnResolvedEvent.AddListener(() => resolved = true);
 
-            CampScreensTests.Click(trainingGround, "LevelUpButton");
+            CampScreensTests.Click(window, "LevelUpButton");
             var check = UIWindowsManager.Instance.GetWindow(UIWindowID.traiding_check);
-            var part = check.GetComponentInChildren<UITradingCheckNotEnoughSoftCurrencyPart>(true);
-            part.ShowPart((ITradable)doug.Level, level.TradeOperation, level.TradeMode, null);
-            var exchange = part.GetComponentInChildren<UICurrencyExchangePromisedAction>();
-            var exchanged = false;
-            exchange.OnResolvedEvent.AddListener(() => exchanged = true);
-            CampScreensTests.Click(check, "ExchangeButton");
-            Runtime.RunUntil(() => exchanged, 100);
-
             Assert.True(refused);
             Assert.True(UIWindowsManager.Instance.IsOpened(UIWindowID.traiding_check));
-            Assert.Equal(200, data.Currencies["mn_money"].Count);
-            Assert.Equal(gold - 1, data.Currencies["mn_gold"].Count);
-            Assert.True(((IUpdatable)doug.Level).GetUpdatePossibilityState(level.TradeMode).IsFundsAvailable);
+            CampScreensTests.Click(check, "ExchangeButton");
+            Runtime.RunUntil(() => resolved, 100);
+
+            // 100 money were missing: 1 gold buys them, then the level up pays its 200
+            Assert.False(UIWindowsManager.Instance.IsOpened(UIWindowID.traiding_check));
+            Assert.Equal(2, doug.Level.Number);
+            Assert.Equal(0, data.Currencies["mn_money"].Count);
+            CampScreensTests.AssertCurrencyBarShows("gold", gold - 1);
         }
     }
 }

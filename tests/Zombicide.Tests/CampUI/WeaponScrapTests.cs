@@ -21,7 +21,7 @@ namespace Zombicide.Tests.CampUI
             var money = data.Currencies["mn_money"].Count;
             IBackendInventoryChanges changes = null;
             data.Inventory.InventoryChanged += c => changes = c;
-            CampScreensTests.ListItem<UIListItemSelectAction>(UIWindowID.weapon_inventory, item => item.Data?.Data == weapon).GetComponent<Button>().onClick.Invoke();
+            CampScreensTests.ListItem<UIListItemSelectAction>("WorkshopButton", UIWindowID.weapon_inventory, item => item.Data?.Data == weapon).GetComponent<Button>().onClick.Invoke();
 
             CampScreensTests.Click(UIWindowsManager.Instance.GetWindow(UIWindowID.weapon_profile), "ScrapButton");
             var window = UIWindowsManager.Instance.GetWindow(UIWindowID.trading_scrap_weapon_confirm);

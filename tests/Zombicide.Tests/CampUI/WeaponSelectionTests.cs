@@ -1,9 +1,7 @@
 using System.Linq;
-using Selrolor.Zombicide;
 using Selrolor.Zombicide.Backend.Characters;
 using Selrolor.Zombicide.UI;
 using Selrolor.Zombicide.UI.Lists;
-using Selrolor.Zombicide.UI.Weapons;
 using UnityEngine.StandIn;
 using Xunit;
 
@@ -13,7 +11,7 @@ namespace Zombicide.Tests.CampUI
     public class WeaponSelectionTests
     {
         [Fact]
-        public void WeaponSelectionListsTheWeaponsHeldWhoseItemPutsItsWeaponInTheHand()
+        public void ProfileHandSlotShowsTheWeaponsHeldWhoseItemPutsItsWeaponInTheHand()
         {
             var data = TestPlayer.Boot();
             var doug = data.Characters["ch_doug"];
@@ -23,8 +21,7 @@ namespace Zombicide.Tests.CampUI
             var resolved = false;
             command.OnResolvedEvent.AddListener(() => resolved = true);
 
-            // as the survivor profile's hand slot shows the selection
-            window.GetComponent<UIWeaponSelection>().Show(Hand.Right, doug);
+            CampScreensTests.Click(CampScreensTests.Profile(doug), "RightHandButton");
             Runtime.RunUntil(() => window.GetComponentsInChildren<UIListItemSelectAction>().Length == 1, 100);
             var item = window.GetComponentInChildren<UIListItemSelectAction>();
             Assert.Same(pistol, item.Data.Data);

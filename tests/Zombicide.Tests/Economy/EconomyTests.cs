@@ -1,9 +1,13 @@
 using System.Linq;
-using Selrolor.Zombicide.Backend.Characters;
+using Selrolor.Zombicide.Backend;
 using Selrolor.Zombicide.Backend.Inventories;
 using Selrolor.Zombicide.Backend.Types;
+using Selrolor.Zombicide.Tools;
+using Selrolor.Zombicide.UI;
 using UnityEngine.Purchasing.StandIn;
+using UnityEngine.StandIn;
 using Xunit;
+using Zombicide.Tests.CampUI;
 using static Zombicide.Tests.Economy.Backend;
 
 namespace Zombicide.Tests.Economy
@@ -35,47 +39,6 @@ namespace Zombicide.Tests.Economy
             data.IAP.PurchaseProduct("com.selrolor.zombicide.bundle_doug_amy", false);
             Assert.Empty(StoreStandIn.PaidTransactions);
             Assert.Equal(gold, data.Currencies["mn_gold"].Count);
-        }
-
-        [Fact]
-        public void J15_LevelAndRankUpPayTheirPricesAndAreKept()
-        {
-            var data = TestPlayer.Boot(folder);
-            var doug = data.Characters["ch_doug"];
-            Await(((ICharacterLevelUpdatable)doug.Level).Update());
-            Await(((ICharacterRankUpdatable)doug.Rank).Update());
-
-            data = TestPlayer.Boot(folder);
-            Assert.Equal(1, Count(data, "cl_doug_2"));
-            Assert.Equal("cl_doug_2", ((ICharacterLevelUpdatable)data.Characters["ch_doug"].Level).CurrentUpdate.Id);
-            Assert.Equal(1, Count(data, "cr_doug_2"));
-            Assert.Equal(1000 - 200, data.Currencies["mn_money"].Count);
-            Assert.Equal(50 - 5, data.Currencies["mn_gold"].Count);
-        }
-
-        [Fact]
-        public void J16_WeaponIsEquippedUpgradedAndScrapped_TeamIsDefined()
-        {
-            var data = TestPlayer.Boot(folder);
-            var doug = data.Characters["ch_doug"];
-            IWeapon pistol = data.Weapons.Values.Single();
-            Await(((IBackendCharacterHands)doug.Hands).LeftHand.SetItem(pistol));
-            Await(((IWeaponLevelUpdatable)pistol.Level).Update());
-            data.Team.DefineMissionTeam(data.Missions["ms_story_1_1_1"]);
-            Await(data.Team.UpdateMembers());
-
-            data = TestPlayer.Boot(folder);
-            doug = data.Characters["ch_doug"];
-            Assert.Equal(new[] { "ch_doug" }, data.Team.Members.Select(member => member.Id));
-            Assert.Equal(1, Count(data, "wl_pistol_2"));
-            Assert.Equal(1000 - 150, data.Currencies["mn_money"].Count);
-            Assert.Same(data.Weapons.Values.Single(), ((ICharacterWeapon)doug.Hands.LeftHandWeapon).Weapon);
-
-            Await(((IWeaponLevelUpdatable)data.Weapons.Values.Single().Level).Sell());
-            data = TestPlayer.Boot(folder);
-            Assert.Equal(1000 - 150 + 60, data.Currencies["mn_money"].Count);
-            Assert.Equal(0, Count(data, "wl_pistol_2"));
-            Assert.Empty(data.Weapons.Values);
         }
 
         [Fact]
@@ -146,8 +109,8 @@ namespace Zombicide.Tests.Economy
         public void J22_AchievementProgressIsKeptAndItsRewardClaimedOnce()
         {
             var data = TestPlayer.Boot(folder);
-            var achievement = data.Achievements.Values.SelectMany(group => group.Achievements).First(item => item.Id == "ac_kill_zombies_1");
-            Await(achievement.UpdateAchievementProgress(10));
+            var achievement = data.Achievements.Values.SelectMany(group => group.Achievements).First(item => item.Id == "ac_have_weapon_1");
+            Await(achievement.UpdateAchievementProgress(1));
             Await(achievement.ClaimAchievementReward());
             Refused(achievement.ClaimAchievementReward());
 
@@ -171,7 +134,7 @@ namespace Zombicide.Tests.Economy
         }
 
         [Fact]
-        public void J25_AutoSaveTutorialAndWipe()
+        public void J25_AutoSaveTutorial_TheSettingsWipeAllSavedData()
         {
             var data = TestPlayer.Boot(folder);
             Await(data.AutoSave.SaveData(new byte[] { 1, 2, 3 }));
@@ -182,9 +145,14 @@ namespace Zombicide.Tests.Economy
             Assert.Equal(Selrolor.Zombicide.Backend.Tutorials.BackendTutorialStepStates.Finished, data.Tutorial.GetStepState("step_1"));
             Await(data.AutoSave.RemoveData());
             Await(data.Currencies["mn_gold"].Add(5));
-            new Selrolor.Zombicide.Backend.UI.ClearAllBackendDataAction().Execute();
 
+            // the camp's settings wipe the saved data once confirmed: the project restarts, its loading runs on the wiped data
             data = TestPlayer.Boot(folder);
+            CampScreensTests.Click(UIWindowsManager.Instance.GetWindow(UIWindowID.camp), "SettingsButton");
+            CampScreensTests.Click(UIWindowsManager.Instance.GetWindow(UIWindowID.settings), "ResetDataButton");
+            CampScreensTests.Click(UIWindowsManager.Instance.GetWindow(UIWindowID.confirm_reset_data), "ConfirmButton");
+            Assert.True(Runtime.RunUntil(() => Singleton<BackendManager>.Instance.IsInitialized && Singleton<BackendManager>.Instance.Data != data, 1000));
+            data = Singleton<BackendManager>.Instance.Data;
             Assert.Null(data.AutoSave.ReadData());
             Assert.Equal(50, data.Currencies["mn_gold"].Count);
         }

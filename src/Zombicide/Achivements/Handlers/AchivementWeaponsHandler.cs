@@ -1,8 +1,8 @@
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 using Selrolor.Zombicide.Backend;
 using Selrolor.Zombicide.Backend.Achivements;
-using Selrolor.Zombicide.Backend.Inventories;
 using Selrolor.Zombicide.Backend.Inventories.Achievements;
 using Selrolor.Zombicide.Backend.Types;
 using Selrolor.Zombicide.Backend.Weapons;
@@ -17,7 +17,7 @@ namespace Selrolor.Zombicide.Achivements.Handlers
     /// </summary>
     public class AchivementWeaponsHandler : AchivementHandler
     {
-        private IBackendInventory inventory;
+        private IBackendWeaponsCatalog weapons;
 
         private static bool IsRelated(string relationId)
         {
@@ -106,7 +106,7 @@ namespace Selrolor.Zombicide.Achivements.Handlers
             }
         }
 
-        private void OnInventoryChanged(IBackendInventoryChanges changes)
+        private void OnWeaponsChanged(object sender, PropertyChangedEventArgs e)
         {
             this.UpdateAchievementsProgress();
         }
@@ -116,10 +116,10 @@ namespace Selrolor.Zombicide.Achivements.Handlers
             base.Initialize();
 
             BackendManager backendManager = Singleton<BackendManager>.Instance;
-            if (this.inventory == null && backendManager != null && backendManager.Data != null && backendManager.Data.Inventory != null)
+            if (this.weapons == null && backendManager != null && backendManager.Data != null && backendManager.Data.Weapons != null)
             {
-                this.inventory = backendManager.Data.Inventory;
-                this.inventory.InventoryChanged += this.OnInventoryChanged;
+                this.weapons = backendManager.Data.Weapons;
+                this.weapons.PropertyChanged += this.OnWeaponsChanged;
             }
 
             this.UpdateAchievementsProgress();
@@ -129,10 +129,10 @@ namespace Selrolor.Zombicide.Achivements.Handlers
         {
             base.Dispose();
 
-            if (this.inventory != null)
+            if (this.weapons != null)
             {
-                this.inventory.InventoryChanged -= this.OnInventoryChanged;
-                this.inventory = null;
+                this.weapons.PropertyChanged -= this.OnWeaponsChanged;
+                this.weapons = null;
             }
         }
 

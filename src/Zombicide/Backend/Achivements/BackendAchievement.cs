@@ -12,7 +12,7 @@ using ConstantsAchievements = Selrolor.Zombicide.Constants.ConstantsAchievements
 
 namespace Selrolor.Zombicide.Backend.Achivements
 {
-	public class BackendAchievement : BackendEntity, IBackendAchievement
+	public class BackendAchievement : BackendEntity, IBackendAchievement, INotifyPropertyChanged
 	{
 	    private const string PROPERTY_KEY_FOR_FIRST_RELATION_ID = "first_relation";
 	    private const string PROPERTY_KEY_FOR_SECOND_RELATION_ID = "second_relation";

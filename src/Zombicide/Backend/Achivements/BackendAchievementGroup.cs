@@ -13,7 +13,7 @@ using ConstantsAchievements = Selrolor.Zombicide.Constants.ConstantsAchievements
 
 namespace Selrolor.Zombicide.Backend.Achivements
 {
-    public class BackendAchievementGroup : IBackendAchievementGroup
+    public class BackendAchievementGroup : IBackendAchievementGroup, INotifyPropertyChanged
     {
         private const string GROUP_ID_FORMAT = "{0}_{1}_group";
         

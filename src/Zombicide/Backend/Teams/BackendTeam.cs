@@ -13,6 +13,7 @@ namespace Selrolor.Zombicide.Backend.Teams
     /// <summary>
     /// The team of survivors sent on missions, kept in the local storage (property "team": the survivors' ids).
     /// A mission's team has as many survivors held as the mission asks (at least one), its required survivor first.
+    /// A change makes a new list of members, so the views installed with the former one see the change.
     /// </summary>
     public class BackendTeam : IBackendTeam
     {
@@ -24,7 +25,7 @@ namespace Selrolor.Zombicide.Backend.Teams
 
         private readonly IBackendCharactersCatalog characters;
 
-        private readonly List<ICharacter> members = new List<ICharacter>();
+        private List<ICharacter> members = new List<ICharacter>();
 
         private readonly List<ICharacter> requredMembers = new List<ICharacter>();
 
@@ -74,8 +75,7 @@ namespace Selrolor.Zombicide.Backend.Teams
                 team.AddRange(characters.Values.Where(character => IsHeld(character) && IsPlayable(character) && !team.Contains(character)));
             }
 
-            members.Clear();
-            members.AddRange(team.Take(count));
+            members = team.Take(count).ToList();
             NotifyPropertyChanged();
         }
 
@@ -90,6 +90,7 @@ namespace Selrolor.Zombicide.Backend.Teams
                 return;
             }
 
+            members = new List<ICharacter>(members);
             int toIndex = members.IndexOf(toCharacter);
             if (toIndex >= 0)
             {
@@ -128,7 +129,7 @@ namespace Selrolor.Zombicide.Backend.Teams
         public IPromise Initialize()
         {
             IsInitialized = false;
-            members.Clear();
+            members = new List<ICharacter>();
             requredMembers.Clear();
 
             if (storage == null || characters == null)

@@ -43,7 +43,7 @@ namespace Selrolor.Zombicide.UI.DB
 
                 if (TradingCheckPopup != null)
                 {
-                    TradingCheckPopup.ShowPopup();
+                    TradingCheckPopup.ShowPopup(Exchengable);
                 }
 
                 return;

@@ -90,7 +90,7 @@ namespace Selrolor.Zombicide.UI.DB.Trading
 					}
 				if (TradingCheckPopup != null)
 					{
-					TradingCheckPopup.ShowPopup();
+					TradingCheckPopup.ShowPopup(Data as ITradable, TradeOperation, TradeMode, Execute);
 					}
 				}
 			}
