@@ -103,7 +103,8 @@ namespace Zombicide.Tests.CampUI
         [Fact]
         public void SurvivorIsUnlockedFromItsProfileOnceItsCardsAreThere_HeldSurvivorHasNoUnlock_BundleIsRefusedByTheStore()
         {
-            var data = TestPlayer.Boot();
+            var folder = TestPlayer.NewDataFolder();
+            var data = TestPlayer.Boot(folder);
             var amy = (IBackendCharacter)data.Characters["ch_amy"];
             var changed = false;
             data.Inventory.InventoryChanged += c => changed = true;
@@ -148,6 +149,7 @@ namespace Zombicide.Tests.CampUI
             Assert.NotNull(amy.Hands.LeftHandWeapon);
             Assert.False(trade.gameObject.activeInHierarchy);
             Assert.True(window.transform.Find("Held/Training").gameObject.activeInHierarchy);
+            Assert.True(((IBackendCharacter)TestPlayer.Boot(folder).Characters["ch_amy"]).IsInInventory);
         }
 
         [Fact]

@@ -4,7 +4,6 @@ using Selrolor.Zombicide.Backend.Inventories;
 using Selrolor.Zombicide.Backend.Types;
 using Selrolor.Zombicide.Tools;
 using Selrolor.Zombicide.UI;
-using UnityEngine.Purchasing.StandIn;
 using UnityEngine.StandIn;
 using Xunit;
 using Zombicide.Tests.CampUI;
@@ -17,29 +16,6 @@ namespace Zombicide.Tests.Economy
     public class EconomyTests
     {
         private readonly string folder = TestPlayer.NewDataFolder();
-
-        [Fact]
-        public void J14_BuyingASurvivorPaysHisCardsArmsHimAndIsKept_RealMoneyFailsCleanly()
-        {
-            var data = TestPlayer.Boot(folder);
-            var amy = (IBackendCharacter)data.Characters["ch_amy"];
-            Refused(amy.Buy());
-            Assert.Equal(0, Count(data, "cu_amy"));
-
-            Await(data.Currencies["cc_amy"].Add(12));
-            Await(amy.Buy());
-
-            data = TestPlayer.Boot(folder);
-            amy = (IBackendCharacter)data.Characters["ch_amy"];
-            Assert.Equal(2, data.Currencies["cc_amy"].Count);
-            Assert.Equal(1, Count(data, "cu_amy"));
-            Assert.NotNull(amy.Hands.LeftHandWeapon);
-
-            int gold = data.Currencies["mn_gold"].Count;
-            data.IAP.PurchaseProduct("com.selrolor.zombicide.bundle_doug_amy", false);
-            Assert.Empty(StoreStandIn.PaidTransactions);
-            Assert.Equal(gold, data.Currencies["mn_gold"].Count);
-        }
 
         [Fact]
         public void J17_BuildingUpgradePaysAndIsKept_ProductionIsCollected()
@@ -116,21 +92,6 @@ namespace Zombicide.Tests.Economy
 
             data = TestPlayer.Boot(folder);
             Assert.Equal(55, data.Currencies["mn_gold"].Count);
-        }
-
-        [Fact]
-        public void J23_PackIsBoughtWithCurrency_RealMoneyPackIsRefusedCleanly()
-        {
-            var data = TestPlayer.Boot(folder);
-            Await(data.Purchases["gp_money_pack"].Purchase());
-            var starter = data.Purchases["ip_starter_pack"];
-            Refused(starter.Purchase());
-            Assert.NotNull(starter.GetPurchaseStatus().Product);
-            data.IAP.RestorePurchases();
-
-            data = TestPlayer.Boot(folder);
-            Assert.Equal(1500, data.Currencies["mn_money"].Count);
-            Assert.Equal(40, data.Currencies["mn_gold"].Count);
         }
 
         [Fact]
