@@ -23,25 +23,34 @@ namespace Zombicide.Tests.Board
         public static readonly List<string> Errors = new List<string>();
 
         /// <summary>Boots to the camp (in that data folder, else a new one) and loads that mission (else the first story mission) as the camp does (ProjectLoader.LoadSceneAsync, its id bound into the setuper), after <paramref name="inCamp"/> has run in the camp, until the board is set up and its scene ready</summary>
-        public static BoardGameSetuper Load(string folder = null, System.Action<BackendData> inCamp = null, string missionId = null)
+        public static BoardGameSetuper Load(string folder = null, System.Action<BackendData> inCamp = null, string missionId = null, bool firstStart = false)
         {
-            var data = TestPlayer.Boot(folder);
-            inCamp?.Invoke(data);
             Errors.Clear();
             Application.logMessageReceived += Collect;
-            var mission = missionId ?? ((IId)data.Chapters.GetChaptersOfType(ConstantsChapters.Group.story).First().Missions.First()).Id;
-            GamePlayer.ProjectLoader.LoadSceneAsync("BoardGameScene", LoadSceneMode.Single, container =>
+            if (firstStart)
             {
-                container.BindInstance(mission).WhenInjectedInto<BoardGameSetuper>();
-            });
+                // a new player's start loads the first story mission by itself
+                TestPlayer.Boot(folder, firstStart: true);
+            }
+            else
+            {
+                var data = TestPlayer.Boot(folder);
+                inCamp?.Invoke(data);
+                Errors.Clear();
+                var mission = missionId ?? ((IId)data.Chapters.GetChaptersOfType(ConstantsChapters.Group.story).First().Missions.First()).Id;
+                GamePlayer.ProjectLoader.LoadSceneAsync("BoardGameScene", LoadSceneMode.Single, container =>
+                {
+                    container.BindInstance(mission).WhenInjectedInto<BoardGameSetuper>();
+                });
+            }
             Runtime.RunUntil(() => Object.FindObjectOfType<BoardGameSetuper>() != null && Object.FindObjectOfType<BoardGameSetuper>().IsSetUp && UIWindowsManager.Instance.IsInitialized, 200);
             return Object.FindObjectOfType<BoardGameSetuper>();
         }
 
         /// <summary>Loads the board (see Load) and runs until the player's turn shows the selected survivor's actions</summary>
-        public static BoardGameController Play(string folder = null, System.Action<BackendData> inCamp = null, string missionId = null)
+        public static BoardGameController Play(string folder = null, System.Action<BackendData> inCamp = null, string missionId = null, bool firstStart = false)
         {
-            Load(folder, inCamp, missionId);
+            Load(folder, inCamp, missionId, firstStart);
             Runtime.RunUntil(() => OnBoardUIManager.Instance.ShownActions.Count > 0, 300);
             return BoardGameController.Instance;
         }

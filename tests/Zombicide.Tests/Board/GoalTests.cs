@@ -23,7 +23,7 @@ namespace Zombicide.Tests.Board
         public void ReachingTheExitWinsAndTheResultScreenPassesTheMissionIntoTheCamp()
         {
             var folder = TestPlayer.NewDataFolder();
-            var game = BoardGame.Play(folder);
+            var game = BoardGame.Play(folder, firstStart: true);
             var survivor = game.BoardPlayerTurn.CurrentCharacter;
             var exit = Object.FindObjectOfType<ExitSetter>().GetAssignedToken().GetZone();
             var data = Singleton<BackendManager>.Instance.Data;

@@ -18,7 +18,7 @@ namespace Zombicide.Tests.Board
         public void AllSurvivorsDeadEndsTheGameAndTheResultScreenFailsTheMissionPassIntoTheCamp()
         {
             var folder = TestPlayer.NewDataFolder();
-            BoardGame.Load(folder);
+            BoardGame.Load(folder, firstStart: true);
             var game = BoardGameController.Instance;
             for (int turn = 0; turn < 10 && game.GameTurn != GameTurn.GameOver; turn++)
             {
