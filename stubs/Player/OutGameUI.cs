@@ -52,7 +52,6 @@ namespace Player
         public const string TUTORIAL_STEPS_OUT_GAME = "Tutorial/TutorialStepsOutGame";
         public const string CAMP_SETTINGS_TARGET = "camp_settings";
 
-        /// <summary>Builds the out-game user interface in the scene being built</summary>
         public static void Build()
         {
             var canvas = new GameObject("UICanvas", typeof(RectTransform));
@@ -124,8 +123,7 @@ namespace Player
             var campSettings = OpenButton(camp, "SettingsButton", UIWindowID.settings);
             Set(campSettings.gameObject.AddComponent<UITutorialTargetStatic>(), "id", CAMP_SETTINGS_TARGET);
 
-            // the currency bar and the player bar, over the camp and its windows: a counter a currency, installed by its id,
-            // counting to the currency's count as it changes; the player's name
+            // the currency bar and the player bar, over the camp and its windows
             var currencyBar = Window(group, UIWindowID.currency_bar, startsAsOpen: true, isFullScreen: false, isDumbWindow: true, ignoreClosing: true);
             foreach (var currency in new[] { ConstantsCurrencies.Currency.money, ConstantsCurrencies.Currency.gold, ConstantsCurrencies.Currency.food, ConstantsCurrencies.Currency.gachas })
             {
@@ -163,8 +161,7 @@ namespace Player
             Wire(buy);
             CloseButton(promopack, UIWindowID.promopack);
 
-            // the trading check: its part for a missing soft currency offers the exchange of gold for it; the exchange made closes
-            // the check and resumes the trade it stopped
+            // the trading check: its part for a missing soft currency offers the exchange of gold for it, then resumes the trade
             var tradingCheck = Window(group, UIWindowID.traiding_check);
             var softCurrencyPart = Child(tradingCheck, "NotEnoughSoftCurrency", true);
             softCurrencyPart.SetActive(false);
@@ -178,9 +175,7 @@ namespace Player
             Runtime.AddPersistentListener(exchangeAction.OnResolvedEvent, part, nameof(part.RestoreBreakedPromisedAction));
             CloseButton(tradingCheck, UIWindowID.traiding_check);
 
-            // the survivors: installed with the playable survivors and the bundles, the survivors held shown until the All button shows
-            // them all; an item a survivor whose button installs it in the training ground and opens its profile, or a bundle whose
-            // button buys it in the store
+            // the survivors: those held shown until the All button shows them all; an item a survivor, or a bundle bought in the store
             var characterList = Window(group, UIWindowID.character_list);
             characterList.AddComponent<UICharacterListPopupInstaller>();
             var charactersList = Child(characterList, "List", true);
@@ -202,9 +197,7 @@ namespace Player
             ListView(charactersList, charactersController, characterItem);
             CloseButton(characterList, UIWindowID.character_list);
 
-            // a survivor's profile, the camp's training ground (the survivors' list installs the survivor in it): its unlock (bought
-            // with the survivor's cards) shown while the survivor can be bought; for a survivor held, its level up and rank up shown
-            // while possible and its hands' slots, which show the weapon selection for their hand
+            // a survivor's profile, the camp's training ground: its unlock (with the survivor's cards), or for a survivor held its level up, rank up and hands
             var characterProfile = Window(group, UIWindowID.character_profile);
             characterProfile.AddComponent<Selrolor.Zombicide.UI.Characters._UICharacterInstaller>();
             Set(campManager, "_trainingGround", characterProfile.transform);
@@ -235,8 +228,7 @@ namespace Player
             WeaponLevelTrade(weaponLevelUp, "LevelUpButton", TradeOperation.Update);
             CloseButton(weaponLevelUp, UIWindowID.weapon_level_up);
 
-            // a survivor's weapon selection for a hand: installed with the weapons held, an item a weapon whose selection
-            // puts it in the hand by the selection's command
+            // a survivor's weapon selection for a hand: selecting an item puts the weapon in the hand (the selection's command)
             var weaponSelection = Window(group, UIWindowID.character_weapon_selection);
             weaponSelection.AddComponent<UIWeaponsInventoryListInstaller>();
             var selection = weaponSelection.AddComponent<UIWeaponSelection>();
@@ -248,8 +240,7 @@ namespace Player
             ListView(Child(weaponSelection, "List", true), selection, weaponItem);
             CloseButton(weaponSelection, UIWindowID.character_weapon_selection);
 
-            // the weapons inventory: installed with the weapons shown, an item a weapon whose selection opens its profile,
-            // whose buttons open the weapon's level up and scrap popups
+            // the weapons inventory: selecting an item opens the weapon's profile, whose buttons open its level up and scrap popups
             var weaponInventory = Window(group, UIWindowID.weapon_inventory);
             weaponInventory.AddComponent<UIWeaponsInventoryListInstaller>();
             var inventoryList = Child(weaponInventory, "List", true);
@@ -291,8 +282,7 @@ namespace Player
             Child(gachaReward, "SumUp", true).AddComponent<UICharactersGachaOpenRewardsSumUpEffect>();
             CloseButton(gachaReward, UIWindowID.character_gacha_reward);
 
-            // a building's profile: installed with the building, which hands its level down; its refill button collects what the
-            // building produced, its level up (shown while available) buys the building's next level
+            // a building's profile (its installer hands the building's level down): its refill collects the production, its level up buys the next level
             var buildingProfile = Window(group, UIWindowID.building_profile);
             buildingProfile.AddComponent<Selrolor.Zombicide.UI.Buildings.UIBuildingInstaller>();
             var refill = Button(buildingProfile, "RefillButton");
@@ -377,8 +367,7 @@ namespace Player
             }
             CloseButton(scavenge, UIWindowID.scavenge_list);
 
-            // the achievements: installed with the achievement groups, an item a group (injected when it is instantiated: its views
-            // read the achievements manager) showing its achievement's progress and its claim button while it is to claim
+            // the achievements: an item a group, injected when instantiated (its views read the achievements manager)
             var achievements = Window(group, UIWindowID.achievements);
             achievements.AddComponent<UIAchievementsGroupsListInstaller>();
             var achievementItem = Runtime.CreateAsset("AchievementItem");
@@ -408,8 +397,7 @@ namespace Player
             CloseButton(tales, UIWindowID.tales_character_list);
             CloseButton(Window(group, UIWindowID.tales_mission_list), UIWindowID.tales_mission_list);
 
-            // the hospital: installed with the hospital from the backend, its instant heal bought by its button for all the
-            // patients; its lists of the slots and of the waiting patients, an item a patient with its own instant heal
+            // the hospital: its instant heal for all the patients, and an item a patient (in a slot or waiting) with its own
             var hospital = Window(group, UIWindowID.hospital);
             hospital.AddComponent<UIHospitalInstallerByBackend>();
             var instantHeal = Child(hospital, "InstantHeal", true);
@@ -425,8 +413,7 @@ namespace Player
             Set(waiting.AddComponent<UIHospitalWaitingPatientsInstaller>(), "_listView", ListView(waitingList, waitingList.AddComponent<UIHospitalWaitingPatientsListController>(), patientItem));
             CloseButton(hospital, UIWindowID.hospital);
 
-            // the shop: opened by the camp's shop button, its shop events handler bound for it; its list, installed with
-            // the purchases, instantiates an item a pack shown, whose buy button purchases it
+            // the shop, opened by the camp's shop button, its shop events handler bound for it
             var shopButton = Button(camp, "ShopButton");
             shopButton.gameObject.AddComponent<UIPurchasesListOpenAction>();
             Wire(shopButton);
@@ -495,7 +482,6 @@ namespace Player
             CloseButton(playReal, UIWindowID.playreal_reward);
         }
 
-        /// <summary>A window (inactive unless it starts open) with its id and settings</summary>
         private static GameObject Window(GameObject group, UIWindowID id, bool startsAsOpen = false, bool isFullScreen = true, bool isOverlay = false, bool isDumbWindow = false, bool ignoreClosing = false)
         {
             var window = Child(group, id.ToString(), true);
@@ -513,10 +499,7 @@ namespace Player
             return window;
         }
 
-        /// <summary>
-        /// The camp tutorial's steps (a TutorialStepsSetter prefab): one step, enabled once the chapter's last mission is passed,
-        /// locking the screen until the camp's settings button is clicked
-        /// </summary>
+        // The camp tutorial (a TutorialStepsSetter prefab): once the chapter's last mission is passed, the screen is locked until the camp's settings button is clicked
         private static GameObject BuildTutorialStepsOutGame()
         {
             var asset = Runtime.CreateAsset("TutorialStepsOutGame");
@@ -533,7 +516,6 @@ namespace Player
             return asset;
         }
 
-        /// <summary>The window's serialized events, where the prefab's persistent calls are</summary>
         private static UIWindowController.Events Events(GameObject window)
         {
             return (UIWindowController.Events)typeof(UIWindowComponent).GetField("_events", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(window.GetComponent<UIWindowComponent>());
@@ -544,7 +526,7 @@ namespace Player
             return Child(parent, name, true).AddComponent<Button>();
         }
 
-        /// <summary>A list of the data set instantiating the item prefab in it (the list's one template, named "" as the list asks for)</summary>
+        // one template, named "" as the list asks for
         private static UIListView ListView(GameObject list, MonoBehaviour source, GameObject item)
         {
             var view = list.AddComponent<UIListView>();
@@ -553,7 +535,6 @@ namespace Player
             return view;
         }
 
-        /// <summary>A button executing a trade action set to its operation (regular mode)</summary>
         private static T Trade<T>(GameObject window, string name, TradeOperation operation) where T : Selrolor.Zombicide.UI.DB.Trading.UIDbTradePromisedAction
         {
             var button = Button(window, name);
@@ -563,7 +544,6 @@ namespace Player
             return action;
         }
 
-        /// <summary>A button opening the window of that id</summary>
         private static Button OpenButton(GameObject parent, string name, UIWindowID id)
         {
             var button = Button(parent, name);
@@ -572,7 +552,6 @@ namespace Player
             return button;
         }
 
-        /// <summary>A weapon level's trade button under the level's trade status switch, which shows it while the trade is available</summary>
         private static void WeaponLevelTrade(GameObject window, string name, TradeOperation operation)
         {
             var status = Child(window, name + "Status", true).AddComponent<UIWeaponLevelTradeStatusSwitch>();
@@ -580,8 +559,7 @@ namespace Player
             Set(status, "variants", ShownWhen(typeof(UIDbTradeStatusSwitchVariant), TradeStatus.Available, Trade<UIWeaponLevelTradePromisedAction>(status.gameObject, name, operation).gameObject));
         }
 
-        /// <summary>A switch's variants as a prefab sets them: the object shown when the switch's value is the one given, hidden otherwise
-        /// (persistent calls of GameObject.SetActive with their argument)</summary>
+        // As a prefab sets a switch's variants: the object shown on that value, hidden otherwise
         private static Array ShownWhen(Type variantType, object value, GameObject shown)
         {
             var variants = Array.CreateInstance(variantType, 2);
@@ -598,8 +576,6 @@ namespace Player
             return variants;
         }
 
-        /// <summary>The availability shows the object while available (or while unavailable) and hides it otherwise, as the prefab's
-        /// persistent calls of GameObject.SetActive do</summary>
         private static void Shows(Component availability, GameObject shown, bool whenAvailable = true)
         {
             foreach (var (field, active) in new[] { ("onAvailable", whenAvailable), ("onUnavailable", !whenAvailable) })
@@ -615,7 +591,7 @@ namespace Player
             Wire(close);
         }
 
-        /// <summary>The button's click executes the actions of its object: the persistent calls of the scene and prefabs</summary>
+        // As the scene and prefabs wire their buttons (persistent calls)
         private static void Wire(Button button)
         {
             foreach (var action in button.GetComponents<BasicAction>())

@@ -6,7 +6,6 @@ using UnityEngine;
 
 namespace Zenject
 {
-    /// <summary>Injects its object and children from the SceneContext of its scene, else the ProjectContext.</summary>
     public class ZenAutoInjecter : MonoBehaviour
     {
         private bool hasInjected;

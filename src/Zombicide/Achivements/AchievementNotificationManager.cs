@@ -9,10 +9,7 @@ using Selrolor.Zombicide.UI.Achievements;
 
 namespace Selrolor.Zombicide.Achivements
 {
-    /// <summary>
-    /// Follows the achievement groups from the loading on: when an achievement of a group becomes achieved, the group is
-    /// handed to the connected notification controllers, or queued until one connects (e.g. back in the camp)
-    /// </summary>
+    // A group achieved while no controller is connected waits in the queue (e.g. until back in the camp)
     public class AchievementNotificationManager : AchivementHandler
     {
         private readonly List<UIAchievementNotificationController> controllers = new List<UIAchievementNotificationController>();
@@ -20,9 +17,6 @@ namespace Selrolor.Zombicide.Achivements
         private readonly HashSet<string> achieved = new HashSet<string>();
         private IBackendAchievementGroupsCatalog achievements;
 
-        /// <summary>
-        /// Gets the manager of the game, once awakened
-        /// </summary>
         public static AchievementNotificationManager Instance { get; private set; }
 
         public void ConnectNotificationController(UIAchievementNotificationController controller)
@@ -38,9 +32,6 @@ namespace Selrolor.Zombicide.Achivements
             this.controllers.Remove(controller);
         }
 
-        /// <summary>
-        /// Takes the oldest group achieved while no controller was connected, null when none
-        /// </summary>
         public IBackendAchievementGroup GetQueuedAchievement()
         {
             return this.queue.Count != 0 ? this.queue.Dequeue() : null;
@@ -80,9 +71,6 @@ namespace Selrolor.Zombicide.Achivements
             this.queue.Clear();
         }
 
-        /// <summary>
-        /// Marks the group's achievements achieved since the last look, telling whether there were any
-        /// </summary>
         private bool FindNewlyAchieved(IBackendAchievementGroup group)
         {
             return group.Achievements

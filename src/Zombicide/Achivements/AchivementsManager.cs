@@ -11,26 +11,15 @@ using UnityEngine;
 
 namespace Selrolor.Zombicide.Achivements
 {
-    /// <summary>
-    /// Keeps the achievement views and tells how each achievement is shown
-    /// </summary>
     public class AchivementsManager : MonoBehaviour, IDisposable
     {
         private readonly List<AchivementView> views = new List<AchivementView>();
 
-        /// <summary>
-        /// Gets whether the manager is initialized
-        /// </summary>
         public bool IsInitialized { get; private set; }
 
-        /// <summary>
-        /// Gets whether the manager is online (offline: the achievements are only followed on the device)
-        /// </summary>
+        // Offline, the achievements are only followed on the device
         public bool IsOnline { get; private set; }
 
-        /// <summary>
-        /// Initializes the manager once the backend holds the achievements
-        /// </summary>
         public IPromise Initialize()
         {
             BackendManager backendManager = Singleton<BackendManager>.Instance;
@@ -67,9 +56,6 @@ namespace Selrolor.Zombicide.Achivements
             this.views.Remove(view);
         }
 
-        /// <summary>
-        /// Gets how the achievement is shown: by the view of its type, or from its own texts and state
-        /// </summary>
         public AchivementViewState GetAchivementViewState(IBackendAchievement achievement)
         {
             if (achievement == null)

@@ -2,15 +2,9 @@ using UnityEngine;
 
 namespace Selrolor.Zombicide.UI
 {
-    /// <summary>
-    /// Moves points between the spaces of rect transforms, which may lie in different canvases
-    /// </summary>
     public static class RectTransformHelpers
     {
-        /// <summary>
-        /// World position, on the plane of <paramref name="to"/>, of the point seen on screen where the local
-        /// <paramref name="point"/> of <paramref name="from"/> is
-        /// </summary>
+        // The world point, on the plane of "to", seen on screen where the local point of "from" is (they may lie in different canvases)
         public static Vector3 TransformPoint(this Vector3 point, RectTransform from, RectTransform to)
         {
             if (from == null)
@@ -31,9 +25,6 @@ namespace Selrolor.Zombicide.UI
                 : worldPoint;
         }
 
-        /// <summary>
-        /// A world point in the local space of the canvas that holds <paramref name="rectTransform"/>
-        /// </summary>
         public static Vector3 TransformWorldPointToCanvas(Vector3 worldPoint, RectTransform rectTransform)
         {
             var canvas = rectTransform != null ? rectTransform.GetComponentInParent<Canvas>() : null;

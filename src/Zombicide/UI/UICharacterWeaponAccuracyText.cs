@@ -4,9 +4,6 @@ using Selrolor.Zombicide.Ingame;
 
 namespace Selrolor.Zombicide.UI
 {
-/// <summary>
-/// The weapon's hit chance in percent, as its owner uses it
-/// </summary>
 public class UICharacterWeaponAccuracyText : UICharacterWeaponStat
 {
     public override void Refresh()

@@ -4,9 +4,6 @@ using Selrolor.Zombicide.Ingame;
 
 namespace Selrolor.Zombicide.UI
 {
-/// <summary>
-/// The weapon's regular damage range and critical damage, with its owner's bonuses
-/// </summary>
 public class UICharacterWeaponDamageText : UICharacterWeaponStat
 {
     public override void Refresh()

@@ -4,9 +4,6 @@ using Selrolor.Zombicide.Ingame;
 
 namespace Selrolor.Zombicide.UI
 {
-/// <summary>
-/// The weapon's dice with its owner's skills
-/// </summary>
 public class UICharacterWeaponDiceText : UICharacterWeaponStat
 {
     public override void Refresh()

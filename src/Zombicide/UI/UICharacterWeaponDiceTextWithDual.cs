@@ -4,9 +4,6 @@ using Selrolor.Zombicide.Ingame;
 
 namespace Selrolor.Zombicide.UI
 {
-/// <summary>
-/// The dice thrown with the weapon, both weapons counted when dual wielding
-/// </summary>
 public class UICharacterWeaponDiceTextWithDual : UICharacterWeaponStat
 {
     public override void Refresh()

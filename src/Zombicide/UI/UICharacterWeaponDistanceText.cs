@@ -4,9 +4,7 @@ using Selrolor.Zombicide.Ingame;
 
 namespace Selrolor.Zombicide.UI
 {
-/// <summary>
-/// The weapon's range in zones
-/// </summary>
+// In zones
 public class UICharacterWeaponDistanceText : UICharacterWeaponStat
 {
     public override void Refresh()

@@ -4,9 +4,6 @@ using Selrolor.Zombicide.Ingame;
 
 namespace Selrolor.Zombicide.UI
 {
-/// <summary>
-/// The weapon's fire power with its owner's skills
-/// </summary>
 public class UICharacterWeaponFirePower : UICharacterWeaponStat
 {
     public override void Refresh()

@@ -4,9 +4,6 @@ using Selrolor.Zombicide.Ingame;
 
 namespace Selrolor.Zombicide.UI
 {
-/// <summary>
-/// The weapon's chance to open a door in percent, as its owner uses it
-/// </summary>
 public class UICharacterWeaponOpenAccuracyText : UICharacterWeaponStat
 {
     public override void Refresh()

@@ -2,10 +2,7 @@ using UnityEngine;
 
 namespace Selrolor.Zombicide.UI
 {
-    /// <summary>
-    /// Installs data into the containers of an object and of its children, routed by the static type of the data
-    /// (see <see cref="UIContainer{T}.InstallInChildren(GameObject, T)"/>)
-    /// </summary>
+    // Routed by the static type of the data
     public static class UIContainerExtensions
     {
         public static void InstallInChildren<T>(this GameObject target, T value)

@@ -2,20 +2,10 @@ using UnityEngine;
 
 namespace Selrolor.Zombicide.UI
 {
-    /// <summary>
-    /// Keeps the element over a world object: each frame its local position in the canvas is the point of the
-    /// canvas under the target, as the main camera sees it
-    /// </summary>
     public abstract class UIFollowWorldTransform : MonoBehaviour
     {
-        /// <summary>
-        /// The world object to follow
-        /// </summary>
         protected abstract Transform Target { get; }
 
-        /// <summary>
-        /// The canvas the element is placed in
-        /// </summary>
         protected abstract RectTransform CanvasRectTransform { get; }
 
         protected virtual void LateUpdate()

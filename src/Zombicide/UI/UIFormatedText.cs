@@ -3,10 +3,7 @@ using UnityEngine.UI;
 
 namespace Selrolor.Zombicide.UI
 {
-    /// <summary>
-    /// Text shown through a format: <see cref="UITextExtensions.Format(Text, object[])"/> puts its values in the format
-    /// (the format can be localized, see LocalizeFormatedText)
-    /// </summary>
+    // Filled by UITextExtensions.Format; the format can be localized (LocalizeFormatedText)
     public class UIFormatedText : Text
     {
         [SerializeField]

@@ -3,10 +3,7 @@ using UnityEngine.Events;
 
 namespace Selrolor.Zombicide.UI
 {
-    /// <summary>
-    /// Blocker laid under a popup: a click on one of its <see cref="PopupBlockerControl"/> areas (outside the popup)
-    /// executes onClicked (typically closing the popup)
-    /// </summary>
+    // Laid under a popup: a click on its controls, outside the popup, typically closes it
     public class UIPopupBlocker : MonoBehaviour
     {
         [SerializeField]

@@ -3,9 +3,6 @@ using UnityEngine.Events;
 
 namespace Selrolor.Zombicide.UI
 {
-    /// <summary>
-    /// Availability of a property of the element's data: each refresh executes onAvailable or onUnavailable
-    /// </summary>
     public class UIPropertyAvailability : UIPropertyChangedNotifiable, IUIAvailability
     {
         [SerializeField]
@@ -19,9 +16,6 @@ namespace Selrolor.Zombicide.UI
             get { return this.GetPropertyAvalability(); }
         }
 
-        /// <summary>
-        /// Whether the property is available (nothing is, unless a subclass says so)
-        /// </summary>
         protected virtual bool GetPropertyAvalability()
         {
             return false;

@@ -2,19 +2,12 @@ using System.ComponentModel;
 
 namespace Selrolor.Zombicide.UI
 {
-    /// <summary>
-    /// Refreshable element that follows one notifying object (the <see cref="TargetSender"/>): each change
-    /// of it refreshes the element, at once when it is enabled and started, else when it gets enabled
-    /// </summary>
     public abstract class UIPropertyChangedNotifiable : UIRefreshable
     {
         private INotifyPropertyChanged targetSender;
 
         private bool isDirty;
 
-        /// <summary>
-        /// The object whose changes refresh the element (followed when it notifies its changes)
-        /// </summary>
         protected object TargetSender
         {
             get { return this.targetSender; }

@@ -5,10 +5,6 @@ using UnityEngine.UI;
 
 namespace Selrolor.Zombicide.UI
 {
-    /// <summary>
-    /// Shows values in texts: a <see cref="UIFormatedText"/> puts them in its format, another text shows them
-    /// one after another (separated by a space)
-    /// </summary>
     public static class UITextExtensions
     {
         public const string VALUES_SEPARATOR = " ";

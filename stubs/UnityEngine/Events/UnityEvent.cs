@@ -10,11 +10,7 @@ namespace UnityEngine.Events
     public delegate void UnityAction<T0>(T0 arg0);
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
-    /// <summary>
-    /// Persistent calls (serialized: a target and the name of its public method, with the event's arguments or a bool argument of
-    /// their own, so Instantiate copies them with the target remapped to the copy), called first, then listeners added at run time
-    /// (not serialized, so not copied), each in the order added.
-    /// </summary>
+    // Persistent calls are serialized (Instantiate copies them, the target remapped to the copy) and called before the runtime listeners
     [Serializable]
     public abstract class UnityEventBase
     {
@@ -30,7 +26,6 @@ namespace UnityEngine.Events
         [SerializeField] List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
         [NonSerialized] List<Delegate> listeners;
 
-        /// <summary>The public instance method of that name on the target taking the event's arguments</summary>
         protected abstract MethodInfo FindMethod(Object target, string methodName);
 
         MethodInfo FindMethod(Object target, string methodName, bool hasBoolArgument)
@@ -44,7 +39,7 @@ namespace UnityEngine.Events
             m_PersistentCalls.Add(new PersistentCall { m_Target = target, m_MethodName = methodName, m_HasBoolArgument = boolArgument.HasValue, m_BoolArgument = boolArgument ?? false });
         }
 
-        /// <summary>The persistent calls whose target was not destroyed</summary>
+        // Skips the calls whose target was destroyed
         protected void InvokePersistentCalls(object[] args)
         {
             foreach (var call in m_PersistentCalls.ToArray())
@@ -62,7 +57,7 @@ namespace UnityEngine.Events
 
         protected Delegate[] Listeners() { return listeners != null ? listeners.ToArray() : new Delegate[0]; }
 
-        /// <summary>The runtime listeners only, as in Unity</summary>
+        // Runtime listeners only, as in Unity
         public void RemoveAllListeners() { listeners?.Clear(); }
     }
 

@@ -9,16 +9,12 @@ namespace UnityEngine.StandIn
 {
     public static class Runtime
     {
-        /// <summary>Set by Application.Quit.</summary>
+        // Set by Application.Quit
         public static bool QuitRequested { get; set; }
 
-        /// <summary>The URLs passed to Application.OpenURL, in order.</summary>
+        // Filled by Application.OpenURL
         public static List<string> OpenedUrls { get; } = new List<string>();
 
-        /// <summary>
-        /// Drops every object, scene, registered scene builder and resource, coroutine, timer, the PlayerPrefs cache and the static
-        /// events of SceneManager and Application; time to 0, timeScale 1, Random reseeded. Creates <paramref name="persistentDataPath"/>.
-        /// </summary>
         public static void Reset(string resourcesRoot, string persistentDataPath)
         {
             Engine.Reset();
@@ -37,42 +33,31 @@ namespace UnityEngine.StandIn
             Directory.CreateDirectory(persistentDataPath);
         }
 
-        /// <summary>The builder creates in code what the scene holds; it runs when the scene loads (build index = registration order).</summary>
+        // The builder makes in code what the scene holds, when it loads; build index = registration order
         public static void RegisterScene(string name, Action builder) { SceneRegistry.Register(name, builder); }
 
-        /// <summary>Makes <paramref name="asset"/> loadable by Resources.Load(path) (before any file of that path).</summary>
+        // Resources.Load(path) finds it before any file of that path
         public static void RegisterResource(string path, Object asset) { ResourceStore.Register(path, asset); }
 
-        /// <summary>A root GameObject that belongs to no scene (a prefab): no messages run for it and its children; Instantiate makes live copies.</summary>
+        // A prefab: it belongs to no scene and gets no messages; Instantiate makes live copies
         public static GameObject CreateAsset(string name) { return new GameObject(name, null, false); }
 
-        /// <summary>
-        /// The editor's part (UnityEditor.Events.UnityEventTools.AddPersistentListener): adds a persistent call to the event, the
-        /// target's public method of that name taking the event's arguments; it is serialized, so Instantiate copies it.
-        /// </summary>
+        // As UnityEventTools.AddPersistentListener in the editor; serialized, so Instantiate copies it
         public static void AddPersistentListener(UnityEngine.Events.UnityEventBase unityEvent, Object target, string methodName) { unityEvent.AddPersistentCall(target, methodName); }
 
-        /// <summary>
-        /// The editor's part (a state of the animator's controller and its clip): the state is entered by that trigger (null: the
-        /// entry state, entered when the animator becomes active) and plays a clip of that length whose events call the methods
-        /// they name on the animator's object at their times; it is serialized, so Instantiate copies it.
-        /// </summary>
+        // The editor's animator state: entered by the trigger (null: on activation), its clip's events call methods of the animator's object
         public static void AddAnimatorState(Animator animator, string trigger, float length, params AnimationEvent[] events) { animator.AddState(trigger, length, events); }
 
-        /// <summary>The same with a bool argument of the call's own (UnityEventTools.AddBoolPersistentListener), e.g. GameObject.SetActive.</summary>
+        // As UnityEventTools.AddBoolPersistentListener (e.g. GameObject.SetActive)
         public static void AddPersistentListener(UnityEngine.Events.UnityEventBase unityEvent, Object target, string methodName, bool argument) { unityEvent.AddPersistentCall(target, methodName, argument); }
 
-        /// <summary>A key pressed on the device: Input.GetKeyDown reports it during the next frame.</summary>
+        // Input.GetKeyDown reports it during the next frame
         public static void PressKey(KeyCode key) { Input.Press(key); }
 
-        /// <summary>Loads that scene at once (its builder, deferred awakening), then raises sceneLoaded.</summary>
+        // At once (builder, deferred awakening), then sceneLoaded is raised
         public static void LoadFirstScene(string name) { SceneRegistry.LoadNow(name); }
 
-        /// <summary>
-        /// Calls the static methods marked [RuntimeInitializeOnLoadMethod] in these assemblies. With BeforeSceneLoad: those of
-        /// SubsystemRegistration, AfterAssembliesLoaded, BeforeSplashScreen and BeforeSceneLoad (call before LoadFirstScene);
-        /// with AfterSceneLoad: those of AfterSceneLoad, the default (call after LoadFirstScene).
-        /// </summary>
+        // BeforeSceneLoad: call before LoadFirstScene (all the phases up to it); AfterSceneLoad: after it
         public static void InvokeRuntimeInitializeOnLoadMethods(RuntimeInitializeLoadType when, params Assembly[] assemblies)
         {
             var order = when == RuntimeInitializeLoadType.AfterSceneLoad
@@ -101,13 +86,9 @@ namespace UnityEngine.StandIn
                 }
         }
 
-        /// <summary>
-        /// One frame: queued scene loads and unloads, Start for new components, Update, coroutine continuations, Invoke timers, animators,
-        /// LateUpdate, end of frame (WaitForEndOfFrame), deferred Destroy, then time advances by 1/30 s (times timeScale).
-        /// </summary>
+        // Scene loads, Start, Update, coroutines, timers, animators, LateUpdate, end of frame, Destroy; then time advances 1/30 s x timeScale
         public static void RunFrame() { Engine.RunFrame(); }
 
-        /// <summary>Runs frames until the condition holds (checked before each frame); false if it still fails after maxFrames.</summary>
         public static bool RunUntil(Func<bool> condition, int maxFrames)
         {
             for (int i = 0; i < maxFrames; i++)
@@ -118,8 +99,7 @@ namespace UnityEngine.StandIn
             return condition();
         }
 
-        /// <summary>Until the matching EndDeferAwake (nestable), added and activated components wait for their Awake/OnEnable,
-        /// which then run in execution order, as when a scene loads or a prefab is instantiated.</summary>
+        // Until the matching EndDeferAwake (nestable), new components wait, then awake in execution order as when a scene loads
         public static void BeginDeferAwake() { Engine.BeginDeferAwake(); }
 
         public static void EndDeferAwake() { Engine.EndDeferAwake(); }

@@ -8,8 +8,6 @@ using Xunit;
 
 namespace Zombicide.Tests.BelviniaLibrary
 {
-    /// <summary>The rules of CommunicationModule: retries without reply (to the fallback URL), error decoding, busy server
-    /// retries, session renewal.</summary>
     [Collection("Engine")]
     public class BelviniaCommunicationTests : BelviniaTest
     {

@@ -12,10 +12,6 @@ using Xunit;
 
 namespace Zombicide.Tests.BelviniaLibrary
 {
-    /// <summary>
-    /// Base of the Belvinia tests: a fresh Unity stand-in with a Controller pointed at a fresh stand-in Playlive server that
-    /// holds a small catalog; helpers that wait for a call by running frames.
-    /// </summary>
     public abstract class BelviniaTest : IDisposable
     {
         protected readonly PlayliveStandInServer Server = new PlayliveStandInServer();
@@ -53,7 +49,7 @@ namespace Zombicide.Tests.BelviniaLibrary
             catch (IOException) { }
         }
 
-        /// <summary>Creates an account, logs in and creates a profile from PT_STANDARD (100 gold, 10 gems), now current.</summary>
+        // From PT_STANDARD (100 gold, 10 gems), the profile now current
         protected Profile NewPlayer(string name)
         {
             string email = name + "@example.com";
@@ -68,7 +64,6 @@ namespace Zombicide.Tests.BelviniaLibrary
             return Await<Inventory.ItemsCollection>((ok, fail) => InventoryService.Instance.GetMyInventory(ok, fail));
         }
 
-        /// <summary>Starts a call and runs frames until it calls back; its error is thrown.</summary>
         protected static T Await<T>(Action<Action<T>, Action<Exception>> start)
         {
             bool done = false;
@@ -86,13 +81,11 @@ namespace Zombicide.Tests.BelviniaLibrary
             return result;
         }
 
-        /// <summary>A call without result.</summary>
         protected static void Await(Action<Action, Action<Exception>> start)
         {
             Await<bool>((ok, fail) => start(() => ok(true), fail));
         }
 
-        /// <summary>A call that must fail with that kind of error.</summary>
         protected static TException Fails<TException>(Action<Action, Action<Exception>> start) where TException : Exception
         {
             return Assert.Throws<TException>(() => Await(start));

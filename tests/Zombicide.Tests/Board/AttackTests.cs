@@ -15,11 +15,7 @@ namespace Zombicide.Tests.Board
     [Collection("Engine")]
     public class AttackTests
     {
-        /// <summary>
-        /// Doug, raised to level 2 (two hands) in the camp with a second pistol (as a search brings one back) in his right hand,
-        /// fires both pistols together (dual: the pistol's die twice); the roll's miss offers his reroll (once a turn), which
-        /// rolls again; hits kill the walker
-        /// </summary>
+        // Level 2 gives Doug a second hand, for a second pistol as a search brings one back; his reroll is once a turn
         [Fact]
         public void DualPistolsRollTwiceTheDiceAndAMissIsRerolledOnce()
         {

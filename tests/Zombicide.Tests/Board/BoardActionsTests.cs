@@ -16,11 +16,7 @@ namespace Zombicide.Tests.Board
     [Collection("Engine")]
     public class BoardActionsTests
     {
-        /// <summary>
-        /// "Supply run" (a scavenge mission): Doug, with Amy's fire axe (unlocked with her) taken in the camp, collects the clue
-        /// in his street, breaks the building's barricade through its action button and steps in; the next turn he collects the
-        /// food there, which completes the goal, and its food is kept for the mission's pass
-        /// </summary>
+        // Doug takes Amy's fire axe (unlocked with her) to break the barricade
         [Fact]
         public void CluesAndFoodAreCollectedBehindABarricadeBrokenThroughItsActionButton()
         {

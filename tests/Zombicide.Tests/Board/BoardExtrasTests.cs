@@ -12,11 +12,10 @@ using Xunit;
 
 namespace Zombicide.Tests.Board
 {
-    /// <summary>The board's tutorial, manholes and time scale; what the shipped levels lack is placed on the level's prefab as the level editor would</summary>
+    // What the shipped levels lack is placed on the level's prefab, as the level editor would
     [Collection("Engine")]
     public class BoardExtrasTests
     {
-        /// <summary>The level's tutorial root holds a step shown at the game's start until a move is performed; the debug parameter is cleared in the camp</summary>
         [Fact]
         public void TheLevelsTutorialStepShowsAtStartAndEndsWithTheFirstMove()
         {
@@ -55,7 +54,6 @@ namespace Zombicide.Tests.Board
             }
         }
 
-        /// <summary>The board's stop-time action (a pause) holds a move in the middle; the default-time action lets it finish</summary>
         [Fact]
         public void StoppingTheBoardTimeHoldsAMoveUntilTheDefaultTimeScaleIsSet()
         {
@@ -76,7 +74,7 @@ namespace Zombicide.Tests.Board
             Assert.Same(target, turn.CurrentCharacter.GetZone());
         }
 
-        /// <summary>Doug collects the objective: his speech bubble (his "db_speeches_objective_collected_ch_doug" lines, said always) shows above him, and goes after its time</summary>
+        // Doug's "db_speeches_objective_collected_ch_doug" lines, said always
         [Fact]
         public void CollectingTheObjectiveShowsTheSurvivorsSpeechBubble()
         {
@@ -92,7 +90,6 @@ namespace Zombicide.Tests.Board
             Assert.True(Runtime.RunUntil(() => doug.GetComponentInChildren<BoardCharacterSpeechesView>() == null, 300));
         }
 
-        /// <summary>A manhole on the board's tile opens while a survivor stands on the tile</summary>
         [Fact]
         public void AManholeOnASurvivorsTileIsOpen()
         {

@@ -16,13 +16,11 @@ using Xunit;
 
 namespace Zombicide.Tests.Board
 {
-    /// <summary>A mission loaded as the game loads it: boot to the camp, load BoardGameScene</summary>
     public static class BoardGame
     {
-        /// <summary>Errors logged since the mission was asked for</summary>
         public static readonly List<string> Errors = new List<string>();
 
-        /// <summary>Boots to the camp (in that data folder, else a new one) and loads that mission (else the first story mission) as the camp does (ProjectLoader.LoadSceneAsync, its id bound into the setuper), after <paramref name="inCamp"/> has run in the camp, until the board is set up and its scene ready</summary>
+        // Loads the mission as the camp does
         public static BoardGameSetuper Load(string folder = null, System.Action<BackendData> inCamp = null, string missionId = null)
         {
             var data = TestPlayer.Boot(folder);
@@ -38,7 +36,6 @@ namespace Zombicide.Tests.Board
             return Object.FindObjectOfType<BoardGameSetuper>();
         }
 
-        /// <summary>Loads the board (see Load) and runs until the player's turn shows the selected survivor's actions</summary>
         public static BoardGameController Play(string folder = null, System.Action<BackendData> inCamp = null, string missionId = null)
         {
             Load(folder, inCamp, missionId);
@@ -46,21 +43,19 @@ namespace Zombicide.Tests.Board
             return BoardGameController.Instance;
         }
 
-        /// <summary>The first story mission's level prefab, to be given in the camp what the shipped levels lack, as a level designer would</summary>
+        // given in the camp what the shipped levels lack, as a level designer would
         public static GameObject Level(BackendData data)
         {
             var mission = data.Chapters.GetChaptersOfType(ConstantsChapters.Group.story).First().Missions.First();
             return Resources.Load<GameObject>(BoardGameSetuper.LEVELS_RESOURCES_PATH + mission.StaticInfo.IngameSettings.Level);
         }
 
-        /// <summary>The action button of that type, once the turn has finished its action and shows it</summary>
         public static OnBoardAction Act(BoardGamePlayerTurn turn, ActionType type)
         {
             Runtime.RunUntil(() => !turn.IsWorking && OnBoardUIManager.Instance.ShownActions.Any(x => x.ActionType == type), 600);
             return OnBoardUIManager.Instance.ShownActions.First(x => x.ActionType == type);
         }
 
-        /// <summary>Ends the player's turn as a user does: the HUD's end-turn button shows the confirmation over the screen, whose confirm button hides it and ends the turn</summary>
         public static void EndTurn()
         {
             var endTurn = UIManager.Instance.CharacterUI.EndTurn.transform;
@@ -70,7 +65,6 @@ namespace Zombicide.Tests.Board
             Assert.False(endTurn.Find("ScreenOverlay").gameObject.activeSelf);
         }
 
-        /// <summary>Attacks with the left hand's weapon through its action button, swipes the dice and keeps the roll</summary>
         public static DiceRollerUI Attack(BoardGamePlayerTurn turn)
         {
             turn.EnterCombatMode((IBoardWeapon)turn.CurrentCharacter.Hands.LeftHandWeapon);
@@ -80,7 +74,6 @@ namespace Zombicide.Tests.Board
             return roller;
         }
 
-        /// <summary>Swipes the dice roller shown by an action and keeps its roll</summary>
         public static DiceRollerUI RollDice()
         {
             var roller = Resources.FindObjectsOfTypeAll<DiceRollerUI>().First();

@@ -9,7 +9,7 @@ namespace Zombicide.Tests.Board
     [Collection("Engine")]
     public class DangerLevelTests
     {
-        /// <summary>The mission's yellow threshold set to 1 through the game's own override of the mission settings: the walker's kill makes the danger yellow and the turn goes on</summary>
+        // lvl_yellow 1: the walker's kill (1 experience point) makes the danger yellow
         [Fact]
         public void ExperienceFromAKillRaisesTheDangerLevel()
         {

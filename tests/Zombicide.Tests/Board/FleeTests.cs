@@ -11,7 +11,6 @@ namespace Zombicide.Tests.Board
     [Collection("Engine")]
     public class FleeTests
     {
-        /// <summary>The top bar's flee action opens the flee popup; its confirm button ends the game as fled and shows the result screen</summary>
         [Fact]
         public void ConfirmingTheFleePopupEndsTheGameAsFled()
         {

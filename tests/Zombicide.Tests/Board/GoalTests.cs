@@ -15,10 +15,7 @@ namespace Zombicide.Tests.Board
     [Collection("Engine")]
     public class GoalTests
     {
-        /// <summary>
-        /// Doug searches, collects the objective, then moves to the exit: the last goal ends the game won; the result screen's
-        /// button passes the mission (the weapon found added) and leads to the camp, and the next start opens the reward scene
-        /// </summary>
+        // The weapon the search finds is added with the mission's pass
         [Fact]
         public void ReachingTheExitWinsAndTheResultScreenPassesTheMissionIntoTheCamp()
         {

@@ -11,7 +11,6 @@ namespace Zombicide.Tests.Board
     [Collection("Engine")]
     public class LevelEditorTests
     {
-        /// <summary>From an editor scene, the game logic loads the board's logic scene "BoardGame" beside it, once</summary>
         [Fact]
         public void LevelEditorLoadsTheGameLogicSceneAdditivelyOnce()
         {

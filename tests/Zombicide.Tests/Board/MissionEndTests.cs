@@ -13,7 +13,6 @@ namespace Zombicide.Tests.Board
     [Collection("Engine")]
     public class MissionEndTests
     {
-        /// <summary>Turns are ended until the zombies have killed the lone survivor; the result screen's button fails the mission pass and leads to the camp, where the next start stays</summary>
         [Fact]
         public void AllSurvivorsDeadEndsTheGameAndTheResultScreenFailsTheMissionPassIntoTheCamp()
         {

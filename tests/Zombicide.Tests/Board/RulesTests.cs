@@ -13,7 +13,7 @@ using Xunit;
 
 namespace Zombicide.Tests.Board
 {
-    /// <summary>The rules on the first mission's board: streets S0 (Doug) - S1 (walker) - S2 (zombie spawn), the closed door S0 - B0</summary>
+    // The first mission's board: streets S0 (Doug) - S1 (walker) - S2 (zombie spawn), the closed door S0 - B0
     [Collection("Engine")]
     public class RulesTests
     {
@@ -31,7 +31,7 @@ namespace Zombicide.Tests.Board
             Assert.False(nodes.Single(x => x.zone.name == "B0").canBeVisited);
         }
 
-        /// <summary>"Clear the street" (the second mission, whose level holds its goal "kill the walkers"): at the zombies' turn the walker in S1 walks to Doug, the one in the building breaks the barricade in its way</summary>
+        // ms_story_1_1_2: a walker in S1, another in the building behind a barricade
         [Fact]
         public void ZombiesMoveTowardTheSurvivorTheySeeAndBreakTheBarricadeInTheirWay()
         {
@@ -55,7 +55,7 @@ namespace Zombicide.Tests.Board
             Assert.Contains(building, doug.GetZone().GetNeighborZones(BoardZone.ConnectionType.WALK));
         }
 
-        /// <summary>Doug (with Amy's fire axe) opens the building, makes noise and steps inside: the walker, seeing no one, heads for the noise</summary>
+        // Doug takes Amy's fire axe to open the door
         [Fact]
         public void AZombieThatSeesNoSurvivorMovesTowardTheNoise()
         {
@@ -83,7 +83,7 @@ namespace Zombicide.Tests.Board
             Assert.Same(street, walker.GetZone());
         }
 
-        /// <summary>The deck's weights for the level: the first spawn draws only walkers, blue never draws the toxic walkers (weight 0), red does</summary>
+        // The first spawn draws only walkers; blue never draws the toxic walkers (weight 0), red does
         [Fact]
         public void SpawnCardsAreDrawnByTheWeightsOfTheDangerLevel()
         {

@@ -12,7 +12,7 @@ namespace Zombicide.Tests.Board
     [Collection("Engine")]
     public class SearchTests
     {
-        /// <summary>Doug searches his zone (a weapon of the search's table is found, its popup closed by its button) and collects the objective lying there, which completes the first goal</summary>
+        // The weapon found is one of the search table's
         [Fact]
         public void SearchFindsAWeaponAndTheObjectiveIsCollected()
         {

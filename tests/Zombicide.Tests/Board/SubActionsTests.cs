@@ -19,7 +19,7 @@ namespace Zombicide.Tests.Board
     [Collection("Engine")]
     public class SubActionsTests
     {
-        /// <summary>Doug (medic) is wounded: reselected, he is offered the medic action, which heals his zone by the skill's "hp" for one action; a heal larger than a wound fills it</summary>
+        // Doug is a medic; leaving combat mode reselects him, which offers the medic action
         [Fact]
         public void MedicActionHealsTheWoundedInTheZone()
         {
@@ -43,7 +43,6 @@ namespace Zombicide.Tests.Board
             Assert.Equal(doug.Health.InitialHealth, doug.Health.BoardHealth);
         }
 
-        /// <summary>The door's dice roller is swiped down: the action is cancelled, no action point is spent and the door stays closed</summary>
         [Fact]
         public void SwipingTheDiceRollerDownCancelsTheAction()
         {
@@ -66,7 +65,7 @@ namespace Zombicide.Tests.Board
         }
     
 
-        /// <summary>Doug, raised to level 2 (two hands), holds the pistol (left) and Amy's fire axe (right): at the door's dice roller, the right hand's card picks the axe and its opening odds</summary>
+        // Level 2 gives Doug a right hand, for Amy's fire axe and its odds to open
         [Fact]
         public void TheWeaponCardPicksTheWeaponOfTheDiceRoll()
         {
@@ -93,7 +92,7 @@ namespace Zombicide.Tests.Board
             Assert.False(roller.IsDisplayed);
         }
 
-        /// <summary>The level's first goal is a survivor to rescue in Doug's zone: the goal puts him on the board, and the rescue action offered there takes an action, opens the rescued popup and completes the goal</summary>
+        // A rescue goal put first on the level, its survivor in Doug's zone
         [Fact]
         public void RescuingTheSurvivorInTheZoneCompletesTheRescueGoal()
         {
@@ -122,7 +121,7 @@ namespace Zombicide.Tests.Board
             Assert.Equal(1, game.MissionManager.CurrentGoalIndex);
         }
 
-        /// <summary>Doug's pistol, upgraded in the camp to its reloading level, needs reloading once shot: the game offers the attack again (the walker stands), and its swipe reloads the pistol for one more action</summary>
+        // The pistol's next level reloads; the walker's 9 health keeps it standing for the second attack
         [Fact]
         public void AShotReloadingWeaponIsReloadedForAnActionAtTheNextAttack()
         {

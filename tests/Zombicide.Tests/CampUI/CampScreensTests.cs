@@ -15,13 +15,11 @@ namespace Zombicide.Tests.CampUI
     [Collection("Engine")]
     public class CampScreensTests
     {
-        /// <summary>Clicks the button of that name shown under the parent (a window, a screen), as a person would</summary>
         internal static void Click(Component parent, string button)
         {
             parent.GetComponentsInChildren<Button>().Single(b => b.name == button).onClick.Invoke();
         }
 
-        /// <summary>Clicks the camp's button and runs until the window it opens lists the item's component that matches</summary>
         internal static T ListItem<T>(string campButton, UIWindowID window, System.Func<T, bool> match) where T : Component
         {
             Click(UIWindowsManager.Instance.GetWindow(UIWindowID.camp), campButton);
@@ -31,7 +29,6 @@ namespace Zombicide.Tests.CampUI
             return item;
         }
 
-        /// <summary>Opens the survivor's profile from the camp's survivors list (opened unless it is, all of them shown) and returns it</summary>
         internal static UIWindowComponent Profile(ICharacter survivor)
         {
             if (!UIWindowsManager.Instance.IsOpened(UIWindowID.character_list))
@@ -47,7 +44,6 @@ namespace Zombicide.Tests.CampUI
             return UIWindowsManager.Instance.GetWindow(UIWindowID.character_profile);
         }
 
-        /// <summary>Runs until the camp's currency bar shows the count of the currency ("money", "gold", ...)</summary>
         internal static void AssertCurrencyBarShows(string currency, int count)
         {
             var text = UIWindowsManager.Instance.GetWindow(UIWindowID.currency_bar).transform.Find(currency + "/Count").GetComponent<Text>();

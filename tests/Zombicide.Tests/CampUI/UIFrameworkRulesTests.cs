@@ -12,7 +12,6 @@ namespace Zombicide.Tests.CampUI
     [Collection("Engine")]
     public class UIFrameworkRulesTests
     {
-        /// <summary>A serialized event of the component, as the scene file wires it</summary>
         private static UnityEvent Event(object target, string field)
         {
             for (var type = target.GetType(); type != null; type = type.BaseType)

@@ -6,7 +6,6 @@ using Xunit;
 
 namespace Zombicide.Tests.Economy
 {
-    /// <summary>The booted backend's promises settled, and its inventory's counts</summary>
     public static class Backend
     {
         public static T Await<T>(IPromise<T> promise)

@@ -11,7 +11,6 @@ using static Zombicide.Tests.Economy.Backend;
 
 namespace Zombicide.Tests.Economy
 {
-    /// <summary>The camp economy's jobs, each started as its caller starts it after the boot of the shipped data</summary>
     [Collection("Engine")]
     public class EconomyTests
     {

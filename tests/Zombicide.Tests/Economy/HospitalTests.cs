@@ -8,7 +8,7 @@ using static Zombicide.Tests.Economy.Backend;
 
 namespace Zombicide.Tests.Economy
 {
-    /// <summary>J19: the hospital that the boot builds from the "bu_hospital" row (level 1: one slot, a damage point heals in 3600/600 s)</summary>
+    // bu_hospital level 1: one slot, a damage point heals in 3600/600 s
     [Collection("Engine")]
     public class HospitalTests
     {

@@ -7,7 +7,6 @@ using static Zombicide.Tests.Economy.Backend;
 
 namespace Zombicide.Tests.Economy
 {
-    /// <summary>J24: a mission's pass through IBackendMission, the scavenge through IBackendScavenge, each kept over a restart</summary>
     [Collection("Engine")]
     public class MissionTests
     {

@@ -8,7 +8,6 @@ using static Zombicide.Tests.Economy.Backend;
 
 namespace Zombicide.Tests.Economy
 {
-    /// <summary>The inventory rules the jobs rest on: counts of pending transactions, weighted draws, refusals</summary>
     [Collection("Engine")]
     public class RulesTests
     {

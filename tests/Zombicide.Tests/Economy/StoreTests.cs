@@ -5,7 +5,6 @@ using static Zombicide.Tests.Economy.Backend;
 
 namespace Zombicide.Tests.Economy
 {
-    /// <summary>A real-money purchase that the store pays: IAPManager.ProcessPurchase unlocks what the product names</summary>
     [Collection("Engine")]
     public class StoreTests
     {

@@ -17,7 +17,6 @@ namespace Zombicide.Tests.Services
     {
         private const string ACHIEVEMENT = "ac_system_playreal_1";
 
-        /// <summary>Saves the PlayReal account, then collects its rewards with the popup's button</summary>
         private static void ConnectAndCollect(BackendData data)
         {
             ZenjectLocator.Container.Resolve<PlayRealUserInfo>().Save(new ApiResponseUser { user_id = 42, login_name = "survivor" });

@@ -23,7 +23,6 @@ namespace Zombicide.Tests.Services
     [Collection("Engine")]
     public class ServicesTests
     {
-        /// <summary>An auto-saved mission comes before an active pass (whose reward scene MissionRewardsTests starts in)</summary>
         [Fact]
         public void AutoSaveLeadsToBoardGameSceneBeforeAnActivePass()
         {
@@ -183,7 +182,7 @@ namespace Zombicide.Tests.Services
             Assert.Equal(food + 40, data.Currencies["mn_food"].Count);
         }
 
-        /// <summary>The console's language is the next start's; a text missing in it is read in English</summary>
+        // A text missing in French is read in English
         [Fact]
         public void DebugConsoleLanguageIsReadOnTheNextStart()
         {

@@ -12,9 +12,7 @@ using UnityEngine;
 
 namespace Selrolor.Zombicide.Achivements.Handlers
 {
-    /// <summary>
-    /// Updates the "have weapon" achievements: a weapon (the related one, or any) of the related rarity (or any) at the level of the achievement's main value
-    /// </summary>
+    // "have weapon": the first relation (a weapon) and the second (a rarity) may be any; the main value is the level to reach
     public class AchivementWeaponsHandler : AchivementHandler
     {
         private IBackendWeaponsCatalog weapons;
@@ -44,25 +42,16 @@ namespace Selrolor.Zombicide.Achivements.Handlers
             return true;
         }
 
-        /// <summary>
-        /// Gets the level a weapon must reach
-        /// </summary>
         public static int GetAchivementRelatedMainValue(IBackendAchievement achievement)
         {
             return achievement != null ? achievement.MainValue : 0;
         }
 
-        /// <summary>
-        /// Gets the level of the weapon when it fits the achievement, 0 otherwise
-        /// </summary>
         public static int GetAchivementRelatedCheckedValue(IBackendAchievement achievement, IWeapon weapon)
         {
             return achievement != null && IsFitting(achievement, weapon) && weapon.Level != null ? weapon.Level.Number : 0;
         }
 
-        /// <summary>
-        /// Gets the levels of the weapons that fit the achievement (0 when none)
-        /// </summary>
         public static IEnumerable<int> GetAchivementRelatedFilteredCheckedValues(IBackendAchievement achievement, IBackendWeaponsCatalog weapons)
         {
             List<int> values = weapons == null
@@ -71,9 +60,6 @@ namespace Selrolor.Zombicide.Achivements.Handlers
             return values.Count != 0 ? values : new List<int> { 0 };
         }
 
-        /// <summary>
-        /// Sets the progress of each "have weapon" achievement to the count of fitting weapons at the required level
-        /// </summary>
         public void UpdateAchievementsProgress()
         {
             BackendManager backendManager = Singleton<BackendManager>.Instance;

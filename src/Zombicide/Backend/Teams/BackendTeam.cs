@@ -10,11 +10,7 @@ using UnityEngine;
 
 namespace Selrolor.Zombicide.Backend.Teams
 {
-    /// <summary>
-    /// The team of survivors sent on missions, kept in the local storage (property "team": the survivors' ids).
-    /// A mission's team has as many survivors held as the mission asks (at least one), its required survivor first.
-    /// A change makes a new list of members, so the views installed with the former one see the change.
-    /// </summary>
+    // A change makes a new list of members, so the views installed with the former one see it
     public class BackendTeam : IBackendTeam
     {
         #region Fields
@@ -53,10 +49,6 @@ namespace Selrolor.Zombicide.Backend.Teams
             get { return requredMembers; }
         }
 
-        /// <summary>
-        /// Makes the team of the mission: its required survivor, then the members kept from the last team, then the other
-        /// survivors held, up to the count the mission asks.
-        /// </summary>
         public void DefineMissionTeam(IBackendMission mission)
         {
             int count = Mathf.Max(mission != null && mission.StaticInfo != null ? mission.StaticInfo.CharactersCount : 1, 1);
@@ -79,9 +71,6 @@ namespace Selrolor.Zombicide.Backend.Teams
             NotifyPropertyChanged();
         }
 
-        /// <summary>
-        /// Puts a survivor in the place of a member; a survivor already in the team swaps places with it.
-        /// </summary>
         public void ReplaceMember(ICharacter fromCharacter, ICharacter toCharacter)
         {
             int fromIndex = members.IndexOf(fromCharacter);
@@ -100,9 +89,6 @@ namespace Selrolor.Zombicide.Backend.Teams
             NotifyPropertyChanged();
         }
 
-        /// <summary>
-        /// Saves the team.
-        /// </summary>
         public IPromise UpdateMembers()
         {
             if (storage == null)
@@ -123,9 +109,6 @@ namespace Selrolor.Zombicide.Backend.Teams
 
         public bool IsInitialized { get; private set; }
 
-        /// <summary>
-        /// Reads the saved team (the survivors still held).
-        /// </summary>
         public IPromise Initialize()
         {
             IsInitialized = false;

@@ -3,10 +3,7 @@ using UnityEngine;
 
 namespace Selrolor.Zombicide.UI.PlayRealSDK
 {
-    /// <summary>
-    /// View of the PlayReal account login flow: its popups and the flow's events. The account service itself
-    /// is not available in this build, so the flow only shows and hides its popups and reports its start and end.
-    /// </summary>
+    // The account service is not available in this build: the flow only shows and hides its popups and reports its start and end.
     public class UIPlayRealAccountManagementView : MonoBehaviour
     {
         public static event Action OnLoginFlowStarted;
@@ -16,9 +13,6 @@ namespace Selrolor.Zombicide.UI.PlayRealSDK
 
         public Popups ui = new Popups();
 
-        /// <summary>
-        /// Starts the login flow: asks whether the player has an account
-        /// </summary>
         public void LoginFlow_Beging()
         {
             this.ui.ConnectRewardsPopup.Hide();
@@ -30,9 +24,6 @@ namespace Selrolor.Zombicide.UI.PlayRealSDK
             }
         }
 
-        /// <summary>
-        /// Ends the login flow: hides its popups
-        /// </summary>
         public void LoginFlow_End()
         {
             this.ui.DoYouHaveAnAccountPopup.Hide();

@@ -3,8 +3,7 @@ using UnityEngine;
 
 namespace Selrolor.Zombicide.UI.Tutorial
 {
-    /// <summary> Base of the custom triggers: a condition a tutorial step waits for (enable or disable trigger
-    /// <see cref="TutorialTrigger.custom_trigger"/>). A change of the state is notified to the listeners. </summary>
+    // The condition a step's custom_trigger (enable or disable) waits for
     public abstract class UITutorialCustomTrigger : MonoBehaviour, INotifyPropertyChanged
     {
         public const string IS_TRIGGERED_PROPERTY = "IsTriggered";
@@ -13,7 +12,6 @@ namespace Selrolor.Zombicide.UI.Tutorial
 
         public event PropertyChangedEventHandler PropertyChanged;
 
-        /// <summary> Whether the condition of the trigger is satisfied. </summary>
         public bool IsTriggered
         {
             get { return this.isTriggered; }

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 
 namespace Selrolor.Zombicide.UI.Tutorial
 {
-    /// <summary> The speech bubble holding the text of a tutorial message. </summary>
     public class UITutorialSpeachBubble : MonoBehaviour
     {
         [SerializeField]

@@ -3,8 +3,6 @@ using UnityEngine.Events;
 
 namespace Selrolor.Zombicide.UI.Tutorial
 {
-    /// <summary> One step of a tutorial: when it is enabled and disabled (triggers), what it shows (lock layer,
-    /// message, dialog, pointer on a target UI) and how its state is kept (repeating, tracking). </summary>
     public class UITutorialStep : MonoBehaviour
     {
         [Header("Identification")]
@@ -56,13 +54,12 @@ namespace Selrolor.Zombicide.UI.Tutorial
         public UnityEvent OnDisableTrigger;
         public UnityEvent OnRepeatStep;
 
-        /// <summary> Id of the step, under which its state is kept. </summary>
         public string Id
         {
             get { return this.id; }
         }
 
-        /// <summary> Id of the group the step belongs to (the steps of a group are enabled and finished together); empty for none. </summary>
+        // The steps of a group are enabled and finished together; empty for none
         public string GroupId
         {
             get { return this.groupId; }

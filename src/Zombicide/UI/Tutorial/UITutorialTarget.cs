@@ -5,23 +5,18 @@ using UnityEngine;
 
 namespace Selrolor.Zombicide.UI.Tutorial
 {
-    /// <summary> A user interface element that tutorial steps can point at, found by its path: the ids of the
-    /// targets above it and its own id, joined with '/' (a target with no target above it is found by its id). </summary>
     public abstract class UITutorialTarget : MonoBehaviour
     {
         public const char PATH_SEPARATOR = '/';
 
         private static readonly List<UITutorialTarget> enabledTargets = new List<UITutorialTarget>();
 
-        /// <summary> Fired with the path of a target that gets enabled. </summary>
         public static event Action<string> TutorialTargetEnabled;
 
         private string path;
 
-        /// <summary> Id of the target among its siblings. </summary>
         public abstract string Id { get; }
 
-        /// <summary> Full path of the target. </summary>
         public string Path
         {
             get
@@ -35,7 +30,6 @@ namespace Selrolor.Zombicide.UI.Tutorial
             }
         }
 
-        /// <summary> Finds the first target with the path. </summary>
         public static Transform FindTargetUI(string path, bool includingInactive)
         {
             if (string.IsNullOrEmpty(path))
@@ -54,7 +48,6 @@ namespace Selrolor.Zombicide.UI.Tutorial
             return null;
         }
 
-        /// <summary> Finds all the targets with the path. </summary>
         public static List<Transform> FindAllTargetUIs(string path, bool includingInactive)
         {
             var result = new List<Transform>();
@@ -94,7 +87,6 @@ namespace Selrolor.Zombicide.UI.Tutorial
             return targets;
         }
 
-        /// <summary> Forgets the cached paths of this target and of the targets below it (after an id change). </summary>
         protected void ResetPaths()
         {
             foreach (UITutorialTarget target in this.GetComponentsInChildren<UITutorialTarget>(true))
@@ -103,7 +95,6 @@ namespace Selrolor.Zombicide.UI.Tutorial
             }
         }
 
-        /// <summary> Notifies that the target is enabled under the id. </summary>
         protected void NotifyTargetEnabled(string id)
         {
             if (!UITutorialTarget.enabledTargets.Contains(this))
@@ -117,7 +108,6 @@ namespace Selrolor.Zombicide.UI.Tutorial
             }
         }
 
-        /// <summary> Notifies that the target under the id is disabled: it is no longer found among the enabled ones. </summary>
         protected void NotifyTargetDisabled(string id)
         {
             UITutorialTarget.enabledTargets.Remove(this);
@@ -143,7 +133,6 @@ namespace Selrolor.Zombicide.UI.Tutorial
         }
     }
 
-    /// <summary> A target whose id comes from the data installed in it (a character, a mission, a list item...). </summary>
     public abstract class UITutorialTarget<T> : UITutorialTarget, IUIContainer<T>
     {
         private string id = string.Empty;
@@ -176,7 +165,6 @@ namespace Selrolor.Zombicide.UI.Tutorial
             }
         }
 
-        /// <summary> Id of the target for the data: the data's id when it has one. </summary>
         protected virtual string GetId(T value)
         {
             if (value == null)
