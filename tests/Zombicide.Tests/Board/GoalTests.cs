@@ -1,10 +1,12 @@
 using System.Linq;
 using Selrolor.Zombicide;
 using Selrolor.Zombicide.Backend;
+using Selrolor.Zombicide.Backend.Types;
 using Selrolor.Zombicide.Ingame;
 using Selrolor.Zombicide.Ingame.Missions;
 using Selrolor.Zombicide.Ingame.UI;
 using Selrolor.Zombicide.Tools;
+using Selrolor.Zombicide.UI.Missions;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.StandIn;
@@ -45,9 +47,31 @@ namespace Zombicide.Tests.Board
             Assert.Equal(weapons + 1, data.Weapons.Count);
             Assert.False(data.AutoSave.IsExist);
 
-            var next = TestPlayer.Create(folder);
-            TestPlayer.Boot(next);
+            // the next start opens the pass's rewards: a zombie card opens one and shows its card, the end button ends the pass
+            var next = TestPlayer.Create(folder, firstStart: true);
+            mission = TestPlayer.Boot(next).Missions[((IId)mission).Id];
             Assert.Equal("RewardScene", next.LoadedScene);
+            var zombies = Object.FindObjectOfType<UIMissionRewardZombiesController>();
+            Runtime.RunUntil(() => zombies.Data != null, 100);
+            var remain = mission.GetMissionPassTransactionState().RemainRewardsCount;
+            var cards = zombies.GetComponentsInChildren<UIMissionPassOpenRewardPromisedAction>();
+            Assert.Equal(System.Math.Min(remain, zombies.ZombieFrontPositions.Length), cards.Length);
+            var opened = false;
+            cards[0].OnResolvedEvent.AddListener(() => opened = true);
+            var holder = zombies.transform.parent.Find("Cards");
+            Assert.Equal(0, holder.childCount);
+            cards[0].GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            Runtime.RunUntil(() => opened, 100);
+            Assert.Equal(remain - 1, mission.GetMissionPassTransactionState().RemainRewardsCount);
+            Assert.Equal(1, holder.childCount);
+            Object.FindObjectsOfType<UnityEngine.UI.Button>().Single(button => button.name == "EndButton").onClick.Invoke();
+            Runtime.RunUntil(() => SceneManager.GetActiveScene().name == "OutGameScene", 200);
+            Assert.False(mission.IsMissionPassTransactionActive);
+            Assert.True(mission.IsMissionPassed);
+
+            next = TestPlayer.Create(folder, firstStart: true);
+            TestPlayer.Boot(next);
+            Assert.Equal("OutGameScene", next.LoadedScene);
         }
     }
 }
