@@ -453,11 +453,20 @@ namespace Player
             Set(Setter<SearchTokenSetter>(map, "SearchStart", -1.5f, -1.5f), "_searchId", "se_1");
             var objective = Setter<ObjectiveTokenSetter>(map, "Objective", 1.5f, -1.5f);
             var exit = Setter<ExitSetter>(map, "Exit", ZONE_STEP, 1.5f);
+            Setter<ManholeSetter>(map, "Manhole", 2f * ZONE_STEP, 1.5f);
 
             Collect(goals, objective);
             var goal = Child(goals, "ReachExit").AddComponent<ReachExitZoneGoal>();
             Set(goal, "exitToken", exit);
             Set(goal, "_descriptionLocalizeID", "lo_ig_mission_goal_reach_exit");
+
+            // shown on a new player's first start until the first move
+            var tutorial = map.transform.parent.Find("Tutorial").gameObject;
+            var step = Child(tutorial, "MoveStep").AddComponent<UITutorialStep>();
+            Set(step, "id", "tu_board_move");
+            step.enableTrigger = TutorialTrigger.ingame_start;
+            step.disableTrigger = TutorialTrigger.move_performed;
+            tutorial.AddComponent<BoardTutorialStepsSetter>();
         }
 
         // "Clear the street" ("kill_zombies")
@@ -474,15 +483,20 @@ namespace Player
             Set(kill, "_descriptionLocalizeID", "lo_ig_mission_goal_kill_zombies");
         }
 
-        // "Supply run" ("collect_objectives", two objectives)
+        // "Supply run" ("collect_objectives", three objectives: the clue and the food, then the survivor found with the food)
         private static void BuildSupplyLevel(GameObject map, GameObject goals)
         {
             Barricade(map);
             var clue = Setter<ClueTokenSetter>(map, "Clue", 1.5f, -1.5f);
             var food = Setter<FoodTokenSetter>(map, "Food", 0f, ZONE_STEP);
             Set(food, "foodValue", 5);
+            var survivor = Setter<SurvivorTokenSetter>(map, "Survivor", 1.5f, ZONE_STEP + 1.5f);
 
             Collect(goals, clue, food);
+            var rescue = Child(goals, "RescueSurvivor").AddComponent<RescueSurvivorGoal>();
+            rescue.survivorToRescue = survivor;
+            Set(rescue, "popupTextLocalizationKey", "lo_ig_survivor_rescued");
+            Set(rescue, "_descriptionLocalizeID", "lo_ig_mission_goal_rescue_survivor");
         }
 
         private static void Walker(GameObject map, string name, float x, float y)

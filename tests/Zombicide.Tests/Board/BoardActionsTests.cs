@@ -8,6 +8,7 @@ using Selrolor.Zombicide.Ingame.Map;
 using Selrolor.Zombicide.Ingame.Missions;
 using Selrolor.Zombicide.Ingame.UI;
 using Selrolor.Zombicide.Services.AmplitudeSDK.Events;
+using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
@@ -18,7 +19,7 @@ namespace Zombicide.Tests.Board
     {
         // Doug takes Amy's fire axe (unlocked with her) to break the barricade
         [Fact]
-        public void CluesAndFoodAreCollectedBehindABarricadeBrokenThroughItsActionButton()
+        public void CluesFoodAndTheSurvivorBehindABarricadeBrokenThroughItsActionButtonAreCollectedAndRescued()
         {
             var game = BoardGame.Play(missionId: "ms_scavenge_1_1", inCamp: data =>
             {
@@ -41,11 +42,18 @@ namespace Zombicide.Tests.Board
             Runtime.RunUntil(() => game.GameTurn != GameTurn.PlayerTurn, 600);
             Runtime.RunUntil(() => game.GameTurn == GameTurn.PlayerTurn, 3000);
             BoardGame.Act(turn, ActionType.Collect).OnClicked();
+            // the food taken, the survivor hiding with it is to be rescued
+            var rescue = BoardGame.Act(turn, ActionType.RescueSurvivor);
+            int left = turn.CurrentCharacter.ActionPoints.LeftActions;
+            rescue.OnClicked();
             Runtime.RunUntil(() => game.GameTurn == GameTurn.GameOver, 600);
 
             BoardGame.AssertNoErrors();
             Assert.Equal(MissionStatus.Succseed, game.ProgressManager.MissionStatus);
             Assert.Equal(5, game.ProgressManager.FoodCollectedIngame);
+            Assert.False(turn.CurrentCharacter.GetZone().HaveSurvivor());
+            Assert.Equal(left - 1, turn.CurrentCharacter.ActionPoints.LeftActions);
+            Assert.Equal("Survivor rescued", Object.FindObjectOfType<UISurvivorRescuedPopup>().GetComponentInChildren<UnityEngine.UI.Text>().text);
         }
     }
 }

@@ -12,10 +12,10 @@ using Xunit;
 
 namespace Zombicide.Tests.Board
 {
-    // What the shipped levels lack is placed on the level's prefab, as the level editor would
     [Collection("Engine")]
     public class BoardExtrasTests
     {
+        // the first mission's tutorial step, shown on a new player's first start
         [Fact]
         public void TheLevelsTutorialStepShowsAtStartAndEndsWithTheFirstMove()
         {
@@ -26,18 +26,7 @@ namespace Zombicide.Tests.Board
             TutorialManager.OnTutorialStepDisabled += onEnded;
             try
             {
-                var turn = BoardGame.Play(inCamp: data =>
-                {
-                    Parameters.DisabledTutorial = false;
-                    var root = BoardGame.Level(data).GetComponent<Selrolor.Zombicide.LevelEditor.LevelSetter>()._tutorialRoot.gameObject;
-                    var stepObject = Runtime.CreateAsset("MoveStep");
-                    stepObject.transform.SetParent(root.transform);
-                    var step = stepObject.AddComponent<UITutorialStep>();
-                    TestPlayer.Set(step, "id", "tu_board_move");
-                    step.enableTrigger = TutorialTrigger.ingame_start;
-                    step.disableTrigger = TutorialTrigger.move_performed;
-                    root.AddComponent<Selrolor.Zombicide.LevelEditor.BoardTutorialStepsSetter>();
-                }).BoardPlayerTurn;
+                var turn = BoardGame.Play(firstStart: true).BoardPlayerTurn;
                 Assert.Equal(new[] { "tu_board_move" }, shown);
                 Assert.Empty(ended);
 
@@ -90,17 +79,11 @@ namespace Zombicide.Tests.Board
             Assert.True(Runtime.RunUntil(() => doug.GetComponentInChildren<BoardCharacterSpeechesView>() == null, 300));
         }
 
+        // the first mission's manhole, on the one tile
         [Fact]
         public void AManholeOnASurvivorsTileIsOpen()
         {
-            var game = BoardGame.Play(inCamp: data =>
-            {
-                var map = BoardGame.Level(data).GetComponent<Selrolor.Zombicide.LevelEditor.LevelSetter>()._mapRoot.gameObject;
-                var setter = Runtime.CreateAsset("Manhole");
-                setter.transform.SetParent(map.transform);
-                setter.transform.localPosition = new Vector3(12f, 1.5f, 0f);
-                setter.AddComponent<ManholeSetter>();
-            });
+            var game = BoardGame.Play();
 
             BoardGame.AssertNoErrors();
             var manhole = game.BoardInfoHolder.AllMapManholes.Single();

@@ -7,8 +7,6 @@ using Selrolor.Zombicide.Services.AmplitudeSDK.Events;
 using Selrolor.Zombicide.Constants;
 using Selrolor.Zombicide.Ingame;
 using Selrolor.Zombicide.Ingame.Map;
-using Selrolor.Zombicide.Ingame.Missions.Goals;
-using Selrolor.Zombicide.LevelEditor;
 using Selrolor.Zombicide.Ingame.UI;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -90,35 +88,6 @@ namespace Zombicide.Tests.Board
 
             BoardGame.AssertNoErrors();
             Assert.False(roller.IsDisplayed);
-        }
-
-        // A rescue goal put first on the level, its survivor in Doug's zone
-        [Fact]
-        public void RescuingTheSurvivorInTheZoneCompletesTheRescueGoal()
-        {
-            var game = BoardGame.Play(inCamp: data =>
-            {
-                var level = BoardGame.Level(data).GetComponent<LevelSetter>();
-                var setter = Runtime.CreateAsset("Survivor");
-                setter.transform.SetParent(level._mapRoot);
-                setter.transform.localPosition = new Vector3(1.5f, 1.5f, 0f);
-                var goal = Runtime.CreateAsset("RescueSurvivor");
-                goal.transform.SetParent(level._goalsRoot);
-                goal.transform.SetSiblingIndex(0);
-                goal.AddComponent<RescueSurvivorGoal>().survivorToRescue = setter.AddComponent<SurvivorTokenSetter>();
-            });
-            var zone = game.BoardPlayerTurn.CurrentCharacter.GetZone();
-            int left = game.BoardPlayerTurn.CurrentCharacter.ActionPoints.LeftActions;
-            Assert.True(zone.HaveSurvivor());
-
-            OnBoardUIManager.Instance.ShownActions.First(x => x.ActionType == ActionType.RescueSurvivor).OnClicked();
-            Runtime.RunUntil(() => !game.BoardPlayerTurn.IsWorking, 600);
-
-            BoardGame.AssertNoErrors();
-            Assert.False(zone.HaveSurvivor());
-            Assert.Equal(left - 1, game.BoardPlayerTurn.CurrentCharacter.ActionPoints.LeftActions);
-            Assert.NotNull(Object.FindObjectOfType<UISurvivorRescuedPopup>());
-            Assert.Equal(1, game.MissionManager.CurrentGoalIndex);
         }
 
         // The pistol's next level reloads; the walker's 9 health keeps it standing for the second attack
