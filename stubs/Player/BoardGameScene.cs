@@ -12,6 +12,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using Selrolor.Zombicide;
+using Selrolor.Zombicide.Actions;
 using Selrolor.Zombicide.AssetBundles;
 using Selrolor.Zombicide.Constants;
 using Selrolor.Zombicide.Ingame;
@@ -26,6 +27,7 @@ using Selrolor.Zombicide.Ingame.UI;
 using Selrolor.Zombicide.Ingame.Zombies;
 using Selrolor.Zombicide.LevelEditor;
 using Selrolor.Zombicide.Loading;
+using Selrolor.Zombicide.Types;
 using Selrolor.Zombicide.UI;
 using Selrolor.Zombicide.UI.AsyncOperations;
 using Selrolor.Zombicide.UI.Tutorial;
@@ -241,10 +243,12 @@ namespace Player
             return new AnimationEvent { time = time, functionName = method };
         }
 
-        // the in-game windows: prefabs that the group loads when the game first asks for them
+        // the in-game windows on the board's canvas: prefabs that the group loads when the game first asks for them; the loading
+        // and error screens above them
         private static void BuildWindows()
         {
             var root = new GameObject("UIWindowsManager", typeof(RectTransform));
+            root.AddComponent<Canvas>().renderMode = RenderMode.ScreenSpaceOverlay;
             root.AddComponent<UIWindowsManager>();
             // the blocker that the windows' promised actions inject
             var blocker = Bound<UIAsyncOperationBlocker>(root, "UIAsyncOperationBlocker");
@@ -265,12 +269,21 @@ namespace Player
                 if (id == UIWindowID.mission_result)
                 {
                     Fill(window.AddComponent<UIResultScreen>(), 2);
-                    // its button ends the board through the end flow (the mission's pass begun or failed), then goes back to the camp
-                    var end = Child(window, "EndButton", true).AddComponent<Button>();
-                    var endFlow = end.gameObject.AddComponent<UIEndBoardGameAction>();
-                    Runtime.AddPersistentListener(end.onClick, endFlow, nameof(endFlow.Execute));
-                    var quit = Child(end.gameObject, "QuitIngame").AddComponent<QuitIngameAction>();
-                    Runtime.AddPersistentListener(endFlow.OnResolvedEvent, quit, nameof(quit.Execute));
+                    // its button ends the board through the end flow (the mission's pass begun or failed), then a won mission goes
+                    // on to the pass's rewards and a lost or fled one back to the camp; the switch shows the mission status's button
+                    var reward = EndBoardButton<LoadSceneGameAction>(window, "RewardButton", "LoadRewardScene");
+                    reward.scene = ConstantsScenes.Scene.RewardScene;
+                    reward.async = true;
+                    var quit = EndBoardButton<QuitIngameAction>(window, "EndButton", "QuitIngame");
+                    var variants = new UIResultScreenMissionResultSwitch.UIResultScreenMissionResultSwitchVarian[2];
+                    for (int i = 0; i < variants.Length; i++)
+                    {
+                        variants[i] = new UIResultScreenMissionResultSwitch.UIResultScreenMissionResultSwitchVarian
+                            { value = MissionStatus.Succseed, condition = i == 0 ? UISwitchCondition.Equal : UISwitchCondition.NotEqual, onExecuted = new UnityEngine.Events.UnityEvent() };
+                        Runtime.AddPersistentListener(variants[i].onExecuted, reward.transform.parent.gameObject, nameof(GameObject.SetActive), i == 0);
+                        Runtime.AddPersistentListener(variants[i].onExecuted, quit.transform.parent.gameObject, nameof(GameObject.SetActive), i != 0);
+                    }
+                    Set(window.AddComponent<UIResultScreenMissionResultSwitch>(), "_variants", variants);
                     continue;
                 }
                 else if (id == UIWindowID.mission_flee)
@@ -281,9 +294,9 @@ namespace Player
                 {
                     Fill(window.AddComponent<UISurvivorRescuedPopup>(), 2);
                 }
-                else if (id == UIWindowID.mission_search_results)
+                if (id == UIWindowID.mission_search_results || id == UIWindowID.survivor_rescued)
                 {
-                    // the found weapon's popup is closed by its button
+                    // the found weapon's and the rescued survivor's popups are closed by their button
                     var close = Child(window, "CloseButton", true).AddComponent<Button>();
                     var action = close.gameObject.AddComponent<UICloseWindowAction>();
                     Set(action, "_windowId", id);
@@ -294,6 +307,19 @@ namespace Player
                 windows.Add(reference);
             }
             Set(group, "_windows", windows.ToArray());
+            LoadingScreens(root);
+        }
+
+        // a result button (hidden until the result's switch shows it) that ends the board, then runs its next action
+        private static T EndBoardButton<T>(GameObject window, string name, string next) where T : BasicAction
+        {
+            var end = Child(window, name, true).AddComponent<Button>();
+            end.gameObject.SetActive(false);
+            var endFlow = end.gameObject.AddComponent<UIEndBoardGameAction>();
+            Runtime.AddPersistentListener(end.onClick, endFlow, nameof(endFlow.Execute));
+            var action = Child(end.gameObject, next).AddComponent<T>();
+            Runtime.AddPersistentListener(endFlow.OnResolvedEvent, action, nameof(action.Execute));
+            return action;
         }
 
         private static ZombiesCatalog BuildZombiesCatalog()

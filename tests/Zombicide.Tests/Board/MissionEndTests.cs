@@ -24,9 +24,9 @@ namespace Zombicide.Tests.Board
                 Runtime.RunUntil(() => game.GameTurn == GameTurn.PlayerTurn && OnBoardUIManager.Instance.ShownActions.Count > 0 || game.GameTurn == GameTurn.GameOver, 3000);
                 if (game.GameTurn == GameTurn.PlayerTurn) BoardGame.EndTurn();
             }
-            Runtime.RunUntil(() => Object.FindObjectOfType<UIResultScreen>() != null, 600);
+            Runtime.RunUntil(() => Object.FindObjectOfType<UIResultScreen>()?.GetComponentInChildren<UnityEngine.UI.Button>() != null, 600);
 
-            Assert.NotNull(Object.FindObjectOfType<UIResultScreen>());
+            Assert.Equal("EndButton", Object.FindObjectOfType<UIResultScreen>().GetComponentInChildren<UnityEngine.UI.Button>().name);
             Assert.True(game.BoardInfoHolder.AllMapCharacters.Single().Health.IsDead);
             Assert.Equal(MissionStatus.Failed, game.ProgressManager.MissionStatus);
             var mission = game.Mission;

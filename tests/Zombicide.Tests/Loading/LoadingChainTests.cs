@@ -51,6 +51,18 @@ namespace Zombicide.Tests.Loading
             var setuper = Object.FindObjectOfType<BoardGameSetuper>();
             Assert.Equal(((IId)first).Id, setuper.MissionId);
             Assert.True(setuper.IsSetUp);
+
+            // the board's loading screen hides once the board is ready; an error on the board shows its error screen, whose
+            // button runs the chain again with the loading screen shown
+            var loading = Object.FindObjectOfType<UILoaderProgressController>().gameObject;
+            Assert.Equal("BoardGameScene", loading.scene.name);
+            Assert.True(Runtime.RunUntil(() => !loading.activeSelf, 300));
+            ProjectRestarter.RequestRestart(new System.InvalidOperationException("a failed write"));
+            var panel = Object.FindObjectOfType<UIProjectRestarterErrorTypeSwitch>().transform.Find("Error").gameObject;
+            Assert.True(panel.activeInHierarchy);
+            CampScreensTests.Click(panel.transform, "RestartButton");
+            Assert.True(loading.activeSelf);
+            Assert.True(Runtime.RunUntil(() => setuper == null && GamePlayer.ProjectLoader.IsDone && Object.FindObjectOfType<BoardGameSetuper>()?.IsSetUp == true, 3000));
         }
 
         [Fact]
