@@ -53,7 +53,11 @@ namespace Zombicide.Tests.Board
             Assert.Equal(5, game.ProgressManager.FoodCollectedIngame);
             Assert.False(turn.CurrentCharacter.GetZone().HaveSurvivor());
             Assert.Equal(left - 1, turn.CurrentCharacter.ActionPoints.LeftActions);
-            Assert.Equal("Survivor rescued", Object.FindObjectOfType<UISurvivorRescuedPopup>().GetComponentInChildren<UnityEngine.UI.Text>().text);
+            var rescued = Object.FindObjectOfType<UISurvivorRescuedPopup>();
+            Assert.Equal("Survivor rescued", rescued.GetComponentInChildren<UnityEngine.UI.Text>().text);
+            CampUI.CampScreensTests.Click(rescued, "CloseButton");
+            Runtime.RunUntil(() => !rescued.gameObject.activeInHierarchy, 100);
+            Assert.False(rescued.gameObject.activeInHierarchy);
         }
     }
 }
