@@ -145,14 +145,13 @@ namespace Player
             {
                 var dailyRewards = Window(group, id);
                 dailyRewards.AddComponent<UIPeriodicRewardInstaller>();
-                // the day just claimed: its collect button frees its reward, which the loading chain kept blocked
+                // the day just claimed: its collect button, the popup's only button, frees its reward, which the loading chain kept blocked
                 var currentDay = Child(dailyRewards, "CurrentDay", true);
                 currentDay.AddComponent<UIPeriodicRewardCurrentDayInstaller>();
                 var collect = Button(currentDay, "CollectButton");
                 collect.gameObject.AddComponent<UIRewardBlockInInventoryAction>();
                 Set(collect.gameObject.AddComponent<UICloseWindowAction>(), "_windowId", id);
                 Wire(collect);
-                CloseButton(dailyRewards, id);
             }
 
             var promopack = Window(group, UIWindowID.promopack);
@@ -161,11 +160,14 @@ namespace Player
             Wire(buy);
             CloseButton(promopack, UIWindowID.promopack);
 
-            // the trading check: its part for a missing soft currency offers the exchange of gold for it, then resumes the trade
+            // the trading check: its part for a missing soft currency shows the amount missing and its gold price, offers the
+            // exchange of gold for it, then resumes the trade
             var tradingCheck = Window(group, UIWindowID.traiding_check);
             var softCurrencyPart = Child(tradingCheck, "NotEnoughSoftCurrency", true);
             softCurrencyPart.SetActive(false);
             var part = softCurrencyPart.AddComponent<UITradingCheckNotEnoughSoftCurrencyPart>();
+            Child(softCurrencyPart, "Missing", true).AddComponent<Text>().gameObject.AddComponent<UICurrencyExchangeMissingValue>();
+            Child(softCurrencyPart, "Cost", true).AddComponent<Text>().gameObject.AddComponent<UICurrencyExchangeCost>();
             var exchange = Button(softCurrencyPart, "ExchangeButton");
             var exchangeAction = exchange.gameObject.AddComponent<UICurrencyExchangePromisedAction>();
             Wire(exchange);
@@ -255,30 +257,32 @@ namespace Player
             Wire(openScrap);
             CloseButton(weaponProfile, UIWindowID.weapon_profile);
 
-            // a weapon's scrap confirmation: installed with the weapon, its level sold (shown while available)
+            // a weapon's scrap confirmation: installed with the weapon, its level sold (shown while available), closed once sold
             var scrap = Window(group, UIWindowID.trading_scrap_weapon_confirm);
             scrap.AddComponent<UIWeaponInstaller>();
             WeaponLevelTrade(scrap, "ScrapButton", TradeOperation.Sell);
+            var closeScrap = scrap.AddComponent<UICloseWindowAction>();
+            Set(closeScrap, "_windowId", UIWindowID.trading_scrap_weapon_confirm);
+            Runtime.AddPersistentListener(scrap.GetComponentInChildren<UIWeaponLevelTradePromisedAction>(true).OnResolvedEvent, closeScrap, nameof(closeScrap.Execute));
             CloseButton(scrap, UIWindowID.trading_scrap_weapon_confirm);
 
-            // the gachas: installed with the gachas, an item a gacha whose button opens its rewards (a buy, regular)
+            // the gachas: installed with the gachas, an item a gacha whose button buys it (regular), then opens its rewards
             var gachas = Window(group, UIWindowID.character_gacha_list);
             gachas.AddComponent<UICharactersGachasListInstaller>();
             var gachaItem = Runtime.CreateAsset("GachaItem");
-            var gachaOpen = Button(gachaItem, "OpenButton");
-            gachaOpen.gameObject.AddComponent<UICharactersGachaRewardsOpenAction>();
-            Wire(gachaOpen);
+            var gachaBuy = Trade<UIGachaBuyTradePromisedAction>(gachaItem, "OpenButton", TradeOperation.Buy);
+            var gachaOpen = gachaBuy.gameObject.AddComponent<UICharactersGachaRewardsOpenAction>();
+            Runtime.AddPersistentListener(gachaBuy.OnResolvedEvent, gachaOpen, nameof(gachaOpen.Execute));
             var gachasList = Child(gachas, "List", true);
             ListView(gachasList, gachasList.AddComponent<UIGachasListController>(), gachaItem);
             CloseButton(gachas, UIWindowID.character_gacha_list);
 
-            // a gacha's rewards: installed with the gacha and opened by the gacha list's item, which sets the trade;
-            // opening it buys the gacha and its resolved trade installs the rewards
+            // a gacha's rewards: installed with the gacha and opened by the gacha list's item, which sets the trade (the open action
+            // asks for it) when its own trade has resolved, so that opening it installs the rewards of that trade
             var gachaReward = Window(group, UIWindowID.character_gacha_reward);
-            var gachaTrade = gachaReward.AddComponent<UIGachaBuyTradePromisedAction>();
+            gachaReward.AddComponent<UIGachaBuyTradePromisedAction>();
             var gachaRewards = gachaReward.AddComponent<UICharactersGachaRewardsInstaller>();
-            Runtime.AddPersistentListener(Events(gachaReward).OnOpen, gachaTrade, nameof(gachaTrade.Execute));
-            Runtime.AddPersistentListener(gachaTrade.OnResolvedEvent, gachaRewards, nameof(gachaRewards.Refresh));
+            Runtime.AddPersistentListener(Events(gachaReward).OnOpen, gachaRewards, nameof(gachaRewards.Refresh));
             Child(gachaReward, "SumUp", true).AddComponent<UICharactersGachaOpenRewardsSumUpEffect>();
             CloseButton(gachaReward, UIWindowID.character_gacha_reward);
 
@@ -317,7 +321,8 @@ namespace Player
             var start = Button(ready, "Start");
             start.gameObject.AddComponent<UIMissionLoadBoardAction>();
             Wire(start);
-            Shows(ready.AddComponent<UITeamReadyToStartAvailability>(), start.gameObject);
+            var readyToStart = ready.AddComponent<UITeamReadyToStartAvailability>();
+            Shows(readyToStart, start.gameObject);
             // the member selected in the team's list, installed in its replace action; a survivor selected in the survivors'
             // list replaces it, and a replace made saves the team (the replace action's persistent call)
             var selected = Child(teamSelection, "Selected", true);
@@ -334,11 +339,13 @@ namespace Player
             memberSelect.gameObject.AddComponent<UIListItemSelectAction>();
             Wire(memberSelect);
             Child(memberItem, "SelectedMark", true).AddComponent<UITeamIsSelectedAvailability>();
-            // the team's list is installed again when the window opens and when the team is saved
+            // the team's list and its start are refreshed when the window opens and when the team is saved
             var teamView = Child(teamSelection, "Team", true);
             var teamViewInstaller = teamView.AddComponent<UITeamViewInstaller>();
             Runtime.AddPersistentListener(Events(teamSelection).OnOpen, teamViewInstaller, nameof(teamViewInstaller.Refresh));
+            Runtime.AddPersistentListener(Events(teamSelection).OnOpen, readyToStart, nameof(readyToStart.Refresh));
             Runtime.AddPersistentListener(updateMembers.OnResolvedEvent, teamViewInstaller, nameof(teamViewInstaller.Refresh));
+            Runtime.AddPersistentListener(updateMembers.OnResolvedEvent, readyToStart, nameof(readyToStart.Refresh));
             var teamList = Child(teamView, "List", true);
             var teamController = teamList.AddComponent<UITeamViewListController>();
             Set(teamController, "_teamSelection", selected.transform);
@@ -365,6 +372,17 @@ namespace Player
                 Set(difficultyButton.gameObject.AddComponent<UIScavengeSetDifficultyAction>(), "_difficulty", difficulty);
                 Wire(difficultyButton);
             }
+            // its current mission, whose team button is the mission profile's, and its skip (a buy) shown while available
+            var scavengeMission = Child(scavenge, "Mission", true);
+            scavengeMission.AddComponent<UIScavengeMissionInstaller>();
+            var scavengeTeam = Button(scavengeMission, "TeamButton");
+            scavengeTeam.gameObject.AddComponent<UIMissionDefineTeamAction>();
+            scavengeTeam.gameObject.AddComponent<UIMissionShowTeamSelectionAction>();
+            Wire(scavengeTeam);
+            var skipStatus = Child(scavenge, "Skip", true).AddComponent<UIScavengeBuyableStatusSwitch>();
+            Set(skipStatus, "tradeOperation", TradeOperation.Buy);
+            Set(skipStatus, "variants", ShownWhen(typeof(UIDbTradeStatusSwitchVariant), TradeStatus.Available,
+                Trade<UIScavengeBuyableSkipMissionAction>(skipStatus.gameObject, "SkipButton", TradeOperation.Buy).gameObject));
             CloseButton(scavenge, UIWindowID.scavenge_list);
 
             // the achievements: an item a group, injected when instantiated (its views read the achievements manager)

@@ -1,11 +1,14 @@
 using System.Linq;
 using System.Collections.Generic;
 using GameAssets.Scripts.Backend.Characters;
+using Selrolor.Zombicide.Backend.Characters;
+using Selrolor.Zombicide.Ingame;
 using Selrolor.Zombicide.Constants;
 using Selrolor.Zombicide.UI;
 using Selrolor.Zombicide.UI.Lists;
 using Selrolor.Zombicide.UI.Missions;
 using Selrolor.Zombicide.UI.Team;
+using UnityEngine;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
 using Xunit;
@@ -40,6 +43,15 @@ namespace Zombicide.Tests.CampUI
             Assert.Equal(new[] { data.Characters["ch_doug"] }, data.Team.Members);
             Assert.False(start.IsAvailable);
             Assert.False(start.transform.Find("Start").gameObject.activeSelf);
+
+            // Amy unlocked: the team button makes the team of two, whose start is shown at once and loads the board with it
+            CampScreensTests.Click(manager.GetWindow(UIWindowID.mission_team_selection), "CloseButton");
+            BackendCharacterHelper.UnlockCharacter(ConstantsCharacters.Character.amy, Selrolor.Zombicide.Services.AmplitudeSDK.Events.AmplitudeContentUnlockReason.Bought, false).Done();
+            CampScreensTests.Click(profile, "TeamButton");
+            Assert.True(start.transform.Find("Start").gameObject.activeSelf);
+            CampScreensTests.Click(start, "Start");
+            Runtime.RunUntil(() => Object.FindObjectOfType<BoardGameSetuper>() != null && Object.FindObjectOfType<BoardGameSetuper>().IsSetUp, 200);
+            Assert.Equal(new[] { "ch_doug", "ch_amy" }, Object.FindObjectOfType<BoardGameSetuper>().BoardInfoHolder.AllMapCharacters.Select(x => x.Id));
         }
 
         [Fact]
@@ -47,6 +59,7 @@ namespace Zombicide.Tests.CampUI
         {
             var data = TestPlayer.Boot();
             BackendCharacterHelper.UnlockCharacter(ConstantsCharacters.Character.amy, Selrolor.Zombicide.Services.AmplitudeSDK.Events.AmplitudeContentUnlockReason.Bought, false).Done();
+            ((IBackendCharacterHands)data.Characters["ch_doug"].Hands).LeftHand.SetItem(null).Done();
             var manager = UIWindowsManager.Instance;
             CampScreensTests.Click(manager.GetWindow(UIWindowID.camp), "ChapterButton");
             CampScreensTests.Click(manager.GetWindow(UIWindowID.mission_list), "MissionButton");
@@ -57,6 +70,7 @@ namespace Zombicide.Tests.CampUI
             var doug = data.Characters["ch_doug"];
             var amy = data.Characters["ch_amy"];
             Assert.Equal(new[] { doug }, data.Team.Members);
+            Assert.False(window.Find("Ready/Start").gameObject.activeSelf);
 
             // the items' select buttons: the member Doug, then the survivor Amy
             var member = window.Find("Team/List").GetComponentInChildren<UIListItemSelectAction>();
@@ -71,6 +85,8 @@ namespace Zombicide.Tests.CampUI
             // the team's list follows: it shows Amy in Doug's place
             Runtime.RunUntil(() => window.Find("Team/List").GetComponentInChildren<_UICharacter>().Character == amy, 100);
             Assert.Same(amy, window.Find("Team/List").GetComponentInChildren<_UICharacter>().Character);
+            // the unarmed Doug replaced by the armed Amy: the team is ready, its start shown at once
+            Assert.True(window.Find("Ready/Start").gameObject.activeSelf);
         }
     }
 }

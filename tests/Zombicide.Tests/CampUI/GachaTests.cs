@@ -13,27 +13,33 @@ namespace Zombicide.Tests.CampUI
     public class GachaTests
     {
         [Fact]
-        public void OpeningAGachasRewardsBuysItAndInstallsItsRewards()
+        public void OpeningAGachaBuysItThenShowsItsRewards_WithoutTokensTheTradingCheckIsInFront()
         {
             var data = TestPlayer.Boot();
             var gacha = data.Gachas["gc_bronze"];
             var gachas = data.Currencies["mn_gachas"].Count;
-            var open = CampScreensTests.ListItem<UICharactersGachaRewardsOpenAction>("GachasButton", UIWindowID.character_gacha_list, item => item.Data == gacha);
+            var trade = CampScreensTests.ListItem<UIGachaBuyTradePromisedAction>("GachasButton", UIWindowID.character_gacha_list, item => item.Data == gacha);
             var window = UIWindowsManager.Instance.GetWindow(UIWindowID.character_gacha_reward);
-            var trade = window.GetComponent<UIGachaBuyTradePromisedAction>();
             IBackendInventoryChanges result = null;
             trade.OnResolvedEvent.AddListener(() => result = UIDbTradePromisedAction.CurrentResult.Result);
 
-            open.GetComponent<Button>().onClick.Invoke();
+            trade.GetComponent<Button>().onClick.Invoke();
             Runtime.RunUntil(() => result != null, 100);
 
             Assert.True(UIWindowsManager.Instance.IsOpened(UIWindowID.character_gacha_reward));
-            Assert.Same(gacha, trade.Data);
             Assert.NotNull(result);
             Assert.Equal(gachas - 1, data.Currencies["mn_gachas"].Count);
             var rewards = window.GetComponentInChildren<UICharactersGachaOpenRewardsSumUpEffect>().Data;
             Assert.Same(gacha, rewards.Gacha);
             Assert.NotEmpty(rewards.Rewards);
+
+            // no token left: the trading check at once, in front, and no rewards window
+            CampScreensTests.Click(window, "CloseButton");
+            Runtime.RunFrame();
+            trade.GetComponent<Button>().onClick.Invoke();
+            Runtime.RunFrame();
+            Assert.Equal(UIWindowID.traiding_check, UIWindowsManager.Instance.CurrentWindow.Id);
+            Assert.False(UIWindowsManager.Instance.IsOpened(UIWindowID.character_gacha_reward));
         }
     }
 }

@@ -18,12 +18,16 @@ namespace Zombicide.Tests.CampUI
             var shown = Runtime.RunUntil(() => UIWindowsManager.Instance.IsOpened(UIWindowID.daily_rewards), 100);
             Runtime.RunFrame();
             var money = data.Currencies["mn_money"].Count;
-            CampScreensTests.Click(UIWindowsManager.Instance.GetWindow(UIWindowID.daily_rewards), "CollectButton");
+            var popup = UIWindowsManager.Instance.GetWindow(UIWindowID.daily_rewards);
+            // it closes by its collect only, which frees the reward
+            Assert.DoesNotContain(popup.GetComponentsInChildren<UnityEngine.UI.Button>(), button => button.name == "CloseButton");
+            CampScreensTests.Click(popup, "CollectButton");
             Runtime.RunUntil(() => data.Currencies["mn_money"].Count != money, 100);
 
             Assert.True(shown);
             Assert.Equal(1, data.PeriodicReward.GetCurrentPeriodicReward().GetPeriodicRewardState().LastClaimDay);
             Assert.Equal(money + 100, data.Currencies["mn_money"].Count);
+            Assert.False(UIWindowsManager.Instance.IsOpened(UIWindowID.daily_rewards));
         }
     }
 }

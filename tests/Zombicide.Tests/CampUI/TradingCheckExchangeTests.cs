@@ -1,6 +1,7 @@
 using Selrolor.Zombicide.UI;
 using Selrolor.Zombicide.UI.Characters.Levels;
 using UnityEngine.StandIn;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Zombicide.Tests.CampUI
@@ -26,6 +27,10 @@ namespace Zombicide.Tests.CampUI
             var check = UIWindowsManager.Instance.GetWindow(UIWindowID.traiding_check);
             Assert.True(refused);
             Assert.True(UIWindowsManager.Instance.IsOpened(UIWindowID.traiding_check));
+            Runtime.RunFrame();
+            // it says what is missing and its price in gold
+            Assert.Equal("100", check.transform.Find("NotEnoughSoftCurrency/Missing").GetComponent<Text>().text);
+            Assert.Equal("1", check.transform.Find("NotEnoughSoftCurrency/Cost").GetComponent<Text>().text);
             CampScreensTests.Click(check, "ExchangeButton");
             Runtime.RunUntil(() => resolved, 100);
 

@@ -30,12 +30,14 @@ namespace Zombicide.Tests.CampUI
             trade.OnResolvedEvent.AddListener(() => result = UIDbTradePromisedAction.CurrentResult.Result);
             CampScreensTests.Click(window, "ScrapButton");
             Runtime.RunUntil(() => result != null, 100);
+            Runtime.RunFrame();
 
             Assert.Same(weapon.Level, trade.Data);
             Assert.NotNull(result);
             Assert.Same(result, changes);
             Assert.Equal(money + 20, data.Currencies["mn_money"].Count);
             Assert.NotEqual(TradeStatus.Available, ((ISellable)weapon.Level).GetSellState().Status);
+            Assert.False(UIWindowsManager.Instance.IsOpened(UIWindowID.trading_scrap_weapon_confirm));
         }
     }
 }
