@@ -145,11 +145,12 @@ namespace Player
             {
                 var dailyRewards = Window(group, id);
                 dailyRewards.AddComponent<UIPeriodicRewardInstaller>();
-                // the day just claimed: its collect button, the popup's only button, frees its reward, which the loading chain kept blocked
+                // the day just claimed: its collect button, the popup's only button and its back key's, frees its reward, which the loading chain kept blocked
                 var currentDay = Child(dailyRewards, "CurrentDay", true);
                 currentDay.AddComponent<UIPeriodicRewardCurrentDayInstaller>();
                 var collect = Button(currentDay, "CollectButton");
                 collect.gameObject.AddComponent<UIRewardBlockInInventoryAction>();
+                collect.gameObject.AddComponent<UIOverridingBackButton>();
                 Set(collect.gameObject.AddComponent<UICloseWindowAction>(), "_windowId", id);
                 Wire(collect);
             }

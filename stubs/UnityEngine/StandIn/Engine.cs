@@ -27,6 +27,9 @@ namespace UnityEngine.StandIn
 
         internal static void Reset()
         {
+            // as the player quits: the live objects are disabled and destroyed
+            foreach (var scene in SceneRegistry.AllLoadedScenes())
+                foreach (var root in scene.Roots.ToArray()) DestroyGameObject(root);
             foreach (var go in AllGameObjects(true)) MarkDestroyed(go);
             foreach (var so in ScriptableObjects) so.destroyed = true;
             AssetRoots.Clear();

@@ -8,7 +8,7 @@ namespace Zombicide.Tests.CampUI
     public class PeriodicRewardTests
     {
         [Fact]
-        public void DailyRewardClaimedAtStartIsShownAndItsCollectButtonFreesTheReward()
+        public void DailyRewardClaimedAtStartIsShownAndItsCollectOrTheBackKeyFreesTheReward()
         {
             var folder = TestPlayer.NewDataFolder();
             TestPlayer.Boot(folder).Missions["ms_story_1_1_1"].CompleteMission().Done();
@@ -19,9 +19,9 @@ namespace Zombicide.Tests.CampUI
             Runtime.RunFrame();
             var money = data.Currencies["mn_money"].Count;
             var popup = UIWindowsManager.Instance.GetWindow(UIWindowID.daily_rewards);
-            // it closes by its collect only, which frees the reward
+            // it closes by its collect only, which frees the reward; the back key collects too
             Assert.DoesNotContain(popup.GetComponentsInChildren<UnityEngine.UI.Button>(), button => button.name == "CloseButton");
-            CampScreensTests.Click(popup, "CollectButton");
+            Runtime.PressKey(UnityEngine.KeyCode.Escape);
             Runtime.RunUntil(() => data.Currencies["mn_money"].Count != money, 100);
 
             Assert.True(shown);
