@@ -279,12 +279,21 @@ namespace Player
             CloseButton(gachas, UIWindowID.character_gacha_list);
 
             // a gacha's rewards: installed with the gacha and opened by the gacha list's item, which sets the trade (the open action
-            // asks for it) when its own trade has resolved, so that opening it installs the rewards of that trade
+            // asks for it) when its own trade has resolved, so that opening it installs the rewards of that trade and lays out
+            // a card (blank) a reward in one row (the sum up keeps them when the installer's first Start clears its data)
             var gachaReward = Window(group, UIWindowID.character_gacha_reward);
             gachaReward.AddComponent<UIGachaBuyTradePromisedAction>();
             var gachaRewards = gachaReward.AddComponent<UICharactersGachaRewardsInstaller>();
             Runtime.AddPersistentListener(Events(gachaReward).OnOpen, gachaRewards, nameof(gachaRewards.Refresh));
-            Child(gachaReward, "SumUp", true).AddComponent<UICharactersGachaOpenRewardsSumUpEffect>();
+            var sumUp = Child(gachaReward, "SumUp", true).AddComponent<UICharactersGachaOpenRewardsSumUpEffect>();
+            Set(sumUp, "uiRewardPrefab", Child(Runtime.CreateAsset("GachaRewardCard"), "GachaRewardCard", true).transform);
+            var rewardSlots = Array.CreateInstance(typeof(UICharactersGachaOpenRewardsSumUpEffect).GetNestedType("UIRewardSlots", BindingFlags.NonPublic), 1);
+            var rewardSlot = rewardSlots.GetValue(0);
+            Set(rewardSlot, "Count", 1);
+            Set(rewardSlot, "Rows", new[] { Child(sumUp.gameObject, "Row", true).GetComponent<RectTransform>() });
+            rewardSlots.SetValue(rewardSlot, 0);
+            Set(sumUp, "uiRewardSlots", rewardSlots);
+            Runtime.AddPersistentListener(Events(gachaReward).OnOpen, sumUp, nameof(sumUp.Execute));
             CloseButton(gachaReward, UIWindowID.character_gacha_reward);
 
             // a building's profile (its installer hands the building's level down): its refill collects the production, its level up buys the next level

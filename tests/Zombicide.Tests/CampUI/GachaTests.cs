@@ -1,3 +1,4 @@
+using System.Linq;
 using Selrolor.Zombicide.Backend.Inventories;
 using Selrolor.Zombicide.UI;
 using Selrolor.Zombicide.UI.DB.Trading;
@@ -32,6 +33,9 @@ namespace Zombicide.Tests.CampUI
             var rewards = window.GetComponentInChildren<UICharactersGachaOpenRewardsSumUpEffect>().Data;
             Assert.Same(gacha, rewards.Gacha);
             Assert.NotEmpty(rewards.Rewards);
+            // a card a reward, still there frames later
+            Runtime.RunUntil(() => false, 30);
+            Assert.Equal(rewards.Rewards.Count, window.GetComponentsInChildren<UnityEngine.RectTransform>().Count(card => card.name.StartsWith("GachaRewardCard")));
 
             // no token left: the trading check at once, in front, and no rewards window
             CampScreensTests.Click(window, "CloseButton");
