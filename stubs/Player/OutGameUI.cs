@@ -319,10 +319,7 @@ namespace Player
 
             // a mission's profile: its team button defines the mission's team and shows the team selection
             var missionProfile = Window(group, UIWindowID.mission_profile);
-            var team = Button(missionProfile, "TeamButton");
-            team.gameObject.AddComponent<UIMissionDefineTeamAction>();
-            team.gameObject.AddComponent<UIMissionShowTeamSelectionAction>();
-            Wire(team);
+            TeamButton(missionProfile);
             CloseButton(missionProfile, UIWindowID.mission_profile);
 
             // the team selection: its start, shown when the team is ready for the mission, loads its board
@@ -385,10 +382,7 @@ namespace Player
             // its current mission, whose team button is the mission profile's, and its skip (a buy) shown while available
             var scavengeMission = Child(scavenge, "Mission", true);
             scavengeMission.AddComponent<UIScavengeMissionInstaller>();
-            var scavengeTeam = Button(scavengeMission, "TeamButton");
-            scavengeTeam.gameObject.AddComponent<UIMissionDefineTeamAction>();
-            scavengeTeam.gameObject.AddComponent<UIMissionShowTeamSelectionAction>();
-            Wire(scavengeTeam);
+            TeamButton(scavengeMission);
             var skipStatus = Child(scavenge, "Skip", true).AddComponent<UIScavengeBuyableStatusSwitch>();
             Set(skipStatus, "tradeOperation", TradeOperation.Buy);
             Set(skipStatus, "variants", ShownWhen(typeof(UIDbTradeStatusSwitchVariant), TradeStatus.Available,
@@ -570,6 +564,15 @@ namespace Player
             Set(action, "tradeOperation", operation);
             Wire(button);
             return action;
+        }
+
+        // defines the installed mission's team and shows the team selection
+        private static void TeamButton(GameObject parent)
+        {
+            var team = Button(parent, "TeamButton");
+            team.gameObject.AddComponent<UIMissionDefineTeamAction>();
+            team.gameObject.AddComponent<UIMissionShowTeamSelectionAction>();
+            Wire(team);
         }
 
         private static Button OpenButton(GameObject parent, string name, UIWindowID id)
