@@ -16,6 +16,7 @@ using Selrolor.Zombicide.UI.Weapons;
 using Selrolor.Zombicide.UI.Weapons.Levels;
 using Selrolor.Zombicide.UI.Buildings.Levels;
 using Selrolor.Zombicide.UI.Camp;
+using Selrolor.Zombicide.UI.Characters;
 using Selrolor.Zombicide.UI.Characters.Levels;
 using Selrolor.Zombicide.UI.Chapters;
 using Selrolor.Zombicide.UI.Scavenge;
@@ -188,6 +189,9 @@ namespace Player
             var characterItem = Runtime.CreateAsset("CharacterItem");
             characterItem.AddComponent<Selrolor.Zombicide.UI.Characters._UICharacterListItemInstaller>();
             var isCharacter = characterItem.AddComponent<UICharacterAvailability>();
+            var itemTexts = Child(characterItem, "Survivor", true);
+            itemTexts.AddComponent<Selrolor.Zombicide.UI.Characters._UICharacterInstaller>();
+            CharacterTexts(itemTexts, typeof(UICharacterName), typeof(UICharacterNickname));
             var showProfile = Button(characterItem, "SelectButton");
             showProfile.gameObject.AddComponent<UICharacterLevelInstallInBuildingAction>();
             Set(showProfile.gameObject.AddComponent<UIOpenWindowAction>(), "_windowId", UIWindowID.character_profile);
@@ -203,6 +207,17 @@ namespace Player
             // a survivor's profile, the camp's training ground: its unlock (with the survivor's cards), or for a survivor held its level up, rank up and hands
             var characterProfile = Window(group, UIWindowID.character_profile);
             characterProfile.AddComponent<Selrolor.Zombicide.UI.Characters._UICharacterInstaller>();
+            CharacterTexts(characterProfile, typeof(UICharacterName), typeof(UICharacterNickname), typeof(UICharacterDescription), typeof(UICharacterQuote));
+            var features = Child(characterProfile, "Features", true);
+            var words = new UICharacterFeature[2];
+            for (int i = 0; i < words.Length; i++)
+            {
+                var feature = Child(features, "Feature" + i, true);
+                feature.AddComponent<Text>();
+                feature.AddComponent<CanvasGroup>();
+                words[i] = feature.AddComponent<UICharacterFeature>();
+            }
+            Set(features.AddComponent<UICharacterFeatureWordCloud>(), "_features", words);
             Set(campManager, "_trainingGround", characterProfile.transform);
             var unlockStatus = Child(characterProfile, "Unlock", true).AddComponent<UICharacterUnlockTradeStatus>();
             Set(unlockStatus, "varints", ShownWhen(typeof(UICharacterUnlockTradeStatus).GetNestedType("Varian", BindingFlags.NonPublic), TradeStatus.Available,
@@ -612,6 +627,15 @@ namespace Player
             foreach (var (field, active) in new[] { ("onAvailable", whenAvailable), ("onUnavailable", !whenAvailable) })
             {
                 Runtime.AddPersistentListener((UnityEngine.Events.UnityEvent)Field(availability.GetType(), field).GetValue(availability), shown, nameof(GameObject.SetActive), active);
+            }
+        }
+
+        // a survivor's texts, each view on its own text
+        private static void CharacterTexts(GameObject parent, params Type[] views)
+        {
+            foreach (var view in views)
+            {
+                Child(parent, view.Name, true).AddComponent<Text>().gameObject.AddComponent(view);
             }
         }
 

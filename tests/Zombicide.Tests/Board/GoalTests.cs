@@ -31,10 +31,14 @@ namespace Zombicide.Tests.Board
             int weapons = data.Weapons.Count;
             var mission = game.Mission;
             foreach (var other in data.Chapters.GetAllMissions().Where(m => m != mission)) other.CompleteMission().Done();
+            // the goal bar shows the current goal's text with its count, then the next goal's
+            var goalText = Object.FindObjectOfType<MissionGoalDisplay>().GetComponentsInChildren<UIFormatedText>(true).Single();
+            Assert.Equal("Objectives to collect: 1", goalText.text);
 
             BoardGame.Act(game.BoardPlayerTurn, ActionType.Search).OnClicked();
             BoardGame.Act(game.BoardPlayerTurn, ActionType.Collect).OnClicked();
             Runtime.RunUntil(() => !game.BoardPlayerTurn.IsWorking && OnBoardUIManager.Instance.ShownActions.Any(x => x.AssignedElement == exit), 600);
+            Assert.Equal("Reach the exit", goalText.text);
             OnBoardUIManager.Instance.ShownActions.First(x => x.ActionType == ActionType.Move && x.AssignedElement == exit).OnClicked();
             Assert.True(Runtime.RunUntil(() => Object.FindObjectOfType<UIResultScreen>()?.GetComponentInChildren<Button>() != null, 600));
 

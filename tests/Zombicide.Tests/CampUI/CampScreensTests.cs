@@ -108,6 +108,7 @@ namespace Zombicide.Tests.CampUI
             Assert.DoesNotContain(window.GetComponentsInChildren<Button>(), button => button.name == "UnlockButton");
             Click(window, "CloseButton");
             window = Profile(amy);
+            Assert.Equal("Amy", window.GetComponentInChildren<Selrolor.Zombicide.UI.Characters.UICharacterName>().UIText.text);
             var trade = window.GetComponentInChildren<UICharacterUnlockTradePromisedAction>();
             var refused = false;
             trade.OnExecutionNotAllowedEvent.AddListener(() => refused = true);
