@@ -190,7 +190,7 @@ namespace Player
             characterItem.AddComponent<Selrolor.Zombicide.UI.Characters._UICharacterListItemInstaller>();
             var isCharacter = characterItem.AddComponent<UICharacterAvailability>();
             var itemTexts = Child(characterItem, "Survivor", true);
-            itemTexts.AddComponent<Selrolor.Zombicide.UI.Characters._UICharacterInstaller>();
+            itemTexts.AddComponent<_UICharacterInstaller>();
             CharacterTexts(itemTexts, typeof(UICharacterName), typeof(UICharacterNickname));
             var showProfile = Button(characterItem, "SelectButton");
             showProfile.gameObject.AddComponent<UICharacterLevelInstallInBuildingAction>();
