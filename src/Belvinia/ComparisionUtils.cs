@@ -47,6 +47,8 @@ namespace Belvinia
 					if (!AreCollectionsSame (currentOriginal, currentUpdated))
 						return false;
 				} else {
+					if (original_enumerator.Current == null || updated_enumerator.Current == null)
+						return false;
 					Type originalType = original_enumerator.Current.GetType ();
 					Type updatedType = updated_enumerator.Current.GetType ();
 
@@ -70,12 +72,12 @@ namespace Belvinia
 						PropertyInfo keyField = originalType.GetProperty ("Key");
 						object key1 = keyField.GetValue (original_enumerator.Current, null);
 						object key2 = keyField.GetValue (updated_enumerator.Current, null);
-						if (!key1.Equals (key2))
+						if (!object.Equals (key1, key2))
 							return false;
 						keyField = originalType.GetProperty ("Value");
 						object value1 = keyField.GetValue (original_enumerator.Current, null);
 						object value2 = keyField.GetValue (updated_enumerator.Current, null);
-						if (!value1.Equals (value2))
+						if (!object.Equals (value1, value2))
 							return false;
 					} else if (originalType.IsValueType && updatedType.IsValueType) {
 						if (!original_enumerator.Current.Equals (updated_enumerator.Current))
