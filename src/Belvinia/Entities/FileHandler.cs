@@ -127,6 +127,10 @@ namespace Belvinia.Entities
 				request = RequestFactory.CreateRequestObject(new Uri(path), HTTPMethods.Get, null, null, useStreaming);
 				request.SetTimeout(3600);
 				request.Send((innerRequest, innerResponse) => {
+					if (innerResponse == null || innerResponse.StatusCode >= 400) {
+						CallbackTools.NotifyError(new Exception("File download failed: " + path), errorCallback);
+						return;
+					}
 					_contentResponse = innerResponse;
 					CallbackTools.Call(callback);
 				});
