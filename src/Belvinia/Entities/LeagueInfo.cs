@@ -106,7 +106,7 @@ namespace Belvinia.Entities
             {
                 var dict = base.ToDictionary(skipNulls);
 
-                AddValueToDictionary("properties", rewardsInstance, skipNulls, ref dict);
+                AddValueToDictionary("reward", rewards, skipNulls, ref dict);
 
                 return dict;
             }
