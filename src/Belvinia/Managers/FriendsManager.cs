@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 using Belvinia.Entities;
 using Belvinia.Services;
@@ -192,7 +193,12 @@ namespace Belvinia.Managers
 							List<string> friends = new List<string> { friendProfileID };
 							this.InitializeFriendRelation(friends,
 								(Friend[] addedRelationElements) => {
-									this.FriendRelationInitialized(addedRelationElements, callback, null);
+									if (addedRelationElements.Length > 1) {
+										this.FriendRelationInitialized(addedRelationElements, callback, null);
+									} else {
+										this.FriendRelationInitialized(addedRelationElements, null, null);
+										CallbackTools.NotifyError (new ArgumentException ("Friend profile was not added", "friendProfileID"), errorCallback);
+									}
 								}, // end <initialize callback>
 								errorCallback // initialize error callback
 							); // end <this.InitializeFriendRelation>
@@ -431,7 +437,7 @@ namespace Belvinia.Managers
 			if (addCallback != null) {
 				addCallback (friends [1]);
 			} else if (addMultipleCallback != null) {
-				addMultipleCallback (friends);
+				addMultipleCallback (friends.Skip (1).ToArray ());
 			}
 		}
 
