@@ -101,7 +101,7 @@ namespace Belvinia
 
 		private static string _urlEncodeParameter(string value)
 		{
-			return value.Replace(" ", "%20");
+			return Uri.EscapeDataString(value);
 		}
 
 		private static void _generateAndAppendFromFilters(Criteria.FilterCollection filters, ICollection<string> ignoredFilterFields, StringBuilder sb)
@@ -173,7 +173,7 @@ namespace Belvinia
 
 			DateTime? valueDate = value as DateTime?;
 			if (valueDate != null)
-				return ((DateTime)valueDate).ToString("o");
+				return _urlEncodeParameter(((DateTime)valueDate).ToString("o"));
 
 			bool? valueBool = value as bool?;
 			if (valueBool != null)
