@@ -20,7 +20,7 @@ namespace Belvinia.Request
         public IRequest CreateRequestObjectWithBinaryContent(Uri url, HTTPMethods method, HeaderCollection headers = null, IDictionary<string, string> fields = null,
             string binaryContentFieldName = "content", byte[] content = null)
         {
-            IRequest result = new PlayliveHttpRequest(url, HTTPMethods.Post, headers, fields, binaryContentFieldName, content);
+            IRequest result = new PlayliveHttpRequest(url, method, headers, fields, binaryContentFieldName, content);
             RequestRegistry.Register(result);
             return result;
         }
