@@ -124,6 +124,10 @@ namespace Belvinia.Services
 		/// <param name="customHeaders">Custom headers.</param>
 		public void AddItemToMyInventory (string itemLabel, uint quantity = 1, Action<bool> callback = null, Action<Exception> errorCallback = null, string inventoryName = null, HeaderCollection customHeaders = null)
 		{
+			if (!ValidatorTools.ArgumentIsNotNull (ProfilesService.CurrentProfile, "current profile", errorCallback)) {
+				return;
+			}
+
 			AddItemToInventory (ProfilesService.CurrentProfile.id, itemLabel, quantity, callback, errorCallback, null, inventoryName, customHeaders);
 		}
 
