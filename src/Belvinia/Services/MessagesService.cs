@@ -56,6 +56,8 @@ namespace Belvinia.Services
                 return;
 
             _addDefaultValues(msg, errorCallback);
+            if (ReferenceEquals(ProfilesService.CurrentProfile, null) || String.IsNullOrEmpty(ProfilesService.CurrentProfile.id))
+                return;
             Create(msg, _constructCreateMessageCallback(callback), errorCallback);
         }
 
@@ -74,6 +76,8 @@ namespace Belvinia.Services
             msg.body = body;
 
             _addDefaultValues(msg, errorCallback);
+            if (ReferenceEquals(ProfilesService.CurrentProfile, null) || String.IsNullOrEmpty(ProfilesService.CurrentProfile.id))
+                return;
             Create(msg, _constructCreateMessageCallback(callback), errorCallback);
         }
 
