@@ -212,6 +212,7 @@ namespace Belvinia.Services
         {
             if (!ValidatorTools.StringArgumentIsNotNullOrEmpty(leaderboardID, "leaderboardID", errorCallback)) return;
             if (!ValidatorTools.ArgumentIsNotNull(callback, "callback", errorCallback)) return;
+            if (!checkSession(errorCallback)) return;
             
             var criteria = new Criteria();
             criteria.Filters.AddSimpleValueFilter("leaderboard_id", leaderboardID);
