@@ -222,6 +222,7 @@ namespace Belvinia.Services
                     {
                         errorCallback(exception);
                     }
+                    return;
                 }
 
                 if (callback != null)
