@@ -14,7 +14,7 @@ namespace Belvinia
             string gitCommit = version.GIT_COMMIT;
             const string releaseTag = "release-";
             int gitPrefixStart = gitCommit.IndexOf(releaseTag);
-            int gitPrefixEnd = gitCommit.IndexOf("-", gitPrefixStart + releaseTag.Length);
+            int gitPrefixEnd = gitPrefixStart >= 0 ? gitCommit.IndexOf("-", gitPrefixStart + releaseTag.Length) : -1;
             if ((gitPrefixStart >= 0) & (gitPrefixEnd > 0))
             {
                 int gitVersionLength = gitPrefixEnd - gitPrefixStart - releaseTag.Length;
