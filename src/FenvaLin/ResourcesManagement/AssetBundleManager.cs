@@ -55,7 +55,8 @@ namespace FenvaLin.ResourcesManagement
                     return;
                 }
 
-                this.UnloadAssetBundle(assetBundleName, false);
+                loaded.AssetBundle.Unload(false);
+                this.loadedAssetBundles.Remove(assetBundleName);
             }
 
             this.loadingErrors.Remove(assetBundleName);
