@@ -31,6 +31,8 @@ public class SkillsDescription
 			// Начинаем с первой строчки
 			for (int i = 1; i < stringList.Length; i++)
 			{
+				if (stringList[i].Trim().Length == 0)
+					continue;
 				var aux = stringList[i].Split(","[0]);
 	
 				names.Add ((SkillType.Skill)(int.Parse(aux[0])), aux[1]);
