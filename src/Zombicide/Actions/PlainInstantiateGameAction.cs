@@ -16,7 +16,7 @@ namespace Selrolor.Zombicide.Actions
 			Transform pNode = Instantiate( prefab, transform.position, transform.rotation );
 			if (pNode != null)
 			{
-				pNode.SetParent( transform, false );
+				pNode.SetParent( transform, true );
 			}
 		}
 	}
