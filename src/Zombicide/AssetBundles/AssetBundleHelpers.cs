@@ -111,7 +111,7 @@ namespace Selrolor.Zombicide.AssetBundles
 
         private static UnityEngine.Object LoadAssetFromResources(string path, Type type)
         {
-			UnityEngine.Object asset = IsAssetComponent(type) ? LoadAssetFromObject(UnityEngine.Resources.Load(path, type), type) : UnityEngine.Resources.Load(path, type);
+			UnityEngine.Object asset = IsAssetComponent(type) ? LoadAssetFromObject(UnityEngine.Resources.Load(path, typeof(UnityEngine.Object)), type) : UnityEngine.Resources.Load(path, type);
 
 			if (null == asset)
 			{
