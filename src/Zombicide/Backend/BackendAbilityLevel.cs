@@ -42,6 +42,6 @@ namespace Selrolor.Zombicide.Backend
 
 		public string Name { get; private set; }
 
-		public IList<ISkill> Skills => lazySkills.Values;
+		public IList<ISkill> Skills => null != lazySkills ? lazySkills.Values : (IList<ISkill>)new List<ISkill>();
 	}
 }
