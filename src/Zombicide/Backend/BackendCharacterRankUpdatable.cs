@@ -21,7 +21,7 @@ namespace Selrolor.Zombicide.Backend {
 		private const string FIELD_KEY_FOR_ABILITIES = "abilities";
 		private const string FIELD_KEY_FOR_RANKS = "ranks";
 		private const string PARAMETERS_KEY_FOR_RANK_OVERRIDE = "rank";
-		private readonly ICharacterRankUpdate[] allUpdates;
+		private readonly ICharacterRankUpdate[] allUpdates = new ICharacterRankUpdate[0];
 
 		private ICharacterRankUpdate currentUpdate;
 
@@ -69,7 +69,7 @@ namespace Selrolor.Zombicide.Backend {
 				}
 
 				this.allBaseAbilityLevels = new List<IAbilityLevel>();
-				var maxAbilitiesLevels = (this.AllUpdates != null && this.AllUpdates[0] != null)
+				var maxAbilitiesLevels = (this.AllUpdates != null && this.AllUpdates.Count > 0 && this.AllUpdates[0] != null)
 					? this.AllUpdates[0].AbilitiesLevels.Count
 					: 0;
 				for (var i = 0; i < this.AllUpdates.Count; i++) {
