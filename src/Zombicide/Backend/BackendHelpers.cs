@@ -613,7 +613,7 @@ namespace Selrolor.Zombicide.Backend
 
     public static string ConvertToString(this DateTime value)
     {
-      return value.ToString(DATETIME_FORMAT);
+      return value.ToString(DATETIME_FORMAT, CultureInfo.InvariantCulture);
     }
 
     public static int ConvertToIntSafely(object value)
