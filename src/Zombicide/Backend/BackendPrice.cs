@@ -122,7 +122,7 @@ namespace Selrolor.Zombicide.Backend
 					}
 
 					if (itemRefillStatus.IsActive) {
-						var resourceSecondsFromLastRefill = BackendHelpers.ConvertToIntSafely (System.Math.Floor ((itemRefillStatus.LastRefillTime - inventory.Time.Now).TotalSeconds));
+						var resourceSecondsFromLastRefill = BackendHelpers.ConvertToIntSafely (System.Math.Floor ((inventory.Time.Now - itemRefillStatus.LastRefillTime).TotalSeconds));
 						var resourcesAddedFromLastRefillTime = resourceSecondsFromLastRefill / itemRefillConfiguration.ProductionInterval * itemRefillConfiguration.ProductionCount;
 						var alreadyProducedResourcesFromLastRefillTime = itemRefillStatus.ProducedCount - resourcesAddedFromLastRefillTime;
 
