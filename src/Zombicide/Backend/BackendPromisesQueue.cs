@@ -41,8 +41,8 @@ namespace Selrolor.Zombicide.Backend
                 }
             });
 
-            // The queue goes on after a failure
-            last = result.Then(() => { }, e => { });
+            // The queue goes on after a failure for operations queued with afterFailures
+            last = result;
             return result;
         }
     }
