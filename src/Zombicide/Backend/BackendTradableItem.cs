@@ -166,7 +166,7 @@ namespace Selrolor.Zombicide.Backend
             }
 
             return (this.mutableItem != null
-                    ? this.inventory.Exchanges.Sell(this.inventory.GetInventoryItemById(this.mutableItem.InventoryItemIds.First()).Label, price, 1, this.mutableItem.InventoryItemIds.ToArray())
+                    ? this.inventory.Exchanges.Sell(this.inventory.GetInventoryItemById(this.mutableItem.InventoryItemIds.First(id => this.inventory.GetInventoryItemById(id) != null)).Label, price, 1, this.mutableItem.InventoryItemIds.ToArray())
                     : this.inventory.Exchanges.Sell(this.Id, price))
                 .Then(Promise<IBackendInventoryChanges>.Resolved);
         }
