@@ -177,7 +177,7 @@ namespace Selrolor.Zombicide.Backend {
 				this.currentUpdate = this.allUpdates[i];
 
 				if (shouldUseOverride) {
-					if (string.Equals(this.currentUpdate.Id, currentUpdateIdOverride)) {
+					if (string.Equals(this.currentUpdate?.Id, currentUpdateIdOverride)) {
 						break;
 					}
 				} else {

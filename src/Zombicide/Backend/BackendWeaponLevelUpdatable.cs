@@ -66,8 +66,8 @@ namespace Selrolor.Zombicide.Backend
 			
 			var updateNumber = Number;
 			int initialLevel = updateNumber;
-			var firstUpdateNumber = allUpdates.Length > 0 ? allUpdates[0].Number : 0;
-			var maximumUpdateNumber = allUpdates.Length > 0 ? allUpdates[allUpdates.Length - 1].Number : 0;
+			var firstUpdateNumber = allUpdates.Length > 0 ? allUpdates[0]?.Number ?? 0 : 0;
+			var maximumUpdateNumber = allUpdates.Length > 0 ? allUpdates[allUpdates.Length - 1]?.Number ?? 0 : 0;
 			
 			if (this.mutableItem != null)
 			{
@@ -81,10 +81,11 @@ namespace Selrolor.Zombicide.Backend
 			}
 
 
-			var settings = backendData.Weapons.Settings;
+			var settings = backendData?.Weapons.Settings;
 			var rarity = BackendHelpers.GetStringSafely(source, PROPERTY_KEY_FOR_RARITY) ?? string.Empty;
 			int limitedUpdatesCount = updateNumber;
-			settings?.LevelLimitations?.TryGetValue(rarity, out limitedUpdatesCount);
+			if (settings?.LevelLimitations != null && settings.LevelLimitations.TryGetValue(rarity, out var rarityLimit))
+				limitedUpdatesCount = rarityLimit;
 			UpdateRange = new WeaponLevelUpdateRange
 			{
 				FirstLevel = initialLevel,
@@ -197,7 +198,7 @@ namespace Selrolor.Zombicide.Backend
 
 				if (useOverride)
 				{
-					if (string.Equals(currentUpdate.Id, currentUpdateIdOverride))
+					if (string.Equals(currentUpdate?.Id, currentUpdateIdOverride))
 						break;
 				}
 				else
