@@ -24,7 +24,7 @@ public class BackendBuildingLevelUpdatable: IBackendBuildingLevelUpdatable
 	private readonly BackendUpgradableItem<IBackendBuildingLevelUpdate> upgradableItem;
 
 
-	private readonly IBackendBuildingLevelUpdate[] allUpdates;
+	private readonly IBackendBuildingLevelUpdate[] allUpdates = new IBackendBuildingLevelUpdate[0];
 
 
 	private IBackendBuildingLevelUpdate currentUpdate;
