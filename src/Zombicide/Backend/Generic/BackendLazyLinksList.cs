@@ -6,9 +6,11 @@ namespace Selrolor.Zombicide.Backend.Generic
     {
         private readonly BackendLazyLink<T>[] links;
         private IList<T> values;
+        private readonly T defaultValue;
 
         public BackendLazyLinksList(IList<string> ids, IDictionary<string, T> catalog, T defaultValue = null)
         {
+            this.defaultValue = defaultValue;
             this.links = new BackendLazyLink<T>[ids != null ? ids.Count : 0];
             for (int i = 0; i < this.links.Length; i++)
             {
@@ -30,7 +32,7 @@ namespace Selrolor.Zombicide.Backend.Generic
                 foreach (BackendLazyLink<T> link in this.links)
                 {
                     T value = link.Value;
-                    isComplete = isComplete && value != null;
+                    isComplete = isComplete && value != null && value != this.defaultValue;
                     result.Add(value);
                 }
                 if (isComplete)
