@@ -23,7 +23,7 @@ namespace Selrolor.Zombicide.Backend.Inventories
                     &&  this.Inventory as IBackendInventoryStorage != null
                     && (this.Inventory as IBackendInventoryStorage).GetCatalogItemUniqueness( this.CatalogItem ).IsUnique;
 
-            Id                    = Id   ?? ( isUnique ? BackendHelpers.GenerateId() : CatalogItem.Id );
+            Id                    = Id   ?? ( isUnique ? BackendHelpers.GenerateId() : ( this.CatalogItem != null ? this.CatalogItem.Id : null ) );
             Label                 = Label ?? ( this.CatalogItem != null ? this.CatalogItem.Label : null );
             Type                    = Type  ?? TypeIdentifier;
         }
