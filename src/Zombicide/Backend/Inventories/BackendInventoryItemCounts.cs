@@ -34,19 +34,19 @@ namespace Selrolor.Zombicide.Backend.Inventories
             switch( countType )
             {
                 case    BackendInventoryItemCountType.Free:
-                    this.FreeCount      += value;
+                    this.FreeCount      = value;
                     break;
 
                 case    BackendInventoryItemCountType.Blocked:
-                    this.BlockedCount   += value;
+                    this.BlockedCount   = value;
                     break;
 
                 case    BackendInventoryItemCountType.Upgraded:
-                    this.UpgradedCount  += value;
+                    this.UpgradedCount  = value;
                     break;
 
                 case    BackendInventoryItemCountType.Promised:
-                    this.PromisedCount  += value;
+                    this.PromisedCount  = value;
                     break;
 
                 default:
