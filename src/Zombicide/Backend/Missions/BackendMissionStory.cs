@@ -166,7 +166,11 @@ namespace Selrolor.Zombicide.Backend.Missions
                 return Promise<IBackendUpdateAchievementProgressTransaction>.Rejected(new InvalidOperationException("Inventory is not defined"));
             }
 
-            return this.inventory.Achievements.CompleteAchievementProgress(this.Id).Then(r => this.NotifyPropertyChanged());
+            return this.inventory.Achievements.CompleteAchievementProgress(this.Id).Then(r =>
+            {
+                this.NotifyPropertyChanged();
+                return Promise<IBackendUpdateAchievementProgressTransaction>.Resolved(r);
+            });
         }
 
         public IList<BackendItemCount<ICurrency>> GetRewards()
