@@ -45,7 +45,7 @@ namespace Selrolor.Zombicide.Backend.UnlockingLevels
         {
             get
             {
-                return relatedMission.Value;
+                return relatedMission?.Value;
             }
         }
 
