@@ -36,6 +36,7 @@ namespace Selrolor.Zombicide.Ingame
         public BoardCharacterStaticInfo(ICharacterStaticInfo backendStaticInfo)
         {
             _backendStaticInfo = backendStaticInfo;
+            Properties = _backendStaticInfo.Properties;
 
             var characterBodyImageUri = UICharactersConstants.GetCharacterIamgeUri(Id);
             BodyImage = AssetBundleHelpers.LoadAsset<Sprite>(characterBodyImageUri);
