@@ -68,7 +68,7 @@ namespace Selrolor.Zombicide.Ingame
 			}
 			else
 			{
-				UnityEngine.Object.Destroy(zombieInstance);
+				UnityEngine.Object.Destroy(zombieInstance.gameObject);
 			}
 		}
 
@@ -125,7 +125,7 @@ namespace Selrolor.Zombicide.Ingame
 			int sumWeight = 0;
 			for (int i = 0; i < _spawnCards.Length; i++)
 			{
-				sumWeight += useFirstWeight ? _spawnCards[i].WeightFirst : (dangerLevel == DangerLevel.Blue ? _spawnCards[i].WeightBlue : dangerLevel == DangerLevel.Yellow ? _spawnCards[i].WeightYellow : dangerLevel == DangerLevel.Orange ? _spawnCards[i].WeightOrange : _spawnCards[i].WeighthRed);
+				sumWeight += useFirstWeight && _firstTotalWeight > 0 ? _spawnCards[i].WeightFirst : (dangerLevel == DangerLevel.Blue ? _spawnCards[i].WeightBlue : dangerLevel == DangerLevel.Yellow ? _spawnCards[i].WeightYellow : dangerLevel == DangerLevel.Orange ? _spawnCards[i].WeightOrange : _spawnCards[i].WeighthRed);
 				if (sumWeight > randomWeight)
 				{
 					return _spawnCards[i];
