@@ -34,8 +34,8 @@ namespace Selrolor.Zombicide.Ingame
 				}
 			}
 
-			var xMiddle = minX + Mathf.Abs((Mathf.Abs(maxX) - Mathf.Abs(minX))/2);
-			var yMiddle = minY + Mathf.Abs((Mathf.Abs(maxY) - Mathf.Abs(minY))/2);
+			var xMiddle = minX + (maxX - minX) / 2;
+			var yMiddle = minY + (maxY - minY) / 2;
 			MapCenter = new Vector2(xMiddle, yMiddle);
 			
 			MapXExpanse = new Expanse(minX, maxX);
