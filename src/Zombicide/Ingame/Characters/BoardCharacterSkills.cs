@@ -137,12 +137,10 @@ namespace Selrolor.Zombicide.Ingame.Characters
 
         public BoardSkill[] GetSkillsFromLevel(DangerLevel level)
         {
-            var characterLevel = _boardCharacter.GetLevel();
-
             var skills = new List<BoardSkill>();
             for (int i = 0; i < _skills.Count; i++)
             {
-                if ((int)_skills[i].UnlockDangerLevel <= (int)characterLevel)
+                if ((int)_skills[i].UnlockDangerLevel == (int)level)
                 {
                     skills.Add(_skills[i]);
 
