@@ -35,7 +35,8 @@ namespace Selrolor.Zombicide.Ingame.Characters
 			_door = selectedOnBoardAction.AssignedElement as BoardDoorToken;
 			_barricade = selectedOnBoardAction.AssignedElement as BoardBarricadeToken;
 			_playerZone = _actionManager.Character.GetZone();
-			_playerWeapon = _actionManager.Character.Hands.LeftHandWeapon as IBoardWeapon;
+			_playerWeapon = _actionManager.Character.Hands.LeftHandWeapon as IBoardWeapon
+				?? _actionManager.Character.Hands.RightHandWeapon as IBoardWeapon;
 			_targetObject = _door != null ? _door.gameObject : _barricade.gameObject;
 
 			_itemInfo = _playerZone.zoneActionManager.actionsInfo
