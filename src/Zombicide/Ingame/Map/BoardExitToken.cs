@@ -43,40 +43,34 @@ namespace Selrolor.Zombicide.Ingame.Map
 			
 			List<BoardCharacter> zoneCharacters = zone.GetZoneCharacters();
 
-			if (zoneCharacters.Count < _exitCharacters.Count)
+			foreach (var character in new List<IBoardCharacter>(_exitCharacters))
 			{
-				foreach (var character in _exitCharacters)
+				if (!zoneCharacters.Contains(character as BoardCharacter))
 				{
-					if (!zoneCharacters.Contains(character as BoardCharacter))
+					_exitCharacters.Remove(character);
+					OnCharacterExit?.Invoke(character);
+				}
+			}
+
+			foreach (BoardCharacter character in zoneCharacters)
+			{
+				if (_exitCharacters.Contains(character))
+				{
+					if (character.Health.IsDead)
 					{
 						_exitCharacters.Remove(character);
 						OnCharacterExit?.Invoke(character);
-						break;
 					}
 				}
-			}
-			else
-			{
-				foreach (BoardCharacter character in zoneCharacters)
+				else
 				{
-					if (_exitCharacters.Contains(character))
+					if (character.Health.IsDead)
 					{
-						if (character.Health.IsDead)
-						{
-							_exitCharacters.Remove(character);
-							OnCharacterExit?.Invoke(character);
-						}
+						continue;
 					}
-					else
-					{
-						if (character.Health.IsDead)
-						{
-							continue;
-						}
 
-						_exitCharacters.Add(character);
-						OnCharacterEnter?.Invoke(character);
-					}
+					_exitCharacters.Add(character);
+					OnCharacterEnter?.Invoke(character);
 				}
 			}
 		}
