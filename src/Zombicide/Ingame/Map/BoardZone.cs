@@ -187,7 +187,7 @@ namespace Selrolor.Zombicide.Ingame.Map
             var neighborZones = new List<BoardZone>();
             foreach (var n in zoneNeighbors)
             {
-                if (checkIfWalkable && !n.walkable)
+                if (checkIfWalkable && n.walkable)
                 {
                     neighborZones.Add(n.zone);
                 }
