@@ -107,6 +107,8 @@ namespace Selrolor.Zombicide.Ingame.Missions.Goals
 
             if (GoalCompletedCount == GoalToReachCount)
             {
+                BoardGameController.Instance.BoardPlayerTurn.OnCharacterActionEnd -= ChangeTokens;
+                BoardGameController.Instance.OnPlayerTurnStart -= ChangeTokens;
                 BoardGameController.Instance.BoardPlayerTurn.OnCharacterActionEnd += ChangeTokens;
                 BoardGameController.Instance.OnPlayerTurnStart += ChangeTokens;
             }
