@@ -23,6 +23,8 @@ namespace Selrolor.Zombicide.Ingame.Missions.Goals
         {
             GoalToReachCount = BoardGameController.Instance.BoardInfoHolder.AllMapZombies.Count;
             BoardGameController.Instance.BoardGameSpawnerManager.OnZombieDestroyed += ZombieKilled;
+            if (GoalToReachCount == 0)
+                BoardGameController.Instance.BoardPlayerTurn.OnCharacterActionEnd += ChangeTokens;
         }
 
         public override Vector2[] GetGoalPositions()
@@ -51,9 +53,14 @@ namespace Selrolor.Zombicide.Ingame.Missions.Goals
         void ZombieKilled(BoardZombie zombie)
         {
             GoalCompletedCount++;
+            int remainingZombies = BoardGameController.Instance.BoardInfoHolder.AllMapZombies.Count(z => z != zombie);
+            GoalToReachCount = GoalCompletedCount + remainingZombies;
 
-            if(GoalToReachCount == GoalCompletedCount)
+            if (remainingZombies == 0)
+            {
+                BoardGameController.Instance.BoardPlayerTurn.OnCharacterActionEnd -= ChangeTokens;
                 BoardGameController.Instance.BoardPlayerTurn.OnCharacterActionEnd += ChangeTokens;
+            }
             NotifyChange();
         }
 
