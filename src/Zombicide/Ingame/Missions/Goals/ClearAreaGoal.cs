@@ -55,6 +55,11 @@ namespace Selrolor.Zombicide.Ingame.Missions.Goals
         {
             for (int i = 0; i < tokensToChangeOnGoalComplete.Length; i++)
             {
+                if (tokensToChangeOnGoalComplete[i] == null)
+                {
+                    continue;
+                }
+
                 var tokenGameObject = tokensToChangeOnGoalComplete[i].GetComponent<ITokenSetter>().AssignedGameObject;
 
                 if (tokenGameObject != null && tokenGameObject.GetComponent<IGoalColorize>() != null)

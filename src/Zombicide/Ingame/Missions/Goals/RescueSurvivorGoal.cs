@@ -28,6 +28,8 @@ namespace Selrolor.Zombicide.Ingame.Missions.Goals
         {
             for(int i = 0; i < tokensToChangeOnGoalComplete.Length; i++)
             {
+                if (tokensToChangeOnGoalComplete[i] == null)
+                    continue;
                 GameObject go = tokensToChangeOnGoalComplete[i].GetComponent<ITokenSetter>().AssignedGameObject;
                 if(go != null && go.GetComponent<IGoalColorize>() != null)
                 {
