@@ -35,7 +35,10 @@ namespace Selrolor.Zombicide.Ingame
 
 		public override void OnStepDisable(TutorialManager manager)
 		{
-
+			if (_button != null)
+			{
+				_button.onClick.RemoveListener(BarClicked);
+			}
 		}
 
 		private void BarClicked()
