@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -23,6 +24,16 @@ namespace Selrolor.Zombicide.Ingame.UI
             charFace.sprite = ((BoardCharacterStaticInfo)character.StaticInfo).FaceIcon;
             charName.text = character.StaticInfo.Name;
             charHealth.text = string.Empty + character.Health.BoardHealth;
+            if (callback != null)
+            {
+                StartCoroutine(InvokeAfterAnimation(callback));
+            }
+        }
+
+        private IEnumerator InvokeAfterAnimation(Action callback)
+        {
+            yield return new WaitForSeconds(ANIMATION_DURATION);
+            callback();
         }
 
         public void Disable()
