@@ -15,7 +15,7 @@ namespace Selrolor.Zombicide.Loading {
             while (!projectLoader.IsDone) {
                 yield return null;
             }
-            while (sceneLoader != null && !projectLoader.IsDone) {
+            while (sceneLoader != null && !sceneLoader.IsDone) {
                 yield return null;
             }
             Execute();
