@@ -43,6 +43,7 @@ namespace Selrolor.Zombicide.Loading {
 
 			if (handlers == null || handlers.Length == 0) {
 
+				IsDone = true;
 				return;
 
 			}
