@@ -49,6 +49,10 @@ namespace Selrolor.Zombicide.Localization
                         {
                                 TryStart();
                         }
+                        else
+                        {
+                                base.OnEnable();
+                        }
                 }
         }
 }
