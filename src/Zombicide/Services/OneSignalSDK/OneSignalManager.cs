@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Helpers;
 using BestHTTP;
@@ -143,7 +144,7 @@ namespace Selrolor.Zombicide.Services.OneSignalSDK
             {
                 ["contents"] = new Dictionary<string, string> { { "en", message } },
                 ["include_player_ids"] = new List<string> { userId },
-                ["send_after"] = sendAfter.ToString("U"),
+                ["send_after"] = sendAfter.ToString("yyyy-MM-dd HH:mm:ss 'GMT+0000'", CultureInfo.InvariantCulture),
                 ["priority"] = 10,
             };
 
