@@ -21,9 +21,10 @@ namespace Selrolor.Zombicide
             _assignedToken.OnObjectiveCollected += ObjectiveCollected;
         }
 
-        private void OnDestroy()
+        protected override void OnDestroy()
         {
             _assignedToken.OnObjectiveCollected -= ObjectiveCollected;
+            base.OnDestroy();
         }
 
         private void ObjectiveCollected(BoardObjectiveToken token)

@@ -29,7 +29,19 @@ namespace Selrolor.Zombicide
             {
                 _instance.transform.SetParent(transform);
             }
+            else
+            {
+                _instance.hideFlags = HideFlags.DontSave;
+            }
             OnPrefabCreated();
+        }
+
+        protected virtual void OnDestroy()
+        {
+            if (!Application.isPlaying && _instance != null)
+            {
+                DestroyImmediate(_instance);
+            }
         }
 
         protected virtual void OnPrefabCreated()
