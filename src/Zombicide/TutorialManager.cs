@@ -236,9 +236,9 @@ namespace Selrolor.Zombicide
 			}
 
 			var isRepeated = false;
-			if (string.IsNullOrEmpty (step.GroupId) && step.trackState) 
+			if (string.IsNullOrEmpty (step.GroupId)) 
 			{
-				isRepeated = IsStepRepeated (step);
+				isRepeated = step.trackState && IsStepRepeated (step);
 			} 
 			else 
 			{
@@ -281,6 +281,7 @@ namespace Selrolor.Zombicide
 				if (null == button) {
 					Debug.LogWarningFormat(_currentlyDisplayed, "[Tutorial] Target UI button {{{2}}} is not found step {{{0}}} will be force to disable ({1} steps in queue)", _currentlyDisplayed.Id, _activeSteps.Count, step.uiTargetID);
 					DisableStep(_currentlyDisplayed);
+					yield break;
 				} else {
 					button.onClick.AddListener(TargetUIClicked);
 					_targetButton = button;
