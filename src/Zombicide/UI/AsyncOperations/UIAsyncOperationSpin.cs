@@ -53,9 +53,13 @@ namespace Selrolor.Zombicide.UI.AsyncOperations
                 uiSpinImage.transform.localRotation = Quaternion.identity;
                 uiSpinImage.color = new Color(1, 1, 1, 0);
 
-                if (DOTween.Restart(gameObject) == 0)
+                if (DOTween.Restart(uiSpinImage.transform) == 0)
                 {
                     uiSpinImage.transform.DOLocalRotate(new Vector3(0, 0, -360), uiSpinRotateDuration, RotateMode.FastBeyond360).SetDelay(uiSpinAnimationDelay).SetLoops(-1);
+                }
+
+                if (DOTween.Restart(uiSpinImage) == 0)
+                {
                     uiSpinImage.DOFade(1, uiSpinFadeDuration).SetDelay(uiSpinAnimationDelay);
                 }
             }
