@@ -10,10 +10,10 @@ namespace Selrolor.Zombicide.UI.Buildings
             if (screen != null)
             {
                 screen.Open();
-            }
 
-            UIContainer<IBackendChapter>.InstallInChildren(screen, Data);
-            UIContainer<IBackendChapterStaticInfo>.InstallInChildren(screen, Data.StaticInfo);
+                UIContainer<IBackendChapter>.InstallInChildren(screen, Data);
+                UIContainer<IBackendChapterStaticInfo>.InstallInChildren(screen, Data?.StaticInfo);
+            }
         }
     }
 }
