@@ -33,7 +33,7 @@ namespace Selrolor.Zombicide.UI.Characters.Levels
 						var updatable = character.Level as IUpdatable;
 						if (null == updatable)
 						{
-							return;
+							continue;
 						}
 
 						// otherwise there will be a collision with reference to local Data variable
