@@ -12,7 +12,8 @@ namespace Selrolor.Zombicide.UI.Characters.Levels
 
 			if (this.uiText != null && this.CharacterLevel != null)
 				{
-					ICharacterLevelUpdate levelUpdate = (CharacterLevel as ICharacterLevelUpdatable).NextUpdate;
+					ICharacterLevelUpdatable updatable = CharacterLevel as ICharacterLevelUpdatable;
+					ICharacterLevelUpdate levelUpdate = updatable != null ? updatable.NextUpdate : null;
 
 					if (levelUpdate != null)
 					{

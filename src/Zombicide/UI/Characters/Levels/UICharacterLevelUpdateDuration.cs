@@ -13,7 +13,7 @@ namespace Selrolor.Zombicide.UI.Characters.Levels
 
 			if (this.uiText != null && this.CharacterLevel != null)
 			{
-				ICharacterLevelUpdate levelUpdate = (this.CharacterLevel as ICharacterLevelUpdatable).NextUpdate;
+				ICharacterLevelUpdate levelUpdate = (this.CharacterLevel as ICharacterLevelUpdatable)?.NextUpdate;
 
 				if (levelUpdate != null)
 				{
