@@ -93,7 +93,7 @@ namespace Selrolor.Zombicide.UI.Characters.Ranks
             var rankLevels = new List<IAbilityLevel>(levels);
 
             if (allLevels != null)
-                for (int i = rankLevels.Count - 1; i < allLevels.Count; i++)
+                for (int i = rankLevels.Count - (dataUpdatable.AllUpdates.Count > 0 && dataUpdatable.AllUpdates[0] != null ? dataUpdatable.AllUpdates[0].AbilitiesLevels.Count : 0); i < allLevels.Count; i++)
                     rankLevels.Add(allLevels[i]);
 
             var next = dataUpdatable?.NextUpdate;
@@ -102,7 +102,7 @@ namespace Selrolor.Zombicide.UI.Characters.Ranks
             _itemController = null;
             _itemConnectorTransform = null;
 
-            int[] nextRankForAbilityIncrease = GetNextRanksNeededForAbilitiesToUpgrade(dataUpdatable);
+            int[] nextRankForAbilityIncrease = dataUpdatable != null ? GetNextRanksNeededForAbilitiesToUpgrade(dataUpdatable) : new int[_abiliteHolders.Length];
 
             for (int i = _abiliteHolders.Length - 1; i >= 0; i--)
             {
@@ -145,7 +145,8 @@ namespace Selrolor.Zombicide.UI.Characters.Ranks
             {
                 if (_abilityData[i].isLocked && _abilityData[i].isToUpgrade)
                 {
-                    _abilitiesControllers[i].AnimateUnlocking();
+                    if (_abilitiesControllers[i] != null)
+                        _abilitiesControllers[i].AnimateUnlocking();
                     isAnyAbilityLocked = true;
                 }
             }
