@@ -18,8 +18,8 @@ namespace Selrolor.Zombicide.UI.Characters
 
 		public void Refresh()
 		{
-			this.InstallInChildren(this.CharacterListItem.Character);
-			this.InstallInChildren(this.CharacterListItem.CharactersBundle);
+			this.InstallInChildren(this.CharacterListItem?.Character);
+			this.InstallInChildren(this.CharacterListItem?.CharactersBundle);
 		}
 	}
 }
