@@ -19,7 +19,7 @@ namespace Selrolor.Zombicide.UI.Constants
                 ? Singleton<BackendManager>.Instance.Data.IngameSettings
                 : null);
             int[] unlocks;
-            if (backendIngameSettings.AbilityUnlocks != null)
+            if (backendIngameSettings != null && backendIngameSettings.AbilityUnlocks != null)
             {
                 backendIngameSettings.AbilityUnlocks.TryGetValue(rarity.Id, out unlocks);
             }
