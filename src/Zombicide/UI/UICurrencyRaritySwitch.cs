@@ -9,7 +9,7 @@ namespace Selrolor.Zombicide.UI
 	{
 		protected override ConstantsRarities.Rarities GetValue()
 		{
-			if (base.Data == null)
+			if (base.Data == null || base.Data.Rarity == null)
 			{
 				return ConstantsRarities.Rarities.common;
 			}

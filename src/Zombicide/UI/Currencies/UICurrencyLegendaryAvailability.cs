@@ -8,7 +8,7 @@ namespace Selrolor.Zombicide.UI.Currencies
 	{
 		protected override bool GetAvailability()
 		{
-			return base.Data != null && base.Data.Rarity.Rarity == ConstantsRarities.Rarities.legendary;
+			return base.Data != null && base.Data.Rarity != null && base.Data.Rarity.Rarity == ConstantsRarities.Rarities.legendary;
 		}
 	}
 }
