@@ -69,7 +69,7 @@ namespace Selrolor.Zombicide.UI.Gachas.Groups.Characters
             var nextRankCount = nextRank == null ? 0 : nextRank.Count;
             for ( var i = Mathf.Max(currentRankCount, nextRankCount) - 1; i >= 0; i-- )
             {
-                var shouldUnlockAbility = nextRank != null && currentRank.Count > i && nextRank.Count > i && currentRank[i].Number != nextRank[i].Number;
+                var shouldUnlockAbility = nextRank != null && currentRankCount > i && nextRank.Count > i && currentRank[i].Number != nextRank[i].Number;
                 var shouldUnlockStep = nextRank != null && currentRankCount != nextRankCount && i == currentRankCount;
                 if ( shouldUnlockAbility || shouldUnlockStep )
                 {
