@@ -28,6 +28,16 @@ namespace Selrolor.Zombicide.UI.Missions
             }
 
             var orderedRarities = rarities.OrderByDescending(ri => ri.Rarity.Metal).ThenBy(ri => ri.Order);
+            if (_insideCards != null)
+            {
+                foreach (var oldCard in _insideCards)
+                {
+                    if (oldCard != null)
+                    {
+                        Destroy(oldCard.gameObject);
+                    }
+                }
+            }
             _insideCards = new UIMissionPassInsideCard[orderedRarities.Count()];
             foreach (var ri in orderedRarities)
             {
