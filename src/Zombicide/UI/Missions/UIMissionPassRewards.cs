@@ -29,6 +29,8 @@ namespace Selrolor.Zombicide.UI.Missions
         private Transform _uiRewardCard;
         [SerializeField]
         private DelayEvent _delayEvent;
+
+        private readonly List<Transform> _spawnedCards = new List<Transform>();
         
         protected override void OnInstall(IBackendMission value)
         {
@@ -37,7 +39,12 @@ namespace Selrolor.Zombicide.UI.Missions
             if (Data == null) return;
 
             var state = Data.GetMissionPassTransactionState();
-            var spawnedCards = new List<Transform>();
+            var spawnedCards = _spawnedCards;
+            foreach (var oldCard in spawnedCards)
+            {
+                if (oldCard != null) Destroy(oldCard.gameObject);
+            }
+            spawnedCards.Clear();
             for (var i = 0; i < state.TotalRewardsCount; i++)
             {
                 var card = Instantiate(_uiRewardCard, transform, false);
