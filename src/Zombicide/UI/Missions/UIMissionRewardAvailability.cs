@@ -9,7 +9,6 @@ namespace Selrolor.Zombicide.UI.Missions
             if (Data == null) return false;
 
             var state = Data.GetMissionPassTransactionState();
-            enabled = false;
             
             return state.RemainAvailableOpeningsCount > 0;
         }
