@@ -6,7 +6,7 @@ namespace Selrolor.Zombicide.UI.Purchases {
     public class UIPurchaseLayoutInstaller : UIInstaller<IBackendPurchase> {
 
         public override void Refresh() {
-            UIContainer<IBackendUILayoutPromopack>.InstallInChildren(gameObject, Data.UILayout);
+            UIContainer<IBackendUILayoutPromopack>.InstallInChildren(gameObject, Data?.UILayout);
         }
     }
 }
