@@ -12,6 +12,7 @@ namespace UnityEngine
         [SerializeField] RenderMode m_RenderMode = RenderMode.ScreenSpaceOverlay;
 
         public RenderMode renderMode { get { return m_RenderMode; } set { m_RenderMode = value; } }
+        public Camera worldCamera { get; set; }
     }
 
     public sealed class CanvasGroup : Behaviour

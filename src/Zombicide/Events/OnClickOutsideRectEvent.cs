@@ -14,7 +14,7 @@ namespace Selrolor.Zombicide.Events
     private void Start()
     {
       var canvas = this.GetComponentInParent<Canvas>();
-      this._camera = canvas != null && canvas.renderMode == RenderMode.ScreenSpaceOverlay ? null : Camera.main;
+      this._camera = canvas != null && canvas.renderMode == RenderMode.ScreenSpaceOverlay ? null : (canvas != null && canvas.worldCamera != null ? canvas.worldCamera : Camera.main);
       this._rect = this.GetComponent<RectTransform>();
     }
 

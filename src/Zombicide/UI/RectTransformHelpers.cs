@@ -34,7 +34,7 @@ namespace Selrolor.Zombicide.UI
         private static Camera GetCanvasCamera(RectTransform rectTransform)
         {
             var canvas = rectTransform.GetComponentInParent<Canvas>();
-            return canvas == null || canvas.renderMode == RenderMode.ScreenSpaceOverlay ? null : Camera.main;
+            return canvas == null || canvas.renderMode == RenderMode.ScreenSpaceOverlay ? null : (canvas.worldCamera != null ? canvas.worldCamera : Camera.main);
         }
     }
 }
