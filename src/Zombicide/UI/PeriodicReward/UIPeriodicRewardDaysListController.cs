@@ -26,6 +26,12 @@ namespace Selrolor.Zombicide.UI.PeriodicReward
 			}
 		}
 
+		public override void OnElementDestroy(IUIDataSetElementView view)
+		{
+			_elements.Remove(view);
+			base.OnElementDestroy(view);
+		}
+
 		public void RefreshDayData(bool lastClaimed = false)
 		{
 			var state = _periodicReward?.GetPeriodicRewardState();

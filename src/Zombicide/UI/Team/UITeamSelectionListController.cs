@@ -30,6 +30,11 @@ namespace Selrolor.Zombicide.UI.Team {
 			base.OnElementInstantiate(view);
 			_elements.Add(view);
 		}
+		public override void OnElementDestroy(IUIDataSetElementView view)
+		{
+			_elements.Remove(view);
+			base.OnElementDestroy(view);
+		}
 		public override void OnElementAction(IUIDataSetElementAction action)
 		{
 			base.OnElementAction(action);

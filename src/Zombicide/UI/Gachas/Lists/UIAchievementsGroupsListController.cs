@@ -19,6 +19,12 @@ namespace Selrolor.Zombicide.UI.Gachas.Lists
 			_elements.Add(view);
 		}
 
+		public override void OnElementDestroy(IUIDataSetElementView view)
+		{
+			_elements.Remove(view);
+			base.OnElementDestroy(view);
+		}
+
 		public void SortElements()
 		{
 			var sortedList = _elements.OrderBy(item => (item.Data as IBackendAchievementGroup), new AchivementGroupsComparer());
