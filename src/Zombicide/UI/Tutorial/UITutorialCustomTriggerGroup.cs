@@ -86,6 +86,7 @@ namespace Selrolor.Zombicide.UI.Tutorial
             if (this.customTriggers.Count == 0)
             {
                 this.GetComponentsInChildren(this.customTriggers);
+                this.customTriggers.Remove(this);
             }
 
             // Track.
