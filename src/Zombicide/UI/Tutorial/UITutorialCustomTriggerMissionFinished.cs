@@ -22,7 +22,7 @@ namespace Selrolor.Zombicide.UI.Tutorial
 
         private void OnMissionPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (this.mission.IsMissionPassed)
+            if (this.mission.IsMissionPassed != this.negateCondition)
             {
                 this.IsTriggered = true;
 
