@@ -37,6 +37,8 @@ namespace Selrolor.Zombicide.UI.Tutorial
                 _enableCoroutine = null;
             }
 
+            Disable();
+
             if (null == target)
             {
                 return;
