@@ -40,6 +40,11 @@ namespace Selrolor.Zombicide.UI.Tutorial
                 yield break;
             }
 
+            if (_pointer != null)
+            {
+                Destroy(_pointer.gameObject);
+            }
+
             _pointer = Instantiate(tutorialStep.pointerPrefab, transform, false);
             _pointer.transform.localPosition = Vector3.zero;
             _pointer.transform.localScale = Vector3.one;
@@ -59,7 +64,7 @@ namespace Selrolor.Zombicide.UI.Tutorial
                 }
             }
 
-            while (true)
+            while (tutorialStep.setAutomaticly)
             {
                 yield return null;
 
