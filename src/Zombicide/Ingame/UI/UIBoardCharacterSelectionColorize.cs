@@ -18,7 +18,11 @@ namespace Selrolor.Zombicide.Ingame.UI
                 return;
             }
 
-            controller.BoardPlayerTurn.OnNewCharacterSelected += Refresh;
+            controller.BoardPlayerTurn.OnNewCharacterSelected -= Refresh;
+            if (null != value)
+            {
+                controller.BoardPlayerTurn.OnNewCharacterSelected += Refresh;
+            }
         }
 
         public override void Refresh()

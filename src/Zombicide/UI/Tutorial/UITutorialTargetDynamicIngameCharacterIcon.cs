@@ -30,6 +30,20 @@ namespace Selrolor.Zombicide.UI.Tutorial
             playerTurn.OnNewCharacterSelected += Refresh;
         }
 
+        private void OnDestroy()
+        {
+            var boardGameController = BoardGameController.Instance;
+            if (null != boardGameController)
+            {
+                boardGameController.OnGameStart -= SubscribeEvents;
+            }
+
+            if (null != playerTurn)
+            {
+                playerTurn.OnNewCharacterSelected -= Refresh;
+            }
+        }
+
         private void Refresh()
         {
             Install(character);
