@@ -85,18 +85,46 @@ namespace Selrolor.Zombicide.UI
         {
             IUIRefreshable[] refreshables = target.GetComponents<IUIRefreshable>();
 
-            for (int i = refreshables.Length - 1; i >= 0; i--)
+            try
             {
-                processed.Add(refreshables[i]);
-            }
+                recursion++;
 
-            RefreshChildren(target);
+                for (int i = refreshables.Length - 1; i >= 0; i--)
+                {
+                    processed.Add(refreshables[i]);
+                }
+
+                RefreshChildren(target);
+            }
+            finally
+            {
+                recursion--;
+
+                if (recursion == 0)
+                {
+                    processed.Clear();
+                }
+            }
         }
 
         public static void RefreshChildrenExcludeSelf(Component target)
         {
-            processed.Add(target as UIRefreshable);
-            RefreshChildren(target.gameObject);
+            try
+            {
+                recursion++;
+
+                processed.Add(target as UIRefreshable);
+                RefreshChildren(target.gameObject);
+            }
+            finally
+            {
+                recursion--;
+
+                if (recursion == 0)
+                {
+                    processed.Clear();
+                }
+            }
         }
 
         [ContextMenu("Refresh")]
