@@ -63,6 +63,29 @@ namespace Zombicide.Tests.Board
         }
     
 
+        // Level 2 gives Doug a right hand; his only weapon moved there rolls to open the door, a second try is swiped away
+        [Fact]
+        public void TheOnlyWeaponInTheRightHandRollsToOpenTheDoor()
+        {
+            var turn = BoardGame.Play(inCamp: data =>
+            {
+                var dougHands = (IBackendCharacterHands)data.Characters["ch_doug"].Hands;
+                Economy.Backend.Await(((ICharacterLevelUpdatable)data.Characters["ch_doug"].Level).Update());
+                dougHands.RightHand.SetItem(dougHands.LeftHandWeapon).Done();
+            }).BoardPlayerTurn;
+            var hands = turn.CurrentCharacter.Hands;
+            Assert.Null(hands.LeftHandWeapon);
+
+            BoardGame.Act(turn, ActionType.OpenDoor).OnClicked();
+            var roller = BoardGame.RollDice();
+            Assert.Same(hands.RightHandWeapon, roller.Weapon);
+            Runtime.RunUntil(() => !turn.IsWorking, 600);
+            InputManager.Swipe(SwipeDirection.Down);
+
+            BoardGame.AssertNoErrors();
+            Assert.False(roller.IsDisplayed);
+        }
+
         // Level 2 gives Doug a right hand, for Amy's fire axe and its odds to open
         [Fact]
         public void TheWeaponCardPicksTheWeaponOfTheDiceRoll()
