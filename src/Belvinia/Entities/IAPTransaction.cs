@@ -1,238 +1,130 @@
 using System.Collections.Generic;
 using System;
+using Belvinia.Entities;
 
-namespace Belvinia.Entities
-{
+namespace Belvinia.Entities {
+
     /// <summary>
-    /// Entity model used in IAP_Transaction_Commit request
+    /// Entity object represents IAPTransaction-typed resource.
     /// </summary>
     [Serializable]
-    public class IAPTransactionCommit : DictionaryBasedEntity
-    {
-        public IAPTransactionCommit()
-        {
-        }
+    public class IAPTransaction : RelationElement {
+
+        PropertyCollection propertiesInstance = null;
+
+        #region Resource's generic properties
+
+        [Newtonsoft.Json.JsonIgnore]
+        /// <summary>
+        /// Gets resource type in search format
+        /// </summary>
+        /// <returns></returns>
+        public override string TypeInFilter { get { return "Transaction.IAP"; } }
 
         /// <summary>
-        /// Transaction id taken from payment platform
+        /// Collection of properties of this resource
         /// </summary>
-        public string transaction_id
+
+        public PropertyCollection properties
         {
-            get
-            {
-                return getValueOrDefault<string>("transaction_id");
+            get {
+                if (propertiesInstance == null)
+                {
+                    var d = getAsDict("properties");
+                    if (d == null)
+                    {
+                        return null;
+                    }
+                    propertiesInstance = new PropertyCollection();
+                    propertiesInstance.Data = d;
+                }
+                return propertiesInstance;
             }
-            set
-            {
-                setValue("transaction_id", value);
+            set {
+                propertiesInstance = value;
+                if (value == null) setValue("properties", null);
+                else setValue("properties", value.Data);
             }
         }
 
-        /// <summary>
-        /// price of the product taken from the service (USD)
-        /// </summary>
-        public string price_real
-        {
-            get
-            {
-                return getValueOrDefault<string>("price_real");
-            }
-            set
-            {
-                setValue("price_real", value);
-            }
-        }
+        #endregion
 
         public override Dictionary<string, object> ToDictionary(bool skipNulls = false)
         {
-            var dict = new Dictionary<string, object>();
+            var res = base.ToDictionary(skipNulls);
 
-            AddValueToDictionary("transaction_id", transaction_id, skipNulls, ref dict);
-            AddValueToDictionary("price_real", price_real, skipNulls, ref dict);
+            AddValueToDictionary("properties", this.properties, skipNulls, ref res);
 
-            return dict;
+            return res;
         }
-    }
 
-    /// <summary>
-    /// Entity model used in IAP_Transaction_Commit_Amazon request
-    /// </summary>
-    [Serializable]
-    public class IAPTransactionCommitAmazon : IAPTransactionCommit
-    {
-        public IAPTransactionCommitAmazon() : base() { }
+
+        #region Nested classes
 
         /// <summary>
-        /// ReceiptId taken from payment platform
+        /// Describes information about resource properties.
         /// </summary>
-        public string receipt_id
-        {
-            get
+        [Serializable]
+        public class PropertyCollection : DictionaryBasedEntity {
+
+            /// <summary>
+            /// Unity application_id.
+            /// </summary>
+            public string application_id
             {
-                return getValueOrDefault<string>("receipt_id");
+                get { return this.getValueOrDefault<string>("application_id"); }
+                set { this.setValue("application_id", value); }
             }
-            set
+
+            /// <summary>
+            /// Item package ID.
+            /// </summary>
+            public string package_id
             {
-                setValue("receipt_id", value);
+                get { return this.getValueOrDefault<string>("package_id"); }
+                set { this.setValue("package_id", value); }
             }
-        }
 
-        /// <summary>
-        /// UserId taken from payment platform. It's amazon unique user id (not our user id)
-        /// </summary>
-        public string user_id
-        {
-            get
+            /// <summary>
+            /// Item package real price.
+            /// </summary>
+            public string price_real
             {
-                return getValueOrDefault<string>("user_id");
+                get { return this.getValueOrDefault<string>("price_real"); }
+                set { this.setValue("price_real", value); }
             }
-            set
+
+            /// <summary>
+            /// Status of transaction "fail" or "success".
+            /// </summary>
+            public string status
             {
-                setValue("user_id", value);
+                get { return this.getValueOrDefault<string>("status"); }
+                set { this.setValue("status", value); }
             }
-        }
 
-        public override Dictionary<string, object> ToDictionary(bool skipNulls = false)
-        {
-            var dict = base.ToDictionary(skipNulls);
-
-            AddValueToDictionary("receipt_id", receipt_id, skipNulls, ref dict);
-            AddValueToDictionary("user_id", user_id, skipNulls, ref dict);
-
-            return dict;
-        }
-    }
-
-    /// <summary>
-    /// Entity model used in IAP_Transaction_Commit_Apple request
-    /// </summary>
-    [Serializable]
-    public class IAPTransactionCommitApple : IAPTransactionCommit
-    {
-        public IAPTransactionCommitApple() : base() { }
-
-        /// <summary>
-        /// Receipt taken from payment platform
-        /// </summary>
-        public string receipt
-        {
-            get
+            /// <summary>
+            /// Reason of transaction status.
+            /// </summary>
+            public string reason
             {
-                return getValueOrDefault<string>("receipt");
+                get { return this.getValueOrDefault<string>("reason"); }
+                set { this.setValue("reason", value); }
             }
-            set
+
+            public override Dictionary<string, object> ToDictionary(bool skipNulls = false)
             {
-                setValue("receipt", value);
-            }
-        }
+                var res = new Dictionary<string, object>();
 
-        public override Dictionary<string, object> ToDictionary(bool skipNulls = false)
-        {
-            var dict = base.ToDictionary(skipNulls);
+                AddValueToDictionary("application_id", this.application_id, skipNulls, ref res);
+                AddValueToDictionary("package_id", this.package_id, skipNulls, ref res);
+                AddValueToDictionary("price_real", this.price_real, skipNulls, ref res);
+                AddValueToDictionary("status", this.status, skipNulls, ref res);
+                AddValueToDictionary("reason", this.reason, skipNulls, ref res);
 
-            AddValueToDictionary("receipt", receipt, skipNulls, ref dict);
-
-            return dict;
-        }
-    }
-
-    /// <summary>
-    /// Entity model used in IAP_Transaction_Commit_Google request
-    /// </summary>
-    [Serializable]
-    public class IAPTransactionCommitGoogle : IAPTransactionCommit
-    {
-        public IAPTransactionCommitGoogle() : base() { }
-
-        /// <summary>
-        /// Message taken from payment platform
-        /// </summary>
-        public string message
-        {
-            get
-            {
-                return getValueOrDefault<string>("message");
-            }
-            set
-            {
-                setValue("message", value);
+                return res;
             }
         }
-
-        /// <summary>
-        /// Signature taken from payment platform
-        /// </summary>
-        public string signature
-        {
-            get
-            {
-                return getValueOrDefault<string>("signature");
-            }
-            set
-            {
-                setValue("signature", value);
-            }
-        }
-
-        public override Dictionary<string, object> ToDictionary(bool skipNulls = false)
-        {
-            var dict = base.ToDictionary(skipNulls);
-
-            AddValueToDictionary("message", message, skipNulls, ref dict);
-            AddValueToDictionary("signature", signature, skipNulls, ref dict);
-
-            return dict;
-        }
-    }
-
-    /// <summary>
-    /// Entity model used in IAP_Transaction_Start request
-    /// </summary>
-    [Serializable]
-    public class IAPTransactionStart : DictionaryBasedEntity
-    {
-        public IAPTransactionStart()
-        {
-        }
-
-        /// <summary>
-        /// Profile ID of the user
-        /// </summary>
-        public string profile_id
-        {
-            get
-            {
-                return getValueOrDefault<string>("profile_id");
-            }
-            set
-            {
-                setValue("profile_id", value);
-            }
-        }
-
-        /// <summary>
-        /// Identificator of IAP package taken from payment platform
-        /// </summary>
-        public string package_id
-        {
-            get
-            {
-                return getValueOrDefault<string>("package_id");
-            }
-            set
-            {
-                setValue("package_id", value);
-            }
-        }
-
-        public override Dictionary<string, object> ToDictionary(bool skipNulls = false)
-        {
-            var dict = new Dictionary<string, object>();
-
-            AddValueToDictionary("profile_id", profile_id, skipNulls, ref dict);
-            AddValueToDictionary("package_id", package_id, skipNulls, ref dict);
-
-            return dict;
-        }
+        #endregion
     }
 }

@@ -1,48 +1,29 @@
 using UnityEngine;
-using DG.Tweening;
-using Selrolor.Zombicide.Types;
-using Selrolor.Zombicide.Ingame;
-using Selrolor.Zombicide.Tools;
 
 namespace Selrolor.Zombicide.Ingame
 {
-	public class SetDefaultBoardTimeAction : BasicAction
+	public class BoardGameTimeManager
 	{
-		public SetDefaultBoardTimeAction()
+		private const float MAX_TIME_SCALE = 3.0f;
+		
+		private float _defaultTimeScale = 1.0f;
+		public float DefaultTimeScale
 		{
-		}
-		public override void Execute()
-		{
-			var boardController = BoardGameController.Instance;
-			var boardTimeManager = boardController != null ? boardController.TimeManager : null;
-
-			if (boardTimeManager == null)
+			get => _defaultTimeScale;
+			set
 			{
-				return;
+				_defaultTimeScale = Mathf.Clamp(value, 0f, MAX_TIME_SCALE);
 			}
-
-			boardTimeManager.SetDefaultTimeScale();
-			base.Execute();
 		}
-	}
-
-	public class StopBoardTimeAction : BasicAction
-	{
-		public StopBoardTimeAction()
+		
+		public void SetDefaultTimeScale()
 		{
+			Time.timeScale = _defaultTimeScale;
 		}
-		public override void Execute()
+
+		public void StopTimeScale()
 		{
-			var boardController = BoardGameController.Instance;
-			var boardTimeManager = boardController != null ? boardController.TimeManager : null;
-
-			if (boardTimeManager == null)
-			{
-				return;
-			}
-
-			boardTimeManager.StopTimeScale();
-			base.Execute();
+			Time.timeScale = 0f;
 		}
 	}
 }
