@@ -59,7 +59,8 @@ namespace PlayliveServer.StandIn
 
         #region resources
 
-        // filter.resource_type (with filter.include_subclasses) and other filters; of each label the newest version up to\x01// "version" (exactly it with strict=true)
+        // filter.resource_type (with filter.include_subclasses) and other filters; of each label the newest version up to
+        // "version" (exactly it with strict=true)
         List<JObject> SelectResources(ServerCall call, IEnumerable<JObject> candidates)
         {
             string type = call.QueryValue("filter.resource_type");

@@ -106,7 +106,8 @@ namespace PlayliveServer.StandIn
             return new JObject { ["relation_type"] = "Achievement.Progress", ["element_id"] = profileId, ["properties"] = new JObject { ["progress"] = progress } };
         }
 
-        // body {"progress": {label: value}}: progress only goes up; an achievement that reaches its requirement (1 by default)\x01// adds its reward to the inventory, once
+        // body {"progress": {label: value}}: progress only goes up; an achievement that reaches its requirement (1 by default)
+        // adds its reward to the inventory, once
         Reply UpdateAchievements(ServerCall call)
         {
             string profileId = (string)OwnProfile(call, call["id"])["id"];

@@ -103,7 +103,8 @@ namespace PlayliveServer.StandIn
             return Reply.NoContent();
         }
 
-        // body {"element_id": profile, "properties": {"item" or "package_label", "price": {currency: amount}, "quantity",\x01// "promotion_label"}}; the price must be one of the resource's; 405 when the inventory holds too little
+        // body {"element_id": profile, "properties": {"item" or "package_label", "price": {currency: amount}, "quantity",
+        // "promotion_label"}}; the price must be one of the resource's; 405 when the inventory holds too little
         JObject Buy(ServerCall call, JObject sent)
         {
             string profileId = (string)OwnProfile(call, (string)sent["element_id"])["id"];

@@ -53,7 +53,8 @@ namespace PlayliveServer.StandIn
             return Rank(entries ?? scores.Where(s => (string)s["leaderboard_id"] == (string)board["id"]), (bool)board["is_order_ascending"]);
         }
 
-        // with join.profiles, the profile's fields listed there (paths in the profile, "profile." and "data." prefixes ignored;\x01// all fields when none is listed)
+        // with join.profiles, the profile's fields listed there (paths in the profile, "profile." and "data." prefixes ignored;
+        // all fields when none is listed)
         JObject Joined(JObject score, ServerCall call)
         {
             var copy = (JObject)score.DeepClone();
@@ -83,7 +84,8 @@ namespace PlayliveServer.StandIn
             return copy;
         }
 
-        // body {"leaderboard_id", "profile_id", "value"}: kept when it beats the profile's score (always when the board accepts\x01// worse scores)
+        // body {"leaderboard_id", "profile_id", "value"}: kept when it beats the profile's score (always when the board accepts
+        // worse scores)
         Reply SubmitScore(ServerCall call)
         {
             var board = Leaderboard(call.Required("leaderboard_id"));

@@ -1,4 +1,5 @@
-// Replacement for the RSG promise library (namespace RSG). Synchronous, like the original: handlers attached to a settled\x01// promise run at once, and settling runs the handlers in the order they were attached.
+// Replacement for the RSG promise library (namespace RSG). Synchronous, like the original: handlers attached to a settled
+// promise run at once, and settling runs the handlers in the order they were attached.
 using System;
 using System.Collections.Generic;
 using System.Linq;

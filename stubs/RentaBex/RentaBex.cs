@@ -1,4 +1,6 @@
-// Stand-in for the RentaBex plugins (account management, cross-promotion and their common part): the parts that\x01// src/RentaBex does not hold. No account service is reached: the REST API only carries the events the game listens to;\x01// the cross-promotion has no games to show.
+// Stand-in for the RentaBex plugins (account management, cross-promotion and their common part): the parts that
+// src/RentaBex does not hold. No account service is reached: the REST API only carries the events the game listens to;
+// the cross-promotion has no games to show.
 using System;
 using RentaBex.Common.Plugin.Domain;
 using RentaBex.Common.Plugin.Events;

@@ -1,4 +1,5 @@
-// Replacement for the Zenject dependency-injection library (not Zenject's source): what a binding holds and the fluent\x01// binders DiContainer.Bind... returns. A binding is registered as soon as Bind is called; the chain then fills it in.
+// Replacement for the Zenject dependency-injection library (not Zenject's source): what a binding holds and the fluent
+// binders DiContainer.Bind... returns. A binding is registered as soon as Bind is called; the chain then fills it in.
 
 using System;
 using System.Collections.Generic;
@@ -142,7 +143,8 @@ namespace Zenject
         }
     }
 
-    // AsSingle: one instance per concrete type and container, shared across bindings; AsCached: one per binding;\x01// AsTransient: a new one each time
+    // AsSingle: one instance per concrete type and container, shared across bindings; AsCached: one per binding;
+    // AsTransient: a new one each time
     public class ScopeArgConditionCopyNonLazyBinder : ArgConditionCopyNonLazyBinder
     {
         internal ScopeArgConditionCopyNonLazyBinder(BindInfo bindInfo) : base(bindInfo)

@@ -1,4 +1,6 @@
-// Replacement for the Zenject dependency-injection library (not Zenject's source): Context (installers, ZenjectBindings,\x01// IInitializable in Start, IDisposable on destroy), ProjectContext (one per program, from the Resources prefab\x01// "ProjectContext") and SceneContext (one per scene, its container a child of the ProjectContext's).
+// Replacement for the Zenject dependency-injection library (not Zenject's source): Context (installers, ZenjectBindings,
+// IInitializable in Start, IDisposable on destroy), ProjectContext (one per program, from the Resources prefab
+// "ProjectContext") and SceneContext (one per scene, its container a child of the ProjectContext's).
 
 using System;
 using System.Collections.Generic;
@@ -190,7 +192,8 @@ namespace Zenject
         #endregion
     }
 
-    // made by Instance on first use: a copy of the prefab at Resources "ProjectContext" (else an empty one), kept with\x01// DontDestroyOnLoad, installed and injected before any of its objects' Awake
+    // made by Instance on first use: a copy of the prefab at Resources "ProjectContext" (else an empty one), kept with
+    // DontDestroyOnLoad, installed and injected before any of its objects' Awake
     [DefaultExecutionOrder(-9999)]
     public class ProjectContext : Context
     {
@@ -332,7 +335,9 @@ namespace Zenject
         }
     }
 
-    // in its Awake (before the scene's other Awakes): a container under the ProjectContext's; binds itself and\x01// ZenjectSceneLoader, runs the extra bindings, the scene's ZenjectBindings and the installers, injects the scene's\x01// MonoBehaviours and resolves NonLazy bindings; IInitializable.Initialize runs in its Start
+    // in its Awake (before the scene's other Awakes): a container under the ProjectContext's; binds itself and
+    // ZenjectSceneLoader, runs the extra bindings, the scene's ZenjectBindings and the installers, injects the scene's
+    // MonoBehaviours and resolves NonLazy bindings; IInitializable.Initialize runs in its Start
     [DefaultExecutionOrder(-9999)]
     public class SceneContext : Context
     {

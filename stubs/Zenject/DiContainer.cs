@@ -99,7 +99,8 @@ namespace Zenject
 
         #region Properties
 
-        // inherited from the parents when never set; the ProjectContext sets its own transform, a SceneContext null (the\x01// scene's root)
+        // inherited from the parents when never set; the ProjectContext sets its own transform, a SceneContext null (the
+        // scene's root)
         public Transform DefaultParent
         {
             get { return InheritedDefaultParent; }
@@ -685,7 +686,8 @@ namespace Zenject
             }
         }
 
-        // a matching extra argument, else a binding (a List/array without a binding of its own collects all bindings of its\x01// element type); false when optional and not found (the value is then the parameter's default)
+        // a matching extra argument, else a binding (a List/array without a binding of its own collects all bindings of its
+        // element type); false when optional and not found (the value is then the parameter's default)
         private bool ResolveInjectable(InjectableInfo injectable, Type objectType, object objectInstance, ArgList args, out object value)
         {
             if (args.TryPop(injectable.MemberType, out value))

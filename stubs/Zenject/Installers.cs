@@ -1,4 +1,5 @@
-// Replacement for the Zenject dependency-injection library (not Zenject's source): MonoInstaller and\x01// ScriptableObjectInstaller, each given its Container before InstallBindings is called.
+// Replacement for the Zenject dependency-injection library (not Zenject's source): MonoInstaller and
+// ScriptableObjectInstaller, each given its Container before InstallBindings is called.
 
 using System;
 using UnityEngine;

@@ -1,4 +1,5 @@
-// Replacement for the Zenject dependency-injection library (not Zenject's source): the exception of binding and\x01// resolution errors.
+// Replacement for the Zenject dependency-injection library (not Zenject's source): the exception of binding and
+// resolution errors.
 
 using System;
 
