@@ -17,7 +17,7 @@ namespace Zombicide.Tests.Economy
         private readonly string folder = TestPlayer.NewDataFolder();
 
         [Fact]
-        public void J17_BuildingUpgradePaysAndIsKept_ProductionIsCollected()
+        public void BuildingUpgradePaysAndIsKept_ProductionIsCollected()
         {
             var data = TestPlayer.Boot(folder);
             Await(((IBackendBuildingLevelUpdatable)data.Buildings["bu_hospital"].Level).Update());
@@ -31,7 +31,7 @@ namespace Zombicide.Tests.Economy
         }
 
         [Fact]
-        public void J18_CurrenciesAreAddedAndExchanged_WithoutFundsNothingChanges()
+        public void CurrenciesAreAddedAndExchanged_WithoutFundsNothingChanges()
         {
             var data = TestPlayer.Boot(folder);
             var gold = data.Currencies["mn_gold"];
@@ -47,7 +47,7 @@ namespace Zombicide.Tests.Economy
         }
 
         [Fact]
-        public void J20_GachaDrawPaysItsTokenAndAddsTheDrawnRewards()
+        public void GachaDrawPaysItsTokenAndAddsTheDrawnRewards()
         {
             var data = TestPlayer.Boot(folder);
             var gacha = data.Gachas["gc_bronze"];
@@ -66,7 +66,7 @@ namespace Zombicide.Tests.Economy
         }
 
         [Fact]
-        public void J21_PeriodicRewardClaimGivesTheFirstDayOnceAPeriod()
+        public void PeriodicRewardClaimGivesTheFirstDayOnceAPeriod()
         {
             var data = TestPlayer.Boot(folder);
             var reward = data.PeriodicReward.GetCurrentPeriodicReward();
@@ -81,7 +81,7 @@ namespace Zombicide.Tests.Economy
         }
 
         [Fact]
-        public void J22_AchievementProgressIsKeptAndItsRewardClaimedOnce()
+        public void AchievementProgressIsKeptAndItsRewardClaimedOnce()
         {
             var data = TestPlayer.Boot(folder);
             var achievement = data.Achievements.Values.SelectMany(group => group.Achievements).First(item => item.Id == "ac_have_weapon_1");
@@ -94,7 +94,7 @@ namespace Zombicide.Tests.Economy
         }
 
         [Fact]
-        public void J25_AutoSaveTutorial_TheSettingsWipeAllSavedData()
+        public void AutoSaveTutorial_TheSettingsWipeAllSavedData()
         {
             var data = TestPlayer.Boot(folder);
             Await(data.AutoSave.SaveData(new byte[] { 1, 2, 3 }));

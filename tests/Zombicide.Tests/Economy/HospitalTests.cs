@@ -15,7 +15,7 @@ namespace Zombicide.Tests.Economy
         private readonly string folder = TestPlayer.NewDataFolder();
 
         [Fact]
-        public void J19_WoundedAreAdmittedAndKept_OneHealsOverTimeTheOtherAtOnceForItsPrice()
+        public void WoundedAreAdmittedAndKept_OneHealsOverTimeTheOtherAtOnceForItsPrice()
         {
             var data = TestPlayer.Boot(folder);
             Await(data.Hospital.AddPatients(new[]

@@ -20,7 +20,7 @@ namespace Zombicide.Tests.Economy
         }
 
         [Fact]
-        public void J24_MissionIsPassedItsRewardsOpenedAcrossARestart_FailedRepeatedAndReset()
+        public void MissionIsPassedItsRewardsOpenedAcrossARestart_FailedRepeatedAndReset()
         {
             var data = TestPlayer.Boot(folder);
             var mission = data.Missions["ms_story_1_1_1"];
@@ -52,7 +52,7 @@ namespace Zombicide.Tests.Economy
         }
 
         [Fact]
-        public void J24_ScavengeDifficultyFollowsTheCityHall_SkipPaysAndDrawsAnotherMission_AllKept()
+        public void ScavengeDifficultyFollowsTheCityHall_SkipPaysAndDrawsAnotherMission_AllKept()
         {
             var data = TestPlayer.Boot(folder);
             var scavenge = data.Scavenge;
