@@ -39,16 +39,15 @@ namespace Selrolor.Zombicide.UI.Missions
             if (Data == null) return;
 
             var state = Data.GetMissionPassTransactionState();
-            var spawnedCards = _spawnedCards;
-            foreach (var oldCard in spawnedCards)
+            foreach (var oldCard in _spawnedCards)
             {
                 if (oldCard != null) Destroy(oldCard.gameObject);
             }
-            spawnedCards.Clear();
+            _spawnedCards.Clear();
             for (var i = 0; i < state.TotalRewardsCount; i++)
             {
                 var card = Instantiate(_uiRewardCard, transform, false);
-                spawnedCards.Add(card);
+                _spawnedCards.Add(card);
                 
                 bool isRestored = i < state.RewardsOpenings.Count;
                 var uiMissionPassStep = new UIMissionPassStep()

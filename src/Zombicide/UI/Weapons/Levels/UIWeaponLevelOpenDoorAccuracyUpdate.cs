@@ -15,7 +15,7 @@ namespace Selrolor.Zombicide.UI.Weapons.Levels
                     return;
                 }
 
-                var update = (Data is IWeaponLevelUpdatable) ? (Data as IWeaponLevelUpdatable).NextUpdate : null;
+                var update = (Data as IWeaponLevelUpdatable)?.NextUpdate;
 
                 if (update != null)
                 {
