@@ -36,8 +36,8 @@ namespace Belvinia
 
         public static bool EnumerableArgumentIsNotNullOrEmpty(IEnumerable fieldValue, string fieldName, System.Action<System.Exception> errorCallback, bool logError = true)
         {
-            bool isNotNOrEmpty = fieldValue == null || !fieldValue.GetEnumerator().MoveNext();
-            if (isNotNOrEmpty)
+            bool isNullOrEmpty = fieldValue == null || !fieldValue.GetEnumerator().MoveNext();
+            if (isNullOrEmpty)
             {
                 string errorMessage = string.Format("Argument `{0}` cannot be null or empty.", fieldName);
                 if (logError)
@@ -49,7 +49,7 @@ namespace Belvinia
             {
                 fieldValue.GetEnumerator().Reset();
             }
-            return !isNotNOrEmpty;
+            return !isNullOrEmpty;
         }
 
         public static bool StringIsValidUUID(string fieldValue, string fieldName = null, System.Action<System.Exception> errorCallback = null, bool logError = true)

@@ -32,9 +32,7 @@ namespace Selrolor.Zombicide.Dialogues
 
       public IEnumerable<DialogMessageElement> GetElements()
       {
-        DialogMessageElement[] arr1 = this.bubbles;
-        DialogMessageElement[] arr2 = this.characters;
-        return arr1.Union(arr2);
+        return this.bubbles.Union(this.characters);
       }
 
       public IEnumerable<DialogMessageElement> GetElements(BackendDialogMessageElementPositionType positionType)

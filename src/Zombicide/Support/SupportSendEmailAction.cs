@@ -21,20 +21,20 @@ namespace Selrolor.Zombicide.Support
 
 		private string GetEmailUri()
 		{
-			string body = string.Format(
+			string uri = string.Format(
 				"mailto:{0}?subject={1}&body={2}",
 				string.Empty,
 				EscapeURLAndPlus(GetEmailSubject()),
 				EscapeURLAndPlus(GetEmailBody())
 			);
 
-			return body;
+			return uri;
 		}
 
 		private string GetEmailSubject()
 		{
-			var email = string.Format("[{0}] I have an issue with my game", GetUserDetailsId());
-			return email;
+			var subject = string.Format("[{0}] I have an issue with my game", GetUserDetailsId());
+			return subject;
 		}
 
 		private string GetEmailBody()
@@ -97,13 +97,13 @@ namespace Selrolor.Zombicide.Support
 
 		private string GetUserDetailsOS()
 		{
-            string type = string.Format(
+            string os = string.Format(
                 "{0} {1}",
                 DeltaDNA.ClientInfo.OperatingSystem,
                 DeltaDNA.ClientInfo.OperatingSystemVersion
             );
 
-            return type;
+            return os;
         }
 
 

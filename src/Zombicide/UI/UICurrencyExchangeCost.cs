@@ -33,8 +33,8 @@ namespace Selrolor.Zombicide.UI
 					{
 						this.originalColor = new Color?(base.UIText.color);
 					}
-					bool flag = base.Data.FromCurrency == null || base.Data.FromCount <= base.Data.FromCurrency.Count;
-					base.UIText.color = ((!flag) ? UITradingConstants.FUNDS_UNAVAILABLE_COLOR : this.originalColor.Value);
+					bool hasFunds = base.Data.FromCurrency == null || base.Data.FromCount <= base.Data.FromCurrency.Count;
+					base.UIText.color = ((!hasFunds) ? UITradingConstants.FUNDS_UNAVAILABLE_COLOR : this.originalColor.Value);
 				}
 			}
 		}

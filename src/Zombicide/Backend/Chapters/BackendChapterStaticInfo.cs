@@ -16,11 +16,11 @@ namespace Selrolor.Zombicide.Backend.Chapters
 
         public BackendChapterStaticInfo(IDictionary<string, object> source, BackendData backendData) : base(source)
         {
-            int? intSafely = BackendHelpers.GetIntSafely(source, PROPERTY_KEY_FOR_DIFFICULTY_LEVEL);
-            DifficultyLevel = intSafely != null ? (int) intSafely : 1;
+            int? difficultyLevel = BackendHelpers.GetIntSafely(source, PROPERTY_KEY_FOR_DIFFICULTY_LEVEL);
+            DifficultyLevel = difficultyLevel != null ? (int) difficultyLevel : 1;
 
-            int? num2 = BackendHelpers.GetIntSafely(source, PROPERTY_KEY_FOR_NUMBER);
-            Number = num2 != null ? (int) num2 : 0;
+            int? number = BackendHelpers.GetIntSafely(source, PROPERTY_KEY_FOR_NUMBER);
+            Number = number != null ? (int) number : 0;
 
             relatedCharacter = BackendHelpers.ContainsKeySafely(source, PROPERTY_KEY_FOR_RELATED_CHARACTER) ? new BackendLazyLink<ICharacter>(BackendHelpers.GetStringSafely(source, PROPERTY_KEY_FOR_RELATED_CHARACTER), backendData.Characters, null) : BackendLazyLink<ICharacter>.empty;
             Group = ConstantsChapters.GetGroupById(BackendHelpers.GetStringSafely(source, PROPERTY_KEY_FOR_TYPE));

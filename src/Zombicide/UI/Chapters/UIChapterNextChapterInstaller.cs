@@ -24,15 +24,15 @@ namespace Selrolor.Zombicide.UI.Chapters
                 return;
             }
 
-            IBackendChapter lastPassed = null;
+            IBackendChapter previousChapter = null;
             
             foreach (var chapter in storiesChapters)
             {
-                var isAnyChapterPassed = lastPassed == null && !chapter.IsChapterPassed;
-                var isNewDifficultyLevelChapter = lastPassed != null && lastPassed.IsChapterPassed && !chapter.IsChapterPassed && chapter.StaticInfo.DifficultyLevel == 1;
-                var isNextLevelChapter = lastPassed != null && !lastPassed.IsChapterPassed && lastPassed.StaticInfo.DifficultyLevel > 1;
+                var isFirstChapterNotPassed = previousChapter == null && !chapter.IsChapterPassed;
+                var isNewDifficultyLevelChapter = previousChapter != null && previousChapter.IsChapterPassed && !chapter.IsChapterPassed && chapter.StaticInfo.DifficultyLevel == 1;
+                var isNextLevelChapter = previousChapter != null && !previousChapter.IsChapterPassed && previousChapter.StaticInfo.DifficultyLevel > 1;
                 
-                if (isAnyChapterPassed || isNewDifficultyLevelChapter || isNextLevelChapter)
+                if (isFirstChapterNotPassed || isNewDifficultyLevelChapter || isNextLevelChapter)
                 {
                     this.InstallInChildren(chapter);
                     this.InstallInChildren(chapter.StaticInfo);
@@ -40,7 +40,7 @@ namespace Selrolor.Zombicide.UI.Chapters
                     break;
                 }
                 
-                lastPassed = chapter;
+                previousChapter = chapter;
             }
         }
     }

@@ -33,13 +33,13 @@ namespace Selrolor.Zombicide.UI.Gachas.Groups.Characters
         {
             base.Changing();
             
-            var isReached = CurrentCount < MaxCount;
+            var isNotReached = CurrentCount < MaxCount;
 
-            var newState = isReached ? uiNotReachedState : uiReachedState;
+            var newState = isNotReached ? uiNotReachedState : uiReachedState;
 
             if (null != uiUpgradePart)
             {
-                uiUpgradePart.SetActive(!isReached);
+                uiUpgradePart.SetActive(!isNotReached);
             }
 
             if (null != uiSliderBackgroundImage)
