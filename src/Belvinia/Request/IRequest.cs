@@ -1,6 +1,7 @@
 namespace Belvinia.Request
 {
     using System;
+    using System.Collections.Generic;
     using BestHTTP;
 
     public interface IRequest
@@ -19,6 +20,16 @@ namespace Belvinia.Request
         HTTPMethods Method { get; }
 
         uint RetryCount { get; set; }
+
+        // The form fields and the file of an upload; a plain request has none.
+        IDictionary<string, string> Fields { get; }
+
+        string BinaryContentFieldName { get; }
+
+        byte[] BinaryContent { get; }
+
+        // In seconds.
+        uint Timeout { get; }
 
         // In percent.
         double Progress { get; }

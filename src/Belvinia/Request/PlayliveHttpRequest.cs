@@ -39,6 +39,9 @@ namespace Belvinia.Request
 			string binaryContentFieldName = "content", byte[] content = null)
 		{
 			_headers = headers;
+			Fields = fields;
+			BinaryContentFieldName = binaryContentFieldName;
+			BinaryContent = content;
 
 			_request = new HTTPRequest(url, method, null);
 			_request.Timeout = HTTPManager.RequestTimeout;
@@ -79,6 +82,10 @@ namespace Belvinia.Request
 		public HeaderCollection Headers { get { return _headers; } }
 		public HTTPMethods Method { get { return _request.MethodType; } }
 		public uint RetryCount { get; set; }
+		public IDictionary<string, string> Fields { get; private set; }
+		public string BinaryContentFieldName { get; private set; }
+		public byte[] BinaryContent { get; private set; }
+		public uint Timeout { get { return (uint)_request.Timeout.TotalSeconds; } }
 		public double Progress { get { return progress; } }
 
 		public void SetTimeout(uint seconds)

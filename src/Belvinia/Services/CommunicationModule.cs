@@ -356,8 +356,11 @@ namespace Belvinia.Services
 
 				var newURI = _prepareRetriedRequestURI(request, changeURIToFallback);
 
-				var newRequest = RequestFactory.CreateRequestObject(newURI, request.Method, request.Headers, request.BodyAsText);
+				var newRequest = request.BinaryContentFieldName == null
+					? RequestFactory.CreateRequestObject(newURI, request.Method, request.Headers, request.BodyAsText)
+					: RequestFactory.CreateRequestObjectWithBinaryContent(newURI, request.Method, request.Headers, request.Fields, request.BinaryContentFieldName, request.BinaryContent);
 				newRequest.RetryCount = request.RetryCount + 1;
+				newRequest.SetTimeout(request.Timeout);
 
 				// send new request
 				newRequest.Send(
