@@ -36,7 +36,8 @@ namespace Belvinia
 
         public static bool EnumerableArgumentIsNotNullOrEmpty(IEnumerable fieldValue, string fieldName, System.Action<System.Exception> errorCallback, bool logError = true)
         {
-            bool isNullOrEmpty = fieldValue == null || !fieldValue.GetEnumerator().MoveNext();
+            IEnumerator enumerator = fieldValue == null ? null : fieldValue.GetEnumerator();
+            bool isNullOrEmpty = enumerator == null || !enumerator.MoveNext();
             if (isNullOrEmpty)
             {
                 string errorMessage = string.Format("Argument `{0}` cannot be null or empty.", fieldName);
@@ -45,9 +46,9 @@ namespace Belvinia
                     CallbackTools.NotifyError(new InvalidSDKUsageException(errorMessage), errorCallback);
                 }
             }
-            if (fieldValue != null)
+            if (enumerator is System.IDisposable)
             {
-                fieldValue.GetEnumerator().Reset();
+                ((System.IDisposable)enumerator).Dispose();
             }
             return !isNullOrEmpty;
         }

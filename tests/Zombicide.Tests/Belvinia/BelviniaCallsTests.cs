@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Belvinia;
 using Belvinia.Entities;
+using Belvinia.Managers;
 using Belvinia.Services;
 using Xunit;
 
@@ -33,6 +34,9 @@ namespace Zombicide.Tests.BelviniaLibrary
 
             Message sent = Await<Message>((ok, fail) => MessagesService.Instance.Create(ann.id, "Hello", ok, fail));
             Assert.Equal(bob.id, sent.sender);
+            FriendsManager.ResetInstance();
+            Friend[] friends = Await<Friend[]>((ok, fail) => FriendsManager.Instance.AddMultiple(new[] { ann }.Select(p => p.id), ok, fail));
+            Assert.Equal(ann.id, friends.Single().element_id);
             Await<Leaderboard>((ok, fail) => LeaderboardsService.Instance.GetSingleByName("weekly", ok, fail, true));
             Await<Score>((ok, fail) => LeaderboardsService.Instance.SubmitScore(900, ok, fail));
             Assert.Equal(900, Await<Score>((ok, fail) => LeaderboardsService.Instance.GetMyScore(ok, fail)).value);
