@@ -563,12 +563,12 @@ namespace Player
             return Child(parent, name, true).AddComponent<Button>();
         }
 
-        // one template, named "" as the list asks for
+        // one template, named after its item
         private static UIListView ListView(GameObject list, MonoBehaviour source, GameObject item)
         {
             var view = list.AddComponent<UIListView>();
             Set(view, "source", source);
-            Set(view, "templates", new[] { new UIListViewItemTemplate { Name = string.Empty, Parent = list.transform, Prefab = item.transform } });
+            Set(view, "templates", new[] { new UIListViewItemTemplate { Name = item.name, Parent = list.transform, Prefab = item.transform } });
             return view;
         }
 

@@ -360,7 +360,7 @@ namespace Selrolor.Zombicide.UI.Lists
             int index = 0;
             foreach (object data in dataSet)
             {
-                string template = String.Empty;
+                string template = this.templates.Length > 0 ? this.templates[0].Name : null;
                 if (template == null)
                 {
                     continue;
