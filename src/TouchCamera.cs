@@ -70,11 +70,13 @@ namespace Selrolor
             if (_lastPinchDistance > 0f && !IsPointerOverUIOBject)
             {
                 float delta = (_lastPinchDistance - distance) / Mathf.Max(1f, Screen.height) * _camera.orthographicSize * 2f;
-                if (Mathf.Abs(delta) >= CameraMinJumpSize)
+                if (Mathf.Abs(delta) < CameraMinJumpSize)
                 {
-                    _camera.orthographicSize = Mathf.Clamp(_camera.orthographicSize + delta, CameraMinSize, CameraMaxSize);
-                    MoveTo(transform.position);
+                    // the last distance stays, so a slow pinch adds up
+                    return;
                 }
+                _camera.orthographicSize = Mathf.Clamp(_camera.orthographicSize + delta, CameraMinSize, CameraMaxSize);
+                MoveTo(transform.position);
             }
             _lastPinchDistance = distance;
         }
