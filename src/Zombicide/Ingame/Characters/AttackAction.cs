@@ -225,8 +225,8 @@ namespace Selrolor.Zombicide.Ingame.Characters
 				if (zombies.Count > 1)
 				{
 					selector.Show(_hits.Count);
-					ShowTargets(zombies);
 					_chosenTarget = null;
+					ShowTargets(zombies);
 					while (_chosenTarget == null)
 					{
 						yield return null;
